@@ -1,0 +1,806 @@
+using System;
+using System.Runtime.InteropServices;
+
+internal unsafe partial class Module1
+{
+  internal static void a(d4w* archive, b8k.a* elements, int count)
+  {
+    if (count != 0 && elements == null)
+      Module1.ad();
+    if ((*(int*) ((byte*) archive + 24) & 1) == 0)
+    {
+      b8k.a* current = elements;
+      for (uint remaining = (uint) count; remaining > 0U; )
+      {
+        uint chunk = remaining < 268435455U ? remaining : 268435455U;
+        Module1.icl(archive, (void*) current, chunk * 8U);
+        remaining -= chunk;
+        current = (b8k.a*) ((byte*) current + chunk * 8U);
+      }
+    }
+    else
+    {
+      b8k.a* current = elements;
+      for (uint remaining = (uint) count; remaining > 0U; )
+      {
+        uint chunk = remaining < 268435455U ? remaining : 268435455U;
+        uint byteCount = chunk * 8U;
+        if (Module1.a(archive, (void*) current, byteCount) != byteCount)
+        {
+          Module1.a(3, 0);
+          break;
+        }
+        remaining -= chunk;
+        current = (b8k.a*) ((byte*) current + byteCount);
+      }
+    }
+  }
+
+  internal static uint hsw(uint left, uint right)
+  {
+    ulong product = (ulong) left * (ulong) right;
+    uint result = 0;
+    if (product <= (ulong) uint.MaxValue)
+      result = (uint) product;
+    else
+      Module1.c(-2147024809);
+    return result;
+  }
+
+  internal static int a(uint* result, uint left, uint right)
+  {
+    ulong num = (ulong) left * (ulong) right;
+    if (num > (ulong) uint.MaxValue)
+      return -2147024809;
+    *result = (uint) num;
+    return 0;
+  }
+
+  internal static void c(void* destination, uint destinationSize, void* source, uint count)
+  {
+    switch (Module1.a(destination, destinationSize, source, count))
+    {
+      case 0:
+      case 80:
+        return;
+      case 12:
+        Module1.ap();
+        Module1.ad();
+        break;
+      case 22:
+      case 34:
+        Module1.ad();
+        break;
+    }
+    Module1.ad();
+  }
+
+  internal static void* g(uint size) => Module1.icu(size);
+
+  internal static void aj(void* memory) => Module1.q(memory);
+
+  internal static long htc(fbl* value) => *(long*) value;
+
+  internal static d4w* a(d4w* archive, e4q* file)
+  {
+    Module1.hyt(archive, file);
+    return archive;
+  }
+
+  internal static int a(d4w* archive) => *(int*) ((byte*) archive + 24) & 1;
+
+  internal static int j(int errorCode)
+  {
+    switch (errorCode)
+    {
+      case 0:
+      case 80:
+        return errorCode;
+      case 12:
+        Module1.ap();
+        Module1.ad();
+        return errorCode;
+      case 22:
+      case 34:
+        Module1.ad();
+        return errorCode;
+    }
+    Module1.ad();
+    return 0;
+  }
+
+  internal static int fg()
+  {
+    if (Module1.ak() == 0)
+      return 0;
+    eo6* state = (eo6*) *(int*) ((byte*) Module1.ai() + 64);
+    if (state != null)
+    {
+      *(int*) ((byte*) state + 40) = 0;
+      *(int*) ((byte*) state + 44) = 0;
+    }
+    return 1;
+  }
+
+  internal static e9* c(cj* instance) => (e9*) instance;
+
+  internal static int f(akb* instance) => 1;
+
+  internal static cj* e(akb* instance) => (cj*) ((byte*) instance + 16);
+
+  internal static cas* d(akb* instance) => (cas*) *(int*) ((byte*) instance + 12);
+
+  internal static e9* d(dsm* instance) => (e9*) ((byte*) instance + 96);
+
+  internal static void c(k2* instance) => Module1.c((cas*) instance);
+
+  internal static void a(dlp* instance, fkk* value) => *(int*) ((byte*) instance + 4) = (int) value;
+
+  internal static void b(dsm* instance) => Module1.o(*(int*) ((byte*) instance + 100));
+
+  internal static void a(k2* instance, uint message, int value) => Module1.h(0);
+
+  internal static int a(cas* window, uint message, uint wParam, int lParam)
+  {
+    return Module1.a((uint) *(int*) ((byte*) window + 48), message, wParam, lParam);
+  }
+
+  internal static int b(e9* instance) => Module1.e(*(int*) ((byte*) instance + 4));
+
+  internal static dia* b(dia* target, dia* source)
+  {
+    Module1.b((axq*) target, (axq*) source);
+    Module1.b((any*) ((byte*) target + 36), (any*) ((byte*) source + 36));
+    *(int*) ((byte*) target + 100) = *(int*) ((byte*) source + 100);
+    *(int*) ((byte*) target + 104) = *(int*) ((byte*) source + 104);
+    return target;
+  }
+
+  internal static fs9* g(d7w* worker) => (fs9*) *(int*) ((byte*) worker + 72);
+
+  internal static e4q* fc()
+  {
+    d7w* memory = (d7w*) Module1.e(120U);
+    bool constructed = false;
+    d7w* result;
+    try
+    {
+      if (memory != null)
+      {
+        result = (d7w*) Module1.f(memory);
+        constructed = true;
+      }
+      else
+      {
+        result = null;
+        constructed = true;
+      }
+    }
+    finally
+    {
+      if (!constructed)
+        Module1.a((delegate*<void*, void>) &Module1.ap, (void*) memory);
+    }
+    return (e4q*) result;
+  }
+
+  internal static dxa* fb() => Module1.i();
+
+  internal static void a(d7w* worker, cuy callback, aih* first, beg* second, b1b* third)
+  {
+    GCHandle handle = (GCHandle) new IntPtr(*(int*) ((byte*) worker + 104));
+    handle.Target = (object) callback;
+    *(int*) ((byte*) worker + 108) = (int) first;
+    *(int*) ((byte*) worker + 112) = (int) second;
+    *(int*) ((byte*) worker + 116) = (int) third;
+  }
+
+  internal static void a(d7w* worker)
+  {
+    d7w* lockObject = (d7w*) ((byte*) worker + 80);
+    Module1.b((co8*) lockObject);
+    if (*(int*) ((byte*) worker + 68) != 0)
+    {
+      *(int*) ((byte*) worker + 68) = 0;
+      Module1.a((uint) *(int*) ((byte*) worker + 48), 37768U, 0U, 0);
+      Module1.c(*(int*) ((byte*) worker + 44), uint.MaxValue);
+    }
+    Module1.a((co8*) lockObject);
+  }
+
+  internal static void a(d7w* worker, uint message, int value)
+  {
+    Module1.h(0);
+  }
+
+  internal static int c(xl* instance) => *(int*) ((byte*) instance + 8);
+
+  internal static void a(e38* instance, dk3* value)
+  {
+    Module1.c((dk3*) ((byte*) instance + 4), value);
+  }
+
+  internal static dk3* i(e38* instance) => (dk3*) ((byte*) instance + 4);
+
+  internal static int b(e38* instance) => *(int*) ((byte*) instance + 24) == 1 ? 1 : 0;
+
+  internal static int a(e38* instance) => *(int*) ((byte*) instance + 52);
+
+  internal static void a(e38* instance, int value)
+  {
+  }
+
+  internal static void a(e38* instance, ad0 state)
+  {
+    e38* lockObject = (e38*) ((byte*) instance + 28);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 24) = (int) state;
+    Module1.a((co8*) lockObject);
+  }
+
+  internal static dk3* b(d7g* instance) => (dk3*) (*(int*) ((byte*) instance + 4) + 4);
+
+  internal static int hrl(d7g* instance) => 1;
+
+  internal static void a(y7* instance, cjp* value)
+  {
+    Module1.c((cjp*) ((byte*) instance + 4), value);
+  }
+
+  internal static cjp* h(y7* instance) => (cjp*) ((byte*) instance + 4);
+
+  internal static int a(y7* instance) => *(int*) ((byte*) instance + 48) == 1 ? 1 : 0;
+
+  internal static void b(y7* instance, int value)
+  {
+  }
+
+  internal static void a(y7* instance, int value)
+  {
+  }
+
+  internal static int g(y7* instance) => 0;
+
+  internal static int a(cze* instance) => *(int*) ((byte*) instance + 104);
+
+  internal static int a(cms* instance) => *(int*) ((byte*) instance + 104);
+
+  internal static int a(zw* instance) => *(int*) ((byte*) instance + 104);
+
+  internal static byte f(ddc* instance) => *((byte*) instance + 29);
+
+  internal static void b(ddc* instance, byte value) => *((byte*) instance + 30) = value;
+
+  internal static void a(y7* instance, ad0 state)
+  {
+    y7* lockObject = (y7*) ((byte*) instance + 52);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 48) = (int) state;
+    Module1.a((co8*) lockObject);
+  }
+
+  internal static int a(ckv* instance) => 1;
+
+  internal static int e3() => *(int*) ((byte*) Module1.e4() + 12) == 0 ? 0 : 1;
+
+  internal static int c(cms* instance) => Module1.di();
+
+  internal static cjp* e(asf* instance) => (cjp*) (*(int*) ((byte*) instance + 4) + 4);
+
+  internal static fou* a(c81* list, bf8* position)
+  {
+    if (position == null)
+      Module1.ad();
+    return (fou*) ((byte*) position + 8);
+  }
+
+  internal static int a(cde* iterator)
+  {
+    int found = 0;
+    ++*(int*) ((byte*) iterator + 28);
+    uint index = (uint) *(int*) ((byte*) iterator + 28);
+    if ((int) index != *(int*) ((byte*) iterator + 36))
+    {
+      found = 1;
+      bvp* entry = (bvp*) ((int) (index * 32U) + *(int*) ((byte*) iterator + 32));
+      Module1.hnr((fou*) iterator, *(int*) entry);
+      Module1.hnr((fou*) ((byte*) iterator + 8), *(int*) ((byte*) entry + 24));
+      Module1.hnr((fou*) ((byte*) iterator + 4), *(int*) ((byte*) entry + 8));
+      *(int*) ((byte*) iterator + 12) = *(int*) ((byte*) entry + 4) & 15;
+      int flag = (*(int*) ((byte*) entry + 4) & int.MinValue) != 0 ? 1 : 0;
+      *(int*) ((byte*) iterator + 24) = flag;
+      *(int*) ((byte*) iterator + 20) = *(int*) ((byte*) entry + 16);
+      *(int*) ((byte*) iterator + 16) = *(int*) ((byte*) entry + 20);
+    }
+    return found;
+  }
+
+  internal static void a(ada* map) => Module1.b((ddn*) map);
+
+  internal static int g(b3s* instance) => 1;
+
+  internal static int b(b3s* instance, dh2* value)
+  {
+    Module1.e((dh2*) ((byte*) instance + 104), value);
+    b3s* lockObject = (b3s*) ((byte*) instance + 80);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 156) = 0;
+    Module1.a((co8*) lockObject);
+    return 1;
+  }
+
+  internal static void a(b3s* instance, dh2* value)
+  {
+    Module1.e((dh2*) ((byte*) instance + 104), value);
+    b3s* lockObject = (b3s*) ((byte*) instance + 80);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 156) = 0;
+    Module1.a((co8*) lockObject);
+  }
+
+  internal static void a(b3s* instance, ad0 state)
+  {
+    b3s* lockObject = (b3s*) ((byte*) instance + 56);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 52) = (int) state;
+    Module1.a((co8*) lockObject);
+  }
+
+  internal static void a(b3s* instance, int value)
+  {
+    b3s* lockObject = (b3s*) ((byte*) instance + 80);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 156) = value;
+    Module1.a((co8*) lockObject);
+  }
+
+  internal static b3s.a* b(b3s.a* entry)
+  {
+    Module1.a((dh2*) entry);
+    return entry;
+  }
+
+  internal static void* a(b3s.a* entry, uint flags)
+  {
+    Module1.a(entry);
+    if ((flags & 1U) != 0U)
+      Module1.s((void*) entry);
+    return (void*) entry;
+  }
+
+  internal static void a(ada* map, bf8** position, fou* key, dh2** value)
+  {
+    Module1.a((ddn*) map, position, key, (void**) value);
+  }
+
+  internal static char* d(char* text) => text;
+
+  internal static int c(c97* instance) => 1;
+
+  internal static int b(c97* instance, ewx* value)
+  {
+    Module1.e((ewx*) ((byte*) instance + 8), value);
+    *(int*) ((byte*) instance + 16) = 0;
+    return 1;
+  }
+
+  internal static void a(c97* instance, ewx* value)
+  {
+    Module1.e((ewx*) ((byte*) instance + 8), value);
+    *(int*) ((byte*) instance + 16) = 0;
+  }
+
+  internal static int hrr(a1c* instance) => 1;
+
+  internal static int b(a1c* instance, est* value)
+  {
+    Module1.e((est*) ((byte*) instance + 56), value);
+    a1c* lockObject = (a1c*) ((byte*) instance + 32);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 76) = 0;
+    Module1.a((co8*) lockObject);
+    return 1;
+  }
+
+  internal static void a(a1c* instance, est* value)
+  {
+    Module1.e((est*) ((byte*) instance + 56), value);
+    a1c* lockObject = (a1c*) ((byte*) instance + 32);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 76) = 0;
+    Module1.a((co8*) lockObject);
+  }
+
+  internal static void a(a1c* instance, ad0 state)
+  {
+    a1c* lockObject = (a1c*) ((byte*) instance + 8);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 4) = (int) state;
+    Module1.a((co8*) lockObject);
+  }
+
+  internal static void c(a1c* instance, int value)
+  {
+    a1c* lockObject = (a1c*) ((byte*) instance + 32);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 76) = value;
+    Module1.a((co8*) lockObject);
+  }
+
+  internal static a1c.a* b(a1c.a* entry)
+  {
+    Module1.hvn((fou*) entry);
+    return entry;
+  }
+
+  internal static void* a(a1c.a* entry, uint flags)
+  {
+    Module1.hws((fou*) entry);
+    if ((flags & 1U) != 0U)
+      Module1.s((void*) entry);
+    return (void*) entry;
+  }
+
+  internal static void a(a1c.a* entry) => Module1.hws((fou*) entry);
+
+  internal static void a(azu* map) => Module1.b((ddn*) map);
+
+  internal static int g(dcu* instance) => 1;
+
+  internal static int b(dcu* instance, ert* value)
+  {
+    Module1.e((ert*) ((byte*) instance + 56), value);
+    dcu* lockObject = (dcu*) ((byte*) instance + 32);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 100) = 0;
+    Module1.a((co8*) lockObject);
+    return 1;
+  }
+
+  internal static void a(dcu* instance, ert* value)
+  {
+    Module1.e((ert*) ((byte*) instance + 56), value);
+    dcu* lockObject = (dcu*) ((byte*) instance + 32);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 100) = 0;
+    Module1.a((co8*) lockObject);
+  }
+
+  internal static void a(dcu* instance, ad0 state)
+  {
+    dcu* lockObject = (dcu*) ((byte*) instance + 8);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 4) = (int) state;
+    Module1.a((co8*) lockObject);
+  }
+
+  internal static void a(dcu* instance, int value)
+  {
+    dcu* lockObject = (dcu*) ((byte*) instance + 32);
+    Module1.b((co8*) lockObject);
+    *(int*) ((byte*) instance + 100) = value;
+    Module1.a((co8*) lockObject);
+  }
+
+  internal static dcu.a* b(dcu.a* entry)
+  {
+    Module1.a((ert*) entry);
+    return entry;
+  }
+
+  internal static void hzr(dcu* instance, ert* value, int argument)
+  {
+    Module1.a(instance, value, argument, 1U);
+    Module1.a(instance, value, argument, 3U);
+  }
+
+  internal static void a(azu* map, bf8** position, fou* key, ert** value)
+  {
+    Module1.a((ddn*) map, position, key, (void**) value);
+  }
+
+  internal static void a(ug* instance, fs9* window)
+  {
+    *(int*) ((byte*) instance + 56) = (int) window;
+  }
+
+  internal static c4d* a(c4d* target, c4d* source)
+  {
+    *(int*) target = *(int*) source;
+    *(int*) ((byte*) target + 4) = *(int*) ((byte*) source + 4);
+    *(int*) ((byte*) target + 8) = *(int*) ((byte*) source + 8);
+    *(int*) ((byte*) target + 12) = *(int*) ((byte*) source + 12);
+    return target;
+  }
+
+  internal static dia* a(dia* target, c4d* source)
+  {
+    uint first = (uint) *(int*) source;
+    if (first != 0U)
+      Module1.b((axq*) target, first);
+    uint second = (uint) *(int*) ((byte*) source + 4);
+    if (second != 0U)
+      Module1.b((any*) ((byte*) target + 36), second);
+    *(int*) ((byte*) target + 100) = *(int*) ((byte*) source + 8);
+    *(int*) ((byte*) target + 104) = *(int*) ((byte*) source + 12);
+    return target;
+  }
+
+  internal static c4d* b(dia* source)
+  {
+    c4d* snapshot = (c4d*) ((byte*) source + 108);
+    *(int*) snapshot = (int) source;
+    *(int*) ((byte*) source + 112) = (int) ((byte*) source + 36);
+    *(int*) ((byte*) source + 116) = *(int*) ((byte*) source + 100);
+    *(int*) ((byte*) source + 120) = *(int*) ((byte*) source + 104);
+    return snapshot;
+  }
+
+  internal static int a(dia* instance) => *(int*) ((byte*) instance + 100) != -1 ? 1 : 0;
+
+  internal static void hzs(dia* instance) => *(int*) ((byte*) instance + 100) = -1;
+
+  internal static int b(fs9* window) => *(int*) ((byte*) window + 1580);
+
+  internal static int n(fs9* window) => *(int*) ((byte*) window + 1668);
+
+  internal static fd0* a(fs9* window) => Module1.@do();
+
+  internal static void a(a87* list) => Module1.hra((d70*) list);
+
+  internal static void a(chu* map) => Module1.b((ddn*) map);
+
+  internal static void a(e56* list) => Module1.hra((d70*) list);
+
+  internal static void d(fs9* window, uint command)
+  {
+    if (Module1.f(*(int*) ((byte*) window + 1616)) == 0)
+      return;
+    Module1.b(*(int*) ((byte*) window + 1616), 273U, (uint) (ushort) command, 0);
+  }
+
+  internal static void c(fs9* window, uint message)
+  {
+    if (Module1.f(*(int*) ((byte*) window + 1616)) == 0)
+      return;
+    Module1.b(*(int*) ((byte*) window + 1616), message, 0U, 0);
+  }
+
+  internal static euh a(fs9* window, fc5* list, fou* text)
+  {
+    for (bf8* position = (bf8*) *(int*) ((byte*) list + 4); position != null; )
+    {
+      c81.a* node = (c81.a*) position;
+      position = (bf8*) *(int*) position;
+      if (Module1.a(window, (fou*) ((byte*) node + 8), text) == (euh) 1)
+        return (euh) 1;
+    }
+    return (euh) 0;
+  }
+
+  internal static int i(fs9* window)
+  {
+    switch (*(int*) ((byte*) window + 1188))
+    {
+      case 1:
+      case 3:
+      case 5:
+        return 1;
+      default:
+        return 0;
+    }
+  }
+
+  internal static int c(fs9* window, axq* value) => Module1.d(window, value);
+
+  internal static int a(fs9* window, axq* value)
+  {
+    return Module1.d(window, value) != 0 && Module1.d(window, value) != 0 && Module1.b(window, value) != 0 ? 1 : 0;
+  }
+
+  internal static void d(fs9* window)
+  {
+    if (*(int*) ((byte*) window + 1664) != 0)
+      return;
+    uint interval = Module1.e(window);
+    *(int*) ((byte*) window + 1664) = (int) Module1.a(*(int*) ((byte*) window + 32), 1U, interval, 0);
+  }
+
+  internal static void c(fs9* window)
+  {
+    uint timer = (uint) *(int*) ((byte*) window + 1664);
+    if (timer == 0U)
+      return;
+    Module1.b(*(int*) ((byte*) window + 32), timer);
+    *(int*) ((byte*) window + 1664) = 0;
+  }
+
+  internal static void b(fs9* window, uint interval)
+  {
+    if (*(int*) ((byte*) window + 1660) != 0)
+      return;
+    *(int*) ((byte*) window + 1660) = (int) Module1.a(*(int*) ((byte*) window + 32), 2U, interval, 0);
+  }
+
+  internal static void hzt(fs9* window)
+  {
+    uint timer = (uint) *(int*) ((byte*) window + 1660);
+    if (timer == 0U)
+      return;
+    Module1.b(*(int*) ((byte*) window + 32), timer);
+    *(int*) ((byte*) window + 1660) = 0;
+  }
+
+  internal static int d(fs9* window, uint message, int value)
+  {
+    if (*(int*) ((byte*) window + 1580) != 0)
+      Module1.h(window);
+    return 1;
+  }
+
+  internal static int b(fs9* window, uint message, int value)
+  {
+    Module1.f(window);
+    return 1;
+  }
+
+  internal static void dn() => Module1.b((delegate*<void>) &Module1.dm);
+
+  internal static void dl() => Module1.b((delegate*<void>) &Module1.dk);
+
+  internal static void a(ck* map)
+  {
+    bf8* position = (bf8*) *(int*) ((byte*) map + 8);
+    if (position == null)
+      return;
+    do
+    {
+      beb.a* node = (beb.a*) position;
+      position = (bf8*) *(int*) position;
+      Module1.a(map, (uint) (*(int*) ((byte*) node + 8) + 1));
+    }
+    while (position != null);
+  }
+
+  internal static bf8* a(a87* list, ee3* value) => Module1.a((d70*) list, (void*) value);
+
+  internal static ee3** a(e56* list, bf8** position)
+  {
+    d70.a* node = (d70.a*) *(int*) position;
+    if (node == null)
+      Module1.ad();
+    *(int*) position = *(int*) node;
+    return (ee3**) ((byte*) node + 8);
+  }
+
+  internal static int a(chu* map, char* key, fs9.a** value)
+  {
+    return Module1.a((ddn*) map, key, (void**) value);
+  }
+
+  internal static fs9.a** a(chu* map, char* key)
+  {
+    return (fs9.a**) Module1.b((ddn*) map, key);
+  }
+
+  internal static void a(chu* map, bf8** position, fou* key, fs9.a** value)
+  {
+    Module1.a((ddn*) map, position, key, (void**) value);
+  }
+
+  internal static ck.a* b(bg0* array, int index)
+  {
+    if (index >= 0 && index < *(int*) ((byte*) array + 8))
+      return (ck.a*) (index * 12 + *(int*) ((byte*) array + 4));
+    Module1.ad();
+    return null;
+  }
+
+  internal static void a(bg0* array, d4w* archive)
+  {
+    if ((*(int*) ((byte*) archive + 24) & 1) == 0)
+    {
+      Module1.a(archive, (uint) *(int*) ((byte*) array + 8));
+    }
+    else
+    {
+      uint count = Module1.e(archive);
+      Module1.a(array, (int) count, -1);
+    }
+    Module1.a(archive, (ck.a*) *(int*) ((byte*) array + 4), *(int*) ((byte*) array + 8));
+  }
+
+  internal static int b(beb* map) => *(int*) ((byte*) map + 12) == 0 ? 1 : 0;
+
+  internal static bf8* a(beb* map) => (bf8*) *(int*) ((byte*) map + 4);
+
+  internal static uint* a(beb* map, bf8** position)
+  {
+    beb.a* node = (beb.a*) *(int*) position;
+    *(int*) position = *(int*) node;
+    return (uint*) ((byte*) node + 8);
+  }
+
+  internal static bf8* a(beb* map, uint* key, bf8* start)
+  {
+    beb.a* node;
+    if (start == null)
+      node = (beb.a*) *(int*) ((byte*) map + 4);
+    else
+      node = (beb.a*) *(int*) start;
+    while (node != null)
+    {
+      uint* value = (uint*) ((byte*) node + 8);
+      if (value == null || key == null)
+      {
+        Module1.ad();
+        return (bf8*) node;
+      }
+      if (*(int*) value == *(int*) key)
+        return (bf8*) node;
+      node = (beb.a*) *(int*) node;
+    }
+    return null;
+  }
+
+  internal static ck.a* a(bg0* array, int index)
+  {
+    if (index >= 0 && index < *(int*) ((byte*) array + 8))
+      return (ck.a*) (index * 12 + *(int*) ((byte*) array + 4));
+    Module1.ad();
+    return null;
+  }
+
+  internal static void a(d4w* archive, ck.a* elements, int count)
+  {
+    if (count != 0 && elements == null)
+      Module1.ad();
+    if ((*(int*) ((byte*) archive + 24) & 1) == 0)
+    {
+      ck.a* current = elements;
+      for (uint remaining = (uint) count; remaining > 0U; )
+      {
+        uint chunk = remaining < 178956970U ? remaining : 178956970U;
+        uint byteCount = chunk * 12U;
+        Module1.icl(archive, (void*) current, byteCount);
+        remaining -= chunk;
+        current = (ck.a*) ((byte*) current + byteCount);
+      }
+    }
+    else
+    {
+      ck.a* current = elements;
+      for (uint remaining = (uint) count; remaining > 0U; )
+      {
+        uint chunk = remaining < 178956970U ? remaining : 178956970U;
+        uint byteCount = chunk * 12U;
+        if (Module1.a(archive, (void*) current, byteCount) != byteCount)
+        {
+          Module1.a(3, 0);
+          break;
+        }
+        remaining -= chunk;
+        current = (ck.a*) ((byte*) current + byteCount);
+      }
+    }
+  }
+
+  internal static void hzw(beb* map)
+  {
+    beb.a* node = (beb.a*) *(int*) ((byte*) map + 4);
+    if (node != null)
+    {
+      do
+      {
+        node = (beb.a*) *(int*) node;
+      }
+      while (node != null);
+    }
+    *(int*) ((byte*) map + 12) = 0;
+    *(int*) ((byte*) map + 16) = 0;
+    *(int*) ((byte*) map + 8) = 0;
+    *(int*) ((byte*) map + 4) = 0;
+    Module1.a(*(int*) ((byte*) map + 20));
+    *(int*) ((byte*) map + 20) = 0;
+  }
+}

@@ -1,0 +1,1064 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+internal partial class Module1
+{
+	internal static uint a(uint foreground, uint background, uint percent)
+	{
+		byte backLow;
+		byte backHigh;
+		byte backMiddle = (byte)((uint)(ushort)background >> 8);
+		backHigh = (byte)(background >> 16);
+		backLow = (byte)background;
+		return ((uint)(byte)((uint)(((byte)(foreground >> 16) - backHigh) * (int)percent + backHigh * 100) / 100u) << 8 | (byte)((uint)(((byte)((ushort)foreground >> 8) - backMiddle) * (int)percent + backMiddle * 100) / 100u)) << 8 | (byte)((uint)(((byte)foreground - backLow) * (int)percent + backLow * 100) / 100u);
+	}
+
+	internal unsafe static void a(em5* style, int penStyle, int penWidth, uint color)
+	{
+		em5* pen = (em5*)((nint)style + 68L);
+		var handle = (abj*)pen;
+		if ((handle != null) && (*(int*)((nint)handle + 4L) != 0))
+		{
+			hlq((abj*)pen);
+		}
+		a((abj*)pen, (void*)a(penStyle, penWidth, color));
+	}
+
+	internal unsafe static void b(em5* style, uint color)
+	{
+		a(style, a(color, 50u));
+		*(int*)((nint)style + 80L) = (int)a(color, 100u);
+	}
+
+	internal unsafe static void b(em5* style, uint first, uint second)
+	{
+		*(int*)style = (int)first;
+		*(int*)((nint)style + 4L) = (int)second;
+	}
+
+	internal unsafe static void a(em5* style, uint first, uint second)
+	{
+		*(int*)((nint)style + 8L) = (int)first;
+		*(int*)((nint)style + 12L) = (int)second;
+	}
+
+	internal unsafe static void a(em5* style, uint leadingEnabled, em5.a leadingFlags, uint trailingEnabled, em5.a trailingFlags)
+	{
+		*(int*)((nint)style + 16L) = (int)leadingEnabled;
+		*(int*)((nint)style + 20L) = (int)leadingFlags;
+		*(int*)((nint)style + 24L) = (int)trailingEnabled;
+		*(int*)((nint)style + 28L) = (int)trailingFlags;
+	}
+
+	internal unsafe static int b(em5* style)
+	{
+		if (*(int*)((nint)style + 24L) == 0)
+		{
+			return 0;
+		}
+		var margin = 0;
+		var flags = *(int*)((nint)style + 28L);
+		if ((flags & 2) != 0)
+		{
+			margin = 22;
+		}
+		if ((flags & 1) != 0)
+		{
+			margin += 6;
+		}
+		return margin;
+	}
+
+	internal unsafe static void b(em5* style, aka* bounds, aka* result)
+	{
+		int right;
+		var margin = b(style);
+		right = *(int*)bounds - *(int*)((nint)style + 76L);
+		*(int*)((nint)result + 8L) = right;
+		*(int*)result = right - margin;
+		*(int*)((nint)result + 4L) = *(int*)((nint)bounds + 4L);
+		*(int*)((nint)result + 12L) = *(int*)((nint)bounds + 12L);
+	}
+
+	internal unsafe static int a(em5* style)
+	{
+		var margin = 0;
+		if (*(int*)((nint)style + 16L) == 0)
+		{
+			return 0;
+		}
+		var flags = *(int*)((nint)style + 20L);
+		if ((flags & 1) != 0)
+		{
+			margin = 6;
+		}
+		if ((flags & 2) != 0)
+		{
+			margin = *(int*)((nint)style + 64L) + margin + 2;
+		}
+		return margin;
+	}
+
+	internal unsafe static void a(em5* style, aka* bounds, aka* result)
+	{
+		*(int*)result = *(int*)bounds;
+		*(int*)((nint)result + 8L) = *(int*)((nint)bounds + 8L);
+		if (*(int*)((nint)style + 16L) == 0)
+		{
+			var bottom = *(int*)((nint)bounds + 12L);
+			*(int*)((nint)result + 4L) = bottom;
+			*(int*)((nint)result + 12L) = bottom;
+		}
+		else
+		{
+			int margin;
+			int flags;
+			margin = 0;
+			flags = *(int*)((nint)style + 20L);
+			if ((flags & 1) != 0)
+			{
+				margin = 6;
+			}
+			if ((flags & 2) != 0)
+			{
+				margin = *(int*)((nint)style + 64L) + margin + 2;
+			}
+			*(int*)((nint)result + 12L) = *(int*)((nint)bounds + 12L) + margin;
+		}
+	}
+
+	internal unsafe static fd0* a(agy* control)
+	{
+		return aiy();
+	}
+
+	internal unsafe static void h(agy* control)
+	{
+		if (*(int*)((nint)control + 220L) != 0)
+		{
+			aka* area;
+			int stepX;
+			int stepY;
+			int usedWidth;
+			int spareWidth;
+			int usedHeight;
+			int spareHeight;
+			var flags = *(int*)((nint)control + 216L);
+			if ((flags & 2) == 0)
+			{
+				stepX = *(int*)((nint)control + 224L);
+				area = (aka*)((nint)control + 140L);
+				usedWidth = (*(int*)((nint)area + 8L) - *(int*)area) / stepX * stepX;
+				spareWidth = *(int*)((nint)area + 8L) - *(int*)area - usedWidth;
+				if (spareWidth > 0)
+				{
+					*(int*)area += spareWidth >> 1;
+					var left = *(int*)area;
+					*(int*)((nint)control + 148L) = left + usedWidth;
+				}
+			}
+			if ((flags & 4) == 0)
+			{
+				stepY = *(int*)((nint)control + 228L);
+				area = (aka*)((nint)control + 140L);
+				usedHeight = (*(int*)((nint)area + 12L) - *(int*)((nint)area + 4L)) / stepY * stepY;
+				spareHeight = *(int*)((nint)area + 12L) - *(int*)((nint)area + 4L) - usedHeight;
+				if (spareHeight > 0)
+				{
+					*(int*)((nint)control + 144L) += spareHeight >> 1;
+					var top = *(int*)((nint)control + 144L);
+					*(int*)((nint)control + 152L) = top + usedHeight;
+				}
+			}
+		}
+	}
+
+	internal unsafe static void g(agy* control)
+	{
+		aka* area;
+		int usedWidth;
+		int spareWidth;
+		int usedHeight;
+		int spareHeight;
+		var stepX = *(int*)((nint)control + 92L);
+		var stepY = *(int*)((nint)control + 96L);
+		var flags = *(int*)((nint)control + 216L);
+		if ((flags & 2) == 0)
+		{
+			area = (aka*)((nint)control + 140L);
+			usedWidth = (*(int*)((nint)area + 8L) - *(int*)area) / stepX * stepX;
+			spareWidth = *(int*)((nint)area + 8L) - *(int*)area - usedWidth;
+			if (spareWidth > 0)
+			{
+				*(int*)area += spareWidth >> 1;
+				var left = *(int*)area;
+				*(int*)((nint)control + 148L) = left + usedWidth;
+			}
+		}
+		if ((flags & 4) == 0)
+		{
+			area = (aka*)((nint)control + 140L);
+			usedHeight = (*(int*)((nint)area + 12L) - *(int*)((nint)area + 4L)) / stepY * stepY;
+			spareHeight = *(int*)((nint)area + 12L) - *(int*)((nint)area + 4L) - usedHeight;
+			if (spareHeight > 0)
+			{
+				*(int*)((nint)control + 144L) += spareHeight >> 1;
+				var top = *(int*)((nint)control + 144L);
+				*(int*)((nint)control + 152L) = top + usedHeight;
+			}
+		}
+	}
+
+	internal unsafe static int g(agy* control, dm1* graphics)
+	{
+		return 1;
+	}
+
+	internal unsafe static void f(agy* control, dm1* graphics)
+	{
+		if ((control != null) && (*(int*)((nint)control + 32L) != 0))
+		{
+			float scale;
+			int totalY;
+			em5* style;
+			int totalX;
+			int flags;
+			var previousMode = b(graphics, 2);
+			a(graphics, (te*)((nint)control + 124L), (uint)(*(int*)((nint)control + 212L)));
+			b(graphics, previousMode);
+			a(control, graphics);
+			flags = *(int*)((nint)control + 216L);
+			scale = 1f;
+			if ((flags & 2) != 0)
+			{
+				totalX = *(int*)((nint)control + 108L);
+				if (totalX != 0)
+				{
+					scale = (float)((double)(float)(*(int*)((nint)control + 100L)) / (float)totalX);
+				}
+				else
+				{
+					scale = 0f;
+				}
+			}
+			style = (em5*)((nint)control + 224L);
+			b(style, graphics, (aka*)((nint)control + 140L), scale);
+			scale = 1f;
+			if ((flags & 4) != 0)
+			{
+				totalY = *(int*)((nint)control + 112L);
+				if (totalY != 0)
+				{
+					scale = (float)((double)(float)(*(int*)((nint)control + 104L)) / (float)totalY);
+				}
+				else
+				{
+					scale = 0f;
+				}
+			}
+			a(style, graphics, (aka*)((nint)control + 140L), scale);
+			b(control, graphics);
+			c(control, graphics);
+		}
+	}
+
+	internal unsafe static void hsz(agy* control, uint color)
+	{
+		*(int*)((nint)control + 212L) = (int)color;
+		b((em5*)((nint)control + 224L), color);
+		*(int*)((nint)control + 280L) = *(int*)((nint)control + 212L);
+		var window = *(int*)((nint)control + 32L);
+		if (window != 0)
+		{
+			a(window, 0, 1);
+		}
+	}
+
+	internal unsafe static void d(agy* control, int enabled, int redraw)
+	{
+		*(int*)((nint)control + 220L) = enabled;
+		if (redraw != 0)
+		{
+			var window = *(int*)((nint)control + 32L);
+			if (window != 0)
+			{
+				a(window, (te*)((nint)control + 140L), 1);
+			}
+		}
+	}
+
+	internal unsafe static void d(agy* control, aka* result)
+	{
+		*(int*)result = *(int*)((nint)control + 124L);
+		*(int*)((nint)result + 8L) = *(int*)((nint)control + 132L);
+		int bottom, top;
+		if (c((bur*)((nint)control + 176L)))
+		{
+			var edge = *(int*)((nint)control + 128L);
+			*(int*)((nint)result + 12L) = edge;
+			*(int*)((nint)result + 4L) = edge;
+		}
+		else
+		{
+			if (*(int*)((nint)control + 180L) != 0)
+			{
+				top = *(int*)((nint)control + 128L) + 12;
+				*(int*)((nint)result + 4L) = top;
+				*(int*)((nint)result + 12L) = *(int*)((nint)control + 172L) + top;
+			}
+			else
+			{
+				bottom = *(int*)((nint)control + 136L) - 12;
+				*(int*)((nint)result + 12L) = bottom;
+				*(int*)((nint)result + 4L) = bottom - *(int*)((nint)control + 172L);
+			}
+		}
+	}
+
+	internal unsafe static void b(agy* control, aka* result)
+	{
+		*(int*)result = *(int*)((nint)control + 124L) + 12;
+		*(int*)((nint)result + 8L) = *(int*)((nint)control + 132L);
+		*(int*)((nint)result + 12L) = *(int*)((nint)control + 144L) - (*(int*)((nint)control + 300L) >> 1) - 1;
+		if (c((bur*)((nint)control + 188L)))
+		{
+			*(int*)((nint)result + 4L) = *(int*)((nint)result + 12L);
+		}
+		else
+		{
+			*(int*)((nint)result + 12L) += -4;
+			var bottom = *(int*)((nint)result + 12L);
+			*(int*)((nint)result + 4L) = bottom - *(int*)((nint)control + 208L);
+		}
+	}
+
+	internal unsafe static void a(agy* control, agy.a mode)
+	{
+		bool changed;
+		int oldHeight;
+		var oldWidth = *(int*)((nint)control + 108L);
+		oldHeight = *(int*)((nint)control + 112L);
+		*(int*)((nint)control + 216L) = (int)mode;
+		a(control, (aka*)((nint)control + 140L));
+		changed = false;
+		if (*(int*)((nint)control + 108L) != oldWidth)
+		{
+			a(control, 0, 1);
+			b(control, *(int*)((nint)control + 372L));
+			changed = true;
+		}
+		if (*(int*)((nint)control + 112L) != oldHeight)
+		{
+			a(control, 1, 1);
+			a(control, *(int*)((nint)control + 376L));
+			changed = true;
+		}
+		if (changed)
+		{
+			a(*(int*)((nint)control + 32L), 0, 1);
+			e(*(int*)((nint)control + 32L));
+		}
+	}
+
+	internal unsafe static void a(agy* control, double* scaleX, double* scaleY)
+	{
+		int stepY;
+		var stepX = *(int*)((nint)control + 92L);
+		stepY = *(int*)((nint)control + 96L);
+		aka* area;
+		double ratio;
+		*scaleX = 1.0;
+		int height;
+		int width;
+		area = (aka*)((nint)control + 140L);
+		width = *(int*)((nint)area + 8L) - *(int*)area;
+		if (((*(int*)((nint)control + 216L)) & 2) != 0 && width != 0)
+		{
+			ratio = (double)(*(int*)((nint)control + 100L)) / (double)width;
+			*scaleX = ratio;
+			if (ratio == 0.0)
+			{
+				*scaleX = 1.0 / stepX;
+			}
+		}
+		else
+		{
+			*scaleX = 1.0 / stepX;
+		}
+		*scaleY = 1.0;
+		area = (aka*)((nint)control + 140L);
+		height = *(int*)((nint)area + 12L) - *(int*)((nint)area + 4L);
+		if (((*(int*)((nint)control + 216L)) & 4) != 0 && height != 0)
+		{
+			ratio = (double)(*(int*)((nint)control + 104L)) / (double)height;
+			*scaleY = ratio;
+			if (ratio == 0.0)
+			{
+				*scaleY = 1.0 / stepY;
+			}
+		}
+		else
+		{
+			*scaleY = 1.0 / stepY;
+		}
+	}
+
+	internal unsafe static void a(agy* control, dm1* graphics, aka* bounds, int unused)
+	{
+		if ((control != null) && (*(int*)((nint)control + 32L) != 0))
+		{
+			var previousMode = b(graphics, 2);
+			a(graphics, (te*)bounds, (uint)(*(int*)((nint)control + 212L)));
+			b(graphics, previousMode);
+			if (*(int*)((nint)control + 220L) != 0)
+			{
+				a((em5*)((nint)control + 224L), graphics, bounds);
+			}
+		}
+	}
+
+	internal unsafe static dwi* d(agy* control)
+	{
+		return (dwi*)*(int*)((nint)control + 84L);
+	}
+
+	internal unsafe static dwi* a(agy* control, int* index)
+	{
+		*index = *(int*)((nint)control + 88L);
+		return (dwi*)*(int*)((nint)control + 84L);
+	}
+
+	internal unsafe static void b(agy* control, int* stepX, int* stepY)
+	{
+		*stepX = 1;
+		*stepY = 1;
+	}
+
+	internal unsafe static void b(agy* control, int stepX, int stepY)
+	{
+		if (stepX == 0)
+		{
+			stepX = 1;
+		}
+		if (stepY == 0)
+		{
+			stepY = 1;
+		}
+		*(int*)((nint)control + 92L) = stepX;
+		*(int*)((nint)control + 96L) = stepY;
+		a(control, (aka*)((nint)control + 140L));
+	}
+
+	internal unsafe static void b(agy* control, int value)
+	{
+		*(int*)((nint)control + 116L) = value;
+		*(int*)((nint)control + 256L) = value;
+	}
+
+	internal unsafe static void a(agy* control, int value)
+	{
+		*(int*)((nint)control + 120L) = value;
+		*(int*)((nint)control + 260L) = value;
+	}
+
+	internal unsafe static void b(agy* control)
+	{
+		var chart = d(control);
+		if ((*(int*)((nint)control + 380L) != 0) && (chart != null))
+		{
+			*(int*)((nint)control + 384L) = b((d29*)chart);
+		}
+		int rangeY;
+		int rangeX;
+		rangeX = *(int*)((nint)control + 384L) - *(int*)((nint)control + 372L);
+		*(int*)((nint)control + 100L) = rangeX;
+		if (rangeX < 0)
+		{
+			*(int*)((nint)control + 100L) = 0;
+		}
+		if ((*(int*)((nint)control + 388L) != 0) && (chart != null))
+		{
+			*(int*)((nint)control + 392L) = b((d29*)chart);
+		}
+		rangeY = *(int*)((nint)control + 392L) - *(int*)((nint)control + 376L);
+		*(int*)((nint)control + 104L) = rangeY;
+		if (rangeY < 0)
+		{
+			*(int*)((nint)control + 104L) = 0;
+		}
+	}
+
+	internal unsafe static void a(agy* control, int* width, int* height)
+	{
+		int extentY, extentX;
+		aka* area;
+		extentX = *(int*)((nint)control + 108L);
+		extentY = *(int*)((nint)control + 112L);
+		var flags = *(int*)((nint)control + 216L);
+		if ((flags & 2) != 0)
+		{
+			extentX = *(int*)((nint)control + 100L);
+		}
+		extentX = *(int*)((nint)control + 92L) * extentX;
+		area = (aka*)((nint)control + 140L);
+		if (extentX < *(int*)((nint)area + 8L) - *(int*)area)
+		{
+			area = (aka*)((nint)control + 140L);
+			extentX = *(int*)((nint)area + 8L) - *(int*)area;
+		}
+		if ((flags & 4) != 0)
+		{
+			extentY = *(int*)((nint)control + 104L);
+		}
+		extentY = *(int*)((nint)control + 96L) * extentY;
+		area = (aka*)((nint)control + 140L);
+		if (extentY < *(int*)((nint)area + 12L) - *(int*)((nint)area + 4L))
+		{
+			area = (aka*)((nint)control + 140L);
+			extentY = *(int*)((nint)area + 12L) - *(int*)((nint)area + 4L);
+		}
+		*width = extentX;
+		*height = extentY;
+	}
+
+	internal unsafe static void hta(agy* control)
+	{
+		a(control, 0, 1);
+		a(control, 1, 1);
+	}
+
+	internal unsafe static void a(agy* control, c8o* first, c8o* second, d29.a* point)
+	{
+	}
+
+	internal unsafe static int a(cqq* region, int left, int top, int right, int bottom)
+	{
+		return a((abj*)region, (void*)a(left, top, right, bottom));
+	}
+
+	internal unsafe static uint a(dm1* graphics, int x, int y, uint color)
+	{
+		return a(*(int*)((nint)graphics + 4L), x, y, color);
+	}
+
+	internal unsafe static double e(d29* series)
+	{
+		return *(double*)((nint)series + 32L);
+	}
+
+	internal unsafe static void a(coq* panel, uint left, uint right, uint top, uint bottom)
+	{
+		*(int*)((nint)panel + 412L) = (int)left;
+		*(int*)((nint)panel + 416L) = (int)right;
+		*(int*)((nint)panel + 420L) = (int)top;
+		*(int*)((nint)panel + 424L) = (int)bottom;
+	}
+
+	internal unsafe static void a(coq* panel, coq.a kind, int enabled)
+	{
+		*(int*)((nint)panel + 432L) = (int)kind;
+		*(int*)((nint)panel + 428L) = enabled;
+	}
+
+	internal unsafe static void b(coq* panel)
+	{
+		k((agy*)panel);
+		*(int*)((nint)panel + 348L) = 1;
+	}
+
+	internal unsafe static void a(coq* panel, int* horizontal, int* vertical)
+	{
+		*horizontal = *(int*)((nint)panel + 416L) + *(int*)((nint)panel + 412L);
+		*vertical = *(int*)((nint)panel + 424L) + *(int*)((nint)panel + 420L);
+	}
+
+	internal unsafe static void a(coq* panel)
+	{
+		i((agy*)panel);
+		*(int*)((nint)panel + 152L) += -16;
+		h((agy*)panel);
+		g((agy*)panel);
+		a((agy*)panel, (aka*)((nint)panel + 140L));
+	}
+
+	internal unsafe static void a(coq* panel, aka* result)
+	{
+		c((agy*)panel, result);
+		*(int*)((nint)result + 4L) += 14;
+		*(int*)((nint)result + 12L) += 14;
+	}
+
+	internal unsafe static void a(coq* panel, agy.a mode)
+	{
+		a((agy*)panel, mode);
+		if ((int)mode == 6)
+		{
+			*(int*)((nint)panel + 432L) = 0;
+			*(int*)((nint)panel + 428L) = 1;
+		}
+		else
+		{
+			*(int*)((nint)panel + 432L) = 1;
+			*(int*)((nint)panel + 428L) = 1;
+		}
+	}
+
+	internal unsafe static void a(coq* panel, dm1* graphics, int x, int y, int width, int height, uint color, int vertical)
+	{
+		b(graphics, 1);
+		int row, column, endHigh, endMiddle, endLow, percent, half, last;
+		int accumLow, accumMiddle, accumHigh, stepLow, stepMiddle, stepHigh;
+		int startHigh, startMiddle, startLow;
+		int low, middle, high, limited;
+		uint endColor;
+		uint lineColor;
+		uint fillColor = a(color, 100u);
+		a(graphics, x, y, width, height, fillColor);
+		endColor = a(color, 86u);
+		endLow = (byte)endColor;
+		endMiddle = (byte)((ushort)endColor >> 8);
+		endHigh = (byte)(endColor >> 16);
+		startLow = (byte)color;
+		startMiddle = (byte)((ushort)color >> 8);
+		startHigh = (byte)(color >> 16);
+		if (vertical != 0)
+		{
+			x += 1;
+			width += -2;
+			row = height - 2;
+			if (row >= 0)
+			{
+				half = height / 2;
+				accumHigh = (startHigh - endHigh) * row;
+				accumMiddle = (startMiddle - endMiddle) * row;
+				accumLow = (startLow - endLow) * row;
+				stepHigh = endHigh - startHigh;
+				stepMiddle = endMiddle - startMiddle;
+				stepLow = endLow - startLow;
+				percent = row * 5 + 32;
+				do
+				{
+					low = accumLow / height + endLow;
+					middle = accumMiddle / height + endMiddle;
+					high = accumHigh / height + endHigh;
+					if (row > half)
+					{
+						if (percent > 100)
+						{
+							limited = 100;
+						}
+						else
+						{
+							limited = percent;
+						}
+						lineColor = a(((uint)(byte)high << 8 | (byte)middle) << 8 | (byte)low, 16777215u, (uint)limited);
+					}
+					else
+					{
+						lineColor = ((uint)(byte)high << 8 | (byte)middle) << 8 | (byte)low;
+					}
+					a(graphics, x, row + y, width, 1, lineColor);
+					row += -1;
+					accumLow = stepLow + accumLow;
+					accumMiddle = stepMiddle + accumMiddle;
+					accumHigh = stepHigh + accumHigh;
+					percent += -5;
+				} while (row >= 0);
+			}
+		}
+		else
+		{
+			y += 1;
+			height += -2;
+			column = 1;
+			last = width - 2;
+			if (1 <= last)
+			{
+				half = width / 2;
+				stepHigh = startHigh - endHigh;
+				accumHigh = stepHigh;
+				stepMiddle = startMiddle - endMiddle;
+				accumMiddle = stepMiddle;
+				stepLow = startLow - endLow;
+				accumLow = stepLow;
+				percent = 37;
+				do
+				{
+					low = accumLow / width + endLow;
+					middle = accumMiddle / width + endMiddle;
+					high = accumHigh / width + endHigh;
+					if (column < half)
+					{
+						if (percent > 100)
+						{
+							limited = 100;
+						}
+						else
+						{
+							limited = percent;
+						}
+						lineColor = a(((uint)(byte)high << 8 | (byte)middle) << 8 | (byte)low, 16777215u, (uint)limited);
+					}
+					else
+					{
+						lineColor = ((uint)(byte)high << 8 | (byte)middle) << 8 | (byte)low;
+					}
+					a(graphics, column + x, y, 1, height, lineColor);
+					column += 1;
+					accumLow = stepLow + accumLow;
+					accumMiddle = stepMiddle + accumMiddle;
+					accumHigh = stepHigh + accumHigh;
+					percent += 5;
+				} while (column <= last);
+			}
+		}
+	}
+
+	internal unsafe static fbl* a(fbl* time)
+	{
+		*(long*)time = a(0);
+		return time;
+	}
+
+	internal unsafe static fbl* htb(fbl* time)
+	{
+		*(long*)time = 0L;
+		return time;
+	}
+
+	internal unsafe static fbl* a(fbl* time, long value)
+	{
+		*(long*)time = value;
+		return time;
+	}
+
+	internal unsafe static int a(a* list)
+	{
+		return *(int*)((nint)list + 8L);
+	}
+
+	internal unsafe static void c(a* list)
+	{
+		b(list, 0, -1);
+	}
+
+	internal unsafe static int a(a* list, e4q* item)
+	{
+		var index = *(int*)((nint)list + 8L);
+		a(list, index, item);
+		return index;
+	}
+
+	internal unsafe static int e(dwi* chart)
+	{
+		return *(int*)((nint)chart + 72L);
+	}
+
+	internal unsafe static d29.a* b(d29.a* point)
+	{
+		hvn((fou*)point);
+		return point;
+	}
+
+	internal unsafe static void a(d29.a* point)
+	{
+		hws((fou*)point);
+	}
+
+	internal unsafe static void a(d29* series, d29.a* point, int archive, int limit)
+	{
+		int wasEmpty;
+		d29.a* copy, memory;
+		wasEmpty = *(int*)((nint)series + 16L) == 0 ? 1 : 0;
+		memory = (d29.a*)e(32u);
+		if (memory != null)
+		{
+			hvn((fou*)memory);
+			copy = memory;
+		}
+		else
+		{
+			copy = null;
+		}
+		hqy((fou*)copy, (fou*)point);
+		*(double*)((nint)copy + 8L) = *(double*)((nint)point + 8L);
+		*(int*)((nint)copy + 16L) = *(int*)((nint)point + 16L);
+		*(int*)((nint)copy + 20L) = *(int*)((nint)point + 20L);
+		*(int*)((nint)copy + 24L) = *(int*)((nint)point + 24L);
+		a((a*)((nint)series + 8L), *(int*)((nint)series + 8L + 8L), (e4q*)copy);
+		if (wasEmpty != 0)
+		{
+			*(double*)((nint)series + 32L) = *(double*)((nint)point + 8L);
+		}
+		else
+		{
+			if (*(double*)((nint)series + 32L) < *(double*)((nint)point + 8L))
+			{
+				*(double*)((nint)series + 32L) = *(double*)((nint)point + 8L);
+			}
+		}
+		b(series, limit);
+	}
+
+	internal unsafe static void* a(d29.a* point, uint flags)
+	{
+		hws((fou*)point);
+		if ((flags & 1u) != 0u)
+		{
+			s((void*)point);
+		}
+		return (void*)point;
+	}
+
+	internal unsafe static int b(d29* series)
+	{
+		return *(int*)((nint)series + 16L);
+	}
+
+	internal unsafe static void a(ebw* entry)
+	{
+		c((d29*)((nint)entry + 8L));
+	}
+
+	internal unsafe static void a(dwi* chart, d29.a* point, int archive, int limit)
+	{
+		if (*(int*)((nint)chart + 76L) != 0)
+		{
+			a((d29*)chart, 1);
+			*(int*)((nint)chart + 76L) = 0;
+		}
+		if (archive != 0)
+		{
+			*(int*)((nint)chart + 76L) = 1;
+			if (*(int*)((nint)chart + 72L) != 0)
+			{
+				b(chart);
+			}
+		}
+		a((d29*)chart, point, archive, limit);
+	}
+
+	internal unsafe static void b(dwi* chart)
+	{
+		if (b((d29*)chart) > 0)
+		{
+			ebw* entry;
+			var memory = (ebw*)e(80u);
+			var constructed = false;
+			try
+			{
+				if (memory != null)
+				{
+					entry = b(memory);
+				}
+				else
+				{
+					entry = null;
+				}
+				constructed = true;
+			}
+			finally
+			{
+				if (!constructed)
+				{
+					s((void*)memory);
+				}
+			}
+			a(entry, (d29*)chart);
+			a((a*)((nint)chart + 84L), *(int*)((nint)chart + 84L + 8L), (e4q*)entry);
+		}
+	}
+
+	internal unsafe static void* a(ebw* entry, uint flags)
+	{
+		a(entry);
+		if ((flags & 1u) != 0u)
+		{
+			s((void*)entry);
+		}
+		return (void*)entry;
+	}
+
+	internal unsafe static bap* b(eew* vector, bap* result)
+	{
+		var position = (agy**)*(int*)((nint)vector + 12L);
+		*(int*)result = 0;
+		if (!((nuint)(nint)position <= (uint)(*(int*)((nint)vector + 16L))))
+		{
+			af();
+		}
+		*(int*)result = *(int*)vector;
+		*(int*)((nint)result + 4L) = (int)position;
+		return result;
+	}
+
+	internal unsafe static bap* a(eew* vector, bap* result)
+	{
+		var position = (agy**)*(int*)((nint)vector + 16L);
+		*(int*)result = 0;
+		if (!((uint)(*(int*)((nint)vector + 12L)) <= (nuint)(nint)position))
+		{
+			af();
+		}
+		*(int*)result = *(int*)vector;
+		*(int*)((nint)result + 4L) = (int)position;
+		return result;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool c(ez* left, ez* right)
+	{
+		var container = (uint)(*(int*)left);
+		int valid;
+		if (container == 0)
+		{
+			valid = 0;
+		}
+		else
+		{
+			valid = 1;
+		}
+		if ((byte)valid == 0 || ((byte)((int)container == *(int*)right ? 1 : 0) == 0))
+		{
+			af();
+		}
+		return ((byte)(*(int*)((nint)left + 4L) == *(int*)((nint)right + 4L) ? 1 : 0) == 0 ? 1 : 0) != 0;
+	}
+
+	internal unsafe static void a(amx* holder)
+	{
+		s(*(int*)holder);
+	}
+
+	internal unsafe static uint hte(eew* vector)
+	{
+		var first = (uint)(*(int*)((nint)vector + 12L));
+		int capacity;
+		if (first == 0)
+		{
+			capacity = 0;
+		}
+		else
+		{
+			capacity = *(int*)((nint)vector + 20L) - (int)first >> 2;
+		}
+		return (uint)capacity;
+	}
+
+	internal unsafe static uint htg(eew* vector)
+	{
+		return (uint)(*(int*)((nint)vector + 16L) - *(int*)((nint)vector + 12L) >> 2);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool a(eew* vector, uint count)
+	{
+		*(int*)((nint)vector + 12L) = 0;
+		*(int*)((nint)vector + 16L) = 0;
+		*(int*)((nint)vector + 20L) = 0;
+		if (count == 0)
+		{
+			return false;
+		}
+		if (1073741823u < count)
+		{
+			ag5();
+		}
+		var storage = a((fkt*)((nint)vector + 8L), count);
+		*(int*)((nint)vector + 12L) = (int)storage;
+		*(int*)((nint)vector + 16L) = (int)storage;
+		*(int*)((nint)vector + 20L) = (int)((int)count * 4 + (nint)storage);
+		return true;
+	}
+
+	internal unsafe static void a(eew* vector, agy** first, agy** last)
+	{
+	}
+
+	internal unsafe static void a(eew* vector)
+	{
+		var storage = (uint)(*(int*)((nint)vector + 12L));
+		if (storage != 0)
+		{
+			s(storage);
+		}
+		*(int*)((nint)vector + 12L) = 0;
+		*(int*)((nint)vector + 16L) = 0;
+		*(int*)((nint)vector + 20L) = 0;
+	}
+
+	internal unsafe static agy** a(eew* vector, agy** destination, uint count, agy** value)
+	{
+		agy** current;
+		var remaining = count;
+		current = destination;
+		if (0u < count)
+		{
+			do
+			{
+				*(int*)current = *(int*)value;
+				remaining -= 1;
+				current = (agy**)((nint)current + 4L);
+			} while (remaining > 0);
+		}
+		return (agy**)((int)(count * 4u) + (nint)destination);
+	}
+
+	internal unsafe static amx* a(amx* holder, fkt* allocator)
+	{
+		var memory = e(4u);
+		ckj* node;
+		var pending = (ckj*)memory;
+		var constructed = false;
+		try
+		{
+			if (memory != null)
+			{
+				*(int*)memory = (int)holder;
+				node = (ckj*)memory;
+			}
+			else
+			{
+				node = null;
+			}
+			constructed = true;
+		}
+		finally
+		{
+			if (!constructed)
+			{
+				b((void*)pending, memory);
+			}
+		}
+		*(int*)holder = (int)node;
+		return holder;
+	}
+
+	internal unsafe static void a(ew4* holder)
+	{
+		s(*(int*)holder);
+	}
+
+	internal unsafe static fkt* a(fkt* allocator)
+	{
+		return allocator;
+	}
+
+	internal unsafe static fkt* a(fkt* allocator, fkt* other)
+	{
+		return allocator;
+	}
+
+	internal unsafe static bap* a(bap* result, agy** position, at7* vector)
+	{
+		*(int*)result = 0;
+		if ((vector == null) || ((uint)(*(int*)((nint)vector + 12L)) > (nuint)(nint)position || !((nuint)(nint)position <= (uint)(*(int*)((nint)vector + 16L)))))
+		{
+			af();
+		}
+		*(int*)result = *(int*)vector;
+		*(int*)((nint)result + 4L) = (int)position;
+		return result;
+	}
+}

@@ -1,0 +1,1358 @@
+using System;
+using System.Runtime.InteropServices;
+
+internal partial class Module1
+{
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool IteratorEquals(ez* left, ez* right)
+	{
+		uint container = (uint)(*(int*)left);
+		int flag;
+		if (container == 0u)
+		{
+			flag = 0;
+		}
+		else
+		{
+			flag = 1;
+		}
+		if ((byte)flag == 0 || (byte)((int)container == *(int*)right ? 1 : 0) == 0)
+		{
+			af();
+		}
+		return (byte)((*(int*)((ulong)(nint)left + 4uL) == *(int*)((ulong)(nint)right + 4uL)) ? 1 : 0) != 0;
+	}
+
+	internal static unsafe uint GetMaxSize(eew* vector)
+	{
+		return 1073741823u;
+	}
+
+	internal static unsafe ew4* ConstructContainerProxy(ew4* owner, fkt* allocator)
+	{
+		void* memory = e(4u);
+		ckj* proxy;
+		ckj* block = (ckj*)((nint)memory);
+		try
+		{
+			if (memory != null)
+			{
+				*(int*)memory = (int)owner;
+				proxy = (ckj*)((nint)memory);
+			}
+			else
+			{
+				proxy = null;
+			}
+		}
+		catch
+		{
+			b((void*)((nint)block), memory);
+			throw;
+		}
+		*(int*)owner = (int)proxy;
+		return owner;
+	}
+
+	internal static unsafe void DeallocatePointers(fkt* allocator, agy** items, uint count)
+	{
+		s((void*)((nint)items));
+	}
+
+	internal static unsafe ez* ConstructCheckedIterator(ez* iterator, agy** position, at7* container)
+	{
+		*(int*)iterator = 0;
+		if (container == null || (uint)(*(int*)((ulong)(nint)container + 12uL)) > (nuint)position || !((nuint)position <= (uint)(*(int*)((ulong)(nint)container + 16uL))))
+		{
+			af();
+		}
+		*(int*)iterator = *(int*)container;
+		*(int*)((ulong)(nint)iterator + 4uL) = (int)position;
+		return iterator;
+	}
+
+	internal static unsafe int IteratorDifference(ez* left, ez* right)
+	{
+		uint container = (uint)(*(int*)left);
+		int flag;
+		if (container == 0u)
+		{
+			flag = 0;
+		}
+		else
+		{
+			flag = 1;
+		}
+		if ((byte)flag == 0 || (byte)((int)container == *(int*)right ? 1 : 0) == 0)
+		{
+			af();
+		}
+		return *(int*)((ulong)(nint)left + 4uL) - *(int*)((ulong)(nint)right + 4uL) >> 2;
+	}
+
+	internal static unsafe ddo* ClearHead(ddo* target)
+	{
+		*(int*)target = 0;
+		return target;
+	}
+
+	internal static unsafe bsa* ClearHead(bsa* target)
+	{
+		*(int*)target = 0;
+		return target;
+	}
+
+	internal static unsafe uint GetMaxSize(fkt* allocator)
+	{
+		return 1073741823u;
+	}
+
+	internal static unsafe bap* AdvanceBy(bap* iterator, int offset)
+	{
+		a((ez*)iterator, offset);
+		return iterator;
+	}
+
+	internal static unsafe agy** CopyPointers(agy** first, agy** last, agy** dest)
+	{
+		int count = (int)((nint)last - (nint)first >> 2);
+		int size = count * 4;
+		nint result = size + (nint)dest;
+		if (count > 0)
+		{
+			b((void*)dest, (uint)size, (void*)first, (uint)size);
+		}
+		return (agy**)result;
+	}
+
+	internal static unsafe void DestroyPointers(agy** first, agy** last, fkt* allocator)
+	{
+	}
+
+	internal static unsafe void FillPointersUninitialized(agy** dest, uint count, agy** value, fkt* allocator)
+	{
+		uint remaining = count;
+		agy** ptr = dest;
+		if (0u < count)
+		{
+			do
+			{
+				*(int*)ptr = *(int*)value;
+				remaining--;
+				ptr = (agy**)((ulong)(nint)ptr + 4uL);
+			}
+			while (remaining > 0u);
+		}
+	}
+
+	internal static unsafe agy** CopyPointersUninitialized(eew* vector, agy** first, agy** last, agy** dest)
+	{
+		uint count = (uint)(int)((nint)last - (nint)first >> 2);
+		int size = (int)count * 4;
+		nint result = size + (nint)dest;
+		if (count > 0u)
+		{
+			b((void*)dest, (uint)size, (void*)first, (uint)size);
+		}
+		return (agy**)result;
+	}
+
+	internal static unsafe void FillPointers(agy** first, agy** last, agy** value)
+	{
+		agy** ptr = first;
+		if ((nint)first != (nint)last)
+		{
+			do
+			{
+				*(int*)ptr = *(int*)value;
+				ptr = (agy**)((ulong)(nint)ptr + 4uL);
+			}
+			while ((nint)ptr != (nint)last);
+		}
+	}
+
+	internal static unsafe agy** CopyPointersBackward(agy** first, agy** last, agy** destEnd)
+	{
+		int count = (int)((nint)last - (nint)first >> 2);
+		int size = count * 4;
+		agy** ptr = (agy**)((nint)destEnd - size);
+		if (count > 0)
+		{
+			b((void*)ptr, (uint)size, (void*)first, (uint)size);
+		}
+		return ptr;
+	}
+
+	internal static unsafe d3p* ConstructAllocator(d3p* target, fkt* source)
+	{
+		return target;
+	}
+
+	internal static unsafe agy** UnwrapPointer(agy*** wrapper)
+	{
+		return (agy**)*(int*)wrapper;
+	}
+
+	internal static unsafe edj* ConstructTag(edj* tag, agy*** first, agy*** last)
+	{
+		return tag;
+	}
+
+	internal static unsafe abd GetPointerCategory(agy*** first, agy*** last)
+	{
+		abd result = default(abd);
+		return result;
+	}
+
+	internal static unsafe agy** CopyPointers(agy** first, agy** last, agy** dest, edj tag, abd category, ev marker)
+	{
+		int count = (int)((nint)last - (nint)first >> 2);
+		int size = count * 4;
+		nint result = size + (nint)dest;
+		if (count > 0)
+		{
+			b((void*)dest, (uint)size, (void*)first, (uint)size);
+		}
+		return (agy**)result;
+	}
+
+	internal static unsafe void DestroyPointers(agy** first, agy** last, fkt* allocator, abd category)
+	{
+	}
+
+	internal static unsafe void FillPointersUninitialized(agy** dest, uint count, agy** value, fkt* allocator, abd category, ev marker)
+	{
+		uint remaining = count;
+		agy** ptr = dest;
+		if (0u < count)
+		{
+			do
+			{
+				*(int*)ptr = *(int*)value;
+				remaining--;
+				ptr = (agy**)((ulong)(nint)ptr + 4uL);
+			}
+			while (remaining > 0u);
+		}
+	}
+
+	internal static unsafe agy** CopyPointersUninitialized(agy** first, agy** last, agy** dest, fkt* allocator)
+	{
+		uint count = (uint)(int)((nint)last - (nint)first >> 2);
+		int size = (int)count * 4;
+		nint result = size + (nint)dest;
+		if (count > 0u)
+		{
+			b((void*)dest, (uint)size, (void*)first, (uint)size);
+		}
+		return (agy**)result;
+	}
+
+	internal static unsafe void FillPointersUnchecked(agy** first, agy** last, agy** value)
+	{
+		if ((nint)first != (nint)last)
+		{
+			do
+			{
+				*(int*)first = *(int*)value;
+				first = (agy**)((ulong)(nint)first + 4uL);
+			}
+			while ((nint)first != (nint)last);
+		}
+	}
+
+	internal static unsafe cjl GetScalarCategory(agy*** wrapper)
+	{
+		cjl result = default(cjl);
+		return result;
+	}
+
+	internal static unsafe agy** CopyPointersBackward(agy** first, agy** last, agy** destEnd, edj tag, cjl category, ev marker)
+	{
+		int count = (int)((nint)last - (nint)first >> 2);
+		int size = count * 4;
+		agy** ptr = (agy**)((nint)destEnd - size);
+		if (count > 0)
+		{
+			b((void*)ptr, (uint)size, (void*)first, (uint)size);
+		}
+		return ptr;
+	}
+
+	internal static unsafe agy** UnwrapPointer(agy*** wrapper, ebd marker)
+	{
+		return (agy**)*(int*)wrapper;
+	}
+
+	internal static unsafe void FillPointersCount(agy** dest, uint count, agy** value)
+	{
+		uint remaining = count;
+		agy** ptr = dest;
+		if (0u < count)
+		{
+			do
+			{
+				*(int*)ptr = *(int*)value;
+				remaining--;
+				ptr = (agy**)((ulong)(nint)ptr + 4uL);
+			}
+			while (remaining > 0u);
+		}
+	}
+
+	internal static unsafe agy** CopyPointersUninitialized(agy** first, agy** last, agy** dest, fkt* allocator, cjl category, ev marker)
+	{
+		uint count = (uint)(int)((nint)last - (nint)first >> 2);
+		int size = (int)count * 4;
+		nint result = size + (nint)dest;
+		if (count > 0u)
+		{
+			b((void*)dest, (uint)size, (void*)first, (uint)size);
+		}
+		return (agy**)result;
+	}
+
+	internal static unsafe agy** CopyPointersBackward(agy** first, agy** last, agy** destEnd, edj tag, abd category, ev marker)
+	{
+		int count = (int)((nint)last - (nint)first >> 2);
+		int size = count * 4;
+		agy** ptr = (agy**)((nint)destEnd - size);
+		if (count > 0)
+		{
+			b((void*)ptr, (uint)size, (void*)first, (uint)size);
+		}
+		return ptr;
+	}
+
+	internal static unsafe edj* ConstructTag(edj* tag, agy*** wrapper)
+	{
+		return tag;
+	}
+
+	internal static unsafe void FillPointersCount(agy** dest, uint count, agy** value, edj tag, ev marker)
+	{
+		uint remaining = count;
+		agy** ptr = dest;
+		if (0u < count)
+		{
+			do
+			{
+				*(int*)ptr = *(int*)value;
+				remaining--;
+				ptr = (agy**)((ulong)(nint)ptr + 4uL);
+			}
+			while (remaining > 0u);
+		}
+	}
+
+	internal static unsafe agy** MovePointersUninitialized(agy** first, agy** last, agy** dest, fkt* allocator)
+	{
+		uint count = (uint)(int)((nint)last - (nint)first >> 2);
+		int size = (int)count * 4;
+		nint result = size + (nint)dest;
+		if (count > 0u)
+		{
+			b((void*)dest, (uint)size, (void*)first, (uint)size);
+		}
+		return (agy**)result;
+	}
+
+	internal static unsafe void FillPointersCount(agy** dest, uint count, agy** value, ev marker)
+	{
+		if (0u < count)
+		{
+			do
+			{
+				*(int*)dest = *(int*)value;
+				count--;
+				dest = (agy**)((ulong)(nint)dest + 4uL);
+			}
+			while (count > 0u);
+		}
+	}
+
+	internal static unsafe agy** CopyPointersUninitialized(agy** first, agy** last, agy** dest, fkt* allocator, abd category, ev marker)
+	{
+		uint count = (uint)(int)((nint)last - (nint)first >> 2);
+		int size = (int)count * 4;
+		nint result = size + (nint)dest;
+		if (count > 0u)
+		{
+			b((void*)dest, (uint)size, (void*)first, (uint)size);
+		}
+		return (agy**)result;
+	}
+
+	internal static unsafe uint ForwardTextRequest(char* first, char* second, uint size, char* buffer)
+	{
+		return a(first, second, size, buffer);
+	}
+
+	internal static uint GetDefaultCount()
+	{
+		return 3u;
+	}
+
+	internal static unsafe void SetInterval(bwz* timer, uint interval)
+	{
+		*(int*)((ulong)(nint)timer + 4uL) = (int)interval;
+	}
+
+	internal static unsafe uint GetInterval(bwz* timer)
+	{
+		return (uint)(*(int*)((ulong)(nint)timer + 4uL));
+	}
+
+	internal static unsafe int StopTimer(bwz* timer)
+	{
+		uint timerId = (uint)(*(int*)((ulong)(nint)timer + 20uL));
+		if (timerId == 0u)
+		{
+			return 0;
+		}
+		b(timerId);
+		*(int*)((ulong)(nint)timer + 20uL) = 0;
+		return 1;
+	}
+
+	internal static unsafe int IsTimerActive(bwz* timer)
+	{
+		int result;
+		if (*(int*)((ulong)(nint)timer + 20uL) != 0)
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	internal static unsafe byte* GetData(aft* buffer)
+	{
+		return (byte*)*(int*)((ulong)(nint)buffer + 4uL);
+	}
+
+	internal static unsafe int GetState(a24* adapter)
+	{
+		return *(int*)((ulong)(nint)adapter + 4uL);
+	}
+
+	internal static unsafe void SetState(a24* adapter, int state)
+	{
+		*(int*)((ulong)(nint)adapter + 4uL) = state;
+	}
+
+	internal static unsafe a24.a* GetDetails(a24* adapter)
+	{
+		return (a24.a*)((ulong)(nint)adapter + 8uL);
+	}
+
+	internal static unsafe cp4* RegisterClassInfo(cp4* target, dxa* classInfo)
+	{
+		a(classInfo);
+		return target;
+	}
+
+	internal static unsafe int GetLength(aft* buffer)
+	{
+		return *(int*)((ulong)(nint)buffer + 8uL);
+	}
+
+	internal static unsafe void Clear(aft* buffer)
+	{
+		a(buffer, 0, -1);
+	}
+
+	internal static unsafe int GetMode(e0a* view)
+	{
+		return *(int*)((ulong)(nint)view + 72uL);
+	}
+
+	internal static unsafe void SetMode(e0a* view, int mode)
+	{
+		*(int*)((ulong)(nint)view + 72uL) = mode;
+	}
+
+	internal static unsafe uint GetSignalColor(cas* item)
+	{
+		return SignalToColor(*(int*)((ulong)(nint)item + 44uL));
+	}
+
+	internal static unsafe beg* GetFrame(ciy* view)
+	{
+		return (beg*)*(int*)((ulong)(nint)view + 92uL);
+	}
+
+	internal static unsafe dwi* GetSecondaryData(ciy* view)
+	{
+		return (dwi*)*(int*)((ulong)(nint)view + 88uL);
+	}
+
+	internal static unsafe int QueryStatus(a24* adapter)
+	{
+		return 0;
+	}
+
+	internal static unsafe int SendBuffer(a24* adapter, aft* buffer)
+	{
+		return 0;
+	}
+
+	internal static unsafe int SelectChannel(a24* adapter, uint channel)
+	{
+		return 0;
+	}
+
+	internal static unsafe int SetChannelSpec(a24* adapter, ushort channelSpec, int flags, uint* result)
+	{
+		return 0;
+	}
+
+	internal static unsafe void Close(a24* adapter)
+	{
+	}
+
+	internal static unsafe void Release(a24* adapter)
+	{
+	}
+
+	internal static unsafe a24* GetAdapter(daz* view)
+	{
+		return (a24*)*(int*)((ulong)(nint)view + 128uL);
+	}
+
+	internal static unsafe e9* GetSettings(daz* view)
+	{
+		return (e9*)*(int*)((ulong)(nint)view + 136uL);
+	}
+
+	internal static unsafe int GetStatusValue(daz* view)
+	{
+		return *(int*)((ulong)(nint)view + 160uL);
+	}
+
+	internal static unsafe int Open(a24* adapter)
+	{
+		*(int*)((ulong)(nint)adapter + 4uL) = 1;
+		return 1;
+	}
+
+	internal static unsafe void Refresh(a24* adapter)
+	{
+	}
+
+	internal static unsafe int IsAvailable(a24* adapter)
+	{
+		return 1;
+	}
+
+	internal static unsafe e4q* CreateSignalView()
+	{
+		daz* memory = (daz*)e(216u);
+		daz* view;
+		try
+		{
+			if (memory != null)
+			{
+				view = t(memory);
+			}
+			else
+			{
+				view = null;
+			}
+		}
+		catch
+		{
+			a((delegate*<void*, void>)(&ap), (void*)memory);
+			throw;
+		}
+		return (e4q*)view;
+	}
+
+	internal static unsafe dxa* GetSignalViewBaseClass()
+	{
+		return z2();
+	}
+
+	internal static unsafe void InitializeSignalViewClass()
+	{
+		a(ad9());
+	}
+
+	internal static unsafe d4w* ReadObject(d4w* archive, daz** target)
+	{
+		*(int*)target = (int)b(archive, ad9());
+		return archive;
+	}
+
+	internal static unsafe fd0* GetMessageMap(daz* view)
+	{
+		return ad7();
+	}
+
+	internal static unsafe int InitializeView(daz* view)
+	{
+		int result;
+		if (InitializeView((ciy*)view) != 0)
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	internal static unsafe ushort BuildChannelSpec(daz* view, int channel, int wideBand, int lowerSideband)
+	{
+		if (channel > 224)
+		{
+			return 0;
+		}
+		int band;
+		if (channel > 14)
+		{
+			band = 4096;
+		}
+		else
+		{
+			band = 8192;
+		}
+		int bandBits = band;
+		uint bandwidth = 2048u;
+		uint sideband = 768u;
+		if (wideBand != 0)
+		{
+			bandwidth = 3072u;
+			if (lowerSideband != 0)
+			{
+				sideband = 256u;
+				if (channel > 220)
+				{
+					return 0;
+				}
+				channel += 2;
+			}
+			else
+			{
+				sideband = 512u;
+				if (channel > 4)
+				{
+					channel -= 2;
+				}
+				else
+				{
+					return 0;
+				}
+			}
+		}
+		return (ushort)((int)(sideband | bandwidth) | bandBits | channel);
+	}
+
+	internal static int GetSidebandCode(dr9 sideband)
+	{
+		int result;
+		if ((sideband & (dr9)2) != 0)
+		{
+			result = ((int)sideband & 1) << 1 | 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	internal static uint GetBandCode(qw band)
+	{
+		uint result = 0u;
+		if ((band & (qw)1) != 0)
+		{
+			result = ((uint)(int)band & 2u | 4u) >> 1;
+		}
+		else if ((band & (qw)2) != 0)
+		{
+			result = 1u;
+		}
+		return result;
+	}
+
+	internal static int AverageSignal(uint samples, dr9 sideband)
+	{
+		int first = (sbyte)samples;
+		int second = (sbyte)(samples >> 8);
+		if (second == 0)
+		{
+			return first;
+		}
+		if (first == 0)
+		{
+			return second;
+		}
+		return (second + first) / 2;
+	}
+
+	internal static uint SignalToColor(int signal)
+	{
+		int high;
+		int middle;
+		int low;
+		uint color;
+		byte level;
+		if (signal > 96)
+		{
+			high = (int)((float)(signal - 96) * 128.0 * 0.03125);
+			if (high > 128)
+			{
+				high = 128;
+			}
+			high = 128 - high;
+			byte shade = (byte)high;
+			color = (((uint)shade << 8) | shade) << 8 | 0xFFu;
+		}
+		else if (signal < -96)
+		{
+			low = (int)((float)(signal + 128) * 128.0 * 0.03125);
+			if (low > 128)
+			{
+				low = 128;
+			}
+			level = (byte)low;
+			color = (uint)level << 16 | level | 0xFF00u;
+		}
+		else
+		{
+			middle = (int)((float)(signal + 96) * 128.0 / 192.0);
+			if (middle > 128)
+			{
+				middle = 128;
+			}
+			color = 0xFFu | (uint)((byte)(128 - middle) << 16) | 0xFF00u;
+		}
+		return color;
+	}
+
+	internal static unsafe int GetSignalInfo(daz* view, int* noise, int* quality, int* first, int* second)
+	{
+		*noise = 0;
+		if (*(int*)((ulong)(nint)view + 128uL) != 0)
+		{
+			*quality = (int)((uint)(*(int*)((ulong)(nint)view + 148uL)) >> 2);
+		}
+		else
+		{
+			*quality = 15;
+		}
+		*first = *(int*)((ulong)(nint)view + 208uL);
+		*second = *(int*)((ulong)(nint)view + 212uL);
+		int result;
+		if (*(int*)((ulong)(nint)view + 128uL) == 0)
+		{
+			result = 0;
+		}
+		else
+		{
+			result = 1;
+		}
+		return result;
+	}
+
+	internal static unsafe void LoadSignalSettings(daz* view, cfj* settings)
+	{
+		*(int*)((ulong)(nint)view + 104uL) = 1;
+		*(int*)((ulong)(nint)view + 108uL) = -100;
+		*(int*)((ulong)(nint)view + 112uL) = -70;
+		daz* step = (daz*)((nint)view + 116);
+		*(int*)step = 20;
+		daz* option = (daz*)((nint)view + 120);
+		*(int*)option = 1;
+		if (settings != null)
+		{
+			*(int*)((ulong)(nint)view + 104uL) = o(settings);
+			a(settings, (int*)((ulong)(nint)view + 108uL), (int*)((ulong)(nint)view + 112uL), (int*)step);
+			a(settings, (int*)option);
+		}
+		*(int*)((ulong)(nint)view + 124uL) = *(int*)((ulong)(nint)view + 112uL);
+	}
+
+	internal static unsafe int NextSignalLevel(daz* view)
+	{
+		*(int*)((ulong)(nint)view + 124uL) = *(int*)((ulong)(nint)view + 124uL) + *(int*)((ulong)(nint)view + 116uL);
+		if (*(int*)((ulong)(nint)view + 124uL) > *(int*)((ulong)(nint)view + 112uL))
+		{
+			*(int*)((ulong)(nint)view + 124uL) = *(int*)((ulong)(nint)view + 108uL);
+		}
+		return *(int*)((ulong)(nint)view + 124uL);
+	}
+
+	internal static unsafe ccy* GetOwner(e2t* item)
+	{
+		return (ccy*)*(int*)((ulong)(nint)item + 16uL);
+	}
+
+	internal static unsafe qw GetBand(lq* page)
+	{
+		return (qw)(*(int*)((ulong)(nint)page + 204uL));
+	}
+
+	internal static unsafe dr9 GetSideband(lq* page)
+	{
+		return (dr9)(*(int*)((ulong)(nint)page + 208uL));
+	}
+
+	internal static unsafe uint GetByteLimit(lq* page)
+	{
+		return (uint)(*(int*)((ulong)(nint)page + 212uL));
+	}
+
+	internal static unsafe e4q* CreateOptionsPage()
+	{
+		bst* memory = (bst*)e(240u);
+		bst* page;
+		try
+		{
+			if (memory != null)
+			{
+				page = i(memory);
+			}
+			else
+			{
+				page = null;
+			}
+		}
+		catch
+		{
+			a((delegate*<void*, void>)(&ap), (void*)memory);
+			throw;
+		}
+		return (e4q*)page;
+	}
+
+	internal static unsafe dxa* GetOptionsPageBaseClass()
+	{
+		return w();
+	}
+
+	internal static unsafe fd0* GetMessageMap(bst* page)
+	{
+		return ac5();
+	}
+
+	internal static unsafe void DestroyPage(aai* page)
+	{
+		b((ccy*)page);
+	}
+
+	internal static unsafe int PreTranslateMessage(bst* page, s9* message)
+	{
+		if (hbr != null)
+		{
+			a(hbr, message);
+		}
+		return a((aai*)page, message);
+	}
+
+	internal static unsafe int TranslateAccelerators(bst* page, s9* message)
+	{
+		int result = -1;
+		if (icd((ccy*)page, message) != -1)
+		{
+			result = ~result;
+		}
+		return result;
+	}
+
+	internal static unsafe void ClosePage(bst* page)
+	{
+		int handle;
+		if (page == null)
+		{
+			handle = 0;
+		}
+		else
+		{
+			handle = *(int*)((ulong)(nint)page + 32uL);
+		}
+		h(handle);
+		a((aai*)page);
+	}
+
+	internal static unsafe int HandleCommand(bst* page, s9* message, end* info)
+	{
+		int result;
+		if ((nint)a((ccy*)page, info, 59648u) != 0)
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	internal static unsafe void SendCloseMessage(bst* page)
+	{
+		a(*(int*)((ulong)(nint)page + 32uL), 16u, 0u, (char*)null);
+	}
+
+	internal static unsafe int AcceptCommand(bst* page, uint command, int value)
+	{
+		return 1;
+	}
+
+	internal static unsafe int GetCount(e74* comboBox)
+	{
+		return a(*(int*)((ulong)(nint)comboBox + 32uL), 326u, 0u, (char*)null);
+	}
+
+	internal static unsafe int GetCurSel(e74* comboBox)
+	{
+		return a(*(int*)((ulong)(nint)comboBox + 32uL), 327u, 0u, (char*)null);
+	}
+
+	internal static unsafe int SetCurSel(e74* comboBox, int index)
+	{
+		return a(*(int*)((ulong)(nint)comboBox + 32uL), 334u, (uint)index, (char*)null);
+	}
+
+	internal static unsafe int AddString(e74* comboBox, char* text)
+	{
+		return a(*(int*)((ulong)(nint)comboBox + 32uL), 323u, 0u, text);
+	}
+
+	internal static unsafe void ResetContent(e74* comboBox)
+	{
+		a(*(int*)((ulong)(nint)comboBox + 32uL), 331u, 0u, (char*)null);
+	}
+
+	internal static unsafe void SetBand(lq* page, qw band)
+	{
+		*(int*)((ulong)(nint)page + 204uL) = (int)band;
+	}
+
+	internal static unsafe void SetSideband(lq* page, dr9 sideband)
+	{
+		*(int*)((ulong)(nint)page + 208uL) = (int)sideband;
+	}
+
+	internal static unsafe void SetByteLimit(lq* page, uint limit)
+	{
+		*(int*)((ulong)(nint)page + 212uL) = (int)limit;
+	}
+
+	internal static unsafe dxa* GetBandPageBaseClass()
+	{
+		return x();
+	}
+
+	internal static unsafe void ExchangeData(lq* page, a99* exchange)
+	{
+		a(exchange, 4325, (u1*)((ulong)(nint)page + 116uL));
+		lq* limit = (lq*)((nint)page + 216);
+		a(exchange, 4326, (int*)limit);
+		a(exchange, *(int*)limit, 1, 65535);
+	}
+
+	internal static unsafe fd0* GetMessageMap(lq* page)
+	{
+		return ab3();
+	}
+
+	internal static unsafe int SidebandToOffset(lq* page, dr9 sideband)
+	{
+		if (sideband == (dr9)3)
+		{
+			return 2;
+		}
+		if ((sideband & (dr9)1) != 0)
+		{
+			return 0;
+		}
+		int offset = 1;
+		if ((sideband & (dr9)2) == 0)
+		{
+			offset = -offset;
+		}
+		return offset;
+	}
+
+	internal static unsafe dr9 IndexToSideband(lq* page, int index)
+	{
+		int count = a(*(int*)((ulong)(nint)page + 148uL), 326u, 0u, (char*)null);
+		if (count <= 0)
+		{
+			return (dr9)0;
+		}
+		if (index >= count - 1)
+		{
+			return (dr9)3;
+		}
+		if (index == 0)
+		{
+			return (dr9)1;
+		}
+		int result;
+		if (index != 1)
+		{
+			result = 0;
+		}
+		else
+		{
+			result = 2;
+		}
+		return (dr9)result;
+	}
+
+	internal static unsafe void ApplyBandSettings(lq* page)
+	{
+		if (hop((u1*)page, 1) != 0)
+		{
+			if (*(int*)((ulong)(nint)page + 200uL) != 0)
+			{
+				int bandValue;
+				if (a((u1*)page, 4323, 4324) != 4323)
+				{
+					bandValue = 2;
+				}
+				else
+				{
+					bandValue = 1;
+				}
+				qw band = (qw)bandValue;
+				*(int*)((ulong)(nint)page + 204uL) = (int)band;
+				int selection = a(*(int*)((ulong)(nint)page + 148uL), 327u, 0u, (char*)null);
+				*(int*)((ulong)(nint)page + 208uL) = (int)IndexToSideband(page, selection);
+				*(int*)((ulong)(nint)page + 212uL) = *(int*)((ulong)(nint)page + 216uL) * 1048576;
+			}
+			a((tn*)page);
+		}
+	}
+
+	internal static unsafe e0a* GetView(ahh* frame)
+	{
+		return (e0a*)*(int*)((ulong)(nint)frame + 84uL);
+	}
+
+	internal static unsafe int GetAccessibleChild(em8* control, aym child, azl** result)
+	{
+		return a((u1*)control, child, result);
+	}
+
+	internal static unsafe int GetAccessibleChildCount(em8* control, int* count)
+	{
+		*count = b((u1*)control);
+		return 0;
+	}
+
+	internal static unsafe int GetAccessibleName(em8* control, aym child, char** name)
+	{
+		return a((u1*)control, child, name);
+	}
+
+	internal static unsafe int GetAccessibleLocation(em8* control, int* left, int* top, int* width, int* height, aym child)
+	{
+		return a((u1*)control, child, left, top, width, height);
+	}
+
+	internal static unsafe int HitTestAccessible(em8* control, int x, int y, aym* child)
+	{
+		return a((u1*)control, x, y, child);
+	}
+
+	internal static unsafe e4q* CreateDialogPage()
+	{
+		df4* memory = (df4*)e(608u);
+		df4* page;
+		try
+		{
+			if (memory != null)
+			{
+				page = c(memory);
+			}
+			else
+			{
+				page = null;
+			}
+		}
+		catch
+		{
+			a((delegate*<void*, void>)(&ap), (void*)memory);
+			throw;
+		}
+		return (e4q*)page;
+	}
+
+	internal static unsafe dxa* GetDialogPageBaseClass()
+	{
+		return zy();
+	}
+
+	internal static unsafe fd0* GetMessageMap(df4* page)
+	{
+		return aa1();
+	}
+
+	internal static unsafe dwi* GetPrimaryData(ciy* view)
+	{
+		return (dwi*)*(int*)((ulong)(nint)view + 84uL);
+	}
+
+	internal static unsafe e4q* CreateChildView()
+	{
+		ciy* memory = (ciy*)e(104u);
+		ciy* view;
+		try
+		{
+			if (memory != null)
+			{
+				view = f(memory);
+			}
+			else
+			{
+				view = null;
+			}
+		}
+		catch
+		{
+			a((delegate*<void*, void>)(&ap), (void*)memory);
+			throw;
+		}
+		return (e4q*)view;
+	}
+
+	internal static unsafe dxa* GetChildViewBaseClass()
+	{
+		return v();
+	}
+
+	internal static unsafe void InitializeChildViewClass()
+	{
+		a(z2());
+	}
+
+	internal static unsafe d4w* ReadObject(d4w* archive, ciy** target)
+	{
+		*(int*)target = (int)b(archive, z2());
+		return archive;
+	}
+
+	internal static unsafe fd0* GetMessageMap(ciy* view)
+	{
+		return z0();
+	}
+
+	internal static unsafe int InitializeView(ciy* view)
+	{
+		int result;
+		if (b((e0a*)view) != 0)
+		{
+			result = 1;
+		}
+		else
+		{
+			result = 0;
+		}
+		return result;
+	}
+
+	internal static unsafe void Serialize(ciy* view, d4w* archive)
+	{
+	}
+
+	internal static unsafe void CacheFrame(ciy* view)
+	{
+		*(int*)((ulong)(nint)view + 92uL) = (int)huf(view);
+	}
+
+	internal static unsafe dxa* GetContainerViewBaseClass()
+	{
+		return u();
+	}
+
+	internal static unsafe fd0* GetMessageMap(asa* view)
+	{
+		return zx();
+	}
+
+	internal static unsafe void OnActivateView(asa* view, ahh* frame, int active, e4q* other)
+	{
+		a(*(int*)((ulong)(nint)view + 32uL), 0, 1);
+	}
+
+	internal static unsafe void OnResize(asa* view, uint type, int width, int height)
+	{
+		a((b2b*)view, type, width, height);
+		u1* child;
+		asa* childAddress = (asa*)((nint)view + 156);
+		child = (u1*)childAddress;
+		if (child != null && *(int*)((ulong)(nint)child + 32uL) != 0)
+		{
+			a((u1*)childAddress, 0, 0, 0, width, height, 534u);
+		}
+	}
+
+	internal static unsafe dwi* GetContainerData(asa* view)
+	{
+		ciy* child = (ciy*)*(int*)((ulong)(nint)view + 84uL);
+		if (child != null)
+		{
+			return (dwi*)*(int*)((ulong)(nint)child + 84uL);
+		}
+		return null;
+	}
+
+	internal static unsafe u1* SetParentWindow(u1* window, u1* parent)
+	{
+		beg* parentHandle;
+		if (parent == null)
+		{
+			parentHandle = null;
+		}
+		else
+		{
+			parentHandle = (beg*)*(int*)((ulong)(nint)parent + 32uL);
+		}
+		return d(a(*(int*)((ulong)(nint)window + 32uL), parentHandle));
+	}
+
+	internal static unsafe void RegisterTemplate(e2t* item, int resourceId, int menuId, int flags, dxa* documentClass, dxa* frameClass, dxa* viewClass)
+	{
+		if (hfj == 0)
+		{
+			*(int*)((ulong)(nint)item + 20uL) = resourceId;
+			*(int*)((ulong)(nint)item + 24uL) = flags;
+			aoe* manager = (aoe*)*(int*)((ulong)(nint)an() + 4uL);
+			e27* template;
+			e27* memory = (e27*)e(144u);
+			try
+			{
+				if (memory != null)
+				{
+					template = a(memory, (uint)menuId, documentClass, frameClass, viewClass);
+				}
+				else
+				{
+					template = null;
+				}
+			}
+			catch
+			{
+				a((delegate*<void*, void>)(&ap), (void*)memory);
+				throw;
+			}
+			hfq = template;
+			a(manager, (am9*)template);
+			hfj = 1;
+		}
+	}
+
+	internal static unsafe void SetItemData(e2t* item, fou* first, fou* second, bar tag)
+	{
+		hqy((fou*)((nint)item + 4), first);
+		hqy((fou*)((nint)item + 8), second);
+		nint handleValue = (nint)(*(int*)((nint)item + 12));
+		GCHandle handle = (GCHandle)(IntPtr)handleValue;
+		handle.Target = tag;
+	}
+
+	internal static unsafe int GetItemData(beg* window, fou* first, fou* second, ref bar tag)
+	{
+		e2t* item = b(window, -21);
+		if (item != null)
+		{
+			hqy(first, (fou*)((nint)item + 4));
+			hqy(second, (fou*)((nint)item + 8));
+			nint handleValue = (nint)(*(int*)((nint)item + 12));
+			GCHandle handle = (GCHandle)(IntPtr)handleValue;
+			tag = (bar)handle.Target;
+			return 1;
+		}
+		return 0;
+	}
+
+	internal static unsafe int IgnoreCallback(void* context)
+	{
+		return 0;
+	}
+
+	internal static unsafe beg* GetRelatedWindow(beg* window, uint relation)
+	{
+		return a(window, relation);
+	}
+
+	internal static unsafe dm1* GetWindowMenu(u1* window)
+	{
+		return a(a(*(int*)((ulong)(nint)window + 32uL)));
+	}
+
+	internal static unsafe int SetWindowMenu(u1* window, dm1* menu)
+	{
+		return a(*(int*)((ulong)(nint)window + 32uL), *(int*)((ulong)(nint)menu + 4uL));
+	}
+
+	internal static unsafe u1* GetWindowByCommand(u1* window, uint command)
+	{
+		return d(a(*(int*)((ulong)(nint)window + 32uL), command));
+	}
+
+	internal static unsafe u1* GetDialogItem(u1* window, uint id)
+	{
+		return d(a(*(int*)((ulong)(nint)window + 32uL), id));
+	}
+
+	internal static unsafe int DeleteString(e74* comboBox, uint index)
+	{
+		return a(*(int*)((ulong)(nint)comboBox + 32uL), 324u, index, (char*)null);
+	}
+
+	internal static unsafe int InsertString(e74* comboBox, int index, char* text)
+	{
+		return a(*(int*)((ulong)(nint)comboBox + 32uL), 330u, (uint)index, text);
+	}
+
+	internal static unsafe int GetTextMargin(dut* button, te* margin)
+	{
+		return a(*(int*)((ulong)(nint)button + 32uL), 5637u, 0u, margin);
+	}
+
+	internal static unsafe void ApplyToWindow(beg* handle, int value)
+	{
+		u1* window = d(handle);
+		if (window != null && *(int*)((ulong)(nint)window + 32uL) != 0)
+		{
+			a(window, value);
+		}
+	}
+
+	internal static unsafe void SetCheckOnAllBoxes(u1* parent, uint state)
+	{
+		u1* window = d(a(*(int*)((ulong)(nint)parent + 32uL), 5u));
+		if (window != null)
+		{
+			do
+			{
+				int handle;
+				if (window == null)
+				{
+					handle = 0;
+				}
+				else
+				{
+					handle = *(int*)((ulong)(nint)window + 32uL);
+				}
+				uint buttonType = (uint)(b(handle, -16) & 15);
+				if (buttonType == 5u || buttonType == 6u || buttonType == 3u || buttonType == 2u)
+				{
+					int controlId = hpk(window);
+					hmt((dut*)hoo(parent, controlId), state);
+				}
+				window = d(a(*(int*)((ulong)(nint)window + 32uL), 2u));
+			}
+			while (window != null);
+		}
+	}
+}

@@ -1,0 +1,791 @@
+using System;
+
+internal partial class Module1 {
+    internal static unsafe void a(d9* self) {
+        int index, changed;
+        int last = *(int*)((nint)self + 8) - 1;
+        do {
+            changed = 0;
+            index = 0;
+            if (0 >= last) {
+                break;
+            }
+            do {
+                changed = changed | a(self, index);
+                index = index + 1;
+                last = *(int*)((nint)self + 8) - 1;
+            } while (index < last);
+        } while (changed != 0);
+    }
+
+    internal static unsafe void b(ah8* self, int index, fou* value) {
+        if (index >= 0 && index < *(int*)((nint)self + 8)) {
+            hqy((fou*)(index * 4 + *(int*)((nint)self + 4)), value);
+            return;
+        }
+        ad();
+    }
+
+    internal static unsafe fou* hpr(ah8* self, int index) {
+        if (index >= 0 && index < *(int*)((nint)self + 8)) {
+            return (fou*)(index * 4 + *(int*)((nint)self + 4));
+        }
+        ad();
+        return null;
+    }
+
+    internal static unsafe int a(ah8* self) {
+        return *(int*)((nint)self + 8) - 1;
+    }
+
+    internal static unsafe void a(eso* self) {
+        hra((d70*)self);
+    }
+
+    internal static unsafe void a(fsl* self) {
+        hra((d70*)self);
+    }
+
+    internal static unsafe any* b(any* self, any* other) {
+        if ((nint)self == (nint)other) {
+            return self;
+        }
+        a(self, other);
+        return self;
+    }
+
+    internal static unsafe void a(any* self, any* other) {
+        *(int*)((nint)self + 4) = *(int*)((nint)other + 4);
+        *(int*)((nint)self + 8) = *(int*)((nint)other + 8);
+        *(int*)((nint)self + 12) = *(int*)((nint)other + 12);
+        *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
+        hqy((fou*)((nint)self + 20), (fou*)((nint)other + 20));
+        hqy((fou*)((nint)self + 24), (fou*)((nint)other + 24));
+        hqy((fou*)((nint)self + 28), (fou*)((nint)other + 28));
+        hqy((fou*)((nint)self + 32), (fou*)((nint)other + 32));
+        hqy((fou*)((nint)self + 36), (fou*)((nint)other + 36));
+        hqy((fou*)((nint)self + 40), (fou*)((nint)other + 40));
+        *(int*)((nint)self + 44) = *(int*)((nint)other + 44);
+        hqy((fou*)((nint)self + 48), (fou*)((nint)other + 48));
+        hqy((fou*)((nint)self + 52), (fou*)((nint)other + 52));
+        *(int*)((nint)self + 56) = *(int*)((nint)other + 56);
+        *(int*)((nint)self + 60) = *(int*)((nint)other + 60);
+    }
+
+    internal static unsafe int hxn(any* self, any* other) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && *(int*)((nint)self + 8) == *(int*)((nint)other + 8) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12) && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && b((fou*)((nint)self + 20), (fou*)((nint)other + 20)) && b((fou*)((nint)self + 24), (fou*)((nint)other + 24)) && b((fou*)((nint)self + 28), (fou*)((nint)other + 28)) && b((fou*)((nint)self + 32), (fou*)((nint)other + 32)) && b((fou*)((nint)self + 36), (fou*)((nint)other + 36)) && b((fou*)((nint)self + 40), (fou*)((nint)other + 40)) && *(int*)((nint)self + 44) == *(int*)((nint)other + 44) && b((fou*)((nint)self + 48), (fou*)((nint)other + 48)) && *(int*)((nint)self + 60) == *(int*)((nint)other + 60) && b((fou*)((nint)self + 52), (fou*)((nint)other + 52)) && *(int*)((nint)self + 56) == *(int*)((nint)other + 56)) {
+            return 1;
+        }
+        return 0;
+    }
+
+    internal static unsafe int hxo(any* self, any* other) {
+        return hxn(self, other) == 0 ? 1 : 0;
+    }
+
+    internal static unsafe int hxp(any* self, any* other) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && *(int*)((nint)self + 8) == *(int*)((nint)other + 8) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12) && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && b((fou*)((nint)self + 28), (fou*)((nint)other + 28)) && b((fou*)((nint)self + 32), (fou*)((nint)other + 32)) && b((fou*)((nint)self + 36), (fou*)((nint)other + 36)) && b((fou*)((nint)self + 40), (fou*)((nint)other + 40)) && *(int*)((nint)self + 44) == *(int*)((nint)other + 44) && b((fou*)((nint)self + 48), (fou*)((nint)other + 48))) {
+            return 1;
+        }
+        return 0;
+    }
+
+    internal static unsafe eso* a(bhk* self) {
+        return (eso*)((nint)self + 4);
+    }
+
+    internal static unsafe int a(bhk* self, any* item) {
+        bf8* node;
+        int found = 0;
+        b(self);
+        node = (bf8*)*(int*)((nint)self + 8);
+        if (node != null) {
+            do {
+                d70.a* entry = (d70.a*)node;
+                if ((nint)node == 0) {
+                    ad();
+                }
+                node = (bf8*)*(int*)node;
+                if (hxp((any*)*(int*)((nint)entry + 8), item) != 0) {
+                    found = 1;
+                    break;
+                }
+            } while ((nint)node != 0);
+        }
+        return found;
+    }
+
+    internal static unsafe bf8* a(eso* self, any* item) {
+        return a((d70*)self, (void*)item);
+    }
+
+    internal static unsafe any* hqb(fsl* self, bf8** position) {
+        d70.a* node = (d70.a*)*(int*)position;
+        if ((nint)node == 0) {
+            ad();
+        }
+        *(int*)position = *(int*)node;
+        return (any*)*(int*)((nint)node + 8);
+    }
+
+    internal static unsafe any** a(fsl* self, bf8* position) {
+        if ((nint)position == 0) {
+            ad();
+        }
+        return (any**)((nint)position + 8);
+    }
+
+    internal static unsafe bf8* a(fsl* self, bf8* position, any* item) {
+        return a((d70*)self, position, (void*)item);
+    }
+
+    internal static unsafe void** b(d70* self, bf8* position) {
+        if ((nint)position == 0) {
+            ad();
+        }
+        return (void**)((nint)position + 8);
+    }
+
+    internal static unsafe int c(al7* self) {
+        return !c((bur*)self) ? 1 : 0;
+    }
+
+    internal static unsafe int a(al7* self, fou* text) {
+        if (!c((bur*)self) && hns((fou*)self, d((bur*)text)) == 0) {
+            return 1;
+        }
+        return 0;
+    }
+
+    internal static unsafe void hxs(al7* self) {
+        ibq((bur*)self);
+    }
+
+    internal static unsafe fbl* b(al7* self) {
+        return (fbl*)((nint)self + 4);
+    }
+
+    internal static unsafe fou* a(al7* self) {
+        return (fou*)self;
+    }
+
+    internal static unsafe int a(rn* self, rn.a* flags, uint mask) {
+        int result;
+        if ((*(byte*)flags & mask) == 0u) {
+            result = 0;
+        } else {
+            result = 1;
+        }
+        return result;
+    }
+
+    internal static unsafe void b(rn* self, rn.a* flags, uint mask) {
+        *(sbyte*)flags = (sbyte)(*(byte*)flags | (byte)mask);
+    }
+
+    internal static unsafe void hxw(rn* self, rn.a* flags, uint mask) {
+        *(sbyte*)flags = (sbyte)(*(byte*)flags & ~mask);
+    }
+
+    internal static unsafe void a(h5* self) {
+        b((ddn*)self);
+    }
+
+    internal static unsafe void hxv(al7* self) {
+        hws((fou*)self);
+    }
+
+    internal static unsafe int g(rn* self) {
+        return a(self, 1);
+    }
+
+    internal static unsafe int d(rn* self) {
+        return f(self);
+    }
+
+    internal static unsafe int a(rn* self, rn.a* flags) {
+        return a(self, flags, (fou*)((nint)self + 8));
+    }
+
+    internal static unsafe int hxz(rn* self, rn.a* flags) {
+        return hya(self, flags, (fou*)((nint)self + 8));
+    }
+
+    internal static unsafe int a(h5* self, char* key, al7** value) {
+        return a((ddn*)self, key, (void**)value);
+    }
+
+    internal static unsafe long a(fur* self) {
+        return *(long*)self;
+    }
+
+    internal static unsafe fur* hyd(fur* self) {
+        *(long*)self = 0;
+        return self;
+    }
+
+    internal static unsafe fur* a(fur* self, long value) {
+        *(long*)self = value;
+        return self;
+    }
+
+    internal static unsafe fqo* e(fqo* self, fqo* other) {
+        if ((nint)self == (nint)other) {
+            return self;
+        }
+        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
+        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
+        hqy((fou*)((nint)self + 12), (fou*)((nint)other + 12));
+        *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
+        *(int*)((nint)self + 20) = *(int*)((nint)other + 20);
+        return self;
+    }
+
+    internal static unsafe void c(fqo* self, fqo* other) {
+        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
+        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
+        hqy((fou*)((nint)self + 12), (fou*)((nint)other + 12));
+        *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
+        *(int*)((nint)self + 20) = *(int*)((nint)other + 20);
+    }
+
+    internal static unsafe int b(fqo* self, fqo* other) {
+        if (huy((fou*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 && huy((fou*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && huy((fou*)((nint)self + 12), d((bur*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && *(int*)((nint)self + 20) == *(int*)((nint)other + 20)) {
+            return 1;
+        }
+        return 0;
+    }
+
+    internal static unsafe int a(fqo* self, fqo* other) {
+        return b(self, other) == 0 ? 1 : 0;
+    }
+
+    internal static unsafe dh2* e(dh2* self, dh2* other) {
+        if ((nint)self == (nint)other) {
+            return self;
+        }
+        c(self, other);
+        return self;
+    }
+
+    internal static unsafe int a(dh2* self, dh2* other) {
+        return b(self, other) == 0 ? 1 : 0;
+    }
+
+    internal static unsafe int hsf(ds6* self) {
+        return *(int*)((nint)self + 12);
+    }
+
+    internal static unsafe fqo* hqd(ds6* self, bf8** position) {
+        ds6.a* node = (ds6.a*)*(int*)position;
+        *(int*)position = *(int*)node;
+        return (fqo*)((nint)node + 8);
+    }
+
+    internal static unsafe cjp* c(cjp* self, cjp* other) {
+        if ((nint)self == (nint)other) {
+            return self;
+        }
+        a(self, other);
+        return self;
+    }
+
+    internal static unsafe void a(cjp* self, cjp* other) {
+        *(int*)((nint)self + 4) = *(int*)((nint)other + 4);
+        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
+        *(int*)((nint)self + 12) = *(int*)((nint)other + 12);
+        *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
+        hqy((fou*)((nint)self + 20), (fou*)((nint)other + 20));
+        hqy((fou*)((nint)self + 24), (fou*)((nint)other + 24));
+        hqy((fou*)((nint)self + 36), (fou*)((nint)other + 36));
+        hqy((fou*)((nint)self + 40), (fou*)((nint)other + 40));
+        hqy((fou*)((nint)self + 28), (fou*)((nint)other + 28));
+        hqy((fou*)((nint)self + 32), (fou*)((nint)other + 32));
+    }
+
+    internal static unsafe int hye(cjp* self, cjp* other) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && huy((fou*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && hns((fou*)((nint)self + 20), d((bur*)((nint)other + 20))) == 0 && b((fou*)((nint)self + 24), (fou*)((nint)other + 24)) && b((fou*)((nint)self + 28), (fou*)((nint)other + 28)) && b((fou*)((nint)self + 32), (fou*)((nint)other + 32)) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12)) {
+            return 1;
+        }
+        return 0;
+    }
+
+    internal static unsafe int hyf(cjp* self, cjp* other) {
+        return hye(self, other) == 0 ? 1 : 0;
+    }
+
+    internal static unsafe dk3* c(dk3* self, dk3* other) {
+        if ((nint)self == (nint)other) {
+            return self;
+        }
+        *(int*)((nint)self + 4) = *(int*)((nint)other + 4);
+        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
+        hqy((fou*)((nint)self + 12), (fou*)((nint)other + 12));
+        *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
+        return self;
+    }
+
+    internal static unsafe void a(dk3* self, dk3* other) {
+        *(int*)((nint)self + 4) = *(int*)((nint)other + 4);
+        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
+        hqy((fou*)((nint)self + 12), (fou*)((nint)other + 12));
+        *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
+    }
+
+    internal static unsafe int hyg(dk3* self, dk3* other) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && huy((fou*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && huy((fou*)((nint)self + 12), d((bur*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16)) {
+            return 1;
+        }
+        return 0;
+    }
+
+    internal static unsafe int hyh(dk3* self, dk3* other) {
+        return hyg(self, other) == 0 ? 1 : 0;
+    }
+
+    internal static unsafe ewx* e(ewx* self, ewx* other) {
+        if ((nint)self == (nint)other) {
+            return self;
+        }
+        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
+        return self;
+    }
+
+    internal static unsafe void c(ewx* self, ewx* other) {
+        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
+    }
+
+    internal static unsafe int b(ewx* self, ewx* other) {
+        return huy((fou*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 ? 1 : 0;
+    }
+
+    internal static unsafe int a(ewx* self, ewx* other) {
+        int result;
+        if (huy((fou*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0) {
+            result = 0;
+        } else {
+            result = 1;
+        }
+        return result;
+    }
+
+    internal static unsafe est* e(est* self, est* other) {
+        if ((nint)self == (nint)other) {
+            return self;
+        }
+        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
+        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
+        return self;
+    }
+
+    internal static unsafe void c(est* self, est* other) {
+        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
+        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
+    }
+
+    internal static unsafe int b(est* self, est* other) {
+        if (huy((fou*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 && huy((fou*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0) {
+            return 1;
+        }
+        return 0;
+    }
+
+    internal static unsafe int a(est* self, est* other) {
+        int result;
+        if (huy((fou*)((nint)self + 4), d((bur*)((nint)other + 4))) != 0 || huy((fou*)((nint)self + 8), d((bur*)((nint)other + 8))) != 0) {
+            result = 1;
+        } else {
+            result = 0;
+        }
+        return result;
+    }
+
+    internal static unsafe dv2* e(dv2* self, dv2* other) {
+        if ((nint)self == (nint)other) {
+            return self;
+        }
+        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
+        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
+        hqy((fou*)((nint)self + 12), (fou*)((nint)other + 12));
+        hqy((fou*)((nint)self + 16), (fou*)((nint)other + 16));
+        return self;
+    }
+
+    internal static unsafe void c(dv2* self, dv2* other) {
+        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
+        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
+        hqy((fou*)((nint)self + 12), (fou*)((nint)other + 12));
+        hqy((fou*)((nint)self + 16), (fou*)((nint)other + 16));
+    }
+
+    internal static unsafe int b(dv2* self, dv2* other) {
+        if (huy((fou*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 && huy((fou*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && huy((fou*)((nint)self + 12), d((bur*)((nint)other + 12))) == 0 && huy((fou*)((nint)self + 16), d((bur*)((nint)other + 16))) == 0) {
+            return 1;
+        }
+        return 0;
+    }
+
+    internal static unsafe int a(dv2* self, dv2* other) {
+        return b(self, other) == 0 ? 1 : 0;
+    }
+
+    internal static unsafe ert* e(ert* self, ert* other) {
+        if ((nint)self == (nint)other) {
+            return self;
+        }
+        c(self, other);
+        return self;
+    }
+
+    internal static unsafe int a(ert* self, ert* other) {
+        return b(self, other) == 0 ? 1 : 0;
+    }
+
+    internal static unsafe int hsc(s4* self) {
+        return *(int*)((nint)self + 12);
+    }
+
+    internal static unsafe bf8* hsd(s4* self) {
+        return (bf8*)*(int*)((nint)self + 4);
+    }
+
+    internal static unsafe dv2* a(s4* self, bf8** position) {
+        s4.a* node = (s4.a*)*(int*)position;
+        *(int*)position = *(int*)node;
+        return (dv2*)((nint)node + 8);
+    }
+
+    internal static unsafe dv2* hyi(s4* self, bf8** position) {
+        s4.a* node = (s4.a*)*(int*)position;
+        *(int*)position = *(int*)node;
+        return (dv2*)((nint)node + 8);
+    }
+
+    internal static unsafe e4q* fk() {
+        b8k* memory = (b8k*)e(112u);
+        bool constructed = false;
+        b8k* result;
+        try {
+            if ((nint)memory != 0) {
+                result = a(memory);
+                constructed = true;
+            } else {
+                result = null;
+                constructed = true;
+            }
+        } finally {
+            if (!constructed) {
+                a((delegate*<void*, void>)(&ap), (void*)memory);
+            }
+        }
+        return (e4q*)result;
+    }
+
+    internal static unsafe dxa* fj() {
+        return l();
+    }
+
+    internal static unsafe b8k* a(bf1* source, int createNew) {
+        b8k* result;
+        if ((nint)source == 0) {
+            return null;
+        }
+        if (createNew != 0) {
+            b8k* memory = (b8k*)e(112u);
+            bool constructed = false;
+            b8k* created;
+            try {
+                if ((nint)memory != 0) {
+                    created = a(memory);
+                    constructed = true;
+                } else {
+                    created = null;
+                    constructed = true;
+                }
+            } finally {
+                if (!constructed) {
+                    a((delegate*<void*, void>)(&ap), (void*)memory);
+                }
+            }
+            result = created;
+        } else {
+            result = p(d((bur*)((nint)source + 4)));
+        }
+        if ((nint)result != 0) {
+            hqy((fou*)((nint)result + 12), (fou*)((nint)source + 8));
+            *(short*)((nint)result + 20) = (short)(*(int*)((nint)source + 16) << 8);
+            hqy((fou*)((nint)result + 76), (fou*)((nint)source + 20));
+            *(byte*)((nint)result + 72) = *(byte*)((nint)source + 12);
+            *(byte*)((nint)result + 73) = *(byte*)((nint)source + 13);
+        }
+        return result;
+    }
+
+    internal static unsafe b8k* a(fr3* source, int createNew) {
+        b8k* result;
+        if ((nint)source == 0) {
+            return null;
+        }
+        if (createNew != 0) {
+            b8k* memory = (b8k*)e(112u);
+            bool constructed = false;
+            b8k* created;
+            try {
+                if ((nint)memory != 0) {
+                    created = a(memory);
+                    constructed = true;
+                } else {
+                    created = null;
+                    constructed = true;
+                }
+            } finally {
+                if (!constructed) {
+                    a((delegate*<void*, void>)(&ap), (void*)memory);
+                }
+            }
+            result = created;
+        } else {
+            result = p(d((bur*)((nint)source + 4)));
+        }
+        if ((nint)result != 0) {
+            hqy((fou*)((nint)result + 12), (fou*)((nint)source + 8));
+            *(short*)((nint)result + 20) = (short)(*(int*)((nint)source + 76) << 8 | 1);
+            *(byte*)((nint)result + 72) = *(byte*)((nint)source + 12);
+            *(byte*)((nint)result + 73) = *(byte*)((nint)source + 13);
+            *(sbyte*)((nint)result + 40) = (sbyte)(*(int*)((nint)source + 72));
+            a((bey*)((nint)result + 84), (c81*)((nint)source + 16));
+        }
+        return result;
+    }
+
+    internal static unsafe b8k* b(ushort* self) {
+        return c(self);
+    }
+
+    internal static unsafe void hxj(bey* self) {
+        bey.a* node = (bey.a*)*(int*)((nint)self + 4);
+        if ((nint)node != 0) {
+            do {
+                node = (bey.a*)*(int*)node;
+            } while ((nint)node != 0);
+        }
+        *(int*)((nint)self + 12) = 0;
+        *(int*)((nint)self + 16) = 0;
+        *(int*)((nint)self + 8) = 0;
+        *(int*)((nint)self + 4) = 0;
+        a(*(int*)((nint)self + 20));
+        *(int*)((nint)self + 20) = 0;
+    }
+
+    internal static unsafe bf8* a(bey* self) {
+        return (bf8*)*(int*)((nint)self + 4);
+    }
+
+    internal static unsafe ushort* a(bey* self, bf8** position) {
+        bey.a* node = (bey.a*)*(int*)position;
+        *(int*)position = *(int*)node;
+        return (ushort*)((nint)node + 8);
+    }
+
+    internal static unsafe bf8* a(bey* self, ushort* value, bf8* start) {
+        bey.a* node;
+        if ((nint)start == 0) {
+            node = (bey.a*)*(int*)((nint)self + 4);
+        } else {
+            node = (bey.a*)*(int*)start;
+        }
+        while ((nint)node != 0) {
+            ushort* key = (ushort*)((nint)node + 8);
+            if ((nint)key == 0 || (nint)value == 0) {
+                ad();
+                return (bf8*)node;
+            }
+            if (*key == *value) {
+                return (bf8*)node;
+            }
+            node = (bey.a*)*(int*)node;
+        }
+        return null;
+    }
+
+    internal static unsafe d4w* a(d4w* archive, fou* text) {
+        a(archive, (uint)b((bur*)text), 1);
+        icl(archive, (void*)d((bur*)text), (uint)(b((bur*)text) << 1));
+        return archive;
+    }
+
+    internal static unsafe int a(fnc* self) {
+        return *(int*)((nint)self + 8);
+    }
+
+    internal static unsafe void b(fnc* self) {
+        uint data = (uint)(*(int*)((nint)self + 4));
+        if (data != 0u) {
+            r(data);
+            *(int*)((nint)self + 4) = 0;
+        }
+        *(int*)((nint)self + 12) = 0;
+        *(int*)((nint)self + 8) = 0;
+    }
+
+    internal static unsafe b8k.a* b(fnc* self, int index) {
+        if (index >= 0 && index < *(int*)((nint)self + 8)) {
+            return (b8k.a*)(index * 8 + *(int*)((nint)self + 4));
+        }
+        ad();
+        return null;
+    }
+
+    internal static unsafe void a(fnc* self, d4w* archive) {
+        if ((*(int*)((nint)archive + 24) & 1) == 0) {
+            a(archive, (uint)(*(int*)((nint)self + 8)));
+        } else {
+            uint count = e(archive);
+            a(self, (int)count, -1);
+        }
+        a(archive, *(int*)((nint)self + 4), *(int*)((nint)self + 8));
+    }
+
+    internal static unsafe dlf* d(dlf* self, uint count) {
+        *(int*)self = 0;
+        c(self, count);
+        return self;
+    }
+
+    internal static unsafe void b(dlf* self) {
+        if (*(int*)self != (nint)self + 4) {
+            hyq(self);
+        }
+    }
+
+    internal static unsafe sbyte* a(dlf* self) {
+        return (sbyte*)*(int*)self;
+    }
+
+    internal static unsafe bn2* d(bn2* self, uint count) {
+        *(int*)self = 0;
+        c(self, count);
+        return self;
+    }
+
+    internal static unsafe void b(bn2* self) {
+        if (*(int*)self != (nint)self + 4) {
+            hyr(self);
+        }
+    }
+
+    internal static unsafe char* a(bn2* self) {
+        return (char*)*(int*)self;
+    }
+
+    internal static unsafe sbyte* c(dlf* self, uint count) {
+        uint size = default;
+        ulong requested = count;
+        if (requested <= 4294967295ul) {
+            size = (uint)requested;
+        } else {
+            c(-2147024809);
+        }
+        return b(self, size);
+    }
+
+    internal static unsafe void hyq(dlf* self) {
+        q(*(int*)self);
+    }
+
+    internal static unsafe char* c(bn2* self, uint count) {
+        uint size = default;
+        ulong requested = count * 2ul;
+        if (requested <= 4294967295ul) {
+            size = (uint)requested;
+        } else {
+            c(-2147024809);
+        }
+        return b(self, size);
+    }
+
+    internal static unsafe void hyr(bn2* self) {
+        q(*(int*)self);
+    }
+
+    internal static unsafe sbyte* b(dlf* self, uint size) {
+        if (size > 128u) {
+            a(self, size);
+        } else {
+            *(int*)self = (int)((nint)self + 4);
+        }
+        return (sbyte*)*(int*)self;
+    }
+
+    internal static unsafe char* b(bn2* self, uint size) {
+        if (size > 128u) {
+            a(self, size);
+        } else {
+            *(int*)self = (int)((nint)self + 4);
+        }
+        return (char*)*(int*)self;
+    }
+
+    internal static unsafe void a(dlf* self, uint size) {
+        sbyte* buffer = (sbyte*)icu(size);
+        if (buffer == null) {
+            c(-2147024882);
+        }
+        *(int*)self = (int)buffer;
+    }
+
+    internal static unsafe void a(bn2* self, uint size) {
+        char* buffer = (char*)icu(size);
+        if (buffer == null) {
+            c(-2147024882);
+        }
+        *(int*)self = (int)buffer;
+    }
+
+    internal static unsafe void a(bey* self, bey.a* node) {
+        *(int*)node = *(int*)((nint)self + 16);
+        *(int*)((nint)self + 16) = (int)node;
+        *(int*)((nint)self + 12) = *(int*)((nint)self + 12) - 1;
+        if (*(int*)((nint)self + 12) == 0) {
+            hxj(self);
+        }
+    }
+
+    internal static unsafe int a(ushort* left, ushort* right) {
+        if ((nint)left == 0 || (nint)right == 0) {
+            ad();
+        }
+        return *left == *right ? 1 : 0;
+    }
+
+    internal static unsafe void a(d4w* archive, ushort* data, int count) {
+        if (count != 0 && (nint)data == 0) {
+            ad();
+        }
+        uint remaining = (uint)count;
+        ushort* cursor = data;
+        if ((*(int*)((nint)archive + 24) & 1) == 0) {
+            while (remaining > 0u) {
+                uint chunk = remaining < 1073741823u ? remaining : 1073741823u;
+                icl(archive, (void*)cursor, chunk * 2u);
+                remaining = remaining - chunk;
+                cursor = cursor + chunk;
+            }
+        } else {
+            while (remaining > 0u) {
+                uint chunk = remaining < 1073741823u ? remaining : 1073741823u;
+                uint bytes = chunk * 2u;
+                if (a(archive, (void*)cursor, bytes) != bytes) {
+                    a(3, 0);
+                    break;
+                }
+                remaining = remaining - chunk;
+                cursor = cursor + chunk;
+            }
+        }
+    }
+
+    internal static unsafe b8k.a* a(fnc* self, int index) {
+        return b(self, index);
+    }
+}

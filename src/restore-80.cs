@@ -1,0 +1,621 @@
+internal partial class Module1 {
+internal static unsafe int a(d3u* self) { return a(*(int*)((nint)self + 32), 14u, 0u, 0); }
+internal static unsafe int r(bha* self) { return ((*(int*)((nint)self + 232 + 16) - *(int*)((nint)self + 232 + 12)) & -4) == 0 ? 1 : 0; }
+internal static unsafe @in* q(bha* self) { return (@in*)((nint)self + 232); }
+internal static unsafe void a(b27* self, a99* exchange) { a(exchange, 1026, (u1*)((nint)self + 120)); c(exchange, 1234, (int*)((nint)self + 204)); }
+internal static unsafe fd0* a(b27* self) { return (fd0*)a2b(); }
+internal static unsafe void a(b27* self, uint code) { if (code == 1u) { m(self); } else if (code == 2u) { b(*(int*)((nint)self + 32), 2u); n(self); } c((u1*)self); }
+internal static unsafe void l(b27* self) { b27* control = (b27*)((nint)self + 120); a((d3u*)control, -1, 0); int height = a(*(int*)((nint)self + 152), 14u, 0u, 0); a((d3u*)control, height, height); }
+internal static unsafe int i(b27* self) { return a((tn*)self, 148, 0); }
+internal static unsafe void h(b27* self) { }
+internal static unsafe void g(b27* self) { }
+internal static unsafe void e(b27* self) { f(self); }
+internal static unsafe void c(b27* self) { hnk(self); }
+internal static unsafe void b(b27* self) { hnk(self); }
+
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(fou* self, char* text) {
+    return (byte)(hns(self, text) == 0 ? 1 : 0) != 0;
+}
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool a(fou* self, char* text) {
+    int result;
+    if (hns(self, text) == 0) {
+        result = 0;
+    } else {
+        result = 1;
+    }
+    return (byte)result != 0;
+}
+internal static unsafe uint c(@in* self) {
+    return (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) >> 2);
+}
+internal static unsafe ckj* a(ckj* self, at7* value) {
+    *(int*)self = (int)value;
+    return self;
+}
+internal static unsafe at7* b(at7* self) {
+    return self;
+}
+internal static unsafe void a(at7* self) {
+}
+internal static unsafe cuy aj(feo* self) {
+    nint pointer = new System.IntPtr(*(int*)((nint)self + 96));
+    System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+    return (cuy)handle.Target;
+}
+internal static unsafe bar s(dnu* self) {
+    nint pointer = new System.IntPtr(*(int*)((nint)self + 2280));
+    System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+    return (bar)handle.Target;
+}
+internal static unsafe void d(fkx* self, @in* list) { b(self); a(self); f(self, list); e(self, list); }
+internal static unsafe cuy b(dmd* self) {
+    nint pointer = new System.IntPtr(*(int*)self);
+    System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+    return (cuy)handle.Target;
+}
+internal static unsafe bar b(c2h* self) {
+    nint pointer = new System.IntPtr(*(int*)self);
+    System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+    return (bar)handle.Target;
+}
+internal static unsafe e0s* b(@in* self, e0s* iterator) {
+    feo** position = (feo**)*(int*)((nint)self + 12);
+    *(int*)iterator = 0;
+    if ((nuint)(nint)position > (uint)(*(int*)((nint)self + 16))) { af(); }
+    *(int*)iterator = *(int*)self;
+    *(int*)((nint)iterator + 4) = (int)position;
+    return iterator;
+}
+internal static unsafe e0s* a(@in* self, e0s* iterator) {
+    feo** position = (feo**)*(int*)((nint)self + 16);
+    *(int*)iterator = 0;
+    if ((uint)(*(int*)((nint)self + 12)) > (nuint)(nint)position) { af(); }
+    *(int*)iterator = *(int*)self;
+    *(int*)((nint)iterator + 4) = (int)position;
+    return iterator;
+}
+
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool d(eps* self, eps* other) {
+    uint owner = (uint)(*(int*)self);
+    int hasOwner;
+    if (owner == 0u) {
+        hasOwner = 0;
+    } else {
+        hasOwner = 1;
+    }
+    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { af(); }
+    return (byte)((uint)(*(int*)((nint)self + 4)) < (uint)(*(int*)((nint)other + 4)) ? 1 : 0) != 0;
+}
+
+internal static unsafe pn* b(e2x* self, uint index) {
+    if (index >= (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) >> 4)) { af(); }
+    return (pn*)((int)(index * 16) + *(int*)((nint)self + 12));
+}
+internal static unsafe void a(bdy* self) { s(*(int*)self); }
+internal static unsafe e0s* a(e0s* self, feo** position, at7* container) {
+    *(int*)self = 0;
+    if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { af(); }
+    *(int*)self = *(int*)container;
+    *(int*)((nint)self + 4) = (int)position;
+    return self;
+}
+
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool a(e2x* self, uint count) {
+    *(int*)((nint)self + 12) = 0;
+    *(int*)((nint)self + 16) = 0;
+    *(int*)((nint)self + 20) = 0;
+    if (count == 0u) { return false; }
+    if (268435455u < count) { a61(); }
+    pn* buffer = a((a2u*)((nint)self + 8), count);
+    *(int*)((nint)self + 12) = (int)buffer;
+    *(int*)((nint)self + 16) = (int)buffer;
+    *(int*)((nint)self + 20) = (int)(count * 16 + (uint)buffer);
+    return true;
+}
+internal static unsafe void hmn(e2x* self) {
+    uint first = (uint)(*(int*)((nint)self + 12));
+    if (first != 0u) {
+        c4q tag = default(c4q);
+        a(first, *(int*)((nint)self + 16), (a2u*)((nint)self + 8), tag);
+        s(*(int*)((nint)self + 12));
+    }
+    *(int*)((nint)self + 12) = 0;
+    *(int*)((nint)self + 16) = 0;
+    *(int*)((nint)self + 20) = 0;
+}
+internal static unsafe bdy* a(bdy* self, a2u* allocator) {
+    void* memory = e(4u);
+    ckj* node = null;
+    bool constructed = false;
+    try {
+        if (memory != null) {
+            *(int*)memory = (int)self;
+            node = (ckj*)memory;
+        }
+        constructed = true;
+    } finally {
+        if (!constructed) { b(memory, memory); }
+    }
+    *(int*)self = (int)node;
+    return self;
+}
+internal static unsafe void a(d08* self) { s(*(int*)self); }
+internal static unsafe a2u* hmo(a2u* self) { return self; }
+[System.Runtime.CompilerServices.SpecialName] internal static unsafe a2u* a(a2u* self, a2u* other) { return self; }
+internal static unsafe void a(d3p* self, ckj* node, uint count) { s((void*)node); }
+internal static unsafe eps* a(eps* self, feo** position, at7* container) {
+    *(int*)self = 0;
+    if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { af(); }
+    *(int*)self = *(int*)container;
+    *(int*)((nint)self + 4) = (int)position;
+    return self;
+}
+
+internal static unsafe d08* a(d08* self, a2u* allocator) {
+    void* memory = e(4u);
+    ckj* node = null;
+    bool constructed = false;
+    try {
+        if (memory != null) {
+            *(int*)memory = (int)self;
+            node = (ckj*)memory;
+        }
+        constructed = true;
+    } finally {
+        if (!constructed) { b(memory, memory); }
+    }
+    *(int*)self = (int)node;
+    return self;
+}
+internal static unsafe eqv* a(eqv* self) { *(int*)self = 0; return self; }
+internal static unsafe dl2* a(dl2* self) { *(int*)self = 0; return self; }
+internal static unsafe d3p* a(d3p* self, a2u* allocator) { return self; }
+internal static unsafe bf8* b(c81* self) { return (bf8*)*(int*)((nint)self + 4); }
+internal static unsafe fou* a(c81* self, bf8** cursor) {
+    c81.a* node = (c81.a*)*(int*)cursor;
+    if (node == null) { ad(); }
+    *(int*)cursor = *(int*)node;
+    return (fou*)((nint)node + 8);
+}
+internal static unsafe cox* a0g() { return (cox*)*(int*)((nint)an() + 8); }
+internal static unsafe u1* a0f() { return d(ah()); }
+internal static unsafe void b(u1* module, int value) { hhr = module; hhz = value; }
+internal static unsafe int hmd(a8v* self) { return *(int*)((nint)self + 212); }
+internal static unsafe void b(a8v* self, int value) { *(int*)((nint)self + 200) = value; }
+internal static unsafe void a(a8v* self, int value) { *(int*)((nint)self + 204) = value; }
+internal static unsafe en1 a(dvf* self) {
+    nint pointer = new System.IntPtr(*(int*)((nint)self + 240));
+    System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+    return (en1)handle.Target;
+}
+internal static unsafe void a(anq* self, eyz value) { *(int*)((nint)self + 128) = (int)value; }
+internal static unsafe int d(anq* self) { return *(int*)((nint)self + 124); }
+internal static unsafe fou* d(feo* self) { return (fou*)((nint)self + 84); }
+internal static void a0c() { fql = 0; }
+internal static unsafe e4q* az8() {
+    bha* memory = (bha*)e(308u);
+    bha* instance = null;
+    bool constructed = false;
+    try {
+        if (memory != null) {
+            instance = p(memory);
+        }
+        constructed = true;
+    } finally {
+        if (!constructed) { a((delegate*<void*, void>)(&ap), (void*)memory); }
+    }
+    return (e4q*)instance;
+}
+internal static unsafe dxa* az7() { return ac(); }
+internal static unsafe fd0* a(bha* self) { return az5(); }
+internal static unsafe void g(bha* self) { }
+internal static unsafe void a(bha* self, uint code) {
+    switch (code) {
+        case 1: if (f(*(int*)((nint)an() + 4)) != 0) { b(*(int*)((nint)self + 32), 1u); } break;
+        case 2: hos(self); break;
+        case 3: if (i(0) != 0) { b(*(int*)((nint)self + 32), 3u); } break;
+        default: break;
+    }
+}
+internal static unsafe void* d(fou* self, uint flags) { hws(self); if ((flags & 1u) != 0u) { s((void*)self); } return (void*)self; }
+internal static unsafe int p(bha* self, uint message, int value) { return 1; }
+internal static unsafe int o(bha* self, uint message, int value) { return 1; }
+internal static unsafe int n(bha* self, uint message, int value) { return 1; }
+internal static unsafe void e(bha* self) {
+    if (*(int*)((nint)self + 292) != 0) {
+        bha* window = (bha*)((nint)self + 32);
+        bha* timer = (bha*)((nint)self + 284);
+        uint remaining = 2u;
+        do {
+            c(*(int*)window, *(int*)timer);
+            timer = (bha*)((nint)timer + 4);
+            remaining = remaining - 1u;
+        } while (remaining > 0u);
+    }
+}
+internal static unsafe void hos(bha* self) {
+    if (*(int*)((nint)self + 304) == 0) {
+        b(*(int*)((nint)self + 32), 2u);
+        *(int*)((nint)self + 304) = 1;
+    }
+}
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(fou* self, fou* other) {
+    return (byte)(hns(self, d((bur*)other)) == 0 ? 1 : 0) != 0;
+}
+internal static unsafe en1 hna(c9o* self) {
+    nint pointer = new System.IntPtr(*(int*)self);
+    System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+    return (en1)handle.Target;
+}
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool c(eps* self, eps* other) {
+    uint owner = (uint)(*(int*)self);
+    int hasOwner;
+    if (owner == 0u) {
+        hasOwner = 0;
+    } else {
+        hasOwner = 1;
+    }
+    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { af(); }
+    return (byte)((byte)(*(int*)((nint)self + 4) == *(int*)((nint)other + 4) ? 1 : 0) == 0 ? 1 : 0) != 0;
+}
+
+internal static unsafe void a(du5* self) { s(*(int*)self); }
+internal static unsafe uint hoa(@in* self) {
+    uint first = (uint)(*(int*)((nint)self + 12));
+    int capacity;
+    if (first == 0u) {
+        capacity = 0;
+    } else {
+        capacity = ((*(int*)((nint)self + 20)) - (int)first) >> 2;
+    }
+    return (uint)capacity;
+}
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool a(@in* self, uint count) {
+    *(int*)((nint)self + 12) = 0;
+    *(int*)((nint)self + 16) = 0;
+    *(int*)((nint)self + 20) = 0;
+    if (count == 0u) { return false; }
+    if (1073741823u < count) { az3(); }
+    feo** buffer = a((ce2*)((nint)self + 8), count);
+    *(int*)((nint)self + 12) = (int)buffer;
+    *(int*)((nint)self + 16) = (int)buffer;
+    *(int*)((nint)self + 20) = (int)(count * 4 + (uint)buffer);
+    return true;
+}
+internal static unsafe void a(@in* self, feo** first, feo** last) {
+}
+internal static unsafe void hob(@in* self) {
+    uint first = (uint)(*(int*)((nint)self + 12));
+    if (first != 0u) { s(first); }
+    *(int*)((nint)self + 12) = 0;
+    *(int*)((nint)self + 16) = 0;
+    *(int*)((nint)self + 20) = 0;
+}
+internal static unsafe feo** a(@in* self, feo** destination, uint count, feo** value) {
+    feo** cursor;
+    uint remaining = count;
+    cursor = destination;
+    if (0u < count) {
+        do {
+            *(int*)cursor = *(int*)value;
+            remaining = remaining - 1u;
+            cursor = (feo**)((nint)cursor + 4);
+        } while (remaining > 0u);
+    }
+    return (feo**)((uint)(count * 4) + (uint)destination);
+}
+internal static unsafe du5* a(du5* self, ce2* allocator) {
+    void* memory = e(4u);
+    ckj* node = null;
+    bool constructed = false;
+    try {
+        if (memory != null) {
+            *(int*)memory = (int)self;
+            node = (ckj*)memory;
+        }
+        constructed = true;
+    } finally {
+        if (!constructed) { b(memory, memory); }
+    }
+    *(int*)self = (int)node;
+    return self;
+}
+internal static unsafe void a(ek7* self) { s(*(int*)self); }
+internal static unsafe ce2* a(ce2* self) { return self; }
+[System.Runtime.CompilerServices.SpecialName] internal static unsafe ce2* a(ce2* self, ce2* other) { return self; }
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(eps* self, eps* other) {
+    uint owner = (uint)(*(int*)self);
+    int hasOwner;
+    if (owner == 0u) {
+        hasOwner = 0;
+    } else {
+        hasOwner = 1;
+    }
+    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { af(); }
+    return (byte)(*(int*)((nint)self + 4) == *(int*)((nint)other + 4) ? 1 : 0) != 0;
+}
+
+internal static unsafe uint hoc(@in* self) { return 1073741823u; }
+internal static unsafe ek7* a(ek7* self, ce2* allocator) {
+    void* memory = e(4u);
+    ckj* node = null;
+    bool constructed = false;
+    try {
+        if (memory != null) {
+            *(int*)memory = (int)self;
+            node = (ckj*)memory;
+        }
+        constructed = true;
+    } finally {
+        if (!constructed) { b(memory, memory); }
+    }
+    *(int*)self = (int)node;
+    return self;
+}
+internal static unsafe void a(ce2* self, feo** buffer, uint count) { s(buffer); }
+internal static unsafe int a(eps* self, eps* other) {
+    uint owner = (uint)(*(int*)self);
+    int hasOwner;
+    if (owner == 0u) {
+        hasOwner = 0;
+    } else {
+        hasOwner = 1;
+    }
+    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { af(); }
+    return (*(int*)((nint)self + 4) - *(int*)((nint)other + 4)) >> 2;
+}
+internal static unsafe uint hoy(ce2* self) { return 1073741823u; }
+internal static unsafe e0s* a(e0s* self, int other) { a((eps*)self, other); return self; }
+internal static unsafe feo** b(feo** first, feo** last, feo** destination) {
+    int byteCount;
+    int count = (int)((nint)last - (nint)first) >> 2;
+    byteCount = count * 4;
+    nint end = byteCount + (nint)destination;
+    if (count > 0) {
+        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+    }
+    return (feo**)end;
+}
+internal static unsafe void a(feo** first, feo** last, ce2* allocator) { }
+internal static unsafe void a(feo** destination, uint count, feo** value, ce2* allocator) {
+    feo** cursor = destination;
+    uint remaining = count;
+    if (0u < count) {
+        do {
+            *(int*)cursor = *(int*)value;
+            remaining = remaining - 1u;
+            cursor = (feo**)((nint)cursor + 4);
+        } while (remaining > 0u);
+    }
+}
+internal static unsafe feo** a(@in* self, feo** first, feo** last, feo** destination) {
+    int byteCount;
+    uint count = (uint)((nint)last - (nint)first) >> 2;
+    byteCount = (int)count * 4;
+    nint end = byteCount + (nint)destination;
+    if (count > 0u) {
+        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+    }
+    return (feo**)end;
+}
+internal static unsafe void hoz(feo** first, feo** last, feo** value) {
+    feo** cursor = first;
+    if ((nint)first != (nint)last) {
+        do {
+            *(int*)cursor = *(int*)value;
+            cursor = (feo**)((nint)cursor + 4);
+        } while ((nint)cursor != (nint)last);
+    }
+}
+internal static unsafe feo** a(feo** first, feo** last, feo** destinationEnd) {
+    int byteCount;
+    feo** destination;
+    int count = (int)((nint)last - (nint)first) >> 2;
+    byteCount = count * 4;
+    destination = (feo**)((nint)destinationEnd - byteCount);
+    if (count > 0) {
+        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+    }
+    return destination;
+}
+internal static unsafe d3p* a(d3p* self, ce2* allocator) { return self; }
+internal static unsafe feo** a(feo*** self) { return (feo**)*(int*)self; }
+internal static unsafe edj* a(edj* self, feo*** first, feo*** second) { return self; }
+internal static unsafe abd a(feo*** first, feo*** second) { return default(abd); }
+internal static unsafe feo** b(feo** first, feo** last, feo** destination, edj category, abd tag, ev marker) {
+    int byteCount;
+    int count = (int)((nint)last - (nint)first) >> 2;
+    byteCount = count * 4;
+    nint end = byteCount + (nint)destination;
+    if (count > 0) {
+        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+    }
+    return (feo**)end;
+}
+internal static unsafe void a(feo** first, feo** last, ce2* allocator, abd tag) { }
+internal static unsafe void a(feo** destination, uint count, feo** value, ce2* allocator, abd tag, ev marker) {
+    feo** cursor = destination;
+    uint remaining = count;
+    if (0u < count) {
+        do {
+            *(int*)cursor = *(int*)value;
+            remaining = remaining - 1u;
+            cursor = (feo**)((nint)cursor + 4);
+        } while (remaining > 0u);
+    }
+}
+internal static unsafe feo** b(feo** first, feo** last, feo** destination, ce2* allocator) {
+    int byteCount;
+    uint count = (uint)((nint)last - (nint)first) >> 2;
+    byteCount = (int)count * 4;
+    nint end = byteCount + (nint)destination;
+    if (count > 0u) {
+        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+    }
+    return (feo**)end;
+}
+internal static unsafe void hpa(feo** first, feo** last, feo** value) {
+    if ((nint)first != (nint)last) {
+        feo** cursor = first;
+        do {
+            *(int*)cursor = *(int*)value;
+            cursor = (feo**)((nint)cursor + 4);
+        } while ((nint)cursor != (nint)last);
+    }
+}
+internal static unsafe cjl hpb(feo*** self) { return default(cjl); }
+internal static unsafe feo** a(feo** first, feo** last, feo** destinationEnd, edj category, cjl tag, ev marker) {
+    int byteCount;
+    feo** destination;
+    int count = (int)((nint)last - (nint)first) >> 2;
+    byteCount = count * 4;
+    destination = (feo**)((nint)destinationEnd - byteCount);
+    if (count > 0) {
+        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+    }
+    return destination;
+}
+internal static unsafe feo** a(feo*** self, ebd tag) { return (feo**)*(int*)self; }
+internal static unsafe void a(feo** destination, uint count, feo** value) {
+    feo** cursor;
+    uint remaining = count;
+    cursor = destination;
+    if (0u < count) {
+        do {
+            *(int*)cursor = *(int*)value;
+            remaining = remaining - 1u;
+            cursor = (feo**)((nint)cursor + 4);
+        } while (remaining > 0u);
+    }
+}
+internal static unsafe feo** a(feo** first, feo** last, feo** destination, ce2* allocator, cjl tag, ev marker) {
+    int byteCount;
+    uint count = (uint)((nint)last - (nint)first) >> 2;
+    byteCount = (int)count * 4;
+    nint end = byteCount + (nint)destination;
+    if (count > 0u) {
+        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+    }
+    return (feo**)end;
+}
+internal static unsafe feo** a(feo** first, feo** last, feo** destinationEnd, edj category, abd tag, ev marker) {
+    int byteCount;
+    feo** destination;
+    int count = (int)((nint)last - (nint)first) >> 2;
+    byteCount = count * 4;
+    destination = (feo**)((nint)destinationEnd - byteCount);
+    if (count > 0) {
+        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+    }
+    return destination;
+}
+internal static unsafe edj* a(edj* self, feo*** other) { return self; }
+internal static unsafe void a(feo** destination, uint count, feo** value, edj category, ev marker) {
+    feo** cursor;
+    uint remaining = count;
+    cursor = destination;
+    if (0u < count) {
+        do {
+            *(int*)cursor = *(int*)value;
+            remaining = remaining - 1u;
+            cursor = (feo**)((nint)cursor + 4);
+        } while (remaining > 0u);
+    }
+}
+internal static unsafe feo** a(feo** first, feo** last, feo** destination, ce2* allocator) {
+    int byteCount;
+    uint count = (uint)((nint)last - (nint)first) >> 2;
+    byteCount = (int)count * 4;
+    nint end = byteCount + (nint)destination;
+    if (count > 0u) {
+        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+    }
+    return (feo**)end;
+}
+internal static unsafe void a(feo** destination, uint count, feo** value, ev marker) {
+    if (0u < count) {
+        do {
+            *(int*)destination = *(int*)value;
+            count = count - 1u;
+            destination = (feo**)((nint)destination + 4);
+        } while (count > 0u);
+    }
+}
+internal static unsafe feo** a(feo** first, feo** last, feo** destination, ce2* allocator, abd tag, ev marker) {
+    int byteCount;
+    uint count = (uint)((nint)last - (nint)first) >> 2;
+    byteCount = (int)count * 4;
+    nint end = byteCount + (nint)destination;
+    if (count > 0u) {
+        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+    }
+    return (feo**)end;
+}
+internal static unsafe int b(fa9* self, uint size) {
+    ushort length = (ushort)size;
+    return a(self, b(e(length, 4), length));
+}
+internal static unsafe dxa* ay4() { return atz(); }
+internal static unsafe fd0* a(euq* self) { return ay2(); }
+internal static unsafe void h(euq* self) { a((fa9*)((nint)self + 88), b(e(129, 4), 129)); }
+internal static unsafe int e(euq* self) { return x((feo*)self); }
+internal static unsafe void c(euq* self, int value) { }
+internal static unsafe void b(euq* self, int value) { }
+internal static unsafe e4g* hpe(euq* self) { return a(self, *(int*)((nint)self + 2168)); }
+internal static unsafe e4g* a(euq* self, int selected) {
+    e4g* entry = null;
+    if (selected != 0) {
+        entry = (e4g*)*(int*)((int)hpx((feo*)self) * 4 + (nint)self + 1136);
+    } else if (*(int*)((nint)self + 2260) != 0) {
+        entry = (e4g*)*(int*)((nint)self + 1136);
+    }
+    return entry;
+}
+internal static unsafe void a(euq* self, uint message, c8o value) { b(*(int*)((nint)self + 32), 33770u, 0u, 0); }
+internal static unsafe void hpf(euq* self) { e((feo*)self, 5); }
+internal static unsafe dxa* ay1() { return atz(); }
+internal static unsafe fd0* a(bbz* self) { return ayz(); }
+internal static unsafe void i(bbz* self) { a((fa9*)((nint)self + 88), b(e(129, 4), 129)); }
+internal static unsafe void d(bbz* self) { w((feo*)self); }
+internal static unsafe void c(bbz* self, int value) { a(self, value, ela.bgf); }
+internal static unsafe void b(bbz* self, int value) { a(self, value, ela.bgh); }
+internal static unsafe e4g* hpg(bbz* self) { return a(self, *(int*)((nint)self + 2168)); }
+internal static unsafe e4g* a(bbz* self, int selected) {
+    e4g* entry = null;
+    if (selected != 0) {
+        entry = (e4g*)*(int*)((int)hpx((feo*)self) * 4 + (nint)self + 1136);
+    } else if (*(int*)((nint)self + 2260) != 0) {
+        entry = (e4g*)*(int*)((nint)self + 1136);
+    }
+    return entry;
+}
+internal static unsafe void a(bbz* self, uint message, c8o value) { b(*(int*)((nint)self + 32), 33770u, 0u, 0); }
+internal static unsafe void hph(bbz* self) { e((feo*)self, 5); }
+[System.Diagnostics.DebuggerStepThrough] internal static unsafe etj* b(etj* self) {
+    System.IntPtr handle = (nint)System.Runtime.InteropServices.GCHandle.Alloc((object)null);
+    *(int*)self = (int)handle.ToPointer();
+    return self;
+}
+[System.Diagnostics.DebuggerStepThrough] internal static unsafe void a(etj* self) {
+    nint pointer = new System.IntPtr(*(int*)self);
+    System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+    handle.Free();
+    *(int*)self = 0;
+}
+[System.Diagnostics.DebuggerStepThrough] internal static unsafe etj* a(etj* self, ef3 value) {
+    nint pointer = new System.IntPtr(*(int*)self);
+    System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+    handle.Target = (object)value;
+    return self;
+}
+internal static unsafe ef3 hpi(etj* self) {
+    nint pointer = new System.IntPtr(*(int*)self);
+    System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
+    return (ef3)handle.Target;
+}
+[System.Diagnostics.DebuggerStepThrough] internal static unsafe fq5* b(fq5* self) {
+    System.IntPtr handle = (nint)System.Runtime.InteropServices.GCHandle.Alloc((object)null);
+    *(int*)self = (int)handle.ToPointer();
+    return self;
+}
+}

@@ -1,0 +1,1201 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using bcmwlrmt;
+
+internal partial class Module1
+{
+	[DebuggerStepThrough]
+	internal unsafe static void a(fq5* self)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
+		handle.Free();
+		*(int*)self = 0;
+	}
+
+	[DebuggerStepThrough]
+	internal unsafe static fq5* a(fq5* self, b8i value)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
+		handle.Target = value;
+		return self;
+	}
+
+	internal unsafe static b8i hpj(fq5* self)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
+		return (b8i)handle.Target;
+	}
+
+	internal static void aw0()
+	{
+	}
+
+	internal unsafe static int b(abj* self, int message, void* param)
+	{
+		return a(*(int*)((byte*)self + 4), message, param);
+	}
+
+	internal unsafe static int a(abj* self, int message, void* param)
+	{
+		return a(*(int*)((byte*)self + 4), message, param);
+	}
+
+	internal unsafe static ezs* a(csb* self)
+	{
+		return (ezs*)((self == null) ? 0 : (*(int*)((byte*)self + 4)));
+	}
+
+	internal unsafe static csb* a(ezs* self)
+	{
+		return (csb*)p((void*)self);
+	}
+
+	internal unsafe static int a(csb* self, enp* other)
+	{
+		return a((abj*)self, (void*)a(other));
+	}
+
+	internal unsafe static csb* g(u1* self)
+	{
+		return (csb*)p(a(*(int*)((byte*)self + 32), 49u, 0u, 0));
+	}
+
+	internal unsafe static void d(u1* self, int value)
+	{
+		a(*(int*)((byte*)self + 32), 0, value);
+	}
+
+	internal unsafe static e4g* a(aoe* self, uint id)
+	{
+		ushort resourceId = (ushort)id;
+		return a(e(resourceId, 12), resourceId);
+	}
+
+	internal unsafe static epk* b(epk* self, char* text)
+	{
+		hux((fou*)self, text);
+		return self;
+	}
+
+	internal unsafe static epk* a(epk* self, char* text)
+	{
+		hnr((fou*)self, text);
+		return self;
+	}
+
+	internal unsafe static char* b(epk* self)
+	{
+		return d((bur*)self);
+	}
+
+	internal unsafe static dxa* av3()
+	{
+		return aa();
+	}
+
+	internal unsafe static fd0* a(dd2* self)
+	{
+		return av1();
+	}
+
+	internal unsafe static int a(dd2* self, c8o value)
+	{
+		return 1;
+	}
+
+	internal unsafe static void a(dnd* self, void* key, void* value)
+	{
+		*(int*)b(self, key) = (int)value;
+	}
+
+	internal unsafe static dxa* au4()
+	{
+		return z();
+	}
+
+	internal unsafe static int a(aow* self, beg* handle)
+	{
+		if (handle != null)
+		{
+			a(au2(), handle, self);
+		}
+		else if (*(int*)((byte*)self + 4) != 0)
+		{
+			a(au2(), self);
+			*(int*)((byte*)self + 8) = 0;
+		}
+		*(int*)((byte*)self + 4) = (int)handle;
+		return 1;
+	}
+
+	internal unsafe static int hpp(aow* self)
+	{
+		an2* state = (an2*)((byte*)ab() + 88);
+		return a(self, (uint)(*(int*)((byte*)state + 4)), (uint)(*(int*)((byte*)state + 8)), *(int*)((byte*)state + 12));
+	}
+
+	internal unsafe static void a(dcv* self, aow* entry)
+	{
+		beg* handle = (beg*)(*(int*)((byte*)entry + 4));
+		aow* current = a(self, handle);
+		if (current == entry)
+		{
+			uint next = (uint)(*(int*)((byte*)current + 12));
+			if (next != 0)
+			{
+				void* nextEntry = (void*)next;
+				*(int*)b((dnd*)self, (void*)handle) = (int)nextEntry;
+			}
+			else
+			{
+				a((dnd*)self, (void*)handle);
+				a(handle, -4, *(int*)((byte*)current + 8));
+			}
+		}
+		else
+		{
+			aow* link = (aow*)((byte*)current + 12);
+			if (*(int*)link != (int)entry)
+			{
+				do
+				{
+					current = (aow*)(*(int*)link);
+					link = (aow*)((byte*)current + 12);
+				}
+				while (*(int*)link != (int)entry);
+			}
+			*(int*)((byte*)current + 12) = *(int*)((byte*)entry + 12);
+		}
+	}
+
+	internal unsafe static void b(dcv* self, beg* handle)
+	{
+		aow* entry = a(self, handle);
+		if (entry != null)
+		{
+			do
+			{
+				a(entry, (beg*)null);
+				entry = a(self, handle);
+			}
+			while (entry != null);
+		}
+	}
+
+	internal unsafe static c8o* a(c8o* self)
+	{
+		return self;
+	}
+
+	internal unsafe static int b(ah8* self)
+	{
+		return *(int*)((byte*)self + 8);
+	}
+
+	internal unsafe static void c(ah8* self)
+	{
+		a(self, 0, -1);
+	}
+
+	internal unsafe static fou* b(ah8* self, int index)
+	{
+		int address;
+		if (index < 0 || index >= *(int*)((byte*)self + 8))
+		{
+			ad();
+			address = 0;
+		}
+		else
+		{
+			address = index * 4 + *(int*)((byte*)self + 4);
+		}
+		return (fou*)address;
+	}
+
+	internal unsafe static int a(ah8* self, fou* item)
+	{
+		int index = *(int*)((byte*)self + 8);
+		a(self, index, item);
+		return index;
+	}
+
+	internal unsafe static fou* a(ah8* self, int index)
+	{
+		int address;
+		if (index < 0 || index >= *(int*)((byte*)self + 8))
+		{
+			ad();
+			address = 0;
+		}
+		else
+		{
+			address = index * 4 + *(int*)((byte*)self + 4);
+		}
+		return (fou*)address;
+	}
+
+	internal unsafe static bf8* d(d70* self)
+	{
+		return (bf8*)(*(int*)((byte*)self + 4));
+	}
+
+	internal unsafe static void** b(d70* self, bf8** position)
+	{
+		d70.a* node = (d70.a*)(*(int*)position);
+		if (node == null)
+		{
+			ad();
+		}
+		*(int*)position = *(int*)node;
+		return (void**)((byte*)node + 8);
+	}
+
+	internal unsafe static int c(fa9* self, uint first, uint second)
+	{
+		return d(*(int*)((byte*)self + 4), first, second);
+	}
+
+	internal unsafe static int a(fa9* self, uint first, uint second, char* text)
+	{
+		return a(*(int*)((byte*)self + 4), first, second, text);
+	}
+
+	internal unsafe static uint b(fa9* self, uint first, uint second)
+	{
+		return (uint)c(*(int*)((byte*)self + 4), first, second);
+	}
+
+	internal unsafe static uint hpt(fa9* self)
+	{
+		return (uint)b(*(int*)((byte*)self + 4));
+	}
+
+	internal unsafe static fa9* a(fa9* self, int id)
+	{
+		return c(a(*(int*)((byte*)self + 4), id));
+	}
+
+	internal unsafe static int a(fa9* self, uint first, uint second, uint third, char* text)
+	{
+		return a(*(int*)((byte*)self + 4), first, second, third, text);
+	}
+
+	internal unsafe static int hpn(u1* self)
+	{
+		return c(*(int*)((byte*)self + 32));
+	}
+
+	internal unsafe static int a(u1* self, s9* other)
+	{
+		return c(self);
+	}
+
+	internal unsafe static void b(ctu* self)
+	{
+		a(self);
+	}
+
+	internal unsafe static int a(a8v* self)
+	{
+		return *(int*)((byte*)self + 208);
+	}
+
+	internal unsafe static xl* c(feo* self)
+	{
+		return (xl*)(*(int*)((byte*)self + 2228));
+	}
+
+	internal unsafe static int b(cz1* self)
+	{
+		return *(int*)self;
+	}
+
+	internal unsafe static c4d* a(c4d* self)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		*(int*)((byte*)self + 8) = -1;
+		*(int*)((byte*)self + 12) = 0;
+		return self;
+	}
+
+	internal unsafe static aih* a(xl* self)
+	{
+		return (aih*)(*(int*)((byte*)self + 16));
+	}
+
+	internal unsafe static int d(cuz* self)
+	{
+		return *(int*)((byte*)self + 124);
+	}
+
+	internal unsafe static int d(de6* self)
+	{
+		return *(int*)((byte*)self + 124);
+	}
+
+	internal unsafe static dxa* at0()
+	{
+		return z();
+	}
+
+	internal unsafe static fd0* a(feo* self)
+	{
+		return aty();
+	}
+
+	internal unsafe static void b(d9* self)
+	{
+		hxm((ah8*)self);
+	}
+
+	internal unsafe static void a(cz1* self)
+	{
+		hws((fou*)((byte*)self + 4));
+	}
+
+	internal unsafe static void ah(feo* self)
+	{
+		*(int*)((byte*)self + 2184) = (int)a(*(int*)((byte*)self + 32), 3u, 100u, 0);
+	}
+
+	internal unsafe static int a(feo* self, u1* window)
+	{
+		int result = 0;
+		if (window != null && f(*(int*)((byte*)window + 32)) != 0)
+		{
+			result = 1;
+			c(window, 0);
+			a(*(int*)((byte*)window + 32), 16u, 0u, 0);
+		}
+		return result;
+	}
+
+	internal unsafe static int af(feo* self)
+	{
+		int first = a(self, (u1*)(*(int*)((byte*)self + 2200)));
+		int second = a(self, (u1*)(*(int*)((byte*)self + 2208)));
+		int third = a(self, (u1*)(*(int*)((byte*)self + 2204)));
+		int fourth = a(self, (u1*)(*(int*)((byte*)self + 2212)));
+		int fifth = a(self, (u1*)(*(int*)((byte*)self + 2216)));
+		int sixth = a(self, (u1*)(*(int*)((byte*)self + 2220)));
+		int result;
+		if (first == 0 && second == 0 && third == 0 && fourth == 0 && fifth == 0 && sixth == 0)
+		{
+			result = 0;
+		}
+		else
+		{
+			result = 1;
+		}
+		return result;
+	}
+
+	internal unsafe static void z(feo* self)
+	{
+		e(self, 0);
+	}
+
+	internal unsafe static int k(feo* self, uint message, int value)
+	{
+		ac(self);
+		return 1;
+	}
+
+	internal unsafe static void p(feo* self)
+	{
+		uint handle = (uint)(*(int*)((byte*)self + 2228));
+		if (handle != 0)
+		{
+			d(handle);
+		}
+	}
+
+	internal unsafe static void o(feo* self)
+	{
+		uint handle = (uint)(*(int*)((byte*)self + 2228));
+		if (handle != 0)
+		{
+			a(handle, 1);
+		}
+	}
+
+	internal unsafe static void n(feo* self)
+	{
+		uint handle = (uint)(*(int*)((byte*)self + 2228));
+		if (handle != 0)
+		{
+			b(handle);
+		}
+	}
+
+	internal unsafe static int m(feo* self)
+	{
+		int result = 0;
+		uint handle = (uint)(*(int*)((byte*)self + 2228));
+		if (handle != 0 && hpw(handle) != 0)
+		{
+			result = 1;
+		}
+		return result;
+	}
+
+	internal unsafe static void h(feo* self)
+	{
+		g(self);
+	}
+
+	internal unsafe static void g(feo* self)
+	{
+		uint handle = (uint)(*(int*)((byte*)self + 2228));
+		if (handle != 0)
+		{
+			if (c(handle) == 0)
+			{
+				d(*(int*)((byte*)self + 2228));
+			}
+			else
+			{
+				a(*(int*)((byte*)self + 2228), 1);
+			}
+		}
+	}
+
+	internal unsafe static void f(feo* self)
+	{
+		e(self);
+	}
+
+	internal unsafe static void hoq(feo* self)
+	{
+		b(self, 1);
+	}
+
+	internal unsafe static void hpv(feo* self)
+	{
+		b(self, 2);
+	}
+
+	internal static int atx()
+	{
+		return fql == 0 ? 1 : 0;
+	}
+
+	[DebuggerStepThrough]
+	internal unsafe static dmd* hog(dmd* self)
+	{
+		IntPtr value = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = (int)value.ToPointer();
+		return self;
+	}
+
+	[DebuggerStepThrough]
+	internal unsafe static void a(dmd* self)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
+		handle.Free();
+		*(int*)self = 0;
+	}
+
+	[DebuggerStepThrough]
+	internal unsafe static dmd* a(dmd* self, cuy value)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
+		handle.Target = value;
+		return self;
+	}
+
+	internal unsafe static cuy hqa(dmd* self)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
+		return (cuy)handle.Target;
+	}
+
+	internal unsafe static any** a(fsl* self, bf8** position)
+	{
+		d70.a* node = (d70.a*)(*(int*)position);
+		if (node == null)
+		{
+			ad();
+		}
+		*(int*)position = *(int*)node;
+		return (any**)((byte*)node + 8);
+	}
+
+	internal unsafe static bf8* b(ds6* self)
+	{
+		return (bf8*)(*(int*)((byte*)self + 4));
+	}
+
+	internal unsafe static fqo* a(ds6* self, bf8** position)
+	{
+		ds6.a* node = (ds6.a*)(*(int*)position);
+		*(int*)position = *(int*)node;
+		return (fqo*)((byte*)node + 8);
+	}
+
+	internal unsafe static int a(aow* self, u1* window)
+	{
+		beg* handle;
+		if (window == null)
+		{
+			handle = null;
+		}
+		else
+		{
+			handle = (beg*)(*(int*)((byte*)window + 32));
+		}
+		return a(self, handle);
+	}
+
+	internal unsafe static dxa* asx()
+	{
+		return y();
+	}
+
+	internal unsafe static void a(dw6.a* self)
+	{
+		b((aow*)self);
+	}
+
+	internal unsafe static void a(dw6* self, u1* window, uint id)
+	{
+		beg* windowHandle;
+		if (window == null)
+		{
+			windowHandle = null;
+		}
+		else
+		{
+			windowHandle = (beg*)(*(int*)((byte*)window + 32));
+		}
+		*(int*)((byte*)self + 36) = (int)windowHandle;
+		*(int*)((byte*)self + 48) = (int)id;
+		u1* parent;
+		beg* handle;
+		if (window != null)
+		{
+			parent = ibv(window);
+			handle = (beg*)(*(int*)((byte*)window + 32));
+		}
+		else
+		{
+			parent = null;
+			handle = null;
+		}
+		a((aow*)((byte*)self + 988), handle);
+		if (parent != window)
+		{
+			beg* parentHandle;
+			if (parent == null)
+			{
+				parentHandle = null;
+			}
+			else
+			{
+				parentHandle = (beg*)(*(int*)((byte*)parent + 32));
+			}
+			a((aow*)((byte*)self + 1008), parentHandle);
+		}
+	}
+
+	internal unsafe static int a(dw6* self, uint id)
+	{
+		e4g* icon = null;
+		if (id != 0)
+		{
+			a(id, (char*)((byte*)self + 56), 256u);
+			an();
+			ushort resourceId = (ushort)id;
+			icon = c(e(resourceId, 14), resourceId);
+		}
+		return a(self, icon, null);
+	}
+
+	internal unsafe static int a(dw6* self, e4g* icon, char* tip)
+	{
+		*(int*)((byte*)self + 44) = 0;
+		dw6* iconSlot;
+		uint message;
+		if (icon != null)
+		{
+			iconSlot = (dw6*)((byte*)self + 52);
+			int hadIcon = ((*(int*)iconSlot != 0) ? 1 : 0);
+			message = (uint)hadIcon;
+			*(int*)iconSlot = (int)icon;
+			*(int*)((byte*)self + 44) = 2;
+		}
+		else
+		{
+			iconSlot = (dw6*)((byte*)self + 52);
+			if (*(int*)iconSlot == 0)
+			{
+				return 1;
+			}
+			message = 2u;
+		}
+		if (tip != null)
+		{
+			a((char*)((byte*)self + 56), tip, 128u);
+			*(short*)((byte*)self + 310) = 0;
+		}
+		if (*(ushort*)((byte*)self + 56) != 0)
+		{
+			*(int*)((byte*)self + 44) = *(int*)((byte*)self + 44) | 4;
+		}
+		if (*(int*)((byte*)self + 48) != 0 && *(int*)((byte*)self + 36) != 0)
+		{
+			*(int*)((byte*)self + 44) = *(int*)((byte*)self + 44) | 1;
+		}
+		int result = a(message, (bsw*)((byte*)self + 32));
+		if (result != 0 && message == 2)
+		{
+			*(int*)iconSlot = 0;
+		}
+		return result;
+	}
+
+	internal unsafe static int a(dw6* self, char* tip)
+	{
+		*(int*)((byte*)self + 44) = 0;
+		if (tip != null)
+		{
+			a((char*)((byte*)self + 56), tip, 128u);
+			*(short*)((byte*)self + 310) = 0;
+		}
+		if (*(ushort*)((byte*)self + 56) != 0)
+		{
+			*(int*)((byte*)self + 44) = *(int*)((byte*)self + 44) | 4;
+		}
+		return a(1u, (bsw*)((byte*)self + 32));
+	}
+
+	internal unsafe static int a(dw6* self, char* text, uint timeout)
+	{
+		*(int*)((byte*)self + 44) = 16;
+		a((char*)((byte*)self + 320), text, 256u);
+		*(short*)((byte*)self + 830) = 0;
+		*(int*)((byte*)self + 832) = (int)timeout;
+		return a(1u, (bsw*)((byte*)self + 32));
+	}
+
+	internal unsafe static int a(dw6* self, char* title, char* text, uint timeout)
+	{
+		*(int*)((byte*)self + 44) = 16;
+		a((char*)((byte*)self + 320), text, 256u);
+		*(short*)((byte*)self + 830) = 0;
+		a((char*)((byte*)self + 836), title, 64u);
+		*(short*)((byte*)self + 962) = 0;
+		*(int*)((byte*)self + 832) = (int)timeout;
+		*(int*)((byte*)self + 964) = 4;
+		return a(1u, (bsw*)((byte*)self + 32));
+	}
+
+	internal unsafe static int a(dw6* self, uint message, int value)
+	{
+		e4g* icon = (e4g*)(*(int*)((byte*)self + 52));
+		*(int*)((byte*)self + 52) = 0;
+		if (icon != null)
+		{
+			a(self, icon, null);
+		}
+		return 0;
+	}
+
+	internal unsafe static int a(dw6* self, e4g* icon)
+	{
+		e4g* previous = (e4g*)(*(int*)((byte*)self + 52));
+		a(self, 0u);
+		*(int*)((byte*)self + 52) = 0;
+		int result;
+		if (previous != null)
+		{
+			result = a(self, previous, null);
+		}
+		else
+		{
+			result = a(self, icon, null);
+		}
+		return result;
+	}
+
+	internal unsafe static uint a(fa9* self, uint first, uint second)
+	{
+		return b(*(int*)((byte*)self + 4), first, second);
+	}
+
+	internal unsafe static int f(u1* self)
+	{
+		return b(*(int*)((byte*)self + 32));
+	}
+
+	internal unsafe static dxa* arv()
+	{
+		return atz();
+	}
+
+	internal unsafe static fd0* a(dnu* self)
+	{
+		return art();
+	}
+
+	internal unsafe static void p(dnu* self)
+	{
+		a((fa9*)((byte*)self + 88), b(e(3, 4), 3));
+	}
+
+	internal unsafe static int n(dnu* self)
+	{
+		int windowsActive = af((feo*)self);
+		int trayActive = a((feo*)self, (u1*)(*(int*)((byte*)self + 2340)));
+		int result;
+		if (windowsActive == 0 && trayActive == 0)
+		{
+			result = 0;
+		}
+		else
+		{
+			result = 1;
+		}
+		return result;
+	}
+
+	internal unsafe static uint j(dnu* self)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)((byte*)self + 2280));
+		uint state = (uint)((bar)handle.Target).u();
+		uint previous = (uint)(*(int*)((byte*)self + 2288));
+		if (state != previous)
+		{
+			uint result = previous;
+			*(int*)((byte*)self + 2288) = (int)state;
+			if ((state & 3) != 0)
+			{
+				n((feo*)self);
+			}
+			return result;
+		}
+		return previous;
+	}
+
+	internal unsafe static void c(dnu* self, int value)
+	{
+		h((feo*)self);
+	}
+
+	internal unsafe static void a(dnu* self, uint message, c8o value)
+	{
+		b(*(int*)((byte*)self + 32), 33770u, 0u, 0);
+	}
+
+	internal unsafe static void e(dnu* self)
+	{
+		f((feo*)self);
+	}
+
+	internal unsafe static void a(dnu* self, int value)
+	{
+	}
+
+	[DebuggerStepThrough]
+	internal unsafe static c2h* hoh(c2h* self)
+	{
+		IntPtr value = (IntPtr)GCHandle.Alloc(null);
+		*(int*)self = (int)value.ToPointer();
+		return self;
+	}
+
+	[DebuggerStepThrough]
+	internal unsafe static void a(c2h* self)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
+		handle.Free();
+		*(int*)self = 0;
+	}
+
+	[DebuggerStepThrough]
+	internal unsafe static c2h* a(c2h* self, bar value)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
+		handle.Target = value;
+		return self;
+	}
+
+	internal unsafe static bar hql(c2h* self)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
+		return (bar)handle.Target;
+	}
+
+	internal unsafe static a2s* b(dz3* self, a2s* result)
+	{
+		fou* first = (fou*)(*(int*)((byte*)self + 12));
+		*(int*)result = 0;
+		if ((uint)first > (uint)(*(int*)((byte*)self + 16)))
+		{
+			af();
+		}
+		*(int*)result = *(int*)self;
+		*(int*)((byte*)result + 4) = (int)first;
+		return result;
+	}
+
+	internal unsafe static a2s* a(dz3* self, a2s* result)
+	{
+		fou* last = (fou*)(*(int*)((byte*)self + 16));
+		*(int*)result = 0;
+		if ((uint)(*(int*)((byte*)self + 12)) > (uint)last)
+		{
+			af();
+		}
+		*(int*)result = *(int*)self;
+		*(int*)((byte*)result + 4) = (int)last;
+		return result;
+	}
+
+	internal unsafe static uint hqm(dz3* self)
+	{
+		return (uint)((*(int*)((byte*)self + 16) - *(int*)((byte*)self + 12)) >> 2);
+	}
+
+	internal unsafe static fou* b(dz3* self, uint index)
+	{
+		if (index >= (uint)((*(int*)((byte*)self + 16) - *(int*)((byte*)self + 12)) >> 2))
+		{
+			af();
+		}
+		return (fou*)((int)(index * 4) + *(int*)((byte*)self + 12));
+	}
+
+	internal unsafe static d0k* b(d0k* self)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = 0;
+		return self;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool c(d0k* self, d0k* other)
+	{
+		uint container = (uint)(*(int*)self);
+		if (container == 0 || (int)container != *(int*)other)
+		{
+			af();
+		}
+		return *(int*)((byte*)self + 4) != *(int*)((byte*)other + 4);
+	}
+
+	internal unsafe static void a(e43* self)
+	{
+		s((void*)(*(int*)self));
+	}
+
+	internal unsafe static apa* a(apa* self)
+	{
+		*(int*)self = 0;
+		return self;
+	}
+
+	internal unsafe static dg1* a(dg1* self)
+	{
+		*(int*)self = 0;
+		return self;
+	}
+
+	internal unsafe static uint hqn(dz3* self)
+	{
+		uint first = (uint)(*(int*)((byte*)self + 12));
+		int capacity;
+		if (first == 0)
+		{
+			capacity = 0;
+		}
+		else
+		{
+			capacity = *(int*)((byte*)self + 20) - (int)first >> 2;
+		}
+		return (uint)capacity;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool a(dz3* self, uint count)
+	{
+		*(int*)((byte*)self + 12) = 0;
+		*(int*)((byte*)self + 16) = 0;
+		*(int*)((byte*)self + 20) = 0;
+		if (count == 0)
+		{
+			return false;
+		}
+		if (1073741823u < count)
+		{
+			ars();
+		}
+		fou* storage = a((efx*)((byte*)self + 8), count);
+		*(int*)((byte*)self + 12) = (int)storage;
+		*(int*)((byte*)self + 16) = (int)storage;
+		*(int*)((byte*)self + 20) = (int)count * 4 + (int)storage;
+		return true;
+	}
+
+	internal unsafe static void a(dz3* self)
+	{
+		uint first = (uint)(*(int*)((byte*)self + 12));
+		if (first != 0)
+		{
+			fou* last = (fou*)(*(int*)((byte*)self + 16));
+			fou* current = (fou*)first;
+			if (current != last)
+			{
+				do
+				{
+					hws(current);
+					current = (fou*)((byte*)current + 4);
+				}
+				while (current != last);
+			}
+			s((void*)(*(int*)((byte*)self + 12)));
+		}
+		*(int*)((byte*)self + 12) = 0;
+		*(int*)((byte*)self + 16) = 0;
+		*(int*)((byte*)self + 20) = 0;
+	}
+
+	internal unsafe static e43* a(e43* self, efx* allocator)
+	{
+		void* memory = e(4u);
+		ckj* proxy;
+		ckj* allocated = (ckj*)memory;
+		bool constructed = false;
+		try
+		{
+			if (memory != null)
+			{
+				*(int*)memory = (int)self;
+				proxy = (ckj*)memory;
+			}
+			else
+			{
+				proxy = null;
+			}
+			constructed = true;
+		}
+		finally
+		{
+			if (!constructed)
+			{
+				b((void*)allocated, memory);
+			}
+		}
+		*(int*)self = (int)proxy;
+		return self;
+	}
+
+	internal unsafe static void a(c1r* self)
+	{
+		s((void*)(*(int*)self));
+	}
+
+	internal unsafe static efx* a(efx* self)
+	{
+		return self;
+	}
+
+	internal unsafe static efx* a(efx* self, efx* other)
+	{
+		return self;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal unsafe static bool b(d0k* self, d0k* other)
+	{
+		uint container = (uint)(*(int*)self);
+		if (container == 0 || (int)container != *(int*)other)
+		{
+			af();
+		}
+		return *(int*)((byte*)self + 4) == *(int*)((byte*)other + 4);
+	}
+
+	internal unsafe static a2s* a(a2s* self, fou* position, at7* container)
+	{
+		*(int*)self = 0;
+		if (container == null || (uint)(*(int*)((byte*)container + 12)) > (uint)position || (uint)position > (uint)(*(int*)((byte*)container + 16)))
+		{
+			af();
+		}
+		*(int*)self = *(int*)container;
+		*(int*)((byte*)self + 4) = (int)position;
+		return self;
+	}
+
+	internal unsafe static uint hqp(dz3* self)
+	{
+		return 1073741823u;
+	}
+
+	internal unsafe static void a(dz3* self, fou* first, fou* last)
+	{
+		fou* current = first;
+		if (first != last)
+		{
+			do
+			{
+				hws(current);
+				current = (fou*)((byte*)current + 4);
+			}
+			while (current != last);
+		}
+	}
+
+	internal unsafe static c1r* a(c1r* self, efx* allocator)
+	{
+		void* memory = e(4u);
+		ckj* proxy;
+		ckj* allocated = (ckj*)memory;
+		bool constructed = false;
+		try
+		{
+			if (memory != null)
+			{
+				*(int*)memory = (int)self;
+				proxy = (ckj*)memory;
+			}
+			else
+			{
+				proxy = null;
+			}
+			constructed = true;
+		}
+		finally
+		{
+			if (!constructed)
+			{
+				b((void*)allocated, memory);
+			}
+		}
+		*(int*)self = (int)proxy;
+		return self;
+	}
+
+	internal unsafe static void a(efx* self, fou* storage, uint count)
+	{
+		s((void*)storage);
+	}
+
+	internal unsafe static d0k* a(d0k* self, fou* position, at7* container)
+	{
+		*(int*)self = 0;
+		if (container == null || (uint)(*(int*)((byte*)container + 12)) > (uint)position || (uint)position > (uint)(*(int*)((byte*)container + 16)))
+		{
+			af();
+		}
+		*(int*)self = *(int*)container;
+		*(int*)((byte*)self + 4) = (int)position;
+		return self;
+	}
+
+	internal unsafe static int a(d0k* self, d0k* other)
+	{
+		uint container = (uint)(*(int*)self);
+		if (container == 0 || (int)container != *(int*)other)
+		{
+			af();
+		}
+		return *(int*)((byte*)self + 4) - *(int*)((byte*)other + 4) >> 2;
+	}
+
+	internal unsafe static uint hqq(efx* self)
+	{
+		return 1073741823u;
+	}
+
+	internal unsafe static a2s* a(a2s* self, int offset)
+	{
+		a((d0k*)self, offset);
+		return self;
+	}
+
+	internal unsafe static fou* b(fou* first, fou* last, fou* destination)
+	{
+		fou* result = (fou*)((((int)last - (int)first) >> 2) * 4 + (int)destination);
+		fou* current = first;
+		if (first != last)
+		{
+			int distance = (int)destination - (int)first;
+			do
+			{
+				hqy((fou*)((byte*)current + distance), current);
+				current = (fou*)((byte*)current + 4);
+			}
+			while (current != last);
+		}
+		return result;
+	}
+
+	internal unsafe static void a(fou* first, fou* last, efx* allocator)
+	{
+		fou* current = first;
+		if (first != last)
+		{
+			do
+			{
+				hws(current);
+				current = (fou*)((byte*)current + 4);
+			}
+			while (current != last);
+		}
+	}
+
+	internal unsafe static void hqr(fou* first, fou* last, fou* value)
+	{
+		fou* current = first;
+		if (first != last)
+		{
+			do
+			{
+				hqy(current, value);
+				current = (fou*)((byte*)current + 4);
+			}
+			while (current != last);
+		}
+	}
+
+	internal unsafe static fou* hme(fou* first, fou* last, fou* destinationEnd)
+	{
+		fou* result = (fou*)((int)destinationEnd - ((((int)last - (int)first) >> 2) << 2));
+		fou* current = last;
+		if (first != last)
+		{
+			int distance = (int)destinationEnd - (int)last;
+			do
+			{
+				current = (fou*)((byte*)current - 4);
+				hqy((fou*)((byte*)current + distance), current);
+			}
+			while (current != first);
+		}
+		return result;
+	}
+
+	internal unsafe static d3p* a(d3p* self, efx* allocator)
+	{
+		return self;
+	}
+
+	internal unsafe static fou* a(fou** self)
+	{
+		return (fou*)(*(int*)self);
+	}
+
+	internal unsafe static edj* a(edj* self, fou** first, fou** second)
+	{
+		return self;
+	}
+
+	internal unsafe static c4q a(fou** first, fou** second)
+	{
+		return default(c4q);
+	}
+}
