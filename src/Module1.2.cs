@@ -27,7 +27,7 @@ internal unsafe partial class Module1
         uint byteCount = chunk * 8U;
         if (Module1.a(archive, (void*) current, byteCount) != byteCount)
         {
-          Module1.a(3, 0);
+          Module1.ThrowArchiveException(3, 0);
           break;
         }
         remaining -= chunk;
@@ -145,7 +145,7 @@ internal unsafe partial class Module1
     return Module1.a((uint) *(int*) ((byte*) window + 48), message, wParam, lParam);
   }
 
-  internal static int b(e9* instance) => Module1.e(*(int*) ((byte*) instance + 4));
+  internal static int b(e9* instance) => Module1.SetEventNative(*(int*) ((byte*) instance + 4));
 
   internal static dia* b(dia* target, dia* source)
   {
@@ -603,7 +603,7 @@ internal unsafe partial class Module1
     if (*(int*) ((byte*) window + 1664) != 0)
       return;
     uint interval = Module1.e(window);
-    *(int*) ((byte*) window + 1664) = (int) Module1.a(*(int*) ((byte*) window + 32), 1U, interval, 0);
+    *(int*) ((byte*) window + 1664) = (int) Module1.SetTimerNative(*(int*) ((byte*) window + 32), 1U, interval, 0);
   }
 
   internal static void c(fs9* window)
@@ -619,7 +619,7 @@ internal unsafe partial class Module1
   {
     if (*(int*) ((byte*) window + 1660) != 0)
       return;
-    *(int*) ((byte*) window + 1660) = (int) Module1.a(*(int*) ((byte*) window + 32), 2U, interval, 0);
+    *(int*) ((byte*) window + 1660) = (int) Module1.SetTimerNative(*(int*) ((byte*) window + 32), 2U, interval, 0);
   }
 
   internal static void hzt(fs9* window)
@@ -776,7 +776,7 @@ internal unsafe partial class Module1
         uint byteCount = chunk * 12U;
         if (Module1.a(archive, (void*) current, byteCount) != byteCount)
         {
-          Module1.a(3, 0);
+          Module1.ThrowArchiveException(3, 0);
           break;
         }
         remaining -= chunk;

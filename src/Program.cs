@@ -357,7 +357,7 @@ internal partial class Module1
 		if (changed)
 		{
 			a(*(int*)((nint)control + 32L), 0, 1);
-			e(*(int*)((nint)control + 32L));
+			UpdateWindowNative(*(int*)((nint)control + 32L));
 		}
 	}
 
@@ -717,7 +717,7 @@ internal partial class Module1
 
 	internal unsafe static fbl* a(fbl* time)
 	{
-		*(long*)time = a(0);
+		*(long*)time = Time64(0);
 		return time;
 	}
 

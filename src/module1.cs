@@ -643,7 +643,7 @@ internal partial class Module1 {
             uint count = e(archive);
             a(self, (int)count, -1);
         }
-        a(archive, *(int*)((nint)self + 4), *(int*)((nint)self + 8));
+        a(archive, (b8k.a*)*(int*)((nint)self + 4), *(int*)((nint)self + 8));
     }
 
     internal static unsafe dlf* d(dlf* self, uint count) {
@@ -776,7 +776,7 @@ internal partial class Module1 {
                 uint chunk = remaining < 1073741823u ? remaining : 1073741823u;
                 uint bytes = chunk * 2u;
                 if (a(archive, (void*)cursor, bytes) != bytes) {
-                    a(3, 0);
+                    ThrowArchiveException(3, 0);
                     break;
                 }
                 remaining = remaining - chunk;

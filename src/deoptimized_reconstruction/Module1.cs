@@ -410,7 +410,7 @@ internal partial class Module1
 		{
 			return 0;
 		}
-		b(timerId);
+		KillTimerNative(0, timerId);
 		*(int*)((ulong)(nint)timer + 20uL) = 0;
 		return 1;
 	}
@@ -876,7 +876,7 @@ internal partial class Module1
 		{
 			handle = *(int*)((ulong)(nint)page + 32uL);
 		}
-		h(handle);
+		DestroyWindowNative(handle);
 		a((aai*)page);
 	}
 
@@ -1286,7 +1286,7 @@ internal partial class Module1
 
 	internal static unsafe dm1* GetWindowMenu(u1* window)
 	{
-		return a(a(*(int*)((ulong)(nint)window + 32uL)));
+		return a(GetMenuNative(*(int*)((ulong)(nint)window + 32uL)));
 	}
 
 	internal static unsafe int SetWindowMenu(u1* window, dm1* menu)
@@ -1301,7 +1301,7 @@ internal partial class Module1
 
 	internal static unsafe u1* GetDialogItem(u1* window, uint id)
 	{
-		return d(a(*(int*)((ulong)(nint)window + 32uL), id));
+		return d(GetDlgItemNative(*(int*)((ulong)(nint)window + 32uL), id));
 	}
 
 	internal static unsafe int DeleteString(e74* comboBox, uint index)

@@ -258,7 +258,7 @@ internal partial class Module1
 
 	internal unsafe static int a(fa9* self, uint first, uint second, char* text)
 	{
-		return a(*(int*)((byte*)self + 4), first, second, text);
+		return AppendMenuNative(*(int*)((byte*)self + 4), first, second, text);
 	}
 
 	internal unsafe static uint b(fa9* self, uint first, uint second)
@@ -273,7 +273,7 @@ internal partial class Module1
 
 	internal unsafe static fa9* a(fa9* self, int id)
 	{
-		return c(a(*(int*)((byte*)self + 4), id));
+		return c(GetSubMenuNative(*(int*)((byte*)self + 4), id));
 	}
 
 	internal unsafe static int a(fa9* self, uint first, uint second, uint third, char* text)
@@ -283,7 +283,7 @@ internal partial class Module1
 
 	internal unsafe static int hpn(u1* self)
 	{
-		return c(*(int*)((byte*)self + 32));
+		return QueryHandleNative(*(int*)((byte*)self + 32));
 	}
 
 	internal unsafe static int a(u1* self, s9* other)
@@ -357,7 +357,7 @@ internal partial class Module1
 
 	internal unsafe static void ah(feo* self)
 	{
-		*(int*)((byte*)self + 2184) = (int)a(*(int*)((byte*)self + 32), 3u, 100u, 0);
+		*(int*)((byte*)self + 2184) = (int)SetTimerNative(*(int*)((byte*)self + 32), 3u, 100u, 0);
 	}
 
 	internal unsafe static int a(feo* self, u1* window)
@@ -453,11 +453,11 @@ internal partial class Module1
 		{
 			if (c(handle) == 0)
 			{
-				d(*(int*)((byte*)self + 2228));
+				d((uint)*(int*)((byte*)self + 2228));
 			}
 			else
 			{
-				a(*(int*)((byte*)self + 2228), 1);
+				a((uint)*(int*)((byte*)self + 2228), 1);
 			}
 		}
 	}
@@ -727,7 +727,7 @@ internal partial class Module1
 
 	internal unsafe static int f(u1* self)
 	{
-		return b(*(int*)((byte*)self + 32));
+		return IsWindowVisibleNative(*(int*)((byte*)self + 32));
 	}
 
 	internal unsafe static dxa* arv()

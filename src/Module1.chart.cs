@@ -1,0 +1,534 @@
+using System;
+
+// wltray's signal chart (JOBS.md 5): the chart control agy, its panel coq, its axis style em5, the series d29/dwi with their
+// points d29.a and archive snapshots ebw, the pointer array (a) and the vector allocator (fkt) under them. Offsets as Program.cs reads them:
+// agy (396): +32 hwnd, +84 series dwi*, +88 its index, +92/+96 pixels a column/row, +100/+104 range x/y, +108/+112 columns/rows in view,
+//   +116/+120 origin x/y, +124 client rect, +140 plot area, +172 title height, +176 title (CString), +180 title at the top,
+//   +188 caption (CString), +208 caption height, +212 colour, +216 mode (agy.a: 2 x follows the series, 4 y follows it), +220 grid on,
+//   +224 axis style em5, +372/+376 minimum x/y, +380/+388 maximum x/y follows the series, +384/+392 maximum x/y.
+// em5 (84): +0/+4 grid step x/y, +16/+20 x axis on/flags, +24/+28 y axis on/flags (em5.a: 1 ticks, 2 labels), +32/+36 origin x/y,
+//   +56 colour, +64 label height, +68 pen (CPen), +76 gap, +80 colour.
+// coq (436, an agy): +412..+424 margins, +428 gradient on, +432 gradient kind (coq.a: 1 rows, 0 columns).
+// d29 (40): +8 CObArray of d29.a* (+12 data, +16 count), +32 maximum. dwi (104, a d29): +72 archiving, +76 snapshot pending,
+//   +84 CObArray of ebw*. d29.a (32): +0 CString, +8 value. ebw (80): +8 the d29 copy, +48 its time (fbl).
+internal partial class Module1
+{
+	// the colour at percent of its strength (towards black)
+	internal static uint a(uint color, uint percent)
+	{
+		return a(color, 0u, percent);
+	}
+
+	// the axis pen: solid, one pixel
+	internal unsafe static void a(em5* style, uint color)
+	{
+		a(style, 0, 1, color);
+	}
+
+	// std::_Xlength_error of the vector
+	internal static void ag5()
+	{
+		ThrowLengthError("vector<T> too long");
+	}
+
+	// allocator<agy*>::allocate
+	internal unsafe static agy** a(fkt* allocator, uint count)
+	{
+		return (agy**)e(count * 4u);
+	}
+
+	// CObArray::SetSize
+	internal unsafe static void b(a* list, int size, int grow)
+	{
+		if (grow != -1)
+		{
+			*(int*)((nint)list + 16L) = grow;
+		}
+		var data = *(int*)((nint)list + 4L);
+		var count = *(int*)((nint)list + 8L);
+		var maximum = *(int*)((nint)list + 12L);
+		if (size == 0)
+		{
+			if (data != 0)
+			{
+				s(data);
+			}
+			data = 0;
+			maximum = 0;
+		}
+		else if (size > maximum)
+		{
+			grow = *(int*)((nint)list + 16L);
+			if (grow == 0)
+			{
+				grow = Math.Min(1024, Math.Max(4, count / 8));
+			}
+			maximum = Math.Max(size, maximum + grow);
+			var grown = (int)e((uint)maximum * 4u);
+			if (data != 0)
+			{
+				Buffer.MemoryCopy((void*)data, (void*)grown, maximum * 4, count * 4);
+				s(data);
+			}
+			data = grown;
+		}
+		else
+		{
+			for (var index = count; index < size; index++)
+			{
+				*(int*)(data + index * 4) = 0;
+			}
+		}
+		*(int*)((nint)list + 4L) = data;
+		*(int*)((nint)list + 8L) = size;
+		*(int*)((nint)list + 12L) = maximum;
+	}
+
+	internal unsafe static d29.a* SeriesPoint(d29* series, int index)
+	{
+		return (d29.a*)*(int*)(*(int*)((nint)series + 12L) + index * 4);
+	}
+
+	// d29's constructor: an empty array, no maximum
+	internal unsafe static d29* SeriesConstruct(d29* series)
+	{
+		*(int*)((nint)series + 12L) = 0;
+		*(int*)((nint)series + 16L) = 0;
+		*(int*)((nint)series + 20L) = 0;
+		*(int*)((nint)series + 24L) = 0;
+		*(double*)((nint)series + 32L) = 0.0;
+		return series;
+	}
+
+	// dwi's constructor: a series that keeps snapshots when archiving is on
+	internal unsafe static dwi* SeriesConstruct(dwi* chart, int archiving)
+	{
+		SeriesConstruct((d29*)chart);
+		*(int*)((nint)chart + 72L) = archiving;
+		*(int*)((nint)chart + 76L) = 0;
+		*(int*)((nint)chart + 88L) = 0;
+		*(int*)((nint)chart + 92L) = 0;
+		return chart;
+	}
+
+	// deletes every point
+	internal unsafe static void c(d29* series)
+	{
+		for (var index = b(series) - 1; index >= 0; index--)
+		{
+			a(SeriesPoint(series, index), 1u);
+		}
+		c((a*)((nint)series + 8L));
+		*(double*)((nint)series + 32L) = 0.0;
+	}
+
+	// keeps the newest points, deleting the older ones; the maximum is that of the points kept
+	internal unsafe static void a(d29* series, int keep)
+	{
+		var drop = b(series) - keep;
+		if (drop <= 0)
+		{
+			return;
+		}
+		for (var index = 0; index < drop; index++)
+		{
+			a(SeriesPoint(series, index), 1u);
+		}
+		var data = *(int*)((nint)series + 12L);
+		for (var index = 0; index < keep; index++)
+		{
+			*(int*)(data + index * 4) = *(int*)(data + (index + drop) * 4);
+		}
+		b((a*)((nint)series + 8L), keep, -1);
+		for (var index = 0; index < keep; index++)
+		{
+			var value = *(double*)((nint)SeriesPoint(series, index) + 8L);
+			if (index == 0 || *(double*)((nint)series + 32L) < value)
+			{
+				*(double*)((nint)series + 32L) = value;
+			}
+		}
+	}
+
+	// drops the oldest points past the limit (0: no limit)
+	internal unsafe static void b(d29* series, int limit)
+	{
+		if (limit > 0)
+		{
+			a(series, limit);
+		}
+	}
+
+	// ebw's constructor: an empty series stamped with the time
+	internal unsafe static ebw* b(ebw* entry)
+	{
+		SeriesConstruct((d29*)((nint)entry + 8L));
+		a((fbl*)((nint)entry + 48L));
+		return entry;
+	}
+
+	// the snapshot takes a copy of every point of the series
+	internal unsafe static void a(ebw* entry, d29* series)
+	{
+		for (var index = 0; index < b(series); index++)
+		{
+			a((d29*)((nint)entry + 8L), SeriesPoint(series, index), 0, 0);
+		}
+	}
+
+	// columns and rows of the area
+	internal unsafe static void a(agy* control, aka* area)
+	{
+		*(int*)((nint)control + 108L) = (*(int*)((nint)area + 8L) - *(int*)area) / *(int*)((nint)control + 92L);
+		*(int*)((nint)control + 112L) = (*(int*)((nint)area + 12L) - *(int*)((nint)area + 4L)) / *(int*)((nint)control + 96L);
+	}
+
+	// the scroll bar (0 horizontal, 1 vertical): enabled when the extent passes the plot area
+	internal unsafe static void a(agy* control, int bar, int redraw)
+	{
+		int width, height;
+		a(control, &width, &height);
+		var area = (aka*)((nint)control + 140L);
+		var extent = bar == 0 ? width - (*(int*)((nint)area + 8L) - *(int*)area) : height - (*(int*)((nint)area + 12L) - *(int*)((nint)area + 4L));
+		var window = *(int*)((nint)control + 32L);
+		EnableScrollBarNative(window, (uint)bar, extent > 0 ? 0u : 3u);
+		if (redraw != 0)
+		{
+			a(window, 0, 1);
+		}
+	}
+
+	// layout: the plot area inside the client rect, less the title, the caption, the axes and the gap
+	internal unsafe static void i(agy* control)
+	{
+		var client = (int*)((nint)control + 124L);
+		var area = (int*)((nint)control + 140L);
+		var style = (em5*)((nint)control + 224L);
+		var gap = *(int*)((nint)control + 300L);
+		GetClientRectNative(*(int*)((nint)control + 32L), (Rect*)client);
+		var top = client[1];
+		var bottom = client[3];
+		if (!c((bur*)((nint)control + 176L)))
+		{
+			var title = stackalloc int[4];
+			d(control, (aka*)title);
+			if (*(int*)((nint)control + 180L) != 0)
+			{
+				top = title[3];
+			}
+			else
+			{
+				bottom = title[1];
+			}
+		}
+		area[0] = client[0] + b(style) + gap;
+		area[1] = top + (gap >> 1) + 1 + (c((bur*)((nint)control + 188L)) ? 0 : *(int*)((nint)control + 208L) + 4);
+		area[2] = client[2] - gap;
+		area[3] = bottom - a(style);
+	}
+
+	// the x axis strip under the plot area
+	internal unsafe static void c(agy* control, aka* result)
+	{
+		*(int*)((nint)result + 4L) = *(int*)((nint)control + 152L);
+		a((em5*)((nint)control + 224L), (aka*)((nint)control + 140L), result);
+	}
+
+	// reset: no points, ranges and origins from the minimums, the scroll bars again
+	internal unsafe static void k(agy* control)
+	{
+		var chart = d(control);
+		if (chart != null)
+		{
+			c((d29*)chart);
+		}
+		b(control);
+		b(control, *(int*)((nint)control + 372L));
+		a(control, *(int*)((nint)control + 376L));
+		hta(control);
+	}
+
+	private static int chartMessageMap;
+
+	// agy's message map: WM_ERASEBKGND answered by g(agy*, dm1*), the rest as CWnd
+	internal unsafe static fd0* aiy()
+	{
+		if (chartMessageMap == 0)
+		{
+			chartMessageMap = (int)MessageMapBuild(WindowGetThisMessageMap(), (20u, 0u, 0u, (Func<int, int, int>)((control, graphics) => g((agy*)control, (dm1*)graphics))));
+		}
+		return (fd0*)chartMessageMap;
+	}
+
+	// the colour of the axis pen
+	internal unsafe static uint ChartPenColor(em5* style)
+	{
+		var logPen = stackalloc int[4];
+		PenGetLogPen((Pen*)((nint)style + 68L), (LogPen*)logPen);
+		return (uint)logPen[3];
+	}
+
+	// the point's place in the plot area
+	internal unsafe static void ChartPlace(agy* control, int index, double scaleX, double scaleY, int* x, int* y)
+	{
+		var value = *(double*)((nint)SeriesPoint((d29*)d(control), index) + 8L);
+		*x = *(int*)((nint)control + 140L) + (int)((index - *(int*)((nint)control + 116L)) / scaleX);
+		*y = *(int*)((nint)control + 152L) - (int)((value - *(int*)((nint)control + 120L)) / scaleY);
+	}
+
+	internal unsafe static bool ChartInside(aka* area, int x, int y)
+	{
+		return x >= *(int*)area && x < *(int*)((nint)area + 8L) && y >= *(int*)((nint)area + 4L) && y < *(int*)((nint)area + 12L);
+	}
+
+	// the plot area's background and grid
+	internal unsafe static void a(agy* control, dm1* graphics)
+	{
+		a(control, graphics, (aka*)((nint)control + 140L), 0);
+	}
+
+	// the series: a line from point to point, inside the plot area
+	internal unsafe static void b(agy* control, dm1* graphics)
+	{
+		var chart = d(control);
+		if (chart == null)
+		{
+			return;
+		}
+		double scaleX, scaleY;
+		int x, y, lastX = 0, lastY = 0;
+		a(control, &scaleX, &scaleY);
+		var area = (aka*)((nint)control + 140L);
+		var color = ChartPenColor((em5*)((nint)control + 224L));
+		for (var index = 0; index < b((d29*)chart); index++)
+		{
+			ChartPlace(control, index, scaleX, scaleY, &x, &y);
+			if (index == 0)
+			{
+				lastX = x;
+				lastY = y;
+			}
+			int stepX = Math.Abs(x - lastX), stepY = -Math.Abs(y - lastY), error = stepX + stepY;
+			while (true)
+			{
+				if (ChartInside(area, lastX, lastY))
+				{
+					a(graphics, lastX, lastY, color);
+				}
+				if (lastX == x && lastY == y)
+				{
+					break;
+				}
+				if (2 * error >= stepY)
+				{
+					error += stepY;
+					lastX += lastX < x ? 1 : -1;
+				}
+				if (2 * error <= stepX)
+				{
+					error += stepX;
+					lastY += lastY < y ? 1 : -1;
+				}
+			}
+		}
+	}
+
+	// the points: a 3 x 3 mark on each one inside the plot area
+	internal unsafe static void c(agy* control, dm1* graphics)
+	{
+		var chart = d(control);
+		if (chart == null)
+		{
+			return;
+		}
+		double scaleX, scaleY;
+		int x, y;
+		a(control, &scaleX, &scaleY);
+		var color = ChartPenColor((em5*)((nint)control + 224L));
+		for (var index = 0; index < b((d29*)chart); index++)
+		{
+			ChartPlace(control, index, scaleX, scaleY, &x, &y);
+			if (ChartInside((aka*)((nint)control + 140L), x, y))
+			{
+				a(graphics, x - 1, y - 1, 3, 3, color);
+			}
+		}
+	}
+
+	// the x axis: its line under the area and, when it has a scale, a tick at every grid step
+	internal unsafe static void b(em5* style, dm1* graphics, aka* area, float scale)
+	{
+		if (*(int*)((nint)style + 16L) == 0)
+		{
+			return;
+		}
+		var color = ChartPenColor(style);
+		var bottom = *(int*)((nint)area + 12L);
+		a(graphics, *(int*)area, bottom, *(int*)((nint)area + 8L) - *(int*)area, 1, color);
+		if ((*(int*)((nint)style + 20L) & 1) != 0 && scale != 0f)
+		{
+			for (var x = *(int*)area; x < *(int*)((nint)area + 8L); x += *(int*)style)
+			{
+				a(graphics, x, bottom, 1, 6, color);
+			}
+		}
+	}
+
+	// the y axis: its line left of the area and, when it has a scale, a tick at every grid step
+	internal unsafe static void a(em5* style, dm1* graphics, aka* area, float scale)
+	{
+		if (*(int*)((nint)style + 24L) == 0)
+		{
+			return;
+		}
+		var color = ChartPenColor(style);
+		var left = *(int*)area - 1;
+		a(graphics, left, *(int*)((nint)area + 4L), 1, *(int*)((nint)area + 12L) - *(int*)((nint)area + 4L) + 1, color);
+		if ((*(int*)((nint)style + 28L) & 1) != 0 && scale != 0f)
+		{
+			for (var y = *(int*)((nint)area + 12L); y >= *(int*)((nint)area + 4L); y -= *(int*)((nint)style + 4L))
+			{
+				a(graphics, left - 5, y, 6, 1, color);
+			}
+		}
+	}
+
+	// the grid: dotted lines at every grid step from the left and from the bottom
+	internal unsafe static void a(em5* style, dm1* graphics, aka* bounds)
+	{
+		var color = ChartPenColor(style);
+		int left = *(int*)bounds, top = *(int*)((nint)bounds + 4L), right = *(int*)((nint)bounds + 8L), bottom = *(int*)((nint)bounds + 12L);
+		for (var x = left + *(int*)style; x < right; x += *(int*)style)
+		{
+			for (var y = top; y < bottom; y += 2)
+			{
+				a(graphics, x, y, color);
+			}
+		}
+		for (var y = bottom - *(int*)((nint)style + 4L); y > top; y -= *(int*)((nint)style + 4L))
+		{
+			for (var x = left; x < right; x += 2)
+			{
+				a(graphics, x, y, color);
+			}
+		}
+	}
+
+	// agy's constructor, on its window: empty title and caption, steps, axes with ticks, grid, colour, origins at 0
+	internal unsafe static agy* ChartConstruct(agy* control, int window)
+	{
+		WindowAttach((u1*)control, window);
+		hvn((fou*)((nint)control + 176L));
+		hvn((fou*)((nint)control + 188L));
+		*(int*)((nint)control + 172L) = 16;
+		*(int*)((nint)control + 180L) = 1;
+		*(int*)((nint)control + 208L) = 14;
+		*(int*)((nint)control + 92L) = 8;
+		*(int*)((nint)control + 96L) = 4;
+		var style = (em5*)((nint)control + 224L);
+		b(style, 10u, 10u);
+		a(style, 1u, (em5.a)3, 1u, (em5.a)1);
+		*(int*)((nint)style + 64L) = 12;
+		*(int*)((nint)style + 76L) = 4;
+		hsz(control, 0xE0A060u);
+		d(control, 1, 0);
+		*(int*)((nint)control + 380L) = 1;
+		*(int*)((nint)control + 392L) = 16;
+		i(control);
+		return control;
+	}
+
+	// coq's constructor: the chart with the x range following the series, its gradient in rows
+	internal unsafe static coq* PanelConstruct(coq* panel, int window)
+	{
+		ChartConstruct((agy*)panel, window);
+		a(panel, (agy.a)2);
+		return panel;
+	}
+
+	private static int chartPanel;
+
+	// the start's chart: a 240 x 140 panel with its series (archiving, no limit)
+	internal unsafe static coq* ChartPanel()
+	{
+		if (chartPanel == 0)
+		{
+			var window = Win32Host.CreateWindow("wltray chart", "", 0x50000000u, 0, 0);
+			Win32Host.Window(window).Right = 240;
+			Win32Host.Window(window).Bottom = 140;
+			var panel = PanelConstruct((coq*)e(436u), window);
+			*(int*)((nint)panel + 84L) = (int)SeriesConstruct((dwi*)e(104u), 1);
+			chartPanel = (int)panel;
+		}
+		return (coq*)chartPanel;
+	}
+
+	// what WM_PAINT of the panel does: the whole control, then the panel's gradient in the strip under the x axis
+	internal unsafe static void PanelPaint(coq* panel, dm1* graphics, int* strip)
+	{
+		a(panel);
+		f((agy*)panel, graphics);
+		a(panel, (aka*)strip);
+		if (*(int*)((nint)panel + 428L) != 0)
+		{
+			a(panel, graphics, strip[0], strip[1], strip[2] - strip[0], strip[3] - strip[1], (uint)*(int*)((nint)panel + 212L), *(int*)((nint)panel + 432L));
+		}
+	}
+
+	static partial void RegisterChartCommands()
+	{
+		AddCommand("chart-add", "chart-add VALUE [LIMIT] [ARCHIVE] - adds a point to the chart's series (LIMIT 0: none; ARCHIVE 1: snapshot first)", 1, words => ChartAdd(double.Parse(words[1]), words.Length > 2 ? int.Parse(words[2]) : 0, words.Length > 3 ? int.Parse(words[3]) : 0));
+		AddCommand("chart-range", "chart-range - the chart's ranges, scales, extents and plot area", 0, words => ChartRange());
+		AddCommand("chart-paint", "chart-paint FILE - paints the chart panel and writes its image (PPM)", 1, words => ChartPaint(words[1]));
+		AddCommand("chart-blend", "chart-blend COLOR BACKGROUND PERCENT - blends two COLORREFs (hex)", 3, words => Console.WriteLine("blend: 0x" + a(Convert.ToUInt32(words[1], 16), Convert.ToUInt32(words[2], 16), uint.Parse(words[3])).ToString("X6")));
+		AddCommand("chart-clear", "chart-clear - clears the chart", 0, words => ChartClear());
+	}
+
+	internal unsafe static void ChartAdd(double value, int limit, int archive)
+	{
+		var chart = d((agy*)ChartPanel());
+		var point = b((d29.a*)e(32u));
+		*(double*)((nint)point + 8L) = value;
+		a(chart, point, archive, limit);
+		a(point, 1u);
+		var text = "";
+		for (var index = 0; index < b((d29*)chart); index++)
+		{
+			text += " " + *(double*)((nint)SeriesPoint((d29*)chart, index) + 8L);
+		}
+		Console.WriteLine("series:" + text + " (" + b((d29*)chart) + " points, maximum " + e((d29*)chart) + ", snapshots " + a((a*)((nint)chart + 84L)) + ")");
+	}
+
+	internal unsafe static void ChartClear()
+	{
+		b(ChartPanel());
+		Console.WriteLine("chart cleared");
+	}
+
+	internal unsafe static void ChartRange()
+	{
+		var control = (agy*)ChartPanel();
+		double scaleX, scaleY;
+		int width, height;
+		a((coq*)control);
+		b(control);
+		a(control, &scaleX, &scaleY);
+		a(control, &width, &height);
+		var area = (int*)((nint)control + 140L);
+		Console.WriteLine("range x " + *(int*)((nint)control + 100L) + " y " + *(int*)((nint)control + 104L) + ", scale x " + scaleX.ToString("0.####") + " y " + scaleY.ToString("0.####") + ", extent " + width + " x " + height + ", plot area " + area[0] + "," + area[1] + "-" + area[2] + "," + area[3]);
+	}
+
+	internal unsafe static void ChartPaint(string file)
+	{
+		var panel = ChartPanel();
+		var client = (int*)((nint)panel + 124L);
+		var strip = stackalloc int[4];
+		var graphics = (dm1*)e(8u);
+		*(int*)((nint)graphics + 4L) = Win32Host.CreateDC(client[2] - client[0], client[3] - client[1]);
+		PanelPaint(panel, graphics, strip);
+		Win32Host.SaveImage(*(int*)((nint)graphics + 4L), file);
+		var hdc = *(int*)((nint)graphics + 4L);
+		Console.WriteLine("wrote " + file + " (" + (client[2] - client[0]) + " x " + (client[3] - client[1]) + "), panel gradient " + strip[0] + "," + strip[1] + "-" + strip[2] + "," + strip[3] + ": rows 0x" + Win32Host.Pixel(hdc, strip[0] + 1, strip[1]).ToString("X6") + " (top), 0x" + Win32Host.Pixel(hdc, strip[0] + 1, (strip[1] + strip[3]) / 2 + 1).ToString("X6") + " (lighter, below the middle), 0x" + Win32Host.Pixel(hdc, strip[0] + 1, strip[3] - 2).ToString("X6") + " (bottom)");
+		s((void*)graphics);
+	}
+}

@@ -1,0 +1,694 @@
+using System;
+using System.Runtime.InteropServices;
+using bcmwlrmt;
+
+// wltray's tray frames (feo, dnu, euq, bbz), their status popup (xl), the window hook map (aow, dcv), the timer windows
+// (bha, b27) and the members their first-commit lines call; the start's tray icon and frame commands.
+// feo: +32 HWND, +88 tray menu, +108 tray icon (dw6, 1028 bytes: NOTIFYICONDATA at 32, hooks at 988/1008 with their dw6
+// at +16), +1136 icon table (e4g*), +2164 icon index, +2168 state icon shown, +2184 timer 3, +2200..2220 utility
+// windows, +2228 status popup, +2260 default icon shown; dnu: +2280 bar GCHandle, +2288 adapter state, +2340 tray window.
+// xl: +0 HWND, +4 its frame (feo*), +8 shown, +12 refreshes, +16 data.
+internal unsafe partial class Module1
+{
+	private static dcv* hookMap;
+
+	// the map HWND -> first hook (aow: +0 window procedure override (GCHandle), +4 HWND, +8 old procedure, +12 next hook)
+	internal unsafe static dcv* au2()
+	{
+		if (hookMap == null)
+		{
+			hookMap = (dcv*)e(28u);
+		}
+		return hookMap;
+	}
+
+	// the hook of a window, or null
+	internal unsafe static aow* a(dcv* self, beg* handle)
+	{
+		void** slot = b((dnd*)self, (void*)handle);
+		aow* found = (aow*)*(int*)slot;
+		if (found == null)
+		{
+			a((dnd*)self, (void*)handle);
+		}
+		return found;
+	}
+
+	// adds a hook: chained before the window's hook, or the first one, which subclasses the window
+	internal unsafe static void a(dcv* self, beg* handle, aow* hook)
+	{
+		*(int*)((byte*)hook + 4) = (int)handle;
+		aow* previous = a(self, handle);
+		if (previous != null)
+		{
+			*(int*)((byte*)hook + 12) = (int)previous;
+			*(int*)((byte*)hook + 8) = *(int*)((byte*)previous + 8);
+		}
+		else
+		{
+			int window = (int)handle;
+			Func<uint, uint, int, int> procedure = (message, wParam, lParam) => HookWindowProcedure(a(au2(), (beg*)window), message, wParam, lParam);
+			*(int*)((byte*)hook + 8) = a(handle, -4, (int)GCHandle.ToIntPtr(GCHandle.Alloc(procedure)));
+		}
+		*(int*)b((dnd*)self, (void*)handle) = (int)hook;
+	}
+
+	// SetWindowLong(GWL_WNDPROC): the window procedure as a GCHandle of its delegate (0 = the host's default); answers the old one
+	internal unsafe static int a(beg* handle, int index, int value)
+	{
+		HostWindow window = Win32Host.Window((int)handle);
+		int previous = window.Handler == null ? 0 : (int)GCHandle.ToIntPtr(GCHandle.Alloc(window.Handler));
+		window.Handler = value == 0 ? null : (Func<uint, uint, int, int>)GCHandle.FromIntPtr(new IntPtr(value)).Target;
+		return previous;
+	}
+
+	// a hook's window procedure: its override when it has one, else the base one
+	private unsafe static int HookWindowProcedure(aow* hook, uint message, uint wParam, int lParam)
+	{
+		if (hook == null)
+		{
+			return 0;
+		}
+		int procedure = *(int*)hook;
+		if (procedure != 0)
+		{
+			return ((Func<int, uint, uint, int, int>)GCHandle.FromIntPtr(new IntPtr(procedure)).Target)((int)hook, message, wParam, lParam);
+		}
+		return a(hook, message, wParam, lParam);
+	}
+
+	// the base window procedure of a hook: the next hook, or the window's own procedure
+	internal unsafe static int a(aow* self, uint message, uint wParam, int lParam)
+	{
+		int next = *(int*)((byte*)self + 12);
+		if (next != 0)
+		{
+			return HookWindowProcedure((aow*)next, message, wParam, lParam);
+		}
+		int procedure = *(int*)((byte*)self + 8);
+		if (procedure != 0)
+		{
+			return ((Func<uint, uint, int, int>)GCHandle.FromIntPtr(new IntPtr(procedure)).Target)(message, wParam, lParam);
+		}
+		return Win32Host.DefWindowProc(*(int*)((byte*)self + 4), message, wParam, lParam);
+	}
+
+	// the hook's end: unhooks its window
+	internal unsafe static void b(aow* self)
+	{
+		if (*(int*)((byte*)self + 4) != 0)
+		{
+			a(self, (beg*)null);
+		}
+	}
+
+	// RegisterWindowMessage("TaskbarCreated") of the stand-in
+	internal const uint TaskbarCreatedMessage = 0xC0F1;
+
+	// the tray icon's hook: after the taskbar restarts, the icon is put back
+	private static readonly Func<int, uint, uint, int, int> trayHookProcedure = (hook, message, wParam, lParam) =>
+	{
+		unsafe
+		{
+			if (message == TaskbarCreatedMessage)
+			{
+				a((dw6*)*(int*)((byte*)hook + 16), message, lParam);
+			}
+			return a((aow*)hook, message, wParam, lParam);
+		}
+	};
+
+	// a tray icon object (dw6) in the arena: NOTIFYICONDATA's size and id, its hooks
+	internal unsafe static dw6* NewTrayIcon(dw6* icon, uint id)
+	{
+		*(int*)((byte*)icon + 32) = 968;
+		*(int*)((byte*)icon + 40) = (int)id;
+		int procedure = (int)GCHandle.ToIntPtr(GCHandle.Alloc(trayHookProcedure));
+		for (int hook = 988; hook <= 1008; hook += 20)
+		{
+			*(int*)((byte*)icon + hook) = procedure;
+			*(int*)((byte*)icon + hook + 16) = (int)icon;
+		}
+		return icon;
+	}
+
+	// status popup: show
+	internal unsafe static void d(uint popup)
+	{
+		Win32Host.Window(*(int*)popup).Visible = true;
+		*(int*)((byte*)popup + 8) = 1;
+		Console.WriteLine("status popup shown");
+	}
+
+	// status popup: hide (the int says it was asked by the frame)
+	internal unsafe static void a(uint popup, int value)
+	{
+		Win32Host.Window(*(int*)popup).Visible = false;
+		*(int*)((byte*)popup + 8) = 0;
+		Console.WriteLine("status popup hidden");
+	}
+
+	// status popup: refresh from its frame's adapter state
+	internal unsafe static void b(uint popup)
+	{
+		*(int*)((byte*)popup + 12) = *(int*)((byte*)popup + 12) + 1;
+		string text = "adapter state 0x" + (*(int*)(*(int*)((byte*)popup + 4) + 2288)).ToString("X");
+		Win32Host.Window(*(int*)popup).Text = text;
+		Console.WriteLine("status popup refreshed: " + text);
+	}
+
+	// status popup: shown?
+	internal unsafe static int c(uint popup)
+	{
+		return c((xl*)popup);
+	}
+
+	// status popup: its window visible?
+	internal unsafe static int hpw(uint popup)
+	{
+		return Win32Host.Window(*(int*)popup).Visible ? 1 : 0;
+	}
+
+	// the frame's current tray icon index
+	internal unsafe static int hpx(feo* self)
+	{
+		return *(int*)((byte*)self + 2164);
+	}
+
+	// puts the icon of an index in the tray (the state icon when shown, else the default one, else none)
+	internal unsafe static void e(feo* self, int index)
+	{
+		*(int*)((byte*)self + 2164) = index;
+		a((dw6*)((byte*)self + 108), a((euq*)self, *(int*)((byte*)self + 2168)), null);
+	}
+
+	internal unsafe static void e(feo* self)
+	{
+		e(self, hpx(self));
+	}
+
+	// the taskbar restarted: the frame's icon back
+	internal unsafe static void ac(feo* self)
+	{
+		a((dw6*)((byte*)self + 108), TaskbarCreatedMessage, 0);
+	}
+
+	// opens utility window 1..6: made when it is not a window (yet or any more), then shown
+	internal unsafe static void b(feo* self, int window)
+	{
+		u1* found = (u1*)*(int*)((byte*)self + 2196 + window * 4);
+		if (f(*(int*)((byte*)found + 32)) == 0)
+		{
+			WindowAttach(found, Win32Host.CreateWindow("wltray", "utility " + window, 0u, *(int*)((byte*)self + 32), 0));
+		}
+		c(found, 5);
+	}
+
+	// hides the status popup and closes the utility windows; answers whether any was open
+	internal unsafe static int x(feo* self)
+	{
+		o(self);
+		return af(self);
+	}
+
+	internal unsafe static void w(feo* self)
+	{
+		x(self);
+	}
+
+	// a click on bbz's icon: the first kind toggles the status popup, the second shows it
+	internal unsafe static void a(bbz* self, int value, ela kind)
+	{
+		if (kind == ela.bgf)
+		{
+			h((feo*)self);
+		}
+		else
+		{
+			p((feo*)self);
+		}
+	}
+}
+
+internal unsafe partial class Module1
+{
+	private static dnu* trayFrame;
+
+	// the tray frame as the missing start-up makes it: its window, tray icon, icon table, windows, status popup and adapter
+	// (it is the application's main window, m_pMainWnd at +28)
+	internal unsafe static dnu* TrayFrame()
+	{
+		if (trayFrame == null)
+		{
+			trayFrame = NewTrayFrame(1u);
+			*(int*)((byte*)ah() + 28) = (int)trayFrame;
+		}
+		return trayFrame;
+	}
+
+	internal unsafe static dnu* NewTrayFrame(uint iconId)
+	{
+		dnu* frame = (dnu*)e(2344u);
+		WindowAttach((u1*)frame, Win32Host.CreateWindow("wltray", "Broadcom Wireless Tray", 0u, 0, 0));
+		int window = *(int*)((byte*)frame + 32);
+		for (int slot = 0; slot < 6; slot++)
+		{
+			ushort id = (ushort)(201 + slot);
+			*(int*)((byte*)frame + 1136 + slot * 4) = (int)c(e(id, 14), id);
+		}
+		*(int*)((byte*)frame + 2168) = 1;
+		*(int*)((byte*)frame + 2260) = 1;
+		for (int offset = 2200; offset <= 2220; offset += 4)
+		{
+			*(int*)((byte*)frame + offset) = (int)e(36u);
+		}
+		*(int*)((byte*)frame + 2340) = (int)e(36u);
+		int* popup = (int*)e(20u);
+		popup[0] = Win32Host.CreateWindow("wltray status", "", 0u, window, 0);
+		popup[1] = (int)frame;
+		*(int*)((byte*)frame + 2228) = (int)popup;
+		*(int*)((byte*)frame + 2280) = (int)GCHandle.ToIntPtr(GCHandle.Alloc(new bar()));
+		dw6* icon = NewTrayIcon((dw6*)((byte*)frame + 108), iconId);
+		a(icon, (u1*)frame, 33770u);
+		return frame;
+	}
+
+	private static bha* timerWindow;
+	private static b27* logWindow;
+
+	// the timer window from its runtime class (az8), its window, timers 1 and 2 set as its start-up does
+	private static bha* TimerWindow()
+	{
+		if (timerWindow == null)
+		{
+			bha* window = (bha*)az8();
+			WindowAttach((u1*)window, Win32Host.CreateWindow("wltray timer", "", 0u, 0, 0));
+			*(int*)((byte*)window + 284) = SetTimerNative(*(int*)((byte*)window + 32), 1u, 1000u, 0);
+			*(int*)((byte*)window + 288) = SetTimerNative(*(int*)((byte*)window + 32), 2u, 500u, 0);
+			*(int*)((byte*)window + 292) = 1;
+			timerWindow = window;
+		}
+		return timerWindow;
+	}
+
+	// the log window (b27): its dialog and its edit box 1026 (CEdit at +120)
+	private static b27* LogWindow()
+	{
+		if (logWindow == null)
+		{
+			b27* log = (b27*)e(208u);
+			WindowAttach((u1*)log, Win32Host.CreateWindow("#32770", "log", 0u, 0, 148));
+			WindowAttach((u1*)((byte*)log + 120), Win32Host.CreateWindow("Edit", "", 0x10000000u, *(int*)((byte*)log + 32), 1026));
+			logWindow = log;
+		}
+		return logWindow;
+	}
+
+	private unsafe static string Visible(feo* frame)
+	{
+		string open = "";
+		for (int offset = 2200; offset <= 2220; offset += 4)
+		{
+			open += f(*(int*)(*(int*)((byte*)frame + offset) + 32)) != 0 ? " " + (offset - 2196) / 4 : "";
+		}
+		return open == "" ? " none" : open;
+	}
+
+	private unsafe static void Timers(int window)
+	{
+		Console.WriteLine("timers of window " + window + ":" + (Win32Host.Window(window).Timers.Count == 0 ? " none" : " " + string.Join(", ", Win32Host.Window(window).Timers)));
+	}
+
+	private unsafe static void Text(string text, Action<IntPtr> use)
+	{
+		IntPtr buffer = Marshal.StringToHGlobalUni(text);
+		try
+		{
+			use(buffer);
+		}
+		finally
+		{
+			Marshal.FreeHGlobal(buffer);
+		}
+	}
+
+	static partial void RegisterTrayCommands()
+	{
+		AddCommand("icon", "icon ID  - tray icon and tip of a resource id (0: none)", 1, words => a((dw6*)((byte*)TrayFrame() + 108), uint.Parse(words[1])));
+		AddCommand("tip", "tip [TEXT]  - changes the tray tip (none: empty)", 0, words => Text(string.Join(" ", words, 1, words.Length - 1), text => a((dw6*)((byte*)TrayFrame() + 108), (char*)text)));
+		AddCommand("balloon", "balloon TEXT  - balloon without a title", 1, words => Text(string.Join(" ", words, 1, words.Length - 1), text => a((dw6*)((byte*)TrayFrame() + 108), (char*)text, 10000u)));
+		AddCommand("balloon-title", "balloon-title TITLE TEXT  - balloon with a title", 2, words => Text(words[1], title => Text(string.Join(" ", words, 2, words.Length - 2), text => a((dw6*)((byte*)TrayFrame() + 108), (char*)title, (char*)text, 10000u))));
+		AddCommand("taskbar-restart", "taskbar-restart  - the taskbar restarts: its icons are gone, TaskbarCreated goes to the top-level windows", 0, words => { TrayFrame(); Win32Host.RestartTaskbar(TaskbarCreatedMessage); });
+		AddCommand("swap", "swap ID  - swaps the tray icon for the icon of an id", 1, words => { ushort id = ushort.Parse(words[1]); a((dw6*)((byte*)TrayFrame() + 108), c(e(id, 14), id)); });
+	}
+
+	static partial void RegisterFrameCommands()
+	{
+		AddCommand("adapter", "adapter STATE  - the adapter's state word becomes STATE", 1, words => s(TrayFrame()).State = (int)uint.Parse(words[1]));
+		AddCommand("poll", "poll  - the frame polls the adapter", 0, words =>
+		{
+			dnu* frame = TrayFrame();
+			uint previous = j(frame);
+			Console.WriteLine("adapter state: previous " + previous + ", now " + *(int*)((byte*)frame + 2288));
+		});
+		AddCommand("popup", "popup show|hide|toggle|refresh  - the status popup", 1, words =>
+		{
+			feo* frame = (feo*)TrayFrame();
+			switch (words[1])
+			{
+				case "show": p(frame); break;
+				case "hide": o(frame); break;
+				case "toggle": h(frame); break;
+				case "refresh": n(frame); break;
+				default: Console.WriteLine("popup: show, hide, toggle or refresh"); return;
+			}
+			Console.WriteLine("status popup visible: " + (m(frame) != 0 ? "yes" : "no"));
+		});
+		AddCommand("open", "open N  - opens utility window N (1..6)", 1, words => { b((feo*)TrayFrame(), int.Parse(words[1])); Console.WriteLine("open windows:" + Visible((feo*)TrayFrame())); });
+		AddCommand("close-windows", "close-windows  - closes every open utility window", 0, words =>
+		{
+			string open = Visible((feo*)TrayFrame());
+			int some = n(TrayFrame());
+			Console.WriteLine("closed:" + open + "; open now:" + Visible((feo*)TrayFrame()) + "; some were open: " + (some != 0 ? "yes" : "no"));
+		});
+		AddCommand("state-icon", "state-icon N  - the frame shows tray icon N of its table", 1, words => e((feo*)TrayFrame(), int.Parse(words[1])));
+		AddCommand("timer", "timer frame|fs9|start|tick N|end  - frame timer 3; fs9 timers 1, 2 set and killed; the timer window's timers 1, 2: set, a tick, its end", 1, words =>
+		{
+			if (words[1] == "frame")
+			{
+				ah((feo*)TrayFrame());
+				Timers(*(int*)((byte*)TrayFrame() + 32));
+				return;
+			}
+			if (words[1] == "fs9")
+			{
+				fs9* page = (fs9*)e(1672u);
+				WindowAttach((u1*)page, Win32Host.CreateWindow("wltray page", "", 0u, 0, 0));
+				*(int*)((byte*)page + 1668) = 2000;
+				d(page);
+				b(page, 300u);
+				Timers(*(int*)((byte*)page + 32));
+				c(page);
+				hzt(page);
+				Timers(*(int*)((byte*)page + 32));
+				return;
+			}
+			bha* window = TimerWindow();
+			if (words[1] == "tick" && words.Length > 2)
+			{
+				a(window, uint.Parse(words[2]));
+			}
+			else if (words[1] == "end")
+			{
+				e(window);
+			}
+			Timers(*(int*)((byte*)window + 32));
+		});
+		AddCommand("caret", "caret TEXT  - the log window's edit box holds TEXT; the caret goes to its end", 1, words =>
+		{
+			b27* log = LogWindow();
+			Win32Host.Window(*(int*)((byte*)log + 152)).Text = string.Join(" ", words, 1, words.Length - 1);
+			l(log);
+			HostWindow edit = Win32Host.Window(*(int*)((byte*)log + 152));
+			Console.WriteLine("caret at " + edit.SelectionStart + ".." + edit.SelectionEnd + " of " + edit.Text.Length);
+		});
+	}
+}
+
+// the vectors' allocators and checked iterators, CStringArray's sizing, and the frames' timer windows
+internal unsafe partial class Module1
+{
+	// allocator<T>::allocate: count elements of size bytes, refusing a size past 4 GiB
+	private static void* Allocate(uint count, uint size)
+	{
+		if (count != 0 && uint.MaxValue / count < size)
+		{
+			ap();
+		}
+		return e(count * size);
+	}
+
+	internal static pn* a(a2u* self, uint count) => (pn*)Allocate(count, 16u);
+
+	internal static feo** a(ce2* self, uint count) => (feo**)Allocate(count, 4u);
+
+	internal static fou* a(efx* self, uint count) => (fou*)Allocate(count, 4u);
+
+	// destroys the 16-byte elements first..last: they hold plain values, cleared
+	internal static void a(uint first, int last, a2u* allocator, c4q tag)
+	{
+		for (int* element = (int*)first; element != (int*)last; element++)
+		{
+			*element = 0;
+		}
+	}
+
+	// checked iterator += offset over a vector of 4-byte elements: it stays within first..last of its vector
+	private static void Advance(int* iterator, int offset)
+	{
+		int container = iterator[0];
+		int position = iterator[1] + offset * 4;
+		if (container == 0 || (uint)position < (uint)*(int*)(container + 12) || (uint)position > (uint)*(int*)(container + 16))
+		{
+			af();
+		}
+		iterator[1] = position;
+	}
+
+	internal static void a(eps* self, int offset) => Advance((int*)self, offset);
+
+	internal static void a(d0k* self, int offset) => Advance((int*)self, offset);
+
+	// CStringArray::SetSize (+4 data, +8 size, +12 max, +16 grow by)
+	internal static void a(ah8* self, int size, int growBy)
+	{
+		int* array = (int*)self;
+		if (size < 0)
+		{
+			ad();
+		}
+		if (growBy >= 0)
+		{
+			array[4] = growBy;
+		}
+		int* data = (int*)array[1];
+		for (int index = size; index < array[2]; index++)
+		{
+			hws((fou*)(data + index));
+		}
+		if (size == 0)
+		{
+			s((void*)data);
+			array[1] = array[2] = array[3] = 0;
+			return;
+		}
+		if (size > array[3])
+		{
+			int grow = array[4] != 0 ? array[4] : Math.Min(1024, Math.Max(4, array[2] / 8));
+			int max = Math.Max(size, array[3] + grow);
+			int* larger = (int*)Allocate((uint)max, 4u);
+			for (int index = 0; index < array[2]; index++)
+			{
+				larger[index] = data[index];
+			}
+			s((void*)data);
+			array[1] = (int)(data = larger);
+			array[3] = max;
+		}
+		for (int index = array[2]; index < size; index++)
+		{
+			hvn((fou*)(data + index));
+		}
+		array[2] = size;
+	}
+
+	// ~CStringArray
+	internal static void hxm(ah8* self)
+	{
+		a(self, 0, -1);
+	}
+
+	// CEdit::SetSel (EM_SETSEL)
+	internal static void a(d3u* self, int start, int end)
+	{
+		a(*(int*)((byte*)self + 32), 177u, (uint)start, end);
+	}
+
+	// bha's constructor: a window object with its list of frames (+232), timers 1 and 2 (+284, +288, set: +292), timer 2 done (+304)
+	internal static bha* p(bha* self)
+	{
+		int* fields = (int*)self;
+		for (int index = 8; index < 77; index++)
+		{
+			fields[index] = 0;
+		}
+		return self;
+	}
+
+	// b27's timers: 1 keeps the caret at the end of its edit box while the first of its radio group 1234 (+204) is chosen,
+	// 2 shows it once
+	internal static void m(b27* self)
+	{
+		if (*(int*)((byte*)self + 204) == 0)
+		{
+			l(self);
+		}
+	}
+
+	internal static void n(b27* self)
+	{
+		c((u1*)self, 5);
+	}
+
+	// b27's end: its timers killed
+	internal static void f(b27* self)
+	{
+		b(*(int*)((byte*)self + 32), 1u);
+		b(*(int*)((byte*)self + 32), 2u);
+	}
+
+	// b27 closed: timers killed, hidden
+	internal static void hnk(b27* self)
+	{
+		f(self);
+		c((u1*)self, 0);
+	}
+}
+
+// the frames' runtime classes and message maps
+internal unsafe partial class Module1
+{
+	private static dxa* frameClass, frameBaseClass, windowClass, dialogClass, objectClass;
+	private static void* frameMap, trayFrameMap, stateFrameMap, clickFrameMap, timerWindowMap, logWindowMap, windowMapOfDd2;
+
+	// DDX_Radio (decomp_f's ExchangeRadio)
+	internal static void c(a99* exchange, int id, int* value) => ExchangeRadio(exchange, id, value);
+
+	// feo, the tray frame (base: at0)
+	internal static dxa* atz() => frameClass != null ? frameClass : frameClass = RuntimeClassMake("feo", 2264, 0xFFFFu, null, &at0);
+
+	// the tray frame's base, CFrameWnd
+	internal static dxa* z() => frameBaseClass != null ? frameBaseClass : frameBaseClass = RuntimeClassMake("CFrameWnd", 36, 0xFFFFu, null, null);
+
+	// dd2's base, CWnd
+	internal static dxa* aa() => windowClass != null ? windowClass : windowClass = RuntimeClassMake("CWnd", 36, 0xFFFFu, null, null);
+
+	// bha's base, CDialog
+	internal static dxa* ac() => dialogClass != null ? dialogClass : dialogClass = RuntimeClassMake("CDialog", 36, 0xFFFFu, null, null);
+
+	// the hooks' base, CObject
+	internal static dxa* y() => objectClass != null ? objectClass : objectClass = RuntimeClassMake("CObject", 4, 0xFFFFu, null, null);
+
+	// dd2's map: CWnd's
+	internal static fd0* av1() => (fd0*)(windowMapOfDd2 != null ? windowMapOfDd2 : windowMapOfDd2 = MessageMapBuild(WindowGetThisMessageMap()));
+
+	// feo: the taskbar's restart puts the icon back
+	internal static fd0* aty() => (fd0*)(frameMap != null ? frameMap : frameMap = MessageMapBuild(WindowGetThisMessageMap(),
+		(TaskbarCreatedMessage, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => k((feo*)frame, wParam, lParam)))));
+
+	// dnu: the tray message (33770) toggles the status popup; a right click is forwarded as the tray message
+	internal static fd0* art() => (fd0*)(trayFrameMap != null ? trayFrameMap : trayFrameMap = MessageMapBuild(aty(),
+		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => c((dnu*)frame, lParam))),
+		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((dnu*)frame, wParam, default(c8o))))));
+
+	// euq: a right click is forwarded as the tray message
+	internal static fd0* ay2() => (fd0*)(stateFrameMap != null ? stateFrameMap : stateFrameMap = MessageMapBuild(aty(),
+		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((euq*)frame, wParam, default(c8o))))));
+
+	// bbz: the tray message goes to its click handler; a right click is forwarded as the tray message
+	internal static fd0* ayz() => (fd0*)(clickFrameMap != null ? clickFrameMap : clickFrameMap = MessageMapBuild(aty(),
+		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => c((bbz*)frame, lParam))),
+		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((bbz*)frame, wParam, default(c8o))))));
+
+	// bha: its timers and its end
+	internal static fd0* az5() => (fd0*)(timerWindowMap != null ? timerWindowMap : timerWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
+		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => a((bha*)window, wParam))),
+		(2u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => e((bha*)window)))));
+
+	// b27: its timers, OK and Cancel
+	internal static fd0* a2b() => (fd0*)(logWindowMap != null ? logWindowMap : logWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
+		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => a((b27*)window, wParam))),
+		(0x111u, 0u, 1u, (Action<int>)(window => c((b27*)window))),
+		(0x111u, 0u, 2u, (Action<int>)(window => b((b27*)window)))));
+}
+
+internal unsafe partial class Module1
+{
+	// CreateFontIndirect: a font of the LOGFONT's height (+0) and width (+4) in the stand-in; its handle
+	internal static int a(enp* self)
+	{
+		return Win32Host.AddObject(new HostGdi { Kind = "font", Height = *(int*)self, Width = *(int*)((byte*)self + 4) });
+	}
+
+	// the holder's end: what it holds is freed
+	internal static void a(ctu* self)
+	{
+		s((void*)*(int*)self);
+		*(int*)self = 0;
+	}
+
+	// fkx refreshes a list of frames (vector of feo*: +12 first, +16 last): +0 icons refreshed, +4 popups refreshed
+	internal static void b(fkx* self)
+	{
+		*(int*)self = 0;
+	}
+
+	internal static void a(fkx* self)
+	{
+		*(int*)((byte*)self + 4) = 0;
+	}
+
+	// each frame's tray icon
+	internal static void f(fkx* self, @in* list)
+	{
+		for (int* frame = (int*)*(int*)((byte*)list + 12); frame != (int*)*(int*)((byte*)list + 16); frame++)
+		{
+			e((feo*)*frame);
+			*(int*)self = *(int*)self + 1;
+		}
+	}
+
+	// each frame's status popup that is shown
+	internal static void e(fkx* self, @in* list)
+	{
+		for (int* frame = (int*)*(int*)((byte*)list + 12); frame != (int*)*(int*)((byte*)list + 16); frame++)
+		{
+			if (m((feo*)*frame) != 0)
+			{
+				n((feo*)*frame);
+				*(int*)((byte*)self + 4) = *(int*)((byte*)self + 4) + 1;
+			}
+		}
+	}
+}
+
+internal unsafe partial class Module1
+{
+	// the statics of the first commit's frame code: fql (0 = atx() answers yes), hhr/hhz (the module window and its value, b(u1*, int))
+	internal static int fql;
+	internal static u1* hhr;
+	internal static int hhz;
+
+	[ThreadStatic] private static int* threadState;
+
+	// AfxGetThreadState: +88 m_lastSentMsg (MSG: +0 window, +4 message, +8 wParam, +12 lParam), the message being delivered
+	internal static void* ab()
+	{
+		if (threadState == null)
+		{
+			threadState = (int*)e(104u);
+		}
+		HostMessage current = Win32Host.Current;
+		threadState[22] = Win32Host.CurrentWindow;
+		threadState[23] = current == null ? 0 : (int)current.Message;
+		threadState[24] = current == null ? 0 : (int)current.WParam;
+		threadState[25] = current == null ? 0 : current.LParam;
+		return threadState;
+	}
+
+	// AfxGetApp
+	internal static aoe* ah() => (aoe*)*(int*)((byte*)an() + 4);
+
+	// CWinThread::GetMainWnd: m_pMainWnd (+28)
+	internal static u1* d(aoe* self) => (u1*)*(int*)((byte*)self + 28);
+}

@@ -1,0 +1,495 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+// wltray's network entries, profile and settings records, their containers and the worker thread (m1, m12).
+internal unsafe partial class Module1
+{
+	// the network entries made so far (CNetwork registers itself), searched by p(char*)
+	private static readonly List<int> networkEntries = new List<int>();
+
+	// CNetwork constructor (112 bytes): name at 12, channel spec 20, flags 40, security 72/73, BSSID 76, channel list (bey) at 84,
+	// its block size (108) 10
+	internal static b8k* a(b8k* self)
+	{
+		hvn((fou*)((byte*)self + 12));
+		hvn((fou*)((byte*)self + 76));
+		*(int*)((byte*)self + 108) = 10;
+		lock (networkEntries) networkEntries.Add((int)self);
+		return self;
+	}
+
+	// the network entry of that name, or null
+	internal static b8k* p(char* name)
+	{
+		lock (networkEntries)
+			foreach (int entry in networkEntries)
+				if (hns((fou*)(entry + 12), name) == 0)
+					return (b8k*)entry;
+		return null;
+	}
+
+	internal static b8k* c(ushort* name) => p((char*)name);
+
+	// CList<WORD>::AddTail of each number in the string list (the channels a scan result names); bey's nodes are CPtrList's
+	internal static void a(bey* self, c81* list)
+	{
+		for (bf8* position = (bf8*)*(int*)((byte*)list + 4); position != null; position = (bf8*)*(int*)position)
+		{
+			char* text = d((bur*)a(list, position));
+			uint value = 0;
+			while (*text >= '0' && *text <= '9') value = value * 10 + (uint)(*text++ - '0');
+			a((d70*)self, (void*)(ushort)value);
+		}
+	}
+
+	// one bubble-sort step of the name array: swaps names index and index + 1 when out of order, answers whether it did
+	internal static int a(d9* self, int index)
+	{
+		int* item = (int*)(*(int*)((byte*)self + 4) + index * 4);
+		if (hns((fou*)item, d((bur*)(item + 1))) <= 0) return 0;
+		int first = *item;
+		*item = item[1];
+		item[1] = first;
+		return 1;
+	}
+
+	// the key's slot of ck's map (CMap<UINT, UINT>: CMapPtrToPtr's layout at +32), made (0) when missing
+	internal static uint* a(ck* self, uint key) => (uint*)b((dnd*)((byte*)self + 32), (void*)key);
+
+	// CArray::SetSize of 8-byte (fnc) and 12-byte (bg0) elements: data +4, size +8, max +12, grow by +16
+	internal static void a(fnc* self, int size, int growBy) => ArraySetSize(self, size, growBy, 8);
+
+	internal static void a(bg0* self, int size, int growBy) => ArraySetSize(self, size, growBy, 12);
+
+	private static void ArraySetSize(void* self, int size, int growBy, int element)
+	{
+		int* array = (int*)self;
+		if (growBy != -1) array[4] = growBy;
+		if (size > array[3])
+		{
+			int grow = array[4] != 0 ? array[4] : Math.Min(1024, Math.Max(4, array[2] / 8));
+			int max = Math.Max(size, array[3] + grow);
+			byte* data = (byte*)e((uint)(max * element));
+			if (array[1] != 0) Buffer.MemoryCopy((void*)array[1], data, max * element, array[2] * element);
+			r((uint)array[1]);
+			array[1] = (int)data;
+			array[3] = max;
+		}
+		else
+			for (int i = array[2] * element; i < size * element; i++) ((byte*)array[1])[i] = 0;
+		array[2] = size;
+	}
+
+	// operator delete[]
+	internal static void r(uint memory) => s(memory);
+
+	// EnterCriticalSection / LeaveCriticalSection are stubs/win32/CriticalSection.cs
+
+	// axq (the profile's header, 36 bytes): name 4, SSID 8, mode 12, authentication 16, encryption 20, key 24, user 28, key index 32
+	internal static axq* b(axq* self, axq* other)
+	{
+		if (self == other) return self;
+		hqy((fou*)((byte*)self + 4), (fou*)((byte*)other + 4));
+		hqy((fou*)((byte*)self + 8), (fou*)((byte*)other + 8));
+		*(long*)((byte*)self + 12) = *(long*)((byte*)other + 12);
+		*(int*)((byte*)self + 20) = *(int*)((byte*)other + 20);
+		hqy((fou*)((byte*)self + 24), (fou*)((byte*)other + 24));
+		hqy((fou*)((byte*)self + 28), (fou*)((byte*)other + 28));
+		*(int*)((byte*)self + 32) = *(int*)((byte*)other + 32);
+		return self;
+	}
+
+	// the same copies from a record whose address the snapshot keeps
+	internal static axq* b(axq* self, uint other) => b(self, (axq*)other);
+
+	internal static any* b(any* self, uint other) => b(self, (any*)other);
+
+	// dh2 (profile settings, 52 bytes): strings name 4, SSID 8, key 12, user 16, password 20, domain 24;
+	// ints mode 28, authentication 32, encryption 36, key index 40, channel 44, options 48
+	internal static dh2* a(dh2* self)
+	{
+		for (int offset = 4; offset <= 24; offset += 4) hvn((fou*)((byte*)self + offset));
+		return self;
+	}
+
+	internal static void c(dh2* self, dh2* other)
+	{
+		for (int offset = 4; offset <= 24; offset += 4) hqy((fou*)((byte*)self + offset), (fou*)((byte*)other + offset));
+		Buffer.MemoryCopy((byte*)other + 28, (byte*)self + 28, 24, 24);
+	}
+
+	internal static int b(dh2* self, dh2* other)
+	{
+		for (int offset = 4; offset <= 24; offset += 4)
+			if (hns((fou*)((byte*)self + offset), d((bur*)((byte*)other + offset))) != 0) return 0;
+		for (int offset = 28; offset <= 48; offset += 4)
+			if (*(int*)((byte*)self + offset) != *(int*)((byte*)other + offset)) return 0;
+		return 1;
+	}
+
+	// the map entry's destructor: its settings' strings
+	internal static void a(b3s.a* entry)
+	{
+		for (int offset = 4; offset <= 24; offset += 4) hws((fou*)((byte*)entry + offset));
+	}
+
+	// ert (connection settings, 44 bytes): strings SSID 4, BSSID 8, profile 12, key 16; ints mode 20, authentication 24,
+	// encryption 28, channel 32, band 36, options 40
+	internal static ert* a(ert* self)
+	{
+		for (int offset = 4; offset <= 16; offset += 4) hvn((fou*)((byte*)self + offset));
+		return self;
+	}
+
+	internal static void c(ert* self, ert* other)
+	{
+		for (int offset = 4; offset <= 16; offset += 4) hqy((fou*)((byte*)self + offset), (fou*)((byte*)other + offset));
+		Buffer.MemoryCopy((byte*)other + 20, (byte*)self + 20, 24, 24);
+	}
+
+	internal static int b(ert* self, ert* other)
+	{
+		for (int offset = 4; offset <= 16; offset += 4)
+			if (hns((fou*)((byte*)self + offset), d((bur*)((byte*)other + offset))) != 0) return 0;
+		for (int offset = 20; offset <= 40; offset += 4)
+			if (*(int*)((byte*)self + offset) != *(int*)((byte*)other + offset)) return 0;
+		return 1;
+	}
+
+	// the connection's settings update under the settings lock (32): flag 1 takes the settings, flag 2 the running value (100)
+	internal static void a(dcu* self, ert* value, int running, uint flags)
+	{
+		b((co8*)((byte*)self + 32));
+		if ((flags & 1u) != 0u) c((ert*)((byte*)self + 56), value);
+		if ((flags & 2u) != 0u) *(int*)((byte*)self + 100) = running;
+		a((co8*)((byte*)self + 32));
+	}
+
+	// the profile list follows its source list (+32, the records the adapter reports): the list at +4 is made anew from it
+	internal static void b(bhk* self)
+	{
+		hra((d70*)a(self));
+		for (bf8* position = (bf8*)*(int*)(*(int*)((byte*)self + 32) + 4); position != null; position = (bf8*)*(int*)position)
+			a(a(self), (any*)*(int*)((byte*)position + 8));
+	}
+}
+
+// the frame's profile checks and timer handlers, the worker threads
+internal unsafe partial class Module1
+{
+	// the profile names itself (name at 4)
+	internal static int d(fs9* window, axq* profile) => c((bur*)((byte*)profile + 4)) ? 0 : 1;
+
+	// the profile's SSID is 1 to 32 characters (SSID at 8)
+	internal static int b(fs9* window, axq* profile) => b((bur*)((byte*)profile + 8)) is > 0 and <= 32 ? 1 : 0;
+
+	// the refresh timer's interval (1668)
+	internal static uint e(fs9* window) => (uint)n(window);
+
+	// restarts the refresh timer (1) with the current interval
+	internal static void f(fs9* window)
+	{
+		c(window);
+		d(window);
+	}
+
+	// the scan timer (2) gives way to the refresh timer
+	internal static void h(fs9* window)
+	{
+		hzt(window);
+		f(window);
+	}
+
+	// CWinThread's end: a started thread (handle 44) gets message 37768 on its thread (48) and is waited for
+	internal static void c(cas* thread)
+	{
+		if (*(int*)((byte*)thread + 44) == 0) return;
+		a((uint)*(int*)((byte*)thread + 48), 37768u, 0u, 0);
+		c(*(int*)((byte*)thread + 44), uint.MaxValue);
+	}
+
+	// CNetwork's runtime class (serializable), registered once
+	internal static dxa* l()
+	{
+		lock (networkEntries)
+			if (networkClass == null) a(networkClass = RuntimeClassMake("CNetwork", 112, 1u, &fk, null));
+		return networkClass;
+	}
+
+	// the worker's runtime class
+	internal static dxa* i()
+	{
+		lock (networkEntries)
+			if (workerClass == null) a(workerClass = RuntimeClassMake("CWorkerThread", 120, 0xFFFFu, &fc, null));
+		return workerClass;
+	}
+
+	// fs9's message map: the scan update (37769) and the refresh request (37770)
+	internal static fd0* @do()
+	{
+		lock (networkEntries)
+			if (fs9Map == null)
+				fs9Map = MessageMapBuild(WindowGetThisMessageMap(), (37769u, 0u, 0u, (Action<int, uint, int>)((window, w, l) => d((fs9*)window, w, l))),
+					(37770u, 0u, 0u, (Action<int, uint, int>)((window, w, l) => b((fs9*)window, w, l))));
+		return (fd0*)fs9Map;
+	}
+
+	// the worker's thread: tells its callback (104) it runs, then takes its thread's messages until WM_QUIT: 37768 to its
+	// handler, the others to the callback
+	private static void WorkerRun(int self)
+	{
+		cuy callback = hqa((dmd*)(self + 104));
+		callback(0u, 0);
+		while (Win32Host.GetMessage(out HostMessage message))
+		{
+			Console.WriteLine("worker: message " + message.Message);
+			if (message.Message == 37768u) a((d7w*)self, message.Message, message.LParam);
+			else callback(message.Message, message.LParam);
+		}
+	}
+
+	// CWinThread::CreateThread as the start-up calls it: running (68), the thread's handle (44) and id (48)
+	private static void WorkerStart(d7w* self)
+	{
+		int address = (int)self;
+		*(int*)((byte*)self + 68) = 1;
+		*(int*)((byte*)self + 44) = Win32Host.CreateThread(() => WorkerRun(address), out uint id);
+		*(int*)((byte*)self + 48) = (int)id;
+	}
+
+	// the worker's constructor (120 bytes): no thread (44, 48), not running (68), no frame (72), its lock (80), the callback's GCHandle (104)
+	internal static d7w* f(d7w* worker)
+	{
+		*(int*)((byte*)worker + 44) = 0;
+		*(int*)((byte*)worker + 68) = 0;
+		*(int*)((byte*)worker + 72) = 0;
+		hog((dmd*)((byte*)worker + 104));
+		return worker;
+	}
+}
+
+// The start's commands for records, networks and profiles, and the worker.
+internal unsafe partial class Module1
+{
+	private static dxa* networkClass, workerClass;
+	private static void* fs9Map;
+	private static d7w* worker;
+	private static bhk* profileList;
+	private static dia* profile, savedProfile;
+	private static c4d* profileSnapshot;
+
+	private static void SetText(void* text, string value)
+	{
+		fixed (char* chars = value) hnr((fou*)text, chars);
+	}
+
+	private static string Text(void* text) => new string(d((bur*)text));
+
+	private static void ShowNetwork(b8k* entry)
+	{
+		if (entry == null)
+		{
+			Console.WriteLine("no network entry");
+			return;
+		}
+		string channels = "";
+		for (bf8* position = a((bey*)((byte*)entry + 84)); position != null; )
+			channels += " " + *a((bey*)((byte*)entry + 84), &position);
+		Console.WriteLine("network " + Text((byte*)entry + 12) + ": channel " + (*(ushort*)((byte*)entry + 20) >> 8) + " band " + (*(byte*)((byte*)entry + 20))
+			+ ", security " + *((byte*)entry + 72) + "/" + *((byte*)entry + 73) + ", bssid " + Text((byte*)entry + 76) + ", mode " + *(sbyte*)((byte*)entry + 40)
+			+ ", channels" + (channels == "" ? " none" : channels) + " (entry 0x" + ((int)entry).ToString("X") + ")");
+	}
+
+	private static any* ProfileRecord(string[] words)
+	{
+		any* record = (any*)e(64u);
+		SetText((byte*)record + 28, words[1]);
+		*(int*)((byte*)record + 4) = int.Parse(words[2]);
+		SetText((byte*)record + 20, words[3]);
+		return record;
+	}
+
+	private static void ShowProfile()
+	{
+		Console.WriteLine("profile " + Text((byte*)profile + 4) + ": index " + *(int*)((byte*)profile + 100) + ", option " + *(int*)((byte*)profile + 104)
+			+ (a(profile) != 0 ? ", valid" : ", not valid"));
+	}
+
+	private static string Ints(void* data, int count)
+	{
+		string text = "";
+		for (int i = 0; i < count; i++) text += (i == 0 ? "" : " ") + ((int*)data)[i];
+		return text;
+	}
+
+	static partial void RegisterRecordCommands()
+	{
+		AddCommand("records-store", "records-store FILE N - stores N channel, network, ushort, b8k.a and ck.a records and a string", 2, w =>
+		{
+			int count = int.Parse(w[2]);
+			int* data = (int*)e((uint)(count * 24 + 4));
+			fnc* networks = (fnc*)e(20u);
+			bg0* keys = (bg0*)e(20u);
+			a(networks, count, -1);
+			a(keys, count, -1);
+			e4q* file = ArchiveFileOpen(w[1], 0);
+			d4w* archive = (d4w*)e(28u);
+			hyt(archive, file);
+			a(archive, (uint)count);
+			for (int i = 0; i < count * 6; i++) data[i] = 100 + i;
+			SerializeRecords(archive, (ChannelRecord*)data, count);
+			SerializeRecords(archive, (NetworkRecord*)data, count);
+			a(archive, (ushort*)data, count);
+			for (int i = 0; i < count * 2; i++) ((int*)*(int*)((byte*)networks + 4))[i] = 200 + i;
+			for (int i = 0; i < count * 3; i++) ((int*)*(int*)((byte*)keys + 4))[i] = 300 + i;
+			a(networks, archive);
+			a(keys, archive);
+			fou* text = (fou*)e(4u);
+			SetText(text, "wltray records");
+			a(archive, text);
+			ArchiveFileClose(file);
+			Console.WriteLine("stored " + count + " records of each kind in " + w[1]);
+		});
+		AddCommand("records-cut", "records-cut FILE BYTES - the file keeps only its first BYTES bytes", 2, w =>
+		{
+			using (System.IO.FileStream stream = new System.IO.FileStream(w[1], System.IO.FileMode.Open)) stream.SetLength(long.Parse(w[2]));
+		});
+		AddCommand("records-load", "records-load FILE - loads the records back and shows them", 1, w =>
+		{
+			e4q* file = ArchiveFileOpen(w[1], 1);
+			d4w* archive = (d4w*)e(28u);
+			hyt(archive, file);
+			try
+			{
+				int count = (int)e(archive);
+				int* data = (int*)e((uint)(count * 24 + 4));
+				SerializeRecords(archive, (ChannelRecord*)data, count);
+				Console.WriteLine("channel records: " + Ints(data, count * 5));
+				SerializeRecords(archive, (NetworkRecord*)data, count);
+				Console.WriteLine("network records: " + Ints(data, count * 6));
+				a(archive, (ushort*)data, count);
+				string shorts = "";
+				for (int i = 0; i < count; i++) shorts += " " + ((ushort*)data)[i];
+				Console.WriteLine("ushorts:" + shorts);
+				fnc* networks = (fnc*)e(20u);
+				bg0* keys = (bg0*)e(20u);
+				a(networks, archive);
+				Console.WriteLine("b8k.a: " + Ints((void*)*(int*)((byte*)networks + 4), a(networks) * 2));
+				a(keys, archive);
+				Console.WriteLine("ck.a: " + Ints((void*)*(int*)((byte*)keys + 4), *(int*)((byte*)keys + 8) * 3));
+			}
+			finally
+			{
+				ArchiveFileClose(file);
+			}
+		});
+	}
+
+	static partial void RegisterWorkerCommands()
+	{
+		AddCommand("worker-start", "worker-start - makes the worker and starts its thread with a callback", 0, w =>
+		{
+			ManualResetEvent running = new ManualResetEvent(false);
+			worker = (d7w*)fc();
+			a(worker, (message, value) =>
+			{
+				Console.WriteLine("callback: " + (message == 0u ? "worker running" : "message " + message + " " + value));
+				running.Set();
+			}, null, null, null);
+			WorkerStart(worker);
+			running.WaitOne();
+			Console.WriteLine("worker running: " + *(int*)((byte*)worker + 68) + ", thread " + *(int*)((byte*)worker + 48));
+		});
+		AddCommand("worker-stop", "worker-stop - stops the worker (message 37768) and waits for its thread", 0, w =>
+		{
+			if (worker == null || *(int*)((byte*)worker + 68) == 0)
+			{
+				if (worker != null) a(worker);
+				Console.WriteLine("worker not running");
+				return;
+			}
+			a(worker);
+			Thread thread;
+			lock (Win32Host.Threads) thread = Win32Host.Threads[*(int*)((byte*)worker + 44)];
+			Console.WriteLine("worker stopped: running " + *(int*)((byte*)worker + 68) + ", thread " + (thread.IsAlive ? "alive" : "ended"));
+		});
+	}
+
+	static partial void RegisterNetworkCommands()
+	{
+		AddCommand("net-scan", "net-scan NAME BSSID CHANNEL AUTH CIPHER NEW - a scan result becomes a network entry (NEW 1: a new one, 0: the entry of that name)", 6, w =>
+		{
+			bf1* scan = (bf1*)e(24u);
+			SetText((byte*)scan + 4, w[1]);
+			SetText((byte*)scan + 8, w[1]);
+			SetText((byte*)scan + 20, w[2]);
+			*(int*)((byte*)scan + 16) = int.Parse(w[3]);
+			*((byte*)scan + 12) = byte.Parse(w[4]);
+			*((byte*)scan + 13) = byte.Parse(w[5]);
+			ShowNetwork(a(scan, int.Parse(w[6])));
+		});
+		AddCommand("net-scan-a", "net-scan-a NAME CHANNEL AUTH CIPHER MODE NEW CHANNELS - an 802.11a scan result (channels: 36,40,...) becomes a network entry", 7, w =>
+		{
+			fr3* scan = (fr3*)e(80u);
+			SetText((byte*)scan + 4, w[1]);
+			SetText((byte*)scan + 8, w[1]);
+			*(int*)((byte*)scan + 76) = int.Parse(w[2]);
+			*((byte*)scan + 12) = byte.Parse(w[3]);
+			*((byte*)scan + 13) = byte.Parse(w[4]);
+			*(int*)((byte*)scan + 72) = int.Parse(w[5]);
+			foreach (string channel in w[7].Split(','))
+				SetText((byte*)a((d70*)((byte*)scan + 16), null) + 8, channel);
+			ShowNetwork(a(scan, int.Parse(w[6])));
+		});
+		AddCommand("net-find", "net-find NAME - the network entry of that name", 1, w =>
+		{
+			fixed (char* name = w[1]) ShowNetwork(p(name));
+		});
+		AddCommand("net-list", "net-list - the network entries' names, sorted", 0, w =>
+		{
+			d9* names = (d9*)e(20u);
+			lock (networkEntries)
+				for (int i = 0; i < networkEntries.Count; i++) a((ah8*)names, i, (fou*)(networkEntries[i] + 12));
+			a(names);
+			for (int i = 0; i < *(int*)((byte*)names + 8); i++) Console.WriteLine(Text(hpr((ah8*)names, i)));
+		});
+		AddCommand("rec-add", "rec-add SSID AUTH NOTE - a profile record joins the adapter's list", 3, w =>
+		{
+			if (profileList == null)
+			{
+				profileList = (bhk*)e(36u);
+				*(int*)((byte*)profileList + 32) = (int)e(28u);
+			}
+			a((d70*)*(int*)((byte*)profileList + 32), ProfileRecord(w));
+			Console.WriteLine("record " + w[1] + " added");
+		});
+		AddCommand("rec-match", "rec-match SSID AUTH NOTE - does the profile list hold this record (the note is not compared)", 3, w =>
+		{
+			Console.WriteLine(profileList != null && a(profileList, ProfileRecord(w)) != 0 ? "match" : "no match");
+		});
+		AddCommand("profile-set", "profile-set NAME INDEX OPTION - changes the profile", 3, w =>
+		{
+			if (profile == null)
+			{
+				profile = (dia*)e(124u);
+				savedProfile = (dia*)e(124u);
+				profileSnapshot = (c4d*)e(16u);
+			}
+			SetText((byte*)profile + 4, w[1]);
+			*(int*)((byte*)profile + 100) = int.Parse(w[2]);
+			*(int*)((byte*)profile + 104) = int.Parse(w[3]);
+			ShowProfile();
+		});
+		AddCommand("profile-snapshot", "profile-snapshot - keeps the profile's values", 0, w =>
+		{
+			a(profileSnapshot, b(b(savedProfile, profile)));
+			Console.WriteLine("snapshot taken");
+		});
+		AddCommand("profile-restore", "profile-restore - the profile takes the snapshot's values back", 0, w =>
+		{
+			a(profile, profileSnapshot);
+			ShowProfile();
+		});
+	}
+}

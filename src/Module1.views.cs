@@ -1,0 +1,688 @@
+using System;
+using System.Collections.Generic;
+
+// wltray's own members that src/deoptimized_reconstruction/Module1.cs calls and the first commit lacks: the signal view (daz)
+// and its stored settings (cfj), the band page (lq), the utility frame (bst), the views (ciy, asa), their runtime classes and
+// message maps, the window look-ups and the MFC pieces claimed for that file; then the start's commands for jobs 4, 6 and 12.
+internal partial class Module1
+{
+	internal unsafe static ccy* hbr;
+
+	internal static int hfj;
+
+	internal unsafe static e27* hfq;
+
+	// cfj, the stored signal settings: +0 display mode, +4 lowest level, +8 highest level, +12 step, +16 option.
+	internal unsafe static int o(cfj* settings)
+	{
+		return *(int*)settings;
+	}
+
+	internal unsafe static void a(cfj* settings, int* low, int* high, int* step)
+	{
+		*low = *(int*)((byte*)settings + 4);
+		*high = *(int*)((byte*)settings + 8);
+		*step = *(int*)((byte*)settings + 12);
+	}
+
+	internal unsafe static void a(cfj* settings, int* option)
+	{
+		*option = *(int*)((byte*)settings + 16);
+	}
+
+	// The child view ciy (CView): window at 32, chart data at 84 and 88, its frame cached at 92.
+	internal unsafe static ciy* f(ciy* view)
+	{
+		*(int*)((byte*)view + 32) = 0;
+		*(int*)((byte*)view + 84) = 0;
+		*(int*)((byte*)view + 88) = 0;
+		*(int*)((byte*)view + 92) = 0;
+		return view;
+	}
+
+	// The signal view daz, built on the child view: no adapter (128) nor settings (136) yet, no samples, default levels.
+	internal unsafe static daz* t(daz* view)
+	{
+		f((ciy*)view);
+		*(int*)((byte*)view + 128) = 0;
+		*(int*)((byte*)view + 136) = 0;
+		*(int*)((byte*)view + 148) = 0;
+		*(int*)((byte*)view + 160) = 0;
+		*(int*)((byte*)view + 208) = 0;
+		*(int*)((byte*)view + 212) = 0;
+		LoadSignalSettings(view, null);
+		return view;
+	}
+
+	// The utility frame bst and the dialog page df4 start without a window.
+	internal unsafe static bst* i(bst* page)
+	{
+		*(int*)((byte*)page + 32) = 0;
+		return page;
+	}
+
+	internal unsafe static df4* c(df4* page)
+	{
+		*(int*)((byte*)page + 32) = 0;
+		return page;
+	}
+
+	// CWnd::FromHandle: the CWnd attached to a window, else a temporary one (36 bytes, window at 32).
+	internal unsafe static u1* d(beg* handle)
+	{
+		if (handle == null)
+		{
+			return null;
+		}
+		lock (WindowMap)
+		{
+			if (WindowMap.TryGetValue((int)handle, out int window))
+			{
+				return (u1*)window;
+			}
+		}
+		u1* temporary = (u1*)e(36u);
+		WindowAttach(temporary, (int)handle);
+		return temporary;
+	}
+
+	// FromHandle of the handle that GetWindow / GetDlgItemNative answer as an int
+	internal unsafe static u1* d(int handle)
+	{
+		return d((beg*)handle);
+	}
+
+	// GetWindow, SetParent and GetWindowLong as the file passes a window handle.
+	internal unsafe static beg* a(beg* handle, uint relation)
+	{
+		return (beg*)a((int)handle, relation);
+	}
+
+	internal unsafe static beg* a(int handle, beg* parent)
+	{
+		HostWindow window = Win32Host.Window(handle);
+		if (window == null)
+		{
+			return null;
+		}
+		int previous = window.Parent;
+		Win32Host.Window(previous)?.Children.Remove(handle);
+		window.Parent = (int)parent;
+		Win32Host.Window((int)parent)?.Children.Add(handle);
+		return (beg*)previous;
+	}
+
+	internal unsafe static e2t* b(beg* handle, int index)
+	{
+		return (e2t*)b((int)handle, index);
+	}
+
+	// CButton::SetCheck
+	internal unsafe static void hmt(dut* button, uint state)
+	{
+		a(*(int*)((byte*)button + 32), 241u, state, 0);
+	}
+
+	// DDX_Text of an int: the edit control's text parsed on save, written otherwise.
+	internal unsafe static void a(a99* exchange, int id, int* value)
+	{
+		HostWindow control = Win32Host.Window(DataExchangePrepare(exchange, id, 1));
+		if (*(int*)exchange == 0)
+		{
+			control.Text = (*value).ToString();
+		}
+		else if (int.TryParse(control.Text.Trim(), out int parsed))
+		{
+			*value = parsed;
+		}
+		else
+		{
+			DataExchangeFail(exchange, "Please enter an integer.");
+		}
+	}
+
+	// DDV_MinMaxInt
+	internal unsafe static void a(a99* exchange, int value, int minimum, int maximum)
+	{
+		if (*(int*)exchange != 0 && (value < minimum || value > maximum))
+		{
+			DataExchangeFail(exchange, "Please enter an integer between " + minimum + " and " + maximum + ".");
+		}
+	}
+
+	// CDialog::OnOK: the data saved, then the dialog ends with IDOK.
+	internal unsafe static void a(tn* dialog)
+	{
+		if (hop((u1*)dialog, 1) != 0)
+		{
+			DialogEnd((DialogBase*)dialog, 1);
+		}
+	}
+
+	// CByteArray::SetSize (aft: data at 4, size at 8, capacity at 12, growth at 16).
+	internal unsafe static void a(aft* array, int size, int growBy)
+	{
+		byte* self = (byte*)array;
+		if (growBy >= 0)
+		{
+			*(int*)(self + 16) = growBy;
+		}
+		int capacity = *(int*)(self + 12);
+		if (size == 0)
+		{
+			q(*(int*)(self + 4));
+			*(int*)(self + 4) = 0;
+			capacity = 0;
+		}
+		else if (size > capacity)
+		{
+			int grow = *(int*)(self + 16);
+			if (grow == 0)
+			{
+				grow = Math.Min(1024, Math.Max(4, *(int*)(self + 8) / 8));
+			}
+			capacity = Math.Max(size, capacity + grow);
+			byte* data = (byte*)icu((uint)capacity);
+			if (*(int*)(self + 4) != 0)
+			{
+				b(data, (uint)capacity, (void*)*(int*)(self + 4), (uint)*(int*)(self + 8));
+				q(*(int*)(self + 4));
+			}
+			*(int*)(self + 4) = (int)data;
+		}
+		else
+		{
+			for (int index = *(int*)(self + 8); index < size; index++)
+			{
+				*(byte*)(*(int*)(self + 4) + index) = 0;
+			}
+		}
+		*(int*)(self + 8) = size;
+		*(int*)(self + 12) = capacity;
+	}
+
+	// The checked vector iterator's +=: it must stay within its vector (first at 12, last at 16).
+	internal unsafe static ez* a(ez* iterator, int offset)
+	{
+		int proxy = *(int*)iterator;
+		int vector = proxy == 0 ? 0 : *(int*)proxy;
+		uint position = (uint)(*(int*)((byte*)iterator + 4) + offset * 4);
+		if (vector == 0 || position > (uint)*(int*)(vector + 16) || position < (uint)*(int*)(vector + 12))
+		{
+			af();
+		}
+		*(int*)((byte*)iterator + 4) = (int)position;
+		return iterator;
+	}
+
+	// The utility frame bst's create steps (s9 is the CREATESTRUCT: +0 create params, +12 parent, +40 class, +44 ex style).
+	// hbr, when set, is the window that owns new utility frames.
+	internal unsafe static void a(ccy* owner, s9* create)
+	{
+		*(int*)((byte*)create + 12) = *(int*)((byte*)owner + 32);
+	}
+
+	// CFrameWnd::PreCreateWindow
+	internal unsafe static int a(aai* frame, s9* create)
+	{
+		if (*(int*)((byte*)create + 40) == 0)
+		{
+			*(int*)((byte*)create + 40) = (int)NativeText("AfxFrameOrView");
+		}
+		*(int*)((byte*)create + 44) |= 512;
+		return 1;
+	}
+
+	// CFrameWnd::OnCreate: the client view made from the create context's view class.
+	internal unsafe static int icd(ccy* frame, s9* create)
+	{
+		end* context = (end*)*(int*)create;
+		if (context != null && *(int*)context != 0 && a(frame, context, 59648u) == null)
+		{
+			return -1;
+		}
+		return 0;
+	}
+
+	// CFrameWnd::CreateView: an object of the context's view class (+0) as a child window with the given id.
+	internal unsafe static u1* a(ccy* frame, end* context, uint id)
+	{
+		u1* view = (u1*)CreateObject((dxa*)*(int*)context);
+		if (view != null)
+		{
+			int handle = Win32Host.CreateWindow("AfxFrameOrView", "", 0x50000000u, *(int*)((byte*)frame + 32), (int)id);
+			WindowAttach(view, handle);
+		}
+		return view;
+	}
+
+	// CFrameWnd::OnClose and the CWnd destructor: the window is destroyed and detached.
+	internal unsafe static void a(aai* frame)
+	{
+		b((ccy*)frame);
+	}
+
+	internal unsafe static void b(ccy* window)
+	{
+		int handle = *(int*)((byte*)window + 32);
+		if (handle != 0)
+		{
+			Win32Host.DestroyWindow(handle);
+			lock (WindowMap) WindowMap.Remove(handle);
+			*(int*)((byte*)window + 32) = 0;
+		}
+	}
+
+	// The window of the view's frame: its nearest top-level ancestor or frame window.
+	internal unsafe static beg* huf(ciy* view)
+	{
+		HostWindow window = Win32Host.Window(*(int*)((byte*)view + 32));
+		while (window != null && window.Parent != 0)
+		{
+			window = Win32Host.Window(window.Parent);
+			if (window != null && (window.Parent == 0 || window.ClassName == "AfxFrameOrView" && (window.Style & 0x40000000u) == 0))
+			{
+				return (beg*)window.Handle;
+			}
+		}
+		return null;
+	}
+
+	// The form view's start: its controls filled from its data.
+	internal unsafe static int b(e0a* view)
+	{
+		return hop((u1*)view, 0);
+	}
+
+	// CWnd::OnSize: the default handling of WM_SIZE.
+	internal unsafe static void a(b2b* view, uint type, int width, int height)
+	{
+		WindowDefault((Window*)view);
+	}
+
+	private unsafe static char* NativeText(string text)
+	{
+		char* chars = (char*)e((uint)(text.Length * 2 + 2));
+		for (int index = 0; index < text.Length; index++)
+		{
+			chars[index] = text[index];
+		}
+		return chars;
+	}
+
+	// The runtime classes of wltray's views and pages (CRuntimeClass objects in the arena, made once).
+	private unsafe static dxa* signalViewClass, childViewClass, optionsPageClass, dialogPageClass, containerViewClass;
+
+	internal unsafe static dxa* ad9()
+	{
+		return signalViewClass != null ? signalViewClass : signalViewClass = RuntimeClassMake("daz", 216, 1u, &CreateSignalView, &GetSignalViewBaseClass);
+	}
+
+	internal unsafe static dxa* z2()
+	{
+		return childViewClass != null ? childViewClass : childViewClass = RuntimeClassMake("ciy", 104, 1u, &CreateChildView, &GetChildViewBaseClass);
+	}
+
+	// The classes that CreateOptionsPage/CreateDialogPage/GetContainerViewBaseClass belong to (their static class objects).
+	internal unsafe static dxa* ViewClass(string kind)
+	{
+		switch (kind)
+		{
+			case "signal":
+				return ad9();
+			case "child":
+				return z2();
+			case "options":
+				return optionsPageClass != null ? optionsPageClass : optionsPageClass = RuntimeClassMake("bst", 240, 65535u, &CreateOptionsPage, &GetOptionsPageBaseClass);
+			case "dialog":
+				return dialogPageClass != null ? dialogPageClass : dialogPageClass = RuntimeClassMake("df4", 608, 65535u, &CreateDialogPage, &GetDialogPageBaseClass);
+			case "container":
+				return containerViewClass != null ? containerViewClass : containerViewClass = RuntimeClassMake("asa", 192, 65535u, null, &GetContainerViewBaseClass);
+		}
+		throw new ArgumentException("kind must be signal, child, options, dialog or container");
+	}
+
+	// Message maps: the child and signal views add nothing; the container handles WM_SIZE, the frame WM_CREATE, WM_CLOSE and
+	// IDCANCEL, the band page IDOK.
+	private unsafe static void* childViewMap, signalViewMap, containerViewMap, optionsPageMap, bandPageMap, dialogPageMap;
+
+	internal unsafe static fd0* z0()
+	{
+		return (fd0*)(childViewMap != null ? childViewMap : childViewMap = MessageMapBuild(WindowGetThisMessageMap()));
+	}
+
+	internal unsafe static fd0* ad7()
+	{
+		return (fd0*)(signalViewMap != null ? signalViewMap : signalViewMap = MessageMapBuild(z0()));
+	}
+
+	internal unsafe static fd0* zx()
+	{
+		return (fd0*)(containerViewMap != null ? containerViewMap : containerViewMap = MessageMapBuild(WindowGetThisMessageMap(),
+			(5u, 0u, 0u, (Action<int, uint, int>)((view, type, size) => OnResize((asa*)view, type, size & 0xFFFF, size >> 16 & 0xFFFF)))));
+	}
+
+	internal unsafe static fd0* ac5()
+	{
+		return (fd0*)(optionsPageMap != null ? optionsPageMap : optionsPageMap = MessageMapBuild(WindowGetThisMessageMap(),
+			(1u, 0u, 0u, (Action<int, uint, int>)((page, unused, create) => TranslateAccelerators((bst*)page, (s9*)create))),
+			(16u, 0u, 0u, (Action<int, uint, int>)((page, unused, none) => ClosePage((bst*)page))),
+			(0x111u, 0u, 2u, (Action<int>)(page => SendCloseMessage((bst*)page)))));
+	}
+
+	internal unsafe static fd0* ab3()
+	{
+		return (fd0*)(bandPageMap != null ? bandPageMap : bandPageMap = MessageMapBuild(DialogGetThisMessageMap(), (0x111u, 0u, 1u, (Action<int>)(page => ApplyBandSettings((lq*)page)))));
+	}
+
+	internal unsafe static fd0* aa1()
+	{
+		return (fd0*)(dialogPageMap != null ? dialogPageMap : dialogPageMap = MessageMapBuild(DialogGetThisMessageMap()));
+	}
+
+	// The start's objects for these jobs, made on first use.
+	private unsafe static daz* startSignalView;
+	private unsafe static lq* startBandPage;
+
+	internal unsafe static daz* SignalView()
+	{
+		return startSignalView != null ? startSignalView : startSignalView = (daz*)CreateSignalView();
+	}
+
+	private unsafe static void ShowSignalSettings(daz* view)
+	{
+		int* field = (int*)((byte*)view + 104);
+		Console.WriteLine("signal settings: mode " + field[0] + ", levels " + field[1] + ".." + field[2] + " step " + field[3] + ", option " + field[4] + ", level " + field[5]);
+	}
+
+	static partial void RegisterSignalCommands() => AddSignalCommands();
+
+	private unsafe static void AddSignalCommands()
+	{
+		AddCommand("signal-chanspec", "signal-chanspec CH [20|40] [upper|lower] - the channel spec the adapter is given", 1, w =>
+		{
+			ushort spec = BuildChannelSpec(SignalView(), int.Parse(w[1]), w.Length > 2 && w[2] == "40" ? 1 : 0, w.Length > 3 && w[3] == "lower" ? 1 : 0);
+			Console.WriteLine(spec == 0 ? "chanspec refused (0)" : "chanspec 0x" + spec.ToString("X4"));
+		});
+		AddCommand("signal-colour", "signal-colour VALUE - the colour a signal value is drawn in", 1, w => Console.WriteLine("colour 0x" + SignalToColor(int.Parse(w[1])).ToString("X6")));
+		AddCommand("signal-average", "signal-average A B - the average of two antenna samples (0 = none)", 2, w =>
+			Console.WriteLine("average " + AverageSignal((uint)(int.Parse(w[1]) & 255 | (int.Parse(w[2]) & 255) << 8), (dr9)0)));
+		AddCommand("signal-adapter", "signal-adapter on|off - attach or remove the signal view's adapter", 1, w =>
+		{
+			daz* view = SignalView();
+			if (w[1] == "on")
+			{
+				a24* adapter = (a24*)e(16u);
+				Open(adapter);
+				*(int*)((byte*)view + 128) = (int)adapter;
+			}
+			else
+			{
+				*(int*)((byte*)view + 128) = 0;
+			}
+			Console.WriteLine("signal view adapter " + (GetAdapter(view) != null ? "attached" : "removed"));
+		});
+		AddCommand("signal-sample", "signal-sample STATUS FIRST SECOND - the adapter delivers its status and two antenna samples", 3, w =>
+		{
+			daz* view = SignalView();
+			*(int*)((byte*)view + 148) = int.Parse(w[1]);
+			*(int*)((byte*)view + 208) = int.Parse(w[2]);
+			*(int*)((byte*)view + 212) = int.Parse(w[3]);
+		});
+		AddCommand("signal-info", "signal-info - noise, quality and samples of the signal view", 0, w =>
+		{
+			int noise, quality, first, second;
+			int adapter = GetSignalInfo(SignalView(), &noise, &quality, &first, &second);
+			Console.WriteLine("signal info " + (adapter != 0 ? "(adapter)" : "(no adapter)") + ": noise " + noise + ", quality " + quality + ", samples " + first + " " + second);
+		});
+		AddCommand("signal-settings", "signal-settings [MODE LOW HIGH STEP OPTION] - load the defaults, or these stored settings", 0, w =>
+		{
+			cfj* settings = null;
+			if (w.Length > 5)
+			{
+				settings = (cfj*)e(20u);
+				for (int index = 0; index < 5; index++)
+				{
+					((int*)settings)[index] = int.Parse(w[index + 1]);
+				}
+			}
+			LoadSignalSettings(SignalView(), settings);
+			ShowSignalSettings(SignalView());
+		});
+		AddCommand("signal-next", "signal-next - the next signal level (wraps to the lowest past the highest)", 0, w => Console.WriteLine("signal level " + NextSignalLevel(SignalView())));
+	}
+
+	// The band page: a dialog with radios 4323/4324, the sideband combo 4325 and the limit field 4326.
+	internal unsafe static lq* OpenBandPage(int items)
+	{
+		lq* page = (lq*)e(220u);
+		int dialog = Win32Host.CreateWindow("#32770", "Band", 0x10C80000u, 0, 0);
+		WindowAttach((u1*)page, dialog);
+		Win32Host.CreateWindow("Button", "2.4 GHz", 0x50010009u, dialog, 4323);
+		Win32Host.CreateWindow("Button", "5 GHz", 0x50000009u, dialog, 4324);
+		Win32Host.CreateWindow("ComboBox", "", 0x50010003u, dialog, 4325);
+		Win32Host.CreateWindow("Edit", "", 0x50010080u, dialog, 4326);
+		lock (WindowExchanges) WindowExchanges[(int)page] = exchange => ExchangeData(page, (a99*)exchange);
+		SetBand(page, (qw)1);
+		SetSideband(page, (dr9)1);
+		SetByteLimit(page, 1048576u);
+		*(int*)((byte*)page + 216) = (int)(GetByteLimit(page) / 1048576u);
+		hop((u1*)page, 0);
+		string[] names = { "Lower", "Upper", "Both", "Auto" };
+		for (int index = 0; index < items; index++)
+		{
+			AddString((e74*)((byte*)page + 116), NativeText(index < names.Length ? names[index] : "Sideband " + index));
+		}
+		SetCurSel((e74*)((byte*)page + 116), 0);
+		Win32Host.Child(dialog, GetBand(page) == (qw)1 ? 4323 : 4324).Checked = 1;
+		*(int*)((byte*)page + 200) = 1;
+		return page;
+	}
+
+	private unsafe static lq* BandPage()
+	{
+		return startBandPage != null ? startBandPage : throw new InvalidOperationException("no band page open (band-open)");
+	}
+
+	private unsafe static HostWindow BandControl(int id)
+	{
+		return Win32Host.Child(*(int*)((byte*)BandPage() + 32), id);
+	}
+
+	static partial void RegisterBandCommands() => AddBandCommands();
+
+	private unsafe static void AddBandCommands()
+	{
+		AddCommand("band-open", "band-open [ITEMS] - open the band page, its sideband combo filled (3 items)", 0, w =>
+		{
+			startBandPage = OpenBandPage(w.Length > 1 ? int.Parse(w[1]) : 3);
+			Console.WriteLine("band page open: " + GetCount((e74*)((byte*)startBandPage + 116)) + " sideband items, limit " + BandControl(4326).Text + " MiB");
+		});
+		AddCommand("band-radio", "band-radio 4323|4324 - click a band radio button", 1, w =>
+		{
+			BandControl(4323).Checked = w[1] == "4323" ? 1 : 0;
+			BandControl(4324).Checked = w[1] == "4324" ? 1 : 0;
+		});
+		AddCommand("band-pick", "band-pick N - pick item N of the sideband combo", 1, w => BandControl(4325).Selection = int.Parse(w[1]));
+		AddCommand("band-limit", "band-limit TEXT - type the limit (MiB)", 1, w => BandControl(4326).Text = w[1]);
+		AddCommand("band-ok", "band-ok - press OK on the band page", 0, w =>
+		{
+			ApplyBandSettings(BandPage());
+			ShowBand();
+		});
+		AddCommand("band-show", "band-show - the band page's band, sideband and byte limit", 0, w => ShowBand());
+	}
+
+	private unsafe static void ShowBand()
+	{
+		lq* page = BandPage();
+		Console.WriteLine("band " + (int)GetBand(page) + ", sideband " + (int)GetSideband(page) + ", byte limit " + GetByteLimit(page));
+	}
+
+	private unsafe static asa* startContainerView;
+	private unsafe static bst* startOptionsFrame;
+	private static bool viewClassesInitialized;
+	private static readonly string storePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wltray-view-" + System.Diagnostics.Process.GetCurrentProcess().Id + ".bin");
+
+	// The classes an archive may name are registered once (AFX_CLASSINIT).
+	private static void InitializeViewClasses()
+	{
+		if (!viewClassesInitialized)
+		{
+			viewClassesInitialized = true;
+			InitializeChildViewClass();
+			InitializeSignalViewClass();
+		}
+	}
+
+	internal unsafe static string ClassName(dxa* cls)
+	{
+		return new string((sbyte*)*(int*)cls);
+	}
+
+	// Stores a new object of a kind into the file, then reads one back as the asked kind.
+	internal unsafe static void StoreView(string kind, string path)
+	{
+		e4q* file = ArchiveFileOpen(path, 0);
+		d4w* archive = (d4w*)e(28u);
+		hyt(archive, file);
+		ArchiveWriteObject(archive, CreateObject(ViewClass(kind)), ViewClass(kind));
+		ArchiveFileClose(file);
+		s(archive);
+	}
+
+	internal unsafe static int ReadView(string kind, string path)
+	{
+		InitializeViewClasses();
+		e4q* file = ArchiveFileOpen(path, 1);
+		d4w* archive = (d4w*)e(28u);
+		hyt(archive, file);
+		int view = 0;
+		try
+		{
+			if (kind == "signal")
+			{
+				ReadObject(archive, (daz**)&view);
+			}
+			else
+			{
+				ReadObject(archive, (ciy**)&view);
+			}
+		}
+		finally
+		{
+			ArchiveFileClose(file);
+			s(archive);
+		}
+		return view;
+	}
+
+	// The container view: its window, and its child window (CWnd at 156) filling it.
+	internal unsafe static asa* ContainerView()
+	{
+		if (startContainerView == null)
+		{
+			asa* view = (asa*)e(192u);
+			int handle = Win32Host.CreateWindow("AfxFrameOrView", "", 0x10CF0000u, 0, 0);
+			WindowAttach((u1*)view, handle);
+			WindowAttach((u1*)((byte*)view + 156), Win32Host.CreateWindow("AfxWnd", "", 0x50000000u, handle, 59648));
+			startContainerView = view;
+		}
+		return startContainerView;
+	}
+
+	// The utility frame bst made as Windows creates a frame: PreCreateWindow (owned by the container view's window, hbr),
+	// the window, then WM_CREATE with a create context naming the child view class, which OnCreate makes its client view.
+	internal unsafe static bst* OpenOptionsFrame()
+	{
+		bst* frame = (bst*)CreateOptionsPage();
+		s9* create = (s9*)e(48u);
+		end* context = (end*)e(20u);
+		*(int*)context = (int)z2();
+		*(int*)create = (int)context;
+		*(uint*)((byte*)create + 32) = 0x10CF0000u;
+		hbr = (ccy*)ContainerView();
+		PreTranslateMessage(frame, create);
+		int handle = Win32Host.CreateWindow(new string((char*)*(int*)((byte*)create + 40)), "Options", *(uint*)((byte*)create + 32), *(int*)((byte*)create + 12), 0);
+		WindowAttach((u1*)frame, handle);
+		if (TranslateAccelerators(frame, create) == -1)
+		{
+			Console.WriteLine("options frame: creating its view failed");
+		}
+		return frame;
+	}
+
+	static partial void RegisterDocumentCommands() => AddDocumentCommands();
+
+	private unsafe static void AddDocumentCommands()
+	{
+		AddCommand("doc-register", "doc-register - register the document template (frame bst, view daz) once", 0, w =>
+		{
+			int before = hfj;
+			RegisterTemplate((e2t*)e(28u), 128, 128, 0, null, ViewClass("options"), ad9());
+			int manager = *(int*)((byte*)*(int*)((byte*)an() + 4) + 4);
+			Console.WriteLine((before != 0 ? "template already registered" : "template registered") + ", templates: " + (manager == 0 ? 0 : *(int*)(manager + 4 + 12)));
+		});
+		AddCommand("doc-create", "doc-create signal|child|options|dialog - create an object from its runtime class", 1, w =>
+		{
+			dxa* cls = ViewClass(w[1]);
+			e4q* item = CreateObject(cls);
+			Console.WriteLine("created " + w[1] + ": class " + ClassName(cls) + ", " + *(int*)((byte*)cls + 4) + " bytes, at 0x" + ((int)item).ToString("X8"));
+		});
+		AddCommand("doc-store", "doc-store signal|child - store a new view of that kind in an archive file", 1, w =>
+		{
+			StoreView(w[1], storePath);
+			Console.WriteLine("stored a " + w[1] + " view");
+		});
+		AddCommand("doc-read", "doc-read signal|child - read the stored view back as that kind", 1, w =>
+		{
+			try
+			{
+				int view = ReadView(w[1], storePath);
+				Console.WriteLine("read back as " + w[1] + " view at 0x" + view.ToString("X8"));
+			}
+			catch (ArchiveException exception)
+			{
+				Console.WriteLine("refused: archive exception " + exception.Cause + (exception.Cause == 6 ? " (bad class)" : ""));
+			}
+		});
+		AddCommand("doc-resize", "doc-resize W H - resize the container view", 2, w =>
+		{
+			asa* view = ContainerView();
+			HostWindow window = Win32Host.Window(*(int*)((byte*)view + 32));
+			window.Right = window.Left + int.Parse(w[1]);
+			window.Bottom = window.Top + int.Parse(w[2]);
+			OnResize(view, 0u, int.Parse(w[1]), int.Parse(w[2]));
+			HostWindow child = Win32Host.Window(*(int*)((byte*)view + 188));
+			Console.WriteLine("child at " + child.Left + "," + child.Top + "," + child.Right + "," + child.Bottom);
+		});
+		AddCommand("doc-activate", "doc-activate - activate the container view", 0, w =>
+		{
+			asa* view = ContainerView();
+			OnActivateView(view, null, 1, null);
+			Console.WriteLine("container view " + (Win32Host.Window(*(int*)((byte*)view + 32)).Invalidated ? "invalidated" : "not invalidated"));
+		});
+		AddCommand("options-open", "options-open - open the options frame with its child view", 0, w =>
+		{
+			bst* frame = startOptionsFrame = OpenOptionsFrame();
+			int handle = *(int*)((byte*)frame + 32);
+			HostWindow client = Win32Host.Child(handle, 59648);
+			ciy* view = client == null ? null : (ciy*)WindowMap[client.Handle];
+			if (view != null)
+			{
+				CacheFrame(view);
+			}
+			Console.WriteLine("options frame 0x" + handle.ToString("X") + ", parent 0x" + Win32Host.Window(handle).Parent.ToString("X") + ", class " + Win32Host.Window(handle).ClassName
+				+ (view == null ? ", no view" : ", view's frame 0x" + ((int)GetFrame(view)).ToString("X")));
+		});
+		AddCommand("options-close", "options-close - close the options frame (WM_CLOSE)", 0, w =>
+		{
+			int handle = startOptionsFrame == null ? 0 : *(int*)((byte*)startOptionsFrame + 32);
+			if (handle != 0)
+			{
+				ClosePage(startOptionsFrame);
+			}
+			Console.WriteLine(handle == 0 ? "no options frame open" : "options frame " + (Win32Host.Window(handle) == null ? "closed" : "still open"));
+		});
+	}
+}

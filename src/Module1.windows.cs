@@ -1,0 +1,95 @@
+using System;
+using System.Linq;
+
+// wltray's window, menu and drawing helpers at the start (JOBS.md 11): a dialog's boxes, the tray menu, drawing into a DC.
+internal unsafe partial class Module1
+{
+	static partial void RegisterWindowCommands()
+	{
+		AddCommand("check-all", "check-all STATE  - SetCheckOnAllBoxes on a dialog of two check boxes, a radio and a push button; shows each button", 1, words =>
+		{
+			u1* dialog = WindowsDialog();
+			SetCheckOnAllBoxes(dialog, uint.Parse(words[1]));
+			foreach (int child in Win32Host.Window(*(int*)((byte*)dialog + 32)).Children)
+			{
+				HostWindow button = Win32Host.Window(child);
+				Console.WriteLine(button.Id + " " + button.Text + " (style " + (button.Style & 15u) + "): check " + button.Checked);
+			}
+		});
+		AddCommand("menu-change", "menu-change ID TEXT  - checks and renames an item of the tray menu (32771..32773), then lists its items", 2, words =>
+		{
+			fa9* menu = WindowsTrayMenu();
+			if (WindowsMenuChange(menu, uint.Parse(words[1]), string.Join(" ", words.Skip(2))) == 0)
+			{
+				Console.WriteLine("the tray menu has no item " + words[1]);
+			}
+			Console.WriteLine("tray menu, " + hpt(menu) + " items:");
+			foreach (HostMenuItem item in Win32Host.Menu(*(int*)((byte*)menu + 4)).Items)
+			{
+				Console.WriteLine("  " + item.Id + " " + item.Text + ((item.State & 8u) != 0u ? " (checked)" : ""));
+			}
+		});
+		AddCommand("draw", "draw FILE  - draws a rectangle (10,10)-(50,40) and a polygon (60,10) (90,40) (60,40) on a 100x50 DC, writes it as PPM", 1, words =>
+		{
+			Win32Host.SaveImage(*(int*)((byte*)WindowsDrawing() + 4), words[1]);
+			Console.WriteLine("red pen, blue brush: rectangle (10,10)-(50,40), polygon (60,10) (90,40) (60,40); 100x50 image written to " + words[1]);
+		});
+	}
+
+	// A dialog (a CWnd over a host window) with two check boxes, a radio button and a push button, ids 1001..1004.
+	internal static u1* WindowsDialog()
+	{
+		int dialog = Win32Host.CreateWindow("#32770", "Options", 0x90000000u, 0, 0);
+		string[] texts = { "Check box", "Check box", "Radio", "Push" };
+		uint[] styles = { 3u, 2u, 9u, 0u };
+		for (int i = 0; i < 4; i++)
+		{
+			Win32Host.CreateWindow("Button", texts[i], 0x50000000u | styles[i], dialog, 1001 + i);
+		}
+		u1* window = (u1*)e(84u);
+		WindowAttach(window, dialog);
+		return window;
+	}
+
+	// The tray menu: a CMenu over a new menu with wltray's three tray items.
+	internal static fa9* WindowsTrayMenu()
+	{
+		fa9* menu = (fa9*)e(8u);
+		a(menu, (void*)Win32Host.CreateMenu());
+		string[] texts = { "Open Wireless Utility", "Turn Radio Off", "Exit" };
+		for (int i = 0; i < 3; i++)
+		{
+			fixed (char* text = texts[i]) a(menu, 0u, (uint)(32771 + i), text);
+		}
+		return menu;
+	}
+
+	// Renames an item (DeleteMenu, InsertMenu at its place) and checks it; 0 when the menu has no such item.
+	internal static int WindowsMenuChange(fa9* menu, uint id, string text)
+	{
+		int at = Win32Host.MenuIndex(Win32Host.Menu(*(int*)((byte*)menu + 4)), id);
+		if (at < 0) return 0;
+		c(menu, id, 0u);
+		fixed (char* chars = text) a(menu, (uint)at, 0x400u, id, chars);
+		a(menu, id, 8u);
+		return 1;
+	}
+
+	// A 100x50 DC with a red pen and a blue brush selected, a rectangle and a triangle drawn on it.
+	internal static dm1* WindowsDrawing()
+	{
+		dm1* dc = (dm1*)e(12u);
+		int hdc = Win32Host.CreateDC(100, 50);
+		*(int*)((byte*)dc + 4) = *(int*)((byte*)dc + 8) = hdc;
+		Pen* pen = (Pen*)e(8u);
+		Brush* brush = (Brush*)e(8u);
+		PenCreate(pen, 0, 1, 0x0000FFu);
+		BrushCreateSolid(brush, 0xFF0000u);
+		Win32Host.SelectObject(hdc, *(int*)((byte*)pen + 4));
+		Win32Host.SelectObject(hdc, *(int*)((byte*)brush + 4));
+		DeviceContextRectangle(dc, 10, 10, 50, 40);
+		int* points = stackalloc int[] { 60, 10, 90, 40, 60, 40 };
+		DeviceContextPolygon(dc, (PointStruct*)points, 3);
+		return dc;
+	}
+}

@@ -1,0 +1,149 @@
+// Stand-in for MFC's CArchive (d4w = decomp_f's Archive) over a CFile on a real file.
+// CFile (e4q as the archive takes it, 16 bytes): +4 GCHandle (int) of its FileStream, +12 file name (CString).
+// CArchive (d4w, 28 bytes): +4 the CFile, +24 mode (bit 0 set: loading). The constructor loads from a file opened
+// for reading only and stores into any other. Data goes to the stream directly, in MFC's byte format.
+global using Archive = d4w;
+using System.IO;
+using System.Runtime.InteropServices;
+
+internal unsafe partial class Module1
+{
+	// CFile::Open(path, modeRead or modeCreate|modeWrite)
+	internal static e4q* ArchiveFileOpen(string path, int loading)
+	{
+		FileStream stream = loading != 0 ? new FileStream(path, FileMode.Open, FileAccess.Read) : new FileStream(path, FileMode.Create, FileAccess.Write);
+		byte* file = (byte*)e(16u);
+		*(int*)(file + 4) = (int)GCHandle.ToIntPtr(GCHandle.Alloc(stream));
+		fixed (char* name = path) hnr((fou*)(file + 12), name);
+		return (e4q*)file;
+	}
+
+	// CFile::Close and delete
+	internal static void ArchiveFileClose(e4q* file)
+	{
+		GCHandle handle = GCHandle.FromIntPtr((System.IntPtr)(*(int*)((byte*)file + 4)));
+		((FileStream)handle.Target).Dispose();
+		handle.Free();
+		hws((fou*)((byte*)file + 12));
+		s(file);
+	}
+
+	private static FileStream ArchiveStream(d4w* self) =>
+		(FileStream)GCHandle.FromIntPtr((System.IntPtr)(*(int*)(*(int*)((byte*)self + 4) + 4))).Target;
+
+	// CArchive(pFile, mode)
+	internal static void hyt(d4w* self, e4q* file)
+	{
+		*(int*)self = 0;
+		*(int*)((byte*)self + 4) = (int)file;
+		FileStream stream = (FileStream)GCHandle.FromIntPtr((System.IntPtr)(*(int*)((byte*)file + 4))).Target;
+		*(int*)((byte*)self + 24) = stream.CanWrite ? 0 : 1;
+	}
+
+	// CArchive::Read: the bytes read, fewer at the end of the file
+	internal static uint a(d4w* self, void* buffer, uint count)
+	{
+		FileStream stream = ArchiveStream(self);
+		byte[] data = new byte[count];
+		int total = 0, read;
+		while (total < count && (read = stream.Read(data, total, (int)count - total)) > 0) total += read;
+		Marshal.Copy(data, 0, (System.IntPtr)buffer, total);
+		return (uint)total;
+	}
+
+	internal static uint ArchiveRead(d4w* self, void* buffer, uint count) => a(self, buffer, count);
+
+	// CArchive::Write
+	internal static void icl(d4w* self, void* buffer, uint count)
+	{
+		byte[] data = new byte[count];
+		Marshal.Copy((System.IntPtr)buffer, data, 0, (int)count);
+		ArchiveStream(self).Write(data, 0, (int)count);
+	}
+
+	internal static void ArchiveWrite(d4w* self, void* buffer, uint count) => icl(self, buffer, count);
+
+	// reads size bytes or throws the end-of-file archive exception with the file's name
+	private static uint ArchiveReadValue(d4w* self, uint size)
+	{
+		uint value = 0;
+		if (a(self, &value, size) != size) ThrowArchiveException(3, *(int*)(*(int*)((byte*)self + 4) + 12));
+		return value;
+	}
+
+	private static void ArchiveWriteValue(d4w* self, uint value, uint size) => icl(self, &value, size);
+
+	// CArchive::WriteCount
+	internal static void a(d4w* self, uint count)
+	{
+		if (count < 0xFFFF) ArchiveWriteValue(self, count, 2);
+		else
+		{
+			ArchiveWriteValue(self, 0xFFFF, 2);
+			ArchiveWriteValue(self, count, 4);
+		}
+	}
+
+	// CArchive::ReadCount
+	internal static uint e(d4w* self)
+	{
+		uint count = ArchiveReadValue(self, 2);
+		return count != 0xFFFF ? count : ArchiveReadValue(self, 4);
+	}
+
+	// AfxWriteStringLength(ar, length, unicode)
+	internal static void a(d4w* self, uint length, int unicode)
+	{
+		if (unicode != 0)
+		{
+			ArchiveWriteValue(self, 0xFF, 1);
+			ArchiveWriteValue(self, 0xFFFE, 2);
+		}
+		if (length < 0xFF) ArchiveWriteValue(self, length, 1);
+		else
+		{
+			ArchiveWriteValue(self, 0xFF, 1);
+			if (length < 0xFFFE) ArchiveWriteValue(self, length, 2);
+			else
+			{
+				ArchiveWriteValue(self, 0xFFFF, 2);
+				ArchiveWriteValue(self, length, 4);
+			}
+		}
+	}
+
+	// CArchive::WriteObject: null tag 0, else new-class tag 0xFFFF, schema, name length, name (the class's
+	// data follows from its own Serialize)
+	internal static void ArchiveWriteObject(d4w* self, e4q* item, dxa* itemClass)
+	{
+		if (item == null)
+		{
+			ArchiveWriteValue(self, 0, 2);
+			return;
+		}
+		sbyte* name = (sbyte*)*(int*)itemClass;
+		uint length = 0;
+		while (name[length] != 0) length++;
+		ArchiveWriteValue(self, 0xFFFF, 2);
+		ArchiveWriteValue(self, *(uint*)((byte*)itemClass + 8), 2);
+		ArchiveWriteValue(self, length, 2);
+		icl(self, name, length);
+	}
+
+	// CArchive::ReadObject(pClassRefRequested): a class not registered, of another schema or not built on the
+	// asked one gives the bad-class (6) / bad-schema (7) archive exception
+	internal static e4q* b(d4w* self, dxa* requested)
+	{
+		if (ArchiveReadValue(self, 2) == 0) return null;
+		uint schema = ArchiveReadValue(self, 2);
+		uint length = ArchiveReadValue(self, 2);
+		sbyte* name = stackalloc sbyte[(int)length + 1];
+		if (a(self, name, length) != length) ThrowArchiveException(3, *(int*)(*(int*)((byte*)self + 4) + 12));
+		name[length] = 0;
+		dxa* found = RuntimeClassFind(new string(name));
+		int fileName = *(int*)(*(int*)((byte*)self + 4) + 12);
+		if (found == null || (requested != null && RuntimeClassIsDerivedFrom(found, requested) == 0)) ThrowArchiveException(6, fileName);
+		if ((ushort)*(uint*)((byte*)found + 8) != schema) ThrowArchiveException(7, fileName);
+		return CreateObject(found);
+	}
+}

@@ -1,0 +1,197 @@
+// Small working replacement of MFC's CDialog / CPropertyPage (decomp_f's DialogBase, PageBase), CWnd::UpdateData and
+// CDataExchange (`a99`, DataExchange) with the DDX/DDV members the files call, over the Windows stand-in (Win32Host).
+global using DataExchange = a99;
+using System;
+using System.Collections.Generic;
+
+internal unsafe partial class Module1
+{
+	// The virtual DoDataExchange of each dialog object (key: its address; the argument: the CDataExchange* as an int).
+	internal static readonly Dictionary<int, Action<int>> WindowExchanges = new Dictionary<int, Action<int>>();
+
+	// CUserException, thrown by CDataExchange::Fail.
+	internal sealed class DataExchangeFailure : Exception
+	{
+	}
+
+	// CWnd::UpdateData: runs the window's DoDataExchange; 0 when a DDX/DDV member failed.
+	internal static int hop(u1* self, int saveAndValidate)
+	{
+		a99* exchange = (a99*)e(16u);
+		*(int*)exchange = saveAndValidate;
+		*(int*)((byte*)exchange + 4) = (int)self;
+		Action<int> exchangeData;
+		lock (WindowExchanges) WindowExchanges.TryGetValue((int)self, out exchangeData);
+		try
+		{
+			exchangeData?.Invoke((int)exchange);
+			return 1;
+		}
+		catch (DataExchangeFailure)
+		{
+			return 0;
+		}
+		finally
+		{
+			s((void*)exchange);
+		}
+	}
+
+	// CDataExchange::PrepareCtrl / PrepareEditCtrl (edit = 1): the control's window; it becomes the last control.
+	internal static int DataExchangePrepare(a99* exchange, int id, int edit)
+	{
+		HostWindow control = Win32Host.Child(*(int*)(*(int*)((byte*)exchange + 4) + 32), id);
+		if (control == null)
+		{
+			throw new NotSupportedException("the dialog has no control " + id);
+		}
+		*(int*)((byte*)exchange + 8) = id;
+		*(int*)((byte*)exchange + 12) = edit;
+		return control.Handle;
+	}
+
+	// The DDV message box, then CDataExchange::Fail (which throws only while saving).
+	internal static void DataExchangeFail(a99* exchange, string message)
+	{
+		Win32Host.MessageBox(*(int*)(*(int*)((byte*)exchange + 4) + 32), message);
+		if (*(int*)exchange != 0)
+		{
+			throw new DataExchangeFailure();
+		}
+	}
+
+	// DDX_Control: the control object takes (subclasses) the dialog's control window.
+	internal static void a(a99* exchange, int id, u1* control)
+	{
+		if (*(int*)((byte*)control + 32) == 0)
+		{
+			WindowAttach(control, DataExchangePrepare(exchange, id, 0));
+		}
+	}
+
+	// DDX_Text of a CString
+	internal static void ExchangeText(DataExchange* exchange, int id, NativeString* value)
+	{
+		HostWindow control = Win32Host.Window(DataExchangePrepare(exchange, id, 1));
+		if (*(int*)exchange != 0)
+		{
+			fixed (char* text = control.Text) hnr(value, text);
+		}
+		else
+		{
+			control.Text = new string(d((bur*)value));
+		}
+	}
+
+	// DDV_MaxChars: a longer text is refused; on load the edit box is limited (EM_LIMITTEXT).
+	internal static void ValidateMaxChars(DataExchange* exchange, NativeString* value, int count)
+	{
+		if (*(int*)exchange != 0 && b((bur*)value) > count)
+		{
+			DataExchangeFail(exchange, "Please enter no more than " + count + " characters.");
+		}
+		else if (*(int*)((byte*)exchange + 8) != 0 && *(int*)((byte*)exchange + 12) != 0)
+		{
+			a(DataExchangePrepare(exchange, *(int*)((byte*)exchange + 8), 1), 197u, (uint)count, 0);
+		}
+	}
+
+	// DDX_Radio: the index of the checked radio button of the group that starts at the control (-1: none).
+	internal static void ExchangeRadio(DataExchange* exchange, int id, int* value)
+	{
+		int first = DataExchangePrepare(exchange, id, 0);
+		if (*(int*)exchange != 0)
+		{
+			*value = -1;
+		}
+		List<int> group = Win32Host.Window(Win32Host.Window(first).Parent).Children;
+		int index = 0;
+		for (int i = group.IndexOf(first); i < group.Count; i++)
+		{
+			HostWindow button = Win32Host.Window(group[i]);
+			if (button == null) continue;
+			if (button.Handle != first && (button.Style & 0x20000u) != 0u) break;
+			uint kind = button.Style & 15u;
+			if (kind == 4u || kind == 9u)
+			{
+				if (*(int*)exchange != 0)
+				{
+					if (a(button.Handle, 240u, 0u, 0) != 0) *value = index;
+				}
+				else
+				{
+					a(button.Handle, 241u, index == *value ? 1u : 0u, 0);
+				}
+				index++;
+			}
+		}
+	}
+
+	// CWnd::GetCheckedRadioButton
+	internal static int a(u1* self, int firstId, int lastId)
+	{
+		for (int id = firstId; id <= lastId; id++)
+		{
+			HostWindow button = Win32Host.Child(*(int*)((byte*)self + 32), id);
+			if (button != null && a(button.Handle, 240u, 0u, 0) != 0) return id;
+		}
+		return 0;
+	}
+
+	// The dialog templates' controls (class, id, style, text) by template id: the resource the start gives its dialogs.
+	internal static readonly Dictionary<int, (string ClassName, int Id, uint Style, string Text)[]> DialogTemplates = new Dictionary<int, (string, int, uint, string)[]>();
+
+	// CDialog::Create(template, parent): the dialog (WS_POPUP) with its template's controls (WS_CHILD), then CDialog::OnInitDialog.
+	internal static int a(tn* self, int templateId, int parent)
+	{
+		int handle = Win32Host.CreateWindow("#32770", "", 0x80000000u, parent == 0 ? 0 : *(int*)(parent + 32), 0);
+		(string ClassName, int Id, uint Style, string Text)[] controls;
+		lock (DialogTemplates) DialogTemplates.TryGetValue(templateId, out controls);
+		foreach ((string ClassName, int Id, uint Style, string Text) control in controls ?? new (string, int, uint, string)[0])
+		{
+			Win32Host.CreateWindow(control.ClassName, control.Text, control.Style | 0x40000000u, handle, control.Id);
+		}
+		WindowAttach((u1*)self, handle);
+		hop((u1*)self, 0);
+		return 1;
+	}
+
+	// CDialog::EndDialog
+	internal static void DialogEnd(DialogBase* dialog, int result) => Win32Host.EndDialog(*(int*)((byte*)dialog + 32), result);
+
+	// CDialog::~CDialog with CWnd's: a window still there is destroyed and leaves the map.
+	internal static void DialogBaseDestruct(DialogBase* dialog)
+	{
+		int handle = *(int*)((byte*)dialog + 32);
+		if (handle != 0)
+		{
+			Win32Host.DestroyWindow(handle);
+			lock (WindowMap) WindowMap.Remove(handle);
+			*(int*)((byte*)dialog + 32) = 0;
+		}
+		lock (WindowExchanges) WindowExchanges.Remove((int)dialog);
+	}
+
+	// The runtime classes of CDialog (zy) and CPropertyPage (x).
+	private static dxa* mfcDialogClass, mfcPageClass;
+
+	internal static dxa* zy()
+	{
+		lock (WindowMap) return mfcDialogClass != null ? mfcDialogClass : mfcDialogClass = RuntimeClassMake("CDialog", 116, 0xFFFFu, null, &WindowGetClass);
+	}
+
+	internal static dxa* x()
+	{
+		lock (WindowMap) return mfcPageClass != null ? mfcPageClass : mfcPageClass = RuntimeClassMake("CPropertyPage", 116, 0xFFFFu, null, &zy);
+	}
+
+	// CPropertyPage::OnInitDialog (CDialog's): the controls get the page's data.
+	internal static int PageBaseOnInitDialog(PageBase* page) => hop((u1*)page, 0);
+
+	// CPropertyPage::OnSetActive as its sheet runs it: the page is shown with its data.
+	internal static int PageBaseActivate(PageBase* page)
+	{
+		c((u1*)page, 5);
+		return hop((u1*)page, 0);
+	}
+}

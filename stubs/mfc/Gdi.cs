@@ -1,0 +1,101 @@
+// Small working replacement of MFC's CGdiObject (`abj`, GdiObject), CDC (`dm1`, DeviceContext: m_hDC +4, m_hAttribDC +8),
+// CMenu (`fa9`, m_hMenu +4) and their handle map, and RECT helpers, over the Windows stand-in (Win32Host).
+global using GdiObject = abj;
+global using DeviceContext = dm1;
+global using Rect = te;
+using System;
+using System.Collections.Generic;
+
+internal unsafe partial class Module1
+{
+	// The GDI object and menu handle map: handle -> CGdiObject* / CMenu* (permanent or temporary).
+	internal static readonly Dictionary<int, int> GdiMap = new Dictionary<int, int>();
+
+	// CGdiObject::Attach, CMenu::Attach: the object (handle at +4) takes the handle and the map knows it.
+	private static int HandleAttach(void* self, void* handle)
+	{
+		if (handle == null) return 0;
+		*(int*)((byte*)self + 4) = (int)handle;
+		lock (GdiMap) GdiMap[(int)handle] = (int)self;
+		return 1;
+	}
+
+	// FromHandle: the object of a handle, a temporary one (8 bytes) when it has none.
+	private static void* HandleFind(int handle)
+	{
+		if (handle == 0) return null;
+		lock (GdiMap)
+		{
+			if (!GdiMap.TryGetValue(handle, out int found))
+			{
+				found = (int)e(8u);
+				*(int*)(found + 4) = handle;
+				GdiMap[handle] = found;
+			}
+			return (void*)found;
+		}
+	}
+
+	internal static int a(abj* self, void* handle) => HandleAttach(self, handle);
+
+	internal static int GdiObjectAttach(GdiObject* self, void* handle) => a(self, handle);
+
+	internal static int a(fa9* self, void* menu) => HandleAttach(self, menu);
+
+	// CGdiObject::FromHandle, CMenu::FromHandle
+	internal static abj* p(void* handle) => (abj*)HandleFind((int)handle);
+
+	internal static abj* p(int handle) => p((void*)handle);
+
+	internal static fa9* c(void* menu) => (fa9*)HandleFind((int)menu);
+
+	// deopt GetWindowMenu: CMenu::FromHandle(GetMenu), typed there as dm1 (a handle at +4 like CDC)
+	internal static dm1* a(void* menu) => (dm1*)c(menu);
+
+	// AfxFindResourceHandle(id, type): the module that holds wltray's resources (its module state stands for it).
+	internal static void* e(int id, int type) => an();
+
+	// CGdiObject::DeleteObject: detaches the handle and deletes it.
+	internal static int hlq(abj* self)
+	{
+		int handle = *(int*)((byte*)self + 4);
+		if (handle == 0) return 0;
+		*(int*)((byte*)self + 4) = 0;
+		lock (GdiMap) GdiMap.Remove(handle);
+		return Win32Host.DeleteObject(handle);
+	}
+
+	// CDC::SetBkMode: answers the previous mode.
+	internal static int b(dm1* self, int mode)
+	{
+		HostDC dc = Win32Host.DC(*(int*)((byte*)self + 4));
+		int previous = dc.BkMode;
+		dc.BkMode = mode;
+		return previous;
+	}
+
+	// CDC::FillSolidRect: the background colour set, then the rect (left, top, right, bottom) filled opaque with it.
+	internal static void a(dm1* self, te* rect, uint color)
+	{
+		int hdc = *(int*)((byte*)self + 4);
+		Win32Host.DC(hdc).BackColor = color & 0xFFFFFFu;
+		Win32Host.Fill(hdc, ((int*)rect)[0], ((int*)rect)[1], ((int*)rect)[2], ((int*)rect)[3], color);
+	}
+
+	internal static void a(dm1* self, int x, int y, int width, int height, uint color)
+	{
+		int* rect = stackalloc int[4];
+		rect[0] = x;
+		rect[1] = y;
+		rect[2] = x + width;
+		rect[3] = y + height;
+		a(self, (te*)rect, color);
+	}
+
+	// EqualRect
+	internal static int RectEqual(Rect* first, Rect* second)
+	{
+		int* one = (int*)first, two = (int*)second;
+		return one[0] == two[0] && one[1] == two[1] && one[2] == two[2] && one[3] == two[3] ? 1 : 0;
+	}
+}

@@ -1,0 +1,119 @@
+// Stand-in for MFC's CRuntimeClass / CObject support, the module state and the application's document templates.
+// CRuntimeClass (dxa), 28 bytes in the arena, MFC's layout:
+//   +0  class name (ANSI, sbyte* in the arena)   +4 object size   +8 schema (0xFFFF: not serializable)
+//   +12 CreateObject function: e4q* ()           +16 base class getter: dxa* ()   (both as CodeIndex numbers, see
+//   below; 0 = none)                             +20 next class registered by AFX_CLASSINIT a(dxa*)   +24 unused
+// Function pointers do not fit an int on 64 bits, so +12 and +16 hold indexes into a table: CodeIndex(&CreateX) gives
+// the number to store; RuntimeClassMake("CName", size, schema, &CreateX, &GetBaseX) builds a whole class object.
+// AFX_MODULE_STATE (an()): +4 the application (CWinApp, aoe); made with a plain one unless the start stores its own.
+// CWinApp (aoe, 32 bytes): +4 its CDocManager, +28 main window (frames); CDocManager: +4 the template list (CPtrList).
+// CSingleDocTemplate (e27, 144 bytes): +4 resource id, +8 document class, +12 frame class, +16 view class.
+using System;
+using System.Collections.Generic;
+
+internal unsafe partial class Module1
+{
+	private static readonly List<IntPtr> codeTable = new List<IntPtr> { IntPtr.Zero };
+	private static int runtimeClassList;
+	private static void* moduleState;
+
+	// number of a function pointer in the code table (0 for null)
+	internal static int CodeIndex(void* function)
+	{
+		if (function == null) return 0;
+		lock (codeTable)
+		{
+			int index = codeTable.IndexOf((IntPtr)function);
+			if (index < 0)
+			{
+				index = codeTable.Count;
+				codeTable.Add((IntPtr)function);
+			}
+			return index;
+		}
+	}
+
+	internal static void* CodeAt(int index)
+	{
+		lock (codeTable) return (void*)codeTable[index];
+	}
+
+	internal static dxa* RuntimeClassMake(string name, int size, uint schema, delegate*<e4q*> create, delegate*<dxa*> baseClass)
+	{
+		byte* self = (byte*)ArenaAllocate(28);
+		sbyte* text = (sbyte*)ArenaAllocate((uint)name.Length + 1);
+		for (int i = 0; i < name.Length; i++) text[i] = (sbyte)name[i];
+		*(int*)self = (int)text;
+		*(int*)(self + 4) = size;
+		*(uint*)(self + 8) = schema;
+		*(int*)(self + 12) = CodeIndex(create);
+		*(int*)(self + 16) = CodeIndex(baseClass);
+		return (dxa*)self;
+	}
+
+	// CRuntimeClass::CreateObject
+	internal static e4q* CreateObject(dxa* self)
+	{
+		int create = *(int*)((byte*)self + 12);
+		return create == 0 ? null : ((delegate*<e4q*>)CodeAt(create))();
+	}
+
+	// CRuntimeClass::IsDerivedFrom
+	internal static int RuntimeClassIsDerivedFrom(dxa* self, dxa* baseClass)
+	{
+		while (self != null)
+		{
+			if (self == baseClass) return 1;
+			int getter = *(int*)((byte*)self + 16);
+			self = getter == 0 ? null : ((delegate*<dxa*>)CodeAt(getter))();
+		}
+		return 0;
+	}
+
+	// AFX_CLASSINIT: adds the class to the module's class list (once: MFC runs it as a static initializer)
+	internal static void a(dxa* self)
+	{
+		for (byte* cls = (byte*)runtimeClassList; cls != null; cls = (byte*)*(int*)(cls + 20)) if (cls == self) return;
+		*(int*)((byte*)self + 20) = runtimeClassList;
+		runtimeClassList = (int)self;
+	}
+
+	// the registered class of that name (CRuntimeClass::Load's look-up)
+	internal static dxa* RuntimeClassFind(string name)
+	{
+		for (byte* cls = (byte*)runtimeClassList; cls != null; cls = (byte*)*(int*)(cls + 20))
+		{
+			if (new string((sbyte*)*(int*)cls) == name) return (dxa*)cls;
+		}
+		return null;
+	}
+
+	// AfxGetModuleState
+	internal static void* an()
+	{
+		if (moduleState == null)
+		{
+			void* state = ArenaAllocate(20);
+			*(int*)((byte*)state + 4) = (int)e(32u);
+			moduleState = state;
+		}
+		return moduleState;
+	}
+
+	// CSingleDocTemplate(nIDResource, pDocClass, pFrameClass, pViewClass)
+	internal static e27* a(e27* self, uint resourceId, dxa* documentClass, dxa* frameClass, dxa* viewClass)
+	{
+		*(int*)((byte*)self + 4) = (int)resourceId;
+		*(int*)((byte*)self + 8) = (int)documentClass;
+		*(int*)((byte*)self + 12) = (int)frameClass;
+		*(int*)((byte*)self + 16) = (int)viewClass;
+		return self;
+	}
+
+	// CWinApp::AddDocTemplate: the document manager is made on first use
+	internal static void a(aoe* self, am9* template)
+	{
+		if (*(int*)((byte*)self + 4) == 0) *(int*)((byte*)self + 4) = (int)e(32u);
+		a((d70*)(*(int*)((byte*)self + 4) + 4), (void*)template);
+	}
+}

@@ -1,0 +1,245 @@
+// Small working replacement of MFC's CWnd (`u1`, decomp_f's Window) with its handle map, CCmdTarget's message maps
+// (AFX_MSGMAP: `fd0`, BaseMessageMap, MessageMap) and CWnd's accessibility members, over the Windows stand-in (Win32Host).
+global using Window = u1;
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+internal unsafe partial class Module1
+{
+	// CWnd's permanent handle map: HWND -> CWnd*.
+	internal static readonly Dictionary<int, int> WindowMap = new Dictionary<int, int>();
+
+	// CWnd::Attach / SubclassWindow: the object takes the window (m_hWnd at +32) and the map knows it.
+	internal static void WindowAttach(u1* window, int handle)
+	{
+		*(int*)((byte*)window + 32) = handle;
+		lock (WindowMap) WindowMap[handle] = (int)window;
+	}
+
+	private static HostWindow WindowHost(u1* window) => Win32Host.Window(*(int*)((byte*)window + 32));
+
+	private static u1* WindowFrom(HostWindow window) => window == null ? null : d((beg*)window.Handle);
+
+	// CWnd::ShowWindow: answers whether the window was visible.
+	internal static int c(u1* self, int command)
+	{
+		HostWindow window = WindowHost(self);
+		int was = window.Visible ? 1 : 0;
+		window.Visible = command != 0;
+		return was;
+	}
+
+	internal static void WindowShow(Window* self, int command) => c(self, command);
+
+	// CWnd::EnableWindow: answers whether the window was disabled.
+	internal static int a(u1* self, int enable)
+	{
+		HostWindow window = WindowHost(self);
+		int was = window.Enabled ? 0 : 1;
+		window.Enabled = enable != 0;
+		return was;
+	}
+
+	// CWnd::Default: the default window procedure for the message being handled.
+	internal static int c(u1* self)
+	{
+		int handle = *(int*)((byte*)self + 32);
+		HostMessage current = Win32Host.Current;
+		return current == null || Win32Host.CurrentWindow != handle ? 0 : Win32Host.DefWindowProc(handle, current.Message, current.WParam, current.LParam);
+	}
+
+	internal static void WindowDefault(Window* self) => c(self);
+
+	// CWnd::GetParent
+	internal static u1* ibv(u1* self)
+	{
+		HostWindow window = WindowHost(self);
+		return window == null ? null : WindowFrom(Win32Host.Window(window.Parent));
+	}
+
+	// CWnd::GetDlgCtrlID
+	internal static int hpk(u1* self) => WindowHost(self).Id;
+
+	// CWnd::GetDlgItem
+	internal static u1* hoo(u1* self, int id) => WindowFrom(Win32Host.Child(*(int*)((byte*)self + 32), id));
+
+	// CWnd::SetWindowPos (insert-after ignored: z-order is the parent's child order); the rect is in the parent's client coordinates.
+	internal static int a(u1* self, int insertAfter, int x, int y, int width, int height, uint flags)
+	{
+		HostWindow window = WindowHost(self);
+		if ((flags & 2u) == 0u)
+		{
+			window.Right += x - window.Left;
+			window.Bottom += y - window.Top;
+			window.Left = x;
+			window.Top = y;
+		}
+		if ((flags & 1u) == 0u)
+		{
+			window.Right = window.Left + width;
+			window.Bottom = window.Top + height;
+		}
+		if ((flags & 0x40u) != 0u) window.Visible = true;
+		if ((flags & 0x80u) != 0u) window.Visible = false;
+		return 1;
+	}
+
+	// InvalidateRect and SendMessage with a RECT* lParam (BCM_GETTEXTMARGIN).
+	internal static void a(int window, te* rect, int erase) => InvalidateRectNative(window, (Rect*)rect, erase);
+
+	internal static int a(int window, uint message, uint wParam, te* lParam) => a(window, message, wParam, (int)lParam);
+
+	// CWnd's accessibility (IAccessible): child id n (a VARIANT of VT_I4) is the window's n-th child window, 0 the window itself.
+	private const int AccessInvalid = unchecked((int)0x80070057);
+
+	private static List<HostWindow> WindowChildren(HostWindow window)
+	{
+		List<HostWindow> children = new List<HostWindow>();
+		foreach (int handle in window.Children)
+		{
+			HostWindow child = Win32Host.Window(handle);
+			if (child != null) children.Add(child);
+		}
+		return children;
+	}
+
+	private static HostWindow WindowAccessible(u1* self, aym* child)
+	{
+		HostWindow window = WindowHost(self);
+		int id = *(ushort*)child == 3 ? *(int*)((byte*)child + 8) : -1;
+		List<HostWindow> children = WindowChildren(window);
+		return id == 0 ? window : id > 0 && id <= children.Count ? children[id - 1] : null;
+	}
+
+	// get_accChildCount
+	internal static int b(u1* self) => WindowChildren(WindowHost(self)).Count;
+
+	// get_accChild: the child window's CWnd stands as its accessible object.
+	internal static int a(u1* self, aym child, azl** result)
+	{
+		HostWindow found = WindowAccessible(self, &child);
+		*result = found == null || found == WindowHost(self) ? null : (azl*)WindowFrom(found);
+		return *result == null ? AccessInvalid : 0;
+	}
+
+	// get_accName: the window text as a BSTR (length in bytes before the characters).
+	internal static int a(u1* self, aym child, char** name)
+	{
+		HostWindow found = WindowAccessible(self, &child);
+		if (found == null) return AccessInvalid;
+		byte* block = (byte*)icu((uint)(found.Text.Length * 2 + 6));
+		*(int*)block = found.Text.Length * 2;
+		char* text = (char*)(block + 4);
+		for (int i = 0; i < found.Text.Length; i++) text[i] = found.Text[i];
+		*name = text;
+		return 0;
+	}
+
+	// accLocation: screen position and size.
+	internal static int a(u1* self, aym child, int* left, int* top, int* width, int* height)
+	{
+		HostWindow found = WindowAccessible(self, &child);
+		if (found == null) return AccessInvalid;
+		int x = 0, y = 0;
+		for (HostWindow window = found; window != null; window = Win32Host.Window(window.Parent))
+		{
+			x += window.Left;
+			y += window.Top;
+		}
+		*left = x;
+		*top = y;
+		*width = found.Right - found.Left;
+		*height = found.Bottom - found.Top;
+		return 0;
+	}
+
+	// accHitTest: the child (or the window) at a screen point; VT_EMPTY and S_FALSE outside it.
+	internal static int a(u1* self, int x, int y, aym* child)
+	{
+		int* variant = stackalloc int[4];
+		variant[0] = 3;
+		for (int id = b(self); id >= 0; id--)
+		{
+			variant[2] = id;
+			int left, top, width, height;
+			a(self, *(aym*)variant, &left, &top, &width, &height);
+			if (x >= left && y >= top && x < left + width && y < top + height)
+			{
+				*(int*)child = 3;
+				*(int*)((byte*)child + 8) = id;
+				return 0;
+			}
+		}
+		*(int*)child = 0;
+		return 1;
+	}
+
+	// The runtime classes (CRuntimeClass) of the MFC bases: CObject, CCmdTarget, CWnd, CView (v), CFormView (u), CFrameWnd (w).
+	private static dxa* mfcObjectClass, mfcTargetClass, mfcWindowClass, mfcViewClass, mfcFormViewClass, mfcFrameClass;
+
+	internal static dxa* ObjectGetClass()
+	{
+		lock (WindowMap) return mfcObjectClass != null ? mfcObjectClass : mfcObjectClass = RuntimeClassMake("CObject", 4, 0xFFFFu, null, null);
+	}
+
+	internal static dxa* TargetGetClass()
+	{
+		lock (WindowMap) return mfcTargetClass != null ? mfcTargetClass : mfcTargetClass = RuntimeClassMake("CCmdTarget", 32, 0xFFFFu, null, &ObjectGetClass);
+	}
+
+	internal static dxa* WindowGetClass()
+	{
+		lock (WindowMap) return mfcWindowClass != null ? mfcWindowClass : mfcWindowClass = RuntimeClassMake("CWnd", 84, 0xFFFFu, null, &TargetGetClass);
+	}
+
+	internal static dxa* v()
+	{
+		lock (WindowMap) return mfcViewClass != null ? mfcViewClass : mfcViewClass = RuntimeClassMake("CView", 84, 0xFFFFu, null, &WindowGetClass);
+	}
+
+	internal static dxa* u()
+	{
+		lock (WindowMap) return mfcFormViewClass != null ? mfcFormViewClass : mfcFormViewClass = RuntimeClassMake("CFormView", 84, 0xFFFFu, null, &v);
+	}
+
+	internal static dxa* w()
+	{
+		lock (WindowMap) return mfcFrameClass != null ? mfcFrameClass : mfcFrameClass = RuntimeClassMake("CFrameWnd", 84, 0xFFFFu, null, &WindowGetClass);
+	}
+
+	// AFX_MSGMAP in the arena: +0 the base class's map, +4 the entries. An entry (AFX_MSGMAP_ENTRY, 24 bytes): message, notify code,
+	// first id, last id, signature (1), handler (a GCHandle of its delegate); an all-zero entry ends them.
+	internal static void* MessageMapBuild(void* baseMap, params (uint Message, uint Code, uint Id, Delegate Handler)[] entries)
+	{
+		int* map = (int*)e(8u);
+		int* entry = (int*)e((uint)(24 * (entries.Length + 1)));
+		map[0] = (int)baseMap;
+		map[1] = (int)entry;
+		foreach ((uint Message, uint Code, uint Id, Delegate Handler) item in entries)
+		{
+			entry[0] = (int)item.Message;
+			entry[1] = (int)item.Code;
+			entry[2] = entry[3] = (int)item.Id;
+			entry[4] = 1;
+			entry[5] = (int)GCHandle.ToIntPtr(GCHandle.Alloc(item.Handler));
+			entry += 6;
+		}
+		return map;
+	}
+
+	private static void* windowMap, dialogMap;
+
+	// CWnd::GetThisMessageMap (CCmdTarget's, the root, has nothing to add here)
+	internal static fd0* WindowGetThisMessageMap()
+	{
+		lock (WindowMap) return (fd0*)(windowMap != null ? windowMap : windowMap = MessageMapBuild(null));
+	}
+
+	// CDialog::GetThisMessageMap: IDOK runs CDialog::OnOK.
+	internal static BaseMessageMap* DialogGetThisMessageMap()
+	{
+		void* baseMap = WindowGetThisMessageMap();
+		lock (WindowMap) return (BaseMessageMap*)(dialogMap != null ? dialogMap : dialogMap = MessageMapBuild(baseMap, (0x111u, 0u, 1u, (Action<int>)(page => a((tn*)page)))));
+	}
+}

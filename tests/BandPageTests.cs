@@ -1,0 +1,52 @@
+using System.Linq;
+using Xunit;
+
+[Collection("Console")]
+public unsafe class BandPageTests
+{
+	private static HostWindow Control(lq* page, int id) => Win32Host.Child(*(int*)((byte*)page + 32), id);
+
+	private static lq* Filled(lq* page, int radio, int item, string limit)
+	{
+		Control(page, 4323).Checked = radio == 4323 ? 1 : 0;
+		Control(page, 4324).Checked = radio == 4324 ? 1 : 0;
+		Control(page, 4325).Selection = item;
+		Control(page, 4326).Text = limit;
+		return page;
+	}
+
+	[Fact]
+	public void OkOnAFilledPageAppliesTheBandSettingsAndEndsTheDialog()
+	{
+		lq* page = Filled(Module1.OpenBandPage(3), 4323, 1, "8");
+		Module1.ApplyBandSettings(page);
+		Assert.Equal(1, (int)Module1.GetBand(page));
+		Assert.Equal(2, (int)Module1.GetSideband(page));
+		Assert.Equal(8388608u, Module1.GetByteLimit(page));
+		Assert.Equal(1, Win32Host.Window(*(int*)((byte*)page + 32)).Result);
+	}
+
+	[Fact]
+	public void TheSecondRadioAndTheComboEndsMapToBandAndSideband()
+	{
+		lq* page = Filled(Module1.OpenBandPage(3), 4324, 2, "1");
+		Module1.ApplyBandSettings(page);
+		Assert.Equal(2, (int)Module1.GetBand(page));
+		Assert.Equal(3, (int)Module1.GetSideband(page));
+		Assert.Equal((dr9)1, Module1.IndexToSideband(page, 0));
+		Assert.Equal(new[] { -1, 0, 1, 2 }, new[] { 0, 1, 2, 3 }.Select(s => Module1.SidebandToOffset(page, (dr9)s)));
+	}
+
+	[Theory]
+	[InlineData("0")]
+	[InlineData("70000")]
+	public void ALimitOutOfRangeIsRefusedAndNothingApplied(string limit)
+	{
+		lq* page = Filled(Module1.OpenBandPage(3), 4324, 2, limit);
+		Module1.ApplyBandSettings(page);
+		Assert.Equal(1, (int)Module1.GetBand(page));
+		Assert.Equal(1048576u, Module1.GetByteLimit(page));
+		Assert.Equal(0, Win32Host.Window(*(int*)((byte*)page + 32)).Result);
+		lock (Win32Host.MessageBoxes) Assert.Contains("Please enter an integer between 1 and 65535.", Win32Host.MessageBoxes);
+	}
+}

@@ -1,0 +1,101 @@
+using Xunit;
+
+public unsafe class ChartTests
+{
+	private static dwi* Series()
+	{
+		return Module1.SeriesConstruct((dwi*)Module1.e(104u), 0);
+	}
+
+	private static void Add(dwi* series, double value, int limit)
+	{
+		d29.a* point = Module1.b((d29.a*)Module1.e(32u));
+		*(double*)((byte*)point + 8) = value;
+		Module1.a(series, point, 0, limit);
+		Module1.a(point, 1u);
+	}
+
+	private static double Value(dwi* series, int index)
+	{
+		return *(double*)((byte*)Module1.SeriesPoint((d29*)series, index) + 8);
+	}
+
+	[Fact]
+	public void PointsAddedSetTheRangesAndScales()
+	{
+		dwi* series = Series();
+		Add(series, 5, 2);
+		Add(series, 12, 2);
+		Add(series, 7, 2);
+		Assert.Equal(2, Module1.b((d29*)series));
+		Assert.Equal(12.0, Value(series, 0));
+		Assert.Equal(7.0, Value(series, 1));
+		Assert.Equal(12.0, Module1.e((d29*)series));
+		int* control = (int*)Module1.e(396u);
+		control[21] = (int)series;
+		control[23] = 4; // pixels a column, a row
+		control[24] = 2;
+		control[54] = 6; // x and y follow the series
+		control[37] = 100; // plot area 0,0-100,40
+		control[38] = 40;
+		control[95] = 1;
+		control[97] = 1;
+		Module1.b((agy*)control);
+		Assert.Equal(2, control[25]);
+		double scaleX, scaleY;
+		Module1.a((agy*)control, &scaleX, &scaleY);
+		Assert.Equal(0.02, scaleX, 9);
+		Assert.Equal(0.05, scaleY, 9);
+	}
+
+	[Fact]
+	public void TheLimitDropsTheOldestPoints()
+	{
+		dwi* series = Series();
+		for (int value = 1; value <= 4; value++)
+		{
+			Add(series, value, 0);
+		}
+		Assert.Equal(4, Module1.b((d29*)series));
+		Add(series, 2, 3);
+		Assert.Equal(3, Module1.b((d29*)series));
+		Assert.Equal(3.0, Value(series, 0));
+		Assert.Equal(4.0, Module1.e((d29*)series));
+		Add(series, 1, 1);
+		Assert.Equal(1, Module1.b((d29*)series));
+		Assert.Equal(1.0, Module1.e((d29*)series));
+	}
+
+	[Fact]
+	public void TheGradientRowsRunFromTheColourTowards86PercentWithTheLighterHalf()
+	{
+		Assert.Equal(0x7F7FFFu, Module1.a(0x0000FFu, 0xFFFFFFu, 50u));
+		int hdc = Win32Host.CreateDC(12, 10);
+		dm1* graphics = (dm1*)Module1.e(8u);
+		*(int*)((byte*)graphics + 4) = hdc;
+		Module1.a((coq*)Module1.e(436u), graphics, 0, 0, 12, 10, 0xC08040u, 1);
+		Assert.Equal(0xA56E37u, Win32Host.Pixel(hdc, 1, 0));
+		Assert.Equal(0xB2773Bu, Win32Host.Pixel(hdc, 1, 5));
+		Assert.Equal(0xCDA074u, Win32Host.Pixel(hdc, 10, 8));
+		Assert.Equal(0xC08040u, Win32Host.Pixel(hdc, 0, 4));
+		Assert.Equal(0xC08040u, Win32Host.Pixel(hdc, 5, 9));
+	}
+
+	[Fact]
+	public void AZeroWidthAreaScalesByTheStep()
+	{
+		int* control = (int*)Module1.e(396u);
+		control[23] = 4;
+		control[24] = 2;
+		control[54] = 6;
+		control[25] = 10;
+		control[26] = 8;
+		control[35] = 20; // plot area 20,0-20,16
+		control[37] = 20;
+		control[38] = 16;
+		double scaleX, scaleY;
+		Module1.a((agy*)control, &scaleX, &scaleY);
+		Assert.Equal(0.25, scaleX);
+		Assert.Equal(0.5, scaleY);
+	}
+}

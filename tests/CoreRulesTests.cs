@@ -1,0 +1,101 @@
+using Xunit;
+
+public unsafe class CoreRulesTests
+{
+	[Fact]
+	public void MemcpySErrorsMapToTheirThrows()
+	{
+		int* source = (int*)Module1.e(8u);
+		int* target = (int*)Module1.e(8u);
+		source[0] = 7;
+		source[1] = 9;
+		Module1.c(target, 8u, source, 8u);
+		Assert.Equal(9, target[1]);
+		// too small a destination (ERANGE) and no destination (EINVAL): invalid argument
+		Assert.Throws<InvalidArgException>(() => Module1.c(target, 4u, source, 8u));
+		Assert.Equal(0, target[0]);
+		Assert.Throws<InvalidArgException>(() => Module1.c(null, 8u, source, 8u));
+		Assert.Equal(0, Module1.j(0));
+		Assert.Equal(80, Module1.j(80));
+		Assert.Throws<MemoryException>(() => Module1.j(12));
+		Assert.Throws<InvalidArgException>(() => Module1.j(5));
+	}
+
+	[Fact]
+	public void CheckedMultiplicationRefusesOverflow()
+	{
+		Assert.Equal(12u, Module1.hsw(3u, 4u));
+		AtlException thrown = Assert.Throws<AtlException>(() => Module1.hsw(65536u, 65536u));
+		Assert.Equal(-2147024809, thrown.Result);
+		uint product = 5;
+		Assert.Equal(-2147024809, Module1.a(&product, 65536u, 65536u));
+		Assert.Equal(5u, product);
+		Assert.Equal(0, Module1.a(&product, 6u, 7u));
+		Assert.Equal(42u, product);
+		// the wide buffer's byte size overflows past 2^31 characters
+		bn2* buffer = (bn2*)Module1.e(136u);
+		Assert.Equal(-2147024809, Assert.Throws<AtlException>(() => Module1.c(buffer, 0x80000000u)).Result);
+	}
+
+	[Fact]
+	public void TemporaryBuffersUseTheInlineSpaceUpTo128Bytes()
+	{
+		dlf* small = (dlf*)Module1.e(136u);
+		Module1.d(small, 128u);
+		Assert.Equal((nint)small + 4, (nint)Module1.a(small));
+		Module1.b(small);
+		dlf* large = (dlf*)Module1.e(136u);
+		Module1.d(large, 129u);
+		sbyte* memory = Module1.a(large);
+		Assert.NotEqual((nint)large + 4, (nint)memory);
+		memory[128] = 1;
+		Module1.b(large);
+		// 65 characters are 130 bytes: no longer inline
+		bn2* wide = (bn2*)Module1.e(136u);
+		Module1.d(wide, 64u);
+		Assert.Equal((nint)wide + 4, (nint)Module1.a(wide));
+		Module1.b(wide);
+		Module1.d(wide, 65u);
+		Assert.NotEqual((nint)wide + 4, (nint)Module1.a(wide));
+		Module1.b(wide);
+	}
+
+	[Fact]
+	public void CheckedVectorsRefuseAnIndexPastTheEnd()
+	{
+		// vector<pn>: 16-byte elements between +12 and +16
+		e2x* points = (e2x*)Module1.e(24u);
+		byte* elements = (byte*)Module1.e(32u);
+		*(int*)((byte*)points + 12) = (int)elements;
+		*(int*)((byte*)points + 16) = *(int*)((byte*)points + 20) = (int)(elements + 32);
+		Assert.Equal((nint)(elements + 16), (nint)Module1.b(points, 1u));
+		Assert.Throws<InvalidParameterException>(() => Module1.b(points, 2u));
+		// vector<CString>
+		dz3* strings = (dz3*)Module1.e(24u);
+		fou* text = (fou*)Module1.e(8u);
+		*(int*)((byte*)strings + 12) = (int)text;
+		*(int*)((byte*)strings + 16) = *(int*)((byte*)strings + 20) = (int)((byte*)text + 8);
+		Module1.hvn(text);
+		fixed (char* name = "wlan") Module1.hnr((fou*)((byte*)text + 4), name);
+		Assert.Equal("wlan", new string(Module1.d((bur*)Module1.b(strings, 1u))));
+		Assert.Throws<InvalidParameterException>(() => Module1.b(strings, 2u));
+	}
+
+	[Fact]
+	public void CheckedIteratorsRefuseIteratorsOfAnotherContainer()
+	{
+		int* first = (int*)Module1.e(8u);
+		int* second = (int*)Module1.e(8u);
+		first[0] = 100;
+		first[1] = 4;
+		second[0] = 100;
+		second[1] = 8;
+		Assert.True(Module1.c((d0k*)first, (d0k*)second));
+		Assert.True(Module1.d((eps*)first, (eps*)second));
+		Assert.False(Module1.IteratorEquals((ez*)first, (ez*)second));
+		second[0] = 200;
+		Assert.Throws<InvalidParameterException>(() => Module1.c((d0k*)first, (d0k*)second));
+		Assert.Throws<InvalidParameterException>(() => Module1.d((eps*)first, (eps*)second));
+		Assert.Throws<InvalidParameterException>(() => Module1.IteratorEquals((ez*)first, (ez*)second));
+	}
+}

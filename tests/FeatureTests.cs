@@ -1,0 +1,63 @@
+using Xunit;
+
+public unsafe class FeatureTests
+{
+	private static byte* Feature(int size, void* controller)
+	{
+		byte* feature = (byte*)Module1.e((uint)size);
+		*(int*)(feature + 20) = (int)controller;
+		return feature;
+	}
+
+	[Fact]
+	public void TurningAnAdapterFeatureOnStartsItsReadyController()
+	{
+		a1c* controller = (a1c*)Module1.e(80u);
+		Module1.a(controller, (ad0)1);
+		AdapterFeature* feature = (AdapterFeature*)Feature(44, controller);
+		Assert.Equal(global::Feature.Status.Off, Module1.AdapterFeatureGetStatus(feature));
+		Module1.AdapterFeatureTurnOn(feature);
+		Assert.Equal(global::Feature.Status.On, Module1.AdapterFeatureGetStatus(feature));
+		Module1.AdapterFeatureTurnOff(feature);
+		Assert.Equal(global::Feature.Status.Off, Module1.AdapterFeatureGetStatus(feature));
+	}
+
+	[Fact]
+	public void AControllerThatIsNotReadyStaysUnavailable()
+	{
+		b3s* controller = (b3s*)Module1.e(172u);
+		ProfileFeature* feature = (ProfileFeature*)Feature(76, controller);
+		Module1.ProfileFeatureTurnOn(feature);
+		Assert.Equal(global::Feature.Status.Unavailable, Module1.ProfileFeatureGetStatus(feature));
+		Assert.Equal(0, Module1.ProfileControllerIsRunning(controller));
+	}
+
+	[Fact]
+	public void DifferingSettingsAreAppliedBeforeTheStart()
+	{
+		dcu* controller = (dcu*)Module1.e(104u);
+		Module1.a(controller, (ad0)1);
+		byte* feature = Feature(68, controller);
+		fixed (char* ssid = "home") Module1.hnr((fou*)(feature + 28), ssid);
+		Assert.Equal(1, Module1.ConnectionSettingsDiffer(Module1.ConnectionControllerGetSettings(controller), (ert*)(feature + 24)));
+		Module1.ConnectionFeatureTurnOn((ConnectionFeature*)feature);
+		Assert.Equal("home", new string(Module1.d((bur*)((byte*)controller + 60))));
+		Assert.Equal(1, Module1.ConnectionControllerIsRunning(controller));
+	}
+
+	[Fact]
+	public void LookUpFindsANestedGroupByItsProviderAndNoneForAnother()
+	{
+		byte* root = (byte*)Module1.e(48u), inner = (byte*)Module1.e(48u), leaf = Feature(24, Module1.e(12u));
+		*(int*)root = *(int*)inner = Module1.FeatureGroupClass;
+		*(int*)(leaf) = 2;
+		*(int*)(inner + 40) = (int)Module1.e(8u);
+		Module1.PtrListAddTail((d70*)(root + 12), leaf);
+		Module1.PtrListAddTail((d70*)(root + 12), inner);
+		FeatureManager* manager = (FeatureManager*)Module1.e(32u);
+		*(int*)((byte*)manager + 20) = (int)root;
+		*(int*)((byte*)manager + 28) = 3;
+		Assert.Equal((int)inner, (int)Module1.FeatureManagerFindFeature(manager, (GroupProvider*)*(int*)(inner + 40)));
+		Assert.True(Module1.FeatureManagerFindFeature(manager, (GroupProvider*)Module1.e(8u)) == null);
+	}
+}

@@ -1,0 +1,81 @@
+using System.Linq;
+using System.Runtime.InteropServices;
+using Xunit;
+
+[Collection("Console")]
+public unsafe class FrameTests
+{
+	private static HostWindow Window(void* owner, int offset) => Win32Host.Windows[*(int*)(*(int*)((byte*)owner + offset) + 32)];
+
+	[Fact]
+	public void PollingRemembersTheNewStateAndRefreshesThePopupForRadioOrConnection()
+	{
+		dnu* frame = Module1.NewTrayFrame(81u);
+		bcmwlrmt.bar adapter = (bcmwlrmt.bar)GCHandle.FromIntPtr(new System.IntPtr(*(int*)((byte*)frame + 2280))).Target;
+		int* popup = (int*)*(int*)((byte*)frame + 2228);
+		adapter.State = 4;
+		Assert.Equal(0u, Module1.j(frame));
+		Assert.Equal(0, popup[3]);
+		adapter.State = 3;
+		Assert.Equal(4u, Module1.j(frame));
+		Assert.Equal(3, *(int*)((byte*)frame + 2288));
+		Assert.Equal(1, popup[3]);
+		Assert.Equal("adapter state 0x3", Win32Host.Window(popup[0]).Text);
+		Assert.Equal(3u, Module1.j(frame));
+		Assert.Equal(1, popup[3]);
+	}
+
+	[Fact]
+	public void TogglingThePopupTwiceShowsThenHidesIt()
+	{
+		feo* frame = (feo*)Module1.NewTrayFrame(82u);
+		Module1.h(frame);
+		Assert.Equal(1, Module1.m(frame));
+		Module1.h(frame);
+		Assert.Equal(0, Module1.m(frame));
+	}
+
+	[Fact]
+	public void ClosingWindowsClosesTheOpenOnesAndAnswersWhetherAnyWas()
+	{
+		dnu* frame = Module1.NewTrayFrame(83u);
+		Module1.hoq((feo*)frame);
+		Module1.hpv((feo*)frame);
+		HostWindow first = Window(frame, 2200), second = Window(frame, 2204);
+		Assert.True(first.Visible && second.Visible);
+		Assert.Equal(1, Module1.n(frame));
+		Assert.True(first.Destroyed && second.Destroyed);
+		Assert.Contains(second.Sent, message => message.Message == 16u);
+		Assert.Equal(0, Module1.n(frame));
+	}
+
+	[Fact]
+	public void EachFrameShowsTheIconOfItsStateAndForwardsTheTrayMessage()
+	{
+		dnu* frame = Module1.NewTrayFrame(85u);
+		int* table = (int*)((byte*)frame + 1136);
+		Module1.e((feo*)frame, 2);
+		Assert.Equal(2, Module1.hpx((feo*)frame));
+		Assert.Equal(table[2], (int)Module1.hpe((euq*)frame));
+		lock (Win32Host.NotifyCalls) Assert.Equal(table[2], Win32Host.NotifyCalls.Last(call => call.Id == 85u).Icon);
+		*(int*)((byte*)frame + 2168) = 0;
+		Assert.Equal(table[0], (int)Module1.hpg((bbz*)frame));
+		*(int*)((byte*)frame + 2260) = 0;
+		Assert.True(Module1.hpe((euq*)frame) == null);
+		Module1.a((bbz*)frame, 0u, default(c8o));
+		Assert.Contains(Win32Host.Windows[*(int*)((byte*)frame + 32)].Posted, message => message.Message == 33770u);
+	}
+
+	[Fact]
+	public void TheFrameTimerIsSetAt100MsAndTheTimerWindowKillsItsTimers()
+	{
+		feo* frame = (feo*)Module1.NewTrayFrame(84u);
+		Module1.ah(frame);
+		Assert.Equal(100u, Win32Host.Window(*(int*)((byte*)frame + 32)).Timers[3u]);
+		string output = StartTests.RunScript("timer start", "timer tick 2", "timer end");
+		string[] lines = output.Split('\n').Where(line => line.StartsWith("timers of window")).Select(line => line.Trim()).ToArray();
+		Assert.EndsWith(": [1, 1000], [2, 500]", lines[0]);
+		Assert.EndsWith(": [1, 1000]", lines[1]);
+		Assert.EndsWith(": none", lines[2]);
+	}
+}

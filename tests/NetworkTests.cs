@@ -1,0 +1,86 @@
+using Xunit;
+
+public unsafe class NetworkTests
+{
+	private static void Set(void* text, string value)
+	{
+		fixed (char* chars = value) Module1.hnr((fou*)text, chars);
+	}
+
+	private static string Get(void* text) => new string(Module1.d((bur*)text));
+
+	private static any* Record(string ssid, int auth, string note)
+	{
+		any* record = (any*)Module1.e(64u);
+		Set((byte*)record + 28, ssid);
+		*(int*)((byte*)record + 4) = auth;
+		Set((byte*)record + 20, note);
+		return record;
+	}
+
+	[Fact]
+	public void AScanResultBecomesANetworkEntryFoundAgainByName()
+	{
+		bf1* scan = (bf1*)Module1.e(24u);
+		Set((byte*)scan + 4, "TestNet1");
+		Set((byte*)scan + 8, "TestNet1");
+		Set((byte*)scan + 20, "00:11:22:33:44:55");
+		*(int*)((byte*)scan + 16) = 6;
+		*((byte*)scan + 12) = 2;
+		*((byte*)scan + 13) = 4;
+		b8k* entry = Module1.a(scan, 1);
+		Assert.Equal("TestNet1", Get((byte*)entry + 12));
+		Assert.Equal(6 << 8, *(short*)((byte*)entry + 20));
+		Assert.Equal("00:11:22:33:44:55", Get((byte*)entry + 76));
+		Assert.Equal(2, *((byte*)entry + 72));
+		Assert.Equal(4, *((byte*)entry + 73));
+		Assert.True(entry == Module1.a(scan, 0));
+	}
+
+	[Fact]
+	public void APartialMatchComparesOnlyItsFields()
+	{
+		bhk* list = (bhk*)Module1.e(36u);
+		d70* source = (d70*)Module1.e(28u);
+		*(int*)((byte*)list + 32) = (int)source;
+		Module1.a(source, Record("Home", 2, "first"));
+		Assert.Equal(1, Module1.a(list, Record("Home", 2, "other note")));
+		Assert.Equal(0, Module1.a(list, Record("Home", 3, "first")));
+		Assert.Equal(0, Module1.a(list, Record("Work", 2, "first")));
+	}
+
+	[Fact]
+	public void NamesSortInOrder()
+	{
+		d9* names = (d9*)Module1.e(20u);
+		string[] given = { "Zeta", "Alpha", "Mid" };
+		fou* text = (fou*)Module1.e(4u);
+		for (int i = 0; i < 3; i++)
+		{
+			Set(text, given[i]);
+			Module1.a((ah8*)names, i, text);
+		}
+		Module1.a(names);
+		Assert.Equal("Alpha", Get(Module1.hpr((ah8*)names, 0)));
+		Assert.Equal("Mid", Get(Module1.hpr((ah8*)names, 1)));
+		Assert.Equal("Zeta", Get(Module1.hpr((ah8*)names, 2)));
+	}
+
+	[Fact]
+	public void AProfileRestoredFromItsSnapshotHasItsFirstValues()
+	{
+		dia* profile = (dia*)Module1.e(124u), saved = (dia*)Module1.e(124u);
+		Set((byte*)profile + 4, "Home");
+		*(int*)((byte*)profile + 100) = 3;
+		*(int*)((byte*)profile + 104) = 7;
+		c4d* snapshot = Module1.b(Module1.b(saved, profile));
+		Set((byte*)profile + 4, "Work");
+		Module1.hzs(profile);
+		Assert.Equal(0, Module1.a(profile));
+		Module1.a(profile, snapshot);
+		Assert.Equal("Home", Get((byte*)profile + 4));
+		Assert.Equal(3, *(int*)((byte*)profile + 100));
+		Assert.Equal(7, *(int*)((byte*)profile + 104));
+		Assert.Equal(1, Module1.a(profile));
+	}
+}
