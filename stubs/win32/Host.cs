@@ -54,9 +54,8 @@ internal sealed class HostGdi
 
 internal sealed class HostDC
 {
-	internal int Window, Bitmap, Pen, Brush, Font, BkMode = 2, X, Y;
-	internal uint TextColor, BackColor = 0xFFFFFF;
-	internal readonly List<string> Texts = new List<string>();
+	internal int Bitmap, Pen, Brush, Font, BkMode = 2, X, Y;
+	internal uint BackColor = 0xFFFFFF;
 }
 
 // One Shell_NotifyIcon call as NOTIFYICONDATA held it.
@@ -147,13 +146,6 @@ internal static partial class Win32Host
 			count++;
 		}
 		return count;
-	}
-
-	// The default procedure for the message being delivered now (CWnd::Default).
-	internal static int DefWindowProc(int window)
-	{
-		HostMessage now = Current;
-		return now == null ? 0 : DefWindowProc(window, now.Message, now.WParam, now.LParam);
 	}
 
 	// The host's own handling of the messages wltray sends to controls (edit, button, combo box) and windows.
