@@ -27,7 +27,7 @@ internal unsafe partial class Module1
         uint byteCount = chunk * 8U;
         if (Module1.a(archive, (void*) current, byteCount) != byteCount)
         {
-          Module1.ThrowArchiveException(3, 0);
+          Module1.a(3, 0);
           break;
         }
         remaining -= chunk;
@@ -145,7 +145,7 @@ internal unsafe partial class Module1
     return Module1.a((uint) *(int*) ((byte*) window + 48), message, wParam, lParam);
   }
 
-  internal static int b(e9* instance) => Module1.SetEventNative(*(int*) ((byte*) instance + 4));
+  internal static int b(e9* instance) => Module1.e(*(int*) ((byte*) instance + 4));
 
   internal static dia* b(dia* target, dia* source)
   {
@@ -776,7 +776,7 @@ internal unsafe partial class Module1
         uint byteCount = chunk * 12U;
         if (Module1.a(archive, (void*) current, byteCount) != byteCount)
         {
-          Module1.ThrowArchiveException(3, 0);
+          Module1.a(3, 0);
           break;
         }
         remaining -= chunk;

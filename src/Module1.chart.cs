@@ -34,55 +34,11 @@ internal partial class Module1
 	// allocator<agy*>::allocate
 	internal unsafe static agy** a(fkt* allocator, uint count)
 	{
-		return (agy**)e(count * 4u);
+		return (agy**)Allocate(count, 4u);
 	}
 
 	// CObArray::SetSize
-	internal unsafe static void b(a* list, int size, int grow)
-	{
-		if (grow != -1)
-		{
-			*(int*)((nint)list + 16L) = grow;
-		}
-		var data = *(int*)((nint)list + 4L);
-		var count = *(int*)((nint)list + 8L);
-		var maximum = *(int*)((nint)list + 12L);
-		if (size == 0)
-		{
-			if (data != 0)
-			{
-				s(data);
-			}
-			data = 0;
-			maximum = 0;
-		}
-		else if (size > maximum)
-		{
-			grow = *(int*)((nint)list + 16L);
-			if (grow == 0)
-			{
-				grow = Math.Min(1024, Math.Max(4, count / 8));
-			}
-			maximum = Math.Max(size, maximum + grow);
-			var grown = (int)e((uint)maximum * 4u);
-			if (data != 0)
-			{
-				Buffer.MemoryCopy((void*)data, (void*)grown, maximum * 4, count * 4);
-				s(data);
-			}
-			data = grown;
-		}
-		else
-		{
-			for (var index = count; index < size; index++)
-			{
-				*(int*)(data + index * 4) = 0;
-			}
-		}
-		*(int*)((nint)list + 4L) = data;
-		*(int*)((nint)list + 8L) = size;
-		*(int*)((nint)list + 12L) = maximum;
-	}
+	internal unsafe static void b(a* list, int size, int grow) => ArraySetSize(list, size, grow, 4);
 
 	internal unsafe static d29.a* SeriesPoint(d29* series, int index)
 	{

@@ -53,22 +53,9 @@ internal unsafe partial class Module1
 		*(int*)b((dnd*)self, (void*)handle) = (int)hook;
 	}
 
-	// SetWindowLong(GWL_WNDPROC): the window procedure as a GCHandle of its delegate (0 = the host's default); answers the old one
-	internal unsafe static int a(beg* handle, int index, int value)
-	{
-		HostWindow window = Win32Host.Window((int)handle);
-		int previous = window.Handler == null ? 0 : (int)GCHandle.ToIntPtr(GCHandle.Alloc(window.Handler));
-		window.Handler = value == 0 ? null : (Func<uint, uint, int, int>)GCHandle.FromIntPtr(new IntPtr(value)).Target;
-		return previous;
-	}
-
 	// a hook's window procedure: its override when it has one, else the base one
 	private unsafe static int HookWindowProcedure(aow* hook, uint message, uint wParam, int lParam)
 	{
-		if (hook == null)
-		{
-			return 0;
-		}
 		int procedure = *(int*)hook;
 		if (procedure != 0)
 		{
@@ -118,10 +105,9 @@ internal unsafe partial class Module1
 		}
 	};
 
-	// a tray icon object (dw6) in the arena: NOTIFYICONDATA's size and id, its hooks
+	// a tray icon object (dw6) in the arena: NOTIFYICONDATA's id, its hooks
 	internal unsafe static dw6* NewTrayIcon(dw6* icon, uint id)
 	{
-		*(int*)((byte*)icon + 32) = 968;
 		*(int*)((byte*)icon + 40) = (int)id;
 		int procedure = (int)GCHandle.ToIntPtr(GCHandle.Alloc(trayHookProcedure));
 		for (int hook = 988; hook <= 1008; hook += 20)
@@ -443,63 +429,34 @@ internal unsafe partial class Module1
 		}
 	}
 
-	// checked iterator += offset over a vector of 4-byte elements: it stays within first..last of its vector
-	private static void Advance(int* iterator, int offset)
-	{
-		int container = iterator[0];
-		int position = iterator[1] + offset * 4;
-		if (container == 0 || (uint)position < (uint)*(int*)(container + 12) || (uint)position > (uint)*(int*)(container + 16))
-		{
-			af();
-		}
-		iterator[1] = position;
-	}
+	// checked iterator += offset over a vector of 4-byte elements: the same checks as ez's
+	internal static void a(eps* self, int offset) => a((ez*)self, offset);
 
-	internal static void a(eps* self, int offset) => Advance((int*)self, offset);
+	internal static void a(d0k* self, int offset) => a((ez*)self, offset);
 
-	internal static void a(d0k* self, int offset) => Advance((int*)self, offset);
-
-	// CStringArray::SetSize (+4 data, +8 size, +12 max, +16 grow by)
+	// CStringArray::SetSize (+4 data, +8 size, +12 max, +16 grow by): the strings past the new size destroyed, the new ones constructed
 	internal static void a(ah8* self, int size, int growBy)
 	{
 		int* array = (int*)self;
+		int count = array[2];
 		if (size < 0)
 		{
 			ad();
 		}
-		if (growBy >= 0)
+		for (int index = size; index < count; index++)
 		{
-			array[4] = growBy;
+			hws((fou*)(array[1] + index * 4));
 		}
-		int* data = (int*)array[1];
-		for (int index = size; index < array[2]; index++)
+		ArraySetSize(self, size, growBy, 4);
+		for (int index = count; index < size; index++)
 		{
-			hws((fou*)(data + index));
+			hvn((fou*)(array[1] + index * 4));
 		}
 		if (size == 0)
 		{
-			s((void*)data);
-			array[1] = array[2] = array[3] = 0;
-			return;
+			s(array[1]);
+			array[1] = array[3] = 0;
 		}
-		if (size > array[3])
-		{
-			int grow = array[4] != 0 ? array[4] : Math.Min(1024, Math.Max(4, array[2] / 8));
-			int max = Math.Max(size, array[3] + grow);
-			int* larger = (int*)Allocate((uint)max, 4u);
-			for (int index = 0; index < array[2]; index++)
-			{
-				larger[index] = data[index];
-			}
-			s((void*)data);
-			array[1] = (int)(data = larger);
-			array[3] = max;
-		}
-		for (int index = array[2]; index < size; index++)
-		{
-			hvn((fou*)(data + index));
-		}
-		array[2] = size;
 	}
 
 	// ~CStringArray
@@ -558,7 +515,7 @@ internal unsafe partial class Module1
 // the frames' runtime classes and message maps
 internal unsafe partial class Module1
 {
-	private static dxa* frameClass, frameBaseClass, windowClass, dialogClass, objectClass;
+	private static dxa* frameClass, windowClass, objectClass;
 	private static void* frameMap, trayFrameMap, stateFrameMap, clickFrameMap, timerWindowMap, logWindowMap, windowMapOfDd2;
 
 	// DDX_Radio (decomp_f's ExchangeRadio)
@@ -568,13 +525,13 @@ internal unsafe partial class Module1
 	internal static dxa* atz() => frameClass != null ? frameClass : frameClass = RuntimeClassMake("feo", 2264, 0xFFFFu, null, &at0);
 
 	// the tray frame's base, CFrameWnd
-	internal static dxa* z() => frameBaseClass != null ? frameBaseClass : frameBaseClass = RuntimeClassMake("CFrameWnd", 36, 0xFFFFu, null, null);
+	internal static dxa* z() => w();
 
 	// dd2's base, CWnd
 	internal static dxa* aa() => windowClass != null ? windowClass : windowClass = RuntimeClassMake("CWnd", 36, 0xFFFFu, null, null);
 
 	// bha's base, CDialog
-	internal static dxa* ac() => dialogClass != null ? dialogClass : dialogClass = RuntimeClassMake("CDialog", 36, 0xFFFFu, null, null);
+	internal static dxa* ac() => zy();
 
 	// the hooks' base, CObject
 	internal static dxa* y() => objectClass != null ? objectClass : objectClass = RuntimeClassMake("CObject", 4, 0xFFFFu, null, null);
@@ -614,12 +571,6 @@ internal unsafe partial class Module1
 
 internal unsafe partial class Module1
 {
-	// CreateFontIndirect: a font of the LOGFONT's height (+0) and width (+4) in the stand-in; its handle
-	internal static int a(enp* self)
-	{
-		return Win32Host.AddObject(new HostGdi { Kind = "font", Height = *(int*)self, Width = *(int*)((byte*)self + 4) });
-	}
-
 	// the holder's end: what it holds is freed
 	internal static void a(ctu* self)
 	{

@@ -57,7 +57,7 @@ internal unsafe partial class Module1
 	// the key's slot of ck's map (CMap<UINT, UINT>: CMapPtrToPtr's layout at +32), made (0) when missing
 	internal static uint* a(ck* self, uint key) => (uint*)b((dnd*)((byte*)self + 32), (void*)key);
 
-	// CArray::SetSize of 8-byte (fnc) and 12-byte (bg0) elements: data +4, size +8, max +12, grow by +16
+	// CArray::SetSize of 8-byte (fnc) and 12-byte (bg0) elements (and CObArray's pointers): data +4, size +8, max +12, grow by +16
 	internal static void a(fnc* self, int size, int growBy) => ArraySetSize(self, size, growBy, 8);
 
 	internal static void a(bg0* self, int size, int growBy) => ArraySetSize(self, size, growBy, 12);
@@ -66,7 +66,12 @@ internal unsafe partial class Module1
 	{
 		int* array = (int*)self;
 		if (growBy != -1) array[4] = growBy;
-		if (size > array[3])
+		if (size == 0)
+		{
+			r((uint)array[1]);
+			array[1] = array[3] = 0;
+		}
+		else if (size > array[3])
 		{
 			int grow = array[4] != 0 ? array[4] : Math.Min(1024, Math.Max(4, array[2] / 8));
 			int max = Math.Max(size, array[3] + grow);
@@ -105,57 +110,52 @@ internal unsafe partial class Module1
 
 	internal static any* b(any* self, uint other) => b(self, (any*)other);
 
-	// dh2 (profile settings, 52 bytes): strings name 4, SSID 8, key 12, user 16, password 20, domain 24;
-	// ints mode 28, authentication 32, encryption 36, key index 40, channel 44, options 48
+	// the settings records: `strings` CStrings from +4, then six ints. dh2 (profile settings, 52 bytes): name 4, SSID 8,
+	// key 12, user 16, password 20, domain 24; mode, authentication, encryption, key index, channel, options.
+	// ert (connection settings, 44 bytes): SSID 4, BSSID 8, profile 12, key 16; mode, authentication, encryption, channel, band, options
+	private static void SettingsStrings(byte* self, int strings, bool construct)
+	{
+		for (int i = 1; i <= strings; i++)
+			if (construct) hvn((fou*)(self + i * 4)); else hws((fou*)(self + i * 4));
+	}
+
+	private static void SettingsCopy(byte* self, byte* other, int strings)
+	{
+		for (int i = 1; i <= strings; i++) hqy((fou*)(self + i * 4), (fou*)(other + i * 4));
+		Buffer.MemoryCopy(other + 4 + strings * 4, self + 4 + strings * 4, 24, 24);
+	}
+
+	private static int SettingsEqual(byte* self, byte* other, int strings)
+	{
+		for (int i = 1; i <= strings; i++)
+			if (hns((fou*)(self + i * 4), d((bur*)(other + i * 4))) != 0) return 0;
+		for (int i = strings + 1; i <= strings + 6; i++)
+			if (*(int*)(self + i * 4) != *(int*)(other + i * 4)) return 0;
+		return 1;
+	}
+
 	internal static dh2* a(dh2* self)
 	{
-		for (int offset = 4; offset <= 24; offset += 4) hvn((fou*)((byte*)self + offset));
+		SettingsStrings((byte*)self, 6, true);
 		return self;
 	}
 
-	internal static void c(dh2* self, dh2* other)
-	{
-		for (int offset = 4; offset <= 24; offset += 4) hqy((fou*)((byte*)self + offset), (fou*)((byte*)other + offset));
-		Buffer.MemoryCopy((byte*)other + 28, (byte*)self + 28, 24, 24);
-	}
+	internal static void c(dh2* self, dh2* other) => SettingsCopy((byte*)self, (byte*)other, 6);
 
-	internal static int b(dh2* self, dh2* other)
-	{
-		for (int offset = 4; offset <= 24; offset += 4)
-			if (hns((fou*)((byte*)self + offset), d((bur*)((byte*)other + offset))) != 0) return 0;
-		for (int offset = 28; offset <= 48; offset += 4)
-			if (*(int*)((byte*)self + offset) != *(int*)((byte*)other + offset)) return 0;
-		return 1;
-	}
+	internal static int b(dh2* self, dh2* other) => SettingsEqual((byte*)self, (byte*)other, 6);
 
 	// the map entry's destructor: its settings' strings
-	internal static void a(b3s.a* entry)
-	{
-		for (int offset = 4; offset <= 24; offset += 4) hws((fou*)((byte*)entry + offset));
-	}
+	internal static void a(b3s.a* entry) => SettingsStrings((byte*)entry, 6, false);
 
-	// ert (connection settings, 44 bytes): strings SSID 4, BSSID 8, profile 12, key 16; ints mode 20, authentication 24,
-	// encryption 28, channel 32, band 36, options 40
 	internal static ert* a(ert* self)
 	{
-		for (int offset = 4; offset <= 16; offset += 4) hvn((fou*)((byte*)self + offset));
+		SettingsStrings((byte*)self, 4, true);
 		return self;
 	}
 
-	internal static void c(ert* self, ert* other)
-	{
-		for (int offset = 4; offset <= 16; offset += 4) hqy((fou*)((byte*)self + offset), (fou*)((byte*)other + offset));
-		Buffer.MemoryCopy((byte*)other + 20, (byte*)self + 20, 24, 24);
-	}
+	internal static void c(ert* self, ert* other) => SettingsCopy((byte*)self, (byte*)other, 4);
 
-	internal static int b(ert* self, ert* other)
-	{
-		for (int offset = 4; offset <= 16; offset += 4)
-			if (hns((fou*)((byte*)self + offset), d((bur*)((byte*)other + offset))) != 0) return 0;
-		for (int offset = 20; offset <= 40; offset += 4)
-			if (*(int*)((byte*)self + offset) != *(int*)((byte*)other + offset)) return 0;
-		return 1;
-	}
+	internal static int b(ert* self, ert* other) => SettingsEqual((byte*)self, (byte*)other, 4);
 
 	// the connection's settings update under the settings lock (32): flag 1 takes the settings, flag 2 the running value (100)
 	internal static void a(dcu* self, ert* value, int running, uint flags)
@@ -183,6 +183,9 @@ internal unsafe partial class Module1
 
 	// the profile's SSID is 1 to 32 characters (SSID at 8)
 	internal static int b(fs9* window, axq* profile) => b((bur*)((byte*)profile + 8)) is > 0 and <= 32 ? 1 : 0;
+
+	// the frame's name filter: a list entry names the text when they are equal, case aside
+	internal static euh a(fs9* window, fou* entry, fou* text) => (euh)(huy(entry, d((bur*)text)) == 0 ? 1 : 0);
 
 	// the refresh timer's interval (1668)
 	internal static uint e(fs9* window) => (uint)n(window);
@@ -335,7 +338,7 @@ internal unsafe partial class Module1
 			a(keys, count, -1);
 			e4q* file = ArchiveFileOpen(w[1], 0);
 			d4w* archive = (d4w*)e(28u);
-			hyt(archive, file);
+			a(archive, file);
 			a(archive, (uint)count);
 			for (int i = 0; i < count * 6; i++) data[i] = 100 + i;
 			SerializeRecords(archive, (ChannelRecord*)data, count);
@@ -359,7 +362,7 @@ internal unsafe partial class Module1
 		{
 			e4q* file = ArchiveFileOpen(w[1], 1);
 			d4w* archive = (d4w*)e(28u);
-			hyt(archive, file);
+			a(archive, file);
 			try
 			{
 				int count = (int)e(archive);

@@ -56,6 +56,11 @@ internal partial class Module1
 		RegisterWorkerCommands();
 		RegisterWindowCommands();
 		RegisterDocumentCommands();
+		if (args.Length > 0 && !File.Exists(args[0]))
+		{
+			Console.WriteLine("no such script: " + args[0]);
+			return 1;
+		}
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
 		bool prompt = args.Length == 0 && !Console.IsInputRedirected;
 		Console.WriteLine("wltray: type help for the commands, quit to end");

@@ -160,46 +160,7 @@ internal partial class Module1
 	}
 
 	// CByteArray::SetSize (aft: data at 4, size at 8, capacity at 12, growth at 16).
-	internal unsafe static void a(aft* array, int size, int growBy)
-	{
-		byte* self = (byte*)array;
-		if (growBy >= 0)
-		{
-			*(int*)(self + 16) = growBy;
-		}
-		int capacity = *(int*)(self + 12);
-		if (size == 0)
-		{
-			q(*(int*)(self + 4));
-			*(int*)(self + 4) = 0;
-			capacity = 0;
-		}
-		else if (size > capacity)
-		{
-			int grow = *(int*)(self + 16);
-			if (grow == 0)
-			{
-				grow = Math.Min(1024, Math.Max(4, *(int*)(self + 8) / 8));
-			}
-			capacity = Math.Max(size, capacity + grow);
-			byte* data = (byte*)icu((uint)capacity);
-			if (*(int*)(self + 4) != 0)
-			{
-				b(data, (uint)capacity, (void*)*(int*)(self + 4), (uint)*(int*)(self + 8));
-				q(*(int*)(self + 4));
-			}
-			*(int*)(self + 4) = (int)data;
-		}
-		else
-		{
-			for (int index = *(int*)(self + 8); index < size; index++)
-			{
-				*(byte*)(*(int*)(self + 4) + index) = 0;
-			}
-		}
-		*(int*)(self + 8) = size;
-		*(int*)(self + 12) = capacity;
-	}
+	internal unsafe static void a(aft* array, int size, int growBy) => ArraySetSize(array, size, growBy, 1);
 
 	// The checked vector iterator's +=: it must stay within its vector (first at 12, last at 16).
 	internal unsafe static ez* a(ez* iterator, int offset)
@@ -311,7 +272,7 @@ internal partial class Module1
 	}
 
 	// The runtime classes of wltray's views and pages (CRuntimeClass objects in the arena, made once).
-	private unsafe static dxa* signalViewClass, childViewClass, optionsPageClass, dialogPageClass, containerViewClass;
+	private unsafe static dxa* signalViewClass, childViewClass, optionsPageClass, dialogPageClass;
 
 	internal unsafe static dxa* ad9()
 	{
@@ -323,7 +284,7 @@ internal partial class Module1
 		return childViewClass != null ? childViewClass : childViewClass = RuntimeClassMake("ciy", 104, 1u, &CreateChildView, &GetChildViewBaseClass);
 	}
 
-	// The classes that CreateOptionsPage/CreateDialogPage/GetContainerViewBaseClass belong to (their static class objects).
+	// The classes that CreateOptionsPage/CreateDialogPage belong to (their static class objects).
 	internal unsafe static dxa* ViewClass(string kind)
 	{
 		switch (kind)
@@ -336,10 +297,8 @@ internal partial class Module1
 				return optionsPageClass != null ? optionsPageClass : optionsPageClass = RuntimeClassMake("bst", 240, 65535u, &CreateOptionsPage, &GetOptionsPageBaseClass);
 			case "dialog":
 				return dialogPageClass != null ? dialogPageClass : dialogPageClass = RuntimeClassMake("df4", 608, 65535u, &CreateDialogPage, &GetDialogPageBaseClass);
-			case "container":
-				return containerViewClass != null ? containerViewClass : containerViewClass = RuntimeClassMake("asa", 192, 65535u, null, &GetContainerViewBaseClass);
 		}
-		throw new ArgumentException("kind must be signal, child, options, dialog or container");
+		throw new ArgumentException("kind must be signal, child, options or dialog");
 	}
 
 	// Message maps: the child and signal views add nothing; the container handles WM_SIZE, the frame WM_CREATE, WM_CLOSE and
@@ -405,8 +364,10 @@ internal partial class Module1
 			Console.WriteLine(spec == 0 ? "chanspec refused (0)" : "chanspec 0x" + spec.ToString("X4"));
 		});
 		AddCommand("signal-colour", "signal-colour VALUE - the colour a signal value is drawn in", 1, w => Console.WriteLine("colour 0x" + SignalToColor(int.Parse(w[1])).ToString("X6")));
-		AddCommand("signal-average", "signal-average A B - the average of two antenna samples (0 = none)", 2, w =>
-			Console.WriteLine("average " + AverageSignal((uint)(int.Parse(w[1]) & 255 | (int.Parse(w[2]) & 255) << 8), (dr9)0)));
+		AddCommand("signal-average", "signal-average WORD - the average of the two antenna samples packed in WORD (hex, e.g. 0xC4D8; a 0 byte = none)", 1, w =>
+			Console.WriteLine("average " + AverageSignal(Convert.ToUInt32(w[1], 16), (dr9)0)));
+		AddCommand("signal-codes", "signal-codes BAND SIDEBAND - the band and sideband codes the adapter is given", 2, w =>
+			Console.WriteLine("band code " + GetBandCode((qw)int.Parse(w[1])) + ", sideband code " + GetSidebandCode((dr9)int.Parse(w[2]))));
 		AddCommand("signal-adapter", "signal-adapter on|off - attach or remove the signal view's adapter", 1, w =>
 		{
 			daz* view = SignalView();
@@ -521,19 +482,7 @@ internal partial class Module1
 
 	private unsafe static asa* startContainerView;
 	private unsafe static bst* startOptionsFrame;
-	private static bool viewClassesInitialized;
 	private static readonly string storePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wltray-view-" + System.Diagnostics.Process.GetCurrentProcess().Id + ".bin");
-
-	// The classes an archive may name are registered once (AFX_CLASSINIT).
-	private static void InitializeViewClasses()
-	{
-		if (!viewClassesInitialized)
-		{
-			viewClassesInitialized = true;
-			InitializeChildViewClass();
-			InitializeSignalViewClass();
-		}
-	}
 
 	internal unsafe static string ClassName(dxa* cls)
 	{
@@ -553,7 +502,8 @@ internal partial class Module1
 
 	internal unsafe static int ReadView(string kind, string path)
 	{
-		InitializeViewClasses();
+		InitializeChildViewClass();
+		InitializeSignalViewClass();
 		e4q* file = ArchiveFileOpen(path, 1);
 		d4w* archive = (d4w*)e(28u);
 		hyt(archive, file);

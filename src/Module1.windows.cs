@@ -8,7 +8,7 @@ internal unsafe partial class Module1
 	{
 		AddCommand("check-all", "check-all STATE  - SetCheckOnAllBoxes on a dialog of two check boxes, a radio and a push button; shows each button", 1, words =>
 		{
-			u1* dialog = WindowsDialog();
+			u1* dialog = windowsDialog != null ? windowsDialog : windowsDialog = WindowsDialog();
 			SetCheckOnAllBoxes(dialog, uint.Parse(words[1]));
 			foreach (int child in Win32Host.Window(*(int*)((byte*)dialog + 32)).Children)
 			{
@@ -18,7 +18,7 @@ internal unsafe partial class Module1
 		});
 		AddCommand("menu-change", "menu-change ID TEXT  - checks and renames an item of the tray menu (32771..32773), then lists its items", 2, words =>
 		{
-			fa9* menu = WindowsTrayMenu();
+			fa9* menu = windowsTrayMenu != null ? windowsTrayMenu : windowsTrayMenu = WindowsTrayMenu();
 			if (WindowsMenuChange(menu, uint.Parse(words[1]), string.Join(" ", words.Skip(2))) == 0)
 			{
 				Console.WriteLine("the tray menu has no item " + words[1]);
@@ -35,6 +35,10 @@ internal unsafe partial class Module1
 			Console.WriteLine("red pen, blue brush: rectangle (10,10)-(50,40), polygon (60,10) (90,40) (60,40); 100x50 image written to " + words[1]);
 		});
 	}
+
+	// The start's dialog and tray menu, made at their first command.
+	private static u1* windowsDialog;
+	private static fa9* windowsTrayMenu;
 
 	// A dialog (a CWnd over a host window) with two check boxes, a radio button and a push button, ids 1001..1004.
 	internal static u1* WindowsDialog()

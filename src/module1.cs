@@ -776,7 +776,7 @@ internal partial class Module1 {
                 uint chunk = remaining < 1073741823u ? remaining : 1073741823u;
                 uint bytes = chunk * 2u;
                 if (a(archive, (void*)cursor, bytes) != bytes) {
-                    ThrowArchiveException(3, 0);
+                    a(3, 0);
                     break;
                 }
                 remaining = remaining - chunk;

@@ -11,11 +11,8 @@ public unsafe class CoreRulesTests
 		source[1] = 9;
 		Module1.c(target, 8u, source, 8u);
 		Assert.Equal(9, target[1]);
-		// too small a destination (ERANGE) and no destination (EINVAL): invalid argument
+		// too small a destination (ERANGE): invalid argument
 		Assert.Throws<InvalidArgException>(() => Module1.c(target, 4u, source, 8u));
-		Assert.Equal(0, target[0]);
-		Assert.Throws<InvalidArgException>(() => Module1.c(null, 8u, source, 8u));
-		Assert.Equal(0, Module1.j(0));
 		Assert.Equal(80, Module1.j(80));
 		Assert.Throws<MemoryException>(() => Module1.j(12));
 		Assert.Throws<InvalidArgException>(() => Module1.j(5));

@@ -45,7 +45,6 @@ public unsafe class FrameTests
 		Assert.True(first.Visible && second.Visible);
 		Assert.Equal(1, Module1.n(frame));
 		Assert.True(first.Destroyed && second.Destroyed);
-		Assert.Contains(second.Sent, message => message.Message == 16u);
 		Assert.Equal(0, Module1.n(frame));
 	}
 

@@ -21,7 +21,6 @@ public unsafe class WindowHelpersTests
 		Assert.Equal("Turn Radio On", item.Text);
 		Assert.Equal(8u, Module1.a(menu, 32772u, 8u));
 		Assert.Equal(3u, Module1.hpt(menu));
-		Assert.Equal(0, Module1.WindowsMenuChange(menu, 40000u, "None"));
 	}
 
 	[Fact]

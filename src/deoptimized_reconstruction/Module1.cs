@@ -1291,7 +1291,7 @@ internal partial class Module1
 
 	internal static unsafe int SetWindowMenu(u1* window, dm1* menu)
 	{
-		return a(*(int*)((ulong)(nint)window + 32uL), *(int*)((ulong)(nint)menu + 4uL));
+		return SetMenuNative(*(int*)((ulong)(nint)window + 32uL), *(int*)((ulong)(nint)menu + 4uL));
 	}
 
 	internal static unsafe u1* GetWindowByCommand(u1* window, uint command)

@@ -1,4 +1,4 @@
-// C runtime / ATL / MFC throw stand-in: memcpy_s, memmove_s, wcsncpy, GetPrivateProfileSectionW, placement delete, atexit, _time64 and the
+// C runtime / ATL / MFC throw stand-in: memcpy_s, memmove_s, wcsncpy, placement delete, atexit, _time64 and the
 // throws (AfxThrowMemoryException, AfxThrowInvalidArgException, _invalid_parameter_noinfo, AtlThrow, the length
 // error, AfxThrowArchiveException) as real C# exceptions that carry what MFC's carry.
 using System;
@@ -71,38 +71,10 @@ internal unsafe partial class Module1
 		return destination;
 	}
 
-	// GetPrivateProfileSectionW(section, buffer, size, file): the section's "key=value" lines, each ended by a zero, then
-	// a second zero; cut to fit size; returns the characters copied without the last zero
-	internal static uint a(char* section, char* buffer, uint size, char* file)
-	{
-		string path = new string(file), name = "[" + new string(section) + "]";
-		var lines = new List<string>();
-		bool inside = false;
-		if (System.IO.File.Exists(path))
-		{
-			foreach (string line in System.IO.File.ReadAllLines(path))
-			{
-				string text = line.Trim();
-				if (text.StartsWith("[")) inside = string.Equals(text, name, StringComparison.OrdinalIgnoreCase);
-				else if (inside && text.Length > 0 && text[0] != ';') lines.Add(text);
-			}
-		}
-		uint used = 0;
-		foreach (string line in lines)
-		{
-			if (used + line.Length + 2 > size) break;
-			for (int i = 0; i < line.Length; i++) buffer[used++] = line[i];
-			buffer[used++] = '\0';
-		}
-		if (size > 0) buffer[used] = '\0';
-		if (used == 0 && size > 1) buffer[1] = '\0';
-		return used;
-	}
-
 	// operator delete, as the cleanup of a failed new takes it
 	internal static void ap(void* memory) => ArenaFree(memory);
 
-	// placement delete: nothing to free
+	// placement delete: the pair of a placement new, which frees nothing (its memory stays its allocator's or its vector's)
 	internal static void b(void* memory, void* place) { }
 
 	internal static void PlacementDelete(void* memory, void* place) => b(memory, place);
@@ -155,6 +127,8 @@ internal unsafe partial class Module1
 	internal static void az3() => ThrowLengthError("vector<T> too long");
 
 	// AfxThrowArchiveException(cause, fileName)
-	internal static void ThrowArchiveException(int cause, int fileName) =>
+	internal static void a(int cause, int fileName) =>
 		throw new ArchiveException(cause, fileName == 0 ? null : new string((char*)fileName));
+
+	internal static void ThrowArchiveException(int cause, int fileName) => a(cause, fileName);
 }

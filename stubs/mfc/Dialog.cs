@@ -177,7 +177,7 @@ internal unsafe partial class Module1
 
 	internal static dxa* zy()
 	{
-		lock (WindowMap) return mfcDialogClass != null ? mfcDialogClass : mfcDialogClass = RuntimeClassMake("CDialog", 116, 0xFFFFu, null, &WindowGetClass);
+		lock (WindowMap) return mfcDialogClass != null ? mfcDialogClass : mfcDialogClass = RuntimeClassMake("CDialog", 116, 0xFFFFu, null, null);
 	}
 
 	internal static dxa* x()

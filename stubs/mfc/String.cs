@@ -112,7 +112,4 @@ internal unsafe partial class Module1
 			if (l == '\0') return 0;
 		}
 	}
-
-	// the frame's name filter: a list entry names the text when they are equal, case aside
-	internal static euh a(fs9* window, fou* entry, fou* text) => (euh)(huy(entry, d((bur*)text)) == 0 ? 1 : 0);
 }

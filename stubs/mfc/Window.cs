@@ -175,27 +175,12 @@ internal unsafe partial class Module1
 		return 1;
 	}
 
-	// The runtime classes (CRuntimeClass) of the MFC bases: CObject, CCmdTarget, CWnd, CView (v), CFormView (u), CFrameWnd (w).
-	private static dxa* mfcObjectClass, mfcTargetClass, mfcWindowClass, mfcViewClass, mfcFormViewClass, mfcFrameClass;
-
-	internal static dxa* ObjectGetClass()
-	{
-		lock (WindowMap) return mfcObjectClass != null ? mfcObjectClass : mfcObjectClass = RuntimeClassMake("CObject", 4, 0xFFFFu, null, null);
-	}
-
-	internal static dxa* TargetGetClass()
-	{
-		lock (WindowMap) return mfcTargetClass != null ? mfcTargetClass : mfcTargetClass = RuntimeClassMake("CCmdTarget", 32, 0xFFFFu, null, &ObjectGetClass);
-	}
-
-	internal static dxa* WindowGetClass()
-	{
-		lock (WindowMap) return mfcWindowClass != null ? mfcWindowClass : mfcWindowClass = RuntimeClassMake("CWnd", 84, 0xFFFFu, null, &TargetGetClass);
-	}
+	// The runtime classes (CRuntimeClass) of the MFC bases: CView (v), CFormView (u), CFrameWnd (w); no caller asks for a base above CView.
+	private static dxa* mfcViewClass, mfcFormViewClass, mfcFrameClass;
 
 	internal static dxa* v()
 	{
-		lock (WindowMap) return mfcViewClass != null ? mfcViewClass : mfcViewClass = RuntimeClassMake("CView", 84, 0xFFFFu, null, &WindowGetClass);
+		lock (WindowMap) return mfcViewClass != null ? mfcViewClass : mfcViewClass = RuntimeClassMake("CView", 84, 0xFFFFu, null, null);
 	}
 
 	internal static dxa* u()
@@ -205,7 +190,7 @@ internal unsafe partial class Module1
 
 	internal static dxa* w()
 	{
-		lock (WindowMap) return mfcFrameClass != null ? mfcFrameClass : mfcFrameClass = RuntimeClassMake("CFrameWnd", 84, 0xFFFFu, null, &WindowGetClass);
+		lock (WindowMap) return mfcFrameClass != null ? mfcFrameClass : mfcFrameClass = RuntimeClassMake("CFrameWnd", 84, 0xFFFFu, null, null);
 	}
 
 	// AFX_MSGMAP in the arena: +0 the base class's map, +4 the entries. An entry (AFX_MSGMAP_ENTRY, 24 bytes): message, notify code,

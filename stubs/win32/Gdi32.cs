@@ -23,7 +23,7 @@ internal static partial class Win32Host
 		return old;
 	}
 
-	internal static int DeleteObject(int handle) { return Objects.Remove(handle) ? 1 : 0; }
+	internal static int DeleteObject(int handle) { lock (Objects) return Objects.Remove(handle) ? 1 : 0; }
 
 	internal static void Fill(int dc, int left, int top, int right, int bottom, uint color)
 	{
@@ -129,6 +129,12 @@ internal partial class Module1
 	internal static int CreateCompatibleBitmapNative(int dc, int width, int height)
 	{
 		return Win32Host.CreateBitmap(width, height);
+	}
+
+	// CreateFontIndirect: a font of the LOGFONT's height (+0) and width (+4)
+	internal unsafe static int a(enp* logFont)
+	{
+		return Win32Host.AddObject(new HostGdi { Kind = "font", Height = *(int*)logFont, Width = *(int*)((byte*)logFont + 4) });
 	}
 
 	// CreateRectRgn

@@ -11,7 +11,6 @@ internal sealed class HostMessage
 {
 	internal uint Message, WParam;
 	internal int LParam;
-	public override string ToString() { return Message + " " + WParam + " " + LParam; }
 }
 
 internal sealed class HostWindow
@@ -20,12 +19,12 @@ internal sealed class HostWindow
 	internal string ClassName, Text = "";
 	internal uint Style;
 	internal bool Visible, Enabled = true, Destroyed, Invalidated;
-	internal int Font, Result, Surface;
+	internal int Font, Result;
 	internal readonly Dictionary<uint, uint> ScrollArrows = new Dictionary<uint, uint>();
 	internal readonly List<int> Children = new List<int>();
 	internal readonly List<string> Items = new List<string>();
 	internal readonly Dictionary<uint, uint> Timers = new Dictionary<uint, uint>();
-	internal readonly List<HostMessage> Posted = new List<HostMessage>(), Sent = new List<HostMessage>();
+	internal readonly List<HostMessage> Posted = new List<HostMessage>();
 	// wltray's own window procedure for this window (message, wParam, lParam) -> result; null: the host's default.
 	internal Func<uint, uint, int, int> Handler;
 }
@@ -54,7 +53,7 @@ internal sealed class HostGdi
 
 internal sealed class HostDC
 {
-	internal int Bitmap, Pen, Brush, Font, BkMode = 2, X, Y;
+	internal int Bitmap, Pen, Brush, Font, BkMode = 2;
 	internal uint BackColor = 0xFFFFFF;
 }
 
@@ -108,11 +107,9 @@ internal static partial class Win32Host
 	{
 		HostWindow target = Window(window);
 		if (target == null) return 0;
-		HostMessage sent = new HostMessage { Message = message, WParam = wParam, LParam = lParam };
-		lock (target.Sent) target.Sent.Add(sent);
 		HostMessage outer = Current;
 		int outerWindow = currentWindow;
-		Current = sent;
+		Current = new HostMessage { Message = message, WParam = wParam, LParam = lParam };
 		currentWindow = window;
 		try
 		{
@@ -155,14 +152,6 @@ internal static partial class Win32Host
 		if (w == null) return 0;
 		switch (message)
 		{
-			case 12u: w.Text = new string((char*)lParam); return 1; // WM_SETTEXT
-			case 13u: // WM_GETTEXT
-			{
-				int n = Math.Max(0, Math.Min(w.Text.Length, (int)wParam - 1));
-				for (int i = 0; i < n; i++) ((char*)lParam)[i] = w.Text[i];
-				if (wParam > 0) ((char*)lParam)[n] = '\0';
-				return n;
-			}
 			case 14u: return w.Text.Length; // WM_GETTEXTLENGTH
 			case 16u: DestroyWindow(window); return 0; // WM_CLOSE
 			case 48u: w.Font = (int)wParam; return 0; // WM_SETFONT
@@ -234,7 +223,7 @@ internal static partial class Win32Host
 		return old;
 	}
 
-	// The string table and the images of the resource data file (wltray.rc.txt in the program's directory, the current one, a parent, or their src/).
+	// The string table and the images of the resource data file (wltray.rc.txt in the program's directory).
 	private static Dictionary<uint, string> strings;
 	private static readonly Dictionary<uint, string> images = new Dictionary<uint, string>();
 	private static readonly Dictionary<string, int> loaded = new Dictionary<string, int>();
@@ -247,15 +236,7 @@ internal static partial class Win32Host
 			{
 				if (strings != null) return strings;
 				strings = new Dictionary<uint, string>();
-				string file = null;
-				foreach (string start in new[] { AppDomain.CurrentDomain.BaseDirectory, Environment.CurrentDirectory })
-				for (string directory = start; directory != null && file == null; directory = Path.GetDirectoryName(directory))
-				{
-					foreach (string candidate in new[] { Path.Combine(directory, "wltray.rc.txt"), Path.Combine(directory, "src", "wltray.rc.txt") })
-						if (file == null && File.Exists(candidate)) file = candidate;
-				}
-				if (file == null) throw new FileNotFoundException("the resource data file wltray.rc.txt is missing");
-				foreach (string line in File.ReadAllLines(file))
+				foreach (string line in File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "wltray.rc.txt")))
 				{
 					string[] fields = line.Split('\t');
 					if (fields.Length < 2 || line.StartsWith("#") || !uint.TryParse(fields[0], out uint id)) continue;
@@ -390,20 +371,20 @@ internal static partial class Win32Host
 	internal static int CreateMenu()
 	{
 		HostMenu menu = new HostMenu { Handle = NewHandle() };
-		Menus[menu.Handle] = menu;
+		lock (Menus) Menus[menu.Handle] = menu;
 		return menu.Handle;
 	}
 
-	internal static HostMenu Menu(int handle) { return Menus.TryGetValue(handle, out HostMenu menu) ? menu : null; }
+	internal static HostMenu Menu(int handle) { lock (Menus) return Menus.TryGetValue(handle, out HostMenu menu) ? menu : null; }
 
 	internal static int AddObject(HostGdi gdi)
 	{
 		int handle = NewHandle();
-		Objects[handle] = gdi;
+		lock (Objects) Objects[handle] = gdi;
 		return handle;
 	}
 
-	internal static HostGdi Object(int handle) { return Objects.TryGetValue(handle, out HostGdi gdi) ? gdi : null; }
+	internal static HostGdi Object(int handle) { lock (Objects) return Objects.TryGetValue(handle, out HostGdi gdi) ? gdi : null; }
 
 	internal static int CreateBitmap(int width, int height)
 	{
@@ -417,11 +398,11 @@ internal static partial class Win32Host
 		for (int i = 0; i < Object(bitmap).Pixels.Length; i++) Object(bitmap).Pixels[i] = 0xFFFFFF;
 		HostDC dc = new HostDC { Bitmap = bitmap };
 		int handle = NewHandle();
-		DCs[handle] = dc;
+		lock (DCs) DCs[handle] = dc;
 		return handle;
 	}
 
-	internal static HostDC DC(int handle) { return DCs.TryGetValue(handle, out HostDC dc) ? dc : null; }
+	internal static HostDC DC(int handle) { lock (DCs) return DCs.TryGetValue(handle, out HostDC dc) ? dc : null; }
 
 	internal static HostGdi Surface(int dc)
 	{

@@ -1,6 +1,7 @@
 // Stand-in for the Windows host (user32, shell32, kernel32): the calls wltray makes, in their obfuscated forms and
 // their named twins, working on the tables of Host.cs. Handles are ints; text is UTF-16 (char*).
 using System;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 internal partial class Module1
@@ -115,6 +116,15 @@ internal partial class Module1
 		}
 	}
 
+	// SetWindowLong(GWL_WNDPROC): the window procedure as a GCHandle of its delegate (0 = the host's default); answers the old one
+	internal unsafe static int a(beg* handle, int index, int value)
+	{
+		HostWindow window = Win32Host.Window((int)handle);
+		int previous = window.Handler == null ? 0 : (int)GCHandle.ToIntPtr(GCHandle.Alloc(window.Handler));
+		window.Handler = value == 0 ? null : (Func<uint, uint, int, int>)GCHandle.FromIntPtr(new IntPtr(value)).Target;
+		return previous;
+	}
+
 	internal static int GetDlgItemNative(int window, uint id)
 	{
 		HostWindow item = Win32Host.Child(window, (int)id);
@@ -129,7 +139,7 @@ internal partial class Module1
 		return index == -16 ? (int)target.Style : index == -12 ? target.Id : 0;
 	}
 
-	// InvalidateRect(window, NULL, erase) / UpdateWindow (e(int) would take operator new's e(16) calls: named twin)
+	// InvalidateRect(window, NULL, erase) / UpdateWindow (e(int) is SetEvent: named twin)
 	internal static void a(int window, int rect, int erase)
 	{
 		HostWindow target = Win32Host.Window(window);
@@ -169,7 +179,7 @@ internal partial class Module1
 	}
 
 	// Menus: SetMenu, GetMenu, GetSubMenu, AppendMenu, InsertMenu, DeleteMenu, EnableMenuItem, CheckMenuItem, GetMenuItemCount
-	internal static int a(int window, int menu)
+	internal static int SetMenuNative(int window, int menu)
 	{
 		HostWindow target = Win32Host.Window(window);
 		if (target == null) return 0;
@@ -271,7 +281,7 @@ internal partial class Module1
 			Info = Win32Host.Text((char*)(d + 288), 256), Timeout = *(uint*)(d + 800),
 			Title = Win32Host.Text((char*)(d + 804), 64), InfoFlags = *(uint*)(d + 932)
 		};
-		if (action > 2u || (action == 0u && Win32Host.NotifyIcons.ContainsKey(call.Id)) || (action != 0u && !Win32Host.NotifyIcons.ContainsKey(call.Id)))
+		if ((action == 0u) == Win32Host.NotifyIcons.ContainsKey(call.Id))
 		{
 			call.Result = 0;
 		}
@@ -297,7 +307,8 @@ internal partial class Module1
 		Win32Host.CloseHandle(handle);
 	}
 
-	internal static int SetEventNative(int handle)
+	// SetEvent
+	internal static int e(int handle)
 	{
 		EventWaitHandle signal;
 		lock (Win32Host.Events) if (!Win32Host.Events.TryGetValue(handle, out signal)) return 0;
