@@ -479,7 +479,7 @@ internal partial class Module1
 		}
 		if ((*(int*)((nint)control + 388L) != 0) && (chart != null))
 		{
-			*(int*)((nint)control + 392L) = b((d29*)chart);
+			*(int*)((nint)control + 392L) = (int)e((d29*)chart);
 		}
 		rangeY = *(int*)((nint)control + 392L) - *(int*)((nint)control + 376L);
 		*(int*)((nint)control + 104L) = rangeY;

@@ -42,10 +42,11 @@ public unsafe class ChartTests
 		control[97] = 1;
 		Module1.b((agy*)control);
 		Assert.Equal(2, control[25]);
+		Assert.Equal(12, control[26]);
 		double scaleX, scaleY;
 		Module1.a((agy*)control, &scaleX, &scaleY);
 		Assert.Equal(0.02, scaleX, 9);
-		Assert.Equal(0.05, scaleY, 9);
+		Assert.Equal(0.3, scaleY, 9);
 	}
 
 	[Fact]
