@@ -176,6 +176,9 @@ internal static partial class Win32Host
 			case 334u: // CB_SETCURSEL
 				w.Selection = (int)wParam < w.Items.Count ? (int)wParam : -1;
 				return w.Selection;
+			case 5637u: // BCM_GETTEXTMARGIN: this host's buttons keep their text one pixel in from each side
+				for (int side = 0; side < 4; side++) ((int*)lParam)[side] = 1;
+				return 1;
 			default: return 0;
 		}
 	}
