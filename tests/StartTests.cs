@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using Xunit;
 
+// The stand-ins keep one Windows host for the whole process: the test classes take turns.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 [CollectionDefinition("Console", DisableParallelization = true)]
 public class ConsoleCollection { }
 
