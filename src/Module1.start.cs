@@ -34,7 +34,7 @@ internal partial class Module1
 	static partial void RegisterWindowCommands();
 	static partial void RegisterDocumentCommands();
 
-	internal static int Main(string[] args)
+	internal unsafe static int Main(string[] args)
 	{
 		commands.Clear();
 		AddCommand("help", "help  - lists the commands", 0, words =>
@@ -56,6 +56,11 @@ internal partial class Module1
 		RegisterWorkerCommands();
 		RegisterWindowCommands();
 		RegisterDocumentCommands();
+		// wltray's objects, in the arena and joined to the stand-ins, as the start-up would make them
+		TrayFrame();
+		SignalView();
+		ChartPanel();
+		FeatureStart();
 		if (args.Length > 0 && !File.Exists(args[0]))
 		{
 			Console.WriteLine("no such script: " + args[0]);
