@@ -1,7 +1,7 @@
 using System;
 
 // wltray's signal chart (JOBS.md 5): the chart control agy, its panel coq, its axis style em5, the series d29/dwi with their
-// points d29.a and archive snapshots ebw, the pointer array (a) and the vector allocator (fkt) under them. Offsets as Program.cs reads them:
+// points d29.a and archive snapshots ebw. Offsets as Program.cs reads them:
 // agy (396): +32 hwnd, +84 series dwi*, +88 its index, +92/+96 pixels a column/row, +100/+104 range x/y, +108/+112 columns/rows in view,
 //   +116/+120 origin x/y, +124 client rect, +140 plot area, +172 title height, +176 title (CString), +180 title at the top,
 //   +188 caption (CString), +208 caption height, +212 colour, +216 mode (agy.a: 2 x follows the series, 4 y follows it), +220 grid on,
@@ -24,21 +24,6 @@ internal partial class Module1
 	{
 		a(style, 0, 1, color);
 	}
-
-	// std::_Xlength_error of the vector
-	internal static void ag5()
-	{
-		ThrowLengthError("vector<T> too long");
-	}
-
-	// allocator<agy*>::allocate
-	internal unsafe static agy** a(fkt* allocator, uint count)
-	{
-		return (agy**)Allocate(count, 4u);
-	}
-
-	// CObArray::SetSize
-	internal unsafe static void b(a* list, int size, int grow) => ArraySetSize(list, size, grow, 4);
 
 	internal unsafe static d29.a* SeriesPoint(d29* series, int index)
 	{

@@ -419,26 +419,6 @@ internal partial class Module1
 	private static readonly string[] pageKinds = { "settings", "name", "credentials", "choice", "limited", "mode", "closing" };
 	private static readonly Dictionary<string, int> pages = new Dictionary<string, int>();
 
-	// The page's window procedure (CWnd::WindowProc): the first entry of its map chain for the message, else the default.
-	private unsafe static int PageWindowProc(int page, int* map, uint message, uint wParam, int lParam)
-	{
-		for (; map != null; map = (int*)map[0])
-		{
-			for (int* entry = (int*)map[1]; entry[5] != 0; entry += 6)
-			{
-				if (entry[0] == message && (message != 0x111u || (entry[1] == (int)(wParam >> 16) && entry[2] <= (int)(wParam & 0xFFFF) && (int)(wParam & 0xFFFF) <= entry[3])))
-				{
-					object handler = System.Runtime.InteropServices.GCHandle.FromIntPtr((IntPtr)entry[5]).Target;
-					if (handler is Func<int, uint, int, int> call) return call(page, wParam, lParam);
-					if (handler is Action<int, uint> timer) timer(page, wParam);
-					else ((Action<int>)handler)(page);
-					return 0;
-				}
-			}
-		}
-		return Win32Host.DefWindowProc(*(int*)(page + 32), message, wParam, lParam);
-	}
-
 	internal unsafe static int PageOpen(string kind, int activate)
 	{
 		int index = Array.IndexOf(pageKinds, kind);

@@ -401,76 +401,9 @@ internal unsafe partial class Module1
 	}
 }
 
-// the vectors' allocators and checked iterators, CStringArray's sizing, and the frames' timer windows
+// the frames' timer windows
 internal unsafe partial class Module1
 {
-	// allocator<T>::allocate: count elements of size bytes, refusing a size past 4 GiB
-	private static void* Allocate(uint count, uint size)
-	{
-		if (count != 0 && uint.MaxValue / count < size)
-		{
-			ap();
-		}
-		return e(count * size);
-	}
-
-	internal static pn* a(a2u* self, uint count) => (pn*)Allocate(count, 16u);
-
-	internal static feo** a(ce2* self, uint count) => (feo**)Allocate(count, 4u);
-
-	internal static fou* a(efx* self, uint count) => (fou*)Allocate(count, 4u);
-
-	// destroys the 16-byte elements first..last: they hold plain values, cleared
-	internal static void a(uint first, int last, a2u* allocator, c4q tag)
-	{
-		for (int* element = (int*)first; element != (int*)last; element++)
-		{
-			*element = 0;
-		}
-	}
-
-	// checked iterator += offset over a vector of 4-byte elements: the same checks as ez's
-	internal static void a(eps* self, int offset) => a((ez*)self, offset);
-
-	internal static void a(d0k* self, int offset) => a((ez*)self, offset);
-
-	// CStringArray::SetSize (+4 data, +8 size, +12 max, +16 grow by): the strings past the new size destroyed, the new ones constructed
-	internal static void a(ah8* self, int size, int growBy)
-	{
-		int* array = (int*)self;
-		int count = array[2];
-		if (size < 0)
-		{
-			ad();
-		}
-		for (int index = size; index < count; index++)
-		{
-			hws((fou*)(array[1] + index * 4));
-		}
-		ArraySetSize(self, size, growBy, 4);
-		for (int index = count; index < size; index++)
-		{
-			hvn((fou*)(array[1] + index * 4));
-		}
-		if (size == 0)
-		{
-			s(array[1]);
-			array[1] = array[3] = 0;
-		}
-	}
-
-	// ~CStringArray
-	internal static void hxm(ah8* self)
-	{
-		a(self, 0, -1);
-	}
-
-	// CEdit::SetSel (EM_SETSEL)
-	internal static void a(d3u* self, int start, int end)
-	{
-		a(*(int*)((byte*)self + 32), 177u, (uint)start, end);
-	}
-
 	// bha's constructor: a window object with its list of frames (+232), timers 1 and 2 (+284, +288, set: +292), timer 2 done (+304)
 	internal static bha* p(bha* self)
 	{
@@ -515,26 +448,11 @@ internal unsafe partial class Module1
 // the frames' runtime classes and message maps
 internal unsafe partial class Module1
 {
-	private static dxa* frameClass, windowClass, objectClass;
+	private static dxa* frameClass;
 	private static void* frameMap, trayFrameMap, stateFrameMap, clickFrameMap, timerWindowMap, logWindowMap, windowMapOfDd2;
-
-	// DDX_Radio (decomp_f's ExchangeRadio)
-	internal static void c(a99* exchange, int id, int* value) => ExchangeRadio(exchange, id, value);
 
 	// feo, the tray frame (base: at0)
 	internal static dxa* atz() => frameClass != null ? frameClass : frameClass = RuntimeClassMake("feo", 2264, 0xFFFFu, null, &at0);
-
-	// the tray frame's base, CFrameWnd
-	internal static dxa* z() => w();
-
-	// dd2's base, CWnd
-	internal static dxa* aa() => windowClass != null ? windowClass : windowClass = RuntimeClassMake("CWnd", 36, 0xFFFFu, null, null);
-
-	// bha's base, CDialog
-	internal static dxa* ac() => zy();
-
-	// the hooks' base, CObject
-	internal static dxa* y() => objectClass != null ? objectClass : objectClass = RuntimeClassMake("CObject", 4, 0xFFFFu, null, null);
 
 	// dd2's map: CWnd's
 	internal static fd0* av1() => (fd0*)(windowMapOfDd2 != null ? windowMapOfDd2 : windowMapOfDd2 = MessageMapBuild(WindowGetThisMessageMap()));
@@ -571,13 +489,6 @@ internal unsafe partial class Module1
 
 internal unsafe partial class Module1
 {
-	// the holder's end: what it holds is freed
-	internal static void a(ctu* self)
-	{
-		s((void*)*(int*)self);
-		*(int*)self = 0;
-	}
-
 	// fkx refreshes a list of frames (vector of feo*: +12 first, +16 last): +0 icons refreshed, +4 popups refreshed
 	internal static void b(fkx* self)
 	{
@@ -619,27 +530,4 @@ internal unsafe partial class Module1
 	internal static int fql;
 	internal static u1* hhr;
 	internal static int hhz;
-
-	[ThreadStatic] private static int* threadState;
-
-	// AfxGetThreadState: +88 m_lastSentMsg (MSG: +0 window, +4 message, +8 wParam, +12 lParam), the message being delivered
-	internal static void* ab()
-	{
-		if (threadState == null)
-		{
-			threadState = (int*)e(104u);
-		}
-		HostMessage current = Win32Host.Current;
-		threadState[22] = Win32Host.CurrentWindow;
-		threadState[23] = current == null ? 0 : (int)current.Message;
-		threadState[24] = current == null ? 0 : (int)current.WParam;
-		threadState[25] = current == null ? 0 : current.LParam;
-		return threadState;
-	}
-
-	// AfxGetApp
-	internal static aoe* ah() => (aoe*)*(int*)((byte*)an() + 4);
-
-	// CWinThread::GetMainWnd: m_pMainWnd (+28)
-	internal static u1* d(aoe* self) => (u1*)*(int*)((byte*)self + 28);
 }

@@ -57,39 +57,7 @@ internal unsafe partial class Module1
 	// the key's slot of ck's map (CMap<UINT, UINT>: CMapPtrToPtr's layout at +32), made (0) when missing
 	internal static uint* a(ck* self, uint key) => (uint*)b((dnd*)((byte*)self + 32), (void*)key);
 
-	// CArray::SetSize of 8-byte (fnc) and 12-byte (bg0) elements (and CObArray's pointers): data +4, size +8, max +12, grow by +16
-	internal static void a(fnc* self, int size, int growBy) => ArraySetSize(self, size, growBy, 8);
-
-	internal static void a(bg0* self, int size, int growBy) => ArraySetSize(self, size, growBy, 12);
-
-	private static void ArraySetSize(void* self, int size, int growBy, int element)
-	{
-		int* array = (int*)self;
-		if (growBy != -1) array[4] = growBy;
-		if (size == 0)
-		{
-			r((uint)array[1]);
-			array[1] = array[3] = 0;
-		}
-		else if (size > array[3])
-		{
-			int grow = array[4] != 0 ? array[4] : Math.Min(1024, Math.Max(4, array[2] / 8));
-			int max = Math.Max(size, array[3] + grow);
-			byte* data = (byte*)e((uint)(max * element));
-			if (array[1] != 0) Buffer.MemoryCopy((void*)array[1], data, max * element, array[2] * element);
-			r((uint)array[1]);
-			array[1] = (int)data;
-			array[3] = max;
-		}
-		else
-			for (int i = array[2] * element; i < size * element; i++) ((byte*)array[1])[i] = 0;
-		array[2] = size;
-	}
-
-	// operator delete[]
-	internal static void r(uint memory) => s(memory);
-
-	// EnterCriticalSection / LeaveCriticalSection are stubs/win32/CriticalSection.cs
+	// EnterCriticalSection / LeaveCriticalSection are stubs/win32/Kernel32.cs
 
 	// axq (the profile's header, 36 bytes): name 4, SSID 8, mode 12, authentication 16, encryption 20, key 24, user 28, key index 32
 	internal static axq* b(axq* self, axq* other)
@@ -172,6 +140,34 @@ internal unsafe partial class Module1
 		hra((d70*)a(self));
 		for (bf8* position = (bf8*)*(int*)(*(int*)((byte*)self + 32) + 4); position != null; position = (bf8*)*(int*)position)
 			a(a(self), (any*)*(int*)((byte*)position + 8));
+	}
+
+	// rn, a profile flags record: +4 its flag byte (rn.a), +8 its profile entry name (CString); the flags are kept per entry
+	// name in the profile below (the registry of the stand-in)
+	private static readonly Dictionary<string, byte> profileFlags = new Dictionary<string, byte>();
+
+	// tests the record's own flags
+	internal static int a(rn* self, int mask) => a(self, (rn.a*)((byte*)self + 4), (uint)mask);
+
+	// loads the record's own flags from its entry
+	internal static int f(rn* self) => a(self, (rn.a*)((byte*)self + 4));
+
+	// reads the flags stored under the entry name: 1 when there are some
+	internal static int a(rn* self, rn.a* flags, fou* name)
+	{
+		lock (profileFlags)
+		{
+			if (!profileFlags.TryGetValue(new string(d((bur*)name)), out byte stored)) return 0;
+			*(byte*)flags = stored;
+			return 1;
+		}
+	}
+
+	// stores the flags under the entry name
+	internal static int hya(rn* self, rn.a* flags, fou* name)
+	{
+		lock (profileFlags) profileFlags[new string(d((bur*)name))] = *(byte*)flags;
+		return 1;
 	}
 }
 

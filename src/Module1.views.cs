@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 // wltray's own members that src/deoptimized_reconstruction/Module1.cs calls and the first commit lacks: the signal view (daz)
 // and its stored settings (cfj), the band page (lq), the utility frame (bst), the views (ciy, asa), their runtime classes and
-// message maps, the window look-ups and the MFC pieces claimed for that file; then the start's commands for jobs 4, 6 and 12.
+// message maps; then the start's commands for jobs 4, 6 and 12.
 internal partial class Module1
 {
 	internal unsafe static ccy* hbr;
@@ -67,171 +67,11 @@ internal partial class Module1
 		return page;
 	}
 
-	// CWnd::FromHandle: the CWnd attached to a window, else a temporary one (36 bytes, window at 32).
-	internal unsafe static u1* d(beg* handle)
-	{
-		if (handle == null)
-		{
-			return null;
-		}
-		lock (WindowMap)
-		{
-			if (WindowMap.TryGetValue((int)handle, out int window))
-			{
-				return (u1*)window;
-			}
-		}
-		u1* temporary = (u1*)e(36u);
-		WindowAttach(temporary, (int)handle);
-		return temporary;
-	}
-
-	// FromHandle of the handle that GetWindow / GetDlgItemNative answer as an int
-	internal unsafe static u1* d(int handle)
-	{
-		return d((beg*)handle);
-	}
-
-	// GetWindow, SetParent and GetWindowLong as the file passes a window handle.
-	internal unsafe static beg* a(beg* handle, uint relation)
-	{
-		return (beg*)a((int)handle, relation);
-	}
-
-	internal unsafe static beg* a(int handle, beg* parent)
-	{
-		HostWindow window = Win32Host.Window(handle);
-		if (window == null)
-		{
-			return null;
-		}
-		int previous = window.Parent;
-		Win32Host.Window(previous)?.Children.Remove(handle);
-		window.Parent = (int)parent;
-		Win32Host.Window((int)parent)?.Children.Add(handle);
-		return (beg*)previous;
-	}
-
-	internal unsafe static e2t* b(beg* handle, int index)
-	{
-		return (e2t*)b((int)handle, index);
-	}
-
-	// CButton::SetCheck
-	internal unsafe static void hmt(dut* button, uint state)
-	{
-		a(*(int*)((byte*)button + 32), 241u, state, 0);
-	}
-
-	// DDX_Text of an int: the edit control's text parsed on save, written otherwise.
-	internal unsafe static void a(a99* exchange, int id, int* value)
-	{
-		HostWindow control = Win32Host.Window(DataExchangePrepare(exchange, id, 1));
-		if (*(int*)exchange == 0)
-		{
-			control.Text = (*value).ToString();
-		}
-		else if (int.TryParse(control.Text.Trim(), out int parsed))
-		{
-			*value = parsed;
-		}
-		else
-		{
-			DataExchangeFail(exchange, "Please enter an integer.");
-		}
-	}
-
-	// DDV_MinMaxInt
-	internal unsafe static void a(a99* exchange, int value, int minimum, int maximum)
-	{
-		if (*(int*)exchange != 0 && (value < minimum || value > maximum))
-		{
-			DataExchangeFail(exchange, "Please enter an integer between " + minimum + " and " + maximum + ".");
-		}
-	}
-
-	// CDialog::OnOK: the data saved, then the dialog ends with IDOK.
-	internal unsafe static void a(tn* dialog)
-	{
-		if (hop((u1*)dialog, 1) != 0)
-		{
-			DialogEnd((DialogBase*)dialog, 1);
-		}
-	}
-
-	// CByteArray::SetSize (aft: data at 4, size at 8, capacity at 12, growth at 16).
-	internal unsafe static void a(aft* array, int size, int growBy) => ArraySetSize(array, size, growBy, 1);
-
-	// The checked vector iterator's +=: it must stay within its vector (first at 12, last at 16).
-	internal unsafe static ez* a(ez* iterator, int offset)
-	{
-		int proxy = *(int*)iterator;
-		int vector = proxy == 0 ? 0 : *(int*)proxy;
-		uint position = (uint)(*(int*)((byte*)iterator + 4) + offset * 4);
-		if (vector == 0 || position > (uint)*(int*)(vector + 16) || position < (uint)*(int*)(vector + 12))
-		{
-			af();
-		}
-		*(int*)((byte*)iterator + 4) = (int)position;
-		return iterator;
-	}
-
 	// The utility frame bst's create steps (s9 is the CREATESTRUCT: +0 create params, +12 parent, +40 class, +44 ex style).
 	// hbr, when set, is the window that owns new utility frames.
 	internal unsafe static void a(ccy* owner, s9* create)
 	{
 		*(int*)((byte*)create + 12) = *(int*)((byte*)owner + 32);
-	}
-
-	// CFrameWnd::PreCreateWindow
-	internal unsafe static int a(aai* frame, s9* create)
-	{
-		if (*(int*)((byte*)create + 40) == 0)
-		{
-			*(int*)((byte*)create + 40) = (int)NativeText("AfxFrameOrView");
-		}
-		*(int*)((byte*)create + 44) |= 512;
-		return 1;
-	}
-
-	// CFrameWnd::OnCreate: the client view made from the create context's view class.
-	internal unsafe static int icd(ccy* frame, s9* create)
-	{
-		end* context = (end*)*(int*)create;
-		if (context != null && *(int*)context != 0 && a(frame, context, 59648u) == null)
-		{
-			return -1;
-		}
-		return 0;
-	}
-
-	// CFrameWnd::CreateView: an object of the context's view class (+0) as a child window with the given id.
-	internal unsafe static u1* a(ccy* frame, end* context, uint id)
-	{
-		u1* view = (u1*)CreateObject((dxa*)*(int*)context);
-		if (view != null)
-		{
-			int handle = Win32Host.CreateWindow("AfxFrameOrView", "", 0x50000000u, *(int*)((byte*)frame + 32), (int)id);
-			WindowAttach(view, handle);
-		}
-		return view;
-	}
-
-	// CFrameWnd::OnClose and the CWnd destructor: the window is destroyed and detached.
-	internal unsafe static void a(aai* frame)
-	{
-		b((ccy*)frame);
-	}
-
-	internal unsafe static void b(ccy* window)
-	{
-		int handle = *(int*)((byte*)window + 32);
-		if (handle != 0)
-		{
-			Win32Host.DestroyWindow(handle);
-			lock (WindowMap) WindowMap.Remove(handle);
-			*(int*)((byte*)window + 32) = 0;
-		}
 	}
 
 	// The window of the view's frame: its nearest top-level ancestor or frame window.
@@ -247,18 +87,6 @@ internal partial class Module1
 			}
 		}
 		return null;
-	}
-
-	// The form view's start: its controls filled from its data.
-	internal unsafe static int b(e0a* view)
-	{
-		return hop((u1*)view, 0);
-	}
-
-	// CWnd::OnSize: the default handling of WM_SIZE.
-	internal unsafe static void a(b2b* view, uint type, int width, int height)
-	{
-		WindowDefault((Window*)view);
 	}
 
 	private unsafe static char* NativeText(string text)

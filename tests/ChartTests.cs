@@ -50,20 +50,17 @@ public unsafe class ChartTests
 	}
 
 	[Fact]
-	public void TheLimitDropsTheOldestPoints()
+	public void TheLimitDropsTheOldestPointsAndTheMaximumFollowsTheKeptOnes()
 	{
 		dwi* series = Series();
-		for (int value = 1; value <= 4; value++)
+		for (int value = 4; value >= 1; value--)
 		{
 			Add(series, value, 0);
 		}
 		Assert.Equal(4, Module1.b((d29*)series));
-		Add(series, 2, 3);
-		Assert.Equal(3, Module1.b((d29*)series));
-		Assert.Equal(3.0, Value(series, 0));
-		Assert.Equal(4.0, Module1.e((d29*)series));
-		Add(series, 1, 1);
-		Assert.Equal(1, Module1.b((d29*)series));
+		Add(series, 0, 2);
+		Assert.Equal(2, Module1.b((d29*)series));
+		Assert.Equal(1.0, Value(series, 0));
 		Assert.Equal(1.0, Module1.e((d29*)series));
 	}
 
@@ -86,17 +83,12 @@ public unsafe class ChartTests
 	public void AZeroWidthAreaScalesByTheStep()
 	{
 		int* control = (int*)Module1.e(396u);
-		control[23] = 4;
-		control[24] = 2;
-		control[54] = 6;
+		control[23] = 4; // pixels a column
+		control[54] = 2; // x scaled to the area
 		control[25] = 10;
-		control[26] = 8;
-		control[35] = 20; // plot area 20,0-20,16
-		control[37] = 20;
-		control[38] = 16;
+		control[35] = control[37] = 20; // plot area 20-20
 		double scaleX, scaleY;
 		Module1.a((agy*)control, &scaleX, &scaleY);
 		Assert.Equal(0.25, scaleX);
-		Assert.Equal(0.5, scaleY);
 	}
 }

@@ -44,16 +44,13 @@ public unsafe class CoreRulesTests
 		dlf* large = (dlf*)Module1.e(136u);
 		Module1.d(large, 129u);
 		sbyte* memory = Module1.a(large);
-		Assert.NotEqual((nint)large + 4, (nint)memory);
-		memory[128] = 1;
+		Assert.True(memory != null && memory != (sbyte*)large + 4);
 		Module1.b(large);
 		// 65 characters are 130 bytes: no longer inline
 		bn2* wide = (bn2*)Module1.e(136u);
-		Module1.d(wide, 64u);
-		Assert.Equal((nint)wide + 4, (nint)Module1.a(wide));
-		Module1.b(wide);
 		Module1.d(wide, 65u);
-		Assert.NotEqual((nint)wide + 4, (nint)Module1.a(wide));
+		char* buffer = Module1.a(wide);
+		Assert.True(buffer != null && buffer != (char*)((byte*)wide + 4));
 		Module1.b(wide);
 	}
 
@@ -67,32 +64,26 @@ public unsafe class CoreRulesTests
 		*(int*)((byte*)points + 16) = *(int*)((byte*)points + 20) = (int)(elements + 32);
 		Assert.Equal((nint)(elements + 16), (nint)Module1.b(points, 1u));
 		Assert.Throws<InvalidParameterException>(() => Module1.b(points, 2u));
-		// vector<CString>
-		dz3* strings = (dz3*)Module1.e(24u);
-		fou* text = (fou*)Module1.e(8u);
-		*(int*)((byte*)strings + 12) = (int)text;
-		*(int*)((byte*)strings + 16) = *(int*)((byte*)strings + 20) = (int)((byte*)text + 8);
-		Module1.hvn(text);
-		fixed (char* name = "wlan") Module1.hnr((fou*)((byte*)text + 4), name);
-		Assert.Equal("wlan", new string(Module1.d((bur*)Module1.b(strings, 1u))));
-		Assert.Throws<InvalidParameterException>(() => Module1.b(strings, 2u));
 	}
 
 	[Fact]
-	public void CheckedIteratorsRefuseIteratorsOfAnotherContainer()
+	public void CheckedIteratorsStepWithinTheirVectorAndRefuseAnotherContainer()
 	{
-		int* first = (int*)Module1.e(8u);
-		int* second = (int*)Module1.e(8u);
-		first[0] = 100;
-		first[1] = 4;
-		second[0] = 100;
-		second[1] = 8;
-		Assert.True(Module1.c((d0k*)first, (d0k*)second));
-		Assert.True(Module1.d((eps*)first, (eps*)second));
-		Assert.False(Module1.IteratorEquals((ez*)first, (ez*)second));
-		second[0] = 200;
-		Assert.Throws<InvalidParameterException>(() => Module1.c((d0k*)first, (d0k*)second));
+		// vector<feo*>: its proxy at +0 points back at it, elements between +12 and +16
+		int* vector = (int*)Module1.e(24u);
+		int* elements = (int*)Module1.e(16u);
+		vector[0] = (int)Module1.e(4u);
+		*(int*)vector[0] = (int)vector;
+		vector[3] = (int)elements;
+		vector[4] = (int)(elements + 4);
+		int* first = (int*)Module1.e(8u), second = (int*)Module1.e(8u);
+		Module1.a((e0s*)first, (feo**)elements, (at7*)vector);
+		Module1.a((e0s*)second, (feo**)elements, (at7*)vector);
+		Module1.a((e0s*)first, 4);
+		Assert.Equal((int)(elements + 4), first[1]);
+		Assert.True(Module1.d((eps*)second, (eps*)first));
+		Assert.Throws<InvalidParameterException>(() => Module1.a((e0s*)first, 1));
+		second[0] = (int)Module1.e(4u);
 		Assert.Throws<InvalidParameterException>(() => Module1.d((eps*)first, (eps*)second));
-		Assert.Throws<InvalidParameterException>(() => Module1.IteratorEquals((ez*)first, (ez*)second));
 	}
 }

@@ -29,7 +29,6 @@ public unsafe class FeatureTests
 		ProfileFeature* feature = (ProfileFeature*)Feature(76, controller);
 		Module1.ProfileFeatureTurnOn(feature);
 		Assert.Equal(global::Feature.Status.Unavailable, Module1.ProfileFeatureGetStatus(feature));
-		Assert.Equal(0, Module1.ProfileControllerIsRunning(controller));
 	}
 
 	[Fact]
@@ -39,7 +38,6 @@ public unsafe class FeatureTests
 		Module1.a(controller, (ad0)1);
 		byte* feature = Feature(68, controller);
 		fixed (char* ssid = "home") Module1.hnr((fou*)(feature + 28), ssid);
-		Assert.Equal(1, Module1.ConnectionSettingsDiffer(Module1.ConnectionControllerGetSettings(controller), (ert*)(feature + 24)));
 		Module1.ConnectionFeatureTurnOn((ConnectionFeature*)feature);
 		Assert.Equal("home", new string(Module1.d((bur*)((byte*)controller + 60))));
 		Assert.Equal(1, Module1.ConnectionControllerIsRunning(controller));

@@ -28,6 +28,7 @@ public unsafe class WizardTests
 		Win32Host.Child(Window(page).Handle, 4200).Text = new string('x', 255);
 		Win32Host.Send(Window(page).Handle, 0x111u, 1u, 0);
 		Assert.Equal(255, Module1.b((bur*)(page + 124)));
+		Assert.Equal(1, Window(page).Result);
 	}
 
 	[Fact]

@@ -1,5 +1,5 @@
 // C runtime stand-in: one memory arena mapped below 2 GiB, so that every native address the program
-// keeps in an `int` holds. operator new/delete and malloc/free are served from it.
+// keeps in an `int` holds. operator new/delete/delete[] and malloc/free are served from it.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -82,6 +82,9 @@ internal partial class Module1
 	internal unsafe static void s(int memory) => ArenaFree((void*)memory);
 
 	internal unsafe static void s(uint memory) => ArenaFree((void*)memory);
+
+	// operator delete[]
+	internal static void r(uint memory) => s(memory);
 
 	// free
 	internal unsafe static void q(void* memory) => ArenaFree(memory);

@@ -1,14 +1,8 @@
-// C runtime / ATL / MFC throw stand-in: memcpy_s, memmove_s, wcsncpy, placement delete, atexit, _time64 and the
-// throws (AfxThrowMemoryException, AfxThrowInvalidArgException, _invalid_parameter_noinfo, AtlThrow, the length
-// error, AfxThrowArchiveException) as real C# exceptions that carry what MFC's carry.
+// C runtime / ATL stand-in: memcpy_s, memmove_s, wcsncpy, placement delete, atexit, _time64, the C++ library's vector
+// pieces (allocator<T>::allocate, destroying a range, the checked iterator's +=) and the throws (_invalid_parameter_noinfo,
+// AtlThrow, the length error) as real C# exceptions that carry what the originals carry; ATL's CAutoPtr::Free.
 using System;
 using System.Collections.Generic;
-
-// CMemoryException (AfxThrowMemoryException)
-internal class MemoryException : Exception { internal MemoryException() : base("out of memory") { } }
-
-// CInvalidArgException (AfxThrowInvalidArgException)
-internal class InvalidArgException : ArgumentException { internal InvalidArgException() : base("invalid argument") { } }
 
 // _invalid_parameter_noinfo: a checked iterator or CRT parameter check failed
 internal class InvalidParameterException : Exception { internal InvalidParameterException() : base("invalid parameter") { } }
@@ -22,14 +16,6 @@ internal class AtlException : Exception
 
 // std::length_error
 internal class LengthErrorException : Exception { internal LengthErrorException(string what) : base(what) { } }
-
-// CArchiveException (AfxThrowArchiveException): m_cause (3 = endOfFile ...) and the file name
-internal class ArchiveException : Exception
-{
-	internal readonly int Cause;
-	internal readonly string FileName;
-	internal ArchiveException(int cause, string fileName) : base("archive exception, cause " + cause) { Cause = cause; FileName = fileName; }
-}
 
 internal unsafe partial class Module1
 {
@@ -102,19 +88,68 @@ internal unsafe partial class Module1
 	// _time64(null): seconds since 1970
 	internal static long Time64(int timer) => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
-	// AfxThrowMemoryException
-	internal static void ap() => throw new MemoryException();
-
 	// _invalid_parameter_noinfo
 	internal static void af() => throw new InvalidParameterException();
 
-	// AfxThrowInvalidArgException
-	internal static void ad() => throw new InvalidArgException();
+	// allocator<T>::allocate: count elements of size bytes, refusing a size past 4 GiB
+	private static void* Allocate(uint count, uint size)
+	{
+		if (count != 0 && uint.MaxValue / count < size)
+		{
+			ap();
+		}
+		return e(count * size);
+	}
 
-	internal static void ThrowInvalidArgument() => ad();
+	internal static pn* a(a2u* self, uint count) => (pn*)Allocate(count, 16u);
+
+	internal static feo** a(ce2* self, uint count) => (feo**)Allocate(count, 4u);
+
+	internal static fou* a(efx* self, uint count) => (fou*)Allocate(count, 4u);
+
+	// allocator<agy*>::allocate
+	internal unsafe static agy** a(fkt* allocator, uint count)
+	{
+		return (agy**)Allocate(count, 4u);
+	}
+
+	// destroys the 16-byte elements first..last: they hold plain values, cleared
+	internal static void a(uint first, int last, a2u* allocator, c4q tag)
+	{
+		for (int* element = (int*)first; element != (int*)last; element++)
+		{
+			*element = 0;
+		}
+	}
+
+	// checked iterator += offset over a vector of 4-byte elements: the same checks as ez's
+	internal static void a(eps* self, int offset) => a((ez*)self, offset);
+
+	internal static void a(d0k* self, int offset) => a((ez*)self, offset);
+
+	// The checked vector iterator's +=: it must stay within its vector (first at 12, last at 16).
+	internal unsafe static ez* a(ez* iterator, int offset)
+	{
+		int proxy = *(int*)iterator;
+		int vector = proxy == 0 ? 0 : *(int*)proxy;
+		uint position = (uint)(*(int*)((byte*)iterator + 4) + offset * 4);
+		if (vector == 0 || position > (uint)*(int*)(vector + 16) || position < (uint)*(int*)(vector + 12))
+		{
+			af();
+		}
+		*(int*)((byte*)iterator + 4) = (int)position;
+		return iterator;
+	}
 
 	// AtlThrow(hr)
 	internal static void c(int result) => throw new AtlException(result);
+
+	// ATL's CAutoPtr::Free, as ~CAutoPtr b(ctu*) calls it (the holder's end): what it holds is freed
+	internal static void a(ctu* self)
+	{
+		s((void*)*(int*)self);
+		*(int*)self = 0;
+	}
 
 	// std::_Xlength_error
 	internal static void ThrowLengthError(string what) => throw new LengthErrorException(what);
@@ -126,9 +161,9 @@ internal unsafe partial class Module1
 
 	internal static void az3() => ThrowLengthError("vector<T> too long");
 
-	// AfxThrowArchiveException(cause, fileName)
-	internal static void a(int cause, int fileName) =>
-		throw new ArchiveException(cause, fileName == 0 ? null : new string((char*)fileName));
-
-	internal static void ThrowArchiveException(int cause, int fileName) => a(cause, fileName);
+	// std::_Xlength_error of the vector
+	internal static void ag5()
+	{
+		ThrowLengthError("vector<T> too long");
+	}
 }

@@ -1,10 +1,20 @@
-// Stand-in for MFC's CArchive (d4w = decomp_f's Archive) over a CFile on a real file.
+// Stand-in for MFC's CArchive (d4w = decomp_f's Archive) over a CFile on a real file, and AfxThrowArchiveException
+// (CArchiveException as a real C# exception).
 // CFile (e4q as the archive takes it, 16 bytes): +4 GCHandle (int) of its FileStream, +12 file name (CString).
 // CArchive (d4w, 28 bytes): +4 the CFile, +24 mode (bit 0 set: loading). The constructor loads from a file opened
 // for reading only and stores into any other. Data goes to the stream directly, in MFC's byte format.
 global using Archive = d4w;
+using System;
 using System.IO;
 using System.Runtime.InteropServices;
+
+// CArchiveException (AfxThrowArchiveException): m_cause (3 = endOfFile ...) and the file name
+internal class ArchiveException : Exception
+{
+	internal readonly int Cause;
+	internal readonly string FileName;
+	internal ArchiveException(int cause, string fileName) : base("archive exception, cause " + cause) { Cause = cause; FileName = fileName; }
+}
 
 internal unsafe partial class Module1
 {
@@ -62,6 +72,12 @@ internal unsafe partial class Module1
 	}
 
 	internal static void ArchiveWrite(d4w* self, void* buffer, uint count) => icl(self, buffer, count);
+
+	// AfxThrowArchiveException(cause, fileName)
+	internal static void a(int cause, int fileName) =>
+		throw new ArchiveException(cause, fileName == 0 ? null : new string((char*)fileName));
+
+	internal static void ThrowArchiveException(int cause, int fileName) => a(cause, fileName);
 
 	// reads size bytes or throws the end-of-file archive exception with the file's name
 	private static uint ArchiveReadValue(d4w* self, uint size)

@@ -5,11 +5,13 @@
 //   associations, +20 plex blocks, +24 block size; string assoc: +0 next, +4 hash, +8 key CString, +12 value;
 //   pointer assoc: +0 next, +4 key, +8 value. A position is a node/assoc address; a map's start is
 //   (bf8*)0xFFFFFFFFu (MFC's BEFORE_START_POSITION; only the low 4 bytes are rewritten) when it holds something.
-// CPlex: +0 next block, data from +4. CObArray (a) / CStringArray (ah8): +4 data, +8 size, +12 max, +16 grow by.
+// CPlex: +0 next block, data from +4. CObArray (a) / CStringArray (ah8) / CByteArray (aft) / CArray (fnc, bg0): +4 data,
+//   +8 size, +12 max, +16 grow by.
 global using Position = bf8;
 global using PtrList = d70;
 global using StringMap = ddn;
 global using StringList = c81;
+using System;
 
 internal unsafe partial class Module1
 {
@@ -240,6 +242,67 @@ internal unsafe partial class Module1
 			}
 		}
 		return 0;
+	}
+
+	// CArray::SetSize of 8-byte (fnc) and 12-byte (bg0) elements (and CObArray's pointers): data +4, size +8, max +12, grow by +16
+	internal static void a(fnc* self, int size, int growBy) => ArraySetSize(self, size, growBy, 8);
+
+	internal static void a(bg0* self, int size, int growBy) => ArraySetSize(self, size, growBy, 12);
+
+	private static void ArraySetSize(void* self, int size, int growBy, int element)
+	{
+		int* array = (int*)self;
+		if (growBy != -1) array[4] = growBy;
+		if (size == 0)
+		{
+			r((uint)array[1]);
+			array[1] = array[3] = 0;
+		}
+		else if (size > array[3])
+		{
+			int grow = array[4] != 0 ? array[4] : Math.Min(1024, Math.Max(4, array[2] / 8));
+			int max = Math.Max(size, array[3] + grow);
+			byte* data = (byte*)e((uint)(max * element));
+			if (array[1] != 0) Buffer.MemoryCopy((void*)array[1], data, max * element, array[2] * element);
+			r((uint)array[1]);
+			array[1] = (int)data;
+			array[3] = max;
+		}
+		else
+			for (int i = array[2] * element; i < size * element; i++) ((byte*)array[1])[i] = 0;
+		array[2] = size;
+	}
+
+	// CByteArray::SetSize (aft: data at 4, size at 8, capacity at 12, growth at 16).
+	internal unsafe static void a(aft* array, int size, int growBy) => ArraySetSize(array, size, growBy, 1);
+
+	// CObArray::SetSize
+	internal unsafe static void b(a* list, int size, int grow) => ArraySetSize(list, size, grow, 4);
+
+	// CStringArray::SetSize (+4 data, +8 size, +12 max, +16 grow by): the strings past the new size destroyed, the new ones constructed
+	internal static void a(ah8* self, int size, int growBy)
+	{
+		int* array = (int*)self;
+		int count = array[2];
+		if (size < 0)
+		{
+			ad();
+		}
+		for (int index = size; index < count; index++)
+		{
+			hws((fou*)(array[1] + index * 4));
+		}
+		ArraySetSize(self, size, growBy, 4);
+		for (int index = count; index < size; index++)
+		{
+			hvn((fou*)(array[1] + index * 4));
+		}
+	}
+
+	// ~CStringArray
+	internal static void hxm(ah8* self)
+	{
+		a(self, 0, -1);
 	}
 
 	// CObArray::SetAtGrow

@@ -83,6 +83,33 @@ internal unsafe partial class Module1
 		}
 	}
 
+	// DDX_Text of an int: the edit control's text parsed on save, written otherwise.
+	internal unsafe static void a(a99* exchange, int id, int* value)
+	{
+		HostWindow control = Win32Host.Window(DataExchangePrepare(exchange, id, 1));
+		if (*(int*)exchange == 0)
+		{
+			control.Text = (*value).ToString();
+		}
+		else if (int.TryParse(control.Text.Trim(), out int parsed))
+		{
+			*value = parsed;
+		}
+		else
+		{
+			DataExchangeFail(exchange, "Please enter an integer.");
+		}
+	}
+
+	// DDV_MinMaxInt
+	internal unsafe static void a(a99* exchange, int value, int minimum, int maximum)
+	{
+		if (*(int*)exchange != 0 && (value < minimum || value > maximum))
+		{
+			DataExchangeFail(exchange, "Please enter an integer between " + minimum + " and " + maximum + ".");
+		}
+	}
+
 	// DDV_MaxChars: a longer text is refused; on load the edit box is limited (EM_LIMITTEXT).
 	internal static void ValidateMaxChars(DataExchange* exchange, NativeString* value, int count)
 	{
@@ -127,6 +154,9 @@ internal unsafe partial class Module1
 		}
 	}
 
+	// DDX_Radio (decomp_f's ExchangeRadio)
+	internal static void c(a99* exchange, int id, int* value) => ExchangeRadio(exchange, id, value);
+
 	// CWnd::GetCheckedRadioButton
 	internal static int a(u1* self, int firstId, int lastId)
 	{
@@ -156,19 +186,22 @@ internal unsafe partial class Module1
 		return 1;
 	}
 
+	// CDialog::OnOK: the data saved, then the dialog ends with IDOK.
+	internal unsafe static void a(tn* dialog)
+	{
+		if (hop((u1*)dialog, 1) != 0)
+		{
+			DialogEnd((DialogBase*)dialog, 1);
+		}
+	}
+
 	// CDialog::EndDialog
 	internal static void DialogEnd(DialogBase* dialog, int result) => Win32Host.EndDialog(*(int*)((byte*)dialog + 32), result);
 
 	// CDialog::~CDialog with CWnd's: a window still there is destroyed and leaves the map.
 	internal static void DialogBaseDestruct(DialogBase* dialog)
 	{
-		int handle = *(int*)((byte*)dialog + 32);
-		if (handle != 0)
-		{
-			Win32Host.DestroyWindow(handle);
-			lock (WindowMap) WindowMap.Remove(handle);
-			*(int*)((byte*)dialog + 32) = 0;
-		}
+		b((ccy*)dialog);
 		lock (WindowExchanges) WindowExchanges.Remove((int)dialog);
 	}
 
@@ -184,6 +217,9 @@ internal unsafe partial class Module1
 	{
 		lock (WindowMap) return mfcPageClass != null ? mfcPageClass : mfcPageClass = RuntimeClassMake("CPropertyPage", 116, 0xFFFFu, null, &zy);
 	}
+
+	// bha's base, CDialog
+	internal static dxa* ac() => zy();
 
 	// CPropertyPage::OnInitDialog (CDialog's): the controls get the page's data.
 	internal static int PageBaseOnInitDialog(PageBase* page) => hop((u1*)page, 0);

@@ -1,5 +1,6 @@
 // Small working replacement of MFC's CGdiObject (`abj`, GdiObject), CDC (`dm1`, DeviceContext: m_hDC +4, m_hAttribDC +8),
-// CMenu (`fa9`, m_hMenu +4) and their handle map, and RECT helpers, over the Windows stand-in (Win32Host).
+// CMenu (`fa9`, m_hMenu +4) and their handle map, and the resource look-ups (AfxFindResourceHandle, AfxLoadString), over the
+// Windows stand-in (Win32Host).
 global using GdiObject = abj;
 global using DeviceContext = dm1;
 global using Rect = te;
@@ -55,6 +56,21 @@ internal unsafe partial class Module1
 	// AfxFindResourceHandle(id, type): the module that holds wltray's resources (its module state stands for it).
 	internal static void* e(int id, int type) => an();
 
+	// AfxLoadString
+	internal unsafe static int a(uint id, char* buffer, uint size)
+	{
+		string text;
+		if (!Win32Host.Strings.TryGetValue(id, out text) || size == 0)
+		{
+			if (size != 0) *buffer = '\0';
+			return 0;
+		}
+		int length = Math.Min(text.Length, (int)size - 1);
+		for (int i = 0; i < length; i++) buffer[i] = text[i];
+		buffer[length] = '\0';
+		return length;
+	}
+
 	// CGdiObject::DeleteObject: detaches the handle and deletes it.
 	internal static int hlq(abj* self)
 	{
@@ -90,12 +106,5 @@ internal unsafe partial class Module1
 		rect[2] = x + width;
 		rect[3] = y + height;
 		a(self, (te*)rect, color);
-	}
-
-	// EqualRect
-	internal static int RectEqual(Rect* first, Rect* second)
-	{
-		int* one = (int*)first, two = (int*)second;
-		return one[0] == two[0] && one[1] == two[1] && one[2] == two[2] && one[3] == two[3] ? 1 : 0;
 	}
 }

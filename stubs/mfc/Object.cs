@@ -1,4 +1,5 @@
-// Stand-in for MFC's CRuntimeClass / CObject support, the module state and the application's document templates.
+// Stand-in for MFC's CRuntimeClass / CObject support (CObject's own class y()), the module state, the application's document
+// templates and main window, and the AfxThrow calls of CMemoryException and CInvalidArgException (real C# exceptions).
 // CRuntimeClass (dxa), 28 bytes in the arena, MFC's layout:
 //   +0  class name (ANSI, sbyte* in the arena)   +4 object size   +8 schema (0xFFFF: not serializable)
 //   +12 CreateObject function: e4q* ()           +16 base class getter: dxa* ()   (both as CodeIndex numbers, see
@@ -10,6 +11,12 @@
 // CSingleDocTemplate (e27, 144 bytes): +4 resource id, +8 document class, +12 frame class, +16 view class.
 using System;
 using System.Collections.Generic;
+
+// CMemoryException (AfxThrowMemoryException)
+internal class MemoryException : Exception { internal MemoryException() : base("out of memory") { } }
+
+// CInvalidArgException (AfxThrowInvalidArgException)
+internal class InvalidArgException : ArgumentException { internal InvalidArgException() : base("invalid argument") { } }
 
 internal unsafe partial class Module1
 {
@@ -88,6 +95,11 @@ internal unsafe partial class Module1
 		return null;
 	}
 
+	private static dxa* objectClass;
+
+	// the hooks' base, CObject
+	internal static dxa* y() => objectClass != null ? objectClass : objectClass = RuntimeClassMake("CObject", 4, 0xFFFFu, null, null);
+
 	// AfxGetModuleState
 	internal static void* an()
 	{
@@ -116,4 +128,15 @@ internal unsafe partial class Module1
 		if (*(int*)((byte*)self + 4) == 0) *(int*)((byte*)self + 4) = (int)e(32u);
 		a((d70*)(*(int*)((byte*)self + 4) + 4), (void*)template);
 	}
+
+	// CWinThread::GetMainWnd: m_pMainWnd (+28)
+	internal static u1* d(aoe* self) => (u1*)*(int*)((byte*)self + 28);
+
+	// AfxThrowMemoryException
+	internal static void ap() => throw new MemoryException();
+
+	// AfxThrowInvalidArgException
+	internal static void ad() => throw new InvalidArgException();
+
+	internal static void ThrowInvalidArgument() => ad();
 }

@@ -1,15 +1,13 @@
-// Stand-in for MFC's per-module and per-thread state and the profile flags record `rn`.
+// Stand-in for MFC's per-module and per-thread state: AfxGetModuleThreadState, AfxGetThreadState, AfxGetThread, AfxGetApp.
 // AFX_MODULE_STATE: an() (Object.cs) = e4(): +4 app, +8 instance handle, +12 user-control flag, +16 live OLE object count.
 // AFX_MODULE_THREAD_STATE: ai(), 68 bytes: +4 current CWinThread (the app, as CWinApp's constructor sets it), +64 the
 //   thread's eo6 state object (none until set). dm()/dk() are their static destructors that dn()/dl() give to atexit.
-// rn (inferred from its own members, no caller): +4 its flag byte (rn.a), +8 its profile entry name (CString); the
-//   flags are kept per entry name in the profile below (the registry of the stand-in).
-using System.Collections.Generic;
+// AFX_THREAD_STATE: ab(), 104 bytes per thread: +88 m_lastSentMsg, the message being delivered.
+using System;
 
 internal unsafe partial class Module1
 {
 	private static void* moduleThreadState;
-	private static readonly Dictionary<string, byte> profileFlags = new Dictionary<string, byte>();
 
 	// AfxGetModuleThreadState
 	internal static void* ai()
@@ -23,8 +21,28 @@ internal unsafe partial class Module1
 		return moduleThreadState;
 	}
 
+	[ThreadStatic] private static int* threadState;
+
+	// AfxGetThreadState: +88 m_lastSentMsg (MSG: +0 window, +4 message, +8 wParam, +12 lParam), the message being delivered
+	internal static void* ab()
+	{
+		if (threadState == null)
+		{
+			threadState = (int*)e(104u);
+		}
+		HostMessage current = Win32Host.Current;
+		threadState[22] = Win32Host.CurrentWindow;
+		threadState[23] = current == null ? 0 : (int)current.Message;
+		threadState[24] = current == null ? 0 : (int)current.WParam;
+		threadState[25] = current == null ? 0 : current.LParam;
+		return threadState;
+	}
+
 	// AfxGetThread: the current thread object, 0 when there is none
 	internal static int ak() => *(int*)((byte*)ai() + 4);
+
+	// AfxGetApp
+	internal static aoe* ah() => (aoe*)*(int*)((byte*)an() + 4);
 
 	// AfxGetAppModuleState: one module here
 	internal static void* e4() => an();
@@ -43,29 +61,5 @@ internal unsafe partial class Module1
 	{
 		ArenaFree(moduleThreadState);
 		moduleThreadState = null;
-	}
-
-	// tests the record's own flags
-	internal static int a(rn* self, int mask) => a(self, (rn.a*)((byte*)self + 4), (uint)mask);
-
-	// loads the record's own flags from its entry
-	internal static int f(rn* self) => a(self, (rn.a*)((byte*)self + 4));
-
-	// reads the flags stored under the entry name: 1 when there are some
-	internal static int a(rn* self, rn.a* flags, fou* name)
-	{
-		lock (profileFlags)
-		{
-			if (!profileFlags.TryGetValue(new string(d((bur*)name)), out byte stored)) return 0;
-			*(byte*)flags = stored;
-			return 1;
-		}
-	}
-
-	// stores the flags under the entry name
-	internal static int hya(rn* self, rn.a* flags, fou* name)
-	{
-		lock (profileFlags) profileFlags[new string(d((bur*)name))] = *(byte*)flags;
-		return 1;
 	}
 }

@@ -1,5 +1,7 @@
-// Small working replacement of MFC's CWnd (`u1`, decomp_f's Window) with its handle map, CCmdTarget's message maps
-// (AFX_MSGMAP: `fd0`, BaseMessageMap, MessageMap) and CWnd's accessibility members, over the Windows stand-in (Win32Host).
+// Small working replacement of MFC's CWnd (`u1`, decomp_f's Window) with its handle map and FromHandle, the CButton and CEdit
+// wrappers, CFrameWnd's and CView's members, the runtime classes of the MFC bases, CCmdTarget's message maps (AFX_MSGMAP:
+// `fd0`, BaseMessageMap, MessageMap) with CWnd::WindowProc's walk of them, and CWnd's accessibility members, over the
+// Windows stand-in (Win32Host).
 global using Window = u1;
 using System;
 using System.Collections.Generic;
@@ -15,6 +17,31 @@ internal unsafe partial class Module1
 	{
 		*(int*)((byte*)window + 32) = handle;
 		lock (WindowMap) WindowMap[handle] = (int)window;
+	}
+
+	// CWnd::FromHandle: the CWnd attached to a window, else a temporary one (36 bytes, window at 32).
+	internal unsafe static u1* d(beg* handle)
+	{
+		if (handle == null)
+		{
+			return null;
+		}
+		lock (WindowMap)
+		{
+			if (WindowMap.TryGetValue((int)handle, out int window))
+			{
+				return (u1*)window;
+			}
+		}
+		u1* temporary = (u1*)e(36u);
+		WindowAttach(temporary, (int)handle);
+		return temporary;
+	}
+
+	// FromHandle of the handle that GetWindow / GetDlgItemNative answer as an int
+	internal unsafe static u1* d(int handle)
+	{
+		return d((beg*)handle);
 	}
 
 	private static HostWindow WindowHost(u1* window) => Win32Host.Window(*(int*)((byte*)window + 32));
@@ -85,10 +112,17 @@ internal unsafe partial class Module1
 		return 1;
 	}
 
-	// InvalidateRect and SendMessage with a RECT* lParam (BCM_GETTEXTMARGIN).
-	internal static void a(int window, te* rect, int erase) => InvalidateRectNative(window, (Rect*)rect, erase);
+	// CButton::SetCheck
+	internal unsafe static void hmt(dut* button, uint state)
+	{
+		a(*(int*)((byte*)button + 32), 241u, state, 0);
+	}
 
-	internal static int a(int window, uint message, uint wParam, te* lParam) => a(window, message, wParam, (int)lParam);
+	// CEdit::SetSel (EM_SETSEL)
+	internal static void a(d3u* self, int start, int end)
+	{
+		a(*(int*)((byte*)self + 32), 177u, (uint)start, end);
+	}
 
 	// CWnd's accessibility (IAccessible): child id n (a VARIANT of VT_I4) is the window's n-th child window, 0 the window itself.
 	private const int AccessInvalid = unchecked((int)0x80070057);
@@ -175,6 +209,69 @@ internal unsafe partial class Module1
 		return 1;
 	}
 
+	// CFrameWnd::PreCreateWindow
+	internal unsafe static int a(aai* frame, s9* create)
+	{
+		if (*(int*)((byte*)create + 40) == 0)
+		{
+			*(int*)((byte*)create + 40) = (int)NativeText("AfxFrameOrView");
+		}
+		*(int*)((byte*)create + 44) |= 512;
+		return 1;
+	}
+
+	// CFrameWnd::OnCreate: the client view made from the create context's view class.
+	internal unsafe static int icd(ccy* frame, s9* create)
+	{
+		end* context = (end*)*(int*)create;
+		if (context != null && *(int*)context != 0 && a(frame, context, 59648u) == null)
+		{
+			return -1;
+		}
+		return 0;
+	}
+
+	// CFrameWnd::CreateView: an object of the context's view class (+0) as a child window with the given id.
+	internal unsafe static u1* a(ccy* frame, end* context, uint id)
+	{
+		u1* view = (u1*)CreateObject((dxa*)*(int*)context);
+		if (view != null)
+		{
+			int handle = Win32Host.CreateWindow("AfxFrameOrView", "", 0x50000000u, *(int*)((byte*)frame + 32), (int)id);
+			WindowAttach(view, handle);
+		}
+		return view;
+	}
+
+	// CFrameWnd::OnClose and the CWnd destructor: the window is destroyed and detached.
+	internal unsafe static void a(aai* frame)
+	{
+		b((ccy*)frame);
+	}
+
+	internal unsafe static void b(ccy* window)
+	{
+		int handle = *(int*)((byte*)window + 32);
+		if (handle != 0)
+		{
+			Win32Host.DestroyWindow(handle);
+			lock (WindowMap) WindowMap.Remove(handle);
+			*(int*)((byte*)window + 32) = 0;
+		}
+	}
+
+	// The form view's start: its controls filled from its data.
+	internal unsafe static int b(e0a* view)
+	{
+		return hop((u1*)view, 0);
+	}
+
+	// CWnd::OnSize: the default handling of WM_SIZE.
+	internal unsafe static void a(b2b* view, uint type, int width, int height)
+	{
+		WindowDefault((Window*)view);
+	}
+
 	// The runtime classes (CRuntimeClass) of the MFC bases: CView (v), CFormView (u), CFrameWnd (w); no caller asks for a base above CView.
 	private static dxa* mfcViewClass, mfcFormViewClass, mfcFrameClass;
 
@@ -192,6 +289,14 @@ internal unsafe partial class Module1
 	{
 		lock (WindowMap) return mfcFrameClass != null ? mfcFrameClass : mfcFrameClass = RuntimeClassMake("CFrameWnd", 84, 0xFFFFu, null, null);
 	}
+
+	// the tray frame's base, CFrameWnd
+	internal static dxa* z() => w();
+
+	private static dxa* windowClass;
+
+	// dd2's base, CWnd
+	internal static dxa* aa() => windowClass != null ? windowClass : windowClass = RuntimeClassMake("CWnd", 36, 0xFFFFu, null, null);
 
 	// AFX_MSGMAP in the arena: +0 the base class's map, +4 the entries. An entry (AFX_MSGMAP_ENTRY, 24 bytes): message, notify code,
 	// first id, last id, signature (1), handler (a GCHandle of its delegate); an all-zero entry ends them.
@@ -226,5 +331,25 @@ internal unsafe partial class Module1
 	{
 		void* baseMap = WindowGetThisMessageMap();
 		lock (WindowMap) return (BaseMessageMap*)(dialogMap != null ? dialogMap : dialogMap = MessageMapBuild(baseMap, (0x111u, 0u, 1u, (Action<int>)(page => a((tn*)page)))));
+	}
+
+	// The page's window procedure (CWnd::WindowProc): the first entry of its map chain for the message, else the default.
+	private unsafe static int PageWindowProc(int page, int* map, uint message, uint wParam, int lParam)
+	{
+		for (; map != null; map = (int*)map[0])
+		{
+			for (int* entry = (int*)map[1]; entry[5] != 0; entry += 6)
+			{
+				if (entry[0] == message && (message != 0x111u || (entry[1] == (int)(wParam >> 16) && entry[2] <= (int)(wParam & 0xFFFF) && (int)(wParam & 0xFFFF) <= entry[3])))
+				{
+					object handler = System.Runtime.InteropServices.GCHandle.FromIntPtr((IntPtr)entry[5]).Target;
+					if (handler is Func<int, uint, int, int> call) return call(page, wParam, lParam);
+					if (handler is Action<int, uint> timer) timer(page, wParam);
+					else ((Action<int>)handler)(page);
+					return 0;
+				}
+			}
+		}
+		return Win32Host.DefWindowProc(*(int*)(page + 32), message, wParam, lParam);
 	}
 }

@@ -116,6 +116,31 @@ internal partial class Module1
 		}
 	}
 
+	// GetWindow, SetParent and GetWindowLong as the file passes a window handle.
+	internal unsafe static beg* a(beg* handle, uint relation)
+	{
+		return (beg*)a((int)handle, relation);
+	}
+
+	internal unsafe static beg* a(int handle, beg* parent)
+	{
+		HostWindow window = Win32Host.Window(handle);
+		if (window == null)
+		{
+			return null;
+		}
+		int previous = window.Parent;
+		Win32Host.Window(previous)?.Children.Remove(handle);
+		window.Parent = (int)parent;
+		Win32Host.Window((int)parent)?.Children.Add(handle);
+		return (beg*)previous;
+	}
+
+	internal unsafe static e2t* b(beg* handle, int index)
+	{
+		return (e2t*)b((int)handle, index);
+	}
+
 	// SetWindowLong(GWL_WNDPROC): the window procedure as a GCHandle of its delegate (0 = the host's default); answers the old one
 	internal unsafe static int a(beg* handle, int index, int value)
 	{
@@ -151,6 +176,11 @@ internal partial class Module1
 		a(window, (int)rect, erase);
 	}
 
+	// InvalidateRect and SendMessage with a RECT* lParam (BCM_GETTEXTMARGIN).
+	internal unsafe static void a(int window, te* rect, int erase) => InvalidateRectNative(window, (Rect*)rect, erase);
+
+	internal unsafe static int a(int window, uint message, uint wParam, te* lParam) => a(window, message, wParam, (int)lParam);
+
 	internal static void UpdateWindowNative(int window)
 	{
 		HostWindow target = Win32Host.Window(window);
@@ -168,6 +198,13 @@ internal partial class Module1
 		r[0] = r[1] = 0;
 		r[2] = target == null ? 0 : target.Right - target.Left;
 		r[3] = target == null ? 0 : target.Bottom - target.Top;
+	}
+
+	// EqualRect
+	internal unsafe static int RectEqual(Rect* first, Rect* second)
+	{
+		int* one = (int*)first, two = (int*)second;
+		return one[0] == two[0] && one[1] == two[1] && one[2] == two[2] && one[3] == two[3] ? 1 : 0;
 	}
 
 	internal static int EnableScrollBarNative(int window, uint bar, uint arrows)
@@ -240,21 +277,7 @@ internal partial class Module1
 		return found == null ? -1 : found.Items.Count;
 	}
 
-	// Resources: AfxLoadString, LoadIcon, LoadCursor, LoadMenu (the module handle is the resource file's)
-	internal unsafe static int a(uint id, char* buffer, uint size)
-	{
-		string text;
-		if (!Win32Host.Strings.TryGetValue(id, out text) || size == 0)
-		{
-			if (size != 0) *buffer = '\0';
-			return 0;
-		}
-		int length = Math.Min(text.Length, (int)size - 1);
-		for (int i = 0; i < length; i++) buffer[i] = text[i];
-		buffer[length] = '\0';
-		return length;
-	}
-
+	// Resources: LoadIcon, LoadCursor, LoadMenu (the module handle is the resource file's)
 	internal unsafe static e4g* c(void* module, ushort id)
 	{
 		return (e4g*)Win32Host.LoadImage(id, "icon");
