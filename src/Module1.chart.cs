@@ -1,6 +1,6 @@
 using System;
 
-// wltray's signal chart (JOBS.md 5): the chart control agy, its panel coq, its axis style em5, the series d29/dwi with their
+// wltray's signal chart: the chart control agy, its panel coq, its axis style em5, the series d29/dwi with their
 // points d29.a and archive snapshots ebw. Offsets as Program.cs reads them:
 // agy (396): +32 hwnd, +84 series dwi*, +88 its index, +92/+96 pixels a column/row, +100/+104 range x/y, +108/+112 columns/rows in view,
 //   +116/+120 origin x/y, +124 client rect, +140 plot area, +172 title height, +176 title (CString), +180 title at the top,
@@ -398,6 +398,7 @@ internal partial class Module1
 			Win32Host.Window(window).Right = 240;
 			Win32Host.Window(window).Bottom = 140;
 			var panel = PanelConstruct((coq*)e(436u), window);
+			WindowSubclass(panel, a((agy*)panel));
 			*(int*)((nint)panel + 84L) = (int)SeriesConstruct((dwi*)e(104u), 1);
 			chartPanel = (int)panel;
 		}

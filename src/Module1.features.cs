@@ -465,7 +465,7 @@ internal partial class Module1
 			5 => ModePageGetMessageMap((ModePage*)page),
 			_ => ClosingPageGetMessageMap((ClosingPage*)page)
 		};
-		Win32Host.Window(*(int*)(page + 32)).Handler = (message, wParam, lParam) => PageWindowProc((int)page, (int*)map, message, wParam, lParam);
+		WindowSubclass(page, map);
 		switch (index)
 		{
 			case 0: SettingsPageOnInitDialog((SettingsPage*)page); break;

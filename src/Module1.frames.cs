@@ -89,8 +89,8 @@ internal unsafe partial class Module1
 		}
 	}
 
-	// RegisterWindowMessage("TaskbarCreated") of the stand-in
-	internal const uint TaskbarCreatedMessage = 0xC0F1;
+	// the message the taskbar broadcasts when it restarts
+	internal static readonly uint TaskbarCreatedMessage = Win32Host.RegisterWindowMessage("TaskbarCreated");
 
 	// the tray icon's hook: after the taskbar restarts, the icon is put back
 	private static readonly Func<int, uint, uint, int, int> trayHookProcedure = (hook, message, wParam, lParam) =>
@@ -236,6 +236,7 @@ internal unsafe partial class Module1
 	{
 		dnu* frame = (dnu*)e(2344u);
 		WindowAttach((u1*)frame, Win32Host.CreateWindow("wltray", "Broadcom Wireless Tray", 0u, 0, 0));
+		WindowSubclass(frame, a(frame));
 		int window = *(int*)((byte*)frame + 32);
 		for (int slot = 0; slot < 6; slot++)
 		{
@@ -253,7 +254,7 @@ internal unsafe partial class Module1
 		popup[0] = Win32Host.CreateWindow("wltray status", "", 0u, window, 0);
 		popup[1] = (int)frame;
 		*(int*)((byte*)frame + 2228) = (int)popup;
-		*(int*)((byte*)frame + 2280) = (int)GCHandle.ToIntPtr(GCHandle.Alloc(new bar()));
+		a(hoh((c2h*)((byte*)frame + 2280)), new bar());
 		dw6* icon = NewTrayIcon((dw6*)((byte*)frame + 108), iconId);
 		a(icon, (u1*)frame, 33770u);
 		return frame;
@@ -269,6 +270,7 @@ internal unsafe partial class Module1
 		{
 			bha* window = (bha*)az8();
 			WindowAttach((u1*)window, Win32Host.CreateWindow("wltray timer", "", 0u, 0, 0));
+			WindowSubclass(window, a(window));
 			*(int*)((byte*)window + 284) = SetTimerNative(*(int*)((byte*)window + 32), 1u, 1000u, 0);
 			*(int*)((byte*)window + 288) = SetTimerNative(*(int*)((byte*)window + 32), 2u, 500u, 0);
 			*(int*)((byte*)window + 292) = 1;
@@ -284,6 +286,7 @@ internal unsafe partial class Module1
 		{
 			b27* log = (b27*)e(208u);
 			WindowAttach((u1*)log, Win32Host.CreateWindow("#32770", "log", 0u, 0, 148));
+			WindowSubclass(log, a(log));
 			WindowAttach((u1*)((byte*)log + 120), Win32Host.CreateWindow("Edit", "", 0x10000000u, *(int*)((byte*)log + 32), 1026));
 			logWindow = log;
 		}
@@ -350,7 +353,18 @@ internal unsafe partial class Module1
 			}
 			Console.WriteLine("status popup visible: " + (m(frame) != 0 ? "yes" : "no"));
 		});
-		AddCommand("open", "open N  - opens utility window N (1..6)", 1, words => { b((feo*)TrayFrame(), int.Parse(words[1])); Console.WriteLine("open windows:" + Visible((feo*)TrayFrame())); });
+		AddCommand("tray-click", "tray-click  - a click on the tray icon: its callback message goes to the window the icon reports to", 0, words =>
+		{
+			byte* data = (byte*)TrayFrame() + 108 + 32;
+			Win32Host.Send(*(int*)(data + 4), *(uint*)(data + 16), *(uint*)(data + 8), 0x202);
+		});
+		AddCommand("right-click", "right-click  - a right click on the tray frame's window; its posted messages are then taken", 0, words =>
+		{
+			int window = *(int*)((byte*)TrayFrame() + 32);
+			Win32Host.Send(window, 0x205u, 0u, 0);
+			Win32Host.Pump(window);
+		});
+				AddCommand("open", "open N  - opens utility window N (1..6)", 1, words => { b((feo*)TrayFrame(), int.Parse(words[1])); Console.WriteLine("open windows:" + Visible((feo*)TrayFrame())); });
 		AddCommand("close-windows", "close-windows  - closes every open utility window", 0, words =>
 		{
 			string open = Visible((feo*)TrayFrame());
@@ -358,7 +372,7 @@ internal unsafe partial class Module1
 			Console.WriteLine("closed:" + open + "; open now:" + Visible((feo*)TrayFrame()) + "; some were open: " + (some != 0 ? "yes" : "no"));
 		});
 		AddCommand("state-icon", "state-icon N  - the frame shows tray icon N of its table", 1, words => e((feo*)TrayFrame(), int.Parse(words[1])));
-		AddCommand("timer", "timer frame|fs9|start|tick N|end  - frame timer 3; fs9 timers 1, 2 set and killed; the timer window's timers 1, 2: set, a tick, its end", 1, words =>
+		AddCommand("timer", "timer frame|fs9|start|tick N [log]|end  - frame timer 3; fs9 timers 1, 2 set and killed; the timer window's timers 1, 2: set, a tick (to the log window: log), its end", 1, words =>
 		{
 			if (words[1] == "frame")
 			{
@@ -370,6 +384,7 @@ internal unsafe partial class Module1
 			{
 				fs9* page = (fs9*)e(1672u);
 				WindowAttach((u1*)page, Win32Host.CreateWindow("wltray page", "", 0u, 0, 0));
+				WindowSubclass(page, a(page));
 				*(int*)((byte*)page + 1668) = 2000;
 				d(page);
 				b(page, 300u);
@@ -379,16 +394,21 @@ internal unsafe partial class Module1
 				Timers(*(int*)((byte*)page + 32));
 				return;
 			}
-			bha* window = TimerWindow();
+			int window = words.Length > 3 && words[3] == "log" ? *(int*)((byte*)LogWindow() + 32) : *(int*)((byte*)TimerWindow() + 32);
 			if (words[1] == "tick" && words.Length > 2)
 			{
-				a(window, uint.Parse(words[2]));
+				Win32Host.Send(window, 0x113u, uint.Parse(words[2]), 0);
 			}
 			else if (words[1] == "end")
 			{
-				e(window);
+				Win32Host.Send(window, 2u, 0u, 0);
 			}
-			Timers(*(int*)((byte*)window + 32));
+			Timers(window);
+			if (words.Length > 3 && words[3] == "log")
+			{
+				HostWindow edit = Win32Host.Window(*(int*)((byte*)LogWindow() + 152));
+				Console.WriteLine("log window " + (Win32Host.Window(window).Visible ? "shown" : "hidden") + ", caret at " + edit.SelectionStart + ".." + edit.SelectionEnd + " of " + edit.Text.Length);
+			}
 		});
 		AddCommand("caret", "caret TEXT  - the log window's edit box holds TEXT; the caret goes to its end", 1, words =>
 		{

@@ -309,6 +309,15 @@ internal unsafe partial class Module1
 		return record;
 	}
 
+	// the start's profile and the copy a snapshot is taken from, both without an index yet, and an empty snapshot
+	internal static void ProfileStart()
+	{
+		if (profile != null) return;
+		hzs(profile = (dia*)e(124u));
+		hzs(savedProfile = (dia*)e(124u));
+		profileSnapshot = a((c4d*)e(16u));
+	}
+
 	private static void ShowProfile()
 	{
 		Console.WriteLine("profile " + Text((byte*)profile + 4) + ": index " + *(int*)((byte*)profile + 100) + ", option " + *(int*)((byte*)profile + 104)
@@ -469,12 +478,6 @@ internal unsafe partial class Module1
 		});
 		AddCommand("profile-set", "profile-set NAME INDEX OPTION - changes the profile", 3, w =>
 		{
-			if (profile == null)
-			{
-				profile = (dia*)e(124u);
-				savedProfile = (dia*)e(124u);
-				profileSnapshot = (c4d*)e(16u);
-			}
 			SetText((byte*)profile + 4, w[1]);
 			*(int*)((byte*)profile + 100) = int.Parse(w[2]);
 			*(int*)((byte*)profile + 104) = int.Parse(w[3]);

@@ -61,6 +61,7 @@ internal partial class Module1
 		SignalView();
 		ChartPanel();
 		FeatureStart();
+		ProfileStart();
 		if (args.Length > 0 && !File.Exists(args[0]))
 		{
 			Console.WriteLine("no such script: " + args[0]);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 // wltray's own members that src/deoptimized_reconstruction/Module1.cs calls and the first commit lacks: the signal view (daz)
 // and its stored settings (cfj), the band page (lq), the utility frame (bst), the views (ciy, asa), their runtime classes and
-// message maps; then the start's commands for jobs 4, 6 and 12.
+// message maps; then the start's commands for the signal view, the band page and the documents and views.
 internal partial class Module1
 {
 	internal unsafe static ccy* hbr;
@@ -125,8 +125,12 @@ internal partial class Module1
 				return optionsPageClass != null ? optionsPageClass : optionsPageClass = RuntimeClassMake("bst", 240, 65535u, &CreateOptionsPage, &GetOptionsPageBaseClass);
 			case "dialog":
 				return dialogPageClass != null ? dialogPageClass : dialogPageClass = RuntimeClassMake("df4", 608, 65535u, &CreateDialogPage, &GetDialogPageBaseClass);
+			case "worker":
+				return i();
+			case "network":
+				return l();
 		}
-		throw new ArgumentException("kind must be signal, child, options or dialog");
+		throw new ArgumentException("kind must be signal, child, options, dialog, worker or network");
 	}
 
 	// Message maps: the child and signal views add nothing; the container handles WM_SIZE, the frame WM_CREATE, WM_CLOSE and
@@ -247,6 +251,7 @@ internal partial class Module1
 		lq* page = (lq*)e(220u);
 		int dialog = Win32Host.CreateWindow("#32770", "Band", 0x10C80000u, 0, 0);
 		WindowAttach((u1*)page, dialog);
+		WindowSubclass(page, GetMessageMap(page));
 		Win32Host.CreateWindow("Button", "2.4 GHz", 0x50010009u, dialog, 4323);
 		Win32Host.CreateWindow("Button", "5 GHz", 0x50000009u, dialog, 4324);
 		Win32Host.CreateWindow("ComboBox", "", 0x50010003u, dialog, 4325);
@@ -296,7 +301,7 @@ internal partial class Module1
 		AddCommand("band-limit", "band-limit TEXT - type the limit (MiB)", 1, w => BandControl(4326).Text = w[1]);
 		AddCommand("band-ok", "band-ok - press OK on the band page", 0, w =>
 		{
-			ApplyBandSettings(BandPage());
+			Win32Host.Send(*(int*)((byte*)BandPage() + 32), 0x111u, 1u, 0);
 			ShowBand();
 		});
 		AddCommand("band-show", "band-show - the band page's band, sideband and byte limit", 0, w => ShowBand());
@@ -363,6 +368,7 @@ internal partial class Module1
 			asa* view = (asa*)e(192u);
 			int handle = Win32Host.CreateWindow("AfxFrameOrView", "", 0x10CF0000u, 0, 0);
 			WindowAttach((u1*)view, handle);
+			WindowSubclass(view, GetMessageMap(view));
 			WindowAttach((u1*)((byte*)view + 156), Win32Host.CreateWindow("AfxWnd", "", 0x50000000u, handle, 59648));
 			startContainerView = view;
 		}
@@ -383,6 +389,7 @@ internal partial class Module1
 		PreTranslateMessage(frame, create);
 		int handle = Win32Host.CreateWindow(new string((char*)*(int*)((byte*)create + 40)), "Options", *(uint*)((byte*)create + 32), *(int*)((byte*)create + 12), 0);
 		WindowAttach((u1*)frame, handle);
+		WindowSubclass(frame, GetMessageMap(frame));
 		if (TranslateAccelerators(frame, create) == -1)
 		{
 			Console.WriteLine("options frame: creating its view failed");
@@ -401,7 +408,7 @@ internal partial class Module1
 			int manager = *(int*)((byte*)*(int*)((byte*)an() + 4) + 4);
 			Console.WriteLine((before != 0 ? "template already registered" : "template registered") + ", templates: " + (manager == 0 ? 0 : *(int*)(manager + 4 + 12)));
 		});
-		AddCommand("doc-create", "doc-create signal|child|options|dialog - create an object from its runtime class", 1, w =>
+		AddCommand("doc-create", "doc-create signal|child|options|dialog|worker|network - create an object from its runtime class", 1, w =>
 		{
 			dxa* cls = ViewClass(w[1]);
 			e4q* item = CreateObject(cls);
@@ -430,7 +437,7 @@ internal partial class Module1
 			HostWindow window = Win32Host.Window(*(int*)((byte*)view + 32));
 			window.Right = window.Left + int.Parse(w[1]);
 			window.Bottom = window.Top + int.Parse(w[2]);
-			OnResize(view, 0u, int.Parse(w[1]), int.Parse(w[2]));
+			Win32Host.Send(window.Handle, 5u, 0u, int.Parse(w[1]) | int.Parse(w[2]) << 16);
 			HostWindow child = Win32Host.Window(*(int*)((byte*)view + 188));
 			Console.WriteLine("child at " + child.Left + "," + child.Top + "," + child.Right + "," + child.Bottom);
 		});
@@ -453,12 +460,12 @@ internal partial class Module1
 			Console.WriteLine("options frame 0x" + handle.ToString("X") + ", parent 0x" + Win32Host.Window(handle).Parent.ToString("X") + ", class " + Win32Host.Window(handle).ClassName
 				+ (view == null ? ", no view" : ", view's frame 0x" + ((int)GetFrame(view)).ToString("X")));
 		});
-		AddCommand("options-close", "options-close - close the options frame (WM_CLOSE)", 0, w =>
+		AddCommand("options-close", "options-close [cancel] - close the options frame (WM_CLOSE, or IDCANCEL)", 0, w =>
 		{
 			int handle = startOptionsFrame == null ? 0 : *(int*)((byte*)startOptionsFrame + 32);
 			if (handle != 0)
 			{
-				ClosePage(startOptionsFrame);
+				Win32Host.Send(handle, w.Length > 1 && w[1] == "cancel" ? 0x111u : 16u, 2u, 0);
 			}
 			Console.WriteLine(handle == 0 ? "no options frame open" : "options frame " + (Win32Host.Window(handle) == null ? "closed" : "still open"));
 		});

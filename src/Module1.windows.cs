@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 
-// wltray's window, menu and drawing helpers at the start (JOBS.md 11): a dialog's boxes, the tray menu, drawing into a DC.
+// wltray's window, menu and drawing helpers at the start: a dialog's boxes, the tray menu, drawing into a DC.
 internal unsafe partial class Module1
 {
 	static partial void RegisterWindowCommands()

@@ -15,11 +15,13 @@ public unsafe class BandPageTests
 		return page;
 	}
 
+	private static void Ok(lq* page) => Win32Host.Send(*(int*)((byte*)page + 32), 0x111u, 1u, 0);
+
 	[Fact]
 	public void OkOnAFilledPageAppliesTheBandSettingsAndEndsTheDialog()
 	{
 		lq* page = Filled(Module1.OpenBandPage(3), 4323, 1, "8");
-		Module1.ApplyBandSettings(page);
+		Ok(page);
 		Assert.Equal(1, (int)Module1.GetBand(page));
 		Assert.Equal(2, (int)Module1.GetSideband(page));
 		Assert.Equal(8388608u, Module1.GetByteLimit(page));
@@ -30,7 +32,7 @@ public unsafe class BandPageTests
 	public void TheSecondRadioAndTheComboEndsMapToBandAndSideband()
 	{
 		lq* page = Filled(Module1.OpenBandPage(3), 4324, 2, "1");
-		Module1.ApplyBandSettings(page);
+		Ok(page);
 		Assert.Equal(2, (int)Module1.GetBand(page));
 		Assert.Equal(3, (int)Module1.GetSideband(page));
 		Assert.Equal((dr9)1, Module1.IndexToSideband(page, 0));
@@ -43,7 +45,7 @@ public unsafe class BandPageTests
 	public void ALimitOutOfRangeIsRefusedAndNothingApplied(string limit)
 	{
 		lq* page = Filled(Module1.OpenBandPage(3), 4324, 2, limit);
-		Module1.ApplyBandSettings(page);
+		Ok(page);
 		Assert.Equal(1, (int)Module1.GetBand(page));
 		Assert.Equal(1048576u, Module1.GetByteLimit(page));
 		Assert.Equal(0, Win32Host.Window(*(int*)((byte*)page + 32)).Result);

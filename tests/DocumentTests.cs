@@ -1,6 +1,7 @@
 using System.IO;
 using Xunit;
 
+[Collection("Console")]
 public unsafe class DocumentTests
 {
 	[Fact]
@@ -25,5 +26,14 @@ public unsafe class DocumentTests
 		Module1.StoreView("child", path);
 		Assert.Equal(6, Assert.Throws<ArchiveException>(() => Module1.ReadView("signal", path)).Cause);
 		File.Delete(path);
+	}
+
+	[Fact]
+	public void TheWorkerAndTheNetworkEntryAreMadeFromTheirRuntimeClasses()
+	{
+		string output = StartTests.RunScript("doc-create worker", "doc-create network");
+		Assert.Contains("created worker: class CWorkerThread, 120 bytes", output);
+		Assert.Contains("created network: class CNetwork, 112 bytes", output);
+		Assert.DoesNotContain("at 0x00000000", output);
 	}
 }

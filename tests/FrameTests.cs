@@ -26,12 +26,12 @@ public unsafe class FrameTests
 	}
 
 	[Fact]
-	public void TogglingThePopupTwiceShowsThenHidesIt()
+	public void TwoClicksOnTheTrayIconReachTheFrameThroughItsMapAndShowThenHideThePopup()
 	{
 		feo* frame = (feo*)Module1.NewTrayFrame(82u);
-		Module1.h(frame);
+		Win32Host.Send(*(int*)((byte*)frame + 32), 33770u, 82u, 0x202);
 		Assert.Equal(1, Module1.m(frame));
-		Module1.h(frame);
+		Win32Host.Send(*(int*)((byte*)frame + 32), 33770u, 82u, 0x202);
 		Assert.Equal(0, Module1.m(frame));
 	}
 
@@ -61,8 +61,11 @@ public unsafe class FrameTests
 		Assert.Equal(table[0], (int)Module1.hpg((bbz*)frame));
 		*(int*)((byte*)frame + 2260) = 0;
 		Assert.True(Module1.hpe((euq*)frame) == null);
-		Module1.a((bbz*)frame, 0u, default(c8o));
-		Assert.Contains(Win32Host.Windows[*(int*)((byte*)frame + 32)].Posted, message => message.Message == 33770u);
+		int window = *(int*)((byte*)frame + 32);
+		Win32Host.Send(window, 0x205u, 0u, 0);
+		Assert.Contains(Win32Host.Windows[window].Posted, message => message.Message == 33770u);
+		Assert.Equal(1, Win32Host.Pump(window));
+		Assert.Equal(1, Module1.m((feo*)frame));
 	}
 
 	[Fact]

@@ -1,5 +1,7 @@
+using System.Linq;
 using Xunit;
 
+[Collection("Console")]
 public unsafe class NetworkTests
 {
 	private static void Set(void* text, string value)
@@ -67,20 +69,10 @@ public unsafe class NetworkTests
 	}
 
 	[Fact]
-	public void AProfileRestoredFromItsSnapshotHasItsFirstValues()
+	public void TheStartsProfileRestoresNoIndexBeforeASnapshotThenTheSnapshotsValues()
 	{
-		dia* profile = (dia*)Module1.e(124u), saved = (dia*)Module1.e(124u);
-		Set((byte*)profile + 4, "Home");
-		*(int*)((byte*)profile + 100) = 3;
-		*(int*)((byte*)profile + 104) = 7;
-		c4d* snapshot = Module1.b(Module1.b(saved, profile));
-		Set((byte*)profile + 4, "Work");
-		Module1.hzs(profile);
-		Assert.Equal(0, Module1.a(profile));
-		Module1.a(profile, snapshot);
-		Assert.Equal("Home", Get((byte*)profile + 4));
-		Assert.Equal(3, *(int*)((byte*)profile + 100));
-		Assert.Equal(7, *(int*)((byte*)profile + 104));
-		Assert.Equal(1, Module1.a(profile));
+		string output = StartTests.RunScript("profile-restore", "profile-set Home 3 7", "profile-snapshot", "profile-set Work 1 1", "profile-restore");
+		Assert.Equal(new[] { "profile : index -1, option 0, not valid", "profile Home: index 3, option 7, valid", "profile Work: index 1, option 1, valid",
+			"profile Home: index 3, option 7, valid" }, output.Split('\n').Where(line => line.StartsWith("profile ")).Select(line => line.Trim()));
 	}
 }

@@ -333,8 +333,9 @@ internal unsafe partial class Module1
 		lock (WindowMap) return (BaseMessageMap*)(dialogMap != null ? dialogMap : dialogMap = MessageMapBuild(baseMap, (0x111u, 0u, 1u, (Action<int>)(page => a((tn*)page)))));
 	}
 
-	// The page's window procedure (CWnd::WindowProc): the first entry of its map chain for the message, else the default.
-	private unsafe static int PageWindowProc(int page, int* map, uint message, uint wParam, int lParam)
+	// CWnd::WindowProc: the message goes to the first entry for it in the object's map chain (its class's map, then its bases'),
+	// else to the default window procedure; a handler that answers nothing answers 0.
+	internal unsafe static int WindowProc(int self, int* map, uint message, uint wParam, int lParam)
 	{
 		for (; map != null; map = (int*)map[0])
 		{
@@ -342,14 +343,25 @@ internal unsafe partial class Module1
 			{
 				if (entry[0] == message && (message != 0x111u || (entry[1] == (int)(wParam >> 16) && entry[2] <= (int)(wParam & 0xFFFF) && (int)(wParam & 0xFFFF) <= entry[3])))
 				{
-					object handler = System.Runtime.InteropServices.GCHandle.FromIntPtr((IntPtr)entry[5]).Target;
-					if (handler is Func<int, uint, int, int> call) return call(page, wParam, lParam);
-					if (handler is Action<int, uint> timer) timer(page, wParam);
-					else ((Action<int>)handler)(page);
+					switch (GCHandle.FromIntPtr((IntPtr)entry[5]).Target)
+					{
+						case Func<int, uint, int, int> call: return call(self, wParam, lParam);
+						case Func<int, int, int> call: return call(self, (int)wParam);
+						case Action<int, uint, int> call: call(self, wParam, lParam); break;
+						case Action<int, uint> call: call(self, wParam); break;
+						case Action<int> call: call(self); break;
+					}
 					return 0;
 				}
 			}
 		}
-		return Win32Host.DefWindowProc(*(int*)(page + 32), message, wParam, lParam);
+		return Win32Host.DefWindowProc(*(int*)(self + 32), message, wParam, lParam);
+	}
+
+	// The object's window takes its messages through WindowProc and the object's message map (its GetMessageMap answer).
+	internal unsafe static void WindowSubclass(void* self, void* map)
+	{
+		int window = (int)self;
+		Win32Host.Window(*(int*)(window + 32)).Handler = (message, wParam, lParam) => WindowProc(window, (int*)map, message, wParam, lParam);
 	}
 }

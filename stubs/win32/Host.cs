@@ -192,6 +192,14 @@ internal static partial class Win32Host
 		foreach (int top in tops) Send(top, taskbarCreated, 0u, 0);
 	}
 
+	// RegisterWindowMessage: a number from 0xC000 up for each name, the same each time the name is asked.
+	private static readonly Dictionary<string, uint> registered = new Dictionary<string, uint>();
+
+	internal static uint RegisterWindowMessage(string name)
+	{
+		lock (registered) return registered.TryGetValue(name, out uint message) ? message : registered[name] = 0xC000u + (uint)registered.Count;
+	}
+
 	// Ends a dialog: records the result and hides the window.
 	internal static void EndDialog(int window, int result)
 	{
