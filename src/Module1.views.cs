@@ -156,7 +156,7 @@ internal partial class Module1
 	internal unsafe static fd0* ac5()
 	{
 		return (fd0*)(optionsPageMap != null ? optionsPageMap : optionsPageMap = MessageMapBuild(WindowGetThisMessageMap(),
-			(1u, 0u, 0u, (Action<int, uint, int>)((page, unused, create) => TranslateAccelerators((bst*)page, (s9*)create))),
+			(1u, 0u, 0u, (Func<int, uint, int, int>)((page, unused, create) => TranslateAccelerators((bst*)page, (s9*)create))),
 			(16u, 0u, 0u, (Action<int, uint, int>)((page, unused, none) => ClosePage((bst*)page))),
 			(0x111u, 0u, 2u, (Action<int>)(page => SendCloseMessage((bst*)page)))));
 	}
@@ -390,7 +390,7 @@ internal partial class Module1
 		int handle = Win32Host.CreateWindow(new string((char*)*(int*)((byte*)create + 40)), "Options", *(uint*)((byte*)create + 32), *(int*)((byte*)create + 12), 0);
 		WindowAttach((u1*)frame, handle);
 		WindowSubclass(frame, GetMessageMap(frame));
-		if (TranslateAccelerators(frame, create) == -1)
+		if (Win32Host.Send(handle, 1u, 0u, (int)create) == -1)
 		{
 			Console.WriteLine("options frame: creating its view failed");
 		}
