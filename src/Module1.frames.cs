@@ -293,6 +293,13 @@ internal unsafe partial class Module1
 		return logWindow;
 	}
 
+	// where the caret stands in the log window's edit box
+	private unsafe static string LogCaret()
+	{
+		HostWindow edit = Win32Host.Window(*(int*)((byte*)LogWindow() + 152));
+		return "caret at " + edit.SelectionStart + ".." + edit.SelectionEnd + " of " + edit.Text.Length;
+	}
+
 	private unsafe static string Visible(feo* frame)
 	{
 		string open = "";
@@ -364,7 +371,7 @@ internal unsafe partial class Module1
 			Win32Host.Send(window, 0x205u, 0u, 0);
 			Win32Host.Pump(window);
 		});
-				AddCommand("open", "open N  - opens utility window N (1..6)", 1, words => { b((feo*)TrayFrame(), int.Parse(words[1])); Console.WriteLine("open windows:" + Visible((feo*)TrayFrame())); });
+		AddCommand("open", "open N  - opens utility window N (1..6)", 1, words => { b((feo*)TrayFrame(), int.Parse(words[1])); Console.WriteLine("open windows:" + Visible((feo*)TrayFrame())); });
 		AddCommand("close-windows", "close-windows  - closes every open utility window", 0, words =>
 		{
 			string open = Visible((feo*)TrayFrame());
@@ -394,7 +401,8 @@ internal unsafe partial class Module1
 				Timers(*(int*)((byte*)page + 32));
 				return;
 			}
-			int window = words.Length > 3 && words[3] == "log" ? *(int*)((byte*)LogWindow() + 32) : *(int*)((byte*)TimerWindow() + 32);
+			bool log = words.Length > 3 && words[3] == "log";
+			int window = log ? *(int*)((byte*)LogWindow() + 32) : *(int*)((byte*)TimerWindow() + 32);
 			if (words[1] == "tick" && words.Length > 2)
 			{
 				Win32Host.Send(window, 0x113u, uint.Parse(words[2]), 0);
@@ -404,10 +412,9 @@ internal unsafe partial class Module1
 				Win32Host.Send(window, 2u, 0u, 0);
 			}
 			Timers(window);
-			if (words.Length > 3 && words[3] == "log")
+			if (log)
 			{
-				HostWindow edit = Win32Host.Window(*(int*)((byte*)LogWindow() + 152));
-				Console.WriteLine("log window " + (Win32Host.Window(window).Visible ? "shown" : "hidden") + ", caret at " + edit.SelectionStart + ".." + edit.SelectionEnd + " of " + edit.Text.Length);
+				Console.WriteLine("log window " + (Win32Host.Window(window).Visible ? "shown" : "hidden") + ", " + LogCaret());
 			}
 		});
 		AddCommand("caret", "caret TEXT  - the log window's edit box holds TEXT; the caret goes to its end", 1, words =>
@@ -415,8 +422,7 @@ internal unsafe partial class Module1
 			b27* log = LogWindow();
 			Win32Host.Window(*(int*)((byte*)log + 152)).Text = string.Join(" ", words, 1, words.Length - 1);
 			l(log);
-			HostWindow edit = Win32Host.Window(*(int*)((byte*)log + 152));
-			Console.WriteLine("caret at " + edit.SelectionStart + ".." + edit.SelectionEnd + " of " + edit.Text.Length);
+			Console.WriteLine(LogCaret());
 		});
 	}
 }
