@@ -173,10 +173,10 @@ internal unsafe partial class Module1
 		e(self, hpx(self));
 	}
 
-	// the taskbar restarted: the frame's icon back
+	// the taskbar restarted (the icon's hook has put its icon back): the frame shows the icon of its current state again
 	internal unsafe static void ac(feo* self)
 	{
-		a((dw6*)((byte*)self + 108), TaskbarCreatedMessage, 0);
+		e(self);
 	}
 
 	// opens utility window 1..6: made when it is not a window (yet or any more), then shown
@@ -416,6 +416,13 @@ internal unsafe partial class Module1
 			{
 				Console.WriteLine("log window " + (Win32Host.Window(window).Visible ? "shown" : "hidden") + ", " + LogCaret());
 			}
+		});
+		AddCommand("log-close", "log-close [cancel]  - close the log window (IDOK, or IDCANCEL)", 0, words =>
+		{
+			int window = *(int*)((byte*)LogWindow() + 32);
+			Win32Host.Send(window, 0x111u, words.Length > 1 && words[1] == "cancel" ? 2u : 1u, 0);
+			Console.WriteLine("log window " + (Win32Host.Window(window).Visible ? "shown" : "hidden"));
+			Timers(window);
 		});
 		AddCommand("caret", "caret TEXT  - the log window's edit box holds TEXT; the caret goes to its end", 1, words =>
 		{

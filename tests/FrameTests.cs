@@ -57,6 +57,13 @@ public unsafe class FrameTests
 		Assert.Equal(2, Module1.hpx((feo*)frame));
 		Assert.Equal(table[2], (int)Module1.hpe((euq*)frame));
 		lock (Win32Host.NotifyCalls) Assert.Equal(table[2], Win32Host.NotifyCalls.Last(call => call.Id == 85u).Icon);
+		int before;
+		lock (Win32Host.NotifyCalls) before = Win32Host.NotifyCalls.Count;
+		Win32Host.RestartTaskbar(Module1.TaskbarCreatedMessage);
+		NotifyCall[] restart;
+		lock (Win32Host.NotifyCalls) restart = Win32Host.NotifyCalls.Skip(before).Where(call => call.Id == 85u).ToArray();
+		Assert.DoesNotContain(restart, call => call.Result == 0);
+		Assert.Equal(new uint[] { 0u, 1u }, restart.Select(call => call.Action).ToArray());
 		*(int*)((byte*)frame + 2168) = 0;
 		Assert.Equal(table[0], (int)Module1.hpg((bbz*)frame));
 		*(int*)((byte*)frame + 2260) = 0;
@@ -79,5 +86,13 @@ public unsafe class FrameTests
 		Assert.EndsWith(": [1, 1000], [2, 500]", lines[0]);
 		Assert.EndsWith(": [1, 1000]", lines[1]);
 		Assert.EndsWith(": none", lines[2]);
+	}
+
+	[Fact]
+	public void OkClosesTheLogWindowThroughItsMap()
+	{
+		string output = StartTests.RunScript("caret hi", "timer tick 2 log", "log-close");
+		Assert.Contains("log window shown", output);
+		Assert.Equal("log window hidden", output.Split('\n').Select(line => line.Trim()).Last(line => line.StartsWith("log window")));
 	}
 }
