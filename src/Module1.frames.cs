@@ -293,6 +293,12 @@ internal unsafe partial class Module1
 		return logWindow;
 	}
 
+	// whether the log window is shown
+	private unsafe static string LogShown()
+	{
+		return "log window " + (Win32Host.Window(*(int*)((byte*)LogWindow() + 32)).Visible ? "shown" : "hidden");
+	}
+
 	// where the caret stands in the log window's edit box
 	private unsafe static string LogCaret()
 	{
@@ -414,14 +420,14 @@ internal unsafe partial class Module1
 			Timers(window);
 			if (log)
 			{
-				Console.WriteLine("log window " + (Win32Host.Window(window).Visible ? "shown" : "hidden") + ", " + LogCaret());
+				Console.WriteLine(LogShown() + ", " + LogCaret());
 			}
 		});
 		AddCommand("log-close", "log-close [cancel]  - close the log window (IDOK, or IDCANCEL)", 0, words =>
 		{
 			int window = *(int*)((byte*)LogWindow() + 32);
 			Win32Host.Send(window, 0x111u, words.Length > 1 && words[1] == "cancel" ? 2u : 1u, 0);
-			Console.WriteLine("log window " + (Win32Host.Window(window).Visible ? "shown" : "hidden"));
+			Console.WriteLine(LogShown());
 			Timers(window);
 		});
 		AddCommand("caret", "caret TEXT  - the log window's edit box holds TEXT; the caret goes to its end", 1, words =>
