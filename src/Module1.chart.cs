@@ -49,6 +49,8 @@ internal partial class Module1
 		*(int*)((nint)chart + 76L) = 0;
 		*(int*)((nint)chart + 88L) = 0;
 		*(int*)((nint)chart + 92L) = 0;
+		*(int*)((nint)chart + 96L) = 0;
+		*(int*)((nint)chart + 100L) = 0;
 		return chart;
 	}
 
@@ -171,7 +173,6 @@ internal partial class Module1
 	// the x axis strip under the plot area
 	internal unsafe static void c(agy* control, aka* result)
 	{
-		*(int*)((nint)result + 4L) = *(int*)((nint)control + 152L);
 		a((em5*)((nint)control + 224L), (aka*)((nint)control + 140L), result);
 	}
 

@@ -328,9 +328,15 @@ internal partial class Module1
 		e4q* file = ArchiveFileOpen(path, 0);
 		d4w* archive = (d4w*)e(28u);
 		hyt(archive, file);
-		ArchiveWriteObject(archive, CreateObject(ViewClass(kind)), ViewClass(kind));
-		ArchiveFileClose(file);
-		s(archive);
+		try
+		{
+			ArchiveWriteObject(archive, CreateObject(ViewClass(kind)), ViewClass(kind));
+		}
+		finally
+		{
+			ArchiveFileClose(file);
+			s(archive);
+		}
 	}
 
 	internal unsafe static int ReadView(string kind, string path)

@@ -31,7 +31,10 @@ internal unsafe partial class Module1
 		});
 		AddCommand("draw", "draw FILE  - draws a rectangle (10,10)-(50,40) and a polygon (60,10) (90,40) (60,40) on a 100x50 DC, writes it as PPM", 1, words =>
 		{
-			Win32Host.SaveImage(*(int*)((byte*)WindowsDrawing() + 4), words[1]);
+			dm1* dc = WindowsDrawing();
+			Win32Host.SaveImage(*(int*)((byte*)dc + 4), words[1]);
+			Win32Host.DeleteDC(*(int*)((byte*)dc + 4));
+			s(dc);
 			Console.WriteLine("red pen, blue brush: rectangle (10,10)-(50,40), polygon (60,10) (90,40) (60,40); 100x50 image written to " + words[1]);
 		});
 	}
@@ -79,7 +82,7 @@ internal unsafe partial class Module1
 		return 1;
 	}
 
-	// A 100x50 DC with a red pen and a blue brush selected, a rectangle and a triangle drawn on it.
+	// A 100x50 DC with a red pen and a blue brush selected, a rectangle and a triangle drawn on it; pen and brush deleted after.
 	internal static dm1* WindowsDrawing()
 	{
 		dm1* dc = (dm1*)e(12u);
@@ -94,6 +97,10 @@ internal unsafe partial class Module1
 		DeviceContextRectangle(dc, 10, 10, 50, 40);
 		int* points = stackalloc int[] { 60, 10, 90, 40, 60, 40 };
 		DeviceContextPolygon(dc, (PointStruct*)points, 3);
+		hlq((abj*)pen);
+		hlq((abj*)brush);
+		s(pen);
+		s(brush);
 		return dc;
 	}
 }

@@ -124,6 +124,7 @@ internal partial class Module1
 			{
 				margin = *(int*)((nint)style + 64L) + margin + 2;
 			}
+			*(int*)((nint)result + 4L) = *(int*)((nint)bounds + 12L);
 			*(int*)((nint)result + 12L) = *(int*)((nint)bounds + 12L) + margin;
 		}
 	}

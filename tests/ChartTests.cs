@@ -80,6 +80,18 @@ public unsafe class ChartTests
 	}
 
 	[Fact]
+	public void ThePanelsGradientStripLiesUnderThePlotArea()
+	{
+		coq* panel = Module1.ChartPanel();
+		Module1.a(panel);
+		int* strip = stackalloc int[4];
+		Module1.a(panel, (aka*)strip);
+		int plotBottom = ((int*)panel)[38];
+		Assert.Equal(plotBottom + 14, strip[1]);
+		Assert.Equal(plotBottom + 34, strip[3]); // x axis ticks and labels: 6 + 12 + 2
+	}
+
+	[Fact]
 	public void AZeroWidthAreaScalesByTheStep()
 	{
 		int* control = (int*)Module1.e(396u);

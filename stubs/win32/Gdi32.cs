@@ -25,6 +25,15 @@ internal static partial class Win32Host
 
 	internal static int DeleteObject(int handle) { lock (Objects) return Objects.Remove(handle) ? 1 : 0; }
 
+	// DeleteDC: the context and the bitmap it drew into.
+	internal static int DeleteDC(int dc)
+	{
+		HostDC context = DC(dc);
+		if (context == null) return 0;
+		lock (DCs) DCs.Remove(dc);
+		return DeleteObject(context.Bitmap);
+	}
+
 	internal static void Fill(int dc, int left, int top, int right, int bottom, uint color)
 	{
 		for (int y = top; y < bottom; y++) for (int x = left; x < right; x++) SetPixel(dc, x, y, color);
