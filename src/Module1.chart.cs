@@ -1,7 +1,7 @@
 using System;
 
 // wltray's signal chart: the chart control agy, its panel coq, its axis style em5, the series d29/dwi with their
-// points d29.a and archive snapshots ebw. Offsets as Program.cs reads them:
+// points d29.a and archive snapshots ebw. Offsets as Module1.chartDrawing.cs reads them:
 // agy (396): +32 hwnd, +84 series dwi*, +88 its index, +92/+96 pixels a column/row, +100/+104 range x/y, +108/+112 columns/rows in view,
 //   +116/+120 origin x/y, +124 client rect, +140 plot area, +172 title height, +176 title (CString), +180 title at the top,
 //   +188 caption (CString), +208 caption height, +212 colour, +216 mode (agy.a: 2 x follows the series, 4 y follows it), +220 grid on,

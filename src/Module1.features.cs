@@ -38,7 +38,7 @@ internal partial class Module1
 	{
 		*(int*)((byte*)controller + 8) = 0;
 	}
-	// The other four controllers are the first commit's c97/a1c/dcu/b3s: their settings compare (true when they differ)
+	// The other four controllers are c97/a1c/dcu/b3s: their settings compare (true when they differ)
 	// and their update (settings taken, running flag cleared) are its a(ewx*, ewx*), a(c97*, ewx*) and the like.
 	// Start sets the running flag (under the controller's lock where it has one) when the device is ready; Stop clears it.
 	internal unsafe static int ServiceSettingsDiffer(ServiceSettings* current, ServiceSettings* wanted)

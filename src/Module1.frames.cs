@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using bcmwlrmt;
 
 // wltray's tray frames (feo, dnu, euq, bbz), their status popup (xl), the window hook map (aow, dcv), the timer windows
-// (bha, b27) and the members their first-commit lines call; the start's tray icon and frame commands.
+// (bha, b27) and the members their code calls; the start's tray icon and frame commands.
 // feo: +32 HWND, +88 tray menu, +108 tray icon (dw6, 1028 bytes: NOTIFYICONDATA at 32, hooks at 988/1008 with their dw6
 // at +16), +1136 icon table (e4g*), +2164 icon index, +2168 state icon shown, +2184 timer 3, +2200..2220 utility
 // windows, +2228 status popup, +2260 default icon shown; dnu: +2280 bar GCHandle, +2288 adapter state, +2340 tray window.
@@ -565,7 +565,7 @@ internal unsafe partial class Module1
 
 internal unsafe partial class Module1
 {
-	// the statics of the first commit's frame code: fql (0 = atx() answers yes), hhr/hhz (the module window and its value, b(u1*, int))
+	// the statics of the frame code: fql (0 = atx() answers yes), hhr/hhz (the module window and its value, b(u1*, int))
 	internal static int fql;
 	internal static u1* hhr;
 	internal static int hhz;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-// The start that the first commit lacks (WinMain/InitInstance): creates wltray's objects in the native arena,
+// The start (WinMain/InitInstance): creates wltray's objects in the native arena,
 // connects them to the stand-ins, then takes one command a line: what Windows, the user or the adapter would deliver.
 internal partial class Module1
 {

@@ -1,5 +1,5 @@
 global using bcmwlrmt;
-// wltray's native types as the decompiled code sees them: opaque structs reached by byte offsets,
+// wltray's native types as the code sees them: opaque structs reached by byte offsets,
 // the nested types the files name, and the enums the files cast ints to.
 
 internal struct a { }

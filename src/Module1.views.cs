@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-// wltray's own members that src/deoptimized_reconstruction/Module1.cs calls and the first commit lacks: the signal view (daz)
+// wltray's own members that Module1.pagesAndViews.cs calls: the signal view (daz)
 // and its stored settings (cfj), the band page (lq), the utility frame (bst), the views (ciy, asa), their runtime classes and
 // message maps; then the start's commands for the signal view, the band page and the documents and views.
 internal partial class Module1
@@ -171,7 +171,7 @@ internal partial class Module1
 		return (fd0*)(dialogPageMap != null ? dialogPageMap : dialogPageMap = MessageMapBuild(DialogGetThisMessageMap()));
 	}
 
-	// The start's objects for these jobs, made on first use.
+	// The start's objects for these commands, made on first use.
 	private unsafe static daz* startSignalView;
 	private unsafe static lq* startBandPage;
 
