@@ -192,12 +192,12 @@ internal partial class Module1
 
 	private static int chartMessageMap;
 
-	// agy's message map: WM_ERASEBKGND answered by g(agy*, dm1*), the rest as CWnd
+	// agy's message map: WM_ERASEBKGND answered by g(agy*, DeviceContext*), the rest as CWnd
 	internal unsafe static fd0* aiy()
 	{
 		if (chartMessageMap == 0)
 		{
-			chartMessageMap = (int)MessageMapBuild(WindowGetThisMessageMap(), (20u, 0u, 0u, (Func<int, int, int>)((control, graphics) => g((agy*)control, (dm1*)graphics))));
+			chartMessageMap = (int)MessageMapBuild(WindowGetThisMessageMap(), (20u, 0u, 0u, (Func<int, int, int>)((control, graphics) => g((agy*)control, (DeviceContext*)graphics))));
 		}
 		return (fd0*)chartMessageMap;
 	}
@@ -224,13 +224,13 @@ internal partial class Module1
 	}
 
 	// the plot area's background and grid
-	internal unsafe static void a(agy* control, dm1* graphics)
+	internal unsafe static void a(agy* control, DeviceContext* graphics)
 	{
 		a(control, graphics, (aka*)((nint)control + 140L), 0);
 	}
 
 	// the series: a line from point to point, inside the plot area
-	internal unsafe static void b(agy* control, dm1* graphics)
+	internal unsafe static void b(agy* control, DeviceContext* graphics)
 	{
 		var chart = d(control);
 		if (chart == null)
@@ -276,7 +276,7 @@ internal partial class Module1
 	}
 
 	// the points: a 3 x 3 mark on each one inside the plot area
-	internal unsafe static void c(agy* control, dm1* graphics)
+	internal unsafe static void c(agy* control, DeviceContext* graphics)
 	{
 		var chart = d(control);
 		if (chart == null)
@@ -298,7 +298,7 @@ internal partial class Module1
 	}
 
 	// the x axis: its line under the area and, when it has a scale, a tick at every grid step
-	internal unsafe static void b(em5* style, dm1* graphics, aka* area, float scale)
+	internal unsafe static void b(em5* style, DeviceContext* graphics, aka* area, float scale)
 	{
 		if (*(int*)((nint)style + 16L) == 0)
 		{
@@ -317,7 +317,7 @@ internal partial class Module1
 	}
 
 	// the y axis: its line left of the area and, when it has a scale, a tick at every grid step
-	internal unsafe static void a(em5* style, dm1* graphics, aka* area, float scale)
+	internal unsafe static void a(em5* style, DeviceContext* graphics, aka* area, float scale)
 	{
 		if (*(int*)((nint)style + 24L) == 0)
 		{
@@ -336,7 +336,7 @@ internal partial class Module1
 	}
 
 	// the grid: dotted lines at every grid step from the left and from the bottom
-	internal unsafe static void a(em5* style, dm1* graphics, aka* bounds)
+	internal unsafe static void a(em5* style, DeviceContext* graphics, aka* bounds)
 	{
 		var color = ChartPenColor(style);
 		int left = *(int*)bounds, top = *(int*)((nint)bounds + 4L), right = *(int*)((nint)bounds + 8L), bottom = *(int*)((nint)bounds + 12L);
@@ -359,9 +359,9 @@ internal partial class Module1
 	// agy's constructor, on its window: empty title and caption, steps, axes with ticks, grid, colour, origins at 0
 	internal unsafe static agy* ChartConstruct(agy* control, int window)
 	{
-		WindowAttach((u1*)control, window);
-		hvn((fou*)((nint)control + 176L));
-		hvn((fou*)((nint)control + 188L));
+		WindowAttach((Window*)control, window);
+		hvn((NativeString*)((nint)control + 176L));
+		hvn((NativeString*)((nint)control + 188L));
 		*(int*)((nint)control + 172L) = 16;
 		*(int*)((nint)control + 180L) = 1;
 		*(int*)((nint)control + 208L) = 14;
@@ -407,7 +407,7 @@ internal partial class Module1
 	}
 
 	// what WM_PAINT of the panel does: the whole control, then the panel's gradient in the strip under the x axis
-	internal unsafe static void PanelPaint(coq* panel, dm1* graphics, int* strip)
+	internal unsafe static void PanelPaint(coq* panel, DeviceContext* graphics, int* strip)
 	{
 		a(panel);
 		f((agy*)panel, graphics);
@@ -466,7 +466,7 @@ internal partial class Module1
 		var panel = ChartPanel();
 		var client = (int*)((nint)panel + 124L);
 		var strip = stackalloc int[4];
-		var graphics = (dm1*)e(8u);
+		var graphics = (DeviceContext*)e(8u);
 		*(int*)((nint)graphics + 4L) = Win32Host.CreateDC(client[2] - client[0], client[3] - client[1]);
 		PanelPaint(panel, graphics, strip);
 		Win32Host.SaveImage(*(int*)((nint)graphics + 4L), file);

@@ -17,12 +17,12 @@ internal partial class Module1
 	internal unsafe static void a(em5* style, int penStyle, int penWidth, uint color)
 	{
 		em5* pen = (em5*)((nint)style + 68L);
-		var handle = (abj*)pen;
+		var handle = (GdiObject*)pen;
 		if ((handle != null) && (*(int*)((nint)handle + 4L) != 0))
 		{
-			hlq((abj*)pen);
+			hlq((GdiObject*)pen);
 		}
-		a((abj*)pen, (void*)a(penStyle, penWidth, color));
+		a((GdiObject*)pen, (void*)a(penStyle, penWidth, color));
 	}
 
 	internal unsafe static void b(em5* style, uint color)
@@ -211,12 +211,12 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static int g(agy* control, dm1* graphics)
+	internal unsafe static int g(agy* control, DeviceContext* graphics)
 	{
 		return 1;
 	}
 
-	internal unsafe static void f(agy* control, dm1* graphics)
+	internal unsafe static void f(agy* control, DeviceContext* graphics)
 	{
 		if ((control != null) && (*(int*)((nint)control + 32L) != 0))
 		{
@@ -226,7 +226,7 @@ internal partial class Module1
 			int totalX;
 			int flags;
 			var previousMode = b(graphics, 2);
-			a(graphics, (te*)((nint)control + 124L), (uint)(*(int*)((nint)control + 212L)));
+			a(graphics, (Rect*)((nint)control + 124L), (uint)(*(int*)((nint)control + 212L)));
 			b(graphics, previousMode);
 			a(control, graphics);
 			flags = *(int*)((nint)control + 216L);
@@ -284,7 +284,7 @@ internal partial class Module1
 			var window = *(int*)((nint)control + 32L);
 			if (window != 0)
 			{
-				a(window, (te*)((nint)control + 140L), 1);
+				a(window, (Rect*)((nint)control + 140L), 1);
 			}
 		}
 	}
@@ -405,12 +405,12 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void a(agy* control, dm1* graphics, aka* bounds, int unused)
+	internal unsafe static void a(agy* control, DeviceContext* graphics, aka* bounds, int unused)
 	{
 		if ((control != null) && (*(int*)((nint)control + 32L) != 0))
 		{
 			var previousMode = b(graphics, 2);
-			a(graphics, (te*)bounds, (uint)(*(int*)((nint)control + 212L)));
+			a(graphics, (Rect*)bounds, (uint)(*(int*)((nint)control + 212L)));
 			b(graphics, previousMode);
 			if (*(int*)((nint)control + 220L) != 0)
 			{
@@ -535,10 +535,10 @@ internal partial class Module1
 
 	internal unsafe static int a(cqq* region, int left, int top, int right, int bottom)
 	{
-		return a((abj*)region, (void*)a(left, top, right, bottom));
+		return a((GdiObject*)region, (void*)a(left, top, right, bottom));
 	}
 
-	internal unsafe static uint a(dm1* graphics, int x, int y, uint color)
+	internal unsafe static uint a(DeviceContext* graphics, int x, int y, uint color)
 	{
 		return a(*(int*)((nint)graphics + 4L), x, y, color);
 	}
@@ -605,7 +605,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void a(coq* panel, dm1* graphics, int x, int y, int width, int height, uint color, int vertical)
+	internal unsafe static void a(coq* panel, DeviceContext* graphics, int x, int y, int width, int height, uint color, int vertical)
 	{
 		b(graphics, 1);
 		int row, column, endHigh, endMiddle, endLow, percent, half, last;
@@ -758,13 +758,13 @@ internal partial class Module1
 
 	internal unsafe static d29.a* b(d29.a* point)
 	{
-		hvn((fou*)point);
+		hvn((NativeString*)point);
 		return point;
 	}
 
 	internal unsafe static void a(d29.a* point)
 	{
-		hws((fou*)point);
+		hws((NativeString*)point);
 	}
 
 	internal unsafe static void a(d29* series, d29.a* point, int archive, int limit)
@@ -775,14 +775,14 @@ internal partial class Module1
 		memory = (d29.a*)e(32u);
 		if (memory != null)
 		{
-			hvn((fou*)memory);
+			hvn((NativeString*)memory);
 			copy = memory;
 		}
 		else
 		{
 			copy = null;
 		}
-		hqy((fou*)copy, (fou*)point);
+		hqy((NativeString*)copy, (NativeString*)point);
 		*(double*)((nint)copy + 8L) = *(double*)((nint)point + 8L);
 		*(int*)((nint)copy + 16L) = *(int*)((nint)point + 16L);
 		*(int*)((nint)copy + 20L) = *(int*)((nint)point + 20L);
@@ -804,7 +804,7 @@ internal partial class Module1
 
 	internal unsafe static void* a(d29.a* point, uint flags)
 	{
-		hws((fou*)point);
+		hws((NativeString*)point);
 		if ((flags & 1u) != 0u)
 		{
 			s((void*)point);

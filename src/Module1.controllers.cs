@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-  internal static void a(d4w* archive, b8k.a* elements, int count)
+  internal static void a(Archive* archive, b8k.a* elements, int count)
   {
     if (count != 0 && elements == null)
       Module1.ad();
@@ -81,13 +81,13 @@ internal unsafe partial class Module1
 
   internal static long htc(fbl* value) => *(long*) value;
 
-  internal static d4w* a(d4w* archive, e4q* file)
+  internal static Archive* a(Archive* archive, e4q* file)
   {
     Module1.hyt(archive, file);
     return archive;
   }
 
-  internal static int a(d4w* archive) => *(int*) ((byte*) archive + 24) & 1;
+  internal static int a(Archive* archive) => *(int*) ((byte*) archive + 24) & 1;
 
   internal static int j(int errorCode)
   {
@@ -287,11 +287,11 @@ internal unsafe partial class Module1
 
   internal static cjp* e(asf* instance) => (cjp*) (*(int*) ((byte*) instance + 4) + 4);
 
-  internal static fou* a(c81* list, bf8* position)
+  internal static NativeString* a(StringList* list, Position* position)
   {
     if (position == null)
       Module1.ad();
-    return (fou*) ((byte*) position + 8);
+    return (NativeString*) ((byte*) position + 8);
   }
 
   internal static int a(cde* iterator)
@@ -303,9 +303,9 @@ internal unsafe partial class Module1
     {
       found = 1;
       bvp* entry = (bvp*) ((int) (index * 32U) + *(int*) ((byte*) iterator + 32));
-      Module1.hnr((fou*) iterator, *(int*) entry);
-      Module1.hnr((fou*) ((byte*) iterator + 8), *(int*) ((byte*) entry + 24));
-      Module1.hnr((fou*) ((byte*) iterator + 4), *(int*) ((byte*) entry + 8));
+      Module1.hnr((NativeString*) iterator, *(int*) entry);
+      Module1.hnr((NativeString*) ((byte*) iterator + 8), *(int*) ((byte*) entry + 24));
+      Module1.hnr((NativeString*) ((byte*) iterator + 4), *(int*) ((byte*) entry + 8));
       *(int*) ((byte*) iterator + 12) = *(int*) ((byte*) entry + 4) & 15;
       int flag = (*(int*) ((byte*) entry + 4) & int.MinValue) != 0 ? 1 : 0;
       *(int*) ((byte*) iterator + 24) = flag;
@@ -315,52 +315,52 @@ internal unsafe partial class Module1
     return found;
   }
 
-  internal static void a(ada* map) => Module1.b((ddn*) map);
+  internal static void a(ada* map) => Module1.b((StringMap*) map);
 
-  internal static int g(b3s* instance) => 1;
+  internal static int g(ProfileController* instance) => 1;
 
-  internal static int b(b3s* instance, dh2* value)
+  internal static int b(ProfileController* instance, ProfileSettings* value)
   {
-    Module1.e((dh2*) ((byte*) instance + 104), value);
-    b3s* lockObject = (b3s*) ((byte*) instance + 80);
+    Module1.e((ProfileSettings*) ((byte*) instance + 104), value);
+    ProfileController* lockObject = (ProfileController*) ((byte*) instance + 80);
     Module1.b((co8*) lockObject);
     *(int*) ((byte*) instance + 156) = 0;
     Module1.a((co8*) lockObject);
     return 1;
   }
 
-  internal static void a(b3s* instance, dh2* value)
+  internal static void a(ProfileController* instance, ProfileSettings* value)
   {
-    Module1.e((dh2*) ((byte*) instance + 104), value);
-    b3s* lockObject = (b3s*) ((byte*) instance + 80);
+    Module1.e((ProfileSettings*) ((byte*) instance + 104), value);
+    ProfileController* lockObject = (ProfileController*) ((byte*) instance + 80);
     Module1.b((co8*) lockObject);
     *(int*) ((byte*) instance + 156) = 0;
     Module1.a((co8*) lockObject);
   }
 
-  internal static void a(b3s* instance, ad0 state)
+  internal static void a(ProfileController* instance, ad0 state)
   {
-    b3s* lockObject = (b3s*) ((byte*) instance + 56);
+    ProfileController* lockObject = (ProfileController*) ((byte*) instance + 56);
     Module1.b((co8*) lockObject);
     *(int*) ((byte*) instance + 52) = (int) state;
     Module1.a((co8*) lockObject);
   }
 
-  internal static void a(b3s* instance, int value)
+  internal static void a(ProfileController* instance, int value)
   {
-    b3s* lockObject = (b3s*) ((byte*) instance + 80);
+    ProfileController* lockObject = (ProfileController*) ((byte*) instance + 80);
     Module1.b((co8*) lockObject);
     *(int*) ((byte*) instance + 156) = value;
     Module1.a((co8*) lockObject);
   }
 
-  internal static b3s.a* b(b3s.a* entry)
+  internal static ProfileController.a* b(ProfileController.a* entry)
   {
-    Module1.a((dh2*) entry);
+    Module1.a((ProfileSettings*) entry);
     return entry;
   }
 
-  internal static void* a(b3s.a* entry, uint flags)
+  internal static void* a(ProfileController.a* entry, uint flags)
   {
     Module1.a(entry);
     if ((flags & 1U) != 0U)
@@ -368,135 +368,135 @@ internal unsafe partial class Module1
     return (void*) entry;
   }
 
-  internal static void a(ada* map, bf8** position, fou* key, dh2** value)
+  internal static void a(ada* map, Position** position, NativeString* key, ProfileSettings** value)
   {
-    Module1.a((ddn*) map, position, key, (void**) value);
+    Module1.a((StringMap*) map, position, key, (void**) value);
   }
 
   internal static char* d(char* text) => text;
 
-  internal static int c(c97* instance) => 1;
+  internal static int c(ServiceController* instance) => 1;
 
-  internal static int b(c97* instance, ewx* value)
+  internal static int b(ServiceController* instance, ServiceSettings* value)
   {
-    Module1.e((ewx*) ((byte*) instance + 8), value);
+    Module1.e((ServiceSettings*) ((byte*) instance + 8), value);
     *(int*) ((byte*) instance + 16) = 0;
     return 1;
   }
 
-  internal static void a(c97* instance, ewx* value)
+  internal static void a(ServiceController* instance, ServiceSettings* value)
   {
-    Module1.e((ewx*) ((byte*) instance + 8), value);
+    Module1.e((ServiceSettings*) ((byte*) instance + 8), value);
     *(int*) ((byte*) instance + 16) = 0;
   }
 
-  internal static int hrr(a1c* instance) => 1;
+  internal static int hrr(AdapterController* instance) => 1;
 
-  internal static int b(a1c* instance, est* value)
+  internal static int b(AdapterController* instance, AdapterSettings* value)
   {
-    Module1.e((est*) ((byte*) instance + 56), value);
-    a1c* lockObject = (a1c*) ((byte*) instance + 32);
+    Module1.e((AdapterSettings*) ((byte*) instance + 56), value);
+    AdapterController* lockObject = (AdapterController*) ((byte*) instance + 32);
     Module1.b((co8*) lockObject);
     *(int*) ((byte*) instance + 76) = 0;
     Module1.a((co8*) lockObject);
     return 1;
   }
 
-  internal static void a(a1c* instance, est* value)
+  internal static void a(AdapterController* instance, AdapterSettings* value)
   {
-    Module1.e((est*) ((byte*) instance + 56), value);
-    a1c* lockObject = (a1c*) ((byte*) instance + 32);
+    Module1.e((AdapterSettings*) ((byte*) instance + 56), value);
+    AdapterController* lockObject = (AdapterController*) ((byte*) instance + 32);
     Module1.b((co8*) lockObject);
     *(int*) ((byte*) instance + 76) = 0;
     Module1.a((co8*) lockObject);
   }
 
-  internal static void a(a1c* instance, ad0 state)
+  internal static void a(AdapterController* instance, ad0 state)
   {
-    a1c* lockObject = (a1c*) ((byte*) instance + 8);
+    AdapterController* lockObject = (AdapterController*) ((byte*) instance + 8);
     Module1.b((co8*) lockObject);
     *(int*) ((byte*) instance + 4) = (int) state;
     Module1.a((co8*) lockObject);
   }
 
-  internal static void c(a1c* instance, int value)
+  internal static void c(AdapterController* instance, int value)
   {
-    a1c* lockObject = (a1c*) ((byte*) instance + 32);
+    AdapterController* lockObject = (AdapterController*) ((byte*) instance + 32);
     Module1.b((co8*) lockObject);
     *(int*) ((byte*) instance + 76) = value;
     Module1.a((co8*) lockObject);
   }
 
-  internal static a1c.a* b(a1c.a* entry)
+  internal static AdapterController.a* b(AdapterController.a* entry)
   {
-    Module1.hvn((fou*) entry);
+    Module1.hvn((NativeString*) entry);
     return entry;
   }
 
-  internal static void* a(a1c.a* entry, uint flags)
+  internal static void* a(AdapterController.a* entry, uint flags)
   {
-    Module1.hws((fou*) entry);
+    Module1.hws((NativeString*) entry);
     if ((flags & 1U) != 0U)
       Module1.s((void*) entry);
     return (void*) entry;
   }
 
-  internal static void a(a1c.a* entry) => Module1.hws((fou*) entry);
+  internal static void a(AdapterController.a* entry) => Module1.hws((NativeString*) entry);
 
-  internal static void a(azu* map) => Module1.b((ddn*) map);
+  internal static void a(azu* map) => Module1.b((StringMap*) map);
 
-  internal static int g(dcu* instance) => 1;
+  internal static int g(ConnectionController* instance) => 1;
 
-  internal static int b(dcu* instance, ert* value)
+  internal static int b(ConnectionController* instance, ConnectionSettings* value)
   {
-    Module1.e((ert*) ((byte*) instance + 56), value);
-    dcu* lockObject = (dcu*) ((byte*) instance + 32);
+    Module1.e((ConnectionSettings*) ((byte*) instance + 56), value);
+    ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 32);
     Module1.b((co8*) lockObject);
     *(int*) ((byte*) instance + 100) = 0;
     Module1.a((co8*) lockObject);
     return 1;
   }
 
-  internal static void a(dcu* instance, ert* value)
+  internal static void a(ConnectionController* instance, ConnectionSettings* value)
   {
-    Module1.e((ert*) ((byte*) instance + 56), value);
-    dcu* lockObject = (dcu*) ((byte*) instance + 32);
+    Module1.e((ConnectionSettings*) ((byte*) instance + 56), value);
+    ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 32);
     Module1.b((co8*) lockObject);
     *(int*) ((byte*) instance + 100) = 0;
     Module1.a((co8*) lockObject);
   }
 
-  internal static void a(dcu* instance, ad0 state)
+  internal static void a(ConnectionController* instance, ad0 state)
   {
-    dcu* lockObject = (dcu*) ((byte*) instance + 8);
+    ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 8);
     Module1.b((co8*) lockObject);
     *(int*) ((byte*) instance + 4) = (int) state;
     Module1.a((co8*) lockObject);
   }
 
-  internal static void a(dcu* instance, int value)
+  internal static void a(ConnectionController* instance, int value)
   {
-    dcu* lockObject = (dcu*) ((byte*) instance + 32);
+    ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 32);
     Module1.b((co8*) lockObject);
     *(int*) ((byte*) instance + 100) = value;
     Module1.a((co8*) lockObject);
   }
 
-  internal static dcu.a* b(dcu.a* entry)
+  internal static ConnectionController.a* b(ConnectionController.a* entry)
   {
-    Module1.a((ert*) entry);
+    Module1.a((ConnectionSettings*) entry);
     return entry;
   }
 
-  internal static void hzr(dcu* instance, ert* value, int argument)
+  internal static void hzr(ConnectionController* instance, ConnectionSettings* value, int argument)
   {
     Module1.a(instance, value, argument, 1U);
     Module1.a(instance, value, argument, 3U);
   }
 
-  internal static void a(azu* map, bf8** position, fou* key, ert** value)
+  internal static void a(azu* map, Position** position, NativeString* key, ConnectionSettings** value)
   {
-    Module1.a((ddn*) map, position, key, (void**) value);
+    Module1.a((StringMap*) map, position, key, (void**) value);
   }
 
   internal static void a(ug* instance, fs9* window)
@@ -546,11 +546,11 @@ internal unsafe partial class Module1
 
   internal static fd0* a(fs9* window) => Module1.@do();
 
-  internal static void a(a87* list) => Module1.hra((d70*) list);
+  internal static void a(a87* list) => Module1.hra((PtrList*) list);
 
-  internal static void a(chu* map) => Module1.b((ddn*) map);
+  internal static void a(chu* map) => Module1.b((StringMap*) map);
 
-  internal static void a(e56* list) => Module1.hra((d70*) list);
+  internal static void a(e56* list) => Module1.hra((PtrList*) list);
 
   internal static void d(fs9* window, uint command)
   {
@@ -566,13 +566,13 @@ internal unsafe partial class Module1
     Module1.b(*(int*) ((byte*) window + 1616), message, 0U, 0);
   }
 
-  internal static euh a(fs9* window, fc5* list, fou* text)
+  internal static euh a(fs9* window, fc5* list, NativeString* text)
   {
-    for (bf8* position = (bf8*) *(int*) ((byte*) list + 4); position != null; )
+    for (Position* position = (Position*) *(int*) ((byte*) list + 4); position != null; )
     {
-      c81.a* node = (c81.a*) position;
-      position = (bf8*) *(int*) position;
-      if (Module1.a(window, (fou*) ((byte*) node + 8), text) == (euh) 1)
+      StringList.a* node = (StringList.a*) position;
+      position = (Position*) *(int*) position;
+      if (Module1.a(window, (NativeString*) ((byte*) node + 8), text) == (euh) 1)
         return (euh) 1;
     }
     return (euh) 0;
@@ -650,23 +650,23 @@ internal unsafe partial class Module1
 
   internal static void a(ck* map)
   {
-    bf8* position = (bf8*) *(int*) ((byte*) map + 8);
+    Position* position = (Position*) *(int*) ((byte*) map + 8);
     if (position == null)
       return;
     do
     {
       beb.a* node = (beb.a*) position;
-      position = (bf8*) *(int*) position;
+      position = (Position*) *(int*) position;
       Module1.a(map, (uint) (*(int*) ((byte*) node + 8) + 1));
     }
     while (position != null);
   }
 
-  internal static bf8* a(a87* list, ee3* value) => Module1.a((d70*) list, (void*) value);
+  internal static Position* a(a87* list, ee3* value) => Module1.a((PtrList*) list, (void*) value);
 
-  internal static ee3** a(e56* list, bf8** position)
+  internal static ee3** a(e56* list, Position** position)
   {
-    d70.a* node = (d70.a*) *(int*) position;
+    PtrList.a* node = (PtrList.a*) *(int*) position;
     if (node == null)
       Module1.ad();
     *(int*) position = *(int*) node;
@@ -675,17 +675,17 @@ internal unsafe partial class Module1
 
   internal static int a(chu* map, char* key, fs9.a** value)
   {
-    return Module1.a((ddn*) map, key, (void**) value);
+    return Module1.a((StringMap*) map, key, (void**) value);
   }
 
   internal static fs9.a** a(chu* map, char* key)
   {
-    return (fs9.a**) Module1.b((ddn*) map, key);
+    return (fs9.a**) Module1.b((StringMap*) map, key);
   }
 
-  internal static void a(chu* map, bf8** position, fou* key, fs9.a** value)
+  internal static void a(chu* map, Position** position, NativeString* key, fs9.a** value)
   {
-    Module1.a((ddn*) map, position, key, (void**) value);
+    Module1.a((StringMap*) map, position, key, (void**) value);
   }
 
   internal static ck.a* b(bg0* array, int index)
@@ -696,7 +696,7 @@ internal unsafe partial class Module1
     return null;
   }
 
-  internal static void a(bg0* array, d4w* archive)
+  internal static void a(bg0* array, Archive* archive)
   {
     if ((*(int*) ((byte*) archive + 24) & 1) == 0)
     {
@@ -712,16 +712,16 @@ internal unsafe partial class Module1
 
   internal static int b(beb* map) => *(int*) ((byte*) map + 12) == 0 ? 1 : 0;
 
-  internal static bf8* a(beb* map) => (bf8*) *(int*) ((byte*) map + 4);
+  internal static Position* a(beb* map) => (Position*) *(int*) ((byte*) map + 4);
 
-  internal static uint* a(beb* map, bf8** position)
+  internal static uint* a(beb* map, Position** position)
   {
     beb.a* node = (beb.a*) *(int*) position;
     *(int*) position = *(int*) node;
     return (uint*) ((byte*) node + 8);
   }
 
-  internal static bf8* a(beb* map, uint* key, bf8* start)
+  internal static Position* a(beb* map, uint* key, Position* start)
   {
     beb.a* node;
     if (start == null)
@@ -734,10 +734,10 @@ internal unsafe partial class Module1
       if (value == null || key == null)
       {
         Module1.ad();
-        return (bf8*) node;
+        return (Position*) node;
       }
       if (*(int*) value == *(int*) key)
-        return (bf8*) node;
+        return (Position*) node;
       node = (beb.a*) *(int*) node;
     }
     return null;
@@ -751,7 +751,7 @@ internal unsafe partial class Module1
     return null;
   }
 
-  internal static void a(d4w* archive, ck.a* elements, int count)
+  internal static void a(Archive* archive, ck.a* elements, int count)
   {
     if (count != 0 && elements == null)
       Module1.ad();

@@ -1,11 +1,3 @@
-global using ServiceController = c97;
-global using AdapterController = a1c;
-global using ConnectionController = dcu;
-global using ProfileController = b3s;
-global using ServiceSettings = ewx;
-global using AdapterSettings = est;
-global using ConnectionSettings = ert;
-global using ProfileSettings = dh2;
 using System;
 using System.Collections.Generic;
 
@@ -38,8 +30,9 @@ internal partial class Module1
 	{
 		*(int*)((byte*)controller + 8) = 0;
 	}
-	// The other four controllers are c97/a1c/dcu/b3s: their settings compare (true when they differ)
-	// and their update (settings taken, running flag cleared) are its a(ewx*, ewx*), a(c97*, ewx*) and the like.
+	// The other four controllers are ServiceController, AdapterController, ConnectionController and ProfileController:
+	// their settings compare (true when they differ) and their update (settings taken, running flag cleared) are
+	// a(ServiceSettings*, ServiceSettings*), a(ServiceController*, ServiceSettings*) and the like.
 	// Start sets the running flag (under the controller's lock where it has one) when the device is ready; Stop clears it.
 	internal unsafe static int ServiceSettingsDiffer(ServiceSettings* current, ServiceSettings* wanted)
 	{
@@ -172,8 +165,8 @@ internal partial class Module1
 	}
 	internal unsafe static void AdapterFeatureBaseDestruct(AdapterFeatureBase* feature)
 	{
-		hws((fou*)((byte*)feature + 28));
-		hws((fou*)((byte*)feature + 32));
+		hws((NativeString*)((byte*)feature + 28));
+		hws((NativeString*)((byte*)feature + 32));
 		s(*(int*)((byte*)feature + 12));
 		*(int*)((byte*)feature + 12) = 0;
 	}
@@ -181,7 +174,7 @@ internal partial class Module1
 	{
 		for (int offset = 28; offset <= 48; offset += 4)
 		{
-			hws((fou*)((byte*)feature + offset));
+			hws((NativeString*)((byte*)feature + offset));
 		}
 		s(*(int*)((byte*)feature + 12));
 		*(int*)((byte*)feature + 12) = 0;
@@ -233,7 +226,7 @@ internal partial class Module1
 			{
 				fixed (char* text = featureWanted[kind])
 				{
-					hnr((fou*)(feature + 28), text);
+					hnr((NativeString*)(feature + 28), text);
 				}
 			}
 			FeatureDeviceAnswer(feature);
@@ -305,7 +298,7 @@ internal partial class Module1
 		byte* feature = FeatureOfKind(name);
 		int kind = *(int*)feature - 2;
 		byte* controller = (byte*)(*(int*)(feature + 20));
-		fou* settings = (fou*)(controller + featureSettingsOffset[kind] + 4);
+		NativeString* settings = (NativeString*)(controller + featureSettingsOffset[kind] + 4);
 		string before = kind > 1 ? new string(d((bur*)settings)) : "";
 		switch (kind)
 		{

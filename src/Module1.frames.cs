@@ -182,7 +182,7 @@ internal unsafe partial class Module1
 	// opens utility window 1..6: made when it is not a window (yet or any more), then shown
 	internal unsafe static void b(feo* self, int window)
 	{
-		u1* found = (u1*)*(int*)((byte*)self + 2196 + window * 4);
+		Window* found = (Window*)*(int*)((byte*)self + 2196 + window * 4);
 		if (f(*(int*)((byte*)found + 32)) == 0)
 		{
 			WindowAttach(found, Win32Host.CreateWindow("wltray", "utility " + window, 0u, *(int*)((byte*)self + 32), 0));
@@ -235,7 +235,7 @@ internal unsafe partial class Module1
 	internal unsafe static dnu* NewTrayFrame(uint iconId)
 	{
 		dnu* frame = (dnu*)e(2344u);
-		WindowAttach((u1*)frame, Win32Host.CreateWindow("wltray", "Broadcom Wireless Tray", 0u, 0, 0));
+		WindowAttach((Window*)frame, Win32Host.CreateWindow("wltray", "Broadcom Wireless Tray", 0u, 0, 0));
 		WindowSubclass(frame, a(frame));
 		int window = *(int*)((byte*)frame + 32);
 		for (int slot = 0; slot < 6; slot++)
@@ -256,7 +256,7 @@ internal unsafe partial class Module1
 		*(int*)((byte*)frame + 2228) = (int)popup;
 		a(hoh((c2h*)((byte*)frame + 2280)), new bar());
 		dw6* icon = NewTrayIcon((dw6*)((byte*)frame + 108), iconId);
-		a(icon, (u1*)frame, 33770u);
+		a(icon, (Window*)frame, 33770u);
 		return frame;
 	}
 
@@ -269,7 +269,7 @@ internal unsafe partial class Module1
 		if (timerWindow == null)
 		{
 			bha* window = (bha*)az8();
-			WindowAttach((u1*)window, Win32Host.CreateWindow("wltray timer", "", 0u, 0, 0));
+			WindowAttach((Window*)window, Win32Host.CreateWindow("wltray timer", "", 0u, 0, 0));
 			WindowSubclass(window, a(window));
 			*(int*)((byte*)window + 284) = SetTimerNative(*(int*)((byte*)window + 32), 1u, 1000u, 0);
 			*(int*)((byte*)window + 288) = SetTimerNative(*(int*)((byte*)window + 32), 2u, 500u, 0);
@@ -285,9 +285,9 @@ internal unsafe partial class Module1
 		if (logWindow == null)
 		{
 			b27* log = (b27*)e(208u);
-			WindowAttach((u1*)log, Win32Host.CreateWindow("#32770", "log", 0u, 0, 148));
+			WindowAttach((Window*)log, Win32Host.CreateWindow("#32770", "log", 0u, 0, 148));
 			WindowSubclass(log, a(log));
-			WindowAttach((u1*)((byte*)log + 120), Win32Host.CreateWindow("Edit", "", 0x10000000u, *(int*)((byte*)log + 32), 1026));
+			WindowAttach((Window*)((byte*)log + 120), Win32Host.CreateWindow("Edit", "", 0x10000000u, *(int*)((byte*)log + 32), 1026));
 			logWindow = log;
 		}
 		return logWindow;
@@ -396,7 +396,7 @@ internal unsafe partial class Module1
 			if (words[1] == "fs9")
 			{
 				fs9* page = (fs9*)e(1672u);
-				WindowAttach((u1*)page, Win32Host.CreateWindow("wltray page", "", 0u, 0, 0));
+				WindowAttach((Window*)page, Win32Host.CreateWindow("wltray page", "", 0u, 0, 0));
 				WindowSubclass(page, a(page));
 				*(int*)((byte*)page + 1668) = 2000;
 				d(page);
@@ -466,7 +466,7 @@ internal unsafe partial class Module1
 
 	internal static void n(b27* self)
 	{
-		c((u1*)self, 5);
+		c((Window*)self, 5);
 	}
 
 	// b27's end: its timers killed
@@ -480,7 +480,7 @@ internal unsafe partial class Module1
 	internal static void hnk(b27* self)
 	{
 		f(self);
-		c((u1*)self, 0);
+		c((Window*)self, 0);
 	}
 }
 
@@ -565,8 +565,8 @@ internal unsafe partial class Module1
 
 internal unsafe partial class Module1
 {
-	// the statics of the frame code: fql (0 = atx() answers yes), hhr/hhz (the module window and its value, b(u1*, int))
+	// the statics of the frame code: fql (0 = atx() answers yes), hhr/hhz (the module window and its value, b(Window*, int))
 	internal static int fql;
-	internal static u1* hhr;
+	internal static Window* hhr;
 	internal static int hhz;
 }

@@ -12,8 +12,8 @@ internal unsafe partial class Module1
 	// its block size (108) 10
 	internal static b8k* a(b8k* self)
 	{
-		hvn((fou*)((byte*)self + 12));
-		hvn((fou*)((byte*)self + 76));
+		hvn((NativeString*)((byte*)self + 12));
+		hvn((NativeString*)((byte*)self + 76));
 		*(int*)((byte*)self + 108) = 10;
 		lock (networkEntries) networkEntries.Add((int)self);
 		return self;
@@ -24,7 +24,7 @@ internal unsafe partial class Module1
 	{
 		lock (networkEntries)
 			foreach (int entry in networkEntries)
-				if (hns((fou*)(entry + 12), name) == 0)
+				if (hns((NativeString*)(entry + 12), name) == 0)
 					return (b8k*)entry;
 		return null;
 	}
@@ -32,14 +32,14 @@ internal unsafe partial class Module1
 	internal static b8k* c(ushort* name) => p((char*)name);
 
 	// CList<WORD>::AddTail of each number in the string list (the channels a scan result names); bey's nodes are CPtrList's
-	internal static void a(bey* self, c81* list)
+	internal static void a(bey* self, StringList* list)
 	{
-		for (bf8* position = (bf8*)*(int*)((byte*)list + 4); position != null; position = (bf8*)*(int*)position)
+		for (Position* position = (Position*)*(int*)((byte*)list + 4); position != null; position = (Position*)*(int*)position)
 		{
 			char* text = d((bur*)a(list, position));
 			uint value = 0;
 			while (*text >= '0' && *text <= '9') value = value * 10 + (uint)(*text++ - '0');
-			a((d70*)self, (void*)(ushort)value);
+			a((PtrList*)self, (void*)(ushort)value);
 		}
 	}
 
@@ -47,7 +47,7 @@ internal unsafe partial class Module1
 	internal static int a(d9* self, int index)
 	{
 		int* item = (int*)(*(int*)((byte*)self + 4) + index * 4);
-		if (hns((fou*)item, d((bur*)(item + 1))) <= 0) return 0;
+		if (hns((NativeString*)item, d((bur*)(item + 1))) <= 0) return 0;
 		int first = *item;
 		*item = item[1];
 		item[1] = first;
@@ -63,12 +63,12 @@ internal unsafe partial class Module1
 	internal static axq* b(axq* self, axq* other)
 	{
 		if (self == other) return self;
-		hqy((fou*)((byte*)self + 4), (fou*)((byte*)other + 4));
-		hqy((fou*)((byte*)self + 8), (fou*)((byte*)other + 8));
+		hqy((NativeString*)((byte*)self + 4), (NativeString*)((byte*)other + 4));
+		hqy((NativeString*)((byte*)self + 8), (NativeString*)((byte*)other + 8));
 		*(long*)((byte*)self + 12) = *(long*)((byte*)other + 12);
 		*(int*)((byte*)self + 20) = *(int*)((byte*)other + 20);
-		hqy((fou*)((byte*)self + 24), (fou*)((byte*)other + 24));
-		hqy((fou*)((byte*)self + 28), (fou*)((byte*)other + 28));
+		hqy((NativeString*)((byte*)self + 24), (NativeString*)((byte*)other + 24));
+		hqy((NativeString*)((byte*)self + 28), (NativeString*)((byte*)other + 28));
 		*(int*)((byte*)self + 32) = *(int*)((byte*)other + 32);
 		return self;
 	}
@@ -78,58 +78,58 @@ internal unsafe partial class Module1
 
 	internal static any* b(any* self, uint other) => b(self, (any*)other);
 
-	// the settings records: `strings` CStrings from +4, then six ints. dh2 (profile settings, 52 bytes): name 4, SSID 8,
+	// the settings records: `strings` CStrings from +4, then six ints. ProfileSettings (52 bytes): name 4, SSID 8,
 	// key 12, user 16, password 20, domain 24; mode, authentication, encryption, key index, channel, options.
-	// ert (connection settings, 44 bytes): SSID 4, BSSID 8, profile 12, key 16; mode, authentication, encryption, channel, band, options
+	// ConnectionSettings (44 bytes): SSID 4, BSSID 8, profile 12, key 16; mode, authentication, encryption, channel, band, options
 	private static void SettingsStrings(byte* self, int strings, bool construct)
 	{
 		for (int i = 1; i <= strings; i++)
-			if (construct) hvn((fou*)(self + i * 4)); else hws((fou*)(self + i * 4));
+			if (construct) hvn((NativeString*)(self + i * 4)); else hws((NativeString*)(self + i * 4));
 	}
 
 	private static void SettingsCopy(byte* self, byte* other, int strings)
 	{
-		for (int i = 1; i <= strings; i++) hqy((fou*)(self + i * 4), (fou*)(other + i * 4));
+		for (int i = 1; i <= strings; i++) hqy((NativeString*)(self + i * 4), (NativeString*)(other + i * 4));
 		Buffer.MemoryCopy(other + 4 + strings * 4, self + 4 + strings * 4, 24, 24);
 	}
 
 	private static int SettingsEqual(byte* self, byte* other, int strings)
 	{
 		for (int i = 1; i <= strings; i++)
-			if (hns((fou*)(self + i * 4), d((bur*)(other + i * 4))) != 0) return 0;
+			if (hns((NativeString*)(self + i * 4), d((bur*)(other + i * 4))) != 0) return 0;
 		for (int i = strings + 1; i <= strings + 6; i++)
 			if (*(int*)(self + i * 4) != *(int*)(other + i * 4)) return 0;
 		return 1;
 	}
 
-	internal static dh2* a(dh2* self)
+	internal static ProfileSettings* a(ProfileSettings* self)
 	{
 		SettingsStrings((byte*)self, 6, true);
 		return self;
 	}
 
-	internal static void c(dh2* self, dh2* other) => SettingsCopy((byte*)self, (byte*)other, 6);
+	internal static void c(ProfileSettings* self, ProfileSettings* other) => SettingsCopy((byte*)self, (byte*)other, 6);
 
-	internal static int b(dh2* self, dh2* other) => SettingsEqual((byte*)self, (byte*)other, 6);
+	internal static int b(ProfileSettings* self, ProfileSettings* other) => SettingsEqual((byte*)self, (byte*)other, 6);
 
 	// the map entry's destructor: its settings' strings
-	internal static void a(b3s.a* entry) => SettingsStrings((byte*)entry, 6, false);
+	internal static void a(ProfileController.a* entry) => SettingsStrings((byte*)entry, 6, false);
 
-	internal static ert* a(ert* self)
+	internal static ConnectionSettings* a(ConnectionSettings* self)
 	{
 		SettingsStrings((byte*)self, 4, true);
 		return self;
 	}
 
-	internal static void c(ert* self, ert* other) => SettingsCopy((byte*)self, (byte*)other, 4);
+	internal static void c(ConnectionSettings* self, ConnectionSettings* other) => SettingsCopy((byte*)self, (byte*)other, 4);
 
-	internal static int b(ert* self, ert* other) => SettingsEqual((byte*)self, (byte*)other, 4);
+	internal static int b(ConnectionSettings* self, ConnectionSettings* other) => SettingsEqual((byte*)self, (byte*)other, 4);
 
 	// the connection's settings update under the settings lock (32): flag 1 takes the settings, flag 2 the running value (100)
-	internal static void a(dcu* self, ert* value, int running, uint flags)
+	internal static void a(ConnectionController* self, ConnectionSettings* value, int running, uint flags)
 	{
 		b((co8*)((byte*)self + 32));
-		if ((flags & 1u) != 0u) c((ert*)((byte*)self + 56), value);
+		if ((flags & 1u) != 0u) c((ConnectionSettings*)((byte*)self + 56), value);
 		if ((flags & 2u) != 0u) *(int*)((byte*)self + 100) = running;
 		a((co8*)((byte*)self + 32));
 	}
@@ -137,8 +137,8 @@ internal unsafe partial class Module1
 	// the profile list follows its source list (+32, the records the adapter reports): the list at +4 is made anew from it
 	internal static void b(bhk* self)
 	{
-		hra((d70*)a(self));
-		for (bf8* position = (bf8*)*(int*)(*(int*)((byte*)self + 32) + 4); position != null; position = (bf8*)*(int*)position)
+		hra((PtrList*)a(self));
+		for (Position* position = (Position*)*(int*)(*(int*)((byte*)self + 32) + 4); position != null; position = (Position*)*(int*)position)
 			a(a(self), (any*)*(int*)((byte*)position + 8));
 	}
 
@@ -153,7 +153,7 @@ internal unsafe partial class Module1
 	internal static int f(rn* self) => a(self, (rn.a*)((byte*)self + 4));
 
 	// reads the flags stored under the entry name: 1 when there are some
-	internal static int a(rn* self, rn.a* flags, fou* name)
+	internal static int a(rn* self, rn.a* flags, NativeString* name)
 	{
 		lock (profileFlags)
 		{
@@ -164,7 +164,7 @@ internal unsafe partial class Module1
 	}
 
 	// stores the flags under the entry name
-	internal static int hya(rn* self, rn.a* flags, fou* name)
+	internal static int hya(rn* self, rn.a* flags, NativeString* name)
 	{
 		lock (profileFlags) profileFlags[new string(d((bur*)name))] = *(byte*)flags;
 		return 1;
@@ -181,7 +181,7 @@ internal unsafe partial class Module1
 	internal static int b(fs9* window, axq* profile) => b((bur*)((byte*)profile + 8)) is > 0 and <= 32 ? 1 : 0;
 
 	// the frame's name filter: a list entry names the text when they are equal, case aside
-	internal static euh a(fs9* window, fou* entry, fou* text) => (euh)(huy(entry, d((bur*)text)) == 0 ? 1 : 0);
+	internal static euh a(fs9* window, NativeString* entry, NativeString* text) => (euh)(huy(entry, d((bur*)text)) == 0 ? 1 : 0);
 
 	// the refresh timer's interval (1668)
 	internal static uint e(fs9* window) => (uint)n(window);
@@ -280,7 +280,7 @@ internal unsafe partial class Module1
 
 	private static void SetText(void* text, string value)
 	{
-		fixed (char* chars = value) hnr((fou*)text, chars);
+		fixed (char* chars = value) hnr((NativeString*)text, chars);
 	}
 
 	private static string Text(void* text) => new string(d((bur*)text));
@@ -293,7 +293,7 @@ internal unsafe partial class Module1
 			return;
 		}
 		string channels = "";
-		for (bf8* position = a((bey*)((byte*)entry + 84)); position != null; )
+		for (Position* position = a((bey*)((byte*)entry + 84)); position != null; )
 			channels += " " + *a((bey*)((byte*)entry + 84), &position);
 		Console.WriteLine("network " + Text((byte*)entry + 12) + ": channel " + (*(ushort*)((byte*)entry + 20) >> 8) + " band " + (*(byte*)((byte*)entry + 20))
 			+ ", security " + *((byte*)entry + 72) + "/" + *((byte*)entry + 73) + ", bssid " + Text((byte*)entry + 76) + ", mode " + *(sbyte*)((byte*)entry + 40)
@@ -342,7 +342,7 @@ internal unsafe partial class Module1
 			a(networks, count, -1);
 			a(keys, count, -1);
 			e4q* file = ArchiveFileOpen(w[1], 0);
-			d4w* archive = (d4w*)e(28u);
+			Archive* archive = (Archive*)e(28u);
 			a(archive, file);
 			a(archive, (uint)count);
 			for (int i = 0; i < count * 6; i++) data[i] = 100 + i;
@@ -353,7 +353,7 @@ internal unsafe partial class Module1
 			for (int i = 0; i < count * 3; i++) ((int*)*(int*)((byte*)keys + 4))[i] = 300 + i;
 			a(networks, archive);
 			a(keys, archive);
-			fou* text = (fou*)e(4u);
+			NativeString* text = (NativeString*)e(4u);
 			SetText(text, "wltray records");
 			a(archive, text);
 			ArchiveFileClose(file);
@@ -366,7 +366,7 @@ internal unsafe partial class Module1
 		AddCommand("records-load", "records-load FILE - loads the records back and shows them", 1, w =>
 		{
 			e4q* file = ArchiveFileOpen(w[1], 1);
-			d4w* archive = (d4w*)e(28u);
+			Archive* archive = (Archive*)e(28u);
 			a(archive, file);
 			try
 			{
@@ -447,7 +447,7 @@ internal unsafe partial class Module1
 			*((byte*)scan + 13) = byte.Parse(w[4]);
 			*(int*)((byte*)scan + 72) = int.Parse(w[5]);
 			foreach (string channel in w[7].Split(','))
-				SetText((byte*)a((d70*)((byte*)scan + 16), null) + 8, channel);
+				SetText((byte*)a((PtrList*)((byte*)scan + 16), null) + 8, channel);
 			ShowNetwork(a(scan, int.Parse(w[6])));
 		});
 		AddCommand("net-find", "net-find NAME - the network entry of that name", 1, w =>
@@ -458,7 +458,7 @@ internal unsafe partial class Module1
 		{
 			d9* names = (d9*)e(20u);
 			lock (networkEntries)
-				for (int i = 0; i < networkEntries.Count; i++) a((ah8*)names, i, (fou*)(networkEntries[i] + 12));
+				for (int i = 0; i < networkEntries.Count; i++) a((ah8*)names, i, (NativeString*)(networkEntries[i] + 12));
 			a(names);
 			for (int i = 0; i < *(int*)((byte*)names + 8); i++) Console.WriteLine(Text(hpr((ah8*)names, i)));
 		});
@@ -469,7 +469,7 @@ internal unsafe partial class Module1
 				profileList = (bhk*)e(36u);
 				*(int*)((byte*)profileList + 32) = (int)e(28u);
 			}
-			a((d70*)*(int*)((byte*)profileList + 32), ProfileRecord(w));
+			a((PtrList*)*(int*)((byte*)profileList + 32), ProfileRecord(w));
 			Console.WriteLine("record " + w[1] + " added");
 		});
 		AddCommand("rec-match", "rec-match SSID AUTH NOTE - does the profile list hold this record (the note is not compared)", 3, w =>

@@ -581,7 +581,7 @@ internal partial class Module1
 		a(ad9());
 	}
 
-	internal static unsafe d4w* ReadObject(d4w* archive, daz** target)
+	internal static unsafe Archive* ReadObject(Archive* archive, daz** target)
 	{
 		*(int*)target = (int)b(archive, ad9());
 		return archive;
@@ -949,9 +949,9 @@ internal partial class Module1
 		return x();
 	}
 
-	internal static unsafe void ExchangeData(lq* page, a99* exchange)
+	internal static unsafe void ExchangeData(lq* page, DataExchange* exchange)
 	{
-		a(exchange, 4325, (u1*)((ulong)(nint)page + 116uL));
+		a(exchange, 4325, (Window*)((ulong)(nint)page + 116uL));
 		lq* limit = (lq*)((nint)page + 216);
 		a(exchange, 4326, (int*)limit);
 		a(exchange, *(int*)limit, 1, 65535);
@@ -1009,12 +1009,12 @@ internal partial class Module1
 
 	internal static unsafe void ApplyBandSettings(lq* page)
 	{
-		if (hop((u1*)page, 1) != 0)
+		if (hop((Window*)page, 1) != 0)
 		{
 			if (*(int*)((ulong)(nint)page + 200uL) != 0)
 			{
 				int bandValue;
-				if (a((u1*)page, 4323, 4324) != 4323)
+				if (a((Window*)page, 4323, 4324) != 4323)
 				{
 					bandValue = 2;
 				}
@@ -1039,28 +1039,28 @@ internal partial class Module1
 
 	internal static unsafe int GetAccessibleChild(em8* control, aym child, azl** result)
 	{
-		return a((u1*)control, child, result);
+		return a((Window*)control, child, result);
 	}
 
 	internal static unsafe int GetAccessibleChildCount(em8* control, int* count)
 	{
-		*count = b((u1*)control);
+		*count = b((Window*)control);
 		return 0;
 	}
 
 	internal static unsafe int GetAccessibleName(em8* control, aym child, char** name)
 	{
-		return a((u1*)control, child, name);
+		return a((Window*)control, child, name);
 	}
 
 	internal static unsafe int GetAccessibleLocation(em8* control, int* left, int* top, int* width, int* height, aym child)
 	{
-		return a((u1*)control, child, left, top, width, height);
+		return a((Window*)control, child, left, top, width, height);
 	}
 
 	internal static unsafe int HitTestAccessible(em8* control, int x, int y, aym* child)
 	{
-		return a((u1*)control, x, y, child);
+		return a((Window*)control, x, y, child);
 	}
 
 	internal static unsafe e4q* CreateDialogPage()
@@ -1134,7 +1134,7 @@ internal partial class Module1
 		a(z2());
 	}
 
-	internal static unsafe d4w* ReadObject(d4w* archive, ciy** target)
+	internal static unsafe Archive* ReadObject(Archive* archive, ciy** target)
 	{
 		*(int*)target = (int)b(archive, z2());
 		return archive;
@@ -1159,7 +1159,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe void Serialize(ciy* view, d4w* archive)
+	internal static unsafe void Serialize(ciy* view, Archive* archive)
 	{
 	}
 
@@ -1186,12 +1186,12 @@ internal partial class Module1
 	internal static unsafe void OnResize(asa* view, uint type, int width, int height)
 	{
 		a((b2b*)view, type, width, height);
-		u1* child;
+		Window* child;
 		asa* childAddress = (asa*)((nint)view + 156);
-		child = (u1*)childAddress;
+		child = (Window*)childAddress;
 		if (child != null && *(int*)((ulong)(nint)child + 32uL) != 0)
 		{
-			a((u1*)childAddress, 0, 0, 0, width, height, 534u);
+			a((Window*)childAddress, 0, 0, 0, width, height, 534u);
 		}
 	}
 
@@ -1205,7 +1205,7 @@ internal partial class Module1
 		return null;
 	}
 
-	internal static unsafe u1* SetParentWindow(u1* window, u1* parent)
+	internal static unsafe Window* SetParentWindow(Window* window, Window* parent)
 	{
 		beg* parentHandle;
 		if (parent == null)
@@ -1250,22 +1250,22 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void SetItemData(e2t* item, fou* first, fou* second, bar tag)
+	internal static unsafe void SetItemData(e2t* item, NativeString* first, NativeString* second, bar tag)
 	{
-		hqy((fou*)((nint)item + 4), first);
-		hqy((fou*)((nint)item + 8), second);
+		hqy((NativeString*)((nint)item + 4), first);
+		hqy((NativeString*)((nint)item + 8), second);
 		nint handleValue = (nint)(*(int*)((nint)item + 12));
 		GCHandle handle = (GCHandle)(IntPtr)handleValue;
 		handle.Target = tag;
 	}
 
-	internal static unsafe int GetItemData(beg* window, fou* first, fou* second, ref bar tag)
+	internal static unsafe int GetItemData(beg* window, NativeString* first, NativeString* second, ref bar tag)
 	{
 		e2t* item = b(window, -21);
 		if (item != null)
 		{
-			hqy(first, (fou*)((nint)item + 4));
-			hqy(second, (fou*)((nint)item + 8));
+			hqy(first, (NativeString*)((nint)item + 4));
+			hqy(second, (NativeString*)((nint)item + 8));
 			nint handleValue = (nint)(*(int*)((nint)item + 12));
 			GCHandle handle = (GCHandle)(IntPtr)handleValue;
 			tag = (bar)handle.Target;
@@ -1284,22 +1284,22 @@ internal partial class Module1
 		return a(window, relation);
 	}
 
-	internal static unsafe dm1* GetWindowMenu(u1* window)
+	internal static unsafe DeviceContext* GetWindowMenu(Window* window)
 	{
 		return a(GetMenuNative(*(int*)((ulong)(nint)window + 32uL)));
 	}
 
-	internal static unsafe int SetWindowMenu(u1* window, dm1* menu)
+	internal static unsafe int SetWindowMenu(Window* window, DeviceContext* menu)
 	{
 		return SetMenuNative(*(int*)((ulong)(nint)window + 32uL), *(int*)((ulong)(nint)menu + 4uL));
 	}
 
-	internal static unsafe u1* GetWindowByCommand(u1* window, uint command)
+	internal static unsafe Window* GetWindowByCommand(Window* window, uint command)
 	{
 		return d(a(*(int*)((ulong)(nint)window + 32uL), command));
 	}
 
-	internal static unsafe u1* GetDialogItem(u1* window, uint id)
+	internal static unsafe Window* GetDialogItem(Window* window, uint id)
 	{
 		return d(GetDlgItemNative(*(int*)((ulong)(nint)window + 32uL), id));
 	}
@@ -1314,23 +1314,23 @@ internal partial class Module1
 		return a(*(int*)((ulong)(nint)comboBox + 32uL), 330u, (uint)index, text);
 	}
 
-	internal static unsafe int GetTextMargin(dut* button, te* margin)
+	internal static unsafe int GetTextMargin(dut* button, Rect* margin)
 	{
 		return a(*(int*)((ulong)(nint)button + 32uL), 5637u, 0u, margin);
 	}
 
 	internal static unsafe void ApplyToWindow(beg* handle, int value)
 	{
-		u1* window = d(handle);
+		Window* window = d(handle);
 		if (window != null && *(int*)((ulong)(nint)window + 32uL) != 0)
 		{
 			a(window, value);
 		}
 	}
 
-	internal static unsafe void SetCheckOnAllBoxes(u1* parent, uint state)
+	internal static unsafe void SetCheckOnAllBoxes(Window* parent, uint state)
 	{
-		u1* window = d(a(*(int*)((ulong)(nint)parent + 32uL), 5u));
+		Window* window = d(a(*(int*)((ulong)(nint)parent + 32uL), 5u));
 		if (window != null)
 		{
 			do

@@ -18,17 +18,17 @@ internal partial class Module1 {
         } while (changed != 0);
     }
 
-    internal static unsafe void b(ah8* self, int index, fou* value) {
+    internal static unsafe void b(ah8* self, int index, NativeString* value) {
         if (index >= 0 && index < *(int*)((nint)self + 8)) {
-            hqy((fou*)(index * 4 + *(int*)((nint)self + 4)), value);
+            hqy((NativeString*)(index * 4 + *(int*)((nint)self + 4)), value);
             return;
         }
         ad();
     }
 
-    internal static unsafe fou* hpr(ah8* self, int index) {
+    internal static unsafe NativeString* hpr(ah8* self, int index) {
         if (index >= 0 && index < *(int*)((nint)self + 8)) {
-            return (fou*)(index * 4 + *(int*)((nint)self + 4));
+            return (NativeString*)(index * 4 + *(int*)((nint)self + 4));
         }
         ad();
         return null;
@@ -39,11 +39,11 @@ internal partial class Module1 {
     }
 
     internal static unsafe void a(eso* self) {
-        hra((d70*)self);
+        hra((PtrList*)self);
     }
 
     internal static unsafe void a(fsl* self) {
-        hra((d70*)self);
+        hra((PtrList*)self);
     }
 
     internal static unsafe any* b(any* self, any* other) {
@@ -59,21 +59,21 @@ internal partial class Module1 {
         *(int*)((nint)self + 8) = *(int*)((nint)other + 8);
         *(int*)((nint)self + 12) = *(int*)((nint)other + 12);
         *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
-        hqy((fou*)((nint)self + 20), (fou*)((nint)other + 20));
-        hqy((fou*)((nint)self + 24), (fou*)((nint)other + 24));
-        hqy((fou*)((nint)self + 28), (fou*)((nint)other + 28));
-        hqy((fou*)((nint)self + 32), (fou*)((nint)other + 32));
-        hqy((fou*)((nint)self + 36), (fou*)((nint)other + 36));
-        hqy((fou*)((nint)self + 40), (fou*)((nint)other + 40));
+        hqy((NativeString*)((nint)self + 20), (NativeString*)((nint)other + 20));
+        hqy((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24));
+        hqy((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28));
+        hqy((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32));
+        hqy((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36));
+        hqy((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40));
         *(int*)((nint)self + 44) = *(int*)((nint)other + 44);
-        hqy((fou*)((nint)self + 48), (fou*)((nint)other + 48));
-        hqy((fou*)((nint)self + 52), (fou*)((nint)other + 52));
+        hqy((NativeString*)((nint)self + 48), (NativeString*)((nint)other + 48));
+        hqy((NativeString*)((nint)self + 52), (NativeString*)((nint)other + 52));
         *(int*)((nint)self + 56) = *(int*)((nint)other + 56);
         *(int*)((nint)self + 60) = *(int*)((nint)other + 60);
     }
 
     internal static unsafe int hxn(any* self, any* other) {
-        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && *(int*)((nint)self + 8) == *(int*)((nint)other + 8) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12) && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && b((fou*)((nint)self + 20), (fou*)((nint)other + 20)) && b((fou*)((nint)self + 24), (fou*)((nint)other + 24)) && b((fou*)((nint)self + 28), (fou*)((nint)other + 28)) && b((fou*)((nint)self + 32), (fou*)((nint)other + 32)) && b((fou*)((nint)self + 36), (fou*)((nint)other + 36)) && b((fou*)((nint)self + 40), (fou*)((nint)other + 40)) && *(int*)((nint)self + 44) == *(int*)((nint)other + 44) && b((fou*)((nint)self + 48), (fou*)((nint)other + 48)) && *(int*)((nint)self + 60) == *(int*)((nint)other + 60) && b((fou*)((nint)self + 52), (fou*)((nint)other + 52)) && *(int*)((nint)self + 56) == *(int*)((nint)other + 56)) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && *(int*)((nint)self + 8) == *(int*)((nint)other + 8) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12) && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && b((NativeString*)((nint)self + 20), (NativeString*)((nint)other + 20)) && b((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24)) && b((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && b((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && b((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36)) && b((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40)) && *(int*)((nint)self + 44) == *(int*)((nint)other + 44) && b((NativeString*)((nint)self + 48), (NativeString*)((nint)other + 48)) && *(int*)((nint)self + 60) == *(int*)((nint)other + 60) && b((NativeString*)((nint)self + 52), (NativeString*)((nint)other + 52)) && *(int*)((nint)self + 56) == *(int*)((nint)other + 56)) {
             return 1;
         }
         return 0;
@@ -84,7 +84,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int hxp(any* self, any* other) {
-        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && *(int*)((nint)self + 8) == *(int*)((nint)other + 8) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12) && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && b((fou*)((nint)self + 28), (fou*)((nint)other + 28)) && b((fou*)((nint)self + 32), (fou*)((nint)other + 32)) && b((fou*)((nint)self + 36), (fou*)((nint)other + 36)) && b((fou*)((nint)self + 40), (fou*)((nint)other + 40)) && *(int*)((nint)self + 44) == *(int*)((nint)other + 44) && b((fou*)((nint)self + 48), (fou*)((nint)other + 48))) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && *(int*)((nint)self + 8) == *(int*)((nint)other + 8) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12) && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && b((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && b((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && b((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36)) && b((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40)) && *(int*)((nint)self + 44) == *(int*)((nint)other + 44) && b((NativeString*)((nint)self + 48), (NativeString*)((nint)other + 48))) {
             return 1;
         }
         return 0;
@@ -95,17 +95,17 @@ internal partial class Module1 {
     }
 
     internal static unsafe int a(bhk* self, any* item) {
-        bf8* node;
+        Position* node;
         int found = 0;
         b(self);
-        node = (bf8*)*(int*)((nint)self + 8);
+        node = (Position*)*(int*)((nint)self + 8);
         if (node != null) {
             do {
-                d70.a* entry = (d70.a*)node;
+                PtrList.a* entry = (PtrList.a*)node;
                 if ((nint)node == 0) {
                     ad();
                 }
-                node = (bf8*)*(int*)node;
+                node = (Position*)*(int*)node;
                 if (hxp((any*)*(int*)((nint)entry + 8), item) != 0) {
                     found = 1;
                     break;
@@ -115,12 +115,12 @@ internal partial class Module1 {
         return found;
     }
 
-    internal static unsafe bf8* a(eso* self, any* item) {
-        return a((d70*)self, (void*)item);
+    internal static unsafe Position* a(eso* self, any* item) {
+        return a((PtrList*)self, (void*)item);
     }
 
-    internal static unsafe any* hqb(fsl* self, bf8** position) {
-        d70.a* node = (d70.a*)*(int*)position;
+    internal static unsafe any* hqb(fsl* self, Position** position) {
+        PtrList.a* node = (PtrList.a*)*(int*)position;
         if ((nint)node == 0) {
             ad();
         }
@@ -128,18 +128,18 @@ internal partial class Module1 {
         return (any*)*(int*)((nint)node + 8);
     }
 
-    internal static unsafe any** a(fsl* self, bf8* position) {
+    internal static unsafe any** a(fsl* self, Position* position) {
         if ((nint)position == 0) {
             ad();
         }
         return (any**)((nint)position + 8);
     }
 
-    internal static unsafe bf8* a(fsl* self, bf8* position, any* item) {
-        return a((d70*)self, position, (void*)item);
+    internal static unsafe Position* a(fsl* self, Position* position, any* item) {
+        return a((PtrList*)self, position, (void*)item);
     }
 
-    internal static unsafe void** b(d70* self, bf8* position) {
+    internal static unsafe void** b(PtrList* self, Position* position) {
         if ((nint)position == 0) {
             ad();
         }
@@ -150,8 +150,8 @@ internal partial class Module1 {
         return !c((bur*)self) ? 1 : 0;
     }
 
-    internal static unsafe int a(al7* self, fou* text) {
-        if (!c((bur*)self) && hns((fou*)self, d((bur*)text)) == 0) {
+    internal static unsafe int a(al7* self, NativeString* text) {
+        if (!c((bur*)self) && hns((NativeString*)self, d((bur*)text)) == 0) {
             return 1;
         }
         return 0;
@@ -165,8 +165,8 @@ internal partial class Module1 {
         return (fbl*)((nint)self + 4);
     }
 
-    internal static unsafe fou* a(al7* self) {
-        return (fou*)self;
+    internal static unsafe NativeString* a(al7* self) {
+        return (NativeString*)self;
     }
 
     internal static unsafe int a(rn* self, rn.a* flags, uint mask) {
@@ -188,11 +188,11 @@ internal partial class Module1 {
     }
 
     internal static unsafe void a(h5* self) {
-        b((ddn*)self);
+        b((StringMap*)self);
     }
 
     internal static unsafe void hxv(al7* self) {
-        hws((fou*)self);
+        hws((NativeString*)self);
     }
 
     internal static unsafe int g(rn* self) {
@@ -204,15 +204,15 @@ internal partial class Module1 {
     }
 
     internal static unsafe int a(rn* self, rn.a* flags) {
-        return a(self, flags, (fou*)((nint)self + 8));
+        return a(self, flags, (NativeString*)((nint)self + 8));
     }
 
     internal static unsafe int hxz(rn* self, rn.a* flags) {
-        return hya(self, flags, (fou*)((nint)self + 8));
+        return hya(self, flags, (NativeString*)((nint)self + 8));
     }
 
     internal static unsafe int a(h5* self, char* key, al7** value) {
-        return a((ddn*)self, key, (void**)value);
+        return a((StringMap*)self, key, (void**)value);
     }
 
     internal static unsafe long a(fur* self) {
@@ -233,24 +233,24 @@ internal partial class Module1 {
         if ((nint)self == (nint)other) {
             return self;
         }
-        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
-        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
-        hqy((fou*)((nint)self + 12), (fou*)((nint)other + 12));
+        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        hqy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
         *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
         *(int*)((nint)self + 20) = *(int*)((nint)other + 20);
         return self;
     }
 
     internal static unsafe void c(fqo* self, fqo* other) {
-        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
-        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
-        hqy((fou*)((nint)self + 12), (fou*)((nint)other + 12));
+        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        hqy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
         *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
         *(int*)((nint)self + 20) = *(int*)((nint)other + 20);
     }
 
     internal static unsafe int b(fqo* self, fqo* other) {
-        if (huy((fou*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 && huy((fou*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && huy((fou*)((nint)self + 12), d((bur*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && *(int*)((nint)self + 20) == *(int*)((nint)other + 20)) {
+        if (huy((NativeString*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 && huy((NativeString*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && huy((NativeString*)((nint)self + 12), d((bur*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && *(int*)((nint)self + 20) == *(int*)((nint)other + 20)) {
             return 1;
         }
         return 0;
@@ -260,7 +260,7 @@ internal partial class Module1 {
         return b(self, other) == 0 ? 1 : 0;
     }
 
-    internal static unsafe dh2* e(dh2* self, dh2* other) {
+    internal static unsafe ProfileSettings* e(ProfileSettings* self, ProfileSettings* other) {
         if ((nint)self == (nint)other) {
             return self;
         }
@@ -268,7 +268,7 @@ internal partial class Module1 {
         return self;
     }
 
-    internal static unsafe int a(dh2* self, dh2* other) {
+    internal static unsafe int a(ProfileSettings* self, ProfileSettings* other) {
         return b(self, other) == 0 ? 1 : 0;
     }
 
@@ -276,7 +276,7 @@ internal partial class Module1 {
         return *(int*)((nint)self + 12);
     }
 
-    internal static unsafe fqo* hqd(ds6* self, bf8** position) {
+    internal static unsafe fqo* hqd(ds6* self, Position** position) {
         ds6.a* node = (ds6.a*)*(int*)position;
         *(int*)position = *(int*)node;
         return (fqo*)((nint)node + 8);
@@ -292,19 +292,19 @@ internal partial class Module1 {
 
     internal static unsafe void a(cjp* self, cjp* other) {
         *(int*)((nint)self + 4) = *(int*)((nint)other + 4);
-        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
+        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
         *(int*)((nint)self + 12) = *(int*)((nint)other + 12);
         *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
-        hqy((fou*)((nint)self + 20), (fou*)((nint)other + 20));
-        hqy((fou*)((nint)self + 24), (fou*)((nint)other + 24));
-        hqy((fou*)((nint)self + 36), (fou*)((nint)other + 36));
-        hqy((fou*)((nint)self + 40), (fou*)((nint)other + 40));
-        hqy((fou*)((nint)self + 28), (fou*)((nint)other + 28));
-        hqy((fou*)((nint)self + 32), (fou*)((nint)other + 32));
+        hqy((NativeString*)((nint)self + 20), (NativeString*)((nint)other + 20));
+        hqy((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24));
+        hqy((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36));
+        hqy((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40));
+        hqy((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28));
+        hqy((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32));
     }
 
     internal static unsafe int hye(cjp* self, cjp* other) {
-        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && huy((fou*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && hns((fou*)((nint)self + 20), d((bur*)((nint)other + 20))) == 0 && b((fou*)((nint)self + 24), (fou*)((nint)other + 24)) && b((fou*)((nint)self + 28), (fou*)((nint)other + 28)) && b((fou*)((nint)self + 32), (fou*)((nint)other + 32)) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12)) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && huy((NativeString*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && hns((NativeString*)((nint)self + 20), d((bur*)((nint)other + 20))) == 0 && b((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24)) && b((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && b((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12)) {
             return 1;
         }
         return 0;
@@ -319,21 +319,21 @@ internal partial class Module1 {
             return self;
         }
         *(int*)((nint)self + 4) = *(int*)((nint)other + 4);
-        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
-        hqy((fou*)((nint)self + 12), (fou*)((nint)other + 12));
+        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        hqy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
         *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
         return self;
     }
 
     internal static unsafe void a(dk3* self, dk3* other) {
         *(int*)((nint)self + 4) = *(int*)((nint)other + 4);
-        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
-        hqy((fou*)((nint)self + 12), (fou*)((nint)other + 12));
+        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        hqy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
         *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
     }
 
     internal static unsafe int hyg(dk3* self, dk3* other) {
-        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && huy((fou*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && huy((fou*)((nint)self + 12), d((bur*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16)) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && huy((NativeString*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && huy((NativeString*)((nint)self + 12), d((bur*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16)) {
             return 1;
         }
         return 0;
@@ -343,25 +343,25 @@ internal partial class Module1 {
         return hyg(self, other) == 0 ? 1 : 0;
     }
 
-    internal static unsafe ewx* e(ewx* self, ewx* other) {
+    internal static unsafe ServiceSettings* e(ServiceSettings* self, ServiceSettings* other) {
         if ((nint)self == (nint)other) {
             return self;
         }
-        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
+        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
         return self;
     }
 
-    internal static unsafe void c(ewx* self, ewx* other) {
-        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
+    internal static unsafe void c(ServiceSettings* self, ServiceSettings* other) {
+        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
     }
 
-    internal static unsafe int b(ewx* self, ewx* other) {
-        return huy((fou*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 ? 1 : 0;
+    internal static unsafe int b(ServiceSettings* self, ServiceSettings* other) {
+        return huy((NativeString*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 ? 1 : 0;
     }
 
-    internal static unsafe int a(ewx* self, ewx* other) {
+    internal static unsafe int a(ServiceSettings* self, ServiceSettings* other) {
         int result;
-        if (huy((fou*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0) {
+        if (huy((NativeString*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0) {
             result = 0;
         } else {
             result = 1;
@@ -369,30 +369,30 @@ internal partial class Module1 {
         return result;
     }
 
-    internal static unsafe est* e(est* self, est* other) {
+    internal static unsafe AdapterSettings* e(AdapterSettings* self, AdapterSettings* other) {
         if ((nint)self == (nint)other) {
             return self;
         }
-        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
-        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
+        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
         return self;
     }
 
-    internal static unsafe void c(est* self, est* other) {
-        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
-        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
+    internal static unsafe void c(AdapterSettings* self, AdapterSettings* other) {
+        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
     }
 
-    internal static unsafe int b(est* self, est* other) {
-        if (huy((fou*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 && huy((fou*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0) {
+    internal static unsafe int b(AdapterSettings* self, AdapterSettings* other) {
+        if (huy((NativeString*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 && huy((NativeString*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0) {
             return 1;
         }
         return 0;
     }
 
-    internal static unsafe int a(est* self, est* other) {
+    internal static unsafe int a(AdapterSettings* self, AdapterSettings* other) {
         int result;
-        if (huy((fou*)((nint)self + 4), d((bur*)((nint)other + 4))) != 0 || huy((fou*)((nint)self + 8), d((bur*)((nint)other + 8))) != 0) {
+        if (huy((NativeString*)((nint)self + 4), d((bur*)((nint)other + 4))) != 0 || huy((NativeString*)((nint)self + 8), d((bur*)((nint)other + 8))) != 0) {
             result = 1;
         } else {
             result = 0;
@@ -404,22 +404,22 @@ internal partial class Module1 {
         if ((nint)self == (nint)other) {
             return self;
         }
-        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
-        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
-        hqy((fou*)((nint)self + 12), (fou*)((nint)other + 12));
-        hqy((fou*)((nint)self + 16), (fou*)((nint)other + 16));
+        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        hqy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
+        hqy((NativeString*)((nint)self + 16), (NativeString*)((nint)other + 16));
         return self;
     }
 
     internal static unsafe void c(dv2* self, dv2* other) {
-        hqy((fou*)((nint)self + 4), (fou*)((nint)other + 4));
-        hqy((fou*)((nint)self + 8), (fou*)((nint)other + 8));
-        hqy((fou*)((nint)self + 12), (fou*)((nint)other + 12));
-        hqy((fou*)((nint)self + 16), (fou*)((nint)other + 16));
+        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        hqy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
+        hqy((NativeString*)((nint)self + 16), (NativeString*)((nint)other + 16));
     }
 
     internal static unsafe int b(dv2* self, dv2* other) {
-        if (huy((fou*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 && huy((fou*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && huy((fou*)((nint)self + 12), d((bur*)((nint)other + 12))) == 0 && huy((fou*)((nint)self + 16), d((bur*)((nint)other + 16))) == 0) {
+        if (huy((NativeString*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 && huy((NativeString*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && huy((NativeString*)((nint)self + 12), d((bur*)((nint)other + 12))) == 0 && huy((NativeString*)((nint)self + 16), d((bur*)((nint)other + 16))) == 0) {
             return 1;
         }
         return 0;
@@ -429,7 +429,7 @@ internal partial class Module1 {
         return b(self, other) == 0 ? 1 : 0;
     }
 
-    internal static unsafe ert* e(ert* self, ert* other) {
+    internal static unsafe ConnectionSettings* e(ConnectionSettings* self, ConnectionSettings* other) {
         if ((nint)self == (nint)other) {
             return self;
         }
@@ -437,7 +437,7 @@ internal partial class Module1 {
         return self;
     }
 
-    internal static unsafe int a(ert* self, ert* other) {
+    internal static unsafe int a(ConnectionSettings* self, ConnectionSettings* other) {
         return b(self, other) == 0 ? 1 : 0;
     }
 
@@ -445,17 +445,17 @@ internal partial class Module1 {
         return *(int*)((nint)self + 12);
     }
 
-    internal static unsafe bf8* hsd(s4* self) {
-        return (bf8*)*(int*)((nint)self + 4);
+    internal static unsafe Position* hsd(s4* self) {
+        return (Position*)*(int*)((nint)self + 4);
     }
 
-    internal static unsafe dv2* a(s4* self, bf8** position) {
+    internal static unsafe dv2* a(s4* self, Position** position) {
         s4.a* node = (s4.a*)*(int*)position;
         *(int*)position = *(int*)node;
         return (dv2*)((nint)node + 8);
     }
 
-    internal static unsafe dv2* hyi(s4* self, bf8** position) {
+    internal static unsafe dv2* hyi(s4* self, Position** position) {
         s4.a* node = (s4.a*)*(int*)position;
         *(int*)position = *(int*)node;
         return (dv2*)((nint)node + 8);
@@ -512,9 +512,9 @@ internal partial class Module1 {
             result = p(d((bur*)((nint)source + 4)));
         }
         if ((nint)result != 0) {
-            hqy((fou*)((nint)result + 12), (fou*)((nint)source + 8));
+            hqy((NativeString*)((nint)result + 12), (NativeString*)((nint)source + 8));
             *(short*)((nint)result + 20) = (short)(*(int*)((nint)source + 16) << 8);
-            hqy((fou*)((nint)result + 76), (fou*)((nint)source + 20));
+            hqy((NativeString*)((nint)result + 76), (NativeString*)((nint)source + 20));
             *(byte*)((nint)result + 72) = *(byte*)((nint)source + 12);
             *(byte*)((nint)result + 73) = *(byte*)((nint)source + 13);
         }
@@ -548,12 +548,12 @@ internal partial class Module1 {
             result = p(d((bur*)((nint)source + 4)));
         }
         if ((nint)result != 0) {
-            hqy((fou*)((nint)result + 12), (fou*)((nint)source + 8));
+            hqy((NativeString*)((nint)result + 12), (NativeString*)((nint)source + 8));
             *(short*)((nint)result + 20) = (short)(*(int*)((nint)source + 76) << 8 | 1);
             *(byte*)((nint)result + 72) = *(byte*)((nint)source + 12);
             *(byte*)((nint)result + 73) = *(byte*)((nint)source + 13);
             *(sbyte*)((nint)result + 40) = (sbyte)(*(int*)((nint)source + 72));
-            a((bey*)((nint)result + 84), (c81*)((nint)source + 16));
+            a((bey*)((nint)result + 84), (StringList*)((nint)source + 16));
         }
         return result;
     }
@@ -577,17 +577,17 @@ internal partial class Module1 {
         *(int*)((nint)self + 20) = 0;
     }
 
-    internal static unsafe bf8* a(bey* self) {
-        return (bf8*)*(int*)((nint)self + 4);
+    internal static unsafe Position* a(bey* self) {
+        return (Position*)*(int*)((nint)self + 4);
     }
 
-    internal static unsafe ushort* a(bey* self, bf8** position) {
+    internal static unsafe ushort* a(bey* self, Position** position) {
         bey.a* node = (bey.a*)*(int*)position;
         *(int*)position = *(int*)node;
         return (ushort*)((nint)node + 8);
     }
 
-    internal static unsafe bf8* a(bey* self, ushort* value, bf8* start) {
+    internal static unsafe Position* a(bey* self, ushort* value, Position* start) {
         bey.a* node;
         if ((nint)start == 0) {
             node = (bey.a*)*(int*)((nint)self + 4);
@@ -598,17 +598,17 @@ internal partial class Module1 {
             ushort* key = (ushort*)((nint)node + 8);
             if ((nint)key == 0 || (nint)value == 0) {
                 ad();
-                return (bf8*)node;
+                return (Position*)node;
             }
             if (*key == *value) {
-                return (bf8*)node;
+                return (Position*)node;
             }
             node = (bey.a*)*(int*)node;
         }
         return null;
     }
 
-    internal static unsafe d4w* a(d4w* archive, fou* text) {
+    internal static unsafe Archive* a(Archive* archive, NativeString* text) {
         a(archive, (uint)b((bur*)text), 1);
         icl(archive, (void*)d((bur*)text), (uint)(b((bur*)text) << 1));
         return archive;
@@ -636,7 +636,7 @@ internal partial class Module1 {
         return null;
     }
 
-    internal static unsafe void a(fnc* self, d4w* archive) {
+    internal static unsafe void a(fnc* self, Archive* archive) {
         if ((*(int*)((nint)archive + 24) & 1) == 0) {
             a(archive, (uint)(*(int*)((nint)self + 8)));
         } else {
@@ -758,7 +758,7 @@ internal partial class Module1 {
         return *left == *right ? 1 : 0;
     }
 
-    internal static unsafe void a(d4w* archive, ushort* data, int count) {
+    internal static unsafe void a(Archive* archive, ushort* data, int count) {
         if (count != 0 && (nint)data == 0) {
             ad();
         }

@@ -2,9 +2,9 @@ internal partial class Module1 {
 internal static unsafe int a(d3u* self) { return a(*(int*)((nint)self + 32), 14u, 0u, 0); }
 internal static unsafe int r(bha* self) { return ((*(int*)((nint)self + 232 + 16) - *(int*)((nint)self + 232 + 12)) & -4) == 0 ? 1 : 0; }
 internal static unsafe @in* q(bha* self) { return (@in*)((nint)self + 232); }
-internal static unsafe void a(b27* self, a99* exchange) { a(exchange, 1026, (u1*)((nint)self + 120)); c(exchange, 1234, (int*)((nint)self + 204)); }
+internal static unsafe void a(b27* self, DataExchange* exchange) { a(exchange, 1026, (Window*)((nint)self + 120)); c(exchange, 1234, (int*)((nint)self + 204)); }
 internal static unsafe fd0* a(b27* self) { return (fd0*)a2b(); }
-internal static unsafe void a(b27* self, uint code) { if (code == 1u) { m(self); } else if (code == 2u) { b(*(int*)((nint)self + 32), 2u); n(self); } c((u1*)self); }
+internal static unsafe void a(b27* self, uint code) { if (code == 1u) { m(self); } else if (code == 2u) { b(*(int*)((nint)self + 32), 2u); n(self); } c((Window*)self); }
 internal static unsafe void l(b27* self) { b27* control = (b27*)((nint)self + 120); a((d3u*)control, -1, 0); int height = a(*(int*)((nint)self + 152), 14u, 0u, 0); a((d3u*)control, height, height); }
 internal static unsafe int i(b27* self) { return a((tn*)self, 148, 0); }
 internal static unsafe void h(b27* self) { }
@@ -13,10 +13,10 @@ internal static unsafe void e(b27* self) { f(self); }
 internal static unsafe void c(b27* self) { hnk(self); }
 internal static unsafe void b(b27* self) { hnk(self); }
 
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(fou* self, char* text) {
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(NativeString* self, char* text) {
     return (byte)(hns(self, text) == 0 ? 1 : 0) != 0;
 }
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool a(fou* self, char* text) {
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool a(NativeString* self, char* text) {
     int result;
     if (hns(self, text) == 0) {
         result = 0;
@@ -170,16 +170,16 @@ internal static unsafe d08* a(d08* self, a2u* allocator) {
 internal static unsafe eqv* a(eqv* self) { *(int*)self = 0; return self; }
 internal static unsafe dl2* a(dl2* self) { *(int*)self = 0; return self; }
 internal static unsafe d3p* a(d3p* self, a2u* allocator) { return self; }
-internal static unsafe bf8* b(c81* self) { return (bf8*)*(int*)((nint)self + 4); }
-internal static unsafe fou* a(c81* self, bf8** cursor) {
-    c81.a* node = (c81.a*)*(int*)cursor;
+internal static unsafe Position* b(StringList* self) { return (Position*)*(int*)((nint)self + 4); }
+internal static unsafe NativeString* a(StringList* self, Position** cursor) {
+    StringList.a* node = (StringList.a*)*(int*)cursor;
     if (node == null) { ad(); }
     *(int*)cursor = *(int*)node;
-    return (fou*)((nint)node + 8);
+    return (NativeString*)((nint)node + 8);
 }
 internal static unsafe cox* a0g() { return (cox*)*(int*)((nint)an() + 8); }
-internal static unsafe u1* a0f() { return d(ah()); }
-internal static unsafe void b(u1* module, int value) { hhr = module; hhz = value; }
+internal static unsafe Window* a0f() { return d(ah()); }
+internal static unsafe void b(Window* module, int value) { hhr = module; hhz = value; }
 internal static unsafe int hmd(a8v* self) { return *(int*)((nint)self + 212); }
 internal static unsafe void b(a8v* self, int value) { *(int*)((nint)self + 200) = value; }
 internal static unsafe void a(a8v* self, int value) { *(int*)((nint)self + 204) = value; }
@@ -190,7 +190,7 @@ internal static unsafe en1 a(dvf* self) {
 }
 internal static unsafe void a(anq* self, eyz value) { *(int*)((nint)self + 128) = (int)value; }
 internal static unsafe int d(anq* self) { return *(int*)((nint)self + 124); }
-internal static unsafe fou* d(feo* self) { return (fou*)((nint)self + 84); }
+internal static unsafe NativeString* d(feo* self) { return (NativeString*)((nint)self + 84); }
 internal static void a0c() { fql = 0; }
 internal static unsafe e4q* az8() {
     bha* memory = (bha*)e(308u);
@@ -217,7 +217,7 @@ internal static unsafe void a(bha* self, uint code) {
         default: break;
     }
 }
-internal static unsafe void* d(fou* self, uint flags) { hws(self); if ((flags & 1u) != 0u) { s((void*)self); } return (void*)self; }
+internal static unsafe void* d(NativeString* self, uint flags) { hws(self); if ((flags & 1u) != 0u) { s((void*)self); } return (void*)self; }
 internal static unsafe int p(bha* self, uint message, int value) { return 1; }
 internal static unsafe int o(bha* self, uint message, int value) { return 1; }
 internal static unsafe int n(bha* self, uint message, int value) { return 1; }
@@ -239,7 +239,7 @@ internal static unsafe void hos(bha* self) {
         *(int*)((nint)self + 304) = 1;
     }
 }
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(fou* self, fou* other) {
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(NativeString* self, NativeString* other) {
     return (byte)(hns(self, d((bur*)other)) == 0 ? 1 : 0) != 0;
 }
 internal static unsafe en1 hna(c9o* self) {

@@ -31,12 +31,12 @@ internal partial class Module1
 	{
 	}
 
-	internal unsafe static int b(abj* self, int message, void* param)
+	internal unsafe static int b(GdiObject* self, int message, void* param)
 	{
 		return a(*(int*)((byte*)self + 4), message, param);
 	}
 
-	internal unsafe static int a(abj* self, int message, void* param)
+	internal unsafe static int a(GdiObject* self, int message, void* param)
 	{
 		return a(*(int*)((byte*)self + 4), message, param);
 	}
@@ -53,15 +53,15 @@ internal partial class Module1
 
 	internal unsafe static int a(csb* self, enp* other)
 	{
-		return a((abj*)self, (void*)a(other));
+		return a((GdiObject*)self, (void*)a(other));
 	}
 
-	internal unsafe static csb* g(u1* self)
+	internal unsafe static csb* g(Window* self)
 	{
 		return (csb*)p(a(*(int*)((byte*)self + 32), 49u, 0u, 0));
 	}
 
-	internal unsafe static void d(u1* self, int value)
+	internal unsafe static void d(Window* self, int value)
 	{
 		a(*(int*)((byte*)self + 32), 0, value);
 	}
@@ -74,13 +74,13 @@ internal partial class Module1
 
 	internal unsafe static epk* b(epk* self, char* text)
 	{
-		hux((fou*)self, text);
+		hux((NativeString*)self, text);
 		return self;
 	}
 
 	internal unsafe static epk* a(epk* self, char* text)
 	{
-		hnr((fou*)self, text);
+		hnr((NativeString*)self, text);
 		return self;
 	}
 
@@ -198,7 +198,7 @@ internal partial class Module1
 		a(self, 0, -1);
 	}
 
-	internal unsafe static fou* b(ah8* self, int index)
+	internal unsafe static NativeString* b(ah8* self, int index)
 	{
 		int address;
 		if (index < 0 || index >= *(int*)((byte*)self + 8))
@@ -210,17 +210,17 @@ internal partial class Module1
 		{
 			address = index * 4 + *(int*)((byte*)self + 4);
 		}
-		return (fou*)address;
+		return (NativeString*)address;
 	}
 
-	internal unsafe static int a(ah8* self, fou* item)
+	internal unsafe static int a(ah8* self, NativeString* item)
 	{
 		int index = *(int*)((byte*)self + 8);
 		a(self, index, item);
 		return index;
 	}
 
-	internal unsafe static fou* a(ah8* self, int index)
+	internal unsafe static NativeString* a(ah8* self, int index)
 	{
 		int address;
 		if (index < 0 || index >= *(int*)((byte*)self + 8))
@@ -232,17 +232,17 @@ internal partial class Module1
 		{
 			address = index * 4 + *(int*)((byte*)self + 4);
 		}
-		return (fou*)address;
+		return (NativeString*)address;
 	}
 
-	internal unsafe static bf8* d(d70* self)
+	internal unsafe static Position* d(PtrList* self)
 	{
-		return (bf8*)(*(int*)((byte*)self + 4));
+		return (Position*)(*(int*)((byte*)self + 4));
 	}
 
-	internal unsafe static void** b(d70* self, bf8** position)
+	internal unsafe static void** b(PtrList* self, Position** position)
 	{
-		d70.a* node = (d70.a*)(*(int*)position);
+		PtrList.a* node = (PtrList.a*)(*(int*)position);
 		if (node == null)
 		{
 			ad();
@@ -281,12 +281,12 @@ internal partial class Module1
 		return a(*(int*)((byte*)self + 4), first, second, third, text);
 	}
 
-	internal unsafe static int hpn(u1* self)
+	internal unsafe static int hpn(Window* self)
 	{
 		return QueryHandleNative(*(int*)((byte*)self + 32));
 	}
 
-	internal unsafe static int a(u1* self, s9* other)
+	internal unsafe static int a(Window* self, s9* other)
 	{
 		return c(self);
 	}
@@ -352,7 +352,7 @@ internal partial class Module1
 
 	internal unsafe static void a(cz1* self)
 	{
-		hws((fou*)((byte*)self + 4));
+		hws((NativeString*)((byte*)self + 4));
 	}
 
 	internal unsafe static void ah(feo* self)
@@ -360,7 +360,7 @@ internal partial class Module1
 		*(int*)((byte*)self + 2184) = (int)SetTimerNative(*(int*)((byte*)self + 32), 3u, 100u, 0);
 	}
 
-	internal unsafe static int a(feo* self, u1* window)
+	internal unsafe static int a(feo* self, Window* window)
 	{
 		int result = 0;
 		if (window != null && f(*(int*)((byte*)window + 32)) != 0)
@@ -374,12 +374,12 @@ internal partial class Module1
 
 	internal unsafe static int af(feo* self)
 	{
-		int first = a(self, (u1*)(*(int*)((byte*)self + 2200)));
-		int second = a(self, (u1*)(*(int*)((byte*)self + 2208)));
-		int third = a(self, (u1*)(*(int*)((byte*)self + 2204)));
-		int fourth = a(self, (u1*)(*(int*)((byte*)self + 2212)));
-		int fifth = a(self, (u1*)(*(int*)((byte*)self + 2216)));
-		int sixth = a(self, (u1*)(*(int*)((byte*)self + 2220)));
+		int first = a(self, (Window*)(*(int*)((byte*)self + 2200)));
+		int second = a(self, (Window*)(*(int*)((byte*)self + 2208)));
+		int third = a(self, (Window*)(*(int*)((byte*)self + 2204)));
+		int fourth = a(self, (Window*)(*(int*)((byte*)self + 2212)));
+		int fifth = a(self, (Window*)(*(int*)((byte*)self + 2216)));
+		int sixth = a(self, (Window*)(*(int*)((byte*)self + 2220)));
 		int result;
 		if (first == 0 && second == 0 && third == 0 && fourth == 0 && fifth == 0 && sixth == 0)
 		{
@@ -512,9 +512,9 @@ internal partial class Module1
 		return (cuy)handle.Target;
 	}
 
-	internal unsafe static any** a(fsl* self, bf8** position)
+	internal unsafe static any** a(fsl* self, Position** position)
 	{
-		d70.a* node = (d70.a*)(*(int*)position);
+		PtrList.a* node = (PtrList.a*)(*(int*)position);
 		if (node == null)
 		{
 			ad();
@@ -523,19 +523,19 @@ internal partial class Module1
 		return (any**)((byte*)node + 8);
 	}
 
-	internal unsafe static bf8* b(ds6* self)
+	internal unsafe static Position* b(ds6* self)
 	{
-		return (bf8*)(*(int*)((byte*)self + 4));
+		return (Position*)(*(int*)((byte*)self + 4));
 	}
 
-	internal unsafe static fqo* a(ds6* self, bf8** position)
+	internal unsafe static fqo* a(ds6* self, Position** position)
 	{
 		ds6.a* node = (ds6.a*)(*(int*)position);
 		*(int*)position = *(int*)node;
 		return (fqo*)((byte*)node + 8);
 	}
 
-	internal unsafe static int a(aow* self, u1* window)
+	internal unsafe static int a(aow* self, Window* window)
 	{
 		beg* handle;
 		if (window == null)
@@ -559,7 +559,7 @@ internal partial class Module1
 		b((aow*)self);
 	}
 
-	internal unsafe static void a(dw6* self, u1* window, uint id)
+	internal unsafe static void a(dw6* self, Window* window, uint id)
 	{
 		beg* windowHandle;
 		if (window == null)
@@ -572,7 +572,7 @@ internal partial class Module1
 		}
 		*(int*)((byte*)self + 36) = (int)windowHandle;
 		*(int*)((byte*)self + 48) = (int)id;
-		u1* parent;
+		Window* parent;
 		beg* handle;
 		if (window != null)
 		{
@@ -725,7 +725,7 @@ internal partial class Module1
 		return b(*(int*)((byte*)self + 4), first, second);
 	}
 
-	internal unsafe static int f(u1* self)
+	internal unsafe static int f(Window* self)
 	{
 		return IsWindowVisibleNative(*(int*)((byte*)self + 32));
 	}
@@ -748,7 +748,7 @@ internal partial class Module1
 	internal unsafe static int n(dnu* self)
 	{
 		int windowsActive = af((feo*)self);
-		int trayActive = a((feo*)self, (u1*)(*(int*)((byte*)self + 2340)));
+		int trayActive = a((feo*)self, (Window*)(*(int*)((byte*)self + 2340)));
 		int result;
 		if (windowsActive == 0 && trayActive == 0)
 		{
@@ -830,7 +830,7 @@ internal partial class Module1
 
 	internal unsafe static a2s* b(dz3* self, a2s* result)
 	{
-		fou* first = (fou*)(*(int*)((byte*)self + 12));
+		NativeString* first = (NativeString*)(*(int*)((byte*)self + 12));
 		*(int*)result = 0;
 		if ((uint)first > (uint)(*(int*)((byte*)self + 16)))
 		{
@@ -843,7 +843,7 @@ internal partial class Module1
 
 	internal unsafe static a2s* a(dz3* self, a2s* result)
 	{
-		fou* last = (fou*)(*(int*)((byte*)self + 16));
+		NativeString* last = (NativeString*)(*(int*)((byte*)self + 16));
 		*(int*)result = 0;
 		if ((uint)(*(int*)((byte*)self + 12)) > (uint)last)
 		{
@@ -859,13 +859,13 @@ internal partial class Module1
 		return (uint)((*(int*)((byte*)self + 16) - *(int*)((byte*)self + 12)) >> 2);
 	}
 
-	internal unsafe static fou* b(dz3* self, uint index)
+	internal unsafe static NativeString* b(dz3* self, uint index)
 	{
 		if (index >= (uint)((*(int*)((byte*)self + 16) - *(int*)((byte*)self + 12)) >> 2))
 		{
 			af();
 		}
-		return (fou*)((int)(index * 4) + *(int*)((byte*)self + 12));
+		return (NativeString*)((int)(index * 4) + *(int*)((byte*)self + 12));
 	}
 
 	internal unsafe static d0k* b(d0k* self)
@@ -932,7 +932,7 @@ internal partial class Module1
 		{
 			ars();
 		}
-		fou* storage = a((efx*)((byte*)self + 8), count);
+		NativeString* storage = a((efx*)((byte*)self + 8), count);
 		*(int*)((byte*)self + 12) = (int)storage;
 		*(int*)((byte*)self + 16) = (int)storage;
 		*(int*)((byte*)self + 20) = (int)count * 4 + (int)storage;
@@ -944,14 +944,14 @@ internal partial class Module1
 		uint first = (uint)(*(int*)((byte*)self + 12));
 		if (first != 0)
 		{
-			fou* last = (fou*)(*(int*)((byte*)self + 16));
-			fou* current = (fou*)first;
+			NativeString* last = (NativeString*)(*(int*)((byte*)self + 16));
+			NativeString* current = (NativeString*)first;
 			if (current != last)
 			{
 				do
 				{
 					hws(current);
-					current = (fou*)((byte*)current + 4);
+					current = (NativeString*)((byte*)current + 4);
 				}
 				while (current != last);
 			}
@@ -1018,7 +1018,7 @@ internal partial class Module1
 		return *(int*)((byte*)self + 4) == *(int*)((byte*)other + 4);
 	}
 
-	internal unsafe static a2s* a(a2s* self, fou* position, at7* container)
+	internal unsafe static a2s* a(a2s* self, NativeString* position, at7* container)
 	{
 		*(int*)self = 0;
 		if (container == null || (uint)(*(int*)((byte*)container + 12)) > (uint)position || (uint)position > (uint)(*(int*)((byte*)container + 16)))
@@ -1035,15 +1035,15 @@ internal partial class Module1
 		return 1073741823u;
 	}
 
-	internal unsafe static void a(dz3* self, fou* first, fou* last)
+	internal unsafe static void a(dz3* self, NativeString* first, NativeString* last)
 	{
-		fou* current = first;
+		NativeString* current = first;
 		if (first != last)
 		{
 			do
 			{
 				hws(current);
-				current = (fou*)((byte*)current + 4);
+				current = (NativeString*)((byte*)current + 4);
 			}
 			while (current != last);
 		}
@@ -1079,12 +1079,12 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static void a(efx* self, fou* storage, uint count)
+	internal unsafe static void a(efx* self, NativeString* storage, uint count)
 	{
 		s((void*)storage);
 	}
 
-	internal unsafe static d0k* a(d0k* self, fou* position, at7* container)
+	internal unsafe static d0k* a(d0k* self, NativeString* position, at7* container)
 	{
 		*(int*)self = 0;
 		if (container == null || (uint)(*(int*)((byte*)container + 12)) > (uint)position || (uint)position > (uint)(*(int*)((byte*)container + 16)))
@@ -1117,62 +1117,62 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static fou* b(fou* first, fou* last, fou* destination)
+	internal unsafe static NativeString* b(NativeString* first, NativeString* last, NativeString* destination)
 	{
-		fou* result = (fou*)((((int)last - (int)first) >> 2) * 4 + (int)destination);
-		fou* current = first;
+		NativeString* result = (NativeString*)((((int)last - (int)first) >> 2) * 4 + (int)destination);
+		NativeString* current = first;
 		if (first != last)
 		{
 			int distance = (int)destination - (int)first;
 			do
 			{
-				hqy((fou*)((byte*)current + distance), current);
-				current = (fou*)((byte*)current + 4);
+				hqy((NativeString*)((byte*)current + distance), current);
+				current = (NativeString*)((byte*)current + 4);
 			}
 			while (current != last);
 		}
 		return result;
 	}
 
-	internal unsafe static void a(fou* first, fou* last, efx* allocator)
+	internal unsafe static void a(NativeString* first, NativeString* last, efx* allocator)
 	{
-		fou* current = first;
+		NativeString* current = first;
 		if (first != last)
 		{
 			do
 			{
 				hws(current);
-				current = (fou*)((byte*)current + 4);
+				current = (NativeString*)((byte*)current + 4);
 			}
 			while (current != last);
 		}
 	}
 
-	internal unsafe static void hqr(fou* first, fou* last, fou* value)
+	internal unsafe static void hqr(NativeString* first, NativeString* last, NativeString* value)
 	{
-		fou* current = first;
+		NativeString* current = first;
 		if (first != last)
 		{
 			do
 			{
 				hqy(current, value);
-				current = (fou*)((byte*)current + 4);
+				current = (NativeString*)((byte*)current + 4);
 			}
 			while (current != last);
 		}
 	}
 
-	internal unsafe static fou* hme(fou* first, fou* last, fou* destinationEnd)
+	internal unsafe static NativeString* hme(NativeString* first, NativeString* last, NativeString* destinationEnd)
 	{
-		fou* result = (fou*)((int)destinationEnd - ((((int)last - (int)first) >> 2) << 2));
-		fou* current = last;
+		NativeString* result = (NativeString*)((int)destinationEnd - ((((int)last - (int)first) >> 2) << 2));
+		NativeString* current = last;
 		if (first != last)
 		{
 			int distance = (int)destinationEnd - (int)last;
 			do
 			{
-				current = (fou*)((byte*)current - 4);
-				hqy((fou*)((byte*)current + distance), current);
+				current = (NativeString*)((byte*)current - 4);
+				hqy((NativeString*)((byte*)current + distance), current);
 			}
 			while (current != first);
 		}
@@ -1184,17 +1184,17 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static fou* a(fou** self)
+	internal unsafe static NativeString* a(NativeString** self)
 	{
-		return (fou*)(*(int*)self);
+		return (NativeString*)(*(int*)self);
 	}
 
-	internal unsafe static edj* a(edj* self, fou** first, fou** second)
+	internal unsafe static edj* a(edj* self, NativeString** first, NativeString** second)
 	{
 		return self;
 	}
 
-	internal unsafe static c4q a(fou** first, fou** second)
+	internal unsafe static c4q a(NativeString** first, NativeString** second)
 	{
 		return default(c4q);
 	}

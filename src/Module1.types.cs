@@ -3,16 +3,16 @@ global using bcmwlrmt;
 // the nested types the files name, and the enums the files cast ints to.
 
 internal struct a { }
-internal struct a1c { internal struct a { } }
+internal struct AdapterController { internal struct a { } }
 internal struct a24 { internal struct a { } }
 internal struct a2s { }
 internal struct a2u { }
 internal struct a87 { }
 internal struct a8v { }
-internal struct a99 { }
+internal struct DataExchange { }
 internal struct aai { }
 internal struct abd { }
-internal struct abj { }
+internal struct GdiObject { }
 internal enum ad0 { }
 internal struct ada { }
 internal struct AdapterFeature { }
@@ -44,7 +44,7 @@ internal struct azu { }
 internal struct b1b { }
 internal struct b27 { }
 internal struct b2b { }
-internal struct b3s { internal struct a { } }
+internal struct ProfileController { internal struct a { } }
 internal struct b8k { internal struct a { } }
 internal struct bap { }
 internal struct BaseMessageMap { }
@@ -54,7 +54,7 @@ internal struct beb { internal struct a { } }
 internal struct beg { }
 internal struct bey { internal struct a { } }
 internal struct bf1 { }
-internal struct bf8 { }
+internal struct Position { }
 internal struct bg0 { }
 internal struct bha { }
 internal struct bhk { }
@@ -72,9 +72,9 @@ internal struct c1r { }
 internal struct c2h { }
 internal struct c4d { }
 internal struct c4q { }
-internal struct c81 { internal struct a { } internal struct Node { } }
+internal struct StringList { internal struct a { } internal struct Node { } }
 internal struct c8o { }
-internal struct c97 { }
+internal struct ServiceController { }
 internal struct c9o { }
 internal struct cas { }
 internal struct ccy { }
@@ -112,30 +112,30 @@ internal struct d0k { }
 internal struct d29 { internal struct a { } }
 internal struct d3p { }
 internal struct d3u { }
-internal struct d4w { }
-internal struct d70 { internal struct a { } internal struct Node { } }
+internal struct Archive { }
+internal struct PtrList { internal struct a { } internal struct Node { } }
 internal struct d7g { }
 internal struct d7w { }
 internal struct d9 { }
 internal struct daz { }
-internal struct dcu { internal struct a { } }
+internal struct ConnectionController { internal struct a { } }
 internal struct dcv { }
 internal struct dd2 { }
 internal struct ddc { }
-internal struct ddn { }
+internal struct StringMap { }
 internal struct ddo { }
 internal struct de6 { }
 internal struct DeviceContextHandle { }
 internal struct df4 { }
 internal struct dg1 { }
-internal struct dh2 { }
+internal struct ProfileSettings { }
 internal struct dia { }
 internal struct DialogBase { }
 internal struct dk3 { }
 internal struct dl2 { }
 internal struct dlf { }
 internal struct dlp { }
-internal struct dm1 { }
+internal struct DeviceContext { }
 internal struct dmd { }
 internal struct dnd { }
 internal struct dnu { }
@@ -178,15 +178,15 @@ internal struct eo6 { }
 internal struct epk { }
 internal struct eps { }
 internal struct eqv { }
-internal struct ert { }
+internal struct ConnectionSettings { }
 internal struct eso { }
-internal struct est { }
+internal struct AdapterSettings { }
 internal struct etj { }
 internal enum euh { }
 internal struct euq { }
 internal struct ev { }
 internal struct ew4 { }
-internal struct ewx { }
+internal struct ServiceSettings { }
 internal enum eyz { }
 internal struct ez { }
 internal struct ezs { }
@@ -204,7 +204,7 @@ internal struct fkk { }
 internal struct fkt { }
 internal struct fkx { }
 internal struct fnc { }
-internal struct fou { }
+internal struct NativeString { }
 internal struct fq5 { }
 internal struct fqo { }
 internal struct fr3 { }
@@ -257,11 +257,11 @@ internal struct s9 { }
 internal struct ServiceFeature { }
 internal struct SettingsPage { }
 internal struct StringAllocator { }
-internal struct te { }
+internal struct Rect { }
 internal struct tn { }
 internal struct TrayMenu { }
 internal struct TrayWindow { }
-internal struct u1 { }
+internal struct Window { }
 internal struct ug { }
 internal struct UnwrapTag { }
 internal struct xl { }

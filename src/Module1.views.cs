@@ -250,18 +250,18 @@ internal partial class Module1
 	{
 		lq* page = (lq*)e(220u);
 		int dialog = Win32Host.CreateWindow("#32770", "Band", 0x10C80000u, 0, 0);
-		WindowAttach((u1*)page, dialog);
+		WindowAttach((Window*)page, dialog);
 		WindowSubclass(page, GetMessageMap(page));
 		Win32Host.CreateWindow("Button", "2.4 GHz", 0x50010009u, dialog, 4323);
 		Win32Host.CreateWindow("Button", "5 GHz", 0x50000009u, dialog, 4324);
 		Win32Host.CreateWindow("ComboBox", "", 0x50010003u, dialog, 4325);
 		Win32Host.CreateWindow("Edit", "", 0x50010080u, dialog, 4326);
-		lock (WindowExchanges) WindowExchanges[(int)page] = exchange => ExchangeData(page, (a99*)exchange);
+		lock (WindowExchanges) WindowExchanges[(int)page] = exchange => ExchangeData(page, (DataExchange*)exchange);
 		SetBand(page, (qw)1);
 		SetSideband(page, (dr9)1);
 		SetByteLimit(page, 1048576u);
 		*(int*)((byte*)page + 216) = (int)(GetByteLimit(page) / 1048576u);
-		hop((u1*)page, 0);
+		hop((Window*)page, 0);
 		string[] names = { "Lower", "Upper", "Both", "Auto" };
 		for (int index = 0; index < items; index++)
 		{
@@ -326,7 +326,7 @@ internal partial class Module1
 	internal unsafe static void StoreView(string kind, string path)
 	{
 		e4q* file = ArchiveFileOpen(path, 0);
-		d4w* archive = (d4w*)e(28u);
+		Archive* archive = (Archive*)e(28u);
 		hyt(archive, file);
 		try
 		{
@@ -344,7 +344,7 @@ internal partial class Module1
 		InitializeChildViewClass();
 		InitializeSignalViewClass();
 		e4q* file = ArchiveFileOpen(path, 1);
-		d4w* archive = (d4w*)e(28u);
+		Archive* archive = (Archive*)e(28u);
 		hyt(archive, file);
 		int view = 0;
 		try
@@ -373,9 +373,9 @@ internal partial class Module1
 		{
 			asa* view = (asa*)e(192u);
 			int handle = Win32Host.CreateWindow("AfxFrameOrView", "", 0x10CF0000u, 0, 0);
-			WindowAttach((u1*)view, handle);
+			WindowAttach((Window*)view, handle);
 			WindowSubclass(view, GetMessageMap(view));
-			WindowAttach((u1*)((byte*)view + 156), Win32Host.CreateWindow("AfxWnd", "", 0x50000000u, handle, 59648));
+			WindowAttach((Window*)((byte*)view + 156), Win32Host.CreateWindow("AfxWnd", "", 0x50000000u, handle, 59648));
 			startContainerView = view;
 		}
 		return startContainerView;
@@ -394,7 +394,7 @@ internal partial class Module1
 		hbr = (ccy*)ContainerView();
 		PreTranslateMessage(frame, create);
 		int handle = Win32Host.CreateWindow(new string((char*)*(int*)((byte*)create + 40)), "Options", *(uint*)((byte*)create + 32), *(int*)((byte*)create + 12), 0);
-		WindowAttach((u1*)frame, handle);
+		WindowAttach((Window*)frame, handle);
 		WindowSubclass(frame, GetMessageMap(frame));
 		if (Win32Host.Send(handle, 1u, 0u, (int)create) == -1)
 		{

@@ -8,7 +8,7 @@ internal unsafe partial class Module1
 	{
 		AddCommand("check-all", "check-all STATE  - SetCheckOnAllBoxes on a dialog of two check boxes, a radio and a push button; shows each button", 1, words =>
 		{
-			u1* dialog = windowsDialog != null ? windowsDialog : windowsDialog = WindowsDialog();
+			Window* dialog = windowsDialog != null ? windowsDialog : windowsDialog = WindowsDialog();
 			SetCheckOnAllBoxes(dialog, uint.Parse(words[1]));
 			foreach (int child in Win32Host.Window(*(int*)((byte*)dialog + 32)).Children)
 			{
@@ -31,7 +31,7 @@ internal unsafe partial class Module1
 		});
 		AddCommand("draw", "draw FILE  - draws a rectangle (10,10)-(50,40) and a polygon (60,10) (90,40) (60,40) on a 100x50 DC, writes it as PPM", 1, words =>
 		{
-			dm1* dc = WindowsDrawing();
+			DeviceContext* dc = WindowsDrawing();
 			Win32Host.SaveImage(*(int*)((byte*)dc + 4), words[1]);
 			Win32Host.DeleteDC(*(int*)((byte*)dc + 4));
 			s(dc);
@@ -40,11 +40,11 @@ internal unsafe partial class Module1
 	}
 
 	// The start's dialog and tray menu, made at their first command.
-	private static u1* windowsDialog;
+	private static Window* windowsDialog;
 	private static fa9* windowsTrayMenu;
 
 	// A dialog (a CWnd over a host window) with two check boxes, a radio button and a push button, ids 1001..1004.
-	internal static u1* WindowsDialog()
+	internal static Window* WindowsDialog()
 	{
 		int dialog = Win32Host.CreateWindow("#32770", "Options", 0x90000000u, 0, 0);
 		string[] texts = { "Check box", "Check box", "Radio", "Push" };
@@ -53,7 +53,7 @@ internal unsafe partial class Module1
 		{
 			Win32Host.CreateWindow("Button", texts[i], 0x50000000u | styles[i], dialog, 1001 + i);
 		}
-		u1* window = (u1*)e(84u);
+		Window* window = (Window*)e(84u);
 		WindowAttach(window, dialog);
 		return window;
 	}
@@ -83,9 +83,9 @@ internal unsafe partial class Module1
 	}
 
 	// A 100x50 DC with a red pen and a blue brush selected, a rectangle and a triangle drawn on it; pen and brush deleted after.
-	internal static dm1* WindowsDrawing()
+	internal static DeviceContext* WindowsDrawing()
 	{
-		dm1* dc = (dm1*)e(12u);
+		DeviceContext* dc = (DeviceContext*)e(12u);
 		int hdc = Win32Host.CreateDC(100, 50);
 		*(int*)((byte*)dc + 4) = *(int*)((byte*)dc + 8) = hdc;
 		Pen* pen = (Pen*)e(8u);
@@ -97,8 +97,8 @@ internal unsafe partial class Module1
 		DeviceContextRectangle(dc, 10, 10, 50, 40);
 		int* points = stackalloc int[] { 60, 10, 90, 40, 60, 40 };
 		DeviceContextPolygon(dc, (PointStruct*)points, 3);
-		hlq((abj*)pen);
-		hlq((abj*)brush);
+		hlq((GdiObject*)pen);
+		hlq((GdiObject*)brush);
 		s(pen);
 		s(brush);
 		return dc;

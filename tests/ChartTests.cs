@@ -69,7 +69,7 @@ public unsafe class ChartTests
 	{
 		Assert.Equal(0x7F7FFFu, Module1.a(0x0000FFu, 0xFFFFFFu, 50u));
 		int hdc = Win32Host.CreateDC(12, 10);
-		dm1* graphics = (dm1*)Module1.e(8u);
+		DeviceContext* graphics = (DeviceContext*)Module1.e(8u);
 		*(int*)((byte*)graphics + 4) = hdc;
 		Module1.a((coq*)Module1.e(436u), graphics, 0, 0, 12, 10, 0xC08040u, 1);
 		Assert.Equal(0xA56E37u, Win32Host.Pixel(hdc, 1, 0));

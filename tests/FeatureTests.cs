@@ -12,7 +12,7 @@ public unsafe class FeatureTests
 	[Fact]
 	public void TurningAnAdapterFeatureOnStartsItsReadyController()
 	{
-		a1c* controller = (a1c*)Module1.e(80u);
+		AdapterController* controller = (AdapterController*)Module1.e(80u);
 		Module1.a(controller, (ad0)1);
 		AdapterFeature* feature = (AdapterFeature*)Feature(44, controller);
 		Assert.Equal(global::Feature.Status.Off, Module1.AdapterFeatureGetStatus(feature));
@@ -25,7 +25,7 @@ public unsafe class FeatureTests
 	[Fact]
 	public void AControllerThatIsNotReadyStaysUnavailable()
 	{
-		b3s* controller = (b3s*)Module1.e(172u);
+		ProfileController* controller = (ProfileController*)Module1.e(172u);
 		ProfileFeature* feature = (ProfileFeature*)Feature(76, controller);
 		Module1.ProfileFeatureTurnOn(feature);
 		Assert.Equal(global::Feature.Status.Unavailable, Module1.ProfileFeatureGetStatus(feature));
@@ -34,10 +34,10 @@ public unsafe class FeatureTests
 	[Fact]
 	public void DifferingSettingsAreAppliedBeforeTheStart()
 	{
-		dcu* controller = (dcu*)Module1.e(104u);
+		ConnectionController* controller = (ConnectionController*)Module1.e(104u);
 		Module1.a(controller, (ad0)1);
 		byte* feature = Feature(68, controller);
-		fixed (char* ssid = "home") Module1.hnr((fou*)(feature + 28), ssid);
+		fixed (char* ssid = "home") Module1.hnr((NativeString*)(feature + 28), ssid);
 		Module1.ConnectionFeatureTurnOn((ConnectionFeature*)feature);
 		Assert.Equal("home", new string(Module1.d((bur*)((byte*)controller + 60))));
 		Assert.Equal(1, Module1.ConnectionControllerIsRunning(controller));
@@ -50,8 +50,8 @@ public unsafe class FeatureTests
 		*(int*)root = *(int*)inner = Module1.FeatureGroupClass;
 		*(int*)(leaf) = 2;
 		*(int*)(inner + 40) = (int)Module1.e(8u);
-		Module1.PtrListAddTail((d70*)(root + 12), leaf);
-		Module1.PtrListAddTail((d70*)(root + 12), inner);
+		Module1.PtrListAddTail((PtrList*)(root + 12), leaf);
+		Module1.PtrListAddTail((PtrList*)(root + 12), inner);
 		FeatureManager* manager = (FeatureManager*)Module1.e(32u);
 		*(int*)((byte*)manager + 20) = (int)root;
 		*(int*)((byte*)manager + 28) = 3;

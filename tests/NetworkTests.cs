@@ -6,7 +6,7 @@ public unsafe class NetworkTests
 {
 	private static void Set(void* text, string value)
 	{
-		fixed (char* chars = value) Module1.hnr((fou*)text, chars);
+		fixed (char* chars = value) Module1.hnr((NativeString*)text, chars);
 	}
 
 	private static string Get(void* text) => new string(Module1.d((bur*)text));
@@ -43,7 +43,7 @@ public unsafe class NetworkTests
 	public void APartialMatchComparesOnlyItsFields()
 	{
 		bhk* list = (bhk*)Module1.e(36u);
-		d70* source = (d70*)Module1.e(28u);
+		PtrList* source = (PtrList*)Module1.e(28u);
 		*(int*)((byte*)list + 32) = (int)source;
 		Module1.a(source, Record("Home", 2, "first"));
 		Assert.Equal(1, Module1.a(list, Record("Home", 2, "other note")));
@@ -56,7 +56,7 @@ public unsafe class NetworkTests
 	{
 		d9* names = (d9*)Module1.e(20u);
 		string[] given = { "Zeta", "Alpha", "Mid" };
-		fou* text = (fou*)Module1.e(4u);
+		NativeString* text = (NativeString*)Module1.e(4u);
 		for (int i = 0; i < 3; i++)
 		{
 			Set(text, given[i]);

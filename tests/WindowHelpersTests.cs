@@ -6,7 +6,7 @@ public unsafe class WindowHelpersTests
 	[Fact]
 	public void SetCheckOnAllBoxesChecksTheCheckBoxesAndLeavesTheOthers()
 	{
-		u1* dialog = Module1.WindowsDialog();
+		Window* dialog = Module1.WindowsDialog();
 		Module1.SetCheckOnAllBoxes(dialog, 1u);
 		int[] checks = Win32Host.Window(*(int*)((byte*)dialog + 32)).Children.Select(child => Win32Host.Window(child).Checked).ToArray();
 		Assert.Equal(new[] { 1, 1, 0, 0 }, checks);

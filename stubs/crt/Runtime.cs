@@ -105,7 +105,7 @@ internal unsafe partial class Module1
 
 	internal static feo** a(ce2* self, uint count) => (feo**)Allocate(count, 4u);
 
-	internal static fou* a(efx* self, uint count) => (fou*)Allocate(count, 4u);
+	internal static NativeString* a(efx* self, uint count) => (NativeString*)Allocate(count, 4u);
 
 	// allocator<agy*>::allocate
 	internal unsafe static agy** a(fkt* allocator, uint count)

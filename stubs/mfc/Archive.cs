@@ -1,9 +1,8 @@
-// Stand-in for MFC's CArchive (d4w = decomp_f's Archive) over a CFile on a real file, and AfxThrowArchiveException
+// Stand-in for MFC's CArchive (Archive) over a CFile on a real file, and AfxThrowArchiveException
 // (CArchiveException as a real C# exception).
 // CFile (e4q as the archive takes it, 16 bytes): +4 GCHandle (int) of its FileStream, +12 file name (CString).
-// CArchive (d4w, 28 bytes): +4 the CFile, +24 mode (bit 0 set: loading). The constructor loads from a file opened
+// CArchive (Archive, 28 bytes): +4 the CFile, +24 mode (bit 0 set: loading). The constructor loads from a file opened
 // for reading only and stores into any other. Data goes to the stream directly, in MFC's byte format.
-global using Archive = d4w;
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -24,7 +23,7 @@ internal unsafe partial class Module1
 		FileStream stream = loading != 0 ? new FileStream(path, FileMode.Open, FileAccess.Read) : new FileStream(path, FileMode.Create, FileAccess.Write);
 		byte* file = (byte*)e(16u);
 		*(int*)(file + 4) = (int)GCHandle.ToIntPtr(GCHandle.Alloc(stream));
-		fixed (char* name = path) hnr((fou*)(file + 12), name);
+		fixed (char* name = path) hnr((NativeString*)(file + 12), name);
 		return (e4q*)file;
 	}
 
@@ -34,15 +33,15 @@ internal unsafe partial class Module1
 		GCHandle handle = GCHandle.FromIntPtr((System.IntPtr)(*(int*)((byte*)file + 4)));
 		((FileStream)handle.Target).Dispose();
 		handle.Free();
-		hws((fou*)((byte*)file + 12));
+		hws((NativeString*)((byte*)file + 12));
 		s(file);
 	}
 
-	private static FileStream ArchiveStream(d4w* self) =>
+	private static FileStream ArchiveStream(Archive* self) =>
 		(FileStream)GCHandle.FromIntPtr((System.IntPtr)(*(int*)(*(int*)((byte*)self + 4) + 4))).Target;
 
 	// CArchive(pFile, mode)
-	internal static void hyt(d4w* self, e4q* file)
+	internal static void hyt(Archive* self, e4q* file)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = (int)file;
@@ -51,7 +50,7 @@ internal unsafe partial class Module1
 	}
 
 	// CArchive::Read: the bytes read, fewer at the end of the file
-	internal static uint a(d4w* self, void* buffer, uint count)
+	internal static uint a(Archive* self, void* buffer, uint count)
 	{
 		FileStream stream = ArchiveStream(self);
 		byte[] data = new byte[count];
@@ -61,17 +60,17 @@ internal unsafe partial class Module1
 		return (uint)total;
 	}
 
-	internal static uint ArchiveRead(d4w* self, void* buffer, uint count) => a(self, buffer, count);
+	internal static uint ArchiveRead(Archive* self, void* buffer, uint count) => a(self, buffer, count);
 
 	// CArchive::Write
-	internal static void icl(d4w* self, void* buffer, uint count)
+	internal static void icl(Archive* self, void* buffer, uint count)
 	{
 		byte[] data = new byte[count];
 		Marshal.Copy((System.IntPtr)buffer, data, 0, (int)count);
 		ArchiveStream(self).Write(data, 0, (int)count);
 	}
 
-	internal static void ArchiveWrite(d4w* self, void* buffer, uint count) => icl(self, buffer, count);
+	internal static void ArchiveWrite(Archive* self, void* buffer, uint count) => icl(self, buffer, count);
 
 	// AfxThrowArchiveException(cause, fileName)
 	internal static void a(int cause, int fileName) =>
@@ -80,17 +79,17 @@ internal unsafe partial class Module1
 	internal static void ThrowArchiveException(int cause, int fileName) => a(cause, fileName);
 
 	// reads size bytes or throws the end-of-file archive exception with the file's name
-	private static uint ArchiveReadValue(d4w* self, uint size)
+	private static uint ArchiveReadValue(Archive* self, uint size)
 	{
 		uint value = 0;
 		if (a(self, &value, size) != size) ThrowArchiveException(3, *(int*)(*(int*)((byte*)self + 4) + 12));
 		return value;
 	}
 
-	private static void ArchiveWriteValue(d4w* self, uint value, uint size) => icl(self, &value, size);
+	private static void ArchiveWriteValue(Archive* self, uint value, uint size) => icl(self, &value, size);
 
 	// CArchive::WriteCount
-	internal static void a(d4w* self, uint count)
+	internal static void a(Archive* self, uint count)
 	{
 		if (count < 0xFFFF) ArchiveWriteValue(self, count, 2);
 		else
@@ -101,14 +100,14 @@ internal unsafe partial class Module1
 	}
 
 	// CArchive::ReadCount
-	internal static uint e(d4w* self)
+	internal static uint e(Archive* self)
 	{
 		uint count = ArchiveReadValue(self, 2);
 		return count != 0xFFFF ? count : ArchiveReadValue(self, 4);
 	}
 
 	// AfxWriteStringLength(ar, length, unicode)
-	internal static void a(d4w* self, uint length, int unicode)
+	internal static void a(Archive* self, uint length, int unicode)
 	{
 		if (unicode != 0)
 		{
@@ -130,7 +129,7 @@ internal unsafe partial class Module1
 
 	// CArchive::WriteObject: null tag 0, else new-class tag 0xFFFF, schema, name length, name (the class's
 	// data follows from its own Serialize)
-	internal static void ArchiveWriteObject(d4w* self, e4q* item, dxa* itemClass)
+	internal static void ArchiveWriteObject(Archive* self, e4q* item, dxa* itemClass)
 	{
 		if (item == null)
 		{
@@ -148,7 +147,7 @@ internal unsafe partial class Module1
 
 	// CArchive::ReadObject(pClassRefRequested): a class not registered, of another schema or not built on the
 	// asked one gives the bad-class (6) / bad-schema (7) archive exception
-	internal static e4q* b(d4w* self, dxa* requested)
+	internal static e4q* b(Archive* self, dxa* requested)
 	{
 		if (ArchiveReadValue(self, 2) == 0) return null;
 		uint schema = ArchiveReadValue(self, 2);

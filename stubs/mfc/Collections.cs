@@ -1,16 +1,12 @@
 // Stand-in for MFC's collections, in MFC's layout (callers read these offsets):
-// CPtrList (d70 = decomp_f's PtrList): +4 head, +8 tail, +12 count, +16 free nodes, +20 plex blocks, +24 block size;
-//   node: +0 next, +4 prev, +8 data (12 bytes). CStringList (c81 = StringList): the same with a CString at +8.
-// CMapStringToPtr (ddn = StringMap) and CMapPtrToPtr (dnd): +4 hash table, +8 table size, +12 count, +16 free
+// CPtrList (PtrList): +4 head, +8 tail, +12 count, +16 free nodes, +20 plex blocks, +24 block size;
+//   node: +0 next, +4 prev, +8 data (12 bytes). CStringList (StringList): the same with a CString at +8.
+// CMapStringToPtr (StringMap) and CMapPtrToPtr (dnd): +4 hash table, +8 table size, +12 count, +16 free
 //   associations, +20 plex blocks, +24 block size; string assoc: +0 next, +4 hash, +8 key CString, +12 value;
 //   pointer assoc: +0 next, +4 key, +8 value. A position is a node/assoc address; a map's start is
-//   (bf8*)0xFFFFFFFFu (MFC's BEFORE_START_POSITION; only the low 4 bytes are rewritten) when it holds something.
+//   (Position*)0xFFFFFFFFu (MFC's BEFORE_START_POSITION; only the low 4 bytes are rewritten) when it holds something.
 // CPlex: +0 next block, data from +4. CObArray (a) / CStringArray (ah8) / CByteArray (aft) / CArray (fnc, bg0): +4 data,
 //   +8 size, +12 max, +16 grow by.
-global using Position = bf8;
-global using PtrList = d70;
-global using StringMap = ddn;
-global using StringList = c81;
 using System;
 
 internal unsafe partial class Module1
@@ -63,7 +59,7 @@ internal unsafe partial class Module1
 	}
 
 	// CPtrList::InsertAfter(position, data), with AddTail when position is null
-	internal static bf8* a(d70* self, bf8* position, void* data)
+	internal static Position* a(PtrList* self, Position* position, void* data)
 	{
 		byte* node = CollectionNewNode(self, 12);
 		byte* prev = position != null ? (byte*)position : (byte*)*(int*)((byte*)self + 8);
@@ -73,16 +69,16 @@ internal unsafe partial class Module1
 		*(int*)(node + 8) = (int)data;
 		if (prev != null) *(int*)prev = (int)node; else *(int*)((byte*)self + 4) = (int)node;
 		if (next != 0) *(int*)(next + 4) = (int)node; else *(int*)((byte*)self + 8) = (int)node;
-		return (bf8*)node;
+		return (Position*)node;
 	}
 
 	// CPtrList::AddTail
-	internal static bf8* a(d70* self, void* data) => a(self, null, data);
+	internal static Position* a(PtrList* self, void* data) => a(self, null, data);
 
-	internal static bf8* PtrListAddTail(d70* self, void* data) => a(self, null, data);
+	internal static Position* PtrListAddTail(PtrList* self, void* data) => a(self, null, data);
 
 	// CPtrList::RemoveHead
-	internal static void* PtrListRemoveHead(d70* self)
+	internal static void* PtrListRemoveHead(PtrList* self)
 	{
 		byte* node = (byte*)*(int*)((byte*)self + 4);
 		if (node == null) ad();
@@ -96,7 +92,7 @@ internal unsafe partial class Module1
 	}
 
 	// CPtrList::RemoveAll (and the destructor): drops the nodes and their blocks
-	internal static void hra(d70* self)
+	internal static void hra(PtrList* self)
 	{
 		*(int*)((byte*)self + 4) = 0;
 		*(int*)((byte*)self + 8) = 0;
@@ -106,9 +102,9 @@ internal unsafe partial class Module1
 		*(int*)((byte*)self + 20) = 0;
 	}
 
-	internal static void PtrListRemoveAll(d70* self) => hra(self);
+	internal static void PtrListRemoveAll(PtrList* self) => hra(self);
 
-	internal static void PtrListDestruct(d70* self) => hra(self);
+	internal static void PtrListDestruct(PtrList* self) => hra(self);
 
 	private static uint StringHash(char* key)
 	{
@@ -130,18 +126,18 @@ internal unsafe partial class Module1
 	}
 
 	// CMapStringToPtr::GetAssocAt
-	private static byte* StringMapFind(ddn* self, char* key, uint hash)
+	private static byte* StringMapFind(StringMap* self, char* key, uint hash)
 	{
 		int* bucket = MapBucket(self, hash, false);
 		for (byte* assoc = bucket == null ? null : (byte*)*bucket; assoc != null; assoc = (byte*)*(int*)assoc)
 		{
-			if (*(uint*)(assoc + 4) == hash && hns((fou*)(assoc + 8), key) == 0) return assoc;
+			if (*(uint*)(assoc + 4) == hash && hns((NativeString*)(assoc + 8), key) == 0) return assoc;
 		}
 		return null;
 	}
 
 	// CMapStringToPtr::Lookup
-	internal static int a(ddn* self, char* key, void** value)
+	internal static int a(StringMap* self, char* key, void** value)
 	{
 		byte* assoc = StringMapFind(self, key, StringHash(key));
 		if (assoc == null) return 0;
@@ -149,10 +145,10 @@ internal unsafe partial class Module1
 		return 1;
 	}
 
-	internal static int StringMapLookup(ddn* self, char* key, void** value) => a(self, key, value);
+	internal static int StringMapLookup(StringMap* self, char* key, void** value) => a(self, key, value);
 
 	// CMapStringToPtr::operator[]
-	internal static void** b(ddn* self, char* key)
+	internal static void** b(StringMap* self, char* key)
 	{
 		uint hash = StringHash(key);
 		byte* assoc = StringMapFind(self, key, hash);
@@ -161,22 +157,22 @@ internal unsafe partial class Module1
 			int* bucket = MapBucket(self, hash, true);
 			assoc = CollectionNewNode(self, 16);
 			*(uint*)(assoc + 4) = hash;
-			hnr((fou*)(assoc + 8), key);
+			hnr((NativeString*)(assoc + 8), key);
 			*(int*)assoc = *bucket;
 			*bucket = (int)assoc;
 		}
 		return (void**)(assoc + 12);
 	}
 
-	internal static void** StringMapGetSlot(ddn* self, char* key) => b(self, key);
+	internal static void** StringMapGetSlot(StringMap* self, char* key) => b(self, key);
 
 	// CMapStringToPtr::RemoveAll (and the destructor)
-	internal static void b(ddn* self)
+	internal static void b(StringMap* self)
 	{
 		int* table = (int*)*(int*)((byte*)self + 4);
 		for (int i = 0; table != null && i < *(int*)((byte*)self + 8); i++)
 		{
-			for (byte* assoc = (byte*)table[i]; assoc != null; assoc = (byte*)*(int*)assoc) hws((fou*)(assoc + 8));
+			for (byte* assoc = (byte*)table[i]; assoc != null; assoc = (byte*)*(int*)assoc) hws((NativeString*)(assoc + 8));
 		}
 		ArenaFree(table);
 		*(int*)((byte*)self + 4) = 0;
@@ -186,10 +182,10 @@ internal unsafe partial class Module1
 		*(int*)((byte*)self + 20) = 0;
 	}
 
-	internal static void StringMapDestruct(ddn* self) => b(self);
+	internal static void StringMapDestruct(StringMap* self) => b(self);
 
 	// the string association after assoc (null: the first), walking the table in order
-	private static byte* MapNext(ddn* self, byte* assoc)
+	private static byte* MapNext(StringMap* self, byte* assoc)
 	{
 		if (assoc != null && *(int*)assoc != 0) return (byte*)*(int*)assoc;
 		int* table = (int*)*(int*)((byte*)self + 4);
@@ -200,13 +196,13 @@ internal unsafe partial class Module1
 	}
 
 	// CMapStringToPtr::GetNextAssoc
-	internal static void a(ddn* self, bf8** position, fou* key, void** value)
+	internal static void a(StringMap* self, Position** position, NativeString* key, void** value)
 	{
 		byte* assoc = (byte*)*(int*)position;
 		if (*(int*)position == -1) assoc = MapNext(self, null);
 		if (assoc == null) ad();
 		*(int*)position = (int)MapNext(self, assoc);
-		hqy(key, (fou*)(assoc + 8));
+		hqy(key, (NativeString*)(assoc + 8));
 		*value = (void*)*(int*)(assoc + 12);
 	}
 
@@ -290,12 +286,12 @@ internal unsafe partial class Module1
 		}
 		for (int index = size; index < count; index++)
 		{
-			hws((fou*)(array[1] + index * 4));
+			hws((NativeString*)(array[1] + index * 4));
 		}
 		ArraySetSize(self, size, growBy, 4);
 		for (int index = count; index < size; index++)
 		{
-			hvn((fou*)(array[1] + index * 4));
+			hvn((NativeString*)(array[1] + index * 4));
 		}
 	}
 
@@ -314,10 +310,10 @@ internal unsafe partial class Module1
 	}
 
 	// CStringArray::SetAtGrow
-	internal static void a(ah8* self, int index, fou* value)
+	internal static void a(ah8* self, int index, NativeString* value)
 	{
 		if (index < 0) ad();
 		if (index >= *(int*)((byte*)self + 8)) a(self, index + 1, -1);
-		hqy((fou*)(*(int*)((byte*)self + 4) + index * 4), value);
+		hqy((NativeString*)(*(int*)((byte*)self + 4) + index * 4), value);
 	}
 }

@@ -1,6 +1,5 @@
-// Small working replacement of MFC's CDialog / CPropertyPage (decomp_f's DialogBase, PageBase), CWnd::UpdateData and
-// CDataExchange (`a99`, DataExchange) with the DDX/DDV members the files call, over the Windows stand-in (Win32Host).
-global using DataExchange = a99;
+// Small working replacement of MFC's CDialog / CPropertyPage (DialogBase, PageBase), CWnd::UpdateData and
+// CDataExchange (DataExchange) with the DDX/DDV members the files call, over the Windows stand-in (Win32Host).
 using System;
 using System.Collections.Generic;
 
@@ -15,9 +14,9 @@ internal unsafe partial class Module1
 	}
 
 	// CWnd::UpdateData: runs the window's DoDataExchange; 0 when a DDX/DDV member failed.
-	internal static int hop(u1* self, int saveAndValidate)
+	internal static int hop(Window* self, int saveAndValidate)
 	{
-		a99* exchange = (a99*)e(16u);
+		DataExchange* exchange = (DataExchange*)e(16u);
 		*(int*)exchange = saveAndValidate;
 		*(int*)((byte*)exchange + 4) = (int)self;
 		Action<int> exchangeData;
@@ -38,7 +37,7 @@ internal unsafe partial class Module1
 	}
 
 	// CDataExchange::PrepareCtrl / PrepareEditCtrl (edit = 1): the control's window; it becomes the last control.
-	internal static int DataExchangePrepare(a99* exchange, int id, int edit)
+	internal static int DataExchangePrepare(DataExchange* exchange, int id, int edit)
 	{
 		HostWindow control = Win32Host.Child(*(int*)(*(int*)((byte*)exchange + 4) + 32), id);
 		if (control == null)
@@ -51,7 +50,7 @@ internal unsafe partial class Module1
 	}
 
 	// The DDV message box, then CDataExchange::Fail (which throws only while saving).
-	internal static void DataExchangeFail(a99* exchange, string message)
+	internal static void DataExchangeFail(DataExchange* exchange, string message)
 	{
 		Win32Host.MessageBox(*(int*)(*(int*)((byte*)exchange + 4) + 32), message);
 		if (*(int*)exchange != 0)
@@ -61,7 +60,7 @@ internal unsafe partial class Module1
 	}
 
 	// DDX_Control: the control object takes (subclasses) the dialog's control window.
-	internal static void a(a99* exchange, int id, u1* control)
+	internal static void a(DataExchange* exchange, int id, Window* control)
 	{
 		if (*(int*)((byte*)control + 32) == 0)
 		{
@@ -84,7 +83,7 @@ internal unsafe partial class Module1
 	}
 
 	// DDX_Text of an int: the edit control's text parsed on save, written otherwise.
-	internal unsafe static void a(a99* exchange, int id, int* value)
+	internal unsafe static void a(DataExchange* exchange, int id, int* value)
 	{
 		HostWindow control = Win32Host.Window(DataExchangePrepare(exchange, id, 1));
 		if (*(int*)exchange == 0)
@@ -102,7 +101,7 @@ internal unsafe partial class Module1
 	}
 
 	// DDV_MinMaxInt
-	internal unsafe static void a(a99* exchange, int value, int minimum, int maximum)
+	internal unsafe static void a(DataExchange* exchange, int value, int minimum, int maximum)
 	{
 		if (*(int*)exchange != 0 && (value < minimum || value > maximum))
 		{
@@ -154,11 +153,11 @@ internal unsafe partial class Module1
 		}
 	}
 
-	// DDX_Radio (decomp_f's ExchangeRadio)
-	internal static void c(a99* exchange, int id, int* value) => ExchangeRadio(exchange, id, value);
+	// DDX_Radio (ExchangeRadio)
+	internal static void c(DataExchange* exchange, int id, int* value) => ExchangeRadio(exchange, id, value);
 
 	// CWnd::GetCheckedRadioButton
-	internal static int a(u1* self, int firstId, int lastId)
+	internal static int a(Window* self, int firstId, int lastId)
 	{
 		for (int id = firstId; id <= lastId; id++)
 		{
@@ -181,15 +180,15 @@ internal unsafe partial class Module1
 		{
 			Win32Host.CreateWindow(control.ClassName, control.Text, control.Style | 0x40000000u, handle, control.Id);
 		}
-		WindowAttach((u1*)self, handle);
-		hop((u1*)self, 0);
+		WindowAttach((Window*)self, handle);
+		hop((Window*)self, 0);
 		return 1;
 	}
 
 	// CDialog::OnOK: the data saved, then the dialog ends with IDOK.
 	internal unsafe static void a(tn* dialog)
 	{
-		if (hop((u1*)dialog, 1) != 0)
+		if (hop((Window*)dialog, 1) != 0)
 		{
 			DialogEnd((DialogBase*)dialog, 1);
 		}
@@ -222,12 +221,12 @@ internal unsafe partial class Module1
 	internal static dxa* ac() => zy();
 
 	// CPropertyPage::OnInitDialog (CDialog's): the controls get the page's data.
-	internal static int PageBaseOnInitDialog(PageBase* page) => hop((u1*)page, 0);
+	internal static int PageBaseOnInitDialog(PageBase* page) => hop((Window*)page, 0);
 
 	// CPropertyPage::OnSetActive as its sheet runs it: the page is shown with its data.
 	internal static int PageBaseActivate(PageBase* page)
 	{
-		c((u1*)page, 5);
-		return hop((u1*)page, 0);
+		c((Window*)page, 5);
+		return hop((Window*)page, 0);
 	}
 }

@@ -1,9 +1,6 @@
-// Small working replacement of MFC's CGdiObject (`abj`, GdiObject), CDC (`dm1`, DeviceContext: m_hDC +4, m_hAttribDC +8),
+// Small working replacement of MFC's CGdiObject (GdiObject), CDC (DeviceContext: m_hDC +4, m_hAttribDC +8),
 // CMenu (`fa9`, m_hMenu +4) and their handle map, and the resource look-ups (AfxFindResourceHandle, AfxLoadString), over the
 // Windows stand-in (Win32Host).
-global using GdiObject = abj;
-global using DeviceContext = dm1;
-global using Rect = te;
 using System;
 using System.Collections.Generic;
 
@@ -37,21 +34,21 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static int a(abj* self, void* handle) => HandleAttach(self, handle);
+	internal static int a(GdiObject* self, void* handle) => HandleAttach(self, handle);
 
 	internal static int GdiObjectAttach(GdiObject* self, void* handle) => a(self, handle);
 
 	internal static int a(fa9* self, void* menu) => HandleAttach(self, menu);
 
 	// CGdiObject::FromHandle, CMenu::FromHandle
-	internal static abj* p(void* handle) => (abj*)HandleFind((int)handle);
+	internal static GdiObject* p(void* handle) => (GdiObject*)HandleFind((int)handle);
 
-	internal static abj* p(int handle) => p((void*)handle);
+	internal static GdiObject* p(int handle) => p((void*)handle);
 
 	internal static fa9* c(void* menu) => (fa9*)HandleFind((int)menu);
 
-	// deopt GetWindowMenu: CMenu::FromHandle(GetMenu), typed there as dm1 (a handle at +4 like CDC)
-	internal static dm1* a(void* menu) => (dm1*)c(menu);
+	// GetWindowMenu: CMenu::FromHandle(GetMenu), typed there as DeviceContext (a handle at +4 like CDC)
+	internal static DeviceContext* a(void* menu) => (DeviceContext*)c(menu);
 
 	// AfxFindResourceHandle(id, type): the module that holds wltray's resources (its module state stands for it).
 	internal static void* e(int id, int type) => an();
@@ -72,7 +69,7 @@ internal unsafe partial class Module1
 	}
 
 	// CGdiObject::DeleteObject: detaches the handle and deletes it.
-	internal static int hlq(abj* self)
+	internal static int hlq(GdiObject* self)
 	{
 		int handle = *(int*)((byte*)self + 4);
 		if (handle == 0) return 0;
@@ -82,7 +79,7 @@ internal unsafe partial class Module1
 	}
 
 	// CDC::SetBkMode: answers the previous mode.
-	internal static int b(dm1* self, int mode)
+	internal static int b(DeviceContext* self, int mode)
 	{
 		HostDC dc = Win32Host.DC(*(int*)((byte*)self + 4));
 		int previous = dc.BkMode;
@@ -91,20 +88,20 @@ internal unsafe partial class Module1
 	}
 
 	// CDC::FillSolidRect: the background colour set, then the rect (left, top, right, bottom) filled opaque with it.
-	internal static void a(dm1* self, te* rect, uint color)
+	internal static void a(DeviceContext* self, Rect* rect, uint color)
 	{
 		int hdc = *(int*)((byte*)self + 4);
 		Win32Host.DC(hdc).BackColor = color & 0xFFFFFFu;
 		Win32Host.Fill(hdc, ((int*)rect)[0], ((int*)rect)[1], ((int*)rect)[2], ((int*)rect)[3], color);
 	}
 
-	internal static void a(dm1* self, int x, int y, int width, int height, uint color)
+	internal static void a(DeviceContext* self, int x, int y, int width, int height, uint color)
 	{
 		int* rect = stackalloc int[4];
 		rect[0] = x;
 		rect[1] = y;
 		rect[2] = x + width;
 		rect[3] = y + height;
-		a(self, (te*)rect, color);
+		a(self, (Rect*)rect, color);
 	}
 }

@@ -126,11 +126,11 @@ internal unsafe partial class Module1
 	internal static void a(aoe* self, am9* template)
 	{
 		if (*(int*)((byte*)self + 4) == 0) *(int*)((byte*)self + 4) = (int)e(32u);
-		a((d70*)(*(int*)((byte*)self + 4) + 4), (void*)template);
+		a((PtrList*)(*(int*)((byte*)self + 4) + 4), (void*)template);
 	}
 
 	// CWinThread::GetMainWnd: m_pMainWnd (+28)
-	internal static u1* d(aoe* self) => (u1*)*(int*)((byte*)self + 28);
+	internal static Window* d(aoe* self) => (Window*)*(int*)((byte*)self + 28);
 
 	// AfxThrowMemoryException
 	internal static void ap() => throw new MemoryException();

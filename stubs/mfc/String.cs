@@ -1,7 +1,6 @@
-// Stand-in for MFC's CString (`fou`, decomp_f's NativeString; `bur` is its CSimpleStringT view): 4 bytes, a pointer to
+// Stand-in for MFC's CString (NativeString; `bur` is its CSimpleStringT view): 4 bytes, a pointer to
 // UTF-16 characters in the low arena, preceded as in MFC by a header: [-12] length, [-8] allocated length, [-4] refs
 // (-1 for the shared empty string). Every string owns its buffer here (no sharing), so refs is 1.
-global using NativeString = fou;
 
 internal unsafe partial class Module1
 {
@@ -26,7 +25,7 @@ internal unsafe partial class Module1
 	}
 
 	// Makes the string first + second (either may point into the string itself), then frees the old buffer.
-	private static void StringBuild(fou* self, char* first, int firstLength, char* second, int secondLength)
+	private static void StringBuild(NativeString* self, char* first, int firstLength, char* second, int secondLength)
 	{
 		int old = *(int*)self;
 		int length = firstLength + secondLength;
@@ -55,48 +54,48 @@ internal unsafe partial class Module1
 	internal static bool c(bur* self) => b(self) == 0;
 
 	// Empty
-	internal static void ibq(bur* self) => StringBuild((fou*)self, null, 0, null, 0);
+	internal static void ibq(bur* self) => StringBuild((NativeString*)self, null, 0, null, 0);
 
 	// CString()
-	internal static void hvn(fou* self) => *(int*)self = (int)StringNil();
+	internal static void hvn(NativeString* self) => *(int*)self = (int)StringNil();
 
 	// ~CString
-	internal static void hws(fou* self)
+	internal static void hws(NativeString* self)
 	{
 		int chars = *(int*)self;
 		if (chars != 0 && *(int*)(chars - 4) != -1) ArenaFree((byte*)chars - 16);
 		*(int*)self = (int)StringNil();
 	}
 
-	internal static void DestroyString(fou* self) => hws(self);
+	internal static void DestroyString(NativeString* self) => hws(self);
 
 	// operator=(const CString&); the target may also be zeroed raw memory (copy into new elements)
-	internal static void hqy(fou* self, fou* other)
+	internal static void hqy(NativeString* self, NativeString* other)
 	{
 		if (*(int*)self != *(int*)other || *(int*)self == 0) StringBuild(self, d((bur*)other), b((bur*)other), null, 0);
 	}
 
-	internal static void ConstructCopy(fou* self, fou* other) => hqy(self, other);
+	internal static void ConstructCopy(NativeString* self, NativeString* other) => hqy(self, other);
 
 	// CString(const CString&)
-	internal static void CopyConstructString(fou* self, fou* other)
+	internal static void CopyConstructString(NativeString* self, NativeString* other)
 	{
 		*(int*)self = 0;
 		hqy(self, other);
 	}
 
 	// operator=(LPCWSTR); the int form takes the characters' address as the tables keep it
-	internal static void hnr(fou* self, char* text) => StringBuild(self, text, StringLength(text), null, 0);
+	internal static void hnr(NativeString* self, char* text) => StringBuild(self, text, StringLength(text), null, 0);
 
-	internal static void hnr(fou* self, int text) => hnr(self, (char*)text);
+	internal static void hnr(NativeString* self, int text) => hnr(self, (char*)text);
 
 	// operator+=(LPCWSTR)
-	internal static void hux(fou* self, char* text) => StringBuild(self, d((bur*)self), b((bur*)self), text, StringLength(text));
+	internal static void hux(NativeString* self, char* text) => StringBuild(self, d((bur*)self), b((bur*)self), text, StringLength(text));
 
 	// Compare (wcscmp) and CompareNoCase (wcsicmp)
-	internal static int hns(fou* self, char* text) => StringCompare(d((bur*)self), text, false);
+	internal static int hns(NativeString* self, char* text) => StringCompare(d((bur*)self), text, false);
 
-	internal static int huy(fou* self, char* text) => StringCompare(d((bur*)self), text, true);
+	internal static int huy(NativeString* self, char* text) => StringCompare(d((bur*)self), text, true);
 
 	private static int StringCompare(char* left, char* right, bool ignoreCase)
 	{

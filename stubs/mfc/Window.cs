@@ -1,8 +1,7 @@
-// Small working replacement of MFC's CWnd (`u1`, decomp_f's Window) with its handle map and FromHandle, the CButton and CEdit
+// Small working replacement of MFC's CWnd (Window) with its handle map and FromHandle, the CButton and CEdit
 // wrappers, CFrameWnd's and CView's members, the runtime classes of the MFC bases, CCmdTarget's message maps (AFX_MSGMAP:
 // `fd0`, BaseMessageMap, MessageMap) with CWnd::WindowProc's walk of them, and CWnd's accessibility members, over the
 // Windows stand-in (Win32Host).
-global using Window = u1;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -13,14 +12,14 @@ internal unsafe partial class Module1
 	internal static readonly Dictionary<int, int> WindowMap = new Dictionary<int, int>();
 
 	// CWnd::Attach / SubclassWindow: the object takes the window (m_hWnd at +32) and the map knows it.
-	internal static void WindowAttach(u1* window, int handle)
+	internal static void WindowAttach(Window* window, int handle)
 	{
 		*(int*)((byte*)window + 32) = handle;
 		lock (WindowMap) WindowMap[handle] = (int)window;
 	}
 
 	// CWnd::FromHandle: the CWnd attached to a window, else a temporary one (36 bytes, window at 32).
-	internal unsafe static u1* d(beg* handle)
+	internal unsafe static Window* d(beg* handle)
 	{
 		if (handle == null)
 		{
@@ -30,26 +29,26 @@ internal unsafe partial class Module1
 		{
 			if (WindowMap.TryGetValue((int)handle, out int window))
 			{
-				return (u1*)window;
+				return (Window*)window;
 			}
 		}
-		u1* temporary = (u1*)e(36u);
+		Window* temporary = (Window*)e(36u);
 		WindowAttach(temporary, (int)handle);
 		return temporary;
 	}
 
 	// FromHandle of the handle that GetWindow / GetDlgItemNative answer as an int
-	internal unsafe static u1* d(int handle)
+	internal unsafe static Window* d(int handle)
 	{
 		return d((beg*)handle);
 	}
 
-	private static HostWindow WindowHost(u1* window) => Win32Host.Window(*(int*)((byte*)window + 32));
+	private static HostWindow WindowHost(Window* window) => Win32Host.Window(*(int*)((byte*)window + 32));
 
-	private static u1* WindowFrom(HostWindow window) => window == null ? null : d((beg*)window.Handle);
+	private static Window* WindowFrom(HostWindow window) => window == null ? null : d((beg*)window.Handle);
 
 	// CWnd::ShowWindow: answers whether the window was visible.
-	internal static int c(u1* self, int command)
+	internal static int c(Window* self, int command)
 	{
 		HostWindow window = WindowHost(self);
 		int was = window.Visible ? 1 : 0;
@@ -60,7 +59,7 @@ internal unsafe partial class Module1
 	internal static void WindowShow(Window* self, int command) => c(self, command);
 
 	// CWnd::EnableWindow: answers whether the window was disabled.
-	internal static int a(u1* self, int enable)
+	internal static int a(Window* self, int enable)
 	{
 		HostWindow window = WindowHost(self);
 		int was = window.Enabled ? 0 : 1;
@@ -69,7 +68,7 @@ internal unsafe partial class Module1
 	}
 
 	// CWnd::Default: the default window procedure for the message being handled.
-	internal static int c(u1* self)
+	internal static int c(Window* self)
 	{
 		int handle = *(int*)((byte*)self + 32);
 		HostMessage current = Win32Host.Current;
@@ -79,20 +78,20 @@ internal unsafe partial class Module1
 	internal static void WindowDefault(Window* self) => c(self);
 
 	// CWnd::GetParent
-	internal static u1* ibv(u1* self)
+	internal static Window* ibv(Window* self)
 	{
 		HostWindow window = WindowHost(self);
 		return window == null ? null : WindowFrom(Win32Host.Window(window.Parent));
 	}
 
 	// CWnd::GetDlgCtrlID
-	internal static int hpk(u1* self) => WindowHost(self).Id;
+	internal static int hpk(Window* self) => WindowHost(self).Id;
 
 	// CWnd::GetDlgItem
-	internal static u1* hoo(u1* self, int id) => WindowFrom(Win32Host.Child(*(int*)((byte*)self + 32), id));
+	internal static Window* hoo(Window* self, int id) => WindowFrom(Win32Host.Child(*(int*)((byte*)self + 32), id));
 
 	// CWnd::SetWindowPos (insert-after ignored: z-order is the parent's child order); the rect is in the parent's client coordinates.
-	internal static int a(u1* self, int insertAfter, int x, int y, int width, int height, uint flags)
+	internal static int a(Window* self, int insertAfter, int x, int y, int width, int height, uint flags)
 	{
 		HostWindow window = WindowHost(self);
 		if ((flags & 2u) == 0u)
@@ -138,7 +137,7 @@ internal unsafe partial class Module1
 		return children;
 	}
 
-	private static HostWindow WindowAccessible(u1* self, aym* child)
+	private static HostWindow WindowAccessible(Window* self, aym* child)
 	{
 		HostWindow window = WindowHost(self);
 		int id = *(ushort*)child == 3 ? *(int*)((byte*)child + 8) : -1;
@@ -147,10 +146,10 @@ internal unsafe partial class Module1
 	}
 
 	// get_accChildCount
-	internal static int b(u1* self) => WindowChildren(WindowHost(self)).Count;
+	internal static int b(Window* self) => WindowChildren(WindowHost(self)).Count;
 
 	// get_accChild: the child window's CWnd stands as its accessible object.
-	internal static int a(u1* self, aym child, azl** result)
+	internal static int a(Window* self, aym child, azl** result)
 	{
 		HostWindow found = WindowAccessible(self, &child);
 		*result = found == null || found == WindowHost(self) ? null : (azl*)WindowFrom(found);
@@ -158,7 +157,7 @@ internal unsafe partial class Module1
 	}
 
 	// get_accName: the window text as a BSTR (length in bytes before the characters).
-	internal static int a(u1* self, aym child, char** name)
+	internal static int a(Window* self, aym child, char** name)
 	{
 		HostWindow found = WindowAccessible(self, &child);
 		if (found == null) return AccessInvalid;
@@ -171,7 +170,7 @@ internal unsafe partial class Module1
 	}
 
 	// accLocation: screen position and size.
-	internal static int a(u1* self, aym child, int* left, int* top, int* width, int* height)
+	internal static int a(Window* self, aym child, int* left, int* top, int* width, int* height)
 	{
 		HostWindow found = WindowAccessible(self, &child);
 		if (found == null) return AccessInvalid;
@@ -189,7 +188,7 @@ internal unsafe partial class Module1
 	}
 
 	// accHitTest: the child (or the window) at a screen point; VT_EMPTY and S_FALSE outside it.
-	internal static int a(u1* self, int x, int y, aym* child)
+	internal static int a(Window* self, int x, int y, aym* child)
 	{
 		int* variant = stackalloc int[4];
 		variant[0] = 3;
@@ -232,9 +231,9 @@ internal unsafe partial class Module1
 	}
 
 	// CFrameWnd::CreateView: an object of the context's view class (+0) as a child window with the given id.
-	internal unsafe static u1* a(ccy* frame, end* context, uint id)
+	internal unsafe static Window* a(ccy* frame, end* context, uint id)
 	{
-		u1* view = (u1*)CreateObject((dxa*)*(int*)context);
+		Window* view = (Window*)CreateObject((dxa*)*(int*)context);
 		if (view != null)
 		{
 			int handle = Win32Host.CreateWindow("AfxFrameOrView", "", 0x50000000u, *(int*)((byte*)frame + 32), (int)id);
@@ -263,7 +262,7 @@ internal unsafe partial class Module1
 	// The form view's start: its controls filled from its data.
 	internal unsafe static int b(e0a* view)
 	{
-		return hop((u1*)view, 0);
+		return hop((Window*)view, 0);
 	}
 
 	// CWnd::OnSize: the default handling of WM_SIZE.

@@ -177,9 +177,9 @@ internal partial class Module1
 	}
 
 	// InvalidateRect and SendMessage with a RECT* lParam (BCM_GETTEXTMARGIN).
-	internal unsafe static void a(int window, te* rect, int erase) => InvalidateRectNative(window, (Rect*)rect, erase);
+	internal unsafe static void a(int window, Rect* rect, int erase) => InvalidateRectNative(window, (Rect*)rect, erase);
 
-	internal unsafe static int a(int window, uint message, uint wParam, te* lParam) => a(window, message, wParam, (int)lParam);
+	internal unsafe static int a(int window, uint message, uint wParam, Rect* lParam) => a(window, message, wParam, (int)lParam);
 
 	internal static void UpdateWindowNative(int window)
 	{
