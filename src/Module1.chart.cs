@@ -82,7 +82,7 @@ internal partial class Module1
 		{
 			*(int*)(data + index * 4) = *(int*)(data + (index + drop) * 4);
 		}
-		b((a*)((nint)series + 8L), keep, -1);
+		ArraySetSize((a*)((nint)series + 8L), keep, -1);
 		for (var index = 0; index < keep; index++)
 		{
 			var value = *(double*)((nint)SeriesPoint(series, index) + 8L);
@@ -151,7 +151,7 @@ internal partial class Module1
 		GetClientRectNative(*(int*)((nint)control + 32L), (Rect*)client);
 		var top = client[1];
 		var bottom = client[3];
-		if (!c((bur*)((nint)control + 176L)))
+		if (!StringIsEmpty((bur*)((nint)control + 176L)))
 		{
 			var title = stackalloc int[4];
 			d(control, (aka*)title);
@@ -165,7 +165,7 @@ internal partial class Module1
 			}
 		}
 		area[0] = client[0] + b(style) + gap;
-		area[1] = top + (gap >> 1) + 1 + (c((bur*)((nint)control + 188L)) ? 0 : *(int*)((nint)control + 208L) + 4);
+		area[1] = top + (gap >> 1) + 1 + (StringIsEmpty((bur*)((nint)control + 188L)) ? 0 : *(int*)((nint)control + 208L) + 4);
 		area[2] = client[2] - gap;
 		area[3] = bottom - a(style);
 	}
@@ -360,8 +360,8 @@ internal partial class Module1
 	internal unsafe static agy* ChartConstruct(agy* control, int window)
 	{
 		WindowAttach((Window*)control, window);
-		hvn((NativeString*)((nint)control + 176L));
-		hvn((NativeString*)((nint)control + 188L));
+		StringConstruct((NativeString*)((nint)control + 176L));
+		StringConstruct((NativeString*)((nint)control + 188L));
 		*(int*)((nint)control + 172L) = 16;
 		*(int*)((nint)control + 180L) = 1;
 		*(int*)((nint)control + 208L) = 14;
@@ -398,9 +398,9 @@ internal partial class Module1
 			var window = Win32Host.CreateWindow("wltray chart", "", 0x50000000u, 0, 0);
 			Win32Host.Window(window).Right = 240;
 			Win32Host.Window(window).Bottom = 140;
-			var panel = PanelConstruct((coq*)e(436u), window);
+			var panel = PanelConstruct((coq*)OperatorNew(436u), window);
 			WindowSubclass(panel, a((agy*)panel));
-			*(int*)((nint)panel + 84L) = (int)SeriesConstruct((dwi*)e(104u), 1);
+			*(int*)((nint)panel + 84L) = (int)SeriesConstruct((dwi*)OperatorNew(104u), 1);
 			chartPanel = (int)panel;
 		}
 		return (coq*)chartPanel;
@@ -430,7 +430,7 @@ internal partial class Module1
 	internal unsafe static void ChartAdd(double value, int limit, int archive)
 	{
 		var chart = d((agy*)ChartPanel());
-		var point = b((d29.a*)e(32u));
+		var point = b((d29.a*)OperatorNew(32u));
 		*(double*)((nint)point + 8L) = value;
 		a(chart, point, archive, limit);
 		a(point, 1u);
@@ -466,12 +466,12 @@ internal partial class Module1
 		var panel = ChartPanel();
 		var client = (int*)((nint)panel + 124L);
 		var strip = stackalloc int[4];
-		var graphics = (DeviceContext*)e(8u);
+		var graphics = (DeviceContext*)OperatorNew(8u);
 		*(int*)((nint)graphics + 4L) = Win32Host.CreateDC(client[2] - client[0], client[3] - client[1]);
 		PanelPaint(panel, graphics, strip);
 		Win32Host.SaveImage(*(int*)((nint)graphics + 4L), file);
 		var hdc = *(int*)((nint)graphics + 4L);
 		Console.WriteLine("wrote " + file + " (" + (client[2] - client[0]) + " x " + (client[3] - client[1]) + "), panel gradient " + strip[0] + "," + strip[1] + "-" + strip[2] + "," + strip[3] + ": rows 0x" + Win32Host.Pixel(hdc, strip[0] + 1, strip[1]).ToString("X6") + " (top), 0x" + Win32Host.Pixel(hdc, strip[0] + 1, (strip[1] + strip[3]) / 2 + 1).ToString("X6") + " (lighter, below the middle), 0x" + Win32Host.Pixel(hdc, strip[0] + 1, strip[3] - 2).ToString("X6") + " (bottom)");
-		s((void*)graphics);
+		OperatorDelete((void*)graphics);
 	}
 }

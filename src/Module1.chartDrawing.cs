@@ -294,7 +294,7 @@ internal partial class Module1
 		*(int*)result = *(int*)((nint)control + 124L);
 		*(int*)((nint)result + 8L) = *(int*)((nint)control + 132L);
 		int bottom, top;
-		if (c((bur*)((nint)control + 176L)))
+		if (StringIsEmpty((bur*)((nint)control + 176L)))
 		{
 			var edge = *(int*)((nint)control + 128L);
 			*(int*)((nint)result + 12L) = edge;
@@ -322,7 +322,7 @@ internal partial class Module1
 		*(int*)result = *(int*)((nint)control + 124L) + 12;
 		*(int*)((nint)result + 8L) = *(int*)((nint)control + 132L);
 		*(int*)((nint)result + 12L) = *(int*)((nint)control + 144L) - (*(int*)((nint)control + 300L) >> 1) - 1;
-		if (c((bur*)((nint)control + 188L)))
+		if (StringIsEmpty((bur*)((nint)control + 188L)))
 		{
 			*(int*)((nint)result + 4L) = *(int*)((nint)result + 12L);
 		}
@@ -741,13 +741,13 @@ internal partial class Module1
 
 	internal unsafe static void c(a* list)
 	{
-		b(list, 0, -1);
+		ArraySetSize(list, 0, -1);
 	}
 
 	internal unsafe static int a(a* list, e4q* item)
 	{
 		var index = *(int*)((nint)list + 8L);
-		a(list, index, item);
+		ObArraySetAtGrow(list, index, item);
 		return index;
 	}
 
@@ -758,13 +758,13 @@ internal partial class Module1
 
 	internal unsafe static d29.a* b(d29.a* point)
 	{
-		hvn((NativeString*)point);
+		StringConstruct((NativeString*)point);
 		return point;
 	}
 
 	internal unsafe static void a(d29.a* point)
 	{
-		hws((NativeString*)point);
+		DestroyString((NativeString*)point);
 	}
 
 	internal unsafe static void a(d29* series, d29.a* point, int archive, int limit)
@@ -772,22 +772,22 @@ internal partial class Module1
 		int wasEmpty;
 		d29.a* copy, memory;
 		wasEmpty = *(int*)((nint)series + 16L) == 0 ? 1 : 0;
-		memory = (d29.a*)e(32u);
+		memory = (d29.a*)OperatorNew(32u);
 		if (memory != null)
 		{
-			hvn((NativeString*)memory);
+			StringConstruct((NativeString*)memory);
 			copy = memory;
 		}
 		else
 		{
 			copy = null;
 		}
-		hqy((NativeString*)copy, (NativeString*)point);
+		ConstructCopy((NativeString*)copy, (NativeString*)point);
 		*(double*)((nint)copy + 8L) = *(double*)((nint)point + 8L);
 		*(int*)((nint)copy + 16L) = *(int*)((nint)point + 16L);
 		*(int*)((nint)copy + 20L) = *(int*)((nint)point + 20L);
 		*(int*)((nint)copy + 24L) = *(int*)((nint)point + 24L);
-		a((a*)((nint)series + 8L), *(int*)((nint)series + 8L + 8L), (e4q*)copy);
+		ObArraySetAtGrow((a*)((nint)series + 8L), *(int*)((nint)series + 8L + 8L), (e4q*)copy);
 		if (wasEmpty != 0)
 		{
 			*(double*)((nint)series + 32L) = *(double*)((nint)point + 8L);
@@ -804,10 +804,10 @@ internal partial class Module1
 
 	internal unsafe static void* a(d29.a* point, uint flags)
 	{
-		hws((NativeString*)point);
+		DestroyString((NativeString*)point);
 		if ((flags & 1u) != 0u)
 		{
-			s((void*)point);
+			OperatorDelete((void*)point);
 		}
 		return (void*)point;
 	}
@@ -845,7 +845,7 @@ internal partial class Module1
 		if (b((d29*)chart) > 0)
 		{
 			ebw* entry;
-			var memory = (ebw*)e(80u);
+			var memory = (ebw*)OperatorNew(80u);
 			var constructed = false;
 			try
 			{
@@ -863,11 +863,11 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					s((void*)memory);
+					OperatorDelete((void*)memory);
 				}
 			}
 			a(entry, (d29*)chart);
-			a((a*)((nint)chart + 84L), *(int*)((nint)chart + 84L + 8L), (e4q*)entry);
+			ObArraySetAtGrow((a*)((nint)chart + 84L), *(int*)((nint)chart + 84L + 8L), (e4q*)entry);
 		}
 	}
 
@@ -876,7 +876,7 @@ internal partial class Module1
 		a(entry);
 		if ((flags & 1u) != 0u)
 		{
-			s((void*)entry);
+			OperatorDelete((void*)entry);
 		}
 		return (void*)entry;
 	}
@@ -887,7 +887,7 @@ internal partial class Module1
 		*(int*)result = 0;
 		if (!((nuint)(nint)position <= (uint)(*(int*)((nint)vector + 16L))))
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		*(int*)result = *(int*)vector;
 		*(int*)((nint)result + 4L) = (int)position;
@@ -900,7 +900,7 @@ internal partial class Module1
 		*(int*)result = 0;
 		if (!((uint)(*(int*)((nint)vector + 12L)) <= (nuint)(nint)position))
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		*(int*)result = *(int*)vector;
 		*(int*)((nint)result + 4L) = (int)position;
@@ -922,14 +922,14 @@ internal partial class Module1
 		}
 		if ((byte)valid == 0 || ((byte)((int)container == *(int*)right ? 1 : 0) == 0))
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		return ((byte)(*(int*)((nint)left + 4L) == *(int*)((nint)right + 4L) ? 1 : 0) == 0 ? 1 : 0) != 0;
 	}
 
 	internal unsafe static void a(amx* holder)
 	{
-		s(*(int*)holder);
+		OperatorDelete(*(int*)holder);
 	}
 
 	internal unsafe static uint hte(eew* vector)
@@ -964,9 +964,9 @@ internal partial class Module1
 		}
 		if (1073741823u < count)
 		{
-			ag5();
+			ThrowVectorTooLong();
 		}
-		var storage = a((fkt*)((nint)vector + 8L), count);
+		var storage = AllocatorAllocate((fkt*)((nint)vector + 8L), count);
 		*(int*)((nint)vector + 12L) = (int)storage;
 		*(int*)((nint)vector + 16L) = (int)storage;
 		*(int*)((nint)vector + 20L) = (int)((int)count * 4 + (nint)storage);
@@ -982,7 +982,7 @@ internal partial class Module1
 		var storage = (uint)(*(int*)((nint)vector + 12L));
 		if (storage != 0)
 		{
-			s(storage);
+			OperatorDelete(storage);
 		}
 		*(int*)((nint)vector + 12L) = 0;
 		*(int*)((nint)vector + 16L) = 0;
@@ -1008,7 +1008,7 @@ internal partial class Module1
 
 	internal unsafe static amx* a(amx* holder, fkt* allocator)
 	{
-		var memory = e(4u);
+		var memory = OperatorNew(4u);
 		ckj* node;
 		var pending = (ckj*)memory;
 		var constructed = false;
@@ -1029,7 +1029,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				b((void*)pending, memory);
+				PlacementDelete((void*)pending, memory);
 			}
 		}
 		*(int*)holder = (int)node;
@@ -1038,7 +1038,7 @@ internal partial class Module1
 
 	internal unsafe static void a(ew4* holder)
 	{
-		s(*(int*)holder);
+		OperatorDelete(*(int*)holder);
 	}
 
 	internal unsafe static fkt* a(fkt* allocator)
@@ -1056,7 +1056,7 @@ internal partial class Module1
 		*(int*)result = 0;
 		if ((vector == null) || ((uint)(*(int*)((nint)vector + 12L)) > (nuint)(nint)position || !((nuint)(nint)position <= (uint)(*(int*)((nint)vector + 16L)))))
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		*(int*)result = *(int*)vector;
 		*(int*)((nint)result + 4L) = (int)position;

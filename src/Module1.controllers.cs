@@ -6,14 +6,14 @@ internal unsafe partial class Module1
   internal static void a(Archive* archive, b8k.a* elements, int count)
   {
     if (count != 0 && elements == null)
-      Module1.ad();
+      Module1.ThrowInvalidArgument();
     if ((*(int*) ((byte*) archive + 24) & 1) == 0)
     {
       b8k.a* current = elements;
       for (uint remaining = (uint) count; remaining > 0U; )
       {
         uint chunk = remaining < 268435455U ? remaining : 268435455U;
-        Module1.icl(archive, (void*) current, chunk * 8U);
+        Module1.ArchiveWrite(archive, (void*) current, chunk * 8U);
         remaining -= chunk;
         current = (b8k.a*) ((byte*) current + chunk * 8U);
       }
@@ -25,9 +25,9 @@ internal unsafe partial class Module1
       {
         uint chunk = remaining < 268435455U ? remaining : 268435455U;
         uint byteCount = chunk * 8U;
-        if (Module1.a(archive, (void*) current, byteCount) != byteCount)
+        if (Module1.ArchiveRead(archive, (void*) current, byteCount) != byteCount)
         {
-          Module1.a(3, 0);
+          Module1.ThrowArchiveException(3, 0);
           break;
         }
         remaining -= chunk;
@@ -43,7 +43,7 @@ internal unsafe partial class Module1
     if (product <= (ulong) uint.MaxValue)
       result = (uint) product;
     else
-      Module1.c(-2147024809);
+      Module1.AtlThrow(-2147024809);
     return result;
   }
 
@@ -58,32 +58,32 @@ internal unsafe partial class Module1
 
   internal static void c(void* destination, uint destinationSize, void* source, uint count)
   {
-    switch (Module1.a(destination, destinationSize, source, count))
+    switch (Module1.CopyMemoryChecked(destination, destinationSize, source, count))
     {
       case 0:
       case 80:
         return;
       case 12:
-        Module1.ap();
-        Module1.ad();
+        Module1.ThrowMemoryException();
+        Module1.ThrowInvalidArgument();
         break;
       case 22:
       case 34:
-        Module1.ad();
+        Module1.ThrowInvalidArgument();
         break;
     }
-    Module1.ad();
+    Module1.ThrowInvalidArgument();
   }
 
-  internal static void* g(uint size) => Module1.icu(size);
+  internal static void* g(uint size) => Module1.Malloc(size);
 
-  internal static void aj(void* memory) => Module1.q(memory);
+  internal static void aj(void* memory) => Module1.Free(memory);
 
   internal static long htc(fbl* value) => *(long*) value;
 
   internal static Archive* a(Archive* archive, e4q* file)
   {
-    Module1.hyt(archive, file);
+    Module1.ArchiveConstruct(archive, file);
     return archive;
   }
 
@@ -97,23 +97,23 @@ internal unsafe partial class Module1
       case 80:
         return errorCode;
       case 12:
-        Module1.ap();
-        Module1.ad();
+        Module1.ThrowMemoryException();
+        Module1.ThrowInvalidArgument();
         return errorCode;
       case 22:
       case 34:
-        Module1.ad();
+        Module1.ThrowInvalidArgument();
         return errorCode;
     }
-    Module1.ad();
+    Module1.ThrowInvalidArgument();
     return 0;
   }
 
   internal static int fg()
   {
-    if (Module1.ak() == 0)
+    if (Module1.AfxGetThread() == 0)
       return 0;
-    eo6* state = (eo6*) *(int*) ((byte*) Module1.ai() + 64);
+    eo6* state = (eo6*) *(int*) ((byte*) Module1.AfxGetModuleThreadState() + 64);
     if (state != null)
     {
       *(int*) ((byte*) state + 40) = 0;
@@ -160,7 +160,7 @@ internal unsafe partial class Module1
 
   internal static e4q* fc()
   {
-    d7w* memory = (d7w*) Module1.e(120U);
+    d7w* memory = (d7w*) Module1.OperatorNew(120U);
     bool constructed = false;
     d7w* result;
     try
@@ -179,7 +179,7 @@ internal unsafe partial class Module1
     finally
     {
       if (!constructed)
-        Module1.a((delegate*<void*, void>) &Module1.ap, (void*) memory);
+        Module1.CleanupFailedConstruction((delegate*<void*, void>) &Module1.OperatorDelete, (void*) memory);
     }
     return (e4q*) result;
   }
@@ -281,16 +281,16 @@ internal unsafe partial class Module1
 
   internal static int a(ckv* instance) => 1;
 
-  internal static int e3() => *(int*) ((byte*) Module1.e4() + 12) == 0 ? 0 : 1;
+  internal static int e3() => *(int*) ((byte*) Module1.AfxGetAppModuleState() + 12) == 0 ? 0 : 1;
 
-  internal static int c(cms* instance) => Module1.di();
+  internal static int c(cms* instance) => Module1.AfxOleCanExitApp();
 
   internal static cjp* e(asf* instance) => (cjp*) (*(int*) ((byte*) instance + 4) + 4);
 
   internal static NativeString* a(StringList* list, Position* position)
   {
     if (position == null)
-      Module1.ad();
+      Module1.ThrowInvalidArgument();
     return (NativeString*) ((byte*) position + 8);
   }
 
@@ -303,9 +303,9 @@ internal unsafe partial class Module1
     {
       found = 1;
       bvp* entry = (bvp*) ((int) (index * 32U) + *(int*) ((byte*) iterator + 32));
-      Module1.hnr((NativeString*) iterator, *(int*) entry);
-      Module1.hnr((NativeString*) ((byte*) iterator + 8), *(int*) ((byte*) entry + 24));
-      Module1.hnr((NativeString*) ((byte*) iterator + 4), *(int*) ((byte*) entry + 8));
+      Module1.StringAssign((NativeString*) iterator, *(int*) entry);
+      Module1.StringAssign((NativeString*) ((byte*) iterator + 8), *(int*) ((byte*) entry + 24));
+      Module1.StringAssign((NativeString*) ((byte*) iterator + 4), *(int*) ((byte*) entry + 8));
       *(int*) ((byte*) iterator + 12) = *(int*) ((byte*) entry + 4) & 15;
       int flag = (*(int*) ((byte*) entry + 4) & int.MinValue) != 0 ? 1 : 0;
       *(int*) ((byte*) iterator + 24) = flag;
@@ -315,7 +315,7 @@ internal unsafe partial class Module1
     return found;
   }
 
-  internal static void a(ada* map) => Module1.b((StringMap*) map);
+  internal static void a(ada* map) => Module1.StringMapRemoveAll((StringMap*) map);
 
   internal static int g(ProfileController* instance) => 1;
 
@@ -364,13 +364,13 @@ internal unsafe partial class Module1
   {
     Module1.a(entry);
     if ((flags & 1U) != 0U)
-      Module1.s((void*) entry);
+      Module1.OperatorDelete((void*) entry);
     return (void*) entry;
   }
 
   internal static void a(ada* map, Position** position, NativeString* key, ProfileSettings** value)
   {
-    Module1.a((StringMap*) map, position, key, (void**) value);
+    Module1.StringMapGetNextAssoc((StringMap*) map, position, key, (void**) value);
   }
 
   internal static char* d(char* text) => text;
@@ -429,21 +429,21 @@ internal unsafe partial class Module1
 
   internal static AdapterController.a* b(AdapterController.a* entry)
   {
-    Module1.hvn((NativeString*) entry);
+    Module1.StringConstruct((NativeString*) entry);
     return entry;
   }
 
   internal static void* a(AdapterController.a* entry, uint flags)
   {
-    Module1.hws((NativeString*) entry);
+    Module1.DestroyString((NativeString*) entry);
     if ((flags & 1U) != 0U)
-      Module1.s((void*) entry);
+      Module1.OperatorDelete((void*) entry);
     return (void*) entry;
   }
 
-  internal static void a(AdapterController.a* entry) => Module1.hws((NativeString*) entry);
+  internal static void a(AdapterController.a* entry) => Module1.DestroyString((NativeString*) entry);
 
-  internal static void a(azu* map) => Module1.b((StringMap*) map);
+  internal static void a(azu* map) => Module1.StringMapRemoveAll((StringMap*) map);
 
   internal static int g(ConnectionController* instance) => 1;
 
@@ -496,7 +496,7 @@ internal unsafe partial class Module1
 
   internal static void a(azu* map, Position** position, NativeString* key, ConnectionSettings** value)
   {
-    Module1.a((StringMap*) map, position, key, (void**) value);
+    Module1.StringMapGetNextAssoc((StringMap*) map, position, key, (void**) value);
   }
 
   internal static void a(ug* instance, fs9* window)
@@ -546,11 +546,11 @@ internal unsafe partial class Module1
 
   internal static fd0* a(fs9* window) => Module1.@do();
 
-  internal static void a(a87* list) => Module1.hra((PtrList*) list);
+  internal static void a(a87* list) => Module1.PtrListRemoveAll((PtrList*) list);
 
-  internal static void a(chu* map) => Module1.b((StringMap*) map);
+  internal static void a(chu* map) => Module1.StringMapRemoveAll((StringMap*) map);
 
-  internal static void a(e56* list) => Module1.hra((PtrList*) list);
+  internal static void a(e56* list) => Module1.PtrListRemoveAll((PtrList*) list);
 
   internal static void d(fs9* window, uint command)
   {
@@ -644,9 +644,9 @@ internal unsafe partial class Module1
     return 1;
   }
 
-  internal static void dn() => Module1.b((delegate*<void>) &Module1.dm);
+  internal static void dn() => Module1.AtExit((delegate*<void>) &Module1.ModuleStateDestruct);
 
-  internal static void dl() => Module1.b((delegate*<void>) &Module1.dk);
+  internal static void dl() => Module1.AtExit((delegate*<void>) &Module1.ModuleThreadStateDestruct);
 
   internal static void a(ck* map)
   {
@@ -662,37 +662,37 @@ internal unsafe partial class Module1
     while (position != null);
   }
 
-  internal static Position* a(a87* list, ee3* value) => Module1.a((PtrList*) list, (void*) value);
+  internal static Position* a(a87* list, ee3* value) => Module1.PtrListAddTail((PtrList*) list, (void*) value);
 
   internal static ee3** a(e56* list, Position** position)
   {
     PtrList.a* node = (PtrList.a*) *(int*) position;
     if (node == null)
-      Module1.ad();
+      Module1.ThrowInvalidArgument();
     *(int*) position = *(int*) node;
     return (ee3**) ((byte*) node + 8);
   }
 
   internal static int a(chu* map, char* key, fs9.a** value)
   {
-    return Module1.a((StringMap*) map, key, (void**) value);
+    return Module1.StringMapLookup((StringMap*) map, key, (void**) value);
   }
 
   internal static fs9.a** a(chu* map, char* key)
   {
-    return (fs9.a**) Module1.b((StringMap*) map, key);
+    return (fs9.a**) Module1.StringMapGetSlot((StringMap*) map, key);
   }
 
   internal static void a(chu* map, Position** position, NativeString* key, fs9.a** value)
   {
-    Module1.a((StringMap*) map, position, key, (void**) value);
+    Module1.StringMapGetNextAssoc((StringMap*) map, position, key, (void**) value);
   }
 
   internal static ck.a* b(bg0* array, int index)
   {
     if (index >= 0 && index < *(int*) ((byte*) array + 8))
       return (ck.a*) (index * 12 + *(int*) ((byte*) array + 4));
-    Module1.ad();
+    Module1.ThrowInvalidArgument();
     return null;
   }
 
@@ -700,12 +700,12 @@ internal unsafe partial class Module1
   {
     if ((*(int*) ((byte*) archive + 24) & 1) == 0)
     {
-      Module1.a(archive, (uint) *(int*) ((byte*) array + 8));
+      Module1.ArchiveWriteCount(archive, (uint) *(int*) ((byte*) array + 8));
     }
     else
     {
-      uint count = Module1.e(archive);
-      Module1.a(array, (int) count, -1);
+      uint count = Module1.ArchiveReadCount(archive);
+      Module1.ArraySetSize(array, (int) count, -1);
     }
     Module1.a(archive, (ck.a*) *(int*) ((byte*) array + 4), *(int*) ((byte*) array + 8));
   }
@@ -733,7 +733,7 @@ internal unsafe partial class Module1
       uint* value = (uint*) ((byte*) node + 8);
       if (value == null || key == null)
       {
-        Module1.ad();
+        Module1.ThrowInvalidArgument();
         return (Position*) node;
       }
       if (*(int*) value == *(int*) key)
@@ -747,14 +747,14 @@ internal unsafe partial class Module1
   {
     if (index >= 0 && index < *(int*) ((byte*) array + 8))
       return (ck.a*) (index * 12 + *(int*) ((byte*) array + 4));
-    Module1.ad();
+    Module1.ThrowInvalidArgument();
     return null;
   }
 
   internal static void a(Archive* archive, ck.a* elements, int count)
   {
     if (count != 0 && elements == null)
-      Module1.ad();
+      Module1.ThrowInvalidArgument();
     if ((*(int*) ((byte*) archive + 24) & 1) == 0)
     {
       ck.a* current = elements;
@@ -762,7 +762,7 @@ internal unsafe partial class Module1
       {
         uint chunk = remaining < 178956970U ? remaining : 178956970U;
         uint byteCount = chunk * 12U;
-        Module1.icl(archive, (void*) current, byteCount);
+        Module1.ArchiveWrite(archive, (void*) current, byteCount);
         remaining -= chunk;
         current = (ck.a*) ((byte*) current + byteCount);
       }
@@ -774,9 +774,9 @@ internal unsafe partial class Module1
       {
         uint chunk = remaining < 178956970U ? remaining : 178956970U;
         uint byteCount = chunk * 12U;
-        if (Module1.a(archive, (void*) current, byteCount) != byteCount)
+        if (Module1.ArchiveRead(archive, (void*) current, byteCount) != byteCount)
         {
-          Module1.a(3, 0);
+          Module1.ThrowArchiveException(3, 0);
           break;
         }
         remaining -= chunk;
@@ -800,7 +800,7 @@ internal unsafe partial class Module1
     *(int*) ((byte*) map + 16) = 0;
     *(int*) ((byte*) map + 8) = 0;
     *(int*) ((byte*) map + 4) = 0;
-    Module1.a(*(int*) ((byte*) map + 20));
+    Module1.PlexFreeDataChain(*(int*) ((byte*) map + 20));
     *(int*) ((byte*) map + 20) = 0;
   }
 }

@@ -122,7 +122,7 @@ internal partial class Module1
 	internal unsafe static Feature* FeatureManagerLookup(FeatureManager* manager, GroupProvider* provider, int skip)
 	{
 		Feature* found = null;
-		FeatureQueue* queue = (FeatureQueue*)e(28u);
+		FeatureQueue* queue = (FeatureQueue*)OperatorNew(28u);
 		Feature* first = FeatureManagerGetFirstFeature(manager);
 		if (first != null)
 		{
@@ -147,7 +147,7 @@ internal partial class Module1
 			}
 		}
 		FeatureQueueDestruct(queue);
-		s(queue);
+		OperatorDelete(queue);
 		return found;
 	}
 	// A group node owns its child list and its group provider (+40); a leaf feature its leaf provider (+12) and the strings
@@ -155,28 +155,28 @@ internal partial class Module1
 	internal unsafe static void GroupNodeDestruct(GroupNode* node)
 	{
 		FeatureListDestruct(GroupNodeGetChildList(node));
-		s(*(int*)((byte*)node + 40));
+		OperatorDelete(*(int*)((byte*)node + 40));
 		*(int*)((byte*)node + 40) = 0;
 	}
 	internal unsafe static void RadioFeatureBaseDestruct(RadioFeatureBase* feature)
 	{
-		s(*(int*)((byte*)feature + 12));
+		OperatorDelete(*(int*)((byte*)feature + 12));
 		*(int*)((byte*)feature + 12) = 0;
 	}
 	internal unsafe static void AdapterFeatureBaseDestruct(AdapterFeatureBase* feature)
 	{
-		hws((NativeString*)((byte*)feature + 28));
-		hws((NativeString*)((byte*)feature + 32));
-		s(*(int*)((byte*)feature + 12));
+		DestroyString((NativeString*)((byte*)feature + 28));
+		DestroyString((NativeString*)((byte*)feature + 32));
+		OperatorDelete(*(int*)((byte*)feature + 12));
 		*(int*)((byte*)feature + 12) = 0;
 	}
 	internal unsafe static void ProfileFeatureBaseDestruct(ProfileFeatureBase* feature)
 	{
 		for (int offset = 28; offset <= 48; offset += 4)
 		{
-			hws((NativeString*)((byte*)feature + offset));
+			DestroyString((NativeString*)((byte*)feature + offset));
 		}
-		s(*(int*)((byte*)feature + 12));
+		OperatorDelete(*(int*)((byte*)feature + 12));
 		*(int*)((byte*)feature + 12) = 0;
 	}
 }
@@ -202,31 +202,31 @@ internal partial class Module1
 		}
 		int[] controllerSize = { 12, 12, 20, 80, 104, 172 };
 		int[] managerSlot = { 8, 4, 12, 16, 0, 0 };
-		FeatureManager* manager = (FeatureManager*)e(32u);
-		GroupNode* group = (GroupNode*)e(48u);
+		FeatureManager* manager = (FeatureManager*)OperatorNew(32u);
+		GroupNode* group = (GroupNode*)OperatorNew(48u);
 		*(int*)group = FeatureGroupClass;
-		*(int*)((byte*)group + 40) = (int)e(8u);
+		*(int*)((byte*)group + 40) = (int)OperatorNew(8u);
 		*(int*)((byte*)group + 44) = (int)Feature.Status.Off;
 		featureProviders["wireless"] = *(int*)((byte*)group + 40);
-		featureCollection = (FeatureCollection*)e(28u);
-		featureQueue = (FeatureQueue*)e(28u);
+		featureCollection = (FeatureCollection*)OperatorNew(28u);
+		featureQueue = (FeatureQueue*)OperatorNew(28u);
 		for (int kind = 0; kind < 6; kind++)
 		{
-			byte* controller = (byte*)e((uint)controllerSize[kind]);
+			byte* controller = (byte*)OperatorNew((uint)controllerSize[kind]);
 			if (managerSlot[kind] != 0)
 			{
 				*(int*)((byte*)manager + managerSlot[kind]) = (int)controller;
 			}
-			byte* feature = (byte*)e((uint)(24 + featureSettingsSize[kind]));
+			byte* feature = (byte*)OperatorNew((uint)(24 + featureSettingsSize[kind]));
 			*(int*)feature = kind + 2;
 			*(int*)(feature + 4) = (int)group;
-			*(int*)(feature + 12) = (int)e(8u);
+			*(int*)(feature + 12) = (int)OperatorNew(8u);
 			*(int*)(feature + 20) = (int)controller;
 			if (featureSettingsSize[kind] != 0)
 			{
 				fixed (char* text = featureWanted[kind])
 				{
-					hnr((NativeString*)(feature + 28), text);
+					StringAssign((NativeString*)(feature + 28), text);
 				}
 			}
 			FeatureDeviceAnswer(feature);
@@ -299,7 +299,7 @@ internal partial class Module1
 		int kind = *(int*)feature - 2;
 		byte* controller = (byte*)(*(int*)(feature + 20));
 		NativeString* settings = (NativeString*)(controller + featureSettingsOffset[kind] + 4);
-		string before = kind > 1 ? new string(d((bur*)settings)) : "";
+		string before = kind > 1 ? new string(StringText((bur*)settings)) : "";
 		switch (kind)
 		{
 			case 0: if (on) { *(int*)(controller + 8) = RadioControllerIsAvailable((RadioController*)controller); } else { RadioFeatureTurnOff((RadioFeature*)feature); } break;
@@ -309,7 +309,7 @@ internal partial class Module1
 			case 4: if (on) { ConnectionFeatureTurnOn((ConnectionFeature*)feature); } else { ConnectionFeatureTurnOff((ConnectionFeature*)feature); } break;
 			default: if (on) { ProfileFeatureTurnOn((ProfileFeature*)feature); } else { ProfileFeatureTurnOff((ProfileFeature*)feature); } break;
 		}
-		string text = kind > 1 && new string(d((bur*)settings)) != before ? name + ": settings applied (" + new string(d((bur*)settings)) + ")\n" : "";
+		string text = kind > 1 && new string(StringText((bur*)settings)) != before ? name + ": settings applied (" + new string(StringText((bur*)settings)) + ")\n" : "";
 		return text + name + ": " + FeatureStatus(feature);
 	}
 
@@ -336,7 +336,7 @@ internal partial class Module1
 				FeatureStart();
 				if (!featureProviders.TryGetValue(w[1], out int provider))
 				{
-					featureProviders[w[1]] = provider = (int)e(8u);
+					featureProviders[w[1]] = provider = (int)OperatorNew(8u);
 				}
 				Feature* found = FeatureManagerFindFeature(featureManager, (GroupProvider*)provider);
 				Console.WriteLine(found == null ? "no feature of provider " + w[1] : "found: " + FeatureName((byte*)found));
@@ -419,7 +419,7 @@ internal partial class Module1
 		{
 			throw new ArgumentException("no page " + kind + " (" + string.Join(", ", pageKinds) + ")");
 		}
-		byte* page = (byte*)e(132u);
+		byte* page = (byte*)OperatorNew(132u);
 		*(int*)(page + 120) = activate;
 		int template = 1000 + index;
 		(string, int, uint, string)[][] controls =
@@ -486,7 +486,7 @@ internal partial class Module1
 		{
 			return text + ", value " + *(int*)(page + 124);
 		}
-		Func<int, string> field = offset => b((bur*)(page + offset)) > 32 ? b((bur*)(page + offset)) + " characters" : new string(d((bur*)(page + offset)));
+		Func<int, string> field = offset => StringLength((bur*)(page + offset)) > 32 ? StringLength((bur*)(page + offset)) + " characters" : new string(StringText((bur*)(page + offset)));
 		return kind == "name" || kind == "credentials" || kind == "limited" ? text + ", text [" + field(124) + (kind == "name" ? "" : "] [" + field(128)) + "]" : text;
 	}
 

@@ -17,7 +17,7 @@ internal unsafe partial class Module1
 	{
 		if (hookMap == null)
 		{
-			hookMap = (dcv*)e(28u);
+			hookMap = (dcv*)OperatorNew(28u);
 		}
 		return hookMap;
 	}
@@ -25,11 +25,11 @@ internal unsafe partial class Module1
 	// the hook of a window, or null
 	internal unsafe static aow* a(dcv* self, beg* handle)
 	{
-		void** slot = b((dnd*)self, (void*)handle);
+		void** slot = PtrMapGetSlot((dnd*)self, (void*)handle);
 		aow* found = (aow*)*(int*)slot;
 		if (found == null)
 		{
-			a((dnd*)self, (void*)handle);
+			PtrMapRemoveKey((dnd*)self, (void*)handle);
 		}
 		return found;
 	}
@@ -50,7 +50,7 @@ internal unsafe partial class Module1
 			Func<uint, uint, int, int> procedure = (message, wParam, lParam) => HookWindowProcedure(a(au2(), (beg*)window), message, wParam, lParam);
 			*(int*)((byte*)hook + 8) = a(handle, -4, (int)GCHandle.ToIntPtr(GCHandle.Alloc(procedure)));
 		}
-		*(int*)b((dnd*)self, (void*)handle) = (int)hook;
+		*(int*)PtrMapGetSlot((dnd*)self, (void*)handle) = (int)hook;
 	}
 
 	// a hook's window procedure: its override when it has one, else the base one
@@ -227,14 +227,14 @@ internal unsafe partial class Module1
 		if (trayFrame == null)
 		{
 			trayFrame = NewTrayFrame(1u);
-			*(int*)((byte*)ah() + 28) = (int)trayFrame;
+			*(int*)((byte*)AfxGetApp() + 28) = (int)trayFrame;
 		}
 		return trayFrame;
 	}
 
 	internal unsafe static dnu* NewTrayFrame(uint iconId)
 	{
-		dnu* frame = (dnu*)e(2344u);
+		dnu* frame = (dnu*)OperatorNew(2344u);
 		WindowAttach((Window*)frame, Win32Host.CreateWindow("wltray", "Broadcom Wireless Tray", 0u, 0, 0));
 		WindowSubclass(frame, a(frame));
 		int window = *(int*)((byte*)frame + 32);
@@ -247,10 +247,10 @@ internal unsafe partial class Module1
 		*(int*)((byte*)frame + 2260) = 1;
 		for (int offset = 2200; offset <= 2220; offset += 4)
 		{
-			*(int*)((byte*)frame + offset) = (int)e(36u);
+			*(int*)((byte*)frame + offset) = (int)OperatorNew(36u);
 		}
-		*(int*)((byte*)frame + 2340) = (int)e(36u);
-		int* popup = (int*)e(20u);
+		*(int*)((byte*)frame + 2340) = (int)OperatorNew(36u);
+		int* popup = (int*)OperatorNew(20u);
 		popup[0] = Win32Host.CreateWindow("wltray status", "", 0u, window, 0);
 		popup[1] = (int)frame;
 		*(int*)((byte*)frame + 2228) = (int)popup;
@@ -284,7 +284,7 @@ internal unsafe partial class Module1
 	{
 		if (logWindow == null)
 		{
-			b27* log = (b27*)e(208u);
+			b27* log = (b27*)OperatorNew(208u);
 			WindowAttach((Window*)log, Win32Host.CreateWindow("#32770", "log", 0u, 0, 148));
 			WindowSubclass(log, a(log));
 			WindowAttach((Window*)((byte*)log + 120), Win32Host.CreateWindow("Edit", "", 0x10000000u, *(int*)((byte*)log + 32), 1026));
@@ -395,7 +395,7 @@ internal unsafe partial class Module1
 			}
 			if (words[1] == "fs9")
 			{
-				fs9* page = (fs9*)e(1672u);
+				fs9* page = (fs9*)OperatorNew(1672u);
 				WindowAttach((Window*)page, Win32Host.CreateWindow("wltray page", "", 0u, 0, 0));
 				WindowSubclass(page, a(page));
 				*(int*)((byte*)page + 1668) = 2000;

@@ -12,8 +12,8 @@ internal unsafe partial class Module1
 	// its block size (108) 10
 	internal static b8k* a(b8k* self)
 	{
-		hvn((NativeString*)((byte*)self + 12));
-		hvn((NativeString*)((byte*)self + 76));
+		StringConstruct((NativeString*)((byte*)self + 12));
+		StringConstruct((NativeString*)((byte*)self + 76));
 		*(int*)((byte*)self + 108) = 10;
 		lock (networkEntries) networkEntries.Add((int)self);
 		return self;
@@ -24,7 +24,7 @@ internal unsafe partial class Module1
 	{
 		lock (networkEntries)
 			foreach (int entry in networkEntries)
-				if (hns((NativeString*)(entry + 12), name) == 0)
+				if (StringCompare((NativeString*)(entry + 12), name) == 0)
 					return (b8k*)entry;
 		return null;
 	}
@@ -36,10 +36,10 @@ internal unsafe partial class Module1
 	{
 		for (Position* position = (Position*)*(int*)((byte*)list + 4); position != null; position = (Position*)*(int*)position)
 		{
-			char* text = d((bur*)a(list, position));
+			char* text = StringText((bur*)a(list, position));
 			uint value = 0;
 			while (*text >= '0' && *text <= '9') value = value * 10 + (uint)(*text++ - '0');
-			a((PtrList*)self, (void*)(ushort)value);
+			PtrListAddTail((PtrList*)self, (void*)(ushort)value);
 		}
 	}
 
@@ -47,7 +47,7 @@ internal unsafe partial class Module1
 	internal static int a(d9* self, int index)
 	{
 		int* item = (int*)(*(int*)((byte*)self + 4) + index * 4);
-		if (hns((NativeString*)item, d((bur*)(item + 1))) <= 0) return 0;
+		if (StringCompare((NativeString*)item, StringText((bur*)(item + 1))) <= 0) return 0;
 		int first = *item;
 		*item = item[1];
 		item[1] = first;
@@ -55,7 +55,7 @@ internal unsafe partial class Module1
 	}
 
 	// the key's slot of ck's map (CMap<UINT, UINT>: CMapPtrToPtr's layout at +32), made (0) when missing
-	internal static uint* a(ck* self, uint key) => (uint*)b((dnd*)((byte*)self + 32), (void*)key);
+	internal static uint* a(ck* self, uint key) => (uint*)PtrMapGetSlot((dnd*)((byte*)self + 32), (void*)key);
 
 	// EnterCriticalSection / LeaveCriticalSection are stubs/win32/Kernel32.cs
 
@@ -63,12 +63,12 @@ internal unsafe partial class Module1
 	internal static axq* b(axq* self, axq* other)
 	{
 		if (self == other) return self;
-		hqy((NativeString*)((byte*)self + 4), (NativeString*)((byte*)other + 4));
-		hqy((NativeString*)((byte*)self + 8), (NativeString*)((byte*)other + 8));
+		ConstructCopy((NativeString*)((byte*)self + 4), (NativeString*)((byte*)other + 4));
+		ConstructCopy((NativeString*)((byte*)self + 8), (NativeString*)((byte*)other + 8));
 		*(long*)((byte*)self + 12) = *(long*)((byte*)other + 12);
 		*(int*)((byte*)self + 20) = *(int*)((byte*)other + 20);
-		hqy((NativeString*)((byte*)self + 24), (NativeString*)((byte*)other + 24));
-		hqy((NativeString*)((byte*)self + 28), (NativeString*)((byte*)other + 28));
+		ConstructCopy((NativeString*)((byte*)self + 24), (NativeString*)((byte*)other + 24));
+		ConstructCopy((NativeString*)((byte*)self + 28), (NativeString*)((byte*)other + 28));
 		*(int*)((byte*)self + 32) = *(int*)((byte*)other + 32);
 		return self;
 	}
@@ -84,19 +84,19 @@ internal unsafe partial class Module1
 	private static void SettingsStrings(byte* self, int strings, bool construct)
 	{
 		for (int i = 1; i <= strings; i++)
-			if (construct) hvn((NativeString*)(self + i * 4)); else hws((NativeString*)(self + i * 4));
+			if (construct) StringConstruct((NativeString*)(self + i * 4)); else DestroyString((NativeString*)(self + i * 4));
 	}
 
 	private static void SettingsCopy(byte* self, byte* other, int strings)
 	{
-		for (int i = 1; i <= strings; i++) hqy((NativeString*)(self + i * 4), (NativeString*)(other + i * 4));
+		for (int i = 1; i <= strings; i++) ConstructCopy((NativeString*)(self + i * 4), (NativeString*)(other + i * 4));
 		Buffer.MemoryCopy(other + 4 + strings * 4, self + 4 + strings * 4, 24, 24);
 	}
 
 	private static int SettingsEqual(byte* self, byte* other, int strings)
 	{
 		for (int i = 1; i <= strings; i++)
-			if (hns((NativeString*)(self + i * 4), d((bur*)(other + i * 4))) != 0) return 0;
+			if (StringCompare((NativeString*)(self + i * 4), StringText((bur*)(other + i * 4))) != 0) return 0;
 		for (int i = strings + 1; i <= strings + 6; i++)
 			if (*(int*)(self + i * 4) != *(int*)(other + i * 4)) return 0;
 		return 1;
@@ -137,7 +137,7 @@ internal unsafe partial class Module1
 	// the profile list follows its source list (+32, the records the adapter reports): the list at +4 is made anew from it
 	internal static void b(bhk* self)
 	{
-		hra((PtrList*)a(self));
+		PtrListRemoveAll((PtrList*)a(self));
 		for (Position* position = (Position*)*(int*)(*(int*)((byte*)self + 32) + 4); position != null; position = (Position*)*(int*)position)
 			a(a(self), (any*)*(int*)((byte*)position + 8));
 	}
@@ -157,7 +157,7 @@ internal unsafe partial class Module1
 	{
 		lock (profileFlags)
 		{
-			if (!profileFlags.TryGetValue(new string(d((bur*)name)), out byte stored)) return 0;
+			if (!profileFlags.TryGetValue(new string(StringText((bur*)name)), out byte stored)) return 0;
 			*(byte*)flags = stored;
 			return 1;
 		}
@@ -166,7 +166,7 @@ internal unsafe partial class Module1
 	// stores the flags under the entry name
 	internal static int hya(rn* self, rn.a* flags, NativeString* name)
 	{
-		lock (profileFlags) profileFlags[new string(d((bur*)name))] = *(byte*)flags;
+		lock (profileFlags) profileFlags[new string(StringText((bur*)name))] = *(byte*)flags;
 		return 1;
 	}
 }
@@ -175,13 +175,13 @@ internal unsafe partial class Module1
 internal unsafe partial class Module1
 {
 	// the profile names itself (name at 4)
-	internal static int d(fs9* window, axq* profile) => c((bur*)((byte*)profile + 4)) ? 0 : 1;
+	internal static int d(fs9* window, axq* profile) => StringIsEmpty((bur*)((byte*)profile + 4)) ? 0 : 1;
 
 	// the profile's SSID is 1 to 32 characters (SSID at 8)
-	internal static int b(fs9* window, axq* profile) => b((bur*)((byte*)profile + 8)) is > 0 and <= 32 ? 1 : 0;
+	internal static int b(fs9* window, axq* profile) => StringLength((bur*)((byte*)profile + 8)) is > 0 and <= 32 ? 1 : 0;
 
 	// the frame's name filter: a list entry names the text when they are equal, case aside
-	internal static euh a(fs9* window, NativeString* entry, NativeString* text) => (euh)(huy(entry, d((bur*)text)) == 0 ? 1 : 0);
+	internal static euh a(fs9* window, NativeString* entry, NativeString* text) => (euh)(StringCompareNoCase(entry, StringText((bur*)text)) == 0 ? 1 : 0);
 
 	// the refresh timer's interval (1668)
 	internal static uint e(fs9* window) => (uint)n(window);
@@ -212,7 +212,7 @@ internal unsafe partial class Module1
 	internal static dxa* l()
 	{
 		lock (networkEntries)
-			if (networkClass == null) a(networkClass = RuntimeClassMake("CNetwork", 112, 1u, &fk, null));
+			if (networkClass == null) ClassInit(networkClass = RuntimeClassMake("CNetwork", 112, 1u, &fk, null));
 		return networkClass;
 	}
 
@@ -220,7 +220,7 @@ internal unsafe partial class Module1
 	internal static dxa* i()
 	{
 		lock (networkEntries)
-			if (workerClass == null) a(workerClass = RuntimeClassMake("CWorkerThread", 120, 0xFFFFu, &fc, null));
+			if (workerClass == null) ClassInit(workerClass = RuntimeClassMake("CWorkerThread", 120, 0xFFFFu, &fc, null));
 		return workerClass;
 	}
 
@@ -280,10 +280,10 @@ internal unsafe partial class Module1
 
 	private static void SetText(void* text, string value)
 	{
-		fixed (char* chars = value) hnr((NativeString*)text, chars);
+		fixed (char* chars = value) StringAssign((NativeString*)text, chars);
 	}
 
-	private static string Text(void* text) => new string(d((bur*)text));
+	private static string Text(void* text) => new string(StringText((bur*)text));
 
 	private static void ShowNetwork(b8k* entry)
 	{
@@ -302,7 +302,7 @@ internal unsafe partial class Module1
 
 	private static any* ProfileRecord(string[] words)
 	{
-		any* record = (any*)e(64u);
+		any* record = (any*)OperatorNew(64u);
 		SetText((byte*)record + 28, words[1]);
 		*(int*)((byte*)record + 4) = int.Parse(words[2]);
 		SetText((byte*)record + 20, words[3]);
@@ -313,9 +313,9 @@ internal unsafe partial class Module1
 	internal static void ProfileStart()
 	{
 		if (profile != null) return;
-		hzs(profile = (dia*)e(124u));
-		hzs(savedProfile = (dia*)e(124u));
-		profileSnapshot = a((c4d*)e(16u));
+		hzs(profile = (dia*)OperatorNew(124u));
+		hzs(savedProfile = (dia*)OperatorNew(124u));
+		profileSnapshot = a((c4d*)OperatorNew(16u));
 	}
 
 	private static void ShowProfile()
@@ -336,15 +336,15 @@ internal unsafe partial class Module1
 		AddCommand("records-store", "records-store FILE N - stores N channel, network, ushort, b8k.a and ck.a records and a string", 2, w =>
 		{
 			int count = int.Parse(w[2]);
-			int* data = (int*)e((uint)(count * 24 + 4));
-			fnc* networks = (fnc*)e(20u);
-			bg0* keys = (bg0*)e(20u);
-			a(networks, count, -1);
-			a(keys, count, -1);
+			int* data = (int*)OperatorNew((uint)(count * 24 + 4));
+			fnc* networks = (fnc*)OperatorNew(20u);
+			bg0* keys = (bg0*)OperatorNew(20u);
+			ArraySetSize(networks, count, -1);
+			ArraySetSize(keys, count, -1);
 			e4q* file = ArchiveFileOpen(w[1], 0);
-			Archive* archive = (Archive*)e(28u);
+			Archive* archive = (Archive*)OperatorNew(28u);
 			a(archive, file);
-			a(archive, (uint)count);
+			ArchiveWriteCount(archive, (uint)count);
 			for (int i = 0; i < count * 6; i++) data[i] = 100 + i;
 			SerializeRecords(archive, (ChannelRecord*)data, count);
 			SerializeRecords(archive, (NetworkRecord*)data, count);
@@ -353,7 +353,7 @@ internal unsafe partial class Module1
 			for (int i = 0; i < count * 3; i++) ((int*)*(int*)((byte*)keys + 4))[i] = 300 + i;
 			a(networks, archive);
 			a(keys, archive);
-			NativeString* text = (NativeString*)e(4u);
+			NativeString* text = (NativeString*)OperatorNew(4u);
 			SetText(text, "wltray records");
 			a(archive, text);
 			ArchiveFileClose(file);
@@ -366,12 +366,12 @@ internal unsafe partial class Module1
 		AddCommand("records-load", "records-load FILE - loads the records back and shows them", 1, w =>
 		{
 			e4q* file = ArchiveFileOpen(w[1], 1);
-			Archive* archive = (Archive*)e(28u);
+			Archive* archive = (Archive*)OperatorNew(28u);
 			a(archive, file);
 			try
 			{
-				int count = (int)e(archive);
-				int* data = (int*)e((uint)(count * 24 + 4));
+				int count = (int)ArchiveReadCount(archive);
+				int* data = (int*)OperatorNew((uint)(count * 24 + 4));
 				SerializeRecords(archive, (ChannelRecord*)data, count);
 				Console.WriteLine("channel records: " + Ints(data, count * 5));
 				SerializeRecords(archive, (NetworkRecord*)data, count);
@@ -380,8 +380,8 @@ internal unsafe partial class Module1
 				string shorts = "";
 				for (int i = 0; i < count; i++) shorts += " " + ((ushort*)data)[i];
 				Console.WriteLine("ushorts:" + shorts);
-				fnc* networks = (fnc*)e(20u);
-				bg0* keys = (bg0*)e(20u);
+				fnc* networks = (fnc*)OperatorNew(20u);
+				bg0* keys = (bg0*)OperatorNew(20u);
 				a(networks, archive);
 				Console.WriteLine("b8k.a: " + Ints((void*)*(int*)((byte*)networks + 4), a(networks) * 2));
 				a(keys, archive);
@@ -428,7 +428,7 @@ internal unsafe partial class Module1
 	{
 		AddCommand("net-scan", "net-scan NAME BSSID CHANNEL AUTH CIPHER NEW - a scan result becomes a network entry (NEW 1: a new one, 0: the entry of that name)", 6, w =>
 		{
-			bf1* scan = (bf1*)e(24u);
+			bf1* scan = (bf1*)OperatorNew(24u);
 			SetText((byte*)scan + 4, w[1]);
 			SetText((byte*)scan + 8, w[1]);
 			SetText((byte*)scan + 20, w[2]);
@@ -439,7 +439,7 @@ internal unsafe partial class Module1
 		});
 		AddCommand("net-scan-a", "net-scan-a NAME CHANNEL AUTH CIPHER MODE NEW CHANNELS - an 802.11a scan result (channels: 36,40,...) becomes a network entry", 7, w =>
 		{
-			fr3* scan = (fr3*)e(80u);
+			fr3* scan = (fr3*)OperatorNew(80u);
 			SetText((byte*)scan + 4, w[1]);
 			SetText((byte*)scan + 8, w[1]);
 			*(int*)((byte*)scan + 76) = int.Parse(w[2]);
@@ -447,7 +447,7 @@ internal unsafe partial class Module1
 			*((byte*)scan + 13) = byte.Parse(w[4]);
 			*(int*)((byte*)scan + 72) = int.Parse(w[5]);
 			foreach (string channel in w[7].Split(','))
-				SetText((byte*)a((PtrList*)((byte*)scan + 16), null) + 8, channel);
+				SetText((byte*)PtrListAddTail((PtrList*)((byte*)scan + 16), null) + 8, channel);
 			ShowNetwork(a(scan, int.Parse(w[6])));
 		});
 		AddCommand("net-find", "net-find NAME - the network entry of that name", 1, w =>
@@ -456,9 +456,9 @@ internal unsafe partial class Module1
 		});
 		AddCommand("net-list", "net-list - the network entries' names, sorted", 0, w =>
 		{
-			d9* names = (d9*)e(20u);
+			d9* names = (d9*)OperatorNew(20u);
 			lock (networkEntries)
-				for (int i = 0; i < networkEntries.Count; i++) a((ah8*)names, i, (NativeString*)(networkEntries[i] + 12));
+				for (int i = 0; i < networkEntries.Count; i++) StringArraySetAtGrow((ah8*)names, i, (NativeString*)(networkEntries[i] + 12));
 			a(names);
 			for (int i = 0; i < *(int*)((byte*)names + 8); i++) Console.WriteLine(Text(hpr((ah8*)names, i)));
 		});
@@ -466,10 +466,10 @@ internal unsafe partial class Module1
 		{
 			if (profileList == null)
 			{
-				profileList = (bhk*)e(36u);
-				*(int*)((byte*)profileList + 32) = (int)e(28u);
+				profileList = (bhk*)OperatorNew(36u);
+				*(int*)((byte*)profileList + 32) = (int)OperatorNew(28u);
 			}
-			a((PtrList*)*(int*)((byte*)profileList + 32), ProfileRecord(w));
+			PtrListAddTail((PtrList*)*(int*)((byte*)profileList + 32), ProfileRecord(w));
 			Console.WriteLine("record " + w[1] + " added");
 		});
 		AddCommand("rec-match", "rec-match SSID AUTH NOTE - does the profile list hold this record (the note is not compared)", 3, w =>

@@ -18,7 +18,7 @@ internal partial class Module1
 		}
 		if ((byte)flag == 0 || (byte)((int)container == *(int*)right ? 1 : 0) == 0)
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		return (byte)((*(int*)((ulong)(nint)left + 4uL) == *(int*)((ulong)(nint)right + 4uL)) ? 1 : 0) != 0;
 	}
@@ -30,7 +30,7 @@ internal partial class Module1
 
 	internal static unsafe ew4* ConstructContainerProxy(ew4* owner, fkt* allocator)
 	{
-		void* memory = e(4u);
+		void* memory = OperatorNew(4u);
 		ckj* proxy;
 		ckj* block = (ckj*)((nint)memory);
 		try
@@ -47,7 +47,7 @@ internal partial class Module1
 		}
 		catch
 		{
-			b((void*)((nint)block), memory);
+			PlacementDelete((void*)((nint)block), memory);
 			throw;
 		}
 		*(int*)owner = (int)proxy;
@@ -56,7 +56,7 @@ internal partial class Module1
 
 	internal static unsafe void DeallocatePointers(fkt* allocator, agy** items, uint count)
 	{
-		s((void*)((nint)items));
+		OperatorDelete((void*)((nint)items));
 	}
 
 	internal static unsafe ez* ConstructCheckedIterator(ez* iterator, agy** position, at7* container)
@@ -64,7 +64,7 @@ internal partial class Module1
 		*(int*)iterator = 0;
 		if (container == null || (uint)(*(int*)((ulong)(nint)container + 12uL)) > (nuint)position || !((nuint)position <= (uint)(*(int*)((ulong)(nint)container + 16uL))))
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		*(int*)iterator = *(int*)container;
 		*(int*)((ulong)(nint)iterator + 4uL) = (int)position;
@@ -85,7 +85,7 @@ internal partial class Module1
 		}
 		if ((byte)flag == 0 || (byte)((int)container == *(int*)right ? 1 : 0) == 0)
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		return *(int*)((ulong)(nint)left + 4uL) - *(int*)((ulong)(nint)right + 4uL) >> 2;
 	}
@@ -109,7 +109,7 @@ internal partial class Module1
 
 	internal static unsafe bap* AdvanceBy(bap* iterator, int offset)
 	{
-		a((ez*)iterator, offset);
+		IteratorAdvance((ez*)iterator, offset);
 		return iterator;
 	}
 
@@ -120,7 +120,7 @@ internal partial class Module1
 		nint result = size + (nint)dest;
 		if (count > 0)
 		{
-			b((void*)dest, (uint)size, (void*)first, (uint)size);
+			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
 		return (agy**)result;
 	}
@@ -152,7 +152,7 @@ internal partial class Module1
 		nint result = size + (nint)dest;
 		if (count > 0u)
 		{
-			b((void*)dest, (uint)size, (void*)first, (uint)size);
+			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
 		return (agy**)result;
 	}
@@ -178,7 +178,7 @@ internal partial class Module1
 		agy** ptr = (agy**)((nint)destEnd - size);
 		if (count > 0)
 		{
-			b((void*)ptr, (uint)size, (void*)first, (uint)size);
+			MoveMemoryChecked((void*)ptr, (uint)size, (void*)first, (uint)size);
 		}
 		return ptr;
 	}
@@ -211,7 +211,7 @@ internal partial class Module1
 		nint result = size + (nint)dest;
 		if (count > 0)
 		{
-			b((void*)dest, (uint)size, (void*)first, (uint)size);
+			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
 		return (agy**)result;
 	}
@@ -243,7 +243,7 @@ internal partial class Module1
 		nint result = size + (nint)dest;
 		if (count > 0u)
 		{
-			b((void*)dest, (uint)size, (void*)first, (uint)size);
+			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
 		return (agy**)result;
 	}
@@ -274,7 +274,7 @@ internal partial class Module1
 		agy** ptr = (agy**)((nint)destEnd - size);
 		if (count > 0)
 		{
-			b((void*)ptr, (uint)size, (void*)first, (uint)size);
+			MoveMemoryChecked((void*)ptr, (uint)size, (void*)first, (uint)size);
 		}
 		return ptr;
 	}
@@ -307,7 +307,7 @@ internal partial class Module1
 		nint result = size + (nint)dest;
 		if (count > 0u)
 		{
-			b((void*)dest, (uint)size, (void*)first, (uint)size);
+			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
 		return (agy**)result;
 	}
@@ -319,7 +319,7 @@ internal partial class Module1
 		agy** ptr = (agy**)((nint)destEnd - size);
 		if (count > 0)
 		{
-			b((void*)ptr, (uint)size, (void*)first, (uint)size);
+			MoveMemoryChecked((void*)ptr, (uint)size, (void*)first, (uint)size);
 		}
 		return ptr;
 	}
@@ -352,7 +352,7 @@ internal partial class Module1
 		nint result = size + (nint)dest;
 		if (count > 0u)
 		{
-			b((void*)dest, (uint)size, (void*)first, (uint)size);
+			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
 		return (agy**)result;
 	}
@@ -378,7 +378,7 @@ internal partial class Module1
 		nint result = size + (nint)dest;
 		if (count > 0u)
 		{
-			b((void*)dest, (uint)size, (void*)first, (uint)size);
+			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
 		return (agy**)result;
 	}
@@ -451,7 +451,7 @@ internal partial class Module1
 
 	internal static unsafe cp4* RegisterClassInfo(cp4* target, dxa* classInfo)
 	{
-		a(classInfo);
+		ClassInit(classInfo);
 		return target;
 	}
 
@@ -462,7 +462,7 @@ internal partial class Module1
 
 	internal static unsafe void Clear(aft* buffer)
 	{
-		a(buffer, 0, -1);
+		ArraySetSize(buffer, 0, -1);
 	}
 
 	internal static unsafe int GetMode(e0a* view)
@@ -550,7 +550,7 @@ internal partial class Module1
 
 	internal static unsafe e4q* CreateSignalView()
 	{
-		daz* memory = (daz*)e(216u);
+		daz* memory = (daz*)OperatorNew(216u);
 		daz* view;
 		try
 		{
@@ -565,7 +565,7 @@ internal partial class Module1
 		}
 		catch
 		{
-			a((delegate*<void*, void>)(&ap), (void*)memory);
+			CleanupFailedConstruction((delegate*<void*, void>)(&OperatorDelete), (void*)memory);
 			throw;
 		}
 		return (e4q*)view;
@@ -578,12 +578,12 @@ internal partial class Module1
 
 	internal static unsafe void InitializeSignalViewClass()
 	{
-		a(ad9());
+		ClassInit(ad9());
 	}
 
 	internal static unsafe Archive* ReadObject(Archive* archive, daz** target)
 	{
-		*(int*)target = (int)b(archive, ad9());
+		*(int*)target = (int)ArchiveReadObject(archive, ad9());
 		return archive;
 	}
 
@@ -810,7 +810,7 @@ internal partial class Module1
 
 	internal static unsafe e4q* CreateOptionsPage()
 	{
-		bst* memory = (bst*)e(240u);
+		bst* memory = (bst*)OperatorNew(240u);
 		bst* page;
 		try
 		{
@@ -825,7 +825,7 @@ internal partial class Module1
 		}
 		catch
 		{
-			a((delegate*<void*, void>)(&ap), (void*)memory);
+			CleanupFailedConstruction((delegate*<void*, void>)(&OperatorDelete), (void*)memory);
 			throw;
 		}
 		return (e4q*)page;
@@ -1065,7 +1065,7 @@ internal partial class Module1
 
 	internal static unsafe e4q* CreateDialogPage()
 	{
-		df4* memory = (df4*)e(608u);
+		df4* memory = (df4*)OperatorNew(608u);
 		df4* page;
 		try
 		{
@@ -1080,7 +1080,7 @@ internal partial class Module1
 		}
 		catch
 		{
-			a((delegate*<void*, void>)(&ap), (void*)memory);
+			CleanupFailedConstruction((delegate*<void*, void>)(&OperatorDelete), (void*)memory);
 			throw;
 		}
 		return (e4q*)page;
@@ -1103,7 +1103,7 @@ internal partial class Module1
 
 	internal static unsafe e4q* CreateChildView()
 	{
-		ciy* memory = (ciy*)e(104u);
+		ciy* memory = (ciy*)OperatorNew(104u);
 		ciy* view;
 		try
 		{
@@ -1118,7 +1118,7 @@ internal partial class Module1
 		}
 		catch
 		{
-			a((delegate*<void*, void>)(&ap), (void*)memory);
+			CleanupFailedConstruction((delegate*<void*, void>)(&OperatorDelete), (void*)memory);
 			throw;
 		}
 		return (e4q*)view;
@@ -1131,12 +1131,12 @@ internal partial class Module1
 
 	internal static unsafe void InitializeChildViewClass()
 	{
-		a(z2());
+		ClassInit(z2());
 	}
 
 	internal static unsafe Archive* ReadObject(Archive* archive, ciy** target)
 	{
-		*(int*)target = (int)b(archive, z2());
+		*(int*)target = (int)ArchiveReadObject(archive, z2());
 		return archive;
 	}
 
@@ -1225,14 +1225,14 @@ internal partial class Module1
 		{
 			*(int*)((ulong)(nint)item + 20uL) = resourceId;
 			*(int*)((ulong)(nint)item + 24uL) = flags;
-			aoe* manager = (aoe*)*(int*)((ulong)(nint)an() + 4uL);
+			aoe* manager = (aoe*)*(int*)((ulong)(nint)AfxGetModuleState() + 4uL);
 			e27* template;
-			e27* memory = (e27*)e(144u);
+			e27* memory = (e27*)OperatorNew(144u);
 			try
 			{
 				if (memory != null)
 				{
-					template = a(memory, (uint)menuId, documentClass, frameClass, viewClass);
+					template = SingleDocTemplateConstruct(memory, (uint)menuId, documentClass, frameClass, viewClass);
 				}
 				else
 				{
@@ -1241,19 +1241,19 @@ internal partial class Module1
 			}
 			catch
 			{
-				a((delegate*<void*, void>)(&ap), (void*)memory);
+				CleanupFailedConstruction((delegate*<void*, void>)(&OperatorDelete), (void*)memory);
 				throw;
 			}
 			hfq = template;
-			a(manager, (am9*)template);
+			AddDocTemplate(manager, (am9*)template);
 			hfj = 1;
 		}
 	}
 
 	internal static unsafe void SetItemData(e2t* item, NativeString* first, NativeString* second, bar tag)
 	{
-		hqy((NativeString*)((nint)item + 4), first);
-		hqy((NativeString*)((nint)item + 8), second);
+		ConstructCopy((NativeString*)((nint)item + 4), first);
+		ConstructCopy((NativeString*)((nint)item + 8), second);
 		nint handleValue = (nint)(*(int*)((nint)item + 12));
 		GCHandle handle = (GCHandle)(IntPtr)handleValue;
 		handle.Target = tag;
@@ -1264,8 +1264,8 @@ internal partial class Module1
 		e2t* item = b(window, -21);
 		if (item != null)
 		{
-			hqy(first, (NativeString*)((nint)item + 4));
-			hqy(second, (NativeString*)((nint)item + 8));
+			ConstructCopy(first, (NativeString*)((nint)item + 4));
+			ConstructCopy(second, (NativeString*)((nint)item + 8));
 			nint handleValue = (nint)(*(int*)((nint)item + 12));
 			GCHandle handle = (GCHandle)(IntPtr)handleValue;
 			tag = (bar)handle.Target;

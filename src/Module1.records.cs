@@ -20,17 +20,17 @@ internal partial class Module1 {
 
     internal static unsafe void b(ah8* self, int index, NativeString* value) {
         if (index >= 0 && index < *(int*)((nint)self + 8)) {
-            hqy((NativeString*)(index * 4 + *(int*)((nint)self + 4)), value);
+            ConstructCopy((NativeString*)(index * 4 + *(int*)((nint)self + 4)), value);
             return;
         }
-        ad();
+        ThrowInvalidArgument();
     }
 
     internal static unsafe NativeString* hpr(ah8* self, int index) {
         if (index >= 0 && index < *(int*)((nint)self + 8)) {
             return (NativeString*)(index * 4 + *(int*)((nint)self + 4));
         }
-        ad();
+        ThrowInvalidArgument();
         return null;
     }
 
@@ -39,11 +39,11 @@ internal partial class Module1 {
     }
 
     internal static unsafe void a(eso* self) {
-        hra((PtrList*)self);
+        PtrListRemoveAll((PtrList*)self);
     }
 
     internal static unsafe void a(fsl* self) {
-        hra((PtrList*)self);
+        PtrListRemoveAll((PtrList*)self);
     }
 
     internal static unsafe any* b(any* self, any* other) {
@@ -59,15 +59,15 @@ internal partial class Module1 {
         *(int*)((nint)self + 8) = *(int*)((nint)other + 8);
         *(int*)((nint)self + 12) = *(int*)((nint)other + 12);
         *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
-        hqy((NativeString*)((nint)self + 20), (NativeString*)((nint)other + 20));
-        hqy((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24));
-        hqy((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28));
-        hqy((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32));
-        hqy((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36));
-        hqy((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40));
+        ConstructCopy((NativeString*)((nint)self + 20), (NativeString*)((nint)other + 20));
+        ConstructCopy((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24));
+        ConstructCopy((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28));
+        ConstructCopy((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32));
+        ConstructCopy((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36));
+        ConstructCopy((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40));
         *(int*)((nint)self + 44) = *(int*)((nint)other + 44);
-        hqy((NativeString*)((nint)self + 48), (NativeString*)((nint)other + 48));
-        hqy((NativeString*)((nint)self + 52), (NativeString*)((nint)other + 52));
+        ConstructCopy((NativeString*)((nint)self + 48), (NativeString*)((nint)other + 48));
+        ConstructCopy((NativeString*)((nint)self + 52), (NativeString*)((nint)other + 52));
         *(int*)((nint)self + 56) = *(int*)((nint)other + 56);
         *(int*)((nint)self + 60) = *(int*)((nint)other + 60);
     }
@@ -103,7 +103,7 @@ internal partial class Module1 {
             do {
                 PtrList.a* entry = (PtrList.a*)node;
                 if ((nint)node == 0) {
-                    ad();
+                    ThrowInvalidArgument();
                 }
                 node = (Position*)*(int*)node;
                 if (hxp((any*)*(int*)((nint)entry + 8), item) != 0) {
@@ -116,13 +116,13 @@ internal partial class Module1 {
     }
 
     internal static unsafe Position* a(eso* self, any* item) {
-        return a((PtrList*)self, (void*)item);
+        return PtrListAddTail((PtrList*)self, (void*)item);
     }
 
     internal static unsafe any* hqb(fsl* self, Position** position) {
         PtrList.a* node = (PtrList.a*)*(int*)position;
         if ((nint)node == 0) {
-            ad();
+            ThrowInvalidArgument();
         }
         *(int*)position = *(int*)node;
         return (any*)*(int*)((nint)node + 8);
@@ -130,35 +130,35 @@ internal partial class Module1 {
 
     internal static unsafe any** a(fsl* self, Position* position) {
         if ((nint)position == 0) {
-            ad();
+            ThrowInvalidArgument();
         }
         return (any**)((nint)position + 8);
     }
 
     internal static unsafe Position* a(fsl* self, Position* position, any* item) {
-        return a((PtrList*)self, position, (void*)item);
+        return PtrListInsertAfter((PtrList*)self, position, (void*)item);
     }
 
     internal static unsafe void** b(PtrList* self, Position* position) {
         if ((nint)position == 0) {
-            ad();
+            ThrowInvalidArgument();
         }
         return (void**)((nint)position + 8);
     }
 
     internal static unsafe int c(al7* self) {
-        return !c((bur*)self) ? 1 : 0;
+        return !StringIsEmpty((bur*)self) ? 1 : 0;
     }
 
     internal static unsafe int a(al7* self, NativeString* text) {
-        if (!c((bur*)self) && hns((NativeString*)self, d((bur*)text)) == 0) {
+        if (!StringIsEmpty((bur*)self) && StringCompare((NativeString*)self, StringText((bur*)text)) == 0) {
             return 1;
         }
         return 0;
     }
 
     internal static unsafe void hxs(al7* self) {
-        ibq((bur*)self);
+        StringEmpty((bur*)self);
     }
 
     internal static unsafe fbl* b(al7* self) {
@@ -188,11 +188,11 @@ internal partial class Module1 {
     }
 
     internal static unsafe void a(h5* self) {
-        b((StringMap*)self);
+        StringMapRemoveAll((StringMap*)self);
     }
 
     internal static unsafe void hxv(al7* self) {
-        hws((NativeString*)self);
+        DestroyString((NativeString*)self);
     }
 
     internal static unsafe int g(rn* self) {
@@ -212,7 +212,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int a(h5* self, char* key, al7** value) {
-        return a((StringMap*)self, key, (void**)value);
+        return StringMapLookup((StringMap*)self, key, (void**)value);
     }
 
     internal static unsafe long a(fur* self) {
@@ -233,24 +233,24 @@ internal partial class Module1 {
         if ((nint)self == (nint)other) {
             return self;
         }
-        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
-        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
-        hqy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
+        ConstructCopy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        ConstructCopy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        ConstructCopy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
         *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
         *(int*)((nint)self + 20) = *(int*)((nint)other + 20);
         return self;
     }
 
     internal static unsafe void c(fqo* self, fqo* other) {
-        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
-        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
-        hqy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
+        ConstructCopy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        ConstructCopy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        ConstructCopy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
         *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
         *(int*)((nint)self + 20) = *(int*)((nint)other + 20);
     }
 
     internal static unsafe int b(fqo* self, fqo* other) {
-        if (huy((NativeString*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 && huy((NativeString*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && huy((NativeString*)((nint)self + 12), d((bur*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && *(int*)((nint)self + 20) == *(int*)((nint)other + 20)) {
+        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((bur*)((nint)other + 4))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((bur*)((nint)other + 8))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 12), StringText((bur*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && *(int*)((nint)self + 20) == *(int*)((nint)other + 20)) {
             return 1;
         }
         return 0;
@@ -292,19 +292,19 @@ internal partial class Module1 {
 
     internal static unsafe void a(cjp* self, cjp* other) {
         *(int*)((nint)self + 4) = *(int*)((nint)other + 4);
-        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        ConstructCopy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
         *(int*)((nint)self + 12) = *(int*)((nint)other + 12);
         *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
-        hqy((NativeString*)((nint)self + 20), (NativeString*)((nint)other + 20));
-        hqy((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24));
-        hqy((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36));
-        hqy((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40));
-        hqy((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28));
-        hqy((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32));
+        ConstructCopy((NativeString*)((nint)self + 20), (NativeString*)((nint)other + 20));
+        ConstructCopy((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24));
+        ConstructCopy((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36));
+        ConstructCopy((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40));
+        ConstructCopy((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28));
+        ConstructCopy((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32));
     }
 
     internal static unsafe int hye(cjp* self, cjp* other) {
-        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && huy((NativeString*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && hns((NativeString*)((nint)self + 20), d((bur*)((nint)other + 20))) == 0 && b((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24)) && b((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && b((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12)) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((bur*)((nint)other + 8))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && StringCompare((NativeString*)((nint)self + 20), StringText((bur*)((nint)other + 20))) == 0 && b((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24)) && b((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && b((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12)) {
             return 1;
         }
         return 0;
@@ -319,21 +319,21 @@ internal partial class Module1 {
             return self;
         }
         *(int*)((nint)self + 4) = *(int*)((nint)other + 4);
-        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
-        hqy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
+        ConstructCopy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        ConstructCopy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
         *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
         return self;
     }
 
     internal static unsafe void a(dk3* self, dk3* other) {
         *(int*)((nint)self + 4) = *(int*)((nint)other + 4);
-        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
-        hqy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
+        ConstructCopy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        ConstructCopy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
         *(int*)((nint)self + 16) = *(int*)((nint)other + 16);
     }
 
     internal static unsafe int hyg(dk3* self, dk3* other) {
-        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && huy((NativeString*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && huy((NativeString*)((nint)self + 12), d((bur*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16)) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((bur*)((nint)other + 8))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 12), StringText((bur*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16)) {
             return 1;
         }
         return 0;
@@ -347,21 +347,21 @@ internal partial class Module1 {
         if ((nint)self == (nint)other) {
             return self;
         }
-        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        ConstructCopy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
         return self;
     }
 
     internal static unsafe void c(ServiceSettings* self, ServiceSettings* other) {
-        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        ConstructCopy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
     }
 
     internal static unsafe int b(ServiceSettings* self, ServiceSettings* other) {
-        return huy((NativeString*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 ? 1 : 0;
+        return StringCompareNoCase((NativeString*)((nint)self + 4), StringText((bur*)((nint)other + 4))) == 0 ? 1 : 0;
     }
 
     internal static unsafe int a(ServiceSettings* self, ServiceSettings* other) {
         int result;
-        if (huy((NativeString*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0) {
+        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((bur*)((nint)other + 4))) == 0) {
             result = 0;
         } else {
             result = 1;
@@ -373,18 +373,18 @@ internal partial class Module1 {
         if ((nint)self == (nint)other) {
             return self;
         }
-        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
-        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        ConstructCopy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        ConstructCopy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
         return self;
     }
 
     internal static unsafe void c(AdapterSettings* self, AdapterSettings* other) {
-        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
-        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        ConstructCopy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        ConstructCopy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
     }
 
     internal static unsafe int b(AdapterSettings* self, AdapterSettings* other) {
-        if (huy((NativeString*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 && huy((NativeString*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0) {
+        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((bur*)((nint)other + 4))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((bur*)((nint)other + 8))) == 0) {
             return 1;
         }
         return 0;
@@ -392,7 +392,7 @@ internal partial class Module1 {
 
     internal static unsafe int a(AdapterSettings* self, AdapterSettings* other) {
         int result;
-        if (huy((NativeString*)((nint)self + 4), d((bur*)((nint)other + 4))) != 0 || huy((NativeString*)((nint)self + 8), d((bur*)((nint)other + 8))) != 0) {
+        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((bur*)((nint)other + 4))) != 0 || StringCompareNoCase((NativeString*)((nint)self + 8), StringText((bur*)((nint)other + 8))) != 0) {
             result = 1;
         } else {
             result = 0;
@@ -404,22 +404,22 @@ internal partial class Module1 {
         if ((nint)self == (nint)other) {
             return self;
         }
-        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
-        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
-        hqy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
-        hqy((NativeString*)((nint)self + 16), (NativeString*)((nint)other + 16));
+        ConstructCopy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        ConstructCopy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        ConstructCopy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
+        ConstructCopy((NativeString*)((nint)self + 16), (NativeString*)((nint)other + 16));
         return self;
     }
 
     internal static unsafe void c(dv2* self, dv2* other) {
-        hqy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
-        hqy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
-        hqy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
-        hqy((NativeString*)((nint)self + 16), (NativeString*)((nint)other + 16));
+        ConstructCopy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
+        ConstructCopy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
+        ConstructCopy((NativeString*)((nint)self + 12), (NativeString*)((nint)other + 12));
+        ConstructCopy((NativeString*)((nint)self + 16), (NativeString*)((nint)other + 16));
     }
 
     internal static unsafe int b(dv2* self, dv2* other) {
-        if (huy((NativeString*)((nint)self + 4), d((bur*)((nint)other + 4))) == 0 && huy((NativeString*)((nint)self + 8), d((bur*)((nint)other + 8))) == 0 && huy((NativeString*)((nint)self + 12), d((bur*)((nint)other + 12))) == 0 && huy((NativeString*)((nint)self + 16), d((bur*)((nint)other + 16))) == 0) {
+        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((bur*)((nint)other + 4))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((bur*)((nint)other + 8))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 12), StringText((bur*)((nint)other + 12))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 16), StringText((bur*)((nint)other + 16))) == 0) {
             return 1;
         }
         return 0;
@@ -462,7 +462,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe e4q* fk() {
-        b8k* memory = (b8k*)e(112u);
+        b8k* memory = (b8k*)OperatorNew(112u);
         bool constructed = false;
         b8k* result;
         try {
@@ -475,7 +475,7 @@ internal partial class Module1 {
             }
         } finally {
             if (!constructed) {
-                a((delegate*<void*, void>)(&ap), (void*)memory);
+                CleanupFailedConstruction((delegate*<void*, void>)(&OperatorDelete), (void*)memory);
             }
         }
         return (e4q*)result;
@@ -491,7 +491,7 @@ internal partial class Module1 {
             return null;
         }
         if (createNew != 0) {
-            b8k* memory = (b8k*)e(112u);
+            b8k* memory = (b8k*)OperatorNew(112u);
             bool constructed = false;
             b8k* created;
             try {
@@ -504,17 +504,17 @@ internal partial class Module1 {
                 }
             } finally {
                 if (!constructed) {
-                    a((delegate*<void*, void>)(&ap), (void*)memory);
+                    CleanupFailedConstruction((delegate*<void*, void>)(&OperatorDelete), (void*)memory);
                 }
             }
             result = created;
         } else {
-            result = p(d((bur*)((nint)source + 4)));
+            result = p(StringText((bur*)((nint)source + 4)));
         }
         if ((nint)result != 0) {
-            hqy((NativeString*)((nint)result + 12), (NativeString*)((nint)source + 8));
+            ConstructCopy((NativeString*)((nint)result + 12), (NativeString*)((nint)source + 8));
             *(short*)((nint)result + 20) = (short)(*(int*)((nint)source + 16) << 8);
-            hqy((NativeString*)((nint)result + 76), (NativeString*)((nint)source + 20));
+            ConstructCopy((NativeString*)((nint)result + 76), (NativeString*)((nint)source + 20));
             *(byte*)((nint)result + 72) = *(byte*)((nint)source + 12);
             *(byte*)((nint)result + 73) = *(byte*)((nint)source + 13);
         }
@@ -527,7 +527,7 @@ internal partial class Module1 {
             return null;
         }
         if (createNew != 0) {
-            b8k* memory = (b8k*)e(112u);
+            b8k* memory = (b8k*)OperatorNew(112u);
             bool constructed = false;
             b8k* created;
             try {
@@ -540,15 +540,15 @@ internal partial class Module1 {
                 }
             } finally {
                 if (!constructed) {
-                    a((delegate*<void*, void>)(&ap), (void*)memory);
+                    CleanupFailedConstruction((delegate*<void*, void>)(&OperatorDelete), (void*)memory);
                 }
             }
             result = created;
         } else {
-            result = p(d((bur*)((nint)source + 4)));
+            result = p(StringText((bur*)((nint)source + 4)));
         }
         if ((nint)result != 0) {
-            hqy((NativeString*)((nint)result + 12), (NativeString*)((nint)source + 8));
+            ConstructCopy((NativeString*)((nint)result + 12), (NativeString*)((nint)source + 8));
             *(short*)((nint)result + 20) = (short)(*(int*)((nint)source + 76) << 8 | 1);
             *(byte*)((nint)result + 72) = *(byte*)((nint)source + 12);
             *(byte*)((nint)result + 73) = *(byte*)((nint)source + 13);
@@ -573,7 +573,7 @@ internal partial class Module1 {
         *(int*)((nint)self + 16) = 0;
         *(int*)((nint)self + 8) = 0;
         *(int*)((nint)self + 4) = 0;
-        a(*(int*)((nint)self + 20));
+        PlexFreeDataChain(*(int*)((nint)self + 20));
         *(int*)((nint)self + 20) = 0;
     }
 
@@ -597,7 +597,7 @@ internal partial class Module1 {
         while ((nint)node != 0) {
             ushort* key = (ushort*)((nint)node + 8);
             if ((nint)key == 0 || (nint)value == 0) {
-                ad();
+                ThrowInvalidArgument();
                 return (Position*)node;
             }
             if (*key == *value) {
@@ -609,8 +609,8 @@ internal partial class Module1 {
     }
 
     internal static unsafe Archive* a(Archive* archive, NativeString* text) {
-        a(archive, (uint)b((bur*)text), 1);
-        icl(archive, (void*)d((bur*)text), (uint)(b((bur*)text) << 1));
+        ArchiveWriteStringLength(archive, (uint)StringLength((bur*)text), 1);
+        ArchiveWrite(archive, (void*)StringText((bur*)text), (uint)(StringLength((bur*)text) << 1));
         return archive;
     }
 
@@ -621,7 +621,7 @@ internal partial class Module1 {
     internal static unsafe void b(fnc* self) {
         uint data = (uint)(*(int*)((nint)self + 4));
         if (data != 0u) {
-            r(data);
+            OperatorDeleteArray(data);
             *(int*)((nint)self + 4) = 0;
         }
         *(int*)((nint)self + 12) = 0;
@@ -632,16 +632,16 @@ internal partial class Module1 {
         if (index >= 0 && index < *(int*)((nint)self + 8)) {
             return (b8k.a*)(index * 8 + *(int*)((nint)self + 4));
         }
-        ad();
+        ThrowInvalidArgument();
         return null;
     }
 
     internal static unsafe void a(fnc* self, Archive* archive) {
         if ((*(int*)((nint)archive + 24) & 1) == 0) {
-            a(archive, (uint)(*(int*)((nint)self + 8)));
+            ArchiveWriteCount(archive, (uint)(*(int*)((nint)self + 8)));
         } else {
-            uint count = e(archive);
-            a(self, (int)count, -1);
+            uint count = ArchiveReadCount(archive);
+            ArraySetSize(self, (int)count, -1);
         }
         a(archive, (b8k.a*)*(int*)((nint)self + 4), *(int*)((nint)self + 8));
     }
@@ -684,13 +684,13 @@ internal partial class Module1 {
         if (requested <= 4294967295ul) {
             size = (uint)requested;
         } else {
-            c(-2147024809);
+            AtlThrow(-2147024809);
         }
         return b(self, size);
     }
 
     internal static unsafe void hyq(dlf* self) {
-        q(*(int*)self);
+        Free(*(int*)self);
     }
 
     internal static unsafe char* c(bn2* self, uint count) {
@@ -699,13 +699,13 @@ internal partial class Module1 {
         if (requested <= 4294967295ul) {
             size = (uint)requested;
         } else {
-            c(-2147024809);
+            AtlThrow(-2147024809);
         }
         return b(self, size);
     }
 
     internal static unsafe void hyr(bn2* self) {
-        q(*(int*)self);
+        Free(*(int*)self);
     }
 
     internal static unsafe sbyte* b(dlf* self, uint size) {
@@ -727,17 +727,17 @@ internal partial class Module1 {
     }
 
     internal static unsafe void a(dlf* self, uint size) {
-        sbyte* buffer = (sbyte*)icu(size);
+        sbyte* buffer = (sbyte*)Malloc(size);
         if (buffer == null) {
-            c(-2147024882);
+            AtlThrow(-2147024882);
         }
         *(int*)self = (int)buffer;
     }
 
     internal static unsafe void a(bn2* self, uint size) {
-        char* buffer = (char*)icu(size);
+        char* buffer = (char*)Malloc(size);
         if (buffer == null) {
-            c(-2147024882);
+            AtlThrow(-2147024882);
         }
         *(int*)self = (int)buffer;
     }
@@ -753,21 +753,21 @@ internal partial class Module1 {
 
     internal static unsafe int a(ushort* left, ushort* right) {
         if ((nint)left == 0 || (nint)right == 0) {
-            ad();
+            ThrowInvalidArgument();
         }
         return *left == *right ? 1 : 0;
     }
 
     internal static unsafe void a(Archive* archive, ushort* data, int count) {
         if (count != 0 && (nint)data == 0) {
-            ad();
+            ThrowInvalidArgument();
         }
         uint remaining = (uint)count;
         ushort* cursor = data;
         if ((*(int*)((nint)archive + 24) & 1) == 0) {
             while (remaining > 0u) {
                 uint chunk = remaining < 1073741823u ? remaining : 1073741823u;
-                icl(archive, (void*)cursor, chunk * 2u);
+                ArchiveWrite(archive, (void*)cursor, chunk * 2u);
                 remaining = remaining - chunk;
                 cursor = cursor + chunk;
             }
@@ -775,8 +775,8 @@ internal partial class Module1 {
             while (remaining > 0u) {
                 uint chunk = remaining < 1073741823u ? remaining : 1073741823u;
                 uint bytes = chunk * 2u;
-                if (a(archive, (void*)cursor, bytes) != bytes) {
-                    a(3, 0);
+                if (ArchiveRead(archive, (void*)cursor, bytes) != bytes) {
+                    ThrowArchiveException(3, 0);
                     break;
                 }
                 remaining = remaining - chunk;

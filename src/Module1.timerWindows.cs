@@ -14,11 +14,11 @@ internal static unsafe void c(b27* self) { hnk(self); }
 internal static unsafe void b(b27* self) { hnk(self); }
 
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(NativeString* self, char* text) {
-    return (byte)(hns(self, text) == 0 ? 1 : 0) != 0;
+    return (byte)(StringCompare(self, text) == 0 ? 1 : 0) != 0;
 }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool a(NativeString* self, char* text) {
     int result;
-    if (hns(self, text) == 0) {
+    if (StringCompare(self, text) == 0) {
         result = 0;
     } else {
         result = 1;
@@ -61,7 +61,7 @@ internal static unsafe bar b(c2h* self) {
 internal static unsafe e0s* b(@in* self, e0s* iterator) {
     feo** position = (feo**)*(int*)((nint)self + 12);
     *(int*)iterator = 0;
-    if ((nuint)(nint)position > (uint)(*(int*)((nint)self + 16))) { af(); }
+    if ((nuint)(nint)position > (uint)(*(int*)((nint)self + 16))) { ThrowInvalidParameter(); }
     *(int*)iterator = *(int*)self;
     *(int*)((nint)iterator + 4) = (int)position;
     return iterator;
@@ -69,7 +69,7 @@ internal static unsafe e0s* b(@in* self, e0s* iterator) {
 internal static unsafe e0s* a(@in* self, e0s* iterator) {
     feo** position = (feo**)*(int*)((nint)self + 16);
     *(int*)iterator = 0;
-    if ((uint)(*(int*)((nint)self + 12)) > (nuint)(nint)position) { af(); }
+    if ((uint)(*(int*)((nint)self + 12)) > (nuint)(nint)position) { ThrowInvalidParameter(); }
     *(int*)iterator = *(int*)self;
     *(int*)((nint)iterator + 4) = (int)position;
     return iterator;
@@ -83,18 +83,18 @@ internal static unsafe e0s* a(@in* self, e0s* iterator) {
     } else {
         hasOwner = 1;
     }
-    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { af(); }
+    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { ThrowInvalidParameter(); }
     return (byte)((uint)(*(int*)((nint)self + 4)) < (uint)(*(int*)((nint)other + 4)) ? 1 : 0) != 0;
 }
 
 internal static unsafe pn* b(e2x* self, uint index) {
-    if (index >= (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) >> 4)) { af(); }
+    if (index >= (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) >> 4)) { ThrowInvalidParameter(); }
     return (pn*)((int)(index * 16) + *(int*)((nint)self + 12));
 }
-internal static unsafe void a(bdy* self) { s(*(int*)self); }
+internal static unsafe void a(bdy* self) { OperatorDelete(*(int*)self); }
 internal static unsafe e0s* a(e0s* self, feo** position, at7* container) {
     *(int*)self = 0;
-    if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { af(); }
+    if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { ThrowInvalidParameter(); }
     *(int*)self = *(int*)container;
     *(int*)((nint)self + 4) = (int)position;
     return self;
@@ -105,8 +105,8 @@ internal static unsafe e0s* a(e0s* self, feo** position, at7* container) {
     *(int*)((nint)self + 16) = 0;
     *(int*)((nint)self + 20) = 0;
     if (count == 0u) { return false; }
-    if (268435455u < count) { a61(); }
-    pn* buffer = a((a2u*)((nint)self + 8), count);
+    if (268435455u < count) { ThrowVectorTooLong(); }
+    pn* buffer = AllocatorAllocate((a2u*)((nint)self + 8), count);
     *(int*)((nint)self + 12) = (int)buffer;
     *(int*)((nint)self + 16) = (int)buffer;
     *(int*)((nint)self + 20) = (int)(count * 16 + (uint)buffer);
@@ -116,15 +116,15 @@ internal static unsafe void hmn(e2x* self) {
     uint first = (uint)(*(int*)((nint)self + 12));
     if (first != 0u) {
         c4q tag = default(c4q);
-        a(first, *(int*)((nint)self + 16), (a2u*)((nint)self + 8), tag);
-        s(*(int*)((nint)self + 12));
+        DestroyRange(first, *(int*)((nint)self + 16), (a2u*)((nint)self + 8), tag);
+        OperatorDelete(*(int*)((nint)self + 12));
     }
     *(int*)((nint)self + 12) = 0;
     *(int*)((nint)self + 16) = 0;
     *(int*)((nint)self + 20) = 0;
 }
 internal static unsafe bdy* a(bdy* self, a2u* allocator) {
-    void* memory = e(4u);
+    void* memory = OperatorNew(4u);
     ckj* node = null;
     bool constructed = false;
     try {
@@ -134,25 +134,25 @@ internal static unsafe bdy* a(bdy* self, a2u* allocator) {
         }
         constructed = true;
     } finally {
-        if (!constructed) { b(memory, memory); }
+        if (!constructed) { PlacementDelete(memory, memory); }
     }
     *(int*)self = (int)node;
     return self;
 }
-internal static unsafe void a(d08* self) { s(*(int*)self); }
+internal static unsafe void a(d08* self) { OperatorDelete(*(int*)self); }
 internal static unsafe a2u* hmo(a2u* self) { return self; }
 [System.Runtime.CompilerServices.SpecialName] internal static unsafe a2u* a(a2u* self, a2u* other) { return self; }
-internal static unsafe void a(d3p* self, ckj* node, uint count) { s((void*)node); }
+internal static unsafe void a(d3p* self, ckj* node, uint count) { OperatorDelete((void*)node); }
 internal static unsafe eps* a(eps* self, feo** position, at7* container) {
     *(int*)self = 0;
-    if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { af(); }
+    if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { ThrowInvalidParameter(); }
     *(int*)self = *(int*)container;
     *(int*)((nint)self + 4) = (int)position;
     return self;
 }
 
 internal static unsafe d08* a(d08* self, a2u* allocator) {
-    void* memory = e(4u);
+    void* memory = OperatorNew(4u);
     ckj* node = null;
     bool constructed = false;
     try {
@@ -162,7 +162,7 @@ internal static unsafe d08* a(d08* self, a2u* allocator) {
         }
         constructed = true;
     } finally {
-        if (!constructed) { b(memory, memory); }
+        if (!constructed) { PlacementDelete(memory, memory); }
     }
     *(int*)self = (int)node;
     return self;
@@ -173,12 +173,12 @@ internal static unsafe d3p* a(d3p* self, a2u* allocator) { return self; }
 internal static unsafe Position* b(StringList* self) { return (Position*)*(int*)((nint)self + 4); }
 internal static unsafe NativeString* a(StringList* self, Position** cursor) {
     StringList.a* node = (StringList.a*)*(int*)cursor;
-    if (node == null) { ad(); }
+    if (node == null) { ThrowInvalidArgument(); }
     *(int*)cursor = *(int*)node;
     return (NativeString*)((nint)node + 8);
 }
-internal static unsafe cox* a0g() { return (cox*)*(int*)((nint)an() + 8); }
-internal static unsafe Window* a0f() { return d(ah()); }
+internal static unsafe cox* a0g() { return (cox*)*(int*)((nint)AfxGetModuleState() + 8); }
+internal static unsafe Window* a0f() { return GetMainWnd(AfxGetApp()); }
 internal static unsafe void b(Window* module, int value) { hhr = module; hhz = value; }
 internal static unsafe int hmd(a8v* self) { return *(int*)((nint)self + 212); }
 internal static unsafe void b(a8v* self, int value) { *(int*)((nint)self + 200) = value; }
@@ -193,7 +193,7 @@ internal static unsafe int d(anq* self) { return *(int*)((nint)self + 124); }
 internal static unsafe NativeString* d(feo* self) { return (NativeString*)((nint)self + 84); }
 internal static void a0c() { fql = 0; }
 internal static unsafe e4q* az8() {
-    bha* memory = (bha*)e(308u);
+    bha* memory = (bha*)OperatorNew(308u);
     bha* instance = null;
     bool constructed = false;
     try {
@@ -202,7 +202,7 @@ internal static unsafe e4q* az8() {
         }
         constructed = true;
     } finally {
-        if (!constructed) { a((delegate*<void*, void>)(&ap), (void*)memory); }
+        if (!constructed) { CleanupFailedConstruction((delegate*<void*, void>)(&OperatorDelete), (void*)memory); }
     }
     return (e4q*)instance;
 }
@@ -211,13 +211,13 @@ internal static unsafe fd0* a(bha* self) { return az5(); }
 internal static unsafe void g(bha* self) { }
 internal static unsafe void a(bha* self, uint code) {
     switch (code) {
-        case 1: if (f(*(int*)((nint)an() + 4)) != 0) { b(*(int*)((nint)self + 32), 1u); } break;
+        case 1: if (f(*(int*)((nint)AfxGetModuleState() + 4)) != 0) { b(*(int*)((nint)self + 32), 1u); } break;
         case 2: hos(self); break;
         case 3: if (i(0) != 0) { b(*(int*)((nint)self + 32), 3u); } break;
         default: break;
     }
 }
-internal static unsafe void* d(NativeString* self, uint flags) { hws(self); if ((flags & 1u) != 0u) { s((void*)self); } return (void*)self; }
+internal static unsafe void* d(NativeString* self, uint flags) { DestroyString(self); if ((flags & 1u) != 0u) { OperatorDelete((void*)self); } return (void*)self; }
 internal static unsafe int p(bha* self, uint message, int value) { return 1; }
 internal static unsafe int o(bha* self, uint message, int value) { return 1; }
 internal static unsafe int n(bha* self, uint message, int value) { return 1; }
@@ -240,7 +240,7 @@ internal static unsafe void hos(bha* self) {
     }
 }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(NativeString* self, NativeString* other) {
-    return (byte)(hns(self, d((bur*)other)) == 0 ? 1 : 0) != 0;
+    return (byte)(StringCompare(self, StringText((bur*)other)) == 0 ? 1 : 0) != 0;
 }
 internal static unsafe en1 hna(c9o* self) {
     nint pointer = new System.IntPtr(*(int*)self);
@@ -255,11 +255,11 @@ internal static unsafe en1 hna(c9o* self) {
     } else {
         hasOwner = 1;
     }
-    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { af(); }
+    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { ThrowInvalidParameter(); }
     return (byte)((byte)(*(int*)((nint)self + 4) == *(int*)((nint)other + 4) ? 1 : 0) == 0 ? 1 : 0) != 0;
 }
 
-internal static unsafe void a(du5* self) { s(*(int*)self); }
+internal static unsafe void a(du5* self) { OperatorDelete(*(int*)self); }
 internal static unsafe uint hoa(@in* self) {
     uint first = (uint)(*(int*)((nint)self + 12));
     int capacity;
@@ -275,8 +275,8 @@ internal static unsafe uint hoa(@in* self) {
     *(int*)((nint)self + 16) = 0;
     *(int*)((nint)self + 20) = 0;
     if (count == 0u) { return false; }
-    if (1073741823u < count) { az3(); }
-    feo** buffer = a((ce2*)((nint)self + 8), count);
+    if (1073741823u < count) { ThrowVectorTooLong(); }
+    feo** buffer = AllocatorAllocate((ce2*)((nint)self + 8), count);
     *(int*)((nint)self + 12) = (int)buffer;
     *(int*)((nint)self + 16) = (int)buffer;
     *(int*)((nint)self + 20) = (int)(count * 4 + (uint)buffer);
@@ -286,7 +286,7 @@ internal static unsafe void a(@in* self, feo** first, feo** last) {
 }
 internal static unsafe void hob(@in* self) {
     uint first = (uint)(*(int*)((nint)self + 12));
-    if (first != 0u) { s(first); }
+    if (first != 0u) { OperatorDelete(first); }
     *(int*)((nint)self + 12) = 0;
     *(int*)((nint)self + 16) = 0;
     *(int*)((nint)self + 20) = 0;
@@ -305,7 +305,7 @@ internal static unsafe feo** a(@in* self, feo** destination, uint count, feo** v
     return (feo**)((uint)(count * 4) + (uint)destination);
 }
 internal static unsafe du5* a(du5* self, ce2* allocator) {
-    void* memory = e(4u);
+    void* memory = OperatorNew(4u);
     ckj* node = null;
     bool constructed = false;
     try {
@@ -315,12 +315,12 @@ internal static unsafe du5* a(du5* self, ce2* allocator) {
         }
         constructed = true;
     } finally {
-        if (!constructed) { b(memory, memory); }
+        if (!constructed) { PlacementDelete(memory, memory); }
     }
     *(int*)self = (int)node;
     return self;
 }
-internal static unsafe void a(ek7* self) { s(*(int*)self); }
+internal static unsafe void a(ek7* self) { OperatorDelete(*(int*)self); }
 internal static unsafe ce2* a(ce2* self) { return self; }
 [System.Runtime.CompilerServices.SpecialName] internal static unsafe ce2* a(ce2* self, ce2* other) { return self; }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(eps* self, eps* other) {
@@ -331,13 +331,13 @@ internal static unsafe ce2* a(ce2* self) { return self; }
     } else {
         hasOwner = 1;
     }
-    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { af(); }
+    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { ThrowInvalidParameter(); }
     return (byte)(*(int*)((nint)self + 4) == *(int*)((nint)other + 4) ? 1 : 0) != 0;
 }
 
 internal static unsafe uint hoc(@in* self) { return 1073741823u; }
 internal static unsafe ek7* a(ek7* self, ce2* allocator) {
-    void* memory = e(4u);
+    void* memory = OperatorNew(4u);
     ckj* node = null;
     bool constructed = false;
     try {
@@ -347,12 +347,12 @@ internal static unsafe ek7* a(ek7* self, ce2* allocator) {
         }
         constructed = true;
     } finally {
-        if (!constructed) { b(memory, memory); }
+        if (!constructed) { PlacementDelete(memory, memory); }
     }
     *(int*)self = (int)node;
     return self;
 }
-internal static unsafe void a(ce2* self, feo** buffer, uint count) { s(buffer); }
+internal static unsafe void a(ce2* self, feo** buffer, uint count) { OperatorDelete(buffer); }
 internal static unsafe int a(eps* self, eps* other) {
     uint owner = (uint)(*(int*)self);
     int hasOwner;
@@ -361,18 +361,18 @@ internal static unsafe int a(eps* self, eps* other) {
     } else {
         hasOwner = 1;
     }
-    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { af(); }
+    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { ThrowInvalidParameter(); }
     return (*(int*)((nint)self + 4) - *(int*)((nint)other + 4)) >> 2;
 }
 internal static unsafe uint hoy(ce2* self) { return 1073741823u; }
-internal static unsafe e0s* a(e0s* self, int other) { a((eps*)self, other); return self; }
+internal static unsafe e0s* a(e0s* self, int other) { IteratorAdvance((eps*)self, other); return self; }
 internal static unsafe feo** b(feo** first, feo** last, feo** destination) {
     int byteCount;
     int count = (int)((nint)last - (nint)first) >> 2;
     byteCount = count * 4;
     nint end = byteCount + (nint)destination;
     if (count > 0) {
-        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+        MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return (feo**)end;
 }
@@ -394,7 +394,7 @@ internal static unsafe feo** a(@in* self, feo** first, feo** last, feo** destina
     byteCount = (int)count * 4;
     nint end = byteCount + (nint)destination;
     if (count > 0u) {
-        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+        MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return (feo**)end;
 }
@@ -414,7 +414,7 @@ internal static unsafe feo** a(feo** first, feo** last, feo** destinationEnd) {
     byteCount = count * 4;
     destination = (feo**)((nint)destinationEnd - byteCount);
     if (count > 0) {
-        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+        MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return destination;
 }
@@ -428,7 +428,7 @@ internal static unsafe feo** b(feo** first, feo** last, feo** destination, edj c
     byteCount = count * 4;
     nint end = byteCount + (nint)destination;
     if (count > 0) {
-        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+        MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return (feo**)end;
 }
@@ -450,7 +450,7 @@ internal static unsafe feo** b(feo** first, feo** last, feo** destination, ce2* 
     byteCount = (int)count * 4;
     nint end = byteCount + (nint)destination;
     if (count > 0u) {
-        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+        MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return (feo**)end;
 }
@@ -471,7 +471,7 @@ internal static unsafe feo** a(feo** first, feo** last, feo** destinationEnd, ed
     byteCount = count * 4;
     destination = (feo**)((nint)destinationEnd - byteCount);
     if (count > 0) {
-        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+        MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return destination;
 }
@@ -494,7 +494,7 @@ internal static unsafe feo** a(feo** first, feo** last, feo** destination, ce2* 
     byteCount = (int)count * 4;
     nint end = byteCount + (nint)destination;
     if (count > 0u) {
-        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+        MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return (feo**)end;
 }
@@ -505,7 +505,7 @@ internal static unsafe feo** a(feo** first, feo** last, feo** destinationEnd, ed
     byteCount = count * 4;
     destination = (feo**)((nint)destinationEnd - byteCount);
     if (count > 0) {
-        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+        MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return destination;
 }
@@ -528,7 +528,7 @@ internal static unsafe feo** a(feo** first, feo** last, feo** destination, ce2* 
     byteCount = (int)count * 4;
     nint end = byteCount + (nint)destination;
     if (count > 0u) {
-        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+        MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return (feo**)end;
 }
@@ -547,7 +547,7 @@ internal static unsafe feo** a(feo** first, feo** last, feo** destination, ce2* 
     byteCount = (int)count * 4;
     nint end = byteCount + (nint)destination;
     if (count > 0u) {
-        b((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
+        MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return (feo**)end;
 }

@@ -74,19 +74,19 @@ internal partial class Module1
 
 	internal unsafe static epk* b(epk* self, char* text)
 	{
-		hux((NativeString*)self, text);
+		StringAppend((NativeString*)self, text);
 		return self;
 	}
 
 	internal unsafe static epk* a(epk* self, char* text)
 	{
-		hnr((NativeString*)self, text);
+		StringAssign((NativeString*)self, text);
 		return self;
 	}
 
 	internal unsafe static char* b(epk* self)
 	{
-		return d((bur*)self);
+		return StringText((bur*)self);
 	}
 
 	internal unsafe static dxa* av3()
@@ -106,7 +106,7 @@ internal partial class Module1
 
 	internal unsafe static void a(dnd* self, void* key, void* value)
 	{
-		*(int*)b(self, key) = (int)value;
+		*(int*)PtrMapGetSlot(self, key) = (int)value;
 	}
 
 	internal unsafe static dxa* au4()
@@ -131,7 +131,7 @@ internal partial class Module1
 
 	internal unsafe static int hpp(aow* self)
 	{
-		an2* state = (an2*)((byte*)ab() + 88);
+		an2* state = (an2*)((byte*)AfxGetThreadState() + 88);
 		return a(self, (uint)(*(int*)((byte*)state + 4)), (uint)(*(int*)((byte*)state + 8)), *(int*)((byte*)state + 12));
 	}
 
@@ -145,11 +145,11 @@ internal partial class Module1
 			if (next != 0)
 			{
 				void* nextEntry = (void*)next;
-				*(int*)b((dnd*)self, (void*)handle) = (int)nextEntry;
+				*(int*)PtrMapGetSlot((dnd*)self, (void*)handle) = (int)nextEntry;
 			}
 			else
 			{
-				a((dnd*)self, (void*)handle);
+				PtrMapRemoveKey((dnd*)self, (void*)handle);
 				a(handle, -4, *(int*)((byte*)current + 8));
 			}
 		}
@@ -195,7 +195,7 @@ internal partial class Module1
 
 	internal unsafe static void c(ah8* self)
 	{
-		a(self, 0, -1);
+		StringArraySetSize(self, 0, -1);
 	}
 
 	internal unsafe static NativeString* b(ah8* self, int index)
@@ -203,7 +203,7 @@ internal partial class Module1
 		int address;
 		if (index < 0 || index >= *(int*)((byte*)self + 8))
 		{
-			ad();
+			ThrowInvalidArgument();
 			address = 0;
 		}
 		else
@@ -216,7 +216,7 @@ internal partial class Module1
 	internal unsafe static int a(ah8* self, NativeString* item)
 	{
 		int index = *(int*)((byte*)self + 8);
-		a(self, index, item);
+		StringArraySetAtGrow(self, index, item);
 		return index;
 	}
 
@@ -225,7 +225,7 @@ internal partial class Module1
 		int address;
 		if (index < 0 || index >= *(int*)((byte*)self + 8))
 		{
-			ad();
+			ThrowInvalidArgument();
 			address = 0;
 		}
 		else
@@ -245,7 +245,7 @@ internal partial class Module1
 		PtrList.a* node = (PtrList.a*)(*(int*)position);
 		if (node == null)
 		{
-			ad();
+			ThrowInvalidArgument();
 		}
 		*(int*)position = *(int*)node;
 		return (void**)((byte*)node + 8);
@@ -293,7 +293,7 @@ internal partial class Module1
 
 	internal unsafe static void b(ctu* self)
 	{
-		a(self);
+		AutoPtrFree(self);
 	}
 
 	internal unsafe static int a(a8v* self)
@@ -347,12 +347,12 @@ internal partial class Module1
 
 	internal unsafe static void b(d9* self)
 	{
-		hxm((ah8*)self);
+		StringArrayDestruct((ah8*)self);
 	}
 
 	internal unsafe static void a(cz1* self)
 	{
-		hws((NativeString*)((byte*)self + 4));
+		DestroyString((NativeString*)((byte*)self + 4));
 	}
 
 	internal unsafe static void ah(feo* self)
@@ -517,7 +517,7 @@ internal partial class Module1
 		PtrList.a* node = (PtrList.a*)(*(int*)position);
 		if (node == null)
 		{
-			ad();
+			ThrowInvalidArgument();
 		}
 		*(int*)position = *(int*)node;
 		return (any**)((byte*)node + 8);
@@ -606,7 +606,7 @@ internal partial class Module1
 		if (id != 0)
 		{
 			a(id, (char*)((byte*)self + 56), 256u);
-			an();
+			AfxGetModuleState();
 			ushort resourceId = (ushort)id;
 			icon = c(e(resourceId, 14), resourceId);
 		}
@@ -637,7 +637,7 @@ internal partial class Module1
 		}
 		if (tip != null)
 		{
-			a((char*)((byte*)self + 56), tip, 128u);
+			CopyWideString((char*)((byte*)self + 56), tip, 128u);
 			*(short*)((byte*)self + 310) = 0;
 		}
 		if (*(ushort*)((byte*)self + 56) != 0)
@@ -661,7 +661,7 @@ internal partial class Module1
 		*(int*)((byte*)self + 44) = 0;
 		if (tip != null)
 		{
-			a((char*)((byte*)self + 56), tip, 128u);
+			CopyWideString((char*)((byte*)self + 56), tip, 128u);
 			*(short*)((byte*)self + 310) = 0;
 		}
 		if (*(ushort*)((byte*)self + 56) != 0)
@@ -674,7 +674,7 @@ internal partial class Module1
 	internal unsafe static int a(dw6* self, char* text, uint timeout)
 	{
 		*(int*)((byte*)self + 44) = 16;
-		a((char*)((byte*)self + 320), text, 256u);
+		CopyWideString((char*)((byte*)self + 320), text, 256u);
 		*(short*)((byte*)self + 830) = 0;
 		*(int*)((byte*)self + 832) = (int)timeout;
 		return a(1u, (bsw*)((byte*)self + 32));
@@ -683,9 +683,9 @@ internal partial class Module1
 	internal unsafe static int a(dw6* self, char* title, char* text, uint timeout)
 	{
 		*(int*)((byte*)self + 44) = 16;
-		a((char*)((byte*)self + 320), text, 256u);
+		CopyWideString((char*)((byte*)self + 320), text, 256u);
 		*(short*)((byte*)self + 830) = 0;
-		a((char*)((byte*)self + 836), title, 64u);
+		CopyWideString((char*)((byte*)self + 836), title, 64u);
 		*(short*)((byte*)self + 962) = 0;
 		*(int*)((byte*)self + 832) = (int)timeout;
 		*(int*)((byte*)self + 964) = 4;
@@ -834,7 +834,7 @@ internal partial class Module1
 		*(int*)result = 0;
 		if ((uint)first > (uint)(*(int*)((byte*)self + 16)))
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		*(int*)result = *(int*)self;
 		*(int*)((byte*)result + 4) = (int)first;
@@ -847,7 +847,7 @@ internal partial class Module1
 		*(int*)result = 0;
 		if ((uint)(*(int*)((byte*)self + 12)) > (uint)last)
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		*(int*)result = *(int*)self;
 		*(int*)((byte*)result + 4) = (int)last;
@@ -863,7 +863,7 @@ internal partial class Module1
 	{
 		if (index >= (uint)((*(int*)((byte*)self + 16) - *(int*)((byte*)self + 12)) >> 2))
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		return (NativeString*)((int)(index * 4) + *(int*)((byte*)self + 12));
 	}
@@ -881,14 +881,14 @@ internal partial class Module1
 		uint container = (uint)(*(int*)self);
 		if (container == 0 || (int)container != *(int*)other)
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		return *(int*)((byte*)self + 4) != *(int*)((byte*)other + 4);
 	}
 
 	internal unsafe static void a(e43* self)
 	{
-		s((void*)(*(int*)self));
+		OperatorDelete((void*)(*(int*)self));
 	}
 
 	internal unsafe static apa* a(apa* self)
@@ -930,9 +930,9 @@ internal partial class Module1
 		}
 		if (1073741823u < count)
 		{
-			ars();
+			ThrowVectorTooLong();
 		}
-		NativeString* storage = a((efx*)((byte*)self + 8), count);
+		NativeString* storage = AllocatorAllocate((efx*)((byte*)self + 8), count);
 		*(int*)((byte*)self + 12) = (int)storage;
 		*(int*)((byte*)self + 16) = (int)storage;
 		*(int*)((byte*)self + 20) = (int)count * 4 + (int)storage;
@@ -950,12 +950,12 @@ internal partial class Module1
 			{
 				do
 				{
-					hws(current);
+					DestroyString(current);
 					current = (NativeString*)((byte*)current + 4);
 				}
 				while (current != last);
 			}
-			s((void*)(*(int*)((byte*)self + 12)));
+			OperatorDelete((void*)(*(int*)((byte*)self + 12)));
 		}
 		*(int*)((byte*)self + 12) = 0;
 		*(int*)((byte*)self + 16) = 0;
@@ -964,7 +964,7 @@ internal partial class Module1
 
 	internal unsafe static e43* a(e43* self, efx* allocator)
 	{
-		void* memory = e(4u);
+		void* memory = OperatorNew(4u);
 		ckj* proxy;
 		ckj* allocated = (ckj*)memory;
 		bool constructed = false;
@@ -985,7 +985,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				b((void*)allocated, memory);
+				PlacementDelete((void*)allocated, memory);
 			}
 		}
 		*(int*)self = (int)proxy;
@@ -994,7 +994,7 @@ internal partial class Module1
 
 	internal unsafe static void a(c1r* self)
 	{
-		s((void*)(*(int*)self));
+		OperatorDelete((void*)(*(int*)self));
 	}
 
 	internal unsafe static efx* a(efx* self)
@@ -1013,7 +1013,7 @@ internal partial class Module1
 		uint container = (uint)(*(int*)self);
 		if (container == 0 || (int)container != *(int*)other)
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		return *(int*)((byte*)self + 4) == *(int*)((byte*)other + 4);
 	}
@@ -1023,7 +1023,7 @@ internal partial class Module1
 		*(int*)self = 0;
 		if (container == null || (uint)(*(int*)((byte*)container + 12)) > (uint)position || (uint)position > (uint)(*(int*)((byte*)container + 16)))
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		*(int*)self = *(int*)container;
 		*(int*)((byte*)self + 4) = (int)position;
@@ -1042,7 +1042,7 @@ internal partial class Module1
 		{
 			do
 			{
-				hws(current);
+				DestroyString(current);
 				current = (NativeString*)((byte*)current + 4);
 			}
 			while (current != last);
@@ -1051,7 +1051,7 @@ internal partial class Module1
 
 	internal unsafe static c1r* a(c1r* self, efx* allocator)
 	{
-		void* memory = e(4u);
+		void* memory = OperatorNew(4u);
 		ckj* proxy;
 		ckj* allocated = (ckj*)memory;
 		bool constructed = false;
@@ -1072,7 +1072,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				b((void*)allocated, memory);
+				PlacementDelete((void*)allocated, memory);
 			}
 		}
 		*(int*)self = (int)proxy;
@@ -1081,7 +1081,7 @@ internal partial class Module1
 
 	internal unsafe static void a(efx* self, NativeString* storage, uint count)
 	{
-		s((void*)storage);
+		OperatorDelete((void*)storage);
 	}
 
 	internal unsafe static d0k* a(d0k* self, NativeString* position, at7* container)
@@ -1089,7 +1089,7 @@ internal partial class Module1
 		*(int*)self = 0;
 		if (container == null || (uint)(*(int*)((byte*)container + 12)) > (uint)position || (uint)position > (uint)(*(int*)((byte*)container + 16)))
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		*(int*)self = *(int*)container;
 		*(int*)((byte*)self + 4) = (int)position;
@@ -1101,7 +1101,7 @@ internal partial class Module1
 		uint container = (uint)(*(int*)self);
 		if (container == 0 || (int)container != *(int*)other)
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		return *(int*)((byte*)self + 4) - *(int*)((byte*)other + 4) >> 2;
 	}
@@ -1113,7 +1113,7 @@ internal partial class Module1
 
 	internal unsafe static a2s* a(a2s* self, int offset)
 	{
-		a((d0k*)self, offset);
+		IteratorAdvance((d0k*)self, offset);
 		return self;
 	}
 
@@ -1126,7 +1126,7 @@ internal partial class Module1
 			int distance = (int)destination - (int)first;
 			do
 			{
-				hqy((NativeString*)((byte*)current + distance), current);
+				ConstructCopy((NativeString*)((byte*)current + distance), current);
 				current = (NativeString*)((byte*)current + 4);
 			}
 			while (current != last);
@@ -1141,7 +1141,7 @@ internal partial class Module1
 		{
 			do
 			{
-				hws(current);
+				DestroyString(current);
 				current = (NativeString*)((byte*)current + 4);
 			}
 			while (current != last);
@@ -1155,7 +1155,7 @@ internal partial class Module1
 		{
 			do
 			{
-				hqy(current, value);
+				ConstructCopy(current, value);
 				current = (NativeString*)((byte*)current + 4);
 			}
 			while (current != last);
@@ -1172,7 +1172,7 @@ internal partial class Module1
 			do
 			{
 				current = (NativeString*)((byte*)current - 4);
-				hqy((NativeString*)((byte*)current + distance), current);
+				ConstructCopy((NativeString*)((byte*)current + distance), current);
 			}
 			while (current != first);
 		}

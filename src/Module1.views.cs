@@ -91,7 +91,7 @@ internal partial class Module1
 
 	private unsafe static char* NativeText(string text)
 	{
-		char* chars = (char*)e((uint)(text.Length * 2 + 2));
+		char* chars = (char*)OperatorNew((uint)(text.Length * 2 + 2));
 		for (int index = 0; index < text.Length; index++)
 		{
 			chars[index] = text[index];
@@ -205,7 +205,7 @@ internal partial class Module1
 			daz* view = SignalView();
 			if (w[1] == "on")
 			{
-				a24* adapter = (a24*)e(16u);
+				a24* adapter = (a24*)OperatorNew(16u);
 				Open(adapter);
 				*(int*)((byte*)view + 128) = (int)adapter;
 			}
@@ -233,7 +233,7 @@ internal partial class Module1
 			cfj* settings = null;
 			if (w.Length > 5)
 			{
-				settings = (cfj*)e(20u);
+				settings = (cfj*)OperatorNew(20u);
 				for (int index = 0; index < 5; index++)
 				{
 					((int*)settings)[index] = int.Parse(w[index + 1]);
@@ -248,7 +248,7 @@ internal partial class Module1
 	// The band page: a dialog with radios 4323/4324, the sideband combo 4325 and the limit field 4326.
 	internal unsafe static lq* OpenBandPage(int items)
 	{
-		lq* page = (lq*)e(220u);
+		lq* page = (lq*)OperatorNew(220u);
 		int dialog = Win32Host.CreateWindow("#32770", "Band", 0x10C80000u, 0, 0);
 		WindowAttach((Window*)page, dialog);
 		WindowSubclass(page, GetMessageMap(page));
@@ -326,8 +326,8 @@ internal partial class Module1
 	internal unsafe static void StoreView(string kind, string path)
 	{
 		e4q* file = ArchiveFileOpen(path, 0);
-		Archive* archive = (Archive*)e(28u);
-		hyt(archive, file);
+		Archive* archive = (Archive*)OperatorNew(28u);
+		ArchiveConstruct(archive, file);
 		try
 		{
 			ArchiveWriteObject(archive, CreateObject(ViewClass(kind)), ViewClass(kind));
@@ -335,7 +335,7 @@ internal partial class Module1
 		finally
 		{
 			ArchiveFileClose(file);
-			s(archive);
+			OperatorDelete(archive);
 		}
 	}
 
@@ -344,8 +344,8 @@ internal partial class Module1
 		InitializeChildViewClass();
 		InitializeSignalViewClass();
 		e4q* file = ArchiveFileOpen(path, 1);
-		Archive* archive = (Archive*)e(28u);
-		hyt(archive, file);
+		Archive* archive = (Archive*)OperatorNew(28u);
+		ArchiveConstruct(archive, file);
 		int view = 0;
 		try
 		{
@@ -361,7 +361,7 @@ internal partial class Module1
 		finally
 		{
 			ArchiveFileClose(file);
-			s(archive);
+			OperatorDelete(archive);
 		}
 		return view;
 	}
@@ -371,7 +371,7 @@ internal partial class Module1
 	{
 		if (startContainerView == null)
 		{
-			asa* view = (asa*)e(192u);
+			asa* view = (asa*)OperatorNew(192u);
 			int handle = Win32Host.CreateWindow("AfxFrameOrView", "", 0x10CF0000u, 0, 0);
 			WindowAttach((Window*)view, handle);
 			WindowSubclass(view, GetMessageMap(view));
@@ -386,8 +386,8 @@ internal partial class Module1
 	internal unsafe static bst* OpenOptionsFrame()
 	{
 		bst* frame = (bst*)CreateOptionsPage();
-		s9* create = (s9*)e(48u);
-		end* context = (end*)e(20u);
+		s9* create = (s9*)OperatorNew(48u);
+		end* context = (end*)OperatorNew(20u);
 		*(int*)context = (int)z2();
 		*(int*)create = (int)context;
 		*(uint*)((byte*)create + 32) = 0x10CF0000u;
@@ -410,8 +410,8 @@ internal partial class Module1
 		AddCommand("doc-register", "doc-register - register the document template (frame bst, view daz) once", 0, w =>
 		{
 			int before = hfj;
-			RegisterTemplate((e2t*)e(28u), 128, 128, 0, null, ViewClass("options"), ad9());
-			int manager = *(int*)((byte*)*(int*)((byte*)an() + 4) + 4);
+			RegisterTemplate((e2t*)OperatorNew(28u), 128, 128, 0, null, ViewClass("options"), ad9());
+			int manager = *(int*)((byte*)*(int*)((byte*)AfxGetModuleState() + 4) + 4);
 			Console.WriteLine((before != 0 ? "template already registered" : "template registered") + ", templates: " + (manager == 0 ? 0 : *(int*)(manager + 4 + 12)));
 		});
 		AddCommand("doc-create", "doc-create signal|child|options|dialog|worker|network - create an object from its runtime class", 1, w =>

@@ -34,7 +34,7 @@ internal unsafe partial class Module1
 			DeviceContext* dc = WindowsDrawing();
 			Win32Host.SaveImage(*(int*)((byte*)dc + 4), words[1]);
 			Win32Host.DeleteDC(*(int*)((byte*)dc + 4));
-			s(dc);
+			OperatorDelete(dc);
 			Console.WriteLine("red pen, blue brush: rectangle (10,10)-(50,40), polygon (60,10) (90,40) (60,40); 100x50 image written to " + words[1]);
 		});
 	}
@@ -53,7 +53,7 @@ internal unsafe partial class Module1
 		{
 			Win32Host.CreateWindow("Button", texts[i], 0x50000000u | styles[i], dialog, 1001 + i);
 		}
-		Window* window = (Window*)e(84u);
+		Window* window = (Window*)OperatorNew(84u);
 		WindowAttach(window, dialog);
 		return window;
 	}
@@ -61,7 +61,7 @@ internal unsafe partial class Module1
 	// The tray menu: a CMenu over a new menu with wltray's three tray items.
 	internal static fa9* WindowsTrayMenu()
 	{
-		fa9* menu = (fa9*)e(8u);
+		fa9* menu = (fa9*)OperatorNew(8u);
 		a(menu, (void*)Win32Host.CreateMenu());
 		string[] texts = { "Open Wireless Utility", "Turn Radio Off", "Exit" };
 		for (int i = 0; i < 3; i++)
@@ -85,11 +85,11 @@ internal unsafe partial class Module1
 	// A 100x50 DC with a red pen and a blue brush selected, a rectangle and a triangle drawn on it; pen and brush deleted after.
 	internal static DeviceContext* WindowsDrawing()
 	{
-		DeviceContext* dc = (DeviceContext*)e(12u);
+		DeviceContext* dc = (DeviceContext*)OperatorNew(12u);
 		int hdc = Win32Host.CreateDC(100, 50);
 		*(int*)((byte*)dc + 4) = *(int*)((byte*)dc + 8) = hdc;
-		Pen* pen = (Pen*)e(8u);
-		Brush* brush = (Brush*)e(8u);
+		Pen* pen = (Pen*)OperatorNew(8u);
+		Brush* brush = (Brush*)OperatorNew(8u);
 		PenCreate(pen, 0, 1, 0x0000FFu);
 		BrushCreateSolid(brush, 0xFF0000u);
 		Win32Host.SelectObject(hdc, *(int*)((byte*)pen + 4));
@@ -99,8 +99,8 @@ internal unsafe partial class Module1
 		DeviceContextPolygon(dc, (PointStruct*)points, 3);
 		hlq((GdiObject*)pen);
 		hlq((GdiObject*)brush);
-		s(pen);
-		s(brush);
+		OperatorDelete(pen);
+		OperatorDelete(brush);
 		return dc;
 	}
 }

@@ -4,12 +4,12 @@ public unsafe class ChartTests
 {
 	private static dwi* Series()
 	{
-		return Module1.SeriesConstruct((dwi*)Module1.e(104u), 0);
+		return Module1.SeriesConstruct((dwi*)Module1.OperatorNew(104u), 0);
 	}
 
 	private static void Add(dwi* series, double value, int limit)
 	{
-		d29.a* point = Module1.b((d29.a*)Module1.e(32u));
+		d29.a* point = Module1.b((d29.a*)Module1.OperatorNew(32u));
 		*(double*)((byte*)point + 8) = value;
 		Module1.a(series, point, 0, limit);
 		Module1.a(point, 1u);
@@ -31,7 +31,7 @@ public unsafe class ChartTests
 		Assert.Equal(12.0, Value(series, 0));
 		Assert.Equal(7.0, Value(series, 1));
 		Assert.Equal(12.0, Module1.e((d29*)series));
-		int* control = (int*)Module1.e(396u);
+		int* control = (int*)Module1.OperatorNew(396u);
 		control[21] = (int)series;
 		control[23] = 4; // pixels a column, a row
 		control[24] = 2;
@@ -69,9 +69,9 @@ public unsafe class ChartTests
 	{
 		Assert.Equal(0x7F7FFFu, Module1.a(0x0000FFu, 0xFFFFFFu, 50u));
 		int hdc = Win32Host.CreateDC(12, 10);
-		DeviceContext* graphics = (DeviceContext*)Module1.e(8u);
+		DeviceContext* graphics = (DeviceContext*)Module1.OperatorNew(8u);
 		*(int*)((byte*)graphics + 4) = hdc;
-		Module1.a((coq*)Module1.e(436u), graphics, 0, 0, 12, 10, 0xC08040u, 1);
+		Module1.a((coq*)Module1.OperatorNew(436u), graphics, 0, 0, 12, 10, 0xC08040u, 1);
 		Assert.Equal(0xA56E37u, Win32Host.Pixel(hdc, 1, 0));
 		Assert.Equal(0xB2773Bu, Win32Host.Pixel(hdc, 1, 5));
 		Assert.Equal(0xCDA074u, Win32Host.Pixel(hdc, 10, 8));
@@ -94,7 +94,7 @@ public unsafe class ChartTests
 	[Fact]
 	public void AZeroWidthAreaScalesByTheStep()
 	{
-		int* control = (int*)Module1.e(396u);
+		int* control = (int*)Module1.OperatorNew(396u);
 		control[23] = 4; // pixels a column
 		control[54] = 2; // x scaled to the area
 		control[25] = 10;

@@ -5,8 +5,8 @@ public unsafe class CoreRulesTests
 	[Fact]
 	public void MemcpySErrorsMapToTheirThrows()
 	{
-		int* source = (int*)Module1.e(8u);
-		int* target = (int*)Module1.e(8u);
+		int* source = (int*)Module1.OperatorNew(8u);
+		int* target = (int*)Module1.OperatorNew(8u);
 		source[0] = 7;
 		source[1] = 9;
 		Module1.c(target, 8u, source, 8u);
@@ -30,24 +30,24 @@ public unsafe class CoreRulesTests
 		Assert.Equal(0, Module1.a(&product, 6u, 7u));
 		Assert.Equal(42u, product);
 		// the wide buffer's byte size overflows past 2^31 characters
-		bn2* buffer = (bn2*)Module1.e(136u);
+		bn2* buffer = (bn2*)Module1.OperatorNew(136u);
 		Assert.Equal(-2147024809, Assert.Throws<AtlException>(() => Module1.c(buffer, 0x80000000u)).Result);
 	}
 
 	[Fact]
 	public void TemporaryBuffersUseTheInlineSpaceUpTo128Bytes()
 	{
-		dlf* small = (dlf*)Module1.e(136u);
+		dlf* small = (dlf*)Module1.OperatorNew(136u);
 		Module1.d(small, 128u);
 		Assert.Equal((nint)small + 4, (nint)Module1.a(small));
 		Module1.b(small);
-		dlf* large = (dlf*)Module1.e(136u);
+		dlf* large = (dlf*)Module1.OperatorNew(136u);
 		Module1.d(large, 129u);
 		sbyte* memory = Module1.a(large);
 		Assert.True(memory != null && memory != (sbyte*)large + 4);
 		Module1.b(large);
 		// 65 characters are 130 bytes: no longer inline
-		bn2* wide = (bn2*)Module1.e(136u);
+		bn2* wide = (bn2*)Module1.OperatorNew(136u);
 		Module1.d(wide, 65u);
 		char* buffer = Module1.a(wide);
 		Assert.True(buffer != null && buffer != (char*)((byte*)wide + 4));
@@ -58,8 +58,8 @@ public unsafe class CoreRulesTests
 	public void CheckedVectorsRefuseAnIndexPastTheEnd()
 	{
 		// vector<pn>: 16-byte elements between +12 and +16
-		e2x* points = (e2x*)Module1.e(24u);
-		byte* elements = (byte*)Module1.e(32u);
+		e2x* points = (e2x*)Module1.OperatorNew(24u);
+		byte* elements = (byte*)Module1.OperatorNew(32u);
 		*(int*)((byte*)points + 12) = (int)elements;
 		*(int*)((byte*)points + 16) = *(int*)((byte*)points + 20) = (int)(elements + 32);
 		Assert.Equal((nint)(elements + 16), (nint)Module1.b(points, 1u));
@@ -70,20 +70,20 @@ public unsafe class CoreRulesTests
 	public void CheckedIteratorsStepWithinTheirVectorAndRefuseAnotherContainer()
 	{
 		// vector<feo*>: its proxy at +0 points back at it, elements between +12 and +16
-		int* vector = (int*)Module1.e(24u);
-		int* elements = (int*)Module1.e(16u);
-		vector[0] = (int)Module1.e(4u);
+		int* vector = (int*)Module1.OperatorNew(24u);
+		int* elements = (int*)Module1.OperatorNew(16u);
+		vector[0] = (int)Module1.OperatorNew(4u);
 		*(int*)vector[0] = (int)vector;
 		vector[3] = (int)elements;
 		vector[4] = (int)(elements + 4);
-		int* first = (int*)Module1.e(8u), second = (int*)Module1.e(8u);
+		int* first = (int*)Module1.OperatorNew(8u), second = (int*)Module1.OperatorNew(8u);
 		Module1.a((e0s*)first, (feo**)elements, (at7*)vector);
 		Module1.a((e0s*)second, (feo**)elements, (at7*)vector);
 		Module1.a((e0s*)first, 4);
 		Assert.Equal((int)(elements + 4), first[1]);
 		Assert.True(Module1.d((eps*)second, (eps*)first));
 		Assert.Throws<InvalidParameterException>(() => Module1.a((e0s*)first, 1));
-		second[0] = (int)Module1.e(4u);
+		second[0] = (int)Module1.OperatorNew(4u);
 		Assert.Throws<InvalidParameterException>(() => Module1.d((eps*)first, (eps*)second));
 	}
 }

@@ -6,14 +6,14 @@ public unsafe class NetworkTests
 {
 	private static void Set(void* text, string value)
 	{
-		fixed (char* chars = value) Module1.hnr((NativeString*)text, chars);
+		fixed (char* chars = value) Module1.StringAssign((NativeString*)text, chars);
 	}
 
-	private static string Get(void* text) => new string(Module1.d((bur*)text));
+	private static string Get(void* text) => new string(Module1.StringText((bur*)text));
 
 	private static any* Record(string ssid, int auth, string note)
 	{
-		any* record = (any*)Module1.e(64u);
+		any* record = (any*)Module1.OperatorNew(64u);
 		Set((byte*)record + 28, ssid);
 		*(int*)((byte*)record + 4) = auth;
 		Set((byte*)record + 20, note);
@@ -23,7 +23,7 @@ public unsafe class NetworkTests
 	[Fact]
 	public void AScanResultBecomesANetworkEntryFoundAgainByName()
 	{
-		bf1* scan = (bf1*)Module1.e(24u);
+		bf1* scan = (bf1*)Module1.OperatorNew(24u);
 		Set((byte*)scan + 4, "TestNet1");
 		Set((byte*)scan + 8, "TestNet1");
 		Set((byte*)scan + 20, "00:11:22:33:44:55");
@@ -42,10 +42,10 @@ public unsafe class NetworkTests
 	[Fact]
 	public void APartialMatchComparesOnlyItsFields()
 	{
-		bhk* list = (bhk*)Module1.e(36u);
-		PtrList* source = (PtrList*)Module1.e(28u);
+		bhk* list = (bhk*)Module1.OperatorNew(36u);
+		PtrList* source = (PtrList*)Module1.OperatorNew(28u);
 		*(int*)((byte*)list + 32) = (int)source;
-		Module1.a(source, Record("Home", 2, "first"));
+		Module1.PtrListAddTail(source, Record("Home", 2, "first"));
 		Assert.Equal(1, Module1.a(list, Record("Home", 2, "other note")));
 		Assert.Equal(0, Module1.a(list, Record("Home", 3, "first")));
 		Assert.Equal(0, Module1.a(list, Record("Work", 2, "first")));
@@ -54,13 +54,13 @@ public unsafe class NetworkTests
 	[Fact]
 	public void NamesSortInOrder()
 	{
-		d9* names = (d9*)Module1.e(20u);
+		d9* names = (d9*)Module1.OperatorNew(20u);
 		string[] given = { "Zeta", "Alpha", "Mid" };
-		NativeString* text = (NativeString*)Module1.e(4u);
+		NativeString* text = (NativeString*)Module1.OperatorNew(4u);
 		for (int i = 0; i < 3; i++)
 		{
 			Set(text, given[i]);
-			Module1.a((ah8*)names, i, text);
+			Module1.StringArraySetAtGrow((ah8*)names, i, text);
 		}
 		Module1.a(names);
 		Assert.Equal("Alpha", Get(Module1.hpr((ah8*)names, 0)));

@@ -24,7 +24,7 @@ public unsafe class SignalTests
 	public void WithStoredSettingsTheLevelCyclesBackToTheLowEnd()
 	{
 		daz* view = (daz*)Module1.CreateSignalView();
-		cfj* settings = (cfj*)Module1.e(20u);
+		cfj* settings = (cfj*)Module1.OperatorNew(20u);
 		int[] stored = { 1, -90, -60, 10, 0 };
 		for (int i = 0; i < 5; i++) ((int*)settings)[i] = stored[i];
 		Module1.LoadSignalSettings(view, settings);

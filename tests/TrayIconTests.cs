@@ -8,9 +8,9 @@ public unsafe class TrayIconTests
 	private static dw6* Attached(uint id, out int window)
 	{
 		window = Win32Host.CreateWindow("test", "", 0u, 0, 0);
-		Window* owner = (Window*)Module1.e(36u);
+		Window* owner = (Window*)Module1.OperatorNew(36u);
 		Module1.WindowAttach(owner, window);
-		dw6* icon = Module1.NewTrayIcon((dw6*)Module1.e(1028u), id);
+		dw6* icon = Module1.NewTrayIcon((dw6*)Module1.OperatorNew(1028u), id);
 		Module1.a(icon, owner, 33770u);
 		return icon;
 	}

@@ -71,23 +71,23 @@ internal partial class Module1
 	}
 
 	// operator new
-	internal unsafe static void* e(uint size) => ArenaAllocate(size);
+	internal unsafe static void* OperatorNew(uint size) => ArenaAllocate(size);
 
 	// malloc
-	internal unsafe static void* icu(uint size) => ArenaAllocate(size);
+	internal unsafe static void* Malloc(uint size) => ArenaAllocate(size);
 
 	// operator delete, as the files pass it: a pointer, or an address kept in an int
-	internal unsafe static void s(void* memory) => ArenaFree(memory);
+	internal unsafe static void OperatorDelete(void* memory) => ArenaFree(memory);
 
-	internal unsafe static void s(int memory) => ArenaFree((void*)memory);
+	internal unsafe static void OperatorDelete(int memory) => ArenaFree((void*)memory);
 
-	internal unsafe static void s(uint memory) => ArenaFree((void*)memory);
+	internal unsafe static void OperatorDelete(uint memory) => ArenaFree((void*)memory);
 
 	// operator delete[]
-	internal static void r(uint memory) => s(memory);
+	internal static void OperatorDeleteArray(uint memory) => OperatorDelete(memory);
 
 	// free
-	internal unsafe static void q(void* memory) => ArenaFree(memory);
+	internal unsafe static void Free(void* memory) => ArenaFree(memory);
 
-	internal unsafe static void q(int memory) => ArenaFree((void*)memory);
+	internal unsafe static void Free(int memory) => ArenaFree((void*)memory);
 }

@@ -22,7 +22,7 @@ internal unsafe partial class Module1
 	private static readonly List<IntPtr> exitFunctions = new List<IntPtr>();
 
 	// memcpy_s: returns the errno (0, EINVAL 22, ERANGE 34); the destination is cleared on failure
-	internal static int a(void* destination, uint destinationSize, void* source, uint count)
+	internal static int CopyMemoryChecked(void* destination, uint destinationSize, void* source, uint count)
 	{
 		if (count == 0) return 0;
 		if (destination == null) return 22;
@@ -36,7 +36,7 @@ internal unsafe partial class Module1
 	}
 
 	// memmove_s, checked: overlapping ranges allowed, errors thrown through the errno map
-	internal static void b(void* destination, uint destinationSize, void* source, uint count)
+	internal static void MoveMemoryChecked(void* destination, uint destinationSize, void* source, uint count)
 	{
 		int error = 0;
 		if (count != 0)
@@ -49,7 +49,7 @@ internal unsafe partial class Module1
 	}
 
 	// wcsncpy: copies at most count characters, pads the rest with zeros (the callers terminate)
-	internal static char* a(char* destination, char* source, uint count)
+	internal static char* CopyWideString(char* destination, char* source, uint count)
 	{
 		uint i = 0;
 		for (; i < count && source[i] != '\0'; i++) destination[i] = source[i];
@@ -57,19 +57,14 @@ internal unsafe partial class Module1
 		return destination;
 	}
 
-	// operator delete, as the cleanup of a failed new takes it
-	internal static void ap(void* memory) => ArenaFree(memory);
-
 	// placement delete: the pair of a placement new, which frees nothing (its memory stays its allocator's or its vector's)
-	internal static void b(void* memory, void* place) { }
-
-	internal static void PlacementDelete(void* memory, void* place) => b(memory, place);
+	internal static void PlacementDelete(void* memory, void* place) { }
 
 	// the cleanup of a failed construction: hands the memory to its delete function
-	internal static void a(delegate*<void*, void> release, void* memory) => release(memory);
+	internal static void CleanupFailedConstruction(delegate*<void*, void> release, void* memory) => release(memory);
 
 	// atexit: the functions run in reverse order when the process ends
-	internal static int b(delegate*<void> function)
+	internal static int AtExit(delegate*<void> function)
 	{
 		lock (exitFunctions)
 		{
@@ -89,32 +84,32 @@ internal unsafe partial class Module1
 	internal static long Time64(int timer) => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
 	// _invalid_parameter_noinfo
-	internal static void af() => throw new InvalidParameterException();
+	internal static void ThrowInvalidParameter() => throw new InvalidParameterException();
 
 	// allocator<T>::allocate: count elements of size bytes, refusing a size past 4 GiB
 	private static void* Allocate(uint count, uint size)
 	{
 		if (count != 0 && uint.MaxValue / count < size)
 		{
-			ap();
+			ThrowMemoryException();
 		}
-		return e(count * size);
+		return OperatorNew(count * size);
 	}
 
-	internal static pn* a(a2u* self, uint count) => (pn*)Allocate(count, 16u);
+	internal static pn* AllocatorAllocate(a2u* self, uint count) => (pn*)Allocate(count, 16u);
 
-	internal static feo** a(ce2* self, uint count) => (feo**)Allocate(count, 4u);
+	internal static feo** AllocatorAllocate(ce2* self, uint count) => (feo**)Allocate(count, 4u);
 
-	internal static NativeString* a(efx* self, uint count) => (NativeString*)Allocate(count, 4u);
+	internal static NativeString* AllocatorAllocate(efx* self, uint count) => (NativeString*)Allocate(count, 4u);
 
 	// allocator<agy*>::allocate
-	internal unsafe static agy** a(fkt* allocator, uint count)
+	internal unsafe static agy** AllocatorAllocate(fkt* allocator, uint count)
 	{
 		return (agy**)Allocate(count, 4u);
 	}
 
 	// destroys the 16-byte elements first..last: they hold plain values, cleared
-	internal static void a(uint first, int last, a2u* allocator, c4q tag)
+	internal static void DestroyRange(uint first, int last, a2u* allocator, c4q tag)
 	{
 		for (int* element = (int*)first; element != (int*)last; element++)
 		{
@@ -123,47 +118,37 @@ internal unsafe partial class Module1
 	}
 
 	// checked iterator += offset over a vector of 4-byte elements: the same checks as ez's
-	internal static void a(eps* self, int offset) => a((ez*)self, offset);
+	internal static void IteratorAdvance(eps* self, int offset) => IteratorAdvance((ez*)self, offset);
 
-	internal static void a(d0k* self, int offset) => a((ez*)self, offset);
+	internal static void IteratorAdvance(d0k* self, int offset) => IteratorAdvance((ez*)self, offset);
 
 	// The checked vector iterator's +=: it must stay within its vector (first at 12, last at 16).
-	internal unsafe static ez* a(ez* iterator, int offset)
+	internal unsafe static ez* IteratorAdvance(ez* iterator, int offset)
 	{
 		int proxy = *(int*)iterator;
 		int vector = proxy == 0 ? 0 : *(int*)proxy;
 		uint position = (uint)(*(int*)((byte*)iterator + 4) + offset * 4);
 		if (vector == 0 || position > (uint)*(int*)(vector + 16) || position < (uint)*(int*)(vector + 12))
 		{
-			af();
+			ThrowInvalidParameter();
 		}
 		*(int*)((byte*)iterator + 4) = (int)position;
 		return iterator;
 	}
 
 	// AtlThrow(hr)
-	internal static void c(int result) => throw new AtlException(result);
+	internal static void AtlThrow(int result) => throw new AtlException(result);
 
 	// ATL's CAutoPtr::Free, as ~CAutoPtr b(ctu*) calls it (the holder's end): what it holds is freed
-	internal static void a(ctu* self)
+	internal static void AutoPtrFree(ctu* self)
 	{
-		s((void*)*(int*)self);
+		OperatorDelete((void*)*(int*)self);
 		*(int*)self = 0;
 	}
 
 	// std::_Xlength_error
 	internal static void ThrowLengthError(string what) => throw new LengthErrorException(what);
 
-	// vector<T>::_Xlen of the CString, pn and feo* vectors
-	internal static void ars() => ThrowLengthError("vector<T> too long");
-
-	internal static void a61() => ThrowLengthError("vector<T> too long");
-
-	internal static void az3() => ThrowLengthError("vector<T> too long");
-
-	// std::_Xlength_error of the vector
-	internal static void ag5()
-	{
-		ThrowLengthError("vector<T> too long");
-	}
+	// vector<T>::_Xlen of the CString, pn and feo* vectors, and std::_Xlength_error of the vector
+	internal static void ThrowVectorTooLong() => ThrowLengthError("vector<T> too long");
 }

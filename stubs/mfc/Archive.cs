@@ -21,9 +21,9 @@ internal unsafe partial class Module1
 	internal static e4q* ArchiveFileOpen(string path, int loading)
 	{
 		FileStream stream = loading != 0 ? new FileStream(path, FileMode.Open, FileAccess.Read) : new FileStream(path, FileMode.Create, FileAccess.Write);
-		byte* file = (byte*)e(16u);
+		byte* file = (byte*)OperatorNew(16u);
 		*(int*)(file + 4) = (int)GCHandle.ToIntPtr(GCHandle.Alloc(stream));
-		fixed (char* name = path) hnr((NativeString*)(file + 12), name);
+		fixed (char* name = path) StringAssign((NativeString*)(file + 12), name);
 		return (e4q*)file;
 	}
 
@@ -33,15 +33,15 @@ internal unsafe partial class Module1
 		GCHandle handle = GCHandle.FromIntPtr((System.IntPtr)(*(int*)((byte*)file + 4)));
 		((FileStream)handle.Target).Dispose();
 		handle.Free();
-		hws((NativeString*)((byte*)file + 12));
-		s(file);
+		DestroyString((NativeString*)((byte*)file + 12));
+		OperatorDelete(file);
 	}
 
 	private static FileStream ArchiveStream(Archive* self) =>
 		(FileStream)GCHandle.FromIntPtr((System.IntPtr)(*(int*)(*(int*)((byte*)self + 4) + 4))).Target;
 
 	// CArchive(pFile, mode)
-	internal static void hyt(Archive* self, e4q* file)
+	internal static void ArchiveConstruct(Archive* self, e4q* file)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = (int)file;
@@ -50,7 +50,7 @@ internal unsafe partial class Module1
 	}
 
 	// CArchive::Read: the bytes read, fewer at the end of the file
-	internal static uint a(Archive* self, void* buffer, uint count)
+	internal static uint ArchiveRead(Archive* self, void* buffer, uint count)
 	{
 		FileStream stream = ArchiveStream(self);
 		byte[] data = new byte[count];
@@ -60,36 +60,30 @@ internal unsafe partial class Module1
 		return (uint)total;
 	}
 
-	internal static uint ArchiveRead(Archive* self, void* buffer, uint count) => a(self, buffer, count);
-
 	// CArchive::Write
-	internal static void icl(Archive* self, void* buffer, uint count)
+	internal static void ArchiveWrite(Archive* self, void* buffer, uint count)
 	{
 		byte[] data = new byte[count];
 		Marshal.Copy((System.IntPtr)buffer, data, 0, (int)count);
 		ArchiveStream(self).Write(data, 0, (int)count);
 	}
 
-	internal static void ArchiveWrite(Archive* self, void* buffer, uint count) => icl(self, buffer, count);
-
 	// AfxThrowArchiveException(cause, fileName)
-	internal static void a(int cause, int fileName) =>
+	internal static void ThrowArchiveException(int cause, int fileName) =>
 		throw new ArchiveException(cause, fileName == 0 ? null : new string((char*)fileName));
-
-	internal static void ThrowArchiveException(int cause, int fileName) => a(cause, fileName);
 
 	// reads size bytes or throws the end-of-file archive exception with the file's name
 	private static uint ArchiveReadValue(Archive* self, uint size)
 	{
 		uint value = 0;
-		if (a(self, &value, size) != size) ThrowArchiveException(3, *(int*)(*(int*)((byte*)self + 4) + 12));
+		if (ArchiveRead(self, &value, size) != size) ThrowArchiveException(3, *(int*)(*(int*)((byte*)self + 4) + 12));
 		return value;
 	}
 
-	private static void ArchiveWriteValue(Archive* self, uint value, uint size) => icl(self, &value, size);
+	private static void ArchiveWriteValue(Archive* self, uint value, uint size) => ArchiveWrite(self, &value, size);
 
 	// CArchive::WriteCount
-	internal static void a(Archive* self, uint count)
+	internal static void ArchiveWriteCount(Archive* self, uint count)
 	{
 		if (count < 0xFFFF) ArchiveWriteValue(self, count, 2);
 		else
@@ -100,14 +94,14 @@ internal unsafe partial class Module1
 	}
 
 	// CArchive::ReadCount
-	internal static uint e(Archive* self)
+	internal static uint ArchiveReadCount(Archive* self)
 	{
 		uint count = ArchiveReadValue(self, 2);
 		return count != 0xFFFF ? count : ArchiveReadValue(self, 4);
 	}
 
 	// AfxWriteStringLength(ar, length, unicode)
-	internal static void a(Archive* self, uint length, int unicode)
+	internal static void ArchiveWriteStringLength(Archive* self, uint length, int unicode)
 	{
 		if (unicode != 0)
 		{
@@ -142,18 +136,18 @@ internal unsafe partial class Module1
 		ArchiveWriteValue(self, 0xFFFF, 2);
 		ArchiveWriteValue(self, *(uint*)((byte*)itemClass + 8), 2);
 		ArchiveWriteValue(self, length, 2);
-		icl(self, name, length);
+		ArchiveWrite(self, name, length);
 	}
 
 	// CArchive::ReadObject(pClassRefRequested): a class not registered, of another schema or not built on the
 	// asked one gives the bad-class (6) / bad-schema (7) archive exception
-	internal static e4q* b(Archive* self, dxa* requested)
+	internal static e4q* ArchiveReadObject(Archive* self, dxa* requested)
 	{
 		if (ArchiveReadValue(self, 2) == 0) return null;
 		uint schema = ArchiveReadValue(self, 2);
 		uint length = ArchiveReadValue(self, 2);
 		sbyte* name = stackalloc sbyte[(int)length + 1];
-		if (a(self, name, length) != length) ThrowArchiveException(3, *(int*)(*(int*)((byte*)self + 4) + 12));
+		if (ArchiveRead(self, name, length) != length) ThrowArchiveException(3, *(int*)(*(int*)((byte*)self + 4) + 12));
 		name[length] = 0;
 		dxa* found = RuntimeClassFind(new string(name));
 		int fileName = *(int*)(*(int*)((byte*)self + 4) + 12);

@@ -21,7 +21,7 @@ internal unsafe partial class Module1
 	}
 
 	// CPlex::FreeDataChain
-	internal static void a(int plex)
+	internal static void PlexFreeDataChain(int plex)
 	{
 		while (plex != 0)
 		{
@@ -59,7 +59,7 @@ internal unsafe partial class Module1
 	}
 
 	// CPtrList::InsertAfter(position, data), with AddTail when position is null
-	internal static Position* a(PtrList* self, Position* position, void* data)
+	internal static Position* PtrListInsertAfter(PtrList* self, Position* position, void* data)
 	{
 		byte* node = CollectionNewNode(self, 12);
 		byte* prev = position != null ? (byte*)position : (byte*)*(int*)((byte*)self + 8);
@@ -73,38 +73,34 @@ internal unsafe partial class Module1
 	}
 
 	// CPtrList::AddTail
-	internal static Position* a(PtrList* self, void* data) => a(self, null, data);
-
-	internal static Position* PtrListAddTail(PtrList* self, void* data) => a(self, null, data);
+	internal static Position* PtrListAddTail(PtrList* self, void* data) => PtrListInsertAfter(self, null, data);
 
 	// CPtrList::RemoveHead
 	internal static void* PtrListRemoveHead(PtrList* self)
 	{
 		byte* node = (byte*)*(int*)((byte*)self + 4);
-		if (node == null) ad();
+		if (node == null) ThrowInvalidArgument();
 		void* data = (void*)*(int*)(node + 8);
 		int next = *(int*)node;
 		*(int*)((byte*)self + 4) = next;
 		if (next != 0) *(int*)(next + 4) = 0; else *(int*)((byte*)self + 8) = 0;
 		CollectionFreeNode(self, node);
-		if (*(int*)((byte*)self + 12) == 0) hra(self);
+		if (*(int*)((byte*)self + 12) == 0) PtrListRemoveAll(self);
 		return data;
 	}
 
 	// CPtrList::RemoveAll (and the destructor): drops the nodes and their blocks
-	internal static void hra(PtrList* self)
+	internal static void PtrListRemoveAll(PtrList* self)
 	{
 		*(int*)((byte*)self + 4) = 0;
 		*(int*)((byte*)self + 8) = 0;
 		*(int*)((byte*)self + 12) = 0;
 		*(int*)((byte*)self + 16) = 0;
-		a(*(int*)((byte*)self + 20));
+		PlexFreeDataChain(*(int*)((byte*)self + 20));
 		*(int*)((byte*)self + 20) = 0;
 	}
 
-	internal static void PtrListRemoveAll(PtrList* self) => hra(self);
-
-	internal static void PtrListDestruct(PtrList* self) => hra(self);
+	internal static void PtrListDestruct(PtrList* self) => PtrListRemoveAll(self);
 
 	private static uint StringHash(char* key)
 	{
@@ -131,13 +127,13 @@ internal unsafe partial class Module1
 		int* bucket = MapBucket(self, hash, false);
 		for (byte* assoc = bucket == null ? null : (byte*)*bucket; assoc != null; assoc = (byte*)*(int*)assoc)
 		{
-			if (*(uint*)(assoc + 4) == hash && hns((NativeString*)(assoc + 8), key) == 0) return assoc;
+			if (*(uint*)(assoc + 4) == hash && StringCompare((NativeString*)(assoc + 8), key) == 0) return assoc;
 		}
 		return null;
 	}
 
 	// CMapStringToPtr::Lookup
-	internal static int a(StringMap* self, char* key, void** value)
+	internal static int StringMapLookup(StringMap* self, char* key, void** value)
 	{
 		byte* assoc = StringMapFind(self, key, StringHash(key));
 		if (assoc == null) return 0;
@@ -145,10 +141,8 @@ internal unsafe partial class Module1
 		return 1;
 	}
 
-	internal static int StringMapLookup(StringMap* self, char* key, void** value) => a(self, key, value);
-
 	// CMapStringToPtr::operator[]
-	internal static void** b(StringMap* self, char* key)
+	internal static void** StringMapGetSlot(StringMap* self, char* key)
 	{
 		uint hash = StringHash(key);
 		byte* assoc = StringMapFind(self, key, hash);
@@ -157,32 +151,30 @@ internal unsafe partial class Module1
 			int* bucket = MapBucket(self, hash, true);
 			assoc = CollectionNewNode(self, 16);
 			*(uint*)(assoc + 4) = hash;
-			hnr((NativeString*)(assoc + 8), key);
+			StringAssign((NativeString*)(assoc + 8), key);
 			*(int*)assoc = *bucket;
 			*bucket = (int)assoc;
 		}
 		return (void**)(assoc + 12);
 	}
 
-	internal static void** StringMapGetSlot(StringMap* self, char* key) => b(self, key);
-
 	// CMapStringToPtr::RemoveAll (and the destructor)
-	internal static void b(StringMap* self)
+	internal static void StringMapRemoveAll(StringMap* self)
 	{
 		int* table = (int*)*(int*)((byte*)self + 4);
 		for (int i = 0; table != null && i < *(int*)((byte*)self + 8); i++)
 		{
-			for (byte* assoc = (byte*)table[i]; assoc != null; assoc = (byte*)*(int*)assoc) hws((NativeString*)(assoc + 8));
+			for (byte* assoc = (byte*)table[i]; assoc != null; assoc = (byte*)*(int*)assoc) DestroyString((NativeString*)(assoc + 8));
 		}
 		ArenaFree(table);
 		*(int*)((byte*)self + 4) = 0;
 		*(int*)((byte*)self + 12) = 0;
 		*(int*)((byte*)self + 16) = 0;
-		a(*(int*)((byte*)self + 20));
+		PlexFreeDataChain(*(int*)((byte*)self + 20));
 		*(int*)((byte*)self + 20) = 0;
 	}
 
-	internal static void StringMapDestruct(StringMap* self) => b(self);
+	internal static void StringMapDestruct(StringMap* self) => StringMapRemoveAll(self);
 
 	// the string association after assoc (null: the first), walking the table in order
 	private static byte* MapNext(StringMap* self, byte* assoc)
@@ -196,18 +188,18 @@ internal unsafe partial class Module1
 	}
 
 	// CMapStringToPtr::GetNextAssoc
-	internal static void a(StringMap* self, Position** position, NativeString* key, void** value)
+	internal static void StringMapGetNextAssoc(StringMap* self, Position** position, NativeString* key, void** value)
 	{
 		byte* assoc = (byte*)*(int*)position;
 		if (*(int*)position == -1) assoc = MapNext(self, null);
-		if (assoc == null) ad();
+		if (assoc == null) ThrowInvalidArgument();
 		*(int*)position = (int)MapNext(self, assoc);
-		hqy(key, (NativeString*)(assoc + 8));
+		ConstructCopy(key, (NativeString*)(assoc + 8));
 		*value = (void*)*(int*)(assoc + 12);
 	}
 
 	// CMapPtrToPtr::operator[]
-	internal static void** b(dnd* self, void* key)
+	internal static void** PtrMapGetSlot(dnd* self, void* key)
 	{
 		uint hash = (uint)key >> 4;
 		int* bucket = MapBucket(self, hash, true);
@@ -224,7 +216,7 @@ internal unsafe partial class Module1
 	}
 
 	// CMapPtrToPtr::RemoveKey
-	internal static int a(dnd* self, void* key)
+	internal static int PtrMapRemoveKey(dnd* self, void* key)
 	{
 		int* link = MapBucket(self, (uint)key >> 4, false);
 		for (; link != null && *link != 0; link = (int*)*link)
@@ -241,9 +233,9 @@ internal unsafe partial class Module1
 	}
 
 	// CArray::SetSize of 8-byte (fnc) and 12-byte (bg0) elements (and CObArray's pointers): data +4, size +8, max +12, grow by +16
-	internal static void a(fnc* self, int size, int growBy) => ArraySetSize(self, size, growBy, 8);
+	internal static void ArraySetSize(fnc* self, int size, int growBy) => ArraySetSize(self, size, growBy, 8);
 
-	internal static void a(bg0* self, int size, int growBy) => ArraySetSize(self, size, growBy, 12);
+	internal static void ArraySetSize(bg0* self, int size, int growBy) => ArraySetSize(self, size, growBy, 12);
 
 	private static void ArraySetSize(void* self, int size, int growBy, int element)
 	{
@@ -251,16 +243,16 @@ internal unsafe partial class Module1
 		if (growBy != -1) array[4] = growBy;
 		if (size == 0)
 		{
-			r((uint)array[1]);
+			OperatorDeleteArray((uint)array[1]);
 			array[1] = array[3] = 0;
 		}
 		else if (size > array[3])
 		{
 			int grow = array[4] != 0 ? array[4] : Math.Min(1024, Math.Max(4, array[2] / 8));
 			int max = Math.Max(size, array[3] + grow);
-			byte* data = (byte*)e((uint)(max * element));
+			byte* data = (byte*)OperatorNew((uint)(max * element));
 			if (array[1] != 0) Buffer.MemoryCopy((void*)array[1], data, max * element, array[2] * element);
-			r((uint)array[1]);
+			OperatorDeleteArray((uint)array[1]);
 			array[1] = (int)data;
 			array[3] = max;
 		}
@@ -270,50 +262,50 @@ internal unsafe partial class Module1
 	}
 
 	// CByteArray::SetSize (aft: data at 4, size at 8, capacity at 12, growth at 16).
-	internal unsafe static void a(aft* array, int size, int growBy) => ArraySetSize(array, size, growBy, 1);
+	internal unsafe static void ArraySetSize(aft* array, int size, int growBy) => ArraySetSize(array, size, growBy, 1);
 
 	// CObArray::SetSize
-	internal unsafe static void b(a* list, int size, int grow) => ArraySetSize(list, size, grow, 4);
+	internal unsafe static void ArraySetSize(a* list, int size, int grow) => ArraySetSize(list, size, grow, 4);
 
 	// CStringArray::SetSize (+4 data, +8 size, +12 max, +16 grow by): the strings past the new size destroyed, the new ones constructed
-	internal static void a(ah8* self, int size, int growBy)
+	internal static void StringArraySetSize(ah8* self, int size, int growBy)
 	{
 		int* array = (int*)self;
 		int count = array[2];
 		if (size < 0)
 		{
-			ad();
+			ThrowInvalidArgument();
 		}
 		for (int index = size; index < count; index++)
 		{
-			hws((NativeString*)(array[1] + index * 4));
+			DestroyString((NativeString*)(array[1] + index * 4));
 		}
 		ArraySetSize(self, size, growBy, 4);
 		for (int index = count; index < size; index++)
 		{
-			hvn((NativeString*)(array[1] + index * 4));
+			StringConstruct((NativeString*)(array[1] + index * 4));
 		}
 	}
 
 	// ~CStringArray
-	internal static void hxm(ah8* self)
+	internal static void StringArrayDestruct(ah8* self)
 	{
-		a(self, 0, -1);
+		StringArraySetSize(self, 0, -1);
 	}
 
 	// CObArray::SetAtGrow
-	internal static void a(a* self, int index, e4q* item)
+	internal static void ObArraySetAtGrow(a* self, int index, e4q* item)
 	{
-		if (index < 0) ad();
-		if (index >= *(int*)((byte*)self + 8)) b(self, index + 1, -1);
+		if (index < 0) ThrowInvalidArgument();
+		if (index >= *(int*)((byte*)self + 8)) ArraySetSize(self, index + 1, -1);
 		*(int*)(*(int*)((byte*)self + 4) + index * 4) = (int)item;
 	}
 
 	// CStringArray::SetAtGrow
-	internal static void a(ah8* self, int index, NativeString* value)
+	internal static void StringArraySetAtGrow(ah8* self, int index, NativeString* value)
 	{
-		if (index < 0) ad();
-		if (index >= *(int*)((byte*)self + 8)) a(self, index + 1, -1);
-		hqy((NativeString*)(*(int*)((byte*)self + 4) + index * 4), value);
+		if (index < 0) ThrowInvalidArgument();
+		if (index >= *(int*)((byte*)self + 8)) StringArraySetSize(self, index + 1, -1);
+		ConstructCopy((NativeString*)(*(int*)((byte*)self + 4) + index * 4), value);
 	}
 }

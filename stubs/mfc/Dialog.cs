@@ -16,7 +16,7 @@ internal unsafe partial class Module1
 	// CWnd::UpdateData: runs the window's DoDataExchange; 0 when a DDX/DDV member failed.
 	internal static int hop(Window* self, int saveAndValidate)
 	{
-		DataExchange* exchange = (DataExchange*)e(16u);
+		DataExchange* exchange = (DataExchange*)OperatorNew(16u);
 		*(int*)exchange = saveAndValidate;
 		*(int*)((byte*)exchange + 4) = (int)self;
 		Action<int> exchangeData;
@@ -32,7 +32,7 @@ internal unsafe partial class Module1
 		}
 		finally
 		{
-			s((void*)exchange);
+			OperatorDelete((void*)exchange);
 		}
 	}
 
@@ -74,11 +74,11 @@ internal unsafe partial class Module1
 		HostWindow control = Win32Host.Window(DataExchangePrepare(exchange, id, 1));
 		if (*(int*)exchange != 0)
 		{
-			fixed (char* text = control.Text) hnr(value, text);
+			fixed (char* text = control.Text) StringAssign(value, text);
 		}
 		else
 		{
-			control.Text = new string(d((bur*)value));
+			control.Text = new string(StringText((bur*)value));
 		}
 	}
 
@@ -112,7 +112,7 @@ internal unsafe partial class Module1
 	// DDV_MaxChars: a longer text is refused; on load the edit box is limited (EM_LIMITTEXT).
 	internal static void ValidateMaxChars(DataExchange* exchange, NativeString* value, int count)
 	{
-		if (*(int*)exchange != 0 && b((bur*)value) > count)
+		if (*(int*)exchange != 0 && StringLength((bur*)value) > count)
 		{
 			DataExchangeFail(exchange, "Please enter no more than " + count + " characters.");
 		}

@@ -26,7 +26,7 @@ internal unsafe partial class Module1
 		{
 			if (!GdiMap.TryGetValue(handle, out int found))
 			{
-				found = (int)e(8u);
+				found = (int)OperatorNew(8u);
 				*(int*)(found + 4) = handle;
 				GdiMap[handle] = found;
 			}
@@ -51,7 +51,7 @@ internal unsafe partial class Module1
 	internal static DeviceContext* a(void* menu) => (DeviceContext*)c(menu);
 
 	// AfxFindResourceHandle(id, type): the module that holds wltray's resources (its module state stands for it).
-	internal static void* e(int id, int type) => an();
+	internal static void* e(int id, int type) => AfxGetModuleState();
 
 	// AfxLoadString
 	internal unsafe static int a(uint id, char* buffer, uint size)

@@ -78,7 +78,7 @@ internal unsafe partial class Module1
 	}
 
 	// AFX_CLASSINIT: adds the class to the module's class list (once: MFC runs it as a static initializer)
-	internal static void a(dxa* self)
+	internal static void ClassInit(dxa* self)
 	{
 		for (byte* cls = (byte*)runtimeClassList; cls != null; cls = (byte*)*(int*)(cls + 20)) if (cls == self) return;
 		*(int*)((byte*)self + 20) = runtimeClassList;
@@ -101,19 +101,19 @@ internal unsafe partial class Module1
 	internal static dxa* y() => objectClass != null ? objectClass : objectClass = RuntimeClassMake("CObject", 4, 0xFFFFu, null, null);
 
 	// AfxGetModuleState
-	internal static void* an()
+	internal static void* AfxGetModuleState()
 	{
 		if (moduleState == null)
 		{
 			void* state = ArenaAllocate(20);
-			*(int*)((byte*)state + 4) = (int)e(32u);
+			*(int*)((byte*)state + 4) = (int)OperatorNew(32u);
 			moduleState = state;
 		}
 		return moduleState;
 	}
 
 	// CSingleDocTemplate(nIDResource, pDocClass, pFrameClass, pViewClass)
-	internal static e27* a(e27* self, uint resourceId, dxa* documentClass, dxa* frameClass, dxa* viewClass)
+	internal static e27* SingleDocTemplateConstruct(e27* self, uint resourceId, dxa* documentClass, dxa* frameClass, dxa* viewClass)
 	{
 		*(int*)((byte*)self + 4) = (int)resourceId;
 		*(int*)((byte*)self + 8) = (int)documentClass;
@@ -123,20 +123,18 @@ internal unsafe partial class Module1
 	}
 
 	// CWinApp::AddDocTemplate: the document manager is made on first use
-	internal static void a(aoe* self, am9* template)
+	internal static void AddDocTemplate(aoe* self, am9* template)
 	{
-		if (*(int*)((byte*)self + 4) == 0) *(int*)((byte*)self + 4) = (int)e(32u);
-		a((PtrList*)(*(int*)((byte*)self + 4) + 4), (void*)template);
+		if (*(int*)((byte*)self + 4) == 0) *(int*)((byte*)self + 4) = (int)OperatorNew(32u);
+		PtrListAddTail((PtrList*)(*(int*)((byte*)self + 4) + 4), (void*)template);
 	}
 
 	// CWinThread::GetMainWnd: m_pMainWnd (+28)
-	internal static Window* d(aoe* self) => (Window*)*(int*)((byte*)self + 28);
+	internal static Window* GetMainWnd(aoe* self) => (Window*)*(int*)((byte*)self + 28);
 
 	// AfxThrowMemoryException
-	internal static void ap() => throw new MemoryException();
+	internal static void ThrowMemoryException() => throw new MemoryException();
 
 	// AfxThrowInvalidArgException
-	internal static void ad() => throw new InvalidArgException();
-
-	internal static void ThrowInvalidArgument() => ad();
+	internal static void ThrowInvalidArgument() => throw new InvalidArgException();
 }

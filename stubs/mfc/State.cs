@@ -10,12 +10,12 @@ internal unsafe partial class Module1
 	private static void* moduleThreadState;
 
 	// AfxGetModuleThreadState
-	internal static void* ai()
+	internal static void* AfxGetModuleThreadState()
 	{
 		if (moduleThreadState == null)
 		{
 			void* state = ArenaAllocate(68);
-			*(int*)((byte*)state + 4) = *(int*)((byte*)an() + 4);
+			*(int*)((byte*)state + 4) = *(int*)((byte*)AfxGetModuleState() + 4);
 			moduleThreadState = state;
 		}
 		return moduleThreadState;
@@ -24,11 +24,11 @@ internal unsafe partial class Module1
 	[ThreadStatic] private static int* threadState;
 
 	// AfxGetThreadState: +88 m_lastSentMsg (MSG: +0 window, +4 message, +8 wParam, +12 lParam), the message being delivered
-	internal static void* ab()
+	internal static void* AfxGetThreadState()
 	{
 		if (threadState == null)
 		{
-			threadState = (int*)e(104u);
+			threadState = (int*)OperatorNew(104u);
 		}
 		HostMessage current = Win32Host.Current;
 		threadState[22] = Win32Host.CurrentWindow;
@@ -39,25 +39,25 @@ internal unsafe partial class Module1
 	}
 
 	// AfxGetThread: the current thread object, 0 when there is none
-	internal static int ak() => *(int*)((byte*)ai() + 4);
+	internal static int AfxGetThread() => *(int*)((byte*)AfxGetModuleThreadState() + 4);
 
 	// AfxGetApp
-	internal static aoe* ah() => (aoe*)*(int*)((byte*)an() + 4);
+	internal static aoe* AfxGetApp() => (aoe*)*(int*)((byte*)AfxGetModuleState() + 4);
 
 	// AfxGetAppModuleState: one module here
-	internal static void* e4() => an();
+	internal static void* AfxGetAppModuleState() => AfxGetModuleState();
 
 	// AfxOleCanExitApp: no OLE object alive
-	internal static int di() => *(int*)((byte*)an() + 16) == 0 ? 1 : 0;
+	internal static int AfxOleCanExitApp() => *(int*)((byte*)AfxGetModuleState() + 16) == 0 ? 1 : 0;
 
 	// ~AFX_MODULE_STATE, ~AFX_MODULE_THREAD_STATE
-	internal static void dm()
+	internal static void ModuleStateDestruct()
 	{
 		ArenaFree(moduleState);
 		moduleState = null;
 	}
 
-	internal static void dk()
+	internal static void ModuleThreadStateDestruct()
 	{
 		ArenaFree(moduleThreadState);
 		moduleThreadState = null;

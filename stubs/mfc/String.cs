@@ -45,57 +45,53 @@ internal unsafe partial class Module1
 	}
 
 	// GetString / operator LPCWSTR
-	internal static char* d(bur* self) => *(int*)self == 0 ? StringNil() : (char*)*(int*)self;
+	internal static char* StringText(bur* self) => *(int*)self == 0 ? StringNil() : (char*)*(int*)self;
 
 	// GetLength
-	internal static int b(bur* self) => *(int*)self == 0 ? 0 : *(int*)(*(int*)self - 12);
+	internal static int StringLength(bur* self) => *(int*)self == 0 ? 0 : *(int*)(*(int*)self - 12);
 
 	// IsEmpty
-	internal static bool c(bur* self) => b(self) == 0;
+	internal static bool StringIsEmpty(bur* self) => StringLength(self) == 0;
 
 	// Empty
-	internal static void ibq(bur* self) => StringBuild((NativeString*)self, null, 0, null, 0);
+	internal static void StringEmpty(bur* self) => StringBuild((NativeString*)self, null, 0, null, 0);
 
 	// CString()
-	internal static void hvn(NativeString* self) => *(int*)self = (int)StringNil();
+	internal static void StringConstruct(NativeString* self) => *(int*)self = (int)StringNil();
 
 	// ~CString
-	internal static void hws(NativeString* self)
+	internal static void DestroyString(NativeString* self)
 	{
 		int chars = *(int*)self;
 		if (chars != 0 && *(int*)(chars - 4) != -1) ArenaFree((byte*)chars - 16);
 		*(int*)self = (int)StringNil();
 	}
 
-	internal static void DestroyString(NativeString* self) => hws(self);
-
 	// operator=(const CString&); the target may also be zeroed raw memory (copy into new elements)
-	internal static void hqy(NativeString* self, NativeString* other)
+	internal static void ConstructCopy(NativeString* self, NativeString* other)
 	{
-		if (*(int*)self != *(int*)other || *(int*)self == 0) StringBuild(self, d((bur*)other), b((bur*)other), null, 0);
+		if (*(int*)self != *(int*)other || *(int*)self == 0) StringBuild(self, StringText((bur*)other), StringLength((bur*)other), null, 0);
 	}
-
-	internal static void ConstructCopy(NativeString* self, NativeString* other) => hqy(self, other);
 
 	// CString(const CString&)
 	internal static void CopyConstructString(NativeString* self, NativeString* other)
 	{
 		*(int*)self = 0;
-		hqy(self, other);
+		ConstructCopy(self, other);
 	}
 
 	// operator=(LPCWSTR); the int form takes the characters' address as the tables keep it
-	internal static void hnr(NativeString* self, char* text) => StringBuild(self, text, StringLength(text), null, 0);
+	internal static void StringAssign(NativeString* self, char* text) => StringBuild(self, text, StringLength(text), null, 0);
 
-	internal static void hnr(NativeString* self, int text) => hnr(self, (char*)text);
+	internal static void StringAssign(NativeString* self, int text) => StringAssign(self, (char*)text);
 
 	// operator+=(LPCWSTR)
-	internal static void hux(NativeString* self, char* text) => StringBuild(self, d((bur*)self), b((bur*)self), text, StringLength(text));
+	internal static void StringAppend(NativeString* self, char* text) => StringBuild(self, StringText((bur*)self), StringLength((bur*)self), text, StringLength(text));
 
 	// Compare (wcscmp) and CompareNoCase (wcsicmp)
-	internal static int hns(NativeString* self, char* text) => StringCompare(d((bur*)self), text, false);
+	internal static int StringCompare(NativeString* self, char* text) => StringCompare(StringText((bur*)self), text, false);
 
-	internal static int huy(NativeString* self, char* text) => StringCompare(d((bur*)self), text, true);
+	internal static int StringCompareNoCase(NativeString* self, char* text) => StringCompare(StringText((bur*)self), text, true);
 
 	private static int StringCompare(char* left, char* right, bool ignoreCase)
 	{

@@ -32,7 +32,7 @@ internal unsafe partial class Module1
 				return (Window*)window;
 			}
 		}
-		Window* temporary = (Window*)e(36u);
+		Window* temporary = (Window*)OperatorNew(36u);
 		WindowAttach(temporary, (int)handle);
 		return temporary;
 	}
@@ -161,7 +161,7 @@ internal unsafe partial class Module1
 	{
 		HostWindow found = WindowAccessible(self, &child);
 		if (found == null) return AccessInvalid;
-		byte* block = (byte*)icu((uint)(found.Text.Length * 2 + 6));
+		byte* block = (byte*)Malloc((uint)(found.Text.Length * 2 + 6));
 		*(int*)block = found.Text.Length * 2;
 		char* text = (char*)(block + 4);
 		for (int i = 0; i < found.Text.Length; i++) text[i] = found.Text[i];
@@ -301,8 +301,8 @@ internal unsafe partial class Module1
 	// first id, last id, signature (1), handler (a GCHandle of its delegate); an all-zero entry ends them.
 	internal static void* MessageMapBuild(void* baseMap, params (uint Message, uint Code, uint Id, Delegate Handler)[] entries)
 	{
-		int* map = (int*)e(8u);
-		int* entry = (int*)e((uint)(24 * (entries.Length + 1)));
+		int* map = (int*)OperatorNew(8u);
+		int* entry = (int*)OperatorNew((uint)(24 * (entries.Length + 1)));
 		map[0] = (int)baseMap;
 		map[1] = (int)entry;
 		foreach ((uint Message, uint Code, uint Id, Delegate Handler) item in entries)
