@@ -137,7 +137,7 @@ internal partial class Module1
 		EnableScrollBarNative(window, (uint)bar, extent > 0 ? 0u : 3u);
 		if (redraw != 0)
 		{
-			a(window, 0, 1);
+			InvalidateRectNative(window, 0, 1);
 		}
 	}
 
@@ -292,7 +292,7 @@ internal partial class Module1
 			ChartPlace(control, index, scaleX, scaleY, &x, &y);
 			if (ChartInside((aka*)((nint)control + 140L), x, y))
 			{
-				a(graphics, x - 1, y - 1, 3, 3, color);
+				FillSolidRect(graphics, x - 1, y - 1, 3, 3, color);
 			}
 		}
 	}
@@ -306,12 +306,12 @@ internal partial class Module1
 		}
 		var color = ChartPenColor(style);
 		var bottom = *(int*)((nint)area + 12L);
-		a(graphics, *(int*)area, bottom, *(int*)((nint)area + 8L) - *(int*)area, 1, color);
+		FillSolidRect(graphics, *(int*)area, bottom, *(int*)((nint)area + 8L) - *(int*)area, 1, color);
 		if ((*(int*)((nint)style + 20L) & 1) != 0 && scale != 0f)
 		{
 			for (var x = *(int*)area; x < *(int*)((nint)area + 8L); x += *(int*)style)
 			{
-				a(graphics, x, bottom, 1, 6, color);
+				FillSolidRect(graphics, x, bottom, 1, 6, color);
 			}
 		}
 	}
@@ -325,12 +325,12 @@ internal partial class Module1
 		}
 		var color = ChartPenColor(style);
 		var left = *(int*)area - 1;
-		a(graphics, left, *(int*)((nint)area + 4L), 1, *(int*)((nint)area + 12L) - *(int*)((nint)area + 4L) + 1, color);
+		FillSolidRect(graphics, left, *(int*)((nint)area + 4L), 1, *(int*)((nint)area + 12L) - *(int*)((nint)area + 4L) + 1, color);
 		if ((*(int*)((nint)style + 28L) & 1) != 0 && scale != 0f)
 		{
 			for (var y = *(int*)((nint)area + 12L); y >= *(int*)((nint)area + 4L); y -= *(int*)((nint)style + 4L))
 			{
-				a(graphics, left - 5, y, 6, 1, color);
+				FillSolidRect(graphics, left - 5, y, 6, 1, color);
 			}
 		}
 	}

@@ -20,9 +20,9 @@ internal partial class Module1
 		var handle = (GdiObject*)pen;
 		if ((handle != null) && (*(int*)((nint)handle + 4L) != 0))
 		{
-			hlq((GdiObject*)pen);
+			GdiObjectDelete((GdiObject*)pen);
 		}
-		a((GdiObject*)pen, (void*)a(penStyle, penWidth, color));
+		GdiObjectAttach((GdiObject*)pen, (void*)CreatePenNative(penStyle, penWidth, color));
 	}
 
 	internal unsafe static void b(em5* style, uint color)
@@ -225,9 +225,9 @@ internal partial class Module1
 			em5* style;
 			int totalX;
 			int flags;
-			var previousMode = b(graphics, 2);
-			a(graphics, (Rect*)((nint)control + 124L), (uint)(*(int*)((nint)control + 212L)));
-			b(graphics, previousMode);
+			var previousMode = SetBkMode(graphics, 2);
+			FillSolidRect(graphics, (Rect*)((nint)control + 124L), (uint)(*(int*)((nint)control + 212L)));
+			SetBkMode(graphics, previousMode);
 			a(control, graphics);
 			flags = *(int*)((nint)control + 216L);
 			scale = 1f;
@@ -272,7 +272,7 @@ internal partial class Module1
 		var window = *(int*)((nint)control + 32L);
 		if (window != 0)
 		{
-			a(window, 0, 1);
+			InvalidateRectNative(window, 0, 1);
 		}
 	}
 
@@ -284,7 +284,7 @@ internal partial class Module1
 			var window = *(int*)((nint)control + 32L);
 			if (window != 0)
 			{
-				a(window, (Rect*)((nint)control + 140L), 1);
+				InvalidateRectNative(window, (Rect*)((nint)control + 140L), 1);
 			}
 		}
 	}
@@ -357,7 +357,7 @@ internal partial class Module1
 		}
 		if (changed)
 		{
-			a(*(int*)((nint)control + 32L), 0, 1);
+			InvalidateRectNative(*(int*)((nint)control + 32L), 0, 1);
 			UpdateWindowNative(*(int*)((nint)control + 32L));
 		}
 	}
@@ -409,9 +409,9 @@ internal partial class Module1
 	{
 		if ((control != null) && (*(int*)((nint)control + 32L) != 0))
 		{
-			var previousMode = b(graphics, 2);
-			a(graphics, (Rect*)bounds, (uint)(*(int*)((nint)control + 212L)));
-			b(graphics, previousMode);
+			var previousMode = SetBkMode(graphics, 2);
+			FillSolidRect(graphics, (Rect*)bounds, (uint)(*(int*)((nint)control + 212L)));
+			SetBkMode(graphics, previousMode);
 			if (*(int*)((nint)control + 220L) != 0)
 			{
 				a((em5*)((nint)control + 224L), graphics, bounds);
@@ -535,12 +535,12 @@ internal partial class Module1
 
 	internal unsafe static int a(cqq* region, int left, int top, int right, int bottom)
 	{
-		return a((GdiObject*)region, (void*)a(left, top, right, bottom));
+		return GdiObjectAttach((GdiObject*)region, (void*)CreateRectRgnNative(left, top, right, bottom));
 	}
 
 	internal unsafe static uint a(DeviceContext* graphics, int x, int y, uint color)
 	{
-		return a(*(int*)((nint)graphics + 4L), x, y, color);
+		return SetPixelNative(*(int*)((nint)graphics + 4L), x, y, color);
 	}
 
 	internal unsafe static double e(d29* series)
@@ -607,7 +607,7 @@ internal partial class Module1
 
 	internal unsafe static void a(coq* panel, DeviceContext* graphics, int x, int y, int width, int height, uint color, int vertical)
 	{
-		b(graphics, 1);
+		SetBkMode(graphics, 1);
 		int row, column, endHigh, endMiddle, endLow, percent, half, last;
 		int accumLow, accumMiddle, accumHigh, stepLow, stepMiddle, stepHigh;
 		int startHigh, startMiddle, startLow;
@@ -615,7 +615,7 @@ internal partial class Module1
 		uint endColor;
 		uint lineColor;
 		uint fillColor = a(color, 100u);
-		a(graphics, x, y, width, height, fillColor);
+		FillSolidRect(graphics, x, y, width, height, fillColor);
 		endColor = a(color, 86u);
 		endLow = (byte)endColor;
 		endMiddle = (byte)((ushort)endColor >> 8);
@@ -659,7 +659,7 @@ internal partial class Module1
 					{
 						lineColor = ((uint)(byte)high << 8 | (byte)middle) << 8 | (byte)low;
 					}
-					a(graphics, x, row + y, width, 1, lineColor);
+					FillSolidRect(graphics, x, row + y, width, 1, lineColor);
 					row += -1;
 					accumLow = stepLow + accumLow;
 					accumMiddle = stepMiddle + accumMiddle;
@@ -705,7 +705,7 @@ internal partial class Module1
 					{
 						lineColor = ((uint)(byte)high << 8 | (byte)middle) << 8 | (byte)low;
 					}
-					a(graphics, column + x, y, 1, height, lineColor);
+					FillSolidRect(graphics, column + x, y, 1, height, lineColor);
 					column += 1;
 					accumLow = stepLow + accumLow;
 					accumMiddle = stepMiddle + accumMiddle;

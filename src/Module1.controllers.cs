@@ -136,16 +136,16 @@ internal unsafe partial class Module1
 
   internal static void a(dlp* instance, fkk* value) => *(int*) ((byte*) instance + 4) = (int) value;
 
-  internal static void b(dsm* instance) => Module1.o(*(int*) ((byte*) instance + 100));
+  internal static void b(dsm* instance) => Module1.CloseHandleNative(*(int*) ((byte*) instance + 100));
 
-  internal static void a(k2* instance, uint message, int value) => Module1.h(0);
+  internal static void a(k2* instance, uint message, int value) => Module1.PostQuitMessageNative(0);
 
   internal static int a(cas* window, uint message, uint wParam, int lParam)
   {
-    return Module1.a((uint) *(int*) ((byte*) window + 48), message, wParam, lParam);
+    return Module1.PostThreadMessageNative((uint) *(int*) ((byte*) window + 48), message, wParam, lParam);
   }
 
-  internal static int b(e9* instance) => Module1.e(*(int*) ((byte*) instance + 4));
+  internal static int b(e9* instance) => Module1.SetEventNative(*(int*) ((byte*) instance + 4));
 
   internal static dia* b(dia* target, dia* source)
   {
@@ -198,19 +198,19 @@ internal unsafe partial class Module1
   internal static void a(d7w* worker)
   {
     d7w* lockObject = (d7w*) ((byte*) worker + 80);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     if (*(int*) ((byte*) worker + 68) != 0)
     {
       *(int*) ((byte*) worker + 68) = 0;
-      Module1.a((uint) *(int*) ((byte*) worker + 48), 37768U, 0U, 0);
-      Module1.c(*(int*) ((byte*) worker + 44), uint.MaxValue);
+      Module1.PostThreadMessageNative((uint) *(int*) ((byte*) worker + 48), 37768U, 0U, 0);
+      Module1.WaitForSingleObjectNative(*(int*) ((byte*) worker + 44), uint.MaxValue);
     }
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
   }
 
   internal static void a(d7w* worker, uint message, int value)
   {
-    Module1.h(0);
+    Module1.PostQuitMessageNative(0);
   }
 
   internal static int c(xl* instance) => *(int*) ((byte*) instance + 8);
@@ -233,9 +233,9 @@ internal unsafe partial class Module1
   internal static void a(e38* instance, ad0 state)
   {
     e38* lockObject = (e38*) ((byte*) instance + 28);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 24) = (int) state;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
   }
 
   internal static dk3* b(d7g* instance) => (dk3*) (*(int*) ((byte*) instance + 4) + 4);
@@ -274,9 +274,9 @@ internal unsafe partial class Module1
   internal static void a(y7* instance, ad0 state)
   {
     y7* lockObject = (y7*) ((byte*) instance + 52);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 48) = (int) state;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
   }
 
   internal static int a(ckv* instance) => 1;
@@ -323,9 +323,9 @@ internal unsafe partial class Module1
   {
     Module1.e((ProfileSettings*) ((byte*) instance + 104), value);
     ProfileController* lockObject = (ProfileController*) ((byte*) instance + 80);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 156) = 0;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
     return 1;
   }
 
@@ -333,25 +333,25 @@ internal unsafe partial class Module1
   {
     Module1.e((ProfileSettings*) ((byte*) instance + 104), value);
     ProfileController* lockObject = (ProfileController*) ((byte*) instance + 80);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 156) = 0;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
   }
 
   internal static void a(ProfileController* instance, ad0 state)
   {
     ProfileController* lockObject = (ProfileController*) ((byte*) instance + 56);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 52) = (int) state;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
   }
 
   internal static void a(ProfileController* instance, int value)
   {
     ProfileController* lockObject = (ProfileController*) ((byte*) instance + 80);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 156) = value;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
   }
 
   internal static ProfileController.a* b(ProfileController.a* entry)
@@ -396,9 +396,9 @@ internal unsafe partial class Module1
   {
     Module1.e((AdapterSettings*) ((byte*) instance + 56), value);
     AdapterController* lockObject = (AdapterController*) ((byte*) instance + 32);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 76) = 0;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
     return 1;
   }
 
@@ -406,25 +406,25 @@ internal unsafe partial class Module1
   {
     Module1.e((AdapterSettings*) ((byte*) instance + 56), value);
     AdapterController* lockObject = (AdapterController*) ((byte*) instance + 32);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 76) = 0;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
   }
 
   internal static void a(AdapterController* instance, ad0 state)
   {
     AdapterController* lockObject = (AdapterController*) ((byte*) instance + 8);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 4) = (int) state;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
   }
 
   internal static void c(AdapterController* instance, int value)
   {
     AdapterController* lockObject = (AdapterController*) ((byte*) instance + 32);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 76) = value;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
   }
 
   internal static AdapterController.a* b(AdapterController.a* entry)
@@ -451,9 +451,9 @@ internal unsafe partial class Module1
   {
     Module1.e((ConnectionSettings*) ((byte*) instance + 56), value);
     ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 32);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 100) = 0;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
     return 1;
   }
 
@@ -461,25 +461,25 @@ internal unsafe partial class Module1
   {
     Module1.e((ConnectionSettings*) ((byte*) instance + 56), value);
     ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 32);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 100) = 0;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
   }
 
   internal static void a(ConnectionController* instance, ad0 state)
   {
     ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 8);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 4) = (int) state;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
   }
 
   internal static void a(ConnectionController* instance, int value)
   {
     ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 32);
-    Module1.b((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((co8*) lockObject);
     *(int*) ((byte*) instance + 100) = value;
-    Module1.a((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((co8*) lockObject);
   }
 
   internal static ConnectionController.a* b(ConnectionController.a* entry)
@@ -554,16 +554,16 @@ internal unsafe partial class Module1
 
   internal static void d(fs9* window, uint command)
   {
-    if (Module1.f(*(int*) ((byte*) window + 1616)) == 0)
+    if (Module1.IsWindowNative(*(int*) ((byte*) window + 1616)) == 0)
       return;
-    Module1.b(*(int*) ((byte*) window + 1616), 273U, (uint) (ushort) command, 0);
+    Module1.PostMessageNative(*(int*) ((byte*) window + 1616), 273U, (uint) (ushort) command, 0);
   }
 
   internal static void c(fs9* window, uint message)
   {
-    if (Module1.f(*(int*) ((byte*) window + 1616)) == 0)
+    if (Module1.IsWindowNative(*(int*) ((byte*) window + 1616)) == 0)
       return;
-    Module1.b(*(int*) ((byte*) window + 1616), message, 0U, 0);
+    Module1.PostMessageNative(*(int*) ((byte*) window + 1616), message, 0U, 0);
   }
 
   internal static euh a(fs9* window, fc5* list, NativeString* text)
@@ -611,7 +611,7 @@ internal unsafe partial class Module1
     uint timer = (uint) *(int*) ((byte*) window + 1664);
     if (timer == 0U)
       return;
-    Module1.b(*(int*) ((byte*) window + 32), timer);
+    Module1.KillTimerNative(*(int*) ((byte*) window + 32), timer);
     *(int*) ((byte*) window + 1664) = 0;
   }
 
@@ -627,7 +627,7 @@ internal unsafe partial class Module1
     uint timer = (uint) *(int*) ((byte*) window + 1660);
     if (timer == 0U)
       return;
-    Module1.b(*(int*) ((byte*) window + 32), timer);
+    Module1.KillTimerNative(*(int*) ((byte*) window + 32), timer);
     *(int*) ((byte*) window + 1660) = 0;
   }
 

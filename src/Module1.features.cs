@@ -447,7 +447,7 @@ internal partial class Module1
 		{
 			lock (WindowExchanges) WindowExchanges[(int)page] = exchanges[index];
 		}
-		a((tn*)page, template, 0);
+		DialogCreate((tn*)page, template, 0);
 		MessageMap* map = index switch
 		{
 			0 => SettingsPageGetMessageMap((SettingsPage*)page),

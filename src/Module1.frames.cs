@@ -48,7 +48,7 @@ internal unsafe partial class Module1
 		{
 			int window = (int)handle;
 			Func<uint, uint, int, int> procedure = (message, wParam, lParam) => HookWindowProcedure(a(au2(), (beg*)window), message, wParam, lParam);
-			*(int*)((byte*)hook + 8) = a(handle, -4, (int)GCHandle.ToIntPtr(GCHandle.Alloc(procedure)));
+			*(int*)((byte*)hook + 8) = SetWindowLongNative(handle, -4, (int)GCHandle.ToIntPtr(GCHandle.Alloc(procedure)));
 		}
 		*(int*)PtrMapGetSlot((dnd*)self, (void*)handle) = (int)hook;
 	}
@@ -183,11 +183,11 @@ internal unsafe partial class Module1
 	internal unsafe static void b(feo* self, int window)
 	{
 		Window* found = (Window*)*(int*)((byte*)self + 2196 + window * 4);
-		if (f(*(int*)((byte*)found + 32)) == 0)
+		if (IsWindowNative(*(int*)((byte*)found + 32)) == 0)
 		{
 			WindowAttach(found, Win32Host.CreateWindow("wltray", "utility " + window, 0u, *(int*)((byte*)self + 32), 0));
 		}
-		c(found, 5);
+		WindowShow(found, 5);
 	}
 
 	// hides the status popup and closes the utility windows; answers whether any was open
@@ -241,7 +241,7 @@ internal unsafe partial class Module1
 		for (int slot = 0; slot < 6; slot++)
 		{
 			ushort id = (ushort)(201 + slot);
-			*(int*)((byte*)frame + 1136 + slot * 4) = (int)c(e(id, 14), id);
+			*(int*)((byte*)frame + 1136 + slot * 4) = (int)LoadIconNative(AfxFindResourceHandle(id, 14), id);
 		}
 		*(int*)((byte*)frame + 2168) = 1;
 		*(int*)((byte*)frame + 2260) = 1;
@@ -311,7 +311,7 @@ internal unsafe partial class Module1
 		string open = "";
 		for (int offset = 2200; offset <= 2220; offset += 4)
 		{
-			open += f(*(int*)(*(int*)((byte*)frame + offset) + 32)) != 0 ? " " + (offset - 2196) / 4 : "";
+			open += IsWindowNative(*(int*)(*(int*)((byte*)frame + offset) + 32)) != 0 ? " " + (offset - 2196) / 4 : "";
 		}
 		return open == "" ? " none" : open;
 	}
@@ -341,7 +341,7 @@ internal unsafe partial class Module1
 		AddCommand("balloon", "balloon TEXT  - balloon without a title", 1, words => Text(string.Join(" ", words, 1, words.Length - 1), text => a((dw6*)((byte*)TrayFrame() + 108), (char*)text, 10000u)));
 		AddCommand("balloon-title", "balloon-title TITLE TEXT  - balloon with a title", 2, words => Text(words[1], title => Text(string.Join(" ", words, 2, words.Length - 2), text => a((dw6*)((byte*)TrayFrame() + 108), (char*)title, (char*)text, 10000u))));
 		AddCommand("taskbar-restart", "taskbar-restart  - the taskbar restarts: its icons are gone, TaskbarCreated goes to the top-level windows", 0, words => { TrayFrame(); Win32Host.RestartTaskbar(TaskbarCreatedMessage); });
-		AddCommand("swap", "swap ID  - swaps the tray icon for the icon of an id", 1, words => { ushort id = ushort.Parse(words[1]); a((dw6*)((byte*)TrayFrame() + 108), c(e(id, 14), id)); });
+		AddCommand("swap", "swap ID  - swaps the tray icon for the icon of an id", 1, words => { ushort id = ushort.Parse(words[1]); a((dw6*)((byte*)TrayFrame() + 108), LoadIconNative(AfxFindResourceHandle(id, 14), id)); });
 	}
 
 	static partial void RegisterFrameCommands()
@@ -466,21 +466,21 @@ internal unsafe partial class Module1
 
 	internal static void n(b27* self)
 	{
-		c((Window*)self, 5);
+		WindowShow((Window*)self, 5);
 	}
 
 	// b27's end: its timers killed
 	internal static void f(b27* self)
 	{
-		b(*(int*)((byte*)self + 32), 1u);
-		b(*(int*)((byte*)self + 32), 2u);
+		KillTimerNative(*(int*)((byte*)self + 32), 1u);
+		KillTimerNative(*(int*)((byte*)self + 32), 2u);
 	}
 
 	// b27 closed: timers killed, hidden
 	internal static void hnk(b27* self)
 	{
 		f(self);
-		c((Window*)self, 0);
+		WindowShow((Window*)self, 0);
 	}
 }
 

@@ -128,10 +128,10 @@ internal unsafe partial class Module1
 	// the connection's settings update under the settings lock (32): flag 1 takes the settings, flag 2 the running value (100)
 	internal static void a(ConnectionController* self, ConnectionSettings* value, int running, uint flags)
 	{
-		b((co8*)((byte*)self + 32));
+		EnterCriticalSectionNative((co8*)((byte*)self + 32));
 		if ((flags & 1u) != 0u) c((ConnectionSettings*)((byte*)self + 56), value);
 		if ((flags & 2u) != 0u) *(int*)((byte*)self + 100) = running;
-		a((co8*)((byte*)self + 32));
+		LeaveCriticalSectionNative((co8*)((byte*)self + 32));
 	}
 
 	// the profile list follows its source list (+32, the records the adapter reports): the list at +4 is made anew from it
@@ -204,8 +204,8 @@ internal unsafe partial class Module1
 	internal static void c(cas* thread)
 	{
 		if (*(int*)((byte*)thread + 44) == 0) return;
-		a((uint)*(int*)((byte*)thread + 48), 37768u, 0u, 0);
-		c(*(int*)((byte*)thread + 44), uint.MaxValue);
+		PostThreadMessageNative((uint)*(int*)((byte*)thread + 48), 37768u, 0u, 0);
+		WaitForSingleObjectNative(*(int*)((byte*)thread + 44), uint.MaxValue);
 	}
 
 	// CNetwork's runtime class (serializable), registered once

@@ -385,7 +385,7 @@ internal partial class Module1
 
 	internal static unsafe uint ForwardTextRequest(char* first, char* second, uint size, char* buffer)
 	{
-		return a(first, second, size, buffer);
+		return GetPrivateProfileSectionNative(first, second, size, buffer);
 	}
 
 	internal static uint GetDefaultCount()
@@ -833,7 +833,7 @@ internal partial class Module1
 
 	internal static unsafe dxa* GetOptionsPageBaseClass()
 	{
-		return w();
+		return FrameWndClass();
 	}
 
 	internal static unsafe fd0* GetMessageMap(bst* page)
@@ -843,7 +843,7 @@ internal partial class Module1
 
 	internal static unsafe void DestroyPage(aai* page)
 	{
-		b((ccy*)page);
+		WindowDestroy((ccy*)page);
 	}
 
 	internal static unsafe int PreTranslateMessage(bst* page, s9* message)
@@ -852,13 +852,13 @@ internal partial class Module1
 		{
 			a(hbr, message);
 		}
-		return a((aai*)page, message);
+		return FramePreCreateWindow((aai*)page, message);
 	}
 
 	internal static unsafe int TranslateAccelerators(bst* page, s9* message)
 	{
 		int result = -1;
-		if (icd((ccy*)page, message) != -1)
+		if (FrameOnCreate((ccy*)page, message) != -1)
 		{
 			result = ~result;
 		}
@@ -877,13 +877,13 @@ internal partial class Module1
 			handle = *(int*)((ulong)(nint)page + 32uL);
 		}
 		DestroyWindowNative(handle);
-		a((aai*)page);
+		FrameOnClose((aai*)page);
 	}
 
 	internal static unsafe int HandleCommand(bst* page, s9* message, end* info)
 	{
 		int result;
-		if ((nint)a((ccy*)page, info, 59648u) != 0)
+		if ((nint)FrameCreateView((ccy*)page, info, 59648u) != 0)
 		{
 			result = 1;
 		}
@@ -896,7 +896,7 @@ internal partial class Module1
 
 	internal static unsafe void SendCloseMessage(bst* page)
 	{
-		a(*(int*)((ulong)(nint)page + 32uL), 16u, 0u, (char*)null);
+		SendMessageNative(*(int*)((ulong)(nint)page + 32uL), 16u, 0u, (char*)null);
 	}
 
 	internal static unsafe int AcceptCommand(bst* page, uint command, int value)
@@ -906,27 +906,27 @@ internal partial class Module1
 
 	internal static unsafe int GetCount(e74* comboBox)
 	{
-		return a(*(int*)((ulong)(nint)comboBox + 32uL), 326u, 0u, (char*)null);
+		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 326u, 0u, (char*)null);
 	}
 
 	internal static unsafe int GetCurSel(e74* comboBox)
 	{
-		return a(*(int*)((ulong)(nint)comboBox + 32uL), 327u, 0u, (char*)null);
+		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 327u, 0u, (char*)null);
 	}
 
 	internal static unsafe int SetCurSel(e74* comboBox, int index)
 	{
-		return a(*(int*)((ulong)(nint)comboBox + 32uL), 334u, (uint)index, (char*)null);
+		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 334u, (uint)index, (char*)null);
 	}
 
 	internal static unsafe int AddString(e74* comboBox, char* text)
 	{
-		return a(*(int*)((ulong)(nint)comboBox + 32uL), 323u, 0u, text);
+		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 323u, 0u, text);
 	}
 
 	internal static unsafe void ResetContent(e74* comboBox)
 	{
-		a(*(int*)((ulong)(nint)comboBox + 32uL), 331u, 0u, (char*)null);
+		SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 331u, 0u, (char*)null);
 	}
 
 	internal static unsafe void SetBand(lq* page, qw band)
@@ -946,15 +946,15 @@ internal partial class Module1
 
 	internal static unsafe dxa* GetBandPageBaseClass()
 	{
-		return x();
+		return PropertyPageClass();
 	}
 
 	internal static unsafe void ExchangeData(lq* page, DataExchange* exchange)
 	{
-		a(exchange, 4325, (Window*)((ulong)(nint)page + 116uL));
+		ExchangeControl(exchange, 4325, (Window*)((ulong)(nint)page + 116uL));
 		lq* limit = (lq*)((nint)page + 216);
-		a(exchange, 4326, (int*)limit);
-		a(exchange, *(int*)limit, 1, 65535);
+		ExchangeText(exchange, 4326, (int*)limit);
+		ValidateMinMaxInt(exchange, *(int*)limit, 1, 65535);
 	}
 
 	internal static unsafe fd0* GetMessageMap(lq* page)
@@ -982,7 +982,7 @@ internal partial class Module1
 
 	internal static unsafe dr9 IndexToSideband(lq* page, int index)
 	{
-		int count = a(*(int*)((ulong)(nint)page + 148uL), 326u, 0u, (char*)null);
+		int count = SendMessageNative(*(int*)((ulong)(nint)page + 148uL), 326u, 0u, (char*)null);
 		if (count <= 0)
 		{
 			return (dr9)0;
@@ -1009,12 +1009,12 @@ internal partial class Module1
 
 	internal static unsafe void ApplyBandSettings(lq* page)
 	{
-		if (hop((Window*)page, 1) != 0)
+		if (UpdateData((Window*)page, 1) != 0)
 		{
 			if (*(int*)((ulong)(nint)page + 200uL) != 0)
 			{
 				int bandValue;
-				if (a((Window*)page, 4323, 4324) != 4323)
+				if (GetCheckedRadioButton((Window*)page, 4323, 4324) != 4323)
 				{
 					bandValue = 2;
 				}
@@ -1024,11 +1024,11 @@ internal partial class Module1
 				}
 				qw band = (qw)bandValue;
 				*(int*)((ulong)(nint)page + 204uL) = (int)band;
-				int selection = a(*(int*)((ulong)(nint)page + 148uL), 327u, 0u, (char*)null);
+				int selection = SendMessageNative(*(int*)((ulong)(nint)page + 148uL), 327u, 0u, (char*)null);
 				*(int*)((ulong)(nint)page + 208uL) = (int)IndexToSideband(page, selection);
 				*(int*)((ulong)(nint)page + 212uL) = *(int*)((ulong)(nint)page + 216uL) * 1048576;
 			}
-			a((tn*)page);
+			DialogOnOK((tn*)page);
 		}
 	}
 
@@ -1039,28 +1039,28 @@ internal partial class Module1
 
 	internal static unsafe int GetAccessibleChild(em8* control, aym child, azl** result)
 	{
-		return a((Window*)control, child, result);
+		return AccessibleChild((Window*)control, child, result);
 	}
 
 	internal static unsafe int GetAccessibleChildCount(em8* control, int* count)
 	{
-		*count = b((Window*)control);
+		*count = AccessibleChildCount((Window*)control);
 		return 0;
 	}
 
 	internal static unsafe int GetAccessibleName(em8* control, aym child, char** name)
 	{
-		return a((Window*)control, child, name);
+		return AccessibleName((Window*)control, child, name);
 	}
 
 	internal static unsafe int GetAccessibleLocation(em8* control, int* left, int* top, int* width, int* height, aym child)
 	{
-		return a((Window*)control, child, left, top, width, height);
+		return AccessibleLocation((Window*)control, child, left, top, width, height);
 	}
 
 	internal static unsafe int HitTestAccessible(em8* control, int x, int y, aym* child)
 	{
-		return a((Window*)control, x, y, child);
+		return AccessibleHitTest((Window*)control, x, y, child);
 	}
 
 	internal static unsafe e4q* CreateDialogPage()
@@ -1088,7 +1088,7 @@ internal partial class Module1
 
 	internal static unsafe dxa* GetDialogPageBaseClass()
 	{
-		return zy();
+		return DialogClass();
 	}
 
 	internal static unsafe fd0* GetMessageMap(df4* page)
@@ -1126,7 +1126,7 @@ internal partial class Module1
 
 	internal static unsafe dxa* GetChildViewBaseClass()
 	{
-		return v();
+		return ViewClass();
 	}
 
 	internal static unsafe void InitializeChildViewClass()
@@ -1148,7 +1148,7 @@ internal partial class Module1
 	internal static unsafe int InitializeView(ciy* view)
 	{
 		int result;
-		if (b((e0a*)view) != 0)
+		if (FormViewFillControls((e0a*)view) != 0)
 		{
 			result = 1;
 		}
@@ -1170,7 +1170,7 @@ internal partial class Module1
 
 	internal static unsafe dxa* GetContainerViewBaseClass()
 	{
-		return u();
+		return FormViewClass();
 	}
 
 	internal static unsafe fd0* GetMessageMap(asa* view)
@@ -1180,18 +1180,18 @@ internal partial class Module1
 
 	internal static unsafe void OnActivateView(asa* view, ahh* frame, int active, e4q* other)
 	{
-		a(*(int*)((ulong)(nint)view + 32uL), 0, 1);
+		InvalidateRectNative(*(int*)((ulong)(nint)view + 32uL), 0, 1);
 	}
 
 	internal static unsafe void OnResize(asa* view, uint type, int width, int height)
 	{
-		a((b2b*)view, type, width, height);
+		WindowOnSize((b2b*)view, type, width, height);
 		Window* child;
 		asa* childAddress = (asa*)((nint)view + 156);
 		child = (Window*)childAddress;
 		if (child != null && *(int*)((ulong)(nint)child + 32uL) != 0)
 		{
-			a((Window*)childAddress, 0, 0, 0, width, height, 534u);
+			WindowSetPos((Window*)childAddress, 0, 0, 0, width, height, 534u);
 		}
 	}
 
@@ -1216,7 +1216,7 @@ internal partial class Module1
 		{
 			parentHandle = (beg*)*(int*)((ulong)(nint)parent + 32uL);
 		}
-		return d(a(*(int*)((ulong)(nint)window + 32uL), parentHandle));
+		return WindowFromHandle(SetParentNative(*(int*)((ulong)(nint)window + 32uL), parentHandle));
 	}
 
 	internal static unsafe void RegisterTemplate(e2t* item, int resourceId, int menuId, int flags, dxa* documentClass, dxa* frameClass, dxa* viewClass)
@@ -1261,7 +1261,7 @@ internal partial class Module1
 
 	internal static unsafe int GetItemData(beg* window, NativeString* first, NativeString* second, ref bar tag)
 	{
-		e2t* item = b(window, -21);
+		e2t* item = GetWindowLongNative(window, -21);
 		if (item != null)
 		{
 			ConstructCopy(first, (NativeString*)((nint)item + 4));
@@ -1281,12 +1281,12 @@ internal partial class Module1
 
 	internal static unsafe beg* GetRelatedWindow(beg* window, uint relation)
 	{
-		return a(window, relation);
+		return GetWindowNative(window, relation);
 	}
 
 	internal static unsafe DeviceContext* GetWindowMenu(Window* window)
 	{
-		return a(GetMenuNative(*(int*)((ulong)(nint)window + 32uL)));
+		return GetWindowMenu(GetMenuNative(*(int*)((ulong)(nint)window + 32uL)));
 	}
 
 	internal static unsafe int SetWindowMenu(Window* window, DeviceContext* menu)
@@ -1296,41 +1296,41 @@ internal partial class Module1
 
 	internal static unsafe Window* GetWindowByCommand(Window* window, uint command)
 	{
-		return d(a(*(int*)((ulong)(nint)window + 32uL), command));
+		return WindowFromHandle(GetWindowNative(*(int*)((ulong)(nint)window + 32uL), command));
 	}
 
 	internal static unsafe Window* GetDialogItem(Window* window, uint id)
 	{
-		return d(GetDlgItemNative(*(int*)((ulong)(nint)window + 32uL), id));
+		return WindowFromHandle(GetDlgItemNative(*(int*)((ulong)(nint)window + 32uL), id));
 	}
 
 	internal static unsafe int DeleteString(e74* comboBox, uint index)
 	{
-		return a(*(int*)((ulong)(nint)comboBox + 32uL), 324u, index, (char*)null);
+		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 324u, index, (char*)null);
 	}
 
 	internal static unsafe int InsertString(e74* comboBox, int index, char* text)
 	{
-		return a(*(int*)((ulong)(nint)comboBox + 32uL), 330u, (uint)index, text);
+		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 330u, (uint)index, text);
 	}
 
 	internal static unsafe int GetTextMargin(dut* button, Rect* margin)
 	{
-		return a(*(int*)((ulong)(nint)button + 32uL), 5637u, 0u, margin);
+		return SendMessageNative(*(int*)((ulong)(nint)button + 32uL), 5637u, 0u, margin);
 	}
 
 	internal static unsafe void ApplyToWindow(beg* handle, int value)
 	{
-		Window* window = d(handle);
+		Window* window = WindowFromHandle(handle);
 		if (window != null && *(int*)((ulong)(nint)window + 32uL) != 0)
 		{
-			a(window, value);
+			WindowEnable(window, value);
 		}
 	}
 
 	internal static unsafe void SetCheckOnAllBoxes(Window* parent, uint state)
 	{
-		Window* window = d(a(*(int*)((ulong)(nint)parent + 32uL), 5u));
+		Window* window = WindowFromHandle(GetWindowNative(*(int*)((ulong)(nint)parent + 32uL), 5u));
 		if (window != null)
 		{
 			do
@@ -1344,13 +1344,13 @@ internal partial class Module1
 				{
 					handle = *(int*)((ulong)(nint)window + 32uL);
 				}
-				uint buttonType = (uint)(b(handle, -16) & 15);
+				uint buttonType = (uint)(GetWindowLongNative(handle, -16) & 15);
 				if (buttonType == 5u || buttonType == 6u || buttonType == 3u || buttonType == 2u)
 				{
-					int controlId = hpk(window);
-					hmt((dut*)hoo(parent, controlId), state);
+					int controlId = WindowGetDlgCtrlId(window);
+					ButtonSetCheck((dut*)WindowGetDlgItem(parent, controlId), state);
 				}
-				window = d(a(*(int*)((ulong)(nint)window + 32uL), 2u));
+				window = WindowFromHandle(GetWindowNative(*(int*)((ulong)(nint)window + 32uL), 2u));
 			}
 			while (window != null);
 		}

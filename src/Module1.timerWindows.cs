@@ -1,12 +1,12 @@
 internal partial class Module1 {
-internal static unsafe int a(d3u* self) { return a(*(int*)((nint)self + 32), 14u, 0u, 0); }
+internal static unsafe int a(d3u* self) { return SendMessageNative(*(int*)((nint)self + 32), 14u, 0u, 0); }
 internal static unsafe int r(bha* self) { return ((*(int*)((nint)self + 232 + 16) - *(int*)((nint)self + 232 + 12)) & -4) == 0 ? 1 : 0; }
 internal static unsafe @in* q(bha* self) { return (@in*)((nint)self + 232); }
-internal static unsafe void a(b27* self, DataExchange* exchange) { a(exchange, 1026, (Window*)((nint)self + 120)); c(exchange, 1234, (int*)((nint)self + 204)); }
+internal static unsafe void a(b27* self, DataExchange* exchange) { ExchangeControl(exchange, 1026, (Window*)((nint)self + 120)); ExchangeRadio(exchange, 1234, (int*)((nint)self + 204)); }
 internal static unsafe fd0* a(b27* self) { return (fd0*)a2b(); }
-internal static unsafe void a(b27* self, uint code) { if (code == 1u) { m(self); } else if (code == 2u) { b(*(int*)((nint)self + 32), 2u); n(self); } c((Window*)self); }
-internal static unsafe void l(b27* self) { b27* control = (b27*)((nint)self + 120); a((d3u*)control, -1, 0); int height = a(*(int*)((nint)self + 152), 14u, 0u, 0); a((d3u*)control, height, height); }
-internal static unsafe int i(b27* self) { return a((tn*)self, 148, 0); }
+internal static unsafe void a(b27* self, uint code) { if (code == 1u) { m(self); } else if (code == 2u) { KillTimerNative(*(int*)((nint)self + 32), 2u); n(self); } WindowDefault((Window*)self); }
+internal static unsafe void l(b27* self) { b27* control = (b27*)((nint)self + 120); EditSetSel((d3u*)control, -1, 0); int height = SendMessageNative(*(int*)((nint)self + 152), 14u, 0u, 0); EditSetSel((d3u*)control, height, height); }
+internal static unsafe int i(b27* self) { return DialogCreate((tn*)self, 148, 0); }
 internal static unsafe void h(b27* self) { }
 internal static unsafe void g(b27* self) { }
 internal static unsafe void e(b27* self) { f(self); }
@@ -206,14 +206,14 @@ internal static unsafe e4q* az8() {
     }
     return (e4q*)instance;
 }
-internal static unsafe dxa* az7() { return ac(); }
+internal static unsafe dxa* az7() { return DialogClass(); }
 internal static unsafe fd0* a(bha* self) { return az5(); }
 internal static unsafe void g(bha* self) { }
 internal static unsafe void a(bha* self, uint code) {
     switch (code) {
-        case 1: if (f(*(int*)((nint)AfxGetModuleState() + 4)) != 0) { b(*(int*)((nint)self + 32), 1u); } break;
+        case 1: if (IsWindowNative(*(int*)((nint)AfxGetModuleState() + 4)) != 0) { KillTimerNative(*(int*)((nint)self + 32), 1u); } break;
         case 2: hos(self); break;
-        case 3: if (i(0) != 0) { b(*(int*)((nint)self + 32), 3u); } break;
+        case 3: if (GetSystemMetricsNative(0) != 0) { KillTimerNative(*(int*)((nint)self + 32), 3u); } break;
         default: break;
     }
 }
@@ -227,7 +227,7 @@ internal static unsafe void e(bha* self) {
         bha* timer = (bha*)((nint)self + 284);
         uint remaining = 2u;
         do {
-            c(*(int*)window, *(int*)timer);
+            KillTimerNative(*(int*)window, *(int*)timer);
             timer = (bha*)((nint)timer + 4);
             remaining = remaining - 1u;
         } while (remaining > 0u);
@@ -235,7 +235,7 @@ internal static unsafe void e(bha* self) {
 }
 internal static unsafe void hos(bha* self) {
     if (*(int*)((nint)self + 304) == 0) {
-        b(*(int*)((nint)self + 32), 2u);
+        KillTimerNative(*(int*)((nint)self + 32), 2u);
         *(int*)((nint)self + 304) = 1;
     }
 }
@@ -553,11 +553,11 @@ internal static unsafe feo** a(feo** first, feo** last, feo** destination, ce2* 
 }
 internal static unsafe int b(fa9* self, uint size) {
     ushort length = (ushort)size;
-    return a(self, b(e(length, 4), length));
+    return MenuAttach(self, LoadMenuNative(AfxFindResourceHandle(length, 4), length));
 }
 internal static unsafe dxa* ay4() { return atz(); }
 internal static unsafe fd0* a(euq* self) { return ay2(); }
-internal static unsafe void h(euq* self) { a((fa9*)((nint)self + 88), b(e(129, 4), 129)); }
+internal static unsafe void h(euq* self) { MenuAttach((fa9*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
 internal static unsafe int e(euq* self) { return x((feo*)self); }
 internal static unsafe void c(euq* self, int value) { }
 internal static unsafe void b(euq* self, int value) { }
@@ -571,11 +571,11 @@ internal static unsafe e4g* a(euq* self, int selected) {
     }
     return entry;
 }
-internal static unsafe void a(euq* self, uint message, c8o value) { b(*(int*)((nint)self + 32), 33770u, 0u, 0); }
+internal static unsafe void a(euq* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
 internal static unsafe void hpf(euq* self) { e((feo*)self, 5); }
 internal static unsafe dxa* ay1() { return atz(); }
 internal static unsafe fd0* a(bbz* self) { return ayz(); }
-internal static unsafe void i(bbz* self) { a((fa9*)((nint)self + 88), b(e(129, 4), 129)); }
+internal static unsafe void i(bbz* self) { MenuAttach((fa9*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
 internal static unsafe void d(bbz* self) { w((feo*)self); }
 internal static unsafe void c(bbz* self, int value) { a(self, value, ela.bgf); }
 internal static unsafe void b(bbz* self, int value) { a(self, value, ela.bgh); }
@@ -589,7 +589,7 @@ internal static unsafe e4g* a(bbz* self, int selected) {
     }
     return entry;
 }
-internal static unsafe void a(bbz* self, uint message, c8o value) { b(*(int*)((nint)self + 32), 33770u, 0u, 0); }
+internal static unsafe void a(bbz* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
 internal static unsafe void hph(bbz* self) { e((feo*)self, 5); }
 [System.Diagnostics.DebuggerStepThrough] internal static unsafe etj* b(etj* self) {
     System.IntPtr handle = (nint)System.Runtime.InteropServices.GCHandle.Alloc((object)null);

@@ -33,12 +33,12 @@ internal partial class Module1
 
 	internal unsafe static int b(GdiObject* self, int message, void* param)
 	{
-		return a(*(int*)((byte*)self + 4), message, param);
+		return GetObjectNative(*(int*)((byte*)self + 4), message, param);
 	}
 
 	internal unsafe static int a(GdiObject* self, int message, void* param)
 	{
-		return a(*(int*)((byte*)self + 4), message, param);
+		return GetObjectNative(*(int*)((byte*)self + 4), message, param);
 	}
 
 	internal unsafe static ezs* a(csb* self)
@@ -48,28 +48,28 @@ internal partial class Module1
 
 	internal unsafe static csb* a(ezs* self)
 	{
-		return (csb*)p((void*)self);
+		return (csb*)GdiObjectFromHandle((void*)self);
 	}
 
 	internal unsafe static int a(csb* self, enp* other)
 	{
-		return a((GdiObject*)self, (void*)a(other));
+		return GdiObjectAttach((GdiObject*)self, (void*)CreateFontIndirectNative(other));
 	}
 
 	internal unsafe static csb* g(Window* self)
 	{
-		return (csb*)p(a(*(int*)((byte*)self + 32), 49u, 0u, 0));
+		return (csb*)GdiObjectFromHandle(SendMessageNative(*(int*)((byte*)self + 32), 49u, 0u, 0));
 	}
 
 	internal unsafe static void d(Window* self, int value)
 	{
-		a(*(int*)((byte*)self + 32), 0, value);
+		InvalidateRectNative(*(int*)((byte*)self + 32), 0, value);
 	}
 
 	internal unsafe static e4g* a(aoe* self, uint id)
 	{
 		ushort resourceId = (ushort)id;
-		return a(e(resourceId, 12), resourceId);
+		return LoadCursorNative(AfxFindResourceHandle(resourceId, 12), resourceId);
 	}
 
 	internal unsafe static epk* b(epk* self, char* text)
@@ -91,7 +91,7 @@ internal partial class Module1
 
 	internal unsafe static dxa* av3()
 	{
-		return aa();
+		return WndClass();
 	}
 
 	internal unsafe static fd0* a(dd2* self)
@@ -111,7 +111,7 @@ internal partial class Module1
 
 	internal unsafe static dxa* au4()
 	{
-		return z();
+		return FrameWndClass();
 	}
 
 	internal unsafe static int a(aow* self, beg* handle)
@@ -150,7 +150,7 @@ internal partial class Module1
 			else
 			{
 				PtrMapRemoveKey((dnd*)self, (void*)handle);
-				a(handle, -4, *(int*)((byte*)current + 8));
+				SetWindowLongNative(handle, -4, *(int*)((byte*)current + 8));
 			}
 		}
 		else
@@ -253,7 +253,7 @@ internal partial class Module1
 
 	internal unsafe static int c(fa9* self, uint first, uint second)
 	{
-		return d(*(int*)((byte*)self + 4), first, second);
+		return RemoveMenuNative(*(int*)((byte*)self + 4), first, second);
 	}
 
 	internal unsafe static int a(fa9* self, uint first, uint second, char* text)
@@ -263,22 +263,22 @@ internal partial class Module1
 
 	internal unsafe static uint b(fa9* self, uint first, uint second)
 	{
-		return (uint)c(*(int*)((byte*)self + 4), first, second);
+		return (uint)EnableMenuItemNative(*(int*)((byte*)self + 4), first, second);
 	}
 
 	internal unsafe static uint hpt(fa9* self)
 	{
-		return (uint)b(*(int*)((byte*)self + 4));
+		return (uint)GetMenuItemCountNative(*(int*)((byte*)self + 4));
 	}
 
 	internal unsafe static fa9* a(fa9* self, int id)
 	{
-		return c(GetSubMenuNative(*(int*)((byte*)self + 4), id));
+		return MenuFromHandle(GetSubMenuNative(*(int*)((byte*)self + 4), id));
 	}
 
 	internal unsafe static int a(fa9* self, uint first, uint second, uint third, char* text)
 	{
-		return a(*(int*)((byte*)self + 4), first, second, third, text);
+		return InsertMenuNative(*(int*)((byte*)self + 4), first, second, third, text);
 	}
 
 	internal unsafe static int hpn(Window* self)
@@ -288,7 +288,7 @@ internal partial class Module1
 
 	internal unsafe static int a(Window* self, s9* other)
 	{
-		return c(self);
+		return WindowDefault(self);
 	}
 
 	internal unsafe static void b(ctu* self)
@@ -337,7 +337,7 @@ internal partial class Module1
 
 	internal unsafe static dxa* at0()
 	{
-		return z();
+		return FrameWndClass();
 	}
 
 	internal unsafe static fd0* a(feo* self)
@@ -363,11 +363,11 @@ internal partial class Module1
 	internal unsafe static int a(feo* self, Window* window)
 	{
 		int result = 0;
-		if (window != null && f(*(int*)((byte*)window + 32)) != 0)
+		if (window != null && IsWindowNative(*(int*)((byte*)window + 32)) != 0)
 		{
 			result = 1;
-			c(window, 0);
-			a(*(int*)((byte*)window + 32), 16u, 0u, 0);
+			WindowShow(window, 0);
+			SendMessageNative(*(int*)((byte*)window + 32), 16u, 0u, 0);
 		}
 		return result;
 	}
@@ -551,7 +551,7 @@ internal partial class Module1
 
 	internal unsafe static dxa* asx()
 	{
-		return y();
+		return ObjectClass();
 	}
 
 	internal unsafe static void a(dw6.a* self)
@@ -576,7 +576,7 @@ internal partial class Module1
 		beg* handle;
 		if (window != null)
 		{
-			parent = ibv(window);
+			parent = WindowGetParent(window);
 			handle = (beg*)(*(int*)((byte*)window + 32));
 		}
 		else
@@ -605,10 +605,10 @@ internal partial class Module1
 		e4g* icon = null;
 		if (id != 0)
 		{
-			a(id, (char*)((byte*)self + 56), 256u);
+			AfxLoadString(id, (char*)((byte*)self + 56), 256u);
 			AfxGetModuleState();
 			ushort resourceId = (ushort)id;
-			icon = c(e(resourceId, 14), resourceId);
+			icon = LoadIconNative(AfxFindResourceHandle(resourceId, 14), resourceId);
 		}
 		return a(self, icon, null);
 	}
@@ -648,7 +648,7 @@ internal partial class Module1
 		{
 			*(int*)((byte*)self + 44) = *(int*)((byte*)self + 44) | 1;
 		}
-		int result = a(message, (bsw*)((byte*)self + 32));
+		int result = ShellNotifyIconNative(message, (bsw*)((byte*)self + 32));
 		if (result != 0 && message == 2)
 		{
 			*(int*)iconSlot = 0;
@@ -668,7 +668,7 @@ internal partial class Module1
 		{
 			*(int*)((byte*)self + 44) = *(int*)((byte*)self + 44) | 4;
 		}
-		return a(1u, (bsw*)((byte*)self + 32));
+		return ShellNotifyIconNative(1u, (bsw*)((byte*)self + 32));
 	}
 
 	internal unsafe static int a(dw6* self, char* text, uint timeout)
@@ -677,7 +677,7 @@ internal partial class Module1
 		CopyWideString((char*)((byte*)self + 320), text, 256u);
 		*(short*)((byte*)self + 830) = 0;
 		*(int*)((byte*)self + 832) = (int)timeout;
-		return a(1u, (bsw*)((byte*)self + 32));
+		return ShellNotifyIconNative(1u, (bsw*)((byte*)self + 32));
 	}
 
 	internal unsafe static int a(dw6* self, char* title, char* text, uint timeout)
@@ -689,7 +689,7 @@ internal partial class Module1
 		*(short*)((byte*)self + 962) = 0;
 		*(int*)((byte*)self + 832) = (int)timeout;
 		*(int*)((byte*)self + 964) = 4;
-		return a(1u, (bsw*)((byte*)self + 32));
+		return ShellNotifyIconNative(1u, (bsw*)((byte*)self + 32));
 	}
 
 	internal unsafe static int a(dw6* self, uint message, int value)
@@ -722,7 +722,7 @@ internal partial class Module1
 
 	internal unsafe static uint a(fa9* self, uint first, uint second)
 	{
-		return b(*(int*)((byte*)self + 4), first, second);
+		return CheckMenuItemNative(*(int*)((byte*)self + 4), first, second);
 	}
 
 	internal unsafe static int f(Window* self)
@@ -742,7 +742,7 @@ internal partial class Module1
 
 	internal unsafe static void p(dnu* self)
 	{
-		a((fa9*)((byte*)self + 88), b(e(3, 4), 3));
+		MenuAttach((fa9*)((byte*)self + 88), LoadMenuNative(AfxFindResourceHandle(3, 4), 3));
 	}
 
 	internal unsafe static int n(dnu* self)
@@ -786,7 +786,7 @@ internal partial class Module1
 
 	internal unsafe static void a(dnu* self, uint message, c8o value)
 	{
-		b(*(int*)((byte*)self + 32), 33770u, 0u, 0);
+		PostMessageNative(*(int*)((byte*)self + 32), 33770u, 0u, 0);
 	}
 
 	internal unsafe static void e(dnu* self)

@@ -261,7 +261,7 @@ internal partial class Module1
 		SetSideband(page, (dr9)1);
 		SetByteLimit(page, 1048576u);
 		*(int*)((byte*)page + 216) = (int)(GetByteLimit(page) / 1048576u);
-		hop((Window*)page, 0);
+		UpdateData((Window*)page, 0);
 		string[] names = { "Lower", "Upper", "Both", "Auto" };
 		for (int index = 0; index < items; index++)
 		{

@@ -62,7 +62,7 @@ internal unsafe partial class Module1
 	internal static fa9* WindowsTrayMenu()
 	{
 		fa9* menu = (fa9*)OperatorNew(8u);
-		a(menu, (void*)Win32Host.CreateMenu());
+		MenuAttach(menu, (void*)Win32Host.CreateMenu());
 		string[] texts = { "Open Wireless Utility", "Turn Radio Off", "Exit" };
 		for (int i = 0; i < 3; i++)
 		{
@@ -97,8 +97,8 @@ internal unsafe partial class Module1
 		DeviceContextRectangle(dc, 10, 10, 50, 40);
 		int* points = stackalloc int[] { 60, 10, 90, 40, 60, 40 };
 		DeviceContextPolygon(dc, (PointStruct*)points, 3);
-		hlq((GdiObject*)pen);
-		hlq((GdiObject*)brush);
+		GdiObjectDelete((GdiObject*)pen);
+		GdiObjectDelete((GdiObject*)brush);
 		OperatorDelete(pen);
 		OperatorDelete(brush);
 		return dc;

@@ -14,7 +14,7 @@ internal unsafe partial class Module1
 	}
 
 	// CWnd::UpdateData: runs the window's DoDataExchange; 0 when a DDX/DDV member failed.
-	internal static int hop(Window* self, int saveAndValidate)
+	internal static int UpdateData(Window* self, int saveAndValidate)
 	{
 		DataExchange* exchange = (DataExchange*)OperatorNew(16u);
 		*(int*)exchange = saveAndValidate;
@@ -60,7 +60,7 @@ internal unsafe partial class Module1
 	}
 
 	// DDX_Control: the control object takes (subclasses) the dialog's control window.
-	internal static void a(DataExchange* exchange, int id, Window* control)
+	internal static void ExchangeControl(DataExchange* exchange, int id, Window* control)
 	{
 		if (*(int*)((byte*)control + 32) == 0)
 		{
@@ -83,7 +83,7 @@ internal unsafe partial class Module1
 	}
 
 	// DDX_Text of an int: the edit control's text parsed on save, written otherwise.
-	internal unsafe static void a(DataExchange* exchange, int id, int* value)
+	internal unsafe static void ExchangeText(DataExchange* exchange, int id, int* value)
 	{
 		HostWindow control = Win32Host.Window(DataExchangePrepare(exchange, id, 1));
 		if (*(int*)exchange == 0)
@@ -101,7 +101,7 @@ internal unsafe partial class Module1
 	}
 
 	// DDV_MinMaxInt
-	internal unsafe static void a(DataExchange* exchange, int value, int minimum, int maximum)
+	internal unsafe static void ValidateMinMaxInt(DataExchange* exchange, int value, int minimum, int maximum)
 	{
 		if (*(int*)exchange != 0 && (value < minimum || value > maximum))
 		{
@@ -118,7 +118,7 @@ internal unsafe partial class Module1
 		}
 		else if (*(int*)((byte*)exchange + 8) != 0 && *(int*)((byte*)exchange + 12) != 0)
 		{
-			a(DataExchangePrepare(exchange, *(int*)((byte*)exchange + 8), 1), 197u, (uint)count, 0);
+			SendMessageNative(DataExchangePrepare(exchange, *(int*)((byte*)exchange + 8), 1), 197u, (uint)count, 0);
 		}
 	}
 
@@ -142,27 +142,24 @@ internal unsafe partial class Module1
 			{
 				if (*(int*)exchange != 0)
 				{
-					if (a(button.Handle, 240u, 0u, 0) != 0) *value = index;
+					if (SendMessageNative(button.Handle, 240u, 0u, 0) != 0) *value = index;
 				}
 				else
 				{
-					a(button.Handle, 241u, index == *value ? 1u : 0u, 0);
+					SendMessageNative(button.Handle, 241u, index == *value ? 1u : 0u, 0);
 				}
 				index++;
 			}
 		}
 	}
 
-	// DDX_Radio (ExchangeRadio)
-	internal static void c(DataExchange* exchange, int id, int* value) => ExchangeRadio(exchange, id, value);
-
 	// CWnd::GetCheckedRadioButton
-	internal static int a(Window* self, int firstId, int lastId)
+	internal static int GetCheckedRadioButton(Window* self, int firstId, int lastId)
 	{
 		for (int id = firstId; id <= lastId; id++)
 		{
 			HostWindow button = Win32Host.Child(*(int*)((byte*)self + 32), id);
-			if (button != null && a(button.Handle, 240u, 0u, 0) != 0) return id;
+			if (button != null && SendMessageNative(button.Handle, 240u, 0u, 0) != 0) return id;
 		}
 		return 0;
 	}
@@ -171,7 +168,7 @@ internal unsafe partial class Module1
 	internal static readonly Dictionary<int, (string ClassName, int Id, uint Style, string Text)[]> DialogTemplates = new Dictionary<int, (string, int, uint, string)[]>();
 
 	// CDialog::Create(template, parent): the dialog (WS_POPUP) with its template's controls (WS_CHILD), then CDialog::OnInitDialog.
-	internal static int a(tn* self, int templateId, int parent)
+	internal static int DialogCreate(tn* self, int templateId, int parent)
 	{
 		int handle = Win32Host.CreateWindow("#32770", "", 0x80000000u, parent == 0 ? 0 : *(int*)(parent + 32), 0);
 		(string ClassName, int Id, uint Style, string Text)[] controls;
@@ -181,14 +178,14 @@ internal unsafe partial class Module1
 			Win32Host.CreateWindow(control.ClassName, control.Text, control.Style | 0x40000000u, handle, control.Id);
 		}
 		WindowAttach((Window*)self, handle);
-		hop((Window*)self, 0);
+		UpdateData((Window*)self, 0);
 		return 1;
 	}
 
 	// CDialog::OnOK: the data saved, then the dialog ends with IDOK.
-	internal unsafe static void a(tn* dialog)
+	internal unsafe static void DialogOnOK(tn* dialog)
 	{
-		if (hop((Window*)dialog, 1) != 0)
+		if (UpdateData((Window*)dialog, 1) != 0)
 		{
 			DialogEnd((DialogBase*)dialog, 1);
 		}
@@ -200,33 +197,30 @@ internal unsafe partial class Module1
 	// CDialog::~CDialog with CWnd's: a window still there is destroyed and leaves the map.
 	internal static void DialogBaseDestruct(DialogBase* dialog)
 	{
-		b((ccy*)dialog);
+		WindowDestroy((ccy*)dialog);
 		lock (WindowExchanges) WindowExchanges.Remove((int)dialog);
 	}
 
-	// The runtime classes of CDialog (zy) and CPropertyPage (x).
+	// The runtime classes of CDialog and CPropertyPage.
 	private static dxa* mfcDialogClass, mfcPageClass;
 
-	internal static dxa* zy()
+	internal static dxa* DialogClass()
 	{
 		lock (WindowMap) return mfcDialogClass != null ? mfcDialogClass : mfcDialogClass = RuntimeClassMake("CDialog", 116, 0xFFFFu, null, null);
 	}
 
-	internal static dxa* x()
+	internal static dxa* PropertyPageClass()
 	{
-		lock (WindowMap) return mfcPageClass != null ? mfcPageClass : mfcPageClass = RuntimeClassMake("CPropertyPage", 116, 0xFFFFu, null, &zy);
+		lock (WindowMap) return mfcPageClass != null ? mfcPageClass : mfcPageClass = RuntimeClassMake("CPropertyPage", 116, 0xFFFFu, null, &DialogClass);
 	}
 
-	// bha's base, CDialog
-	internal static dxa* ac() => zy();
-
 	// CPropertyPage::OnInitDialog (CDialog's): the controls get the page's data.
-	internal static int PageBaseOnInitDialog(PageBase* page) => hop((Window*)page, 0);
+	internal static int PageBaseOnInitDialog(PageBase* page) => UpdateData((Window*)page, 0);
 
 	// CPropertyPage::OnSetActive as its sheet runs it: the page is shown with its data.
 	internal static int PageBaseActivate(PageBase* page)
 	{
-		c((Window*)page, 5);
-		return hop((Window*)page, 0);
+		WindowShow((Window*)page, 5);
+		return UpdateData((Window*)page, 0);
 	}
 }

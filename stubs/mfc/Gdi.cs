@@ -34,27 +34,25 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static int a(GdiObject* self, void* handle) => HandleAttach(self, handle);
+	internal static int GdiObjectAttach(GdiObject* self, void* handle) => HandleAttach(self, handle);
 
-	internal static int GdiObjectAttach(GdiObject* self, void* handle) => a(self, handle);
-
-	internal static int a(fa9* self, void* menu) => HandleAttach(self, menu);
+	internal static int MenuAttach(fa9* self, void* menu) => HandleAttach(self, menu);
 
 	// CGdiObject::FromHandle, CMenu::FromHandle
-	internal static GdiObject* p(void* handle) => (GdiObject*)HandleFind((int)handle);
+	internal static GdiObject* GdiObjectFromHandle(void* handle) => (GdiObject*)HandleFind((int)handle);
 
-	internal static GdiObject* p(int handle) => p((void*)handle);
+	internal static GdiObject* GdiObjectFromHandle(int handle) => GdiObjectFromHandle((void*)handle);
 
-	internal static fa9* c(void* menu) => (fa9*)HandleFind((int)menu);
+	internal static fa9* MenuFromHandle(void* menu) => (fa9*)HandleFind((int)menu);
 
 	// GetWindowMenu: CMenu::FromHandle(GetMenu), typed there as DeviceContext (a handle at +4 like CDC)
-	internal static DeviceContext* a(void* menu) => (DeviceContext*)c(menu);
+	internal static DeviceContext* GetWindowMenu(void* menu) => (DeviceContext*)MenuFromHandle(menu);
 
 	// AfxFindResourceHandle(id, type): the module that holds wltray's resources (its module state stands for it).
-	internal static void* e(int id, int type) => AfxGetModuleState();
+	internal static void* AfxFindResourceHandle(int id, int type) => AfxGetModuleState();
 
 	// AfxLoadString
-	internal unsafe static int a(uint id, char* buffer, uint size)
+	internal unsafe static int AfxLoadString(uint id, char* buffer, uint size)
 	{
 		string text;
 		if (!Win32Host.Strings.TryGetValue(id, out text) || size == 0)
@@ -69,7 +67,7 @@ internal unsafe partial class Module1
 	}
 
 	// CGdiObject::DeleteObject: detaches the handle and deletes it.
-	internal static int hlq(GdiObject* self)
+	internal static int GdiObjectDelete(GdiObject* self)
 	{
 		int handle = *(int*)((byte*)self + 4);
 		if (handle == 0) return 0;
@@ -79,7 +77,7 @@ internal unsafe partial class Module1
 	}
 
 	// CDC::SetBkMode: answers the previous mode.
-	internal static int b(DeviceContext* self, int mode)
+	internal static int SetBkMode(DeviceContext* self, int mode)
 	{
 		HostDC dc = Win32Host.DC(*(int*)((byte*)self + 4));
 		int previous = dc.BkMode;
@@ -88,20 +86,20 @@ internal unsafe partial class Module1
 	}
 
 	// CDC::FillSolidRect: the background colour set, then the rect (left, top, right, bottom) filled opaque with it.
-	internal static void a(DeviceContext* self, Rect* rect, uint color)
+	internal static void FillSolidRect(DeviceContext* self, Rect* rect, uint color)
 	{
 		int hdc = *(int*)((byte*)self + 4);
 		Win32Host.DC(hdc).BackColor = color & 0xFFFFFFu;
 		Win32Host.Fill(hdc, ((int*)rect)[0], ((int*)rect)[1], ((int*)rect)[2], ((int*)rect)[3], color);
 	}
 
-	internal static void a(DeviceContext* self, int x, int y, int width, int height, uint color)
+	internal static void FillSolidRect(DeviceContext* self, int x, int y, int width, int height, uint color)
 	{
 		int* rect = stackalloc int[4];
 		rect[0] = x;
 		rect[1] = y;
 		rect[2] = x + width;
 		rect[3] = y + height;
-		a(self, (Rect*)rect, color);
+		FillSolidRect(self, (Rect*)rect, color);
 	}
 }

@@ -98,7 +98,7 @@ internal unsafe partial class Module1
 	private static dxa* objectClass;
 
 	// the hooks' base, CObject
-	internal static dxa* y() => objectClass != null ? objectClass : objectClass = RuntimeClassMake("CObject", 4, 0xFFFFu, null, null);
+	internal static dxa* ObjectClass() => objectClass != null ? objectClass : objectClass = RuntimeClassMake("CObject", 4, 0xFFFFu, null, null);
 
 	// AfxGetModuleState
 	internal static void* AfxGetModuleState()

@@ -19,7 +19,7 @@ internal unsafe partial class Module1
 	}
 
 	// CWnd::FromHandle: the CWnd attached to a window, else a temporary one (36 bytes, window at 32).
-	internal unsafe static Window* d(beg* handle)
+	internal unsafe static Window* WindowFromHandle(beg* handle)
 	{
 		if (handle == null)
 		{
@@ -38,17 +38,17 @@ internal unsafe partial class Module1
 	}
 
 	// FromHandle of the handle that GetWindow / GetDlgItemNative answer as an int
-	internal unsafe static Window* d(int handle)
+	internal unsafe static Window* WindowFromHandle(int handle)
 	{
-		return d((beg*)handle);
+		return WindowFromHandle((beg*)handle);
 	}
 
 	private static HostWindow WindowHost(Window* window) => Win32Host.Window(*(int*)((byte*)window + 32));
 
-	private static Window* WindowFrom(HostWindow window) => window == null ? null : d((beg*)window.Handle);
+	private static Window* WindowFrom(HostWindow window) => window == null ? null : WindowFromHandle((beg*)window.Handle);
 
 	// CWnd::ShowWindow: answers whether the window was visible.
-	internal static int c(Window* self, int command)
+	internal static int WindowShow(Window* self, int command)
 	{
 		HostWindow window = WindowHost(self);
 		int was = window.Visible ? 1 : 0;
@@ -56,10 +56,8 @@ internal unsafe partial class Module1
 		return was;
 	}
 
-	internal static void WindowShow(Window* self, int command) => c(self, command);
-
 	// CWnd::EnableWindow: answers whether the window was disabled.
-	internal static int a(Window* self, int enable)
+	internal static int WindowEnable(Window* self, int enable)
 	{
 		HostWindow window = WindowHost(self);
 		int was = window.Enabled ? 0 : 1;
@@ -68,30 +66,28 @@ internal unsafe partial class Module1
 	}
 
 	// CWnd::Default: the default window procedure for the message being handled.
-	internal static int c(Window* self)
+	internal static int WindowDefault(Window* self)
 	{
 		int handle = *(int*)((byte*)self + 32);
 		HostMessage current = Win32Host.Current;
 		return current == null || Win32Host.CurrentWindow != handle ? 0 : Win32Host.DefWindowProc(handle, current.Message, current.WParam, current.LParam);
 	}
 
-	internal static void WindowDefault(Window* self) => c(self);
-
 	// CWnd::GetParent
-	internal static Window* ibv(Window* self)
+	internal static Window* WindowGetParent(Window* self)
 	{
 		HostWindow window = WindowHost(self);
 		return window == null ? null : WindowFrom(Win32Host.Window(window.Parent));
 	}
 
 	// CWnd::GetDlgCtrlID
-	internal static int hpk(Window* self) => WindowHost(self).Id;
+	internal static int WindowGetDlgCtrlId(Window* self) => WindowHost(self).Id;
 
 	// CWnd::GetDlgItem
-	internal static Window* hoo(Window* self, int id) => WindowFrom(Win32Host.Child(*(int*)((byte*)self + 32), id));
+	internal static Window* WindowGetDlgItem(Window* self, int id) => WindowFrom(Win32Host.Child(*(int*)((byte*)self + 32), id));
 
 	// CWnd::SetWindowPos (insert-after ignored: z-order is the parent's child order); the rect is in the parent's client coordinates.
-	internal static int a(Window* self, int insertAfter, int x, int y, int width, int height, uint flags)
+	internal static int WindowSetPos(Window* self, int insertAfter, int x, int y, int width, int height, uint flags)
 	{
 		HostWindow window = WindowHost(self);
 		if ((flags & 2u) == 0u)
@@ -112,15 +108,15 @@ internal unsafe partial class Module1
 	}
 
 	// CButton::SetCheck
-	internal unsafe static void hmt(dut* button, uint state)
+	internal unsafe static void ButtonSetCheck(dut* button, uint state)
 	{
-		a(*(int*)((byte*)button + 32), 241u, state, 0);
+		SendMessageNative(*(int*)((byte*)button + 32), 241u, state, 0);
 	}
 
 	// CEdit::SetSel (EM_SETSEL)
-	internal static void a(d3u* self, int start, int end)
+	internal static void EditSetSel(d3u* self, int start, int end)
 	{
-		a(*(int*)((byte*)self + 32), 177u, (uint)start, end);
+		SendMessageNative(*(int*)((byte*)self + 32), 177u, (uint)start, end);
 	}
 
 	// CWnd's accessibility (IAccessible): child id n (a VARIANT of VT_I4) is the window's n-th child window, 0 the window itself.
@@ -146,10 +142,10 @@ internal unsafe partial class Module1
 	}
 
 	// get_accChildCount
-	internal static int b(Window* self) => WindowChildren(WindowHost(self)).Count;
+	internal static int AccessibleChildCount(Window* self) => WindowChildren(WindowHost(self)).Count;
 
 	// get_accChild: the child window's CWnd stands as its accessible object.
-	internal static int a(Window* self, aym child, azl** result)
+	internal static int AccessibleChild(Window* self, aym child, azl** result)
 	{
 		HostWindow found = WindowAccessible(self, &child);
 		*result = found == null || found == WindowHost(self) ? null : (azl*)WindowFrom(found);
@@ -157,7 +153,7 @@ internal unsafe partial class Module1
 	}
 
 	// get_accName: the window text as a BSTR (length in bytes before the characters).
-	internal static int a(Window* self, aym child, char** name)
+	internal static int AccessibleName(Window* self, aym child, char** name)
 	{
 		HostWindow found = WindowAccessible(self, &child);
 		if (found == null) return AccessInvalid;
@@ -170,7 +166,7 @@ internal unsafe partial class Module1
 	}
 
 	// accLocation: screen position and size.
-	internal static int a(Window* self, aym child, int* left, int* top, int* width, int* height)
+	internal static int AccessibleLocation(Window* self, aym child, int* left, int* top, int* width, int* height)
 	{
 		HostWindow found = WindowAccessible(self, &child);
 		if (found == null) return AccessInvalid;
@@ -188,15 +184,15 @@ internal unsafe partial class Module1
 	}
 
 	// accHitTest: the child (or the window) at a screen point; VT_EMPTY and S_FALSE outside it.
-	internal static int a(Window* self, int x, int y, aym* child)
+	internal static int AccessibleHitTest(Window* self, int x, int y, aym* child)
 	{
 		int* variant = stackalloc int[4];
 		variant[0] = 3;
-		for (int id = b(self); id >= 0; id--)
+		for (int id = AccessibleChildCount(self); id >= 0; id--)
 		{
 			variant[2] = id;
 			int left, top, width, height;
-			a(self, *(aym*)variant, &left, &top, &width, &height);
+			AccessibleLocation(self, *(aym*)variant, &left, &top, &width, &height);
 			if (x >= left && y >= top && x < left + width && y < top + height)
 			{
 				*(int*)child = 3;
@@ -209,7 +205,7 @@ internal unsafe partial class Module1
 	}
 
 	// CFrameWnd::PreCreateWindow
-	internal unsafe static int a(aai* frame, s9* create)
+	internal unsafe static int FramePreCreateWindow(aai* frame, s9* create)
 	{
 		if (*(int*)((byte*)create + 40) == 0)
 		{
@@ -220,10 +216,10 @@ internal unsafe partial class Module1
 	}
 
 	// CFrameWnd::OnCreate: the client view made from the create context's view class.
-	internal unsafe static int icd(ccy* frame, s9* create)
+	internal unsafe static int FrameOnCreate(ccy* frame, s9* create)
 	{
 		end* context = (end*)*(int*)create;
-		if (context != null && *(int*)context != 0 && a(frame, context, 59648u) == null)
+		if (context != null && *(int*)context != 0 && FrameCreateView(frame, context, 59648u) == null)
 		{
 			return -1;
 		}
@@ -231,7 +227,7 @@ internal unsafe partial class Module1
 	}
 
 	// CFrameWnd::CreateView: an object of the context's view class (+0) as a child window with the given id.
-	internal unsafe static Window* a(ccy* frame, end* context, uint id)
+	internal unsafe static Window* FrameCreateView(ccy* frame, end* context, uint id)
 	{
 		Window* view = (Window*)CreateObject((dxa*)*(int*)context);
 		if (view != null)
@@ -243,12 +239,12 @@ internal unsafe partial class Module1
 	}
 
 	// CFrameWnd::OnClose and the CWnd destructor: the window is destroyed and detached.
-	internal unsafe static void a(aai* frame)
+	internal unsafe static void FrameOnClose(aai* frame)
 	{
-		b((ccy*)frame);
+		WindowDestroy((ccy*)frame);
 	}
 
-	internal unsafe static void b(ccy* window)
+	internal unsafe static void WindowDestroy(ccy* window)
 	{
 		int handle = *(int*)((byte*)window + 32);
 		if (handle != 0)
@@ -260,42 +256,39 @@ internal unsafe partial class Module1
 	}
 
 	// The form view's start: its controls filled from its data.
-	internal unsafe static int b(e0a* view)
+	internal unsafe static int FormViewFillControls(e0a* view)
 	{
-		return hop((Window*)view, 0);
+		return UpdateData((Window*)view, 0);
 	}
 
 	// CWnd::OnSize: the default handling of WM_SIZE.
-	internal unsafe static void a(b2b* view, uint type, int width, int height)
+	internal unsafe static void WindowOnSize(b2b* view, uint type, int width, int height)
 	{
 		WindowDefault((Window*)view);
 	}
 
-	// The runtime classes (CRuntimeClass) of the MFC bases: CView (v), CFormView (u), CFrameWnd (w); no caller asks for a base above CView.
+	// The runtime classes (CRuntimeClass) of the MFC bases: CView, CFormView, CFrameWnd; no caller asks for a base above CView.
 	private static dxa* mfcViewClass, mfcFormViewClass, mfcFrameClass;
 
-	internal static dxa* v()
+	internal static dxa* ViewClass()
 	{
 		lock (WindowMap) return mfcViewClass != null ? mfcViewClass : mfcViewClass = RuntimeClassMake("CView", 84, 0xFFFFu, null, null);
 	}
 
-	internal static dxa* u()
+	internal static dxa* FormViewClass()
 	{
-		lock (WindowMap) return mfcFormViewClass != null ? mfcFormViewClass : mfcFormViewClass = RuntimeClassMake("CFormView", 84, 0xFFFFu, null, &v);
+		lock (WindowMap) return mfcFormViewClass != null ? mfcFormViewClass : mfcFormViewClass = RuntimeClassMake("CFormView", 84, 0xFFFFu, null, &ViewClass);
 	}
 
-	internal static dxa* w()
+	internal static dxa* FrameWndClass()
 	{
 		lock (WindowMap) return mfcFrameClass != null ? mfcFrameClass : mfcFrameClass = RuntimeClassMake("CFrameWnd", 84, 0xFFFFu, null, null);
 	}
 
-	// the tray frame's base, CFrameWnd
-	internal static dxa* z() => w();
-
 	private static dxa* windowClass;
 
 	// dd2's base, CWnd
-	internal static dxa* aa() => windowClass != null ? windowClass : windowClass = RuntimeClassMake("CWnd", 36, 0xFFFFu, null, null);
+	internal static dxa* WndClass() => windowClass != null ? windowClass : windowClass = RuntimeClassMake("CWnd", 36, 0xFFFFu, null, null);
 
 	// AFX_MSGMAP in the arena: +0 the base class's map, +4 the entries. An entry (AFX_MSGMAP_ENTRY, 24 bytes): message, notify code,
 	// first id, last id, signature (1), handler (a GCHandle of its delegate); an all-zero entry ends them.
@@ -329,7 +322,7 @@ internal unsafe partial class Module1
 	internal static BaseMessageMap* DialogGetThisMessageMap()
 	{
 		void* baseMap = WindowGetThisMessageMap();
-		lock (WindowMap) return (BaseMessageMap*)(dialogMap != null ? dialogMap : dialogMap = MessageMapBuild(baseMap, (0x111u, 0u, 1u, (Action<int>)(page => a((tn*)page)))));
+		lock (WindowMap) return (BaseMessageMap*)(dialogMap != null ? dialogMap : dialogMap = MessageMapBuild(baseMap, (0x111u, 0u, 1u, (Action<int>)(page => DialogOnOK((tn*)page)))));
 	}
 
 	// CWnd::WindowProc: the message goes to the first entry for it in the object's map chain (its class's map, then its bases'),

@@ -123,8 +123,6 @@ internal partial class Module1
 		return Win32Host.AddObject(new HostGdi { Kind = "pen", Style = style, Width = width, Color = color & 0xFFFFFF });
 	}
 
-	internal static int a(int style, int width, uint color) { return CreatePenNative(style, width, color); }
-
 	internal static int CreateSolidBrushNative(uint color)
 	{
 		return Win32Host.AddObject(new HostGdi { Kind = "brush", Color = color & 0xFFFFFF });
@@ -141,19 +139,19 @@ internal partial class Module1
 	}
 
 	// CreateFontIndirect: a font of the LOGFONT's height (+0) and width (+4)
-	internal unsafe static int a(enp* logFont)
+	internal unsafe static int CreateFontIndirectNative(enp* logFont)
 	{
 		return Win32Host.AddObject(new HostGdi { Kind = "font", Height = *(int*)logFont, Width = *(int*)((byte*)logFont + 4) });
 	}
 
 	// CreateRectRgn
-	internal static int a(int left, int top, int right, int bottom)
+	internal static int CreateRectRgnNative(int left, int top, int right, int bottom)
 	{
 		return Win32Host.AddObject(new HostGdi { Kind = "region", Style = left, Hatch = top, Width = right - left, Height = bottom - top });
 	}
 
 	// SetPixel: returns the colour set, 0xFFFFFFFF outside the bitmap
-	internal static uint a(int dc, int x, int y, uint color)
+	internal static uint SetPixelNative(int dc, int x, int y, uint color)
 	{
 		if (Win32Host.Pixel(dc, x, y) == 0xFFFFFFFF) return 0xFFFFFFFF;
 		Win32Host.SetPixel(dc, x, y, color);
@@ -178,8 +176,6 @@ internal partial class Module1
 		for (int i = 0; i < count; i++) ((int*)buffer)[i] = fields[i];
 		return count * 4;
 	}
-
-	internal unsafe static int a(int handle, int size, void* buffer) { return GetObjectNative(handle, size, buffer); }
 
 	// GetBkMode of the attribute DC
 	internal static int QueryAttributeNative(int dc)

@@ -7,7 +7,7 @@ using System.Threading;
 internal unsafe partial class Module1
 {
 	// EnterCriticalSection
-	internal static void b(co8* section)
+	internal static void EnterCriticalSectionNative(co8* section)
 	{
 		int thread = Environment.CurrentManagedThreadId;
 		if (*(int*)((byte*)section + 12) != thread)
@@ -16,14 +16,14 @@ internal unsafe partial class Module1
 	}
 
 	// LeaveCriticalSection
-	internal static void a(co8* section)
+	internal static void LeaveCriticalSectionNative(co8* section)
 	{
 		if ((*(int*)((byte*)section + 8) -= 1) == 0) Volatile.Write(ref *(int*)((byte*)section + 12), 0);
 	}
 
 	// GetPrivateProfileSectionW(section, buffer, size, file): the section's "key=value" lines, each ended by a zero, then
 	// a second zero; cut to fit size; returns the characters copied without the last zero
-	internal static uint a(char* section, char* buffer, uint size, char* file)
+	internal static uint GetPrivateProfileSectionNative(char* section, char* buffer, uint size, char* file)
 	{
 		string path = new string(file), name = "[" + new string(section) + "]";
 		var lines = new List<string>();

@@ -1,5 +1,5 @@
-// Stand-in for the Windows host (user32, shell32, kernel32): the calls wltray makes, in their obfuscated forms and
-// their named twins, working on the tables of Host.cs. Handles are ints; text is UTF-16 (char*).
+// Stand-in for the Windows host (user32, shell32, kernel32): the calls wltray makes, working on the tables of
+// Host.cs. Handles are ints; text is UTF-16 (char*).
 using System;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -7,35 +7,30 @@ using System.Threading;
 internal partial class Module1
 {
 	// SendMessage
-	internal static int a(int window, uint message, uint wParam, int lParam)
+	internal static int SendMessageNative(int window, uint message, uint wParam, int lParam)
 	{
 		return Win32Host.Send(window, message, wParam, lParam);
 	}
 
-	internal unsafe static int a(int window, uint message, uint wParam, char* lParam)
+	internal unsafe static int SendMessageNative(int window, uint message, uint wParam, char* lParam)
 	{
 		return Win32Host.Send(window, message, wParam, (int)lParam);
 	}
 
 	// PostMessage
-	internal static void b(int window, uint message, uint wParam, int lParam)
-	{
-		Win32Host.Post(window, message, wParam, lParam);
-	}
-
 	internal static int PostMessageNative(int window, uint message, uint wParam, int lParam)
 	{
 		return Win32Host.Post(window, message, wParam, lParam);
 	}
 
 	// PostThreadMessage (the worker's thread id at CWinThread +48)
-	internal static int a(uint threadId, uint message, uint wParam, int lParam)
+	internal static int PostThreadMessageNative(uint threadId, uint message, uint wParam, int lParam)
 	{
 		return Win32Host.PostThread(threadId, message, wParam, lParam);
 	}
 
 	// PostQuitMessage: ends the calling thread's message loop
-	internal static void h(int code)
+	internal static void PostQuitMessageNative(int code)
 	{
 		Win32Host.PostThread((uint)Thread.CurrentThread.ManagedThreadId, 18u, (uint)code, 0);
 	}
@@ -55,12 +50,10 @@ internal partial class Module1
 		return target != null && target.Timers.Remove(id) ? 1 : 0;
 	}
 
-	internal static void b(int window, uint id) { KillTimerNative(window, id); }
-
-	internal static void c(int window, int id) { KillTimerNative(window, (uint)id); }
+	internal static void KillTimerNative(int window, int id) { KillTimerNative(window, (uint)id); }
 
 	// IsWindow
-	internal static int f(int window) { return Win32Host.Window(window) != null ? 1 : 0; }
+	internal static int IsWindowNative(int window) { return Win32Host.Window(window) != null ? 1 : 0; }
 
 	internal static int IsWindowVisibleNative(int window)
 	{
@@ -76,7 +69,7 @@ internal partial class Module1
 	}
 
 	// GetSystemMetrics: the stand-in's screen (SM_CXSCREEN 0, SM_CYSCREEN 1)
-	internal static int i(int index)
+	internal static int GetSystemMetricsNative(int index)
 	{
 		return index == 0 ? Win32Host.ScreenWidth : index == 1 ? Win32Host.ScreenHeight : 0;
 	}
@@ -95,7 +88,7 @@ internal partial class Module1
 	}
 
 	// GetWindow(window, GW_HWNDNEXT 2 / GW_CHILD 5 ...)
-	internal static int a(int window, uint command)
+	internal static int GetWindowNative(int window, uint command)
 	{
 		HostWindow target = Win32Host.Window(window);
 		if (target == null) return 0;
@@ -117,12 +110,12 @@ internal partial class Module1
 	}
 
 	// GetWindow, SetParent and GetWindowLong as the file passes a window handle.
-	internal unsafe static beg* a(beg* handle, uint relation)
+	internal unsafe static beg* GetWindowNative(beg* handle, uint relation)
 	{
-		return (beg*)a((int)handle, relation);
+		return (beg*)GetWindowNative((int)handle, relation);
 	}
 
-	internal unsafe static beg* a(int handle, beg* parent)
+	internal unsafe static beg* SetParentNative(int handle, beg* parent)
 	{
 		HostWindow window = Win32Host.Window(handle);
 		if (window == null)
@@ -136,13 +129,13 @@ internal partial class Module1
 		return (beg*)previous;
 	}
 
-	internal unsafe static e2t* b(beg* handle, int index)
+	internal unsafe static e2t* GetWindowLongNative(beg* handle, int index)
 	{
-		return (e2t*)b((int)handle, index);
+		return (e2t*)GetWindowLongNative((int)handle, index);
 	}
 
 	// SetWindowLong(GWL_WNDPROC): the window procedure as a GCHandle of its delegate (0 = the host's default); answers the old one
-	internal unsafe static int a(beg* handle, int index, int value)
+	internal unsafe static int SetWindowLongNative(beg* handle, int index, int value)
 	{
 		HostWindow window = Win32Host.Window((int)handle);
 		int previous = window.Handler == null ? 0 : (int)GCHandle.ToIntPtr(GCHandle.Alloc(window.Handler));
@@ -157,15 +150,15 @@ internal partial class Module1
 	}
 
 	// GetWindowLong (GWL_STYLE -16, GWL_ID -12)
-	internal static int b(int window, int index)
+	internal static int GetWindowLongNative(int window, int index)
 	{
 		HostWindow target = Win32Host.Window(window);
 		if (target == null) return 0;
 		return index == -16 ? (int)target.Style : index == -12 ? target.Id : 0;
 	}
 
-	// InvalidateRect(window, NULL, erase) / UpdateWindow (e(int) is SetEvent: named twin)
-	internal static void a(int window, int rect, int erase)
+	// InvalidateRect(window, NULL, erase) / UpdateWindow
+	internal static void InvalidateRectNative(int window, int rect, int erase)
 	{
 		HostWindow target = Win32Host.Window(window);
 		if (target != null) target.Invalidated = true;
@@ -173,13 +166,11 @@ internal partial class Module1
 
 	internal unsafe static void InvalidateRectNative(int window, Rect* rect, int erase)
 	{
-		a(window, (int)rect, erase);
+		InvalidateRectNative(window, (int)rect, erase);
 	}
 
-	// InvalidateRect and SendMessage with a RECT* lParam (BCM_GETTEXTMARGIN).
-	internal unsafe static void a(int window, Rect* rect, int erase) => InvalidateRectNative(window, (Rect*)rect, erase);
-
-	internal unsafe static int a(int window, uint message, uint wParam, Rect* lParam) => a(window, message, wParam, (int)lParam);
+	// SendMessage with a RECT* lParam (BCM_GETTEXTMARGIN).
+	internal unsafe static int SendMessageNative(int window, uint message, uint wParam, Rect* lParam) => SendMessageNative(window, message, wParam, (int)lParam);
 
 	internal static void UpdateWindowNative(int window)
 	{
@@ -238,11 +229,11 @@ internal partial class Module1
 
 	internal unsafe static int AppendMenuNative(int menu, uint flags, uint id, char* text)
 	{
-		return a(menu, uint.MaxValue, flags | 0x400u, id, text);
+		return InsertMenuNative(menu, uint.MaxValue, flags | 0x400u, id, text);
 	}
 
 	// InsertMenu(menu, position, flags (MF_BYPOSITION 0x400, MF_POPUP 0x10, MF_CHECKED 8, MF_GRAYED 1), id or sub-menu, text)
-	internal unsafe static int a(int menu, uint position, uint flags, uint id, char* text)
+	internal unsafe static int InsertMenuNative(int menu, uint position, uint flags, uint id, char* text)
 	{
 		HostMenu found = Win32Host.Menu(menu);
 		if (found == null) return 0;
@@ -252,7 +243,7 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal static int d(int menu, uint position, uint flags)
+	internal static int RemoveMenuNative(int menu, uint position, uint flags)
 	{
 		HostMenu found = Win32Host.Menu(menu);
 		int at = found == null ? -1 : (flags & 0x400u) != 0 ? (position < found.Items.Count ? (int)position : -1) : Win32Host.MenuIndex(found, position);
@@ -261,40 +252,40 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal static int c(int menu, uint id, uint flags)
+	internal static int EnableMenuItemNative(int menu, uint id, uint flags)
 	{
 		return (int)Win32Host.SetMenuState(menu, id, flags, 3u);
 	}
 
-	internal static uint b(int menu, uint id, uint flags)
+	internal static uint CheckMenuItemNative(int menu, uint id, uint flags)
 	{
 		return Win32Host.SetMenuState(menu, id, flags, 8u);
 	}
 
-	internal static int b(int menu)
+	internal static int GetMenuItemCountNative(int menu)
 	{
 		HostMenu found = Win32Host.Menu(menu);
 		return found == null ? -1 : found.Items.Count;
 	}
 
 	// Resources: LoadIcon, LoadCursor, LoadMenu (the module handle is the resource file's)
-	internal unsafe static e4g* c(void* module, ushort id)
+	internal unsafe static e4g* LoadIconNative(void* module, ushort id)
 	{
 		return (e4g*)Win32Host.LoadImage(id, "icon");
 	}
 
-	internal unsafe static e4g* a(void* module, ushort id)
+	internal unsafe static e4g* LoadCursorNative(void* module, ushort id)
 	{
 		return (e4g*)Win32Host.LoadImage(id, "cursor");
 	}
 
-	internal unsafe static void* b(void* module, int id)
+	internal unsafe static void* LoadMenuNative(void* module, int id)
 	{
 		return (void*)Win32Host.LoadImage((uint)id, "menu");
 	}
 
 	// Shell_NotifyIcon(action, NOTIFYICONDATA*)
-	internal unsafe static int a(uint action, bsw* data)
+	internal unsafe static int ShellNotifyIconNative(uint action, bsw* data)
 	{
 		byte* d = (byte*)data;
 		NotifyCall call = new NotifyCall
@@ -320,18 +311,18 @@ internal partial class Module1
 	}
 
 	// Threads and events: WaitForSingleObject, CloseHandle, SetEvent
-	internal static void c(int handle, uint milliseconds)
+	internal static void WaitForSingleObjectNative(int handle, uint milliseconds)
 	{
 		Win32Host.Wait(handle, milliseconds);
 	}
 
-	internal static void o(int handle)
+	internal static void CloseHandleNative(int handle)
 	{
 		Win32Host.CloseHandle(handle);
 	}
 
 	// SetEvent
-	internal static int e(int handle)
+	internal static int SetEventNative(int handle)
 	{
 		EventWaitHandle signal;
 		lock (Win32Host.Events) if (!Win32Host.Events.TryGetValue(handle, out signal)) return 0;
