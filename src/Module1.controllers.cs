@@ -167,7 +167,7 @@ internal unsafe partial class Module1
     {
       if (memory != null)
       {
-        result = (d7w*) Module1.f(memory);
+        result = Module1.f(memory);
         constructed = true;
       }
       else
@@ -603,7 +603,7 @@ internal unsafe partial class Module1
     if (*(int*) ((byte*) window + 1664) != 0)
       return;
     uint interval = Module1.e(window);
-    *(int*) ((byte*) window + 1664) = (int) Module1.SetTimerNative(*(int*) ((byte*) window + 32), 1U, interval, 0);
+    *(int*) ((byte*) window + 1664) = Module1.SetTimerNative(*(int*) ((byte*) window + 32), 1U, interval, 0);
   }
 
   internal static void c(fs9* window)
@@ -619,7 +619,7 @@ internal unsafe partial class Module1
   {
     if (*(int*) ((byte*) window + 1660) != 0)
       return;
-    *(int*) ((byte*) window + 1660) = (int) Module1.SetTimerNative(*(int*) ((byte*) window + 32), 2U, interval, 0);
+    *(int*) ((byte*) window + 1660) = Module1.SetTimerNative(*(int*) ((byte*) window + 32), 2U, interval, 0);
   }
 
   internal static void hzt(fs9* window)

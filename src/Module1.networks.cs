@@ -295,7 +295,7 @@ internal unsafe partial class Module1
 		string channels = "";
 		for (Position* position = a((bey*)((byte*)entry + 84)); position != null; )
 			channels += " " + *a((bey*)((byte*)entry + 84), &position);
-		Console.WriteLine("network " + Text((byte*)entry + 12) + ": channel " + (*(ushort*)((byte*)entry + 20) >> 8) + " band " + (*(byte*)((byte*)entry + 20))
+		Console.WriteLine("network " + Text((byte*)entry + 12) + ": channel " + (*(ushort*)((byte*)entry + 20) >> 8) + " band " + (*((byte*)entry + 20))
 			+ ", security " + *((byte*)entry + 72) + "/" + *((byte*)entry + 73) + ", bssid " + Text((byte*)entry + 76) + ", mode " + *(sbyte*)((byte*)entry + 40)
 			+ ", channels" + (channels == "" ? " none" : channels) + " (entry 0x" + ((int)entry).ToString("X") + ")");
 	}

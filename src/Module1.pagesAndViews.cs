@@ -1255,7 +1255,7 @@ internal partial class Module1
 		ConstructCopy((NativeString*)((nint)item + 4), first);
 		ConstructCopy((NativeString*)((nint)item + 8), second);
 		nint handleValue = (nint)(*(int*)((nint)item + 12));
-		GCHandle handle = (GCHandle)(IntPtr)handleValue;
+		GCHandle handle = (GCHandle)handleValue;
 		handle.Target = tag;
 	}
 
@@ -1267,7 +1267,7 @@ internal partial class Module1
 			ConstructCopy(first, (NativeString*)((nint)item + 4));
 			ConstructCopy(second, (NativeString*)((nint)item + 8));
 			nint handleValue = (nint)(*(int*)((nint)item + 12));
-			GCHandle handle = (GCHandle)(IntPtr)handleValue;
+			GCHandle handle = (GCHandle)handleValue;
 			tag = (bar)handle.Target;
 			return 1;
 		}

@@ -3,7 +3,7 @@ internal static unsafe int a(d3u* self) { return SendMessageNative(*(int*)((nint
 internal static unsafe int r(bha* self) { return ((*(int*)((nint)self + 232 + 16) - *(int*)((nint)self + 232 + 12)) & -4) == 0 ? 1 : 0; }
 internal static unsafe @in* q(bha* self) { return (@in*)((nint)self + 232); }
 internal static unsafe void a(b27* self, DataExchange* exchange) { ExchangeControl(exchange, 1026, (Window*)((nint)self + 120)); ExchangeRadio(exchange, 1234, (int*)((nint)self + 204)); }
-internal static unsafe fd0* a(b27* self) { return (fd0*)a2b(); }
+internal static unsafe fd0* a(b27* self) { return a2b(); }
 internal static unsafe void a(b27* self, uint code) { if (code == 1u) { m(self); } else if (code == 2u) { KillTimerNative(*(int*)((nint)self + 32), 2u); n(self); } WindowDefault((Window*)self); }
 internal static unsafe void l(b27* self) { b27* control = (b27*)((nint)self + 120); EditSetSel((d3u*)control, -1, 0); int height = SendMessageNative(*(int*)((nint)self + 152), 14u, 0u, 0); EditSetSel((d3u*)control, height, height); }
 internal static unsafe int i(b27* self) { return DialogCreate((tn*)self, 148, 0); }
@@ -302,7 +302,7 @@ internal static unsafe feo** a(@in* self, feo** destination, uint count, feo** v
             cursor = (feo**)((nint)cursor + 4);
         } while (remaining > 0u);
     }
-    return (feo**)((uint)(count * 4) + (uint)destination);
+    return (feo**)(count * 4 + (uint)destination);
 }
 internal static unsafe du5* a(du5* self, ce2* allocator) {
     void* memory = OperatorNew(4u);
@@ -565,7 +565,7 @@ internal static unsafe e4g* hpe(euq* self) { return a(self, *(int*)((nint)self +
 internal static unsafe e4g* a(euq* self, int selected) {
     e4g* entry = null;
     if (selected != 0) {
-        entry = (e4g*)*(int*)((int)hpx((feo*)self) * 4 + (nint)self + 1136);
+        entry = (e4g*)*(int*)(hpx((feo*)self) * 4 + (nint)self + 1136);
     } else if (*(int*)((nint)self + 2260) != 0) {
         entry = (e4g*)*(int*)((nint)self + 1136);
     }
@@ -583,7 +583,7 @@ internal static unsafe e4g* hpg(bbz* self) { return a(self, *(int*)((nint)self +
 internal static unsafe e4g* a(bbz* self, int selected) {
     e4g* entry = null;
     if (selected != 0) {
-        entry = (e4g*)*(int*)((int)hpx((feo*)self) * 4 + (nint)self + 1136);
+        entry = (e4g*)*(int*)(hpx((feo*)self) * 4 + (nint)self + 1136);
     } else if (*(int*)((nint)self + 2260) != 0) {
         entry = (e4g*)*(int*)((nint)self + 1136);
     }

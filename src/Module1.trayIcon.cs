@@ -357,7 +357,7 @@ internal partial class Module1
 
 	internal unsafe static void ah(feo* self)
 	{
-		*(int*)((byte*)self + 2184) = (int)SetTimerNative(*(int*)((byte*)self + 32), 3u, 100u, 0);
+		*(int*)((byte*)self + 2184) = SetTimerNative(*(int*)((byte*)self + 32), 3u, 100u, 0);
 	}
 
 	internal unsafe static int a(feo* self, Window* window)
