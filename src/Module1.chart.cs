@@ -1,16 +1,16 @@
 using System;
 
-// wltray's signal chart: the chart control agy, its panel coq, its axis style em5, the series d29/dwi with their
-// points d29.a and archive snapshots ebw. Offsets as Module1.chartDrawing.cs reads them:
-// agy (396): +32 hwnd, +84 series dwi*, +88 its index, +92/+96 pixels a column/row, +100/+104 range x/y, +108/+112 columns/rows in view,
+// wltray's signal chart: the chart control SignalChart, its panel GradientChartPanel, its axis style AxisStyle, the series ChartSeries/RecordedSeries with their
+// points ChartSeries.a and archive snapshots SeriesSnapshot. Offsets as Module1.chartDrawing.cs reads them:
+// SignalChart (396): +32 hwnd, +84 series RecordedSeries*, +88 its index, +92/+96 pixels a column/row, +100/+104 range x/y, +108/+112 columns/rows in view,
 //   +116/+120 origin x/y, +124 client rect, +140 plot area, +172 title height, +176 title (CString), +180 title at the top,
-//   +188 caption (CString), +208 caption height, +212 colour, +216 mode (agy.a: 2 x follows the series, 4 y follows it), +220 grid on,
-//   +224 axis style em5, +372/+376 minimum x/y, +380/+388 maximum x/y follows the series, +384/+392 maximum x/y.
-// em5 (84): +0/+4 grid step x/y, +16/+20 x axis on/flags, +24/+28 y axis on/flags (em5.a: 1 ticks, 2 labels), +32/+36 origin x/y,
+//   +188 caption (CString), +208 caption height, +212 colour, +216 mode (SignalChart.a: 2 x follows the series, 4 y follows it), +220 grid on,
+//   +224 axis style AxisStyle, +372/+376 minimum x/y, +380/+388 maximum x/y follows the series, +384/+392 maximum x/y.
+// AxisStyle (84): +0/+4 grid step x/y, +16/+20 x axis on/flags, +24/+28 y axis on/flags (AxisStyle.a: 1 ticks, 2 labels), +32/+36 origin x/y,
 //   +56 colour, +64 label height, +68 pen (CPen), +76 gap, +80 colour.
-// coq (436, an agy): +412..+424 margins, +428 gradient on, +432 gradient kind (coq.a: 1 rows, 0 columns).
-// d29 (40): +8 CObArray of d29.a* (+12 data, +16 count), +32 maximum. dwi (104, a d29): +72 archiving, +76 snapshot pending,
-//   +84 CObArray of ebw*. d29.a (32): +0 CString, +8 value. ebw (80): +8 the d29 copy, +48 its time (fbl).
+// GradientChartPanel (436, a SignalChart): +412..+424 margins, +428 gradient on, +432 gradient kind (GradientChartPanel.a: 1 rows, 0 columns).
+// ChartSeries (40): +8 CObArray of ChartSeries.a* (+12 data, +16 count), +32 maximum. RecordedSeries (104, a ChartSeries): +72 archiving, +76 snapshot pending,
+//   +84 CObArray of SeriesSnapshot*. ChartSeries.a (32): +0 CString, +8 value. SeriesSnapshot (80): +8 the ChartSeries copy, +48 its time (Timestamp).
 internal partial class Module1
 {
 	// the colour at percent of its strength (towards black)
@@ -20,18 +20,18 @@ internal partial class Module1
 	}
 
 	// the axis pen: solid, one pixel
-	internal unsafe static void a(em5* style, uint color)
+	internal unsafe static void a(AxisStyle* style, uint color)
 	{
 		a(style, 0, 1, color);
 	}
 
-	internal unsafe static d29.a* SeriesPoint(d29* series, int index)
+	internal unsafe static ChartSeries.a* SeriesPoint(ChartSeries* series, int index)
 	{
-		return (d29.a*)*(int*)(*(int*)((nint)series + 12L) + index * 4);
+		return (ChartSeries.a*)*(int*)(*(int*)((nint)series + 12L) + index * 4);
 	}
 
-	// d29's constructor: an empty array, no maximum
-	internal unsafe static d29* SeriesConstruct(d29* series)
+	// ChartSeries's constructor: an empty array, no maximum
+	internal unsafe static ChartSeries* SeriesConstruct(ChartSeries* series)
 	{
 		*(int*)((nint)series + 12L) = 0;
 		*(int*)((nint)series + 16L) = 0;
@@ -41,10 +41,10 @@ internal partial class Module1
 		return series;
 	}
 
-	// dwi's constructor: a series that keeps snapshots when archiving is on
-	internal unsafe static dwi* SeriesConstruct(dwi* chart, int archiving)
+	// RecordedSeries's constructor: a series that keeps snapshots when archiving is on
+	internal unsafe static RecordedSeries* SeriesConstruct(RecordedSeries* chart, int archiving)
 	{
-		SeriesConstruct((d29*)chart);
+		SeriesConstruct((ChartSeries*)chart);
 		*(int*)((nint)chart + 72L) = archiving;
 		*(int*)((nint)chart + 76L) = 0;
 		*(int*)((nint)chart + 88L) = 0;
@@ -55,7 +55,7 @@ internal partial class Module1
 	}
 
 	// deletes every point
-	internal unsafe static void c(d29* series)
+	internal unsafe static void c(ChartSeries* series)
 	{
 		for (var index = b(series) - 1; index >= 0; index--)
 		{
@@ -66,7 +66,7 @@ internal partial class Module1
 	}
 
 	// keeps the newest points, deleting the older ones; the maximum is that of the points kept
-	internal unsafe static void a(d29* series, int keep)
+	internal unsafe static void a(ChartSeries* series, int keep)
 	{
 		var drop = b(series) - keep;
 		if (drop <= 0)
@@ -94,7 +94,7 @@ internal partial class Module1
 	}
 
 	// drops the oldest points past the limit (0: no limit)
-	internal unsafe static void b(d29* series, int limit)
+	internal unsafe static void b(ChartSeries* series, int limit)
 	{
 		if (limit > 0)
 		{
@@ -102,32 +102,32 @@ internal partial class Module1
 		}
 	}
 
-	// ebw's constructor: an empty series stamped with the time
-	internal unsafe static ebw* b(ebw* entry)
+	// SeriesSnapshot's constructor: an empty series stamped with the time
+	internal unsafe static SeriesSnapshot* b(SeriesSnapshot* entry)
 	{
-		SeriesConstruct((d29*)((nint)entry + 8L));
-		a((fbl*)((nint)entry + 48L));
+		SeriesConstruct((ChartSeries*)((nint)entry + 8L));
+		a((Timestamp*)((nint)entry + 48L));
 		return entry;
 	}
 
 	// the snapshot takes a copy of every point of the series
-	internal unsafe static void a(ebw* entry, d29* series)
+	internal unsafe static void a(SeriesSnapshot* entry, ChartSeries* series)
 	{
 		for (var index = 0; index < b(series); index++)
 		{
-			a((d29*)((nint)entry + 8L), SeriesPoint(series, index), 0, 0);
+			a((ChartSeries*)((nint)entry + 8L), SeriesPoint(series, index), 0, 0);
 		}
 	}
 
 	// columns and rows of the area
-	internal unsafe static void a(agy* control, aka* area)
+	internal unsafe static void a(SignalChart* control, aka* area)
 	{
 		*(int*)((nint)control + 108L) = (*(int*)((nint)area + 8L) - *(int*)area) / *(int*)((nint)control + 92L);
 		*(int*)((nint)control + 112L) = (*(int*)((nint)area + 12L) - *(int*)((nint)area + 4L)) / *(int*)((nint)control + 96L);
 	}
 
 	// the scroll bar (0 horizontal, 1 vertical): enabled when the extent passes the plot area
-	internal unsafe static void a(agy* control, int bar, int redraw)
+	internal unsafe static void a(SignalChart* control, int bar, int redraw)
 	{
 		int width, height;
 		a(control, &width, &height);
@@ -142,16 +142,16 @@ internal partial class Module1
 	}
 
 	// layout: the plot area inside the client rect, less the title, the caption, the axes and the gap
-	internal unsafe static void i(agy* control)
+	internal unsafe static void i(SignalChart* control)
 	{
 		var client = (int*)((nint)control + 124L);
 		var area = (int*)((nint)control + 140L);
-		var style = (em5*)((nint)control + 224L);
+		var style = (AxisStyle*)((nint)control + 224L);
 		var gap = *(int*)((nint)control + 300L);
 		GetClientRectNative(*(int*)((nint)control + 32L), (Rect*)client);
 		var top = client[1];
 		var bottom = client[3];
-		if (!StringIsEmpty((bur*)((nint)control + 176L)))
+		if (!StringIsEmpty((SimpleString*)((nint)control + 176L)))
 		{
 			var title = stackalloc int[4];
 			d(control, (aka*)title);
@@ -165,24 +165,24 @@ internal partial class Module1
 			}
 		}
 		area[0] = client[0] + b(style) + gap;
-		area[1] = top + (gap >> 1) + 1 + (StringIsEmpty((bur*)((nint)control + 188L)) ? 0 : *(int*)((nint)control + 208L) + 4);
+		area[1] = top + (gap >> 1) + 1 + (StringIsEmpty((SimpleString*)((nint)control + 188L)) ? 0 : *(int*)((nint)control + 208L) + 4);
 		area[2] = client[2] - gap;
 		area[3] = bottom - a(style);
 	}
 
 	// the x axis strip under the plot area
-	internal unsafe static void c(agy* control, aka* result)
+	internal unsafe static void c(SignalChart* control, aka* result)
 	{
-		a((em5*)((nint)control + 224L), (aka*)((nint)control + 140L), result);
+		a((AxisStyle*)((nint)control + 224L), (aka*)((nint)control + 140L), result);
 	}
 
 	// reset: no points, ranges and origins from the minimums, the scroll bars again
-	internal unsafe static void k(agy* control)
+	internal unsafe static void k(SignalChart* control)
 	{
 		var chart = d(control);
 		if (chart != null)
 		{
-			c((d29*)chart);
+			c((ChartSeries*)chart);
 		}
 		b(control);
 		b(control, *(int*)((nint)control + 372L));
@@ -192,18 +192,18 @@ internal partial class Module1
 
 	private static int chartMessageMap;
 
-	// agy's message map: WM_ERASEBKGND answered by g(agy*, DeviceContext*), the rest as CWnd
+	// SignalChart's message map: WM_ERASEBKGND answered by g(SignalChart*, DeviceContext*), the rest as CWnd
 	internal unsafe static fd0* aiy()
 	{
 		if (chartMessageMap == 0)
 		{
-			chartMessageMap = (int)MessageMapBuild(WindowGetThisMessageMap(), (20u, 0u, 0u, (Func<int, int, int>)((control, graphics) => g((agy*)control, (DeviceContext*)graphics))));
+			chartMessageMap = (int)MessageMapBuild(WindowGetThisMessageMap(), (20u, 0u, 0u, (Func<int, int, int>)((control, graphics) => g((SignalChart*)control, (DeviceContext*)graphics))));
 		}
 		return (fd0*)chartMessageMap;
 	}
 
 	// the colour of the axis pen
-	internal unsafe static uint ChartPenColor(em5* style)
+	internal unsafe static uint ChartPenColor(AxisStyle* style)
 	{
 		var logPen = stackalloc int[4];
 		PenGetLogPen((Pen*)((nint)style + 68L), (LogPen*)logPen);
@@ -211,9 +211,9 @@ internal partial class Module1
 	}
 
 	// the point's place in the plot area
-	internal unsafe static void ChartPlace(agy* control, int index, double scaleX, double scaleY, int* x, int* y)
+	internal unsafe static void ChartPlace(SignalChart* control, int index, double scaleX, double scaleY, int* x, int* y)
 	{
-		var value = *(double*)((nint)SeriesPoint((d29*)d(control), index) + 8L);
+		var value = *(double*)((nint)SeriesPoint((ChartSeries*)d(control), index) + 8L);
 		*x = *(int*)((nint)control + 140L) + (int)((index - *(int*)((nint)control + 116L)) / scaleX);
 		*y = *(int*)((nint)control + 152L) - (int)((value - *(int*)((nint)control + 120L)) / scaleY);
 	}
@@ -224,13 +224,13 @@ internal partial class Module1
 	}
 
 	// the plot area's background and grid
-	internal unsafe static void a(agy* control, DeviceContext* graphics)
+	internal unsafe static void a(SignalChart* control, DeviceContext* graphics)
 	{
 		a(control, graphics, (aka*)((nint)control + 140L), 0);
 	}
 
 	// the series: a line from point to point, inside the plot area
-	internal unsafe static void b(agy* control, DeviceContext* graphics)
+	internal unsafe static void b(SignalChart* control, DeviceContext* graphics)
 	{
 		var chart = d(control);
 		if (chart == null)
@@ -241,8 +241,8 @@ internal partial class Module1
 		int x, y, lastX = 0, lastY = 0;
 		a(control, &scaleX, &scaleY);
 		var area = (aka*)((nint)control + 140L);
-		var color = ChartPenColor((em5*)((nint)control + 224L));
-		for (var index = 0; index < b((d29*)chart); index++)
+		var color = ChartPenColor((AxisStyle*)((nint)control + 224L));
+		for (var index = 0; index < b((ChartSeries*)chart); index++)
 		{
 			ChartPlace(control, index, scaleX, scaleY, &x, &y);
 			if (index == 0)
@@ -276,7 +276,7 @@ internal partial class Module1
 	}
 
 	// the points: a 3 x 3 mark on each one inside the plot area
-	internal unsafe static void c(agy* control, DeviceContext* graphics)
+	internal unsafe static void c(SignalChart* control, DeviceContext* graphics)
 	{
 		var chart = d(control);
 		if (chart == null)
@@ -286,8 +286,8 @@ internal partial class Module1
 		double scaleX, scaleY;
 		int x, y;
 		a(control, &scaleX, &scaleY);
-		var color = ChartPenColor((em5*)((nint)control + 224L));
-		for (var index = 0; index < b((d29*)chart); index++)
+		var color = ChartPenColor((AxisStyle*)((nint)control + 224L));
+		for (var index = 0; index < b((ChartSeries*)chart); index++)
 		{
 			ChartPlace(control, index, scaleX, scaleY, &x, &y);
 			if (ChartInside((aka*)((nint)control + 140L), x, y))
@@ -298,7 +298,7 @@ internal partial class Module1
 	}
 
 	// the x axis: its line under the area and, when it has a scale, a tick at every grid step
-	internal unsafe static void b(em5* style, DeviceContext* graphics, aka* area, float scale)
+	internal unsafe static void b(AxisStyle* style, DeviceContext* graphics, aka* area, float scale)
 	{
 		if (*(int*)((nint)style + 16L) == 0)
 		{
@@ -317,7 +317,7 @@ internal partial class Module1
 	}
 
 	// the y axis: its line left of the area and, when it has a scale, a tick at every grid step
-	internal unsafe static void a(em5* style, DeviceContext* graphics, aka* area, float scale)
+	internal unsafe static void a(AxisStyle* style, DeviceContext* graphics, aka* area, float scale)
 	{
 		if (*(int*)((nint)style + 24L) == 0)
 		{
@@ -336,7 +336,7 @@ internal partial class Module1
 	}
 
 	// the grid: dotted lines at every grid step from the left and from the bottom
-	internal unsafe static void a(em5* style, DeviceContext* graphics, aka* bounds)
+	internal unsafe static void a(AxisStyle* style, DeviceContext* graphics, aka* bounds)
 	{
 		var color = ChartPenColor(style);
 		int left = *(int*)bounds, top = *(int*)((nint)bounds + 4L), right = *(int*)((nint)bounds + 8L), bottom = *(int*)((nint)bounds + 12L);
@@ -356,8 +356,8 @@ internal partial class Module1
 		}
 	}
 
-	// agy's constructor, on its window: empty title and caption, steps, axes with ticks, grid, colour, origins at 0
-	internal unsafe static agy* ChartConstruct(agy* control, int window)
+	// SignalChart's constructor, on its window: empty title and caption, steps, axes with ticks, grid, colour, origins at 0
+	internal unsafe static SignalChart* ChartConstruct(SignalChart* control, int window)
 	{
 		WindowAttach((Window*)control, window);
 		StringConstruct((NativeString*)((nint)control + 176L));
@@ -367,9 +367,9 @@ internal partial class Module1
 		*(int*)((nint)control + 208L) = 14;
 		*(int*)((nint)control + 92L) = 8;
 		*(int*)((nint)control + 96L) = 4;
-		var style = (em5*)((nint)control + 224L);
+		var style = (AxisStyle*)((nint)control + 224L);
 		b(style, 10u, 10u);
-		a(style, 1u, (em5.a)3, 1u, (em5.a)1);
+		a(style, 1u, (AxisStyle.a)3, 1u, (AxisStyle.a)1);
 		*(int*)((nint)style + 64L) = 12;
 		*(int*)((nint)style + 76L) = 4;
 		hsz(control, 0xE0A060u);
@@ -380,37 +380,37 @@ internal partial class Module1
 		return control;
 	}
 
-	// coq's constructor: the chart with the x range following the series, its gradient in rows
-	internal unsafe static coq* PanelConstruct(coq* panel, int window)
+	// GradientChartPanel's constructor: the chart with the x range following the series, its gradient in rows
+	internal unsafe static GradientChartPanel* PanelConstruct(GradientChartPanel* panel, int window)
 	{
-		ChartConstruct((agy*)panel, window);
-		a(panel, (agy.a)2);
+		ChartConstruct((SignalChart*)panel, window);
+		a(panel, (SignalChart.a)2);
 		return panel;
 	}
 
 	private static int chartPanel;
 
 	// the start's chart: a 240 x 140 panel with its series (archiving, no limit)
-	internal unsafe static coq* ChartPanel()
+	internal unsafe static GradientChartPanel* ChartPanel()
 	{
 		if (chartPanel == 0)
 		{
 			var window = Win32Host.CreateWindow("wltray chart", "", 0x50000000u, 0, 0);
 			Win32Host.Window(window).Right = 240;
 			Win32Host.Window(window).Bottom = 140;
-			var panel = PanelConstruct((coq*)OperatorNew(436u), window);
-			WindowSubclass(panel, a((agy*)panel));
-			*(int*)((nint)panel + 84L) = (int)SeriesConstruct((dwi*)OperatorNew(104u), 1);
+			var panel = PanelConstruct((GradientChartPanel*)OperatorNew(436u), window);
+			WindowSubclass(panel, a((SignalChart*)panel));
+			*(int*)((nint)panel + 84L) = (int)SeriesConstruct((RecordedSeries*)OperatorNew(104u), 1);
 			chartPanel = (int)panel;
 		}
-		return (coq*)chartPanel;
+		return (GradientChartPanel*)chartPanel;
 	}
 
 	// what WM_PAINT of the panel does: the whole control, then the panel's gradient in the strip under the x axis
-	internal unsafe static void PanelPaint(coq* panel, DeviceContext* graphics, int* strip)
+	internal unsafe static void PanelPaint(GradientChartPanel* panel, DeviceContext* graphics, int* strip)
 	{
 		a(panel);
-		f((agy*)panel, graphics);
+		f((SignalChart*)panel, graphics);
 		a(panel, (aka*)strip);
 		if (*(int*)((nint)panel + 428L) != 0)
 		{
@@ -429,17 +429,17 @@ internal partial class Module1
 
 	internal unsafe static void ChartAdd(double value, int limit, int archive)
 	{
-		var chart = d((agy*)ChartPanel());
-		var point = b((d29.a*)OperatorNew(32u));
+		var chart = d((SignalChart*)ChartPanel());
+		var point = b((ChartSeries.a*)OperatorNew(32u));
 		*(double*)((nint)point + 8L) = value;
 		a(chart, point, archive, limit);
 		a(point, 1u);
 		var text = "";
-		for (var index = 0; index < b((d29*)chart); index++)
+		for (var index = 0; index < b((ChartSeries*)chart); index++)
 		{
-			text += " " + *(double*)((nint)SeriesPoint((d29*)chart, index) + 8L);
+			text += " " + *(double*)((nint)SeriesPoint((ChartSeries*)chart, index) + 8L);
 		}
-		Console.WriteLine("series:" + text + " (" + b((d29*)chart) + " points, maximum " + e((d29*)chart) + ", snapshots " + a((a*)((nint)chart + 84L)) + ")");
+		Console.WriteLine("series:" + text + " (" + b((ChartSeries*)chart) + " points, maximum " + e((ChartSeries*)chart) + ", snapshots " + a((a*)((nint)chart + 84L)) + ")");
 	}
 
 	internal unsafe static void ChartClear()
@@ -450,10 +450,10 @@ internal partial class Module1
 
 	internal unsafe static void ChartRange()
 	{
-		var control = (agy*)ChartPanel();
+		var control = (SignalChart*)ChartPanel();
 		double scaleX, scaleY;
 		int width, height;
-		a((coq*)control);
+		a((GradientChartPanel*)control);
 		b(control);
 		a(control, &scaleX, &scaleY);
 		a(control, &width, &height);

@@ -14,9 +14,9 @@ internal partial class Module1
 		return ((uint)(byte)((uint)(((byte)(foreground >> 16) - backHigh) * (int)percent + backHigh * 100) / 100u) << 8 | (byte)((uint)(((byte)((ushort)foreground >> 8) - backMiddle) * (int)percent + backMiddle * 100) / 100u)) << 8 | (byte)((uint)(((byte)foreground - backLow) * (int)percent + backLow * 100) / 100u);
 	}
 
-	internal unsafe static void a(em5* style, int penStyle, int penWidth, uint color)
+	internal unsafe static void a(AxisStyle* style, int penStyle, int penWidth, uint color)
 	{
-		em5* pen = (em5*)((nint)style + 68L);
+		AxisStyle* pen = (AxisStyle*)((nint)style + 68L);
 		var handle = (GdiObject*)pen;
 		if ((handle != null) && (*(int*)((nint)handle + 4L) != 0))
 		{
@@ -25,25 +25,25 @@ internal partial class Module1
 		GdiObjectAttach((GdiObject*)pen, (void*)CreatePenNative(penStyle, penWidth, color));
 	}
 
-	internal unsafe static void b(em5* style, uint color)
+	internal unsafe static void b(AxisStyle* style, uint color)
 	{
 		a(style, a(color, 50u));
 		*(int*)((nint)style + 80L) = (int)a(color, 100u);
 	}
 
-	internal unsafe static void b(em5* style, uint first, uint second)
+	internal unsafe static void b(AxisStyle* style, uint first, uint second)
 	{
 		*(int*)style = (int)first;
 		*(int*)((nint)style + 4L) = (int)second;
 	}
 
-	internal unsafe static void a(em5* style, uint first, uint second)
+	internal unsafe static void a(AxisStyle* style, uint first, uint second)
 	{
 		*(int*)((nint)style + 8L) = (int)first;
 		*(int*)((nint)style + 12L) = (int)second;
 	}
 
-	internal unsafe static void a(em5* style, uint leadingEnabled, em5.a leadingFlags, uint trailingEnabled, em5.a trailingFlags)
+	internal unsafe static void a(AxisStyle* style, uint leadingEnabled, AxisStyle.a leadingFlags, uint trailingEnabled, AxisStyle.a trailingFlags)
 	{
 		*(int*)((nint)style + 16L) = (int)leadingEnabled;
 		*(int*)((nint)style + 20L) = (int)leadingFlags;
@@ -51,7 +51,7 @@ internal partial class Module1
 		*(int*)((nint)style + 28L) = (int)trailingFlags;
 	}
 
-	internal unsafe static int b(em5* style)
+	internal unsafe static int b(AxisStyle* style)
 	{
 		if (*(int*)((nint)style + 24L) == 0)
 		{
@@ -70,7 +70,7 @@ internal partial class Module1
 		return margin;
 	}
 
-	internal unsafe static void b(em5* style, aka* bounds, aka* result)
+	internal unsafe static void b(AxisStyle* style, aka* bounds, aka* result)
 	{
 		int right;
 		var margin = b(style);
@@ -81,7 +81,7 @@ internal partial class Module1
 		*(int*)((nint)result + 12L) = *(int*)((nint)bounds + 12L);
 	}
 
-	internal unsafe static int a(em5* style)
+	internal unsafe static int a(AxisStyle* style)
 	{
 		var margin = 0;
 		if (*(int*)((nint)style + 16L) == 0)
@@ -100,7 +100,7 @@ internal partial class Module1
 		return margin;
 	}
 
-	internal unsafe static void a(em5* style, aka* bounds, aka* result)
+	internal unsafe static void a(AxisStyle* style, aka* bounds, aka* result)
 	{
 		*(int*)result = *(int*)bounds;
 		*(int*)((nint)result + 8L) = *(int*)((nint)bounds + 8L);
@@ -129,12 +129,12 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static fd0* a(agy* control)
+	internal unsafe static fd0* a(SignalChart* control)
 	{
 		return aiy();
 	}
 
-	internal unsafe static void h(agy* control)
+	internal unsafe static void h(SignalChart* control)
 	{
 		if (*(int*)((nint)control + 220L) != 0)
 		{
@@ -175,7 +175,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void g(agy* control)
+	internal unsafe static void g(SignalChart* control)
 	{
 		aka* area;
 		int usedWidth;
@@ -211,18 +211,18 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static int g(agy* control, DeviceContext* graphics)
+	internal unsafe static int g(SignalChart* control, DeviceContext* graphics)
 	{
 		return 1;
 	}
 
-	internal unsafe static void f(agy* control, DeviceContext* graphics)
+	internal unsafe static void f(SignalChart* control, DeviceContext* graphics)
 	{
 		if ((control != null) && (*(int*)((nint)control + 32L) != 0))
 		{
 			float scale;
 			int totalY;
-			em5* style;
+			AxisStyle* style;
 			int totalX;
 			int flags;
 			var previousMode = SetBkMode(graphics, 2);
@@ -243,7 +243,7 @@ internal partial class Module1
 					scale = 0f;
 				}
 			}
-			style = (em5*)((nint)control + 224L);
+			style = (AxisStyle*)((nint)control + 224L);
 			b(style, graphics, (aka*)((nint)control + 140L), scale);
 			scale = 1f;
 			if ((flags & 4) != 0)
@@ -264,10 +264,10 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void hsz(agy* control, uint color)
+	internal unsafe static void hsz(SignalChart* control, uint color)
 	{
 		*(int*)((nint)control + 212L) = (int)color;
-		b((em5*)((nint)control + 224L), color);
+		b((AxisStyle*)((nint)control + 224L), color);
 		*(int*)((nint)control + 280L) = *(int*)((nint)control + 212L);
 		var window = *(int*)((nint)control + 32L);
 		if (window != 0)
@@ -276,7 +276,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void d(agy* control, int enabled, int redraw)
+	internal unsafe static void d(SignalChart* control, int enabled, int redraw)
 	{
 		*(int*)((nint)control + 220L) = enabled;
 		if (redraw != 0)
@@ -289,12 +289,12 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void d(agy* control, aka* result)
+	internal unsafe static void d(SignalChart* control, aka* result)
 	{
 		*(int*)result = *(int*)((nint)control + 124L);
 		*(int*)((nint)result + 8L) = *(int*)((nint)control + 132L);
 		int bottom, top;
-		if (StringIsEmpty((bur*)((nint)control + 176L)))
+		if (StringIsEmpty((SimpleString*)((nint)control + 176L)))
 		{
 			var edge = *(int*)((nint)control + 128L);
 			*(int*)((nint)result + 12L) = edge;
@@ -317,12 +317,12 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void b(agy* control, aka* result)
+	internal unsafe static void b(SignalChart* control, aka* result)
 	{
 		*(int*)result = *(int*)((nint)control + 124L) + 12;
 		*(int*)((nint)result + 8L) = *(int*)((nint)control + 132L);
 		*(int*)((nint)result + 12L) = *(int*)((nint)control + 144L) - (*(int*)((nint)control + 300L) >> 1) - 1;
-		if (StringIsEmpty((bur*)((nint)control + 188L)))
+		if (StringIsEmpty((SimpleString*)((nint)control + 188L)))
 		{
 			*(int*)((nint)result + 4L) = *(int*)((nint)result + 12L);
 		}
@@ -334,7 +334,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void a(agy* control, agy.a mode)
+	internal unsafe static void a(SignalChart* control, SignalChart.a mode)
 	{
 		bool changed;
 		int oldHeight;
@@ -362,7 +362,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void a(agy* control, double* scaleX, double* scaleY)
+	internal unsafe static void a(SignalChart* control, double* scaleX, double* scaleY)
 	{
 		int stepY;
 		var stepX = *(int*)((nint)control + 92L);
@@ -405,7 +405,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void a(agy* control, DeviceContext* graphics, aka* bounds, int unused)
+	internal unsafe static void a(SignalChart* control, DeviceContext* graphics, aka* bounds, int unused)
 	{
 		if ((control != null) && (*(int*)((nint)control + 32L) != 0))
 		{
@@ -414,29 +414,29 @@ internal partial class Module1
 			SetBkMode(graphics, previousMode);
 			if (*(int*)((nint)control + 220L) != 0)
 			{
-				a((em5*)((nint)control + 224L), graphics, bounds);
+				a((AxisStyle*)((nint)control + 224L), graphics, bounds);
 			}
 		}
 	}
 
-	internal unsafe static dwi* d(agy* control)
+	internal unsafe static RecordedSeries* d(SignalChart* control)
 	{
-		return (dwi*)*(int*)((nint)control + 84L);
+		return (RecordedSeries*)*(int*)((nint)control + 84L);
 	}
 
-	internal unsafe static dwi* a(agy* control, int* index)
+	internal unsafe static RecordedSeries* a(SignalChart* control, int* index)
 	{
 		*index = *(int*)((nint)control + 88L);
-		return (dwi*)*(int*)((nint)control + 84L);
+		return (RecordedSeries*)*(int*)((nint)control + 84L);
 	}
 
-	internal unsafe static void b(agy* control, int* stepX, int* stepY)
+	internal unsafe static void b(SignalChart* control, int* stepX, int* stepY)
 	{
 		*stepX = 1;
 		*stepY = 1;
 	}
 
-	internal unsafe static void b(agy* control, int stepX, int stepY)
+	internal unsafe static void b(SignalChart* control, int stepX, int stepY)
 	{
 		if (stepX == 0)
 		{
@@ -451,24 +451,24 @@ internal partial class Module1
 		a(control, (aka*)((nint)control + 140L));
 	}
 
-	internal unsafe static void b(agy* control, int value)
+	internal unsafe static void b(SignalChart* control, int value)
 	{
 		*(int*)((nint)control + 116L) = value;
 		*(int*)((nint)control + 256L) = value;
 	}
 
-	internal unsafe static void a(agy* control, int value)
+	internal unsafe static void a(SignalChart* control, int value)
 	{
 		*(int*)((nint)control + 120L) = value;
 		*(int*)((nint)control + 260L) = value;
 	}
 
-	internal unsafe static void b(agy* control)
+	internal unsafe static void b(SignalChart* control)
 	{
 		var chart = d(control);
 		if ((*(int*)((nint)control + 380L) != 0) && (chart != null))
 		{
-			*(int*)((nint)control + 384L) = b((d29*)chart);
+			*(int*)((nint)control + 384L) = b((ChartSeries*)chart);
 		}
 		int rangeY;
 		int rangeX;
@@ -480,7 +480,7 @@ internal partial class Module1
 		}
 		if ((*(int*)((nint)control + 388L) != 0) && (chart != null))
 		{
-			*(int*)((nint)control + 392L) = (int)e((d29*)chart);
+			*(int*)((nint)control + 392L) = (int)e((ChartSeries*)chart);
 		}
 		rangeY = *(int*)((nint)control + 392L) - *(int*)((nint)control + 376L);
 		*(int*)((nint)control + 104L) = rangeY;
@@ -490,7 +490,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void a(agy* control, int* width, int* height)
+	internal unsafe static void a(SignalChart* control, int* width, int* height)
 	{
 		int extentY, extentX;
 		aka* area;
@@ -523,13 +523,13 @@ internal partial class Module1
 		*height = extentY;
 	}
 
-	internal unsafe static void hta(agy* control)
+	internal unsafe static void hta(SignalChart* control)
 	{
 		a(control, 0, 1);
 		a(control, 1, 1);
 	}
 
-	internal unsafe static void a(agy* control, c8o* first, c8o* second, d29.a* point)
+	internal unsafe static void a(SignalChart* control, c8o* first, c8o* second, ChartSeries.a* point)
 	{
 	}
 
@@ -543,12 +543,12 @@ internal partial class Module1
 		return SetPixelNative(*(int*)((nint)graphics + 4L), x, y, color);
 	}
 
-	internal unsafe static double e(d29* series)
+	internal unsafe static double e(ChartSeries* series)
 	{
 		return *(double*)((nint)series + 32L);
 	}
 
-	internal unsafe static void a(coq* panel, uint left, uint right, uint top, uint bottom)
+	internal unsafe static void a(GradientChartPanel* panel, uint left, uint right, uint top, uint bottom)
 	{
 		*(int*)((nint)panel + 412L) = (int)left;
 		*(int*)((nint)panel + 416L) = (int)right;
@@ -556,43 +556,43 @@ internal partial class Module1
 		*(int*)((nint)panel + 424L) = (int)bottom;
 	}
 
-	internal unsafe static void a(coq* panel, coq.a kind, int enabled)
+	internal unsafe static void a(GradientChartPanel* panel, GradientChartPanel.a kind, int enabled)
 	{
 		*(int*)((nint)panel + 432L) = (int)kind;
 		*(int*)((nint)panel + 428L) = enabled;
 	}
 
-	internal unsafe static void b(coq* panel)
+	internal unsafe static void b(GradientChartPanel* panel)
 	{
-		k((agy*)panel);
+		k((SignalChart*)panel);
 		*(int*)((nint)panel + 348L) = 1;
 	}
 
-	internal unsafe static void a(coq* panel, int* horizontal, int* vertical)
+	internal unsafe static void a(GradientChartPanel* panel, int* horizontal, int* vertical)
 	{
 		*horizontal = *(int*)((nint)panel + 416L) + *(int*)((nint)panel + 412L);
 		*vertical = *(int*)((nint)panel + 424L) + *(int*)((nint)panel + 420L);
 	}
 
-	internal unsafe static void a(coq* panel)
+	internal unsafe static void a(GradientChartPanel* panel)
 	{
-		i((agy*)panel);
+		i((SignalChart*)panel);
 		*(int*)((nint)panel + 152L) += -16;
-		h((agy*)panel);
-		g((agy*)panel);
-		a((agy*)panel, (aka*)((nint)panel + 140L));
+		h((SignalChart*)panel);
+		g((SignalChart*)panel);
+		a((SignalChart*)panel, (aka*)((nint)panel + 140L));
 	}
 
-	internal unsafe static void a(coq* panel, aka* result)
+	internal unsafe static void a(GradientChartPanel* panel, aka* result)
 	{
-		c((agy*)panel, result);
+		c((SignalChart*)panel, result);
 		*(int*)((nint)result + 4L) += 14;
 		*(int*)((nint)result + 12L) += 14;
 	}
 
-	internal unsafe static void a(coq* panel, agy.a mode)
+	internal unsafe static void a(GradientChartPanel* panel, SignalChart.a mode)
 	{
-		a((agy*)panel, mode);
+		a((SignalChart*)panel, mode);
 		if ((int)mode == 6)
 		{
 			*(int*)((nint)panel + 432L) = 0;
@@ -605,7 +605,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void a(coq* panel, DeviceContext* graphics, int x, int y, int width, int height, uint color, int vertical)
+	internal unsafe static void a(GradientChartPanel* panel, DeviceContext* graphics, int x, int y, int width, int height, uint color, int vertical)
 	{
 		SetBkMode(graphics, 1);
 		int row, column, endHigh, endMiddle, endLow, percent, half, last;
@@ -716,19 +716,19 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static fbl* a(fbl* time)
+	internal unsafe static Timestamp* a(Timestamp* time)
 	{
 		*(long*)time = Time64(0);
 		return time;
 	}
 
-	internal unsafe static fbl* htb(fbl* time)
+	internal unsafe static Timestamp* htb(Timestamp* time)
 	{
 		*(long*)time = 0L;
 		return time;
 	}
 
-	internal unsafe static fbl* a(fbl* time, long value)
+	internal unsafe static Timestamp* a(Timestamp* time, long value)
 	{
 		*(long*)time = value;
 		return time;
@@ -751,28 +751,28 @@ internal partial class Module1
 		return index;
 	}
 
-	internal unsafe static int e(dwi* chart)
+	internal unsafe static int e(RecordedSeries* chart)
 	{
 		return *(int*)((nint)chart + 72L);
 	}
 
-	internal unsafe static d29.a* b(d29.a* point)
+	internal unsafe static ChartSeries.a* b(ChartSeries.a* point)
 	{
 		StringConstruct((NativeString*)point);
 		return point;
 	}
 
-	internal unsafe static void a(d29.a* point)
+	internal unsafe static void a(ChartSeries.a* point)
 	{
 		DestroyString((NativeString*)point);
 	}
 
-	internal unsafe static void a(d29* series, d29.a* point, int archive, int limit)
+	internal unsafe static void a(ChartSeries* series, ChartSeries.a* point, int archive, int limit)
 	{
 		int wasEmpty;
-		d29.a* copy, memory;
+		ChartSeries.a* copy, memory;
 		wasEmpty = *(int*)((nint)series + 16L) == 0 ? 1 : 0;
-		memory = (d29.a*)OperatorNew(32u);
+		memory = (ChartSeries.a*)OperatorNew(32u);
 		if (memory != null)
 		{
 			StringConstruct((NativeString*)memory);
@@ -802,7 +802,7 @@ internal partial class Module1
 		b(series, limit);
 	}
 
-	internal unsafe static void* a(d29.a* point, uint flags)
+	internal unsafe static void* a(ChartSeries.a* point, uint flags)
 	{
 		DestroyString((NativeString*)point);
 		if ((flags & 1u) != 0u)
@@ -812,21 +812,21 @@ internal partial class Module1
 		return (void*)point;
 	}
 
-	internal unsafe static int b(d29* series)
+	internal unsafe static int b(ChartSeries* series)
 	{
 		return *(int*)((nint)series + 16L);
 	}
 
-	internal unsafe static void a(ebw* entry)
+	internal unsafe static void a(SeriesSnapshot* entry)
 	{
-		c((d29*)((nint)entry + 8L));
+		c((ChartSeries*)((nint)entry + 8L));
 	}
 
-	internal unsafe static void a(dwi* chart, d29.a* point, int archive, int limit)
+	internal unsafe static void a(RecordedSeries* chart, ChartSeries.a* point, int archive, int limit)
 	{
 		if (*(int*)((nint)chart + 76L) != 0)
 		{
-			a((d29*)chart, 1);
+			a((ChartSeries*)chart, 1);
 			*(int*)((nint)chart + 76L) = 0;
 		}
 		if (archive != 0)
@@ -837,15 +837,15 @@ internal partial class Module1
 				b(chart);
 			}
 		}
-		a((d29*)chart, point, archive, limit);
+		a((ChartSeries*)chart, point, archive, limit);
 	}
 
-	internal unsafe static void b(dwi* chart)
+	internal unsafe static void b(RecordedSeries* chart)
 	{
-		if (b((d29*)chart) > 0)
+		if (b((ChartSeries*)chart) > 0)
 		{
-			ebw* entry;
-			var memory = (ebw*)OperatorNew(80u);
+			SeriesSnapshot* entry;
+			var memory = (SeriesSnapshot*)OperatorNew(80u);
 			var constructed = false;
 			try
 			{
@@ -866,12 +866,12 @@ internal partial class Module1
 					OperatorDelete((void*)memory);
 				}
 			}
-			a(entry, (d29*)chart);
+			a(entry, (ChartSeries*)chart);
 			ObArraySetAtGrow((a*)((nint)chart + 84L), *(int*)((nint)chart + 84L + 8L), (e4q*)entry);
 		}
 	}
 
-	internal unsafe static void* a(ebw* entry, uint flags)
+	internal unsafe static void* a(SeriesSnapshot* entry, uint flags)
 	{
 		a(entry);
 		if ((flags & 1u) != 0u)
@@ -881,9 +881,9 @@ internal partial class Module1
 		return (void*)entry;
 	}
 
-	internal unsafe static bap* b(eew* vector, bap* result)
+	internal unsafe static bap* b(SignalChartVector* vector, bap* result)
 	{
-		var position = (agy**)*(int*)((nint)vector + 12L);
+		var position = (SignalChart**)*(int*)((nint)vector + 12L);
 		*(int*)result = 0;
 		if (!((nuint)(nint)position <= (uint)(*(int*)((nint)vector + 16L))))
 		{
@@ -894,9 +894,9 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static bap* a(eew* vector, bap* result)
+	internal unsafe static bap* a(SignalChartVector* vector, bap* result)
 	{
-		var position = (agy**)*(int*)((nint)vector + 16L);
+		var position = (SignalChart**)*(int*)((nint)vector + 16L);
 		*(int*)result = 0;
 		if (!((uint)(*(int*)((nint)vector + 12L)) <= (nuint)(nint)position))
 		{
@@ -908,7 +908,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool c(ez* left, ez* right)
+	internal unsafe static bool c(CheckedIterator* left, CheckedIterator* right)
 	{
 		var container = (uint)(*(int*)left);
 		int valid;
@@ -932,7 +932,7 @@ internal partial class Module1
 		OperatorDelete(*(int*)holder);
 	}
 
-	internal unsafe static uint hte(eew* vector)
+	internal unsafe static uint hte(SignalChartVector* vector)
 	{
 		var first = (uint)(*(int*)((nint)vector + 12L));
 		int capacity;
@@ -947,13 +947,13 @@ internal partial class Module1
 		return (uint)capacity;
 	}
 
-	internal unsafe static uint htg(eew* vector)
+	internal unsafe static uint htg(SignalChartVector* vector)
 	{
 		return (uint)(*(int*)((nint)vector + 16L) - *(int*)((nint)vector + 12L) >> 2);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool a(eew* vector, uint count)
+	internal unsafe static bool a(SignalChartVector* vector, uint count)
 	{
 		*(int*)((nint)vector + 12L) = 0;
 		*(int*)((nint)vector + 16L) = 0;
@@ -966,18 +966,18 @@ internal partial class Module1
 		{
 			ThrowVectorTooLong();
 		}
-		var storage = AllocatorAllocate((fkt*)((nint)vector + 8L), count);
+		var storage = AllocatorAllocate((SignalChartAllocator*)((nint)vector + 8L), count);
 		*(int*)((nint)vector + 12L) = (int)storage;
 		*(int*)((nint)vector + 16L) = (int)storage;
 		*(int*)((nint)vector + 20L) = (int)((int)count * 4 + (nint)storage);
 		return true;
 	}
 
-	internal unsafe static void a(eew* vector, agy** first, agy** last)
+	internal unsafe static void a(SignalChartVector* vector, SignalChart** first, SignalChart** last)
 	{
 	}
 
-	internal unsafe static void a(eew* vector)
+	internal unsafe static void a(SignalChartVector* vector)
 	{
 		var storage = (uint)(*(int*)((nint)vector + 12L));
 		if (storage != 0)
@@ -989,9 +989,9 @@ internal partial class Module1
 		*(int*)((nint)vector + 20L) = 0;
 	}
 
-	internal unsafe static agy** a(eew* vector, agy** destination, uint count, agy** value)
+	internal unsafe static SignalChart** a(SignalChartVector* vector, SignalChart** destination, uint count, SignalChart** value)
 	{
-		agy** current;
+		SignalChart** current;
 		var remaining = count;
 		current = destination;
 		if (0u < count)
@@ -1000,13 +1000,13 @@ internal partial class Module1
 			{
 				*(int*)current = *(int*)value;
 				remaining -= 1;
-				current = (agy**)((nint)current + 4L);
+				current = (SignalChart**)((nint)current + 4L);
 			} while (remaining > 0);
 		}
-		return (agy**)((int)(count * 4u) + (nint)destination);
+		return (SignalChart**)((int)(count * 4u) + (nint)destination);
 	}
 
-	internal unsafe static amx* a(amx* holder, fkt* allocator)
+	internal unsafe static amx* a(amx* holder, SignalChartAllocator* allocator)
 	{
 		var memory = OperatorNew(4u);
 		ckj* node;
@@ -1041,17 +1041,17 @@ internal partial class Module1
 		OperatorDelete(*(int*)holder);
 	}
 
-	internal unsafe static fkt* a(fkt* allocator)
+	internal unsafe static SignalChartAllocator* a(SignalChartAllocator* allocator)
 	{
 		return allocator;
 	}
 
-	internal unsafe static fkt* a(fkt* allocator, fkt* other)
+	internal unsafe static SignalChartAllocator* a(SignalChartAllocator* allocator, SignalChartAllocator* other)
 	{
 		return allocator;
 	}
 
-	internal unsafe static bap* a(bap* result, agy** position, at7* vector)
+	internal unsafe static bap* a(bap* result, SignalChart** position, ContainerBase* vector)
 	{
 		*(int*)result = 0;
 		if ((vector == null) || ((uint)(*(int*)((nint)vector + 12L)) > (nuint)(nint)position || !((nuint)(nint)position <= (uint)(*(int*)((nint)vector + 16L)))))

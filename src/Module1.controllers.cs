@@ -3,24 +3,24 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-  internal static void a(Archive* archive, b8k.a* elements, int count)
+  internal static void a(Archive* archive, NetworkEntry.a* elements, int count)
   {
     if (count != 0 && elements == null)
       Module1.ThrowInvalidArgument();
     if ((*(int*) ((byte*) archive + 24) & 1) == 0)
     {
-      b8k.a* current = elements;
+      NetworkEntry.a* current = elements;
       for (uint remaining = (uint) count; remaining > 0U; )
       {
         uint chunk = remaining < 268435455U ? remaining : 268435455U;
         Module1.ArchiveWrite(archive, (void*) current, chunk * 8U);
         remaining -= chunk;
-        current = (b8k.a*) ((byte*) current + chunk * 8U);
+        current = (NetworkEntry.a*) ((byte*) current + chunk * 8U);
       }
     }
     else
     {
-      b8k.a* current = elements;
+      NetworkEntry.a* current = elements;
       for (uint remaining = (uint) count; remaining > 0U; )
       {
         uint chunk = remaining < 268435455U ? remaining : 268435455U;
@@ -31,7 +31,7 @@ internal unsafe partial class Module1
           break;
         }
         remaining -= chunk;
-        current = (b8k.a*) ((byte*) current + byteCount);
+        current = (NetworkEntry.a*) ((byte*) current + byteCount);
       }
     }
   }
@@ -79,7 +79,7 @@ internal unsafe partial class Module1
 
   internal static void aj(void* memory) => Module1.Free(memory);
 
-  internal static long htc(fbl* value) => *(long*) value;
+  internal static long htc(Timestamp* value) => *(long*) value;
 
   internal static Archive* a(Archive* archive, e4q* file)
   {
@@ -132,7 +132,7 @@ internal unsafe partial class Module1
 
   internal static e9* d(dsm* instance) => (e9*) ((byte*) instance + 96);
 
-  internal static void c(k2* instance) => Module1.c((cas*) instance);
+  internal static void c(k2* instance) => Module1.WinThreadStopAndWait((cas*) instance);
 
   internal static void a(dlp* instance, fkk* value) => *(int*) ((byte*) instance + 4) = (int) value;
 
@@ -149,25 +149,25 @@ internal unsafe partial class Module1
 
   internal static dia* b(dia* target, dia* source)
   {
-    Module1.b((axq*) target, (axq*) source);
+    Module1.ProfileHeaderAssign((ProfileHeader*) target, (ProfileHeader*) source);
     Module1.b((any*) ((byte*) target + 36), (any*) ((byte*) source + 36));
     *(int*) ((byte*) target + 100) = *(int*) ((byte*) source + 100);
     *(int*) ((byte*) target + 104) = *(int*) ((byte*) source + 104);
     return target;
   }
 
-  internal static fs9* g(d7w* worker) => (fs9*) *(int*) ((byte*) worker + 72);
+  internal static fs9* g(WorkerThread* worker) => (fs9*) *(int*) ((byte*) worker + 72);
 
   internal static e4q* fc()
   {
-    d7w* memory = (d7w*) Module1.OperatorNew(120U);
+    WorkerThread* memory = (WorkerThread*) Module1.OperatorNew(120U);
     bool constructed = false;
-    d7w* result;
+    WorkerThread* result;
     try
     {
       if (memory != null)
       {
-        result = Module1.f(memory);
+        result = Module1.WorkerThreadConstruct(memory);
         constructed = true;
       }
       else
@@ -184,9 +184,9 @@ internal unsafe partial class Module1
     return (e4q*) result;
   }
 
-  internal static dxa* fb() => Module1.i();
+  internal static RuntimeClass* fb() => Module1.WorkerThreadClass();
 
-  internal static void a(d7w* worker, cuy callback, aih* first, beg* second, b1b* third)
+  internal static void a(WorkerThread* worker, cuy callback, aih* first, WindowHandle* second, b1b* third)
   {
     GCHandle handle = (GCHandle) new IntPtr(*(int*) ((byte*) worker + 104));
     handle.Target = (object) callback;
@@ -195,25 +195,25 @@ internal unsafe partial class Module1
     *(int*) ((byte*) worker + 116) = (int) third;
   }
 
-  internal static void a(d7w* worker)
+  internal static void a(WorkerThread* worker)
   {
-    d7w* lockObject = (d7w*) ((byte*) worker + 80);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    WorkerThread* lockObject = (WorkerThread*) ((byte*) worker + 80);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     if (*(int*) ((byte*) worker + 68) != 0)
     {
       *(int*) ((byte*) worker + 68) = 0;
       Module1.PostThreadMessageNative((uint) *(int*) ((byte*) worker + 48), 37768U, 0U, 0);
       Module1.WaitForSingleObjectNative(*(int*) ((byte*) worker + 44), uint.MaxValue);
     }
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static void a(d7w* worker, uint message, int value)
+  internal static void a(WorkerThread* worker, uint message, int value)
   {
     Module1.PostQuitMessageNative(0);
   }
 
-  internal static int c(xl* instance) => *(int*) ((byte*) instance + 8);
+  internal static int c(StatusPopup* instance) => *(int*) ((byte*) instance + 8);
 
   internal static void a(e38* instance, dk3* value)
   {
@@ -230,12 +230,12 @@ internal unsafe partial class Module1
   {
   }
 
-  internal static void a(e38* instance, ad0 state)
+  internal static void a(e38* instance, DeviceReadyState state)
   {
     e38* lockObject = (e38*) ((byte*) instance + 28);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 24) = (int) state;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
   internal static dk3* b(d7g* instance) => (dk3*) (*(int*) ((byte*) instance + 4) + 4);
@@ -271,12 +271,12 @@ internal unsafe partial class Module1
 
   internal static void b(ddc* instance, byte value) => *((byte*) instance + 30) = value;
 
-  internal static void a(y7* instance, ad0 state)
+  internal static void a(y7* instance, DeviceReadyState state)
   {
     y7* lockObject = (y7*) ((byte*) instance + 52);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 48) = (int) state;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
   internal static int a(ckv* instance) => 1;
@@ -315,7 +315,7 @@ internal unsafe partial class Module1
     return found;
   }
 
-  internal static void a(ada* map) => Module1.StringMapRemoveAll((StringMap*) map);
+  internal static void a(ProfileSettingsMap* map) => Module1.StringMapRemoveAll((StringMap*) map);
 
   internal static int g(ProfileController* instance) => 1;
 
@@ -323,9 +323,9 @@ internal unsafe partial class Module1
   {
     Module1.e((ProfileSettings*) ((byte*) instance + 104), value);
     ProfileController* lockObject = (ProfileController*) ((byte*) instance + 80);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 156) = 0;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
     return 1;
   }
 
@@ -333,42 +333,42 @@ internal unsafe partial class Module1
   {
     Module1.e((ProfileSettings*) ((byte*) instance + 104), value);
     ProfileController* lockObject = (ProfileController*) ((byte*) instance + 80);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 156) = 0;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static void a(ProfileController* instance, ad0 state)
+  internal static void a(ProfileController* instance, DeviceReadyState state)
   {
     ProfileController* lockObject = (ProfileController*) ((byte*) instance + 56);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 52) = (int) state;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
   internal static void a(ProfileController* instance, int value)
   {
     ProfileController* lockObject = (ProfileController*) ((byte*) instance + 80);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 156) = value;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
   internal static ProfileController.a* b(ProfileController.a* entry)
   {
-    Module1.a((ProfileSettings*) entry);
+    Module1.ProfileSettingsConstruct((ProfileSettings*) entry);
     return entry;
   }
 
   internal static void* a(ProfileController.a* entry, uint flags)
   {
-    Module1.a(entry);
+    Module1.ProfileControllerEntryDestruct(entry);
     if ((flags & 1U) != 0U)
       Module1.OperatorDelete((void*) entry);
     return (void*) entry;
   }
 
-  internal static void a(ada* map, Position** position, NativeString* key, ProfileSettings** value)
+  internal static void a(ProfileSettingsMap* map, Position** position, NativeString* key, ProfileSettings** value)
   {
     Module1.StringMapGetNextAssoc((StringMap*) map, position, key, (void**) value);
   }
@@ -396,9 +396,9 @@ internal unsafe partial class Module1
   {
     Module1.e((AdapterSettings*) ((byte*) instance + 56), value);
     AdapterController* lockObject = (AdapterController*) ((byte*) instance + 32);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 76) = 0;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
     return 1;
   }
 
@@ -406,25 +406,25 @@ internal unsafe partial class Module1
   {
     Module1.e((AdapterSettings*) ((byte*) instance + 56), value);
     AdapterController* lockObject = (AdapterController*) ((byte*) instance + 32);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 76) = 0;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static void a(AdapterController* instance, ad0 state)
+  internal static void a(AdapterController* instance, DeviceReadyState state)
   {
     AdapterController* lockObject = (AdapterController*) ((byte*) instance + 8);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 4) = (int) state;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
   internal static void c(AdapterController* instance, int value)
   {
     AdapterController* lockObject = (AdapterController*) ((byte*) instance + 32);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 76) = value;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
   internal static AdapterController.a* b(AdapterController.a* entry)
@@ -443,7 +443,7 @@ internal unsafe partial class Module1
 
   internal static void a(AdapterController.a* entry) => Module1.DestroyString((NativeString*) entry);
 
-  internal static void a(azu* map) => Module1.StringMapRemoveAll((StringMap*) map);
+  internal static void a(ConnectionSettingsMap* map) => Module1.StringMapRemoveAll((StringMap*) map);
 
   internal static int g(ConnectionController* instance) => 1;
 
@@ -451,9 +451,9 @@ internal unsafe partial class Module1
   {
     Module1.e((ConnectionSettings*) ((byte*) instance + 56), value);
     ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 32);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 100) = 0;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
     return 1;
   }
 
@@ -461,40 +461,40 @@ internal unsafe partial class Module1
   {
     Module1.e((ConnectionSettings*) ((byte*) instance + 56), value);
     ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 32);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 100) = 0;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static void a(ConnectionController* instance, ad0 state)
+  internal static void a(ConnectionController* instance, DeviceReadyState state)
   {
     ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 8);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 4) = (int) state;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
   internal static void a(ConnectionController* instance, int value)
   {
     ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 32);
-    Module1.EnterCriticalSectionNative((co8*) lockObject);
+    Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 100) = value;
-    Module1.LeaveCriticalSectionNative((co8*) lockObject);
+    Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
   internal static ConnectionController.a* b(ConnectionController.a* entry)
   {
-    Module1.a((ConnectionSettings*) entry);
+    Module1.ConnectionSettingsConstruct((ConnectionSettings*) entry);
     return entry;
   }
 
   internal static void hzr(ConnectionController* instance, ConnectionSettings* value, int argument)
   {
-    Module1.a(instance, value, argument, 1U);
-    Module1.a(instance, value, argument, 3U);
+    Module1.ConnectionControllerUpdate(instance, value, argument, 1U);
+    Module1.ConnectionControllerUpdate(instance, value, argument, 3U);
   }
 
-  internal static void a(azu* map, Position** position, NativeString* key, ConnectionSettings** value)
+  internal static void a(ConnectionSettingsMap* map, Position** position, NativeString* key, ConnectionSettings** value)
   {
     Module1.StringMapGetNextAssoc((StringMap*) map, position, key, (void**) value);
   }
@@ -517,10 +517,10 @@ internal unsafe partial class Module1
   {
     uint first = (uint) *(int*) source;
     if (first != 0U)
-      Module1.b((axq*) target, first);
+      Module1.ProfileHeaderAssign((ProfileHeader*) target, first);
     uint second = (uint) *(int*) ((byte*) source + 4);
     if (second != 0U)
-      Module1.b((any*) ((byte*) target + 36), second);
+      Module1.ProfileRecordAssign((any*) ((byte*) target + 36), second);
     *(int*) ((byte*) target + 100) = *(int*) ((byte*) source + 8);
     *(int*) ((byte*) target + 104) = *(int*) ((byte*) source + 12);
     return target;
@@ -544,7 +544,7 @@ internal unsafe partial class Module1
 
   internal static int n(fs9* window) => *(int*) ((byte*) window + 1668);
 
-  internal static fd0* a(fs9* window) => Module1.@do();
+  internal static fd0* a(fs9* window) => Module1.NetworkFrameGetThisMessageMap();
 
   internal static void a(a87* list) => Module1.PtrListRemoveAll((PtrList*) list);
 
@@ -572,7 +572,7 @@ internal unsafe partial class Module1
     {
       StringList.a* node = (StringList.a*) position;
       position = (Position*) *(int*) position;
-      if (Module1.a(window, (NativeString*) ((byte*) node + 8), text) == (euh) 1)
+      if (Module1.NetworkFrameNameMatches(window, (NativeString*) ((byte*) node + 8), text) == (euh) 1)
         return (euh) 1;
     }
     return (euh) 0;
@@ -591,18 +591,18 @@ internal unsafe partial class Module1
     }
   }
 
-  internal static int c(fs9* window, axq* value) => Module1.d(window, value);
+  internal static int c(fs9* window, ProfileHeader* value) => Module1.NetworkFrameProfileHasName(window, value);
 
-  internal static int a(fs9* window, axq* value)
+  internal static int a(fs9* window, ProfileHeader* value)
   {
-    return Module1.d(window, value) != 0 && Module1.d(window, value) != 0 && Module1.b(window, value) != 0 ? 1 : 0;
+    return Module1.NetworkFrameProfileHasName(window, value) != 0 && Module1.NetworkFrameProfileHasName(window, value) != 0 && Module1.NetworkFrameIsSsidValid(window, value) != 0 ? 1 : 0;
   }
 
   internal static void d(fs9* window)
   {
     if (*(int*) ((byte*) window + 1664) != 0)
       return;
-    uint interval = Module1.e(window);
+    uint interval = Module1.NetworkFrameGetRefreshInterval(window);
     *(int*) ((byte*) window + 1664) = Module1.SetTimerNative(*(int*) ((byte*) window + 32), 1U, interval, 0);
   }
 
@@ -634,13 +634,13 @@ internal unsafe partial class Module1
   internal static int d(fs9* window, uint message, int value)
   {
     if (*(int*) ((byte*) window + 1580) != 0)
-      Module1.h(window);
+      Module1.NetworkFrameSwitchToRefreshTimer(window);
     return 1;
   }
 
   internal static int b(fs9* window, uint message, int value)
   {
-    Module1.f(window);
+    Module1.NetworkFrameRestartRefreshTimer(window);
     return 1;
   }
 
@@ -657,7 +657,7 @@ internal unsafe partial class Module1
     {
       beb.a* node = (beb.a*) position;
       position = (Position*) *(int*) position;
-      Module1.a(map, (uint) (*(int*) ((byte*) node + 8) + 1));
+      Module1.KeyMapGetSlot(map, (uint) (*(int*) ((byte*) node + 8) + 1));
     }
     while (position != null);
   }

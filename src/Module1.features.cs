@@ -242,7 +242,7 @@ internal partial class Module1
 	private unsafe static void FeatureDeviceAnswer(byte* feature)
 	{
 		byte* controller = (byte*)(*(int*)(feature + 20));
-		ad0 answer = (ad0)s(TrayFrame()).Ready;
+		DeviceReadyState answer = (DeviceReadyState)s(TrayFrame()).Ready;
 		switch (*(int*)feature)
 		{
 			case 5: a((AdapterController*)controller, answer); break;
@@ -299,7 +299,7 @@ internal partial class Module1
 		int kind = *(int*)feature - 2;
 		byte* controller = (byte*)(*(int*)(feature + 20));
 		NativeString* settings = (NativeString*)(controller + featureSettingsOffset[kind] + 4);
-		string before = kind > 1 ? new string(StringText((bur*)settings)) : "";
+		string before = kind > 1 ? new string(StringText((SimpleString*)settings)) : "";
 		switch (kind)
 		{
 			case 0: if (on) { *(int*)(controller + 8) = RadioControllerIsAvailable((RadioController*)controller); } else { RadioFeatureTurnOff((RadioFeature*)feature); } break;
@@ -309,7 +309,7 @@ internal partial class Module1
 			case 4: if (on) { ConnectionFeatureTurnOn((ConnectionFeature*)feature); } else { ConnectionFeatureTurnOff((ConnectionFeature*)feature); } break;
 			default: if (on) { ProfileFeatureTurnOn((ProfileFeature*)feature); } else { ProfileFeatureTurnOff((ProfileFeature*)feature); } break;
 		}
-		string text = kind > 1 && new string(StringText((bur*)settings)) != before ? name + ": settings applied (" + new string(StringText((bur*)settings)) + ")\n" : "";
+		string text = kind > 1 && new string(StringText((SimpleString*)settings)) != before ? name + ": settings applied (" + new string(StringText((SimpleString*)settings)) + ")\n" : "";
 		return text + name + ": " + FeatureStatus(feature);
 	}
 
@@ -486,7 +486,7 @@ internal partial class Module1
 		{
 			return text + ", value " + *(int*)(page + 124);
 		}
-		Func<int, string> field = offset => StringLength((bur*)(page + offset)) > 32 ? StringLength((bur*)(page + offset)) + " characters" : new string(StringText((bur*)(page + offset)));
+		Func<int, string> field = offset => StringLength((SimpleString*)(page + offset)) > 32 ? StringLength((SimpleString*)(page + offset)) + " characters" : new string(StringText((SimpleString*)(page + offset)));
 		return kind == "name" || kind == "credentials" || kind == "limited" ? text + ", text [" + field(124) + (kind == "name" ? "" : "] [" + field(128)) + "]" : text;
 	}
 

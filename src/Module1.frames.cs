@@ -2,43 +2,43 @@ using System;
 using System.Runtime.InteropServices;
 using bcmwlrmt;
 
-// wltray's tray frames (feo, dnu, euq, bbz), their status popup (xl), the window hook map (aow, dcv), the timer windows
-// (bha, b27) and the members their code calls; the start's tray icon and frame commands.
-// feo: +32 HWND, +88 tray menu, +108 tray icon (dw6, 1028 bytes: NOTIFYICONDATA at 32, hooks at 988/1008 with their dw6
-// at +16), +1136 icon table (e4g*), +2164 icon index, +2168 state icon shown, +2184 timer 3, +2200..2220 utility
-// windows, +2228 status popup, +2260 default icon shown; dnu: +2280 bar GCHandle, +2288 adapter state, +2340 tray window.
-// xl: +0 HWND, +4 its frame (feo*), +8 shown, +12 refreshes, +16 data.
+// wltray's tray frames (TrayFrameBase, MainTrayFrame, euq, bbz), their status popup (StatusPopup), the window hook map (WindowHook, WindowHookMap), the timer windows
+// (FrameTimerWindow, LogDialog) and the members their code calls; the start's tray icon and frame commands.
+// TrayFrameBase: +32 HWND, +88 tray menu, +108 tray icon (TrayIcon, 1028 bytes: NOTIFYICONDATA at 32, hooks at 988/1008 with their TrayIcon
+// at +16), +1136 icon table (IconHandle*), +2164 icon index, +2168 state icon shown, +2184 timer 3, +2200..2220 utility
+// windows, +2228 status popup, +2260 default icon shown; MainTrayFrame: +2280 bar GCHandle, +2288 adapter state, +2340 tray window.
+// StatusPopup: +0 HWND, +4 its frame (TrayFrameBase*), +8 shown, +12 refreshes, +16 data.
 internal unsafe partial class Module1
 {
-	private static dcv* hookMap;
+	private static WindowHookMap* hookMap;
 
-	// the map HWND -> first hook (aow: +0 window procedure override (GCHandle), +4 HWND, +8 old procedure, +12 next hook)
-	internal unsafe static dcv* au2()
+	// the map HWND -> first hook (WindowHook: +0 window procedure override (GCHandle), +4 HWND, +8 old procedure, +12 next hook)
+	internal unsafe static WindowHookMap* au2()
 	{
 		if (hookMap == null)
 		{
-			hookMap = (dcv*)OperatorNew(28u);
+			hookMap = (WindowHookMap*)OperatorNew(28u);
 		}
 		return hookMap;
 	}
 
 	// the hook of a window, or null
-	internal unsafe static aow* a(dcv* self, beg* handle)
+	internal unsafe static WindowHook* a(WindowHookMap* self, WindowHandle* handle)
 	{
-		void** slot = PtrMapGetSlot((dnd*)self, (void*)handle);
-		aow* found = (aow*)*(int*)slot;
+		void** slot = PtrMapGetSlot((PtrMap*)self, (void*)handle);
+		WindowHook* found = (WindowHook*)*(int*)slot;
 		if (found == null)
 		{
-			PtrMapRemoveKey((dnd*)self, (void*)handle);
+			PtrMapRemoveKey((PtrMap*)self, (void*)handle);
 		}
 		return found;
 	}
 
 	// adds a hook: chained before the window's hook, or the first one, which subclasses the window
-	internal unsafe static void a(dcv* self, beg* handle, aow* hook)
+	internal unsafe static void a(WindowHookMap* self, WindowHandle* handle, WindowHook* hook)
 	{
 		*(int*)((byte*)hook + 4) = (int)handle;
-		aow* previous = a(self, handle);
+		WindowHook* previous = a(self, handle);
 		if (previous != null)
 		{
 			*(int*)((byte*)hook + 12) = (int)previous;
@@ -47,14 +47,14 @@ internal unsafe partial class Module1
 		else
 		{
 			int window = (int)handle;
-			Func<uint, uint, int, int> procedure = (message, wParam, lParam) => HookWindowProcedure(a(au2(), (beg*)window), message, wParam, lParam);
+			Func<uint, uint, int, int> procedure = (message, wParam, lParam) => HookWindowProcedure(a(au2(), (WindowHandle*)window), message, wParam, lParam);
 			*(int*)((byte*)hook + 8) = SetWindowLongNative(handle, -4, (int)GCHandle.ToIntPtr(GCHandle.Alloc(procedure)));
 		}
-		*(int*)PtrMapGetSlot((dnd*)self, (void*)handle) = (int)hook;
+		*(int*)PtrMapGetSlot((PtrMap*)self, (void*)handle) = (int)hook;
 	}
 
 	// a hook's window procedure: its override when it has one, else the base one
-	private unsafe static int HookWindowProcedure(aow* hook, uint message, uint wParam, int lParam)
+	private unsafe static int HookWindowProcedure(WindowHook* hook, uint message, uint wParam, int lParam)
 	{
 		int procedure = *(int*)hook;
 		if (procedure != 0)
@@ -65,12 +65,12 @@ internal unsafe partial class Module1
 	}
 
 	// the base window procedure of a hook: the next hook, or the window's own procedure
-	internal unsafe static int a(aow* self, uint message, uint wParam, int lParam)
+	internal unsafe static int a(WindowHook* self, uint message, uint wParam, int lParam)
 	{
 		int next = *(int*)((byte*)self + 12);
 		if (next != 0)
 		{
-			return HookWindowProcedure((aow*)next, message, wParam, lParam);
+			return HookWindowProcedure((WindowHook*)next, message, wParam, lParam);
 		}
 		int procedure = *(int*)((byte*)self + 8);
 		if (procedure != 0)
@@ -81,11 +81,11 @@ internal unsafe partial class Module1
 	}
 
 	// the hook's end: unhooks its window
-	internal unsafe static void b(aow* self)
+	internal unsafe static void b(WindowHook* self)
 	{
 		if (*(int*)((byte*)self + 4) != 0)
 		{
-			a(self, (beg*)null);
+			a(self, (WindowHandle*)null);
 		}
 	}
 
@@ -99,14 +99,14 @@ internal unsafe partial class Module1
 		{
 			if (message == TaskbarCreatedMessage)
 			{
-				a((dw6*)*(int*)((byte*)hook + 16), message, lParam);
+				a((TrayIcon*)*(int*)((byte*)hook + 16), message, lParam);
 			}
-			return a((aow*)hook, message, wParam, lParam);
+			return a((WindowHook*)hook, message, wParam, lParam);
 		}
 	};
 
-	// a tray icon object (dw6) in the arena: NOTIFYICONDATA's id, its hooks
-	internal unsafe static dw6* NewTrayIcon(dw6* icon, uint id)
+	// a tray icon object (TrayIcon) in the arena: NOTIFYICONDATA's id, its hooks
+	internal unsafe static TrayIcon* NewTrayIcon(TrayIcon* icon, uint id)
 	{
 		*(int*)((byte*)icon + 40) = (int)id;
 		int procedure = (int)GCHandle.ToIntPtr(GCHandle.Alloc(trayHookProcedure));
@@ -146,7 +146,7 @@ internal unsafe partial class Module1
 	// status popup: shown?
 	internal unsafe static int c(uint popup)
 	{
-		return c((xl*)popup);
+		return c((StatusPopup*)popup);
 	}
 
 	// status popup: its window visible?
@@ -156,31 +156,31 @@ internal unsafe partial class Module1
 	}
 
 	// the frame's current tray icon index
-	internal unsafe static int hpx(feo* self)
+	internal unsafe static int hpx(TrayFrameBase* self)
 	{
 		return *(int*)((byte*)self + 2164);
 	}
 
 	// puts the icon of an index in the tray (the state icon when shown, else the default one, else none)
-	internal unsafe static void e(feo* self, int index)
+	internal unsafe static void e(TrayFrameBase* self, int index)
 	{
 		*(int*)((byte*)self + 2164) = index;
-		a((dw6*)((byte*)self + 108), a((euq*)self, *(int*)((byte*)self + 2168)), null);
+		a((TrayIcon*)((byte*)self + 108), a((euq*)self, *(int*)((byte*)self + 2168)), null);
 	}
 
-	internal unsafe static void e(feo* self)
+	internal unsafe static void e(TrayFrameBase* self)
 	{
 		e(self, hpx(self));
 	}
 
 	// the taskbar restarted (the icon's hook has put its icon back): the frame shows the icon of its current state again
-	internal unsafe static void ac(feo* self)
+	internal unsafe static void ac(TrayFrameBase* self)
 	{
 		e(self);
 	}
 
 	// opens utility window 1..6: made when it is not a window (yet or any more), then shown
-	internal unsafe static void b(feo* self, int window)
+	internal unsafe static void b(TrayFrameBase* self, int window)
 	{
 		Window* found = (Window*)*(int*)((byte*)self + 2196 + window * 4);
 		if (IsWindowNative(*(int*)((byte*)found + 32)) == 0)
@@ -191,38 +191,38 @@ internal unsafe partial class Module1
 	}
 
 	// hides the status popup and closes the utility windows; answers whether any was open
-	internal unsafe static int x(feo* self)
+	internal unsafe static int x(TrayFrameBase* self)
 	{
 		o(self);
 		return af(self);
 	}
 
-	internal unsafe static void w(feo* self)
+	internal unsafe static void w(TrayFrameBase* self)
 	{
 		x(self);
 	}
 
 	// a click on bbz's icon: the first kind toggles the status popup, the second shows it
-	internal unsafe static void a(bbz* self, int value, ela kind)
+	internal unsafe static void a(bbz* self, int value, IconClickKind kind)
 	{
-		if (kind == ela.bgf)
+		if (kind == IconClickKind.bgf)
 		{
-			h((feo*)self);
+			h((TrayFrameBase*)self);
 		}
 		else
 		{
-			p((feo*)self);
+			p((TrayFrameBase*)self);
 		}
 	}
 }
 
 internal unsafe partial class Module1
 {
-	private static dnu* trayFrame;
+	private static MainTrayFrame* trayFrame;
 
 	// the tray frame as the missing start-up makes it: its window, tray icon, icon table, windows, status popup and adapter
 	// (it is the application's main window, m_pMainWnd at +28)
-	internal unsafe static dnu* TrayFrame()
+	internal unsafe static MainTrayFrame* TrayFrame()
 	{
 		if (trayFrame == null)
 		{
@@ -232,9 +232,9 @@ internal unsafe partial class Module1
 		return trayFrame;
 	}
 
-	internal unsafe static dnu* NewTrayFrame(uint iconId)
+	internal unsafe static MainTrayFrame* NewTrayFrame(uint iconId)
 	{
-		dnu* frame = (dnu*)OperatorNew(2344u);
+		MainTrayFrame* frame = (MainTrayFrame*)OperatorNew(2344u);
 		WindowAttach((Window*)frame, Win32Host.CreateWindow("wltray", "Broadcom Wireless Tray", 0u, 0, 0));
 		WindowSubclass(frame, a(frame));
 		int window = *(int*)((byte*)frame + 32);
@@ -255,20 +255,20 @@ internal unsafe partial class Module1
 		popup[1] = (int)frame;
 		*(int*)((byte*)frame + 2228) = (int)popup;
 		a(hoh((c2h*)((byte*)frame + 2280)), new bar());
-		dw6* icon = NewTrayIcon((dw6*)((byte*)frame + 108), iconId);
+		TrayIcon* icon = NewTrayIcon((TrayIcon*)((byte*)frame + 108), iconId);
 		a(icon, (Window*)frame, 33770u);
 		return frame;
 	}
 
-	private static bha* timerWindow;
-	private static b27* logWindow;
+	private static FrameTimerWindow* timerWindow;
+	private static LogDialog* logWindow;
 
 	// the timer window from its runtime class (az8), its window, timers 1 and 2 set as its start-up does
-	private static bha* TimerWindow()
+	private static FrameTimerWindow* TimerWindow()
 	{
 		if (timerWindow == null)
 		{
-			bha* window = (bha*)az8();
+			FrameTimerWindow* window = (FrameTimerWindow*)az8();
 			WindowAttach((Window*)window, Win32Host.CreateWindow("wltray timer", "", 0u, 0, 0));
 			WindowSubclass(window, a(window));
 			*(int*)((byte*)window + 284) = SetTimerNative(*(int*)((byte*)window + 32), 1u, 1000u, 0);
@@ -279,12 +279,12 @@ internal unsafe partial class Module1
 		return timerWindow;
 	}
 
-	// the log window (b27): its dialog and its edit box 1026 (CEdit at +120)
-	private static b27* LogWindow()
+	// the log window (LogDialog): its dialog and its edit box 1026 (CEdit at +120)
+	private static LogDialog* LogWindow()
 	{
 		if (logWindow == null)
 		{
-			b27* log = (b27*)OperatorNew(208u);
+			LogDialog* log = (LogDialog*)OperatorNew(208u);
 			WindowAttach((Window*)log, Win32Host.CreateWindow("#32770", "log", 0u, 0, 148));
 			WindowSubclass(log, a(log));
 			WindowAttach((Window*)((byte*)log + 120), Win32Host.CreateWindow("Edit", "", 0x10000000u, *(int*)((byte*)log + 32), 1026));
@@ -306,7 +306,7 @@ internal unsafe partial class Module1
 		return "caret at " + edit.SelectionStart + ".." + edit.SelectionEnd + " of " + edit.Text.Length;
 	}
 
-	private unsafe static string Visible(feo* frame)
+	private unsafe static string Visible(TrayFrameBase* frame)
 	{
 		string open = "";
 		for (int offset = 2200; offset <= 2220; offset += 4)
@@ -336,12 +336,12 @@ internal unsafe partial class Module1
 
 	static partial void RegisterTrayCommands()
 	{
-		AddCommand("icon", "icon ID  - tray icon and tip of a resource id (0: none)", 1, words => a((dw6*)((byte*)TrayFrame() + 108), uint.Parse(words[1])));
-		AddCommand("tip", "tip [TEXT]  - changes the tray tip (none: empty)", 0, words => Text(string.Join(" ", words, 1, words.Length - 1), text => a((dw6*)((byte*)TrayFrame() + 108), (char*)text)));
-		AddCommand("balloon", "balloon TEXT  - balloon without a title", 1, words => Text(string.Join(" ", words, 1, words.Length - 1), text => a((dw6*)((byte*)TrayFrame() + 108), (char*)text, 10000u)));
-		AddCommand("balloon-title", "balloon-title TITLE TEXT  - balloon with a title", 2, words => Text(words[1], title => Text(string.Join(" ", words, 2, words.Length - 2), text => a((dw6*)((byte*)TrayFrame() + 108), (char*)title, (char*)text, 10000u))));
+		AddCommand("icon", "icon ID  - tray icon and tip of a resource id (0: none)", 1, words => a((TrayIcon*)((byte*)TrayFrame() + 108), uint.Parse(words[1])));
+		AddCommand("tip", "tip [TEXT]  - changes the tray tip (none: empty)", 0, words => Text(string.Join(" ", words, 1, words.Length - 1), text => a((TrayIcon*)((byte*)TrayFrame() + 108), (char*)text)));
+		AddCommand("balloon", "balloon TEXT  - balloon without a title", 1, words => Text(string.Join(" ", words, 1, words.Length - 1), text => a((TrayIcon*)((byte*)TrayFrame() + 108), (char*)text, 10000u)));
+		AddCommand("balloon-title", "balloon-title TITLE TEXT  - balloon with a title", 2, words => Text(words[1], title => Text(string.Join(" ", words, 2, words.Length - 2), text => a((TrayIcon*)((byte*)TrayFrame() + 108), (char*)title, (char*)text, 10000u))));
 		AddCommand("taskbar-restart", "taskbar-restart  - the taskbar restarts: its icons are gone, TaskbarCreated goes to the top-level windows", 0, words => { TrayFrame(); Win32Host.RestartTaskbar(TaskbarCreatedMessage); });
-		AddCommand("swap", "swap ID  - swaps the tray icon for the icon of an id", 1, words => { ushort id = ushort.Parse(words[1]); a((dw6*)((byte*)TrayFrame() + 108), LoadIconNative(AfxFindResourceHandle(id, 14), id)); });
+		AddCommand("swap", "swap ID  - swaps the tray icon for the icon of an id", 1, words => { ushort id = ushort.Parse(words[1]); a((TrayIcon*)((byte*)TrayFrame() + 108), LoadIconNative(AfxFindResourceHandle(id, 14), id)); });
 	}
 
 	static partial void RegisterFrameCommands()
@@ -349,13 +349,13 @@ internal unsafe partial class Module1
 		AddCommand("adapter", "adapter STATE  - the adapter's state word becomes STATE", 1, words => s(TrayFrame()).State = (int)uint.Parse(words[1]));
 		AddCommand("poll", "poll  - the frame polls the adapter", 0, words =>
 		{
-			dnu* frame = TrayFrame();
+			MainTrayFrame* frame = TrayFrame();
 			uint previous = j(frame);
 			Console.WriteLine("adapter state: previous " + previous + ", now " + *(int*)((byte*)frame + 2288));
 		});
 		AddCommand("popup", "popup show|hide|toggle|refresh  - the status popup", 1, words =>
 		{
-			feo* frame = (feo*)TrayFrame();
+			TrayFrameBase* frame = (TrayFrameBase*)TrayFrame();
 			switch (words[1])
 			{
 				case "show": p(frame); break;
@@ -377,19 +377,19 @@ internal unsafe partial class Module1
 			Win32Host.Send(window, 0x205u, 0u, 0);
 			Win32Host.Pump(window);
 		});
-		AddCommand("open", "open N  - opens utility window N (1..6)", 1, words => { b((feo*)TrayFrame(), int.Parse(words[1])); Console.WriteLine("open windows:" + Visible((feo*)TrayFrame())); });
+		AddCommand("open", "open N  - opens utility window N (1..6)", 1, words => { b((TrayFrameBase*)TrayFrame(), int.Parse(words[1])); Console.WriteLine("open windows:" + Visible((TrayFrameBase*)TrayFrame())); });
 		AddCommand("close-windows", "close-windows  - closes every open utility window", 0, words =>
 		{
-			string open = Visible((feo*)TrayFrame());
+			string open = Visible((TrayFrameBase*)TrayFrame());
 			int some = n(TrayFrame());
-			Console.WriteLine("closed:" + open + "; open now:" + Visible((feo*)TrayFrame()) + "; some were open: " + (some != 0 ? "yes" : "no"));
+			Console.WriteLine("closed:" + open + "; open now:" + Visible((TrayFrameBase*)TrayFrame()) + "; some were open: " + (some != 0 ? "yes" : "no"));
 		});
-		AddCommand("state-icon", "state-icon N  - the frame shows tray icon N of its table", 1, words => e((feo*)TrayFrame(), int.Parse(words[1])));
+		AddCommand("state-icon", "state-icon N  - the frame shows tray icon N of its table", 1, words => e((TrayFrameBase*)TrayFrame(), int.Parse(words[1])));
 		AddCommand("timer", "timer frame|fs9|start|tick N [log]|end  - frame timer 3; fs9 timers 1, 2 set and killed; the timer window's timers 1, 2: set, a tick (to the log window: log), its end", 1, words =>
 		{
 			if (words[1] == "frame")
 			{
-				ah((feo*)TrayFrame());
+				ah((TrayFrameBase*)TrayFrame());
 				Timers(*(int*)((byte*)TrayFrame() + 32));
 				return;
 			}
@@ -432,7 +432,7 @@ internal unsafe partial class Module1
 		});
 		AddCommand("caret", "caret TEXT  - the log window's edit box holds TEXT; the caret goes to its end", 1, words =>
 		{
-			b27* log = LogWindow();
+			LogDialog* log = LogWindow();
 			Win32Host.Window(*(int*)((byte*)log + 152)).Text = string.Join(" ", words, 1, words.Length - 1);
 			l(log);
 			Console.WriteLine(LogCaret());
@@ -443,8 +443,8 @@ internal unsafe partial class Module1
 // the frames' timer windows
 internal unsafe partial class Module1
 {
-	// bha's constructor: a window object with its list of frames (+232), timers 1 and 2 (+284, +288, set: +292), timer 2 done (+304)
-	internal static bha* p(bha* self)
+	// FrameTimerWindow's constructor: a window object with its list of frames (+232), timers 1 and 2 (+284, +288, set: +292), timer 2 done (+304)
+	internal static FrameTimerWindow* p(FrameTimerWindow* self)
 	{
 		int* fields = (int*)self;
 		for (int index = 8; index < 77; index++)
@@ -454,9 +454,9 @@ internal unsafe partial class Module1
 		return self;
 	}
 
-	// b27's timers: 1 keeps the caret at the end of its edit box while the first of its radio group 1234 (+204) is chosen,
+	// LogDialog's timers: 1 keeps the caret at the end of its edit box while the first of its radio group 1234 (+204) is chosen,
 	// 2 shows it once
-	internal static void m(b27* self)
+	internal static void m(LogDialog* self)
 	{
 		if (*(int*)((byte*)self + 204) == 0)
 		{
@@ -464,20 +464,20 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static void n(b27* self)
+	internal static void n(LogDialog* self)
 	{
 		WindowShow((Window*)self, 5);
 	}
 
-	// b27's end: its timers killed
-	internal static void f(b27* self)
+	// LogDialog's end: its timers killed
+	internal static void f(LogDialog* self)
 	{
 		KillTimerNative(*(int*)((byte*)self + 32), 1u);
 		KillTimerNative(*(int*)((byte*)self + 32), 2u);
 	}
 
-	// b27 closed: timers killed, hidden
-	internal static void hnk(b27* self)
+	// LogDialog closed: timers killed, hidden
+	internal static void hnk(LogDialog* self)
 	{
 		f(self);
 		WindowShow((Window*)self, 0);
@@ -487,23 +487,23 @@ internal unsafe partial class Module1
 // the frames' runtime classes and message maps
 internal unsafe partial class Module1
 {
-	private static dxa* frameClass;
+	private static RuntimeClass* frameClass;
 	private static void* frameMap, trayFrameMap, stateFrameMap, clickFrameMap, timerWindowMap, logWindowMap, windowMapOfDd2;
 
-	// feo, the tray frame (base: at0)
-	internal static dxa* atz() => frameClass != null ? frameClass : frameClass = RuntimeClassMake("feo", 2264, 0xFFFFu, null, &at0);
+	// TrayFrameBase, the tray frame (base: at0)
+	internal static RuntimeClass* atz() => frameClass != null ? frameClass : frameClass = RuntimeClassMake("feo", 2264, 0xFFFFu, null, &at0);
 
 	// dd2's map: CWnd's
 	internal static fd0* av1() => (fd0*)(windowMapOfDd2 != null ? windowMapOfDd2 : windowMapOfDd2 = MessageMapBuild(WindowGetThisMessageMap()));
 
-	// feo: the taskbar's restart puts the icon back
+	// TrayFrameBase: the taskbar's restart puts the icon back
 	internal static fd0* aty() => (fd0*)(frameMap != null ? frameMap : frameMap = MessageMapBuild(WindowGetThisMessageMap(),
-		(TaskbarCreatedMessage, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => k((feo*)frame, wParam, lParam)))));
+		(TaskbarCreatedMessage, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => k((TrayFrameBase*)frame, wParam, lParam)))));
 
-	// dnu: the tray message (33770) toggles the status popup; a right click is forwarded as the tray message
+	// MainTrayFrame: the tray message (33770) toggles the status popup; a right click is forwarded as the tray message
 	internal static fd0* art() => (fd0*)(trayFrameMap != null ? trayFrameMap : trayFrameMap = MessageMapBuild(aty(),
-		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => c((dnu*)frame, lParam))),
-		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((dnu*)frame, wParam, default(c8o))))));
+		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => c((MainTrayFrame*)frame, lParam))),
+		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((MainTrayFrame*)frame, wParam, default(c8o))))));
 
 	// euq: a right click is forwarded as the tray message
 	internal static fd0* ay2() => (fd0*)(stateFrameMap != null ? stateFrameMap : stateFrameMap = MessageMapBuild(aty(),
@@ -514,49 +514,49 @@ internal unsafe partial class Module1
 		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => c((bbz*)frame, lParam))),
 		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((bbz*)frame, wParam, default(c8o))))));
 
-	// bha: its timers and its end
+	// FrameTimerWindow: its timers and its end
 	internal static fd0* az5() => (fd0*)(timerWindowMap != null ? timerWindowMap : timerWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
-		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => a((bha*)window, wParam))),
-		(2u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => e((bha*)window)))));
+		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => a((FrameTimerWindow*)window, wParam))),
+		(2u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => e((FrameTimerWindow*)window)))));
 
-	// b27: its timers, OK and Cancel
+	// LogDialog: its timers, OK and Cancel
 	internal static fd0* a2b() => (fd0*)(logWindowMap != null ? logWindowMap : logWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
-		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => a((b27*)window, wParam))),
-		(0x111u, 0u, 1u, (Action<int>)(window => c((b27*)window))),
-		(0x111u, 0u, 2u, (Action<int>)(window => b((b27*)window)))));
+		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => a((LogDialog*)window, wParam))),
+		(0x111u, 0u, 1u, (Action<int>)(window => c((LogDialog*)window))),
+		(0x111u, 0u, 2u, (Action<int>)(window => b((LogDialog*)window)))));
 }
 
 internal unsafe partial class Module1
 {
-	// fkx refreshes a list of frames (vector of feo*: +12 first, +16 last): +0 icons refreshed, +4 popups refreshed
-	internal static void b(fkx* self)
+	// FrameRefresher refreshes a list of frames (vector of TrayFrameBase*: +12 first, +16 last): +0 icons refreshed, +4 popups refreshed
+	internal static void b(FrameRefresher* self)
 	{
 		*(int*)self = 0;
 	}
 
-	internal static void a(fkx* self)
+	internal static void a(FrameRefresher* self)
 	{
 		*(int*)((byte*)self + 4) = 0;
 	}
 
 	// each frame's tray icon
-	internal static void f(fkx* self, @in* list)
+	internal static void f(FrameRefresher* self, FrameVector* list)
 	{
 		for (int* frame = (int*)*(int*)((byte*)list + 12); frame != (int*)*(int*)((byte*)list + 16); frame++)
 		{
-			e((feo*)*frame);
+			e((TrayFrameBase*)*frame);
 			*(int*)self = *(int*)self + 1;
 		}
 	}
 
 	// each frame's status popup that is shown
-	internal static void e(fkx* self, @in* list)
+	internal static void e(FrameRefresher* self, FrameVector* list)
 	{
 		for (int* frame = (int*)*(int*)((byte*)list + 12); frame != (int*)*(int*)((byte*)list + 16); frame++)
 		{
-			if (m((feo*)*frame) != 0)
+			if (m((TrayFrameBase*)*frame) != 0)
 			{
-				n((feo*)*frame);
+				n((TrayFrameBase*)*frame);
 				*(int*)((byte*)self + 4) = *(int*)((byte*)self + 4) + 1;
 			}
 		}

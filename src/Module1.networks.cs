@@ -5,12 +5,12 @@ using System.Threading;
 // wltray's network entries, profile and settings records, their containers and the worker thread (m1, m12).
 internal unsafe partial class Module1
 {
-	// the network entries made so far (CNetwork registers itself), searched by p(char*)
+	// the network entries made so far (CNetwork registers itself), searched by NetworkFindByName
 	private static readonly List<int> networkEntries = new List<int>();
 
-	// CNetwork constructor (112 bytes): name at 12, channel spec 20, flags 40, security 72/73, BSSID 76, channel list (bey) at 84,
+	// CNetwork constructor (112 bytes): name at 12, channel spec 20, flags 40, security 72/73, BSSID 76, channel list (ChannelList) at 84,
 	// its block size (108) 10
-	internal static b8k* a(b8k* self)
+	internal static NetworkEntry* NetworkConstruct(NetworkEntry* self)
 	{
 		StringConstruct((NativeString*)((byte*)self + 12));
 		StringConstruct((NativeString*)((byte*)self + 76));
@@ -20,23 +20,23 @@ internal unsafe partial class Module1
 	}
 
 	// the network entry of that name, or null
-	internal static b8k* p(char* name)
+	internal static NetworkEntry* NetworkFindByName(char* name)
 	{
 		lock (networkEntries)
 			foreach (int entry in networkEntries)
 				if (StringCompare((NativeString*)(entry + 12), name) == 0)
-					return (b8k*)entry;
+					return (NetworkEntry*)entry;
 		return null;
 	}
 
-	internal static b8k* c(ushort* name) => p((char*)name);
+	internal static NetworkEntry* NetworkFindByWideName(ushort* name) => NetworkFindByName((char*)name);
 
-	// CList<WORD>::AddTail of each number in the string list (the channels a scan result names); bey's nodes are CPtrList's
-	internal static void a(bey* self, StringList* list)
+	// CList<WORD>::AddTail of each number in the string list (the channels a scan result names); ChannelList's nodes are CPtrList's
+	internal static void ChannelListAddFromStrings(ChannelList* self, StringList* list)
 	{
 		for (Position* position = (Position*)*(int*)((byte*)list + 4); position != null; position = (Position*)*(int*)position)
 		{
-			char* text = StringText((bur*)a(list, position));
+			char* text = StringText((SimpleString*)a(list, position));
 			uint value = 0;
 			while (*text >= '0' && *text <= '9') value = value * 10 + (uint)(*text++ - '0');
 			PtrListAddTail((PtrList*)self, (void*)(ushort)value);
@@ -44,10 +44,10 @@ internal unsafe partial class Module1
 	}
 
 	// one bubble-sort step of the name array: swaps names index and index + 1 when out of order, answers whether it did
-	internal static int a(d9* self, int index)
+	internal static int NameArraySwapIfOutOfOrder(d9* self, int index)
 	{
 		int* item = (int*)(*(int*)((byte*)self + 4) + index * 4);
-		if (StringCompare((NativeString*)item, StringText((bur*)(item + 1))) <= 0) return 0;
+		if (StringCompare((NativeString*)item, StringText((SimpleString*)(item + 1))) <= 0) return 0;
 		int first = *item;
 		*item = item[1];
 		item[1] = first;
@@ -55,12 +55,12 @@ internal unsafe partial class Module1
 	}
 
 	// the key's slot of ck's map (CMap<UINT, UINT>: CMapPtrToPtr's layout at +32), made (0) when missing
-	internal static uint* a(ck* self, uint key) => (uint*)PtrMapGetSlot((dnd*)((byte*)self + 32), (void*)key);
+	internal static uint* KeyMapGetSlot(ck* self, uint key) => (uint*)PtrMapGetSlot((PtrMap*)((byte*)self + 32), (void*)key);
 
 	// EnterCriticalSection / LeaveCriticalSection are stubs/win32/Kernel32.cs
 
-	// axq (the profile's header, 36 bytes): name 4, SSID 8, mode 12, authentication 16, encryption 20, key 24, user 28, key index 32
-	internal static axq* b(axq* self, axq* other)
+	// ProfileHeader (the profile's header, 36 bytes): name 4, SSID 8, mode 12, authentication 16, encryption 20, key 24, user 28, key index 32
+	internal static ProfileHeader* ProfileHeaderAssign(ProfileHeader* self, ProfileHeader* other)
 	{
 		if (self == other) return self;
 		ConstructCopy((NativeString*)((byte*)self + 4), (NativeString*)((byte*)other + 4));
@@ -74,9 +74,9 @@ internal unsafe partial class Module1
 	}
 
 	// the same copies from a record whose address the snapshot keeps
-	internal static axq* b(axq* self, uint other) => b(self, (axq*)other);
+	internal static ProfileHeader* ProfileHeaderAssign(ProfileHeader* self, uint other) => ProfileHeaderAssign(self, (ProfileHeader*)other);
 
-	internal static any* b(any* self, uint other) => b(self, (any*)other);
+	internal static any* ProfileRecordAssign(any* self, uint other) => b(self, (any*)other);
 
 	// the settings records: `strings` CStrings from +4, then six ints. ProfileSettings (52 bytes): name 4, SSID 8,
 	// key 12, user 16, password 20, domain 24; mode, authentication, encryption, key index, channel, options.
@@ -96,77 +96,77 @@ internal unsafe partial class Module1
 	private static int SettingsEqual(byte* self, byte* other, int strings)
 	{
 		for (int i = 1; i <= strings; i++)
-			if (StringCompare((NativeString*)(self + i * 4), StringText((bur*)(other + i * 4))) != 0) return 0;
+			if (StringCompare((NativeString*)(self + i * 4), StringText((SimpleString*)(other + i * 4))) != 0) return 0;
 		for (int i = strings + 1; i <= strings + 6; i++)
 			if (*(int*)(self + i * 4) != *(int*)(other + i * 4)) return 0;
 		return 1;
 	}
 
-	internal static ProfileSettings* a(ProfileSettings* self)
+	internal static ProfileSettings* ProfileSettingsConstruct(ProfileSettings* self)
 	{
 		SettingsStrings((byte*)self, 6, true);
 		return self;
 	}
 
-	internal static void c(ProfileSettings* self, ProfileSettings* other) => SettingsCopy((byte*)self, (byte*)other, 6);
+	internal static void ProfileSettingsCopy(ProfileSettings* self, ProfileSettings* other) => SettingsCopy((byte*)self, (byte*)other, 6);
 
-	internal static int b(ProfileSettings* self, ProfileSettings* other) => SettingsEqual((byte*)self, (byte*)other, 6);
+	internal static int ProfileSettingsEquals(ProfileSettings* self, ProfileSettings* other) => SettingsEqual((byte*)self, (byte*)other, 6);
 
 	// the map entry's destructor: its settings' strings
-	internal static void a(ProfileController.a* entry) => SettingsStrings((byte*)entry, 6, false);
+	internal static void ProfileControllerEntryDestruct(ProfileController.a* entry) => SettingsStrings((byte*)entry, 6, false);
 
-	internal static ConnectionSettings* a(ConnectionSettings* self)
+	internal static ConnectionSettings* ConnectionSettingsConstruct(ConnectionSettings* self)
 	{
 		SettingsStrings((byte*)self, 4, true);
 		return self;
 	}
 
-	internal static void c(ConnectionSettings* self, ConnectionSettings* other) => SettingsCopy((byte*)self, (byte*)other, 4);
+	internal static void ConnectionSettingsCopy(ConnectionSettings* self, ConnectionSettings* other) => SettingsCopy((byte*)self, (byte*)other, 4);
 
-	internal static int b(ConnectionSettings* self, ConnectionSettings* other) => SettingsEqual((byte*)self, (byte*)other, 4);
+	internal static int ConnectionSettingsEquals(ConnectionSettings* self, ConnectionSettings* other) => SettingsEqual((byte*)self, (byte*)other, 4);
 
 	// the connection's settings update under the settings lock (32): flag 1 takes the settings, flag 2 the running value (100)
-	internal static void a(ConnectionController* self, ConnectionSettings* value, int running, uint flags)
+	internal static void ConnectionControllerUpdate(ConnectionController* self, ConnectionSettings* value, int running, uint flags)
 	{
-		EnterCriticalSectionNative((co8*)((byte*)self + 32));
-		if ((flags & 1u) != 0u) c((ConnectionSettings*)((byte*)self + 56), value);
+		EnterCriticalSectionNative((CriticalSection*)((byte*)self + 32));
+		if ((flags & 1u) != 0u) ConnectionSettingsCopy((ConnectionSettings*)((byte*)self + 56), value);
 		if ((flags & 2u) != 0u) *(int*)((byte*)self + 100) = running;
-		LeaveCriticalSectionNative((co8*)((byte*)self + 32));
+		LeaveCriticalSectionNative((CriticalSection*)((byte*)self + 32));
 	}
 
 	// the profile list follows its source list (+32, the records the adapter reports): the list at +4 is made anew from it
-	internal static void b(bhk* self)
+	internal static void ProfileListRebuild(bhk* self)
 	{
 		PtrListRemoveAll((PtrList*)a(self));
 		for (Position* position = (Position*)*(int*)(*(int*)((byte*)self + 32) + 4); position != null; position = (Position*)*(int*)position)
 			a(a(self), (any*)*(int*)((byte*)position + 8));
 	}
 
-	// rn, a profile flags record: +4 its flag byte (rn.a), +8 its profile entry name (CString); the flags are kept per entry
+	// ProfileFlags, a profile flags record: +4 its flag byte (ProfileFlags.a), +8 its profile entry name (CString); the flags are kept per entry
 	// name in the profile below (the registry of the stand-in)
 	private static readonly Dictionary<string, byte> profileFlags = new Dictionary<string, byte>();
 
 	// tests the record's own flags
-	internal static int a(rn* self, int mask) => a(self, (rn.a*)((byte*)self + 4), (uint)mask);
+	internal static int ProfileFlagsIsSet(ProfileFlags* self, int mask) => a(self, (ProfileFlags.a*)((byte*)self + 4), (uint)mask);
 
 	// loads the record's own flags from its entry
-	internal static int f(rn* self) => a(self, (rn.a*)((byte*)self + 4));
+	internal static int ProfileFlagsLoad(ProfileFlags* self) => a(self, (ProfileFlags.a*)((byte*)self + 4));
 
 	// reads the flags stored under the entry name: 1 when there are some
-	internal static int a(rn* self, rn.a* flags, NativeString* name)
+	internal static int ProfileFlagsRead(ProfileFlags* self, ProfileFlags.a* flags, NativeString* name)
 	{
 		lock (profileFlags)
 		{
-			if (!profileFlags.TryGetValue(new string(StringText((bur*)name)), out byte stored)) return 0;
+			if (!profileFlags.TryGetValue(new string(StringText((SimpleString*)name)), out byte stored)) return 0;
 			*(byte*)flags = stored;
 			return 1;
 		}
 	}
 
 	// stores the flags under the entry name
-	internal static int hya(rn* self, rn.a* flags, NativeString* name)
+	internal static int ProfileFlagsWrite(ProfileFlags* self, ProfileFlags.a* flags, NativeString* name)
 	{
-		lock (profileFlags) profileFlags[new string(StringText((bur*)name))] = *(byte*)flags;
+		lock (profileFlags) profileFlags[new string(StringText((SimpleString*)name))] = *(byte*)flags;
 		return 1;
 	}
 }
@@ -175,33 +175,33 @@ internal unsafe partial class Module1
 internal unsafe partial class Module1
 {
 	// the profile names itself (name at 4)
-	internal static int d(fs9* window, axq* profile) => StringIsEmpty((bur*)((byte*)profile + 4)) ? 0 : 1;
+	internal static int NetworkFrameProfileHasName(fs9* window, ProfileHeader* profile) => StringIsEmpty((SimpleString*)((byte*)profile + 4)) ? 0 : 1;
 
 	// the profile's SSID is 1 to 32 characters (SSID at 8)
-	internal static int b(fs9* window, axq* profile) => StringLength((bur*)((byte*)profile + 8)) is > 0 and <= 32 ? 1 : 0;
+	internal static int NetworkFrameIsSsidValid(fs9* window, ProfileHeader* profile) => StringLength((SimpleString*)((byte*)profile + 8)) is > 0 and <= 32 ? 1 : 0;
 
 	// the frame's name filter: a list entry names the text when they are equal, case aside
-	internal static euh a(fs9* window, NativeString* entry, NativeString* text) => (euh)(StringCompareNoCase(entry, StringText((bur*)text)) == 0 ? 1 : 0);
+	internal static euh NetworkFrameNameMatches(fs9* window, NativeString* entry, NativeString* text) => (euh)(StringCompareNoCase(entry, StringText((SimpleString*)text)) == 0 ? 1 : 0);
 
 	// the refresh timer's interval (1668)
-	internal static uint e(fs9* window) => (uint)n(window);
+	internal static uint NetworkFrameGetRefreshInterval(fs9* window) => (uint)n(window);
 
 	// restarts the refresh timer (1) with the current interval
-	internal static void f(fs9* window)
+	internal static void NetworkFrameRestartRefreshTimer(fs9* window)
 	{
 		c(window);
 		d(window);
 	}
 
 	// the scan timer (2) gives way to the refresh timer
-	internal static void h(fs9* window)
+	internal static void NetworkFrameSwitchToRefreshTimer(fs9* window)
 	{
 		hzt(window);
-		f(window);
+		NetworkFrameRestartRefreshTimer(window);
 	}
 
 	// CWinThread's end: a started thread (handle 44) gets message 37768 on its thread (48) and is waited for
-	internal static void c(cas* thread)
+	internal static void WinThreadStopAndWait(cas* thread)
 	{
 		if (*(int*)((byte*)thread + 44) == 0) return;
 		PostThreadMessageNative((uint)*(int*)((byte*)thread + 48), 37768u, 0u, 0);
@@ -209,7 +209,7 @@ internal unsafe partial class Module1
 	}
 
 	// CNetwork's runtime class (serializable), registered once
-	internal static dxa* l()
+	internal static RuntimeClass* NetworkClass()
 	{
 		lock (networkEntries)
 			if (networkClass == null) ClassInit(networkClass = RuntimeClassMake("CNetwork", 112, 1u, &fk, null));
@@ -217,7 +217,7 @@ internal unsafe partial class Module1
 	}
 
 	// the worker's runtime class
-	internal static dxa* i()
+	internal static RuntimeClass* WorkerThreadClass()
 	{
 		lock (networkEntries)
 			if (workerClass == null) ClassInit(workerClass = RuntimeClassMake("CWorkerThread", 120, 0xFFFFu, &fc, null));
@@ -225,7 +225,7 @@ internal unsafe partial class Module1
 	}
 
 	// fs9's message map: the scan update (37769) and the refresh request (37770)
-	internal static fd0* @do()
+	internal static fd0* NetworkFrameGetThisMessageMap()
 	{
 		lock (networkEntries)
 			if (fs9Map == null)
@@ -243,13 +243,13 @@ internal unsafe partial class Module1
 		while (Win32Host.GetMessage(out HostMessage message))
 		{
 			Console.WriteLine("worker: message " + message.Message);
-			if (message.Message == 37768u) a((d7w*)self, message.Message, message.LParam);
+			if (message.Message == 37768u) a((WorkerThread*)self, message.Message, message.LParam);
 			else callback(message.Message, message.LParam);
 		}
 	}
 
 	// CWinThread::CreateThread as the start-up calls it: running (68), the thread's handle (44) and id (48)
-	private static void WorkerStart(d7w* self)
+	private static void WorkerStart(WorkerThread* self)
 	{
 		int address = (int)self;
 		*(int*)((byte*)self + 68) = 1;
@@ -258,7 +258,7 @@ internal unsafe partial class Module1
 	}
 
 	// the worker's constructor (120 bytes): no thread (44, 48), not running (68), no frame (72), its lock (80), the callback's GCHandle (104)
-	internal static d7w* f(d7w* worker)
+	internal static WorkerThread* WorkerThreadConstruct(WorkerThread* worker)
 	{
 		*(int*)((byte*)worker + 44) = 0;
 		*(int*)((byte*)worker + 68) = 0;
@@ -271,9 +271,9 @@ internal unsafe partial class Module1
 // The start's commands for records, networks and profiles, and the worker.
 internal unsafe partial class Module1
 {
-	private static dxa* networkClass, workerClass;
+	private static RuntimeClass* networkClass, workerClass;
 	private static void* fs9Map;
-	private static d7w* worker;
+	private static WorkerThread* worker;
 	private static bhk* profileList;
 	private static dia* profile, savedProfile;
 	private static c4d* profileSnapshot;
@@ -283,9 +283,9 @@ internal unsafe partial class Module1
 		fixed (char* chars = value) StringAssign((NativeString*)text, chars);
 	}
 
-	private static string Text(void* text) => new string(StringText((bur*)text));
+	private static string Text(void* text) => new string(StringText((SimpleString*)text));
 
-	private static void ShowNetwork(b8k* entry)
+	private static void ShowNetwork(NetworkEntry* entry)
 	{
 		if (entry == null)
 		{
@@ -293,8 +293,8 @@ internal unsafe partial class Module1
 			return;
 		}
 		string channels = "";
-		for (Position* position = a((bey*)((byte*)entry + 84)); position != null; )
-			channels += " " + *a((bey*)((byte*)entry + 84), &position);
+		for (Position* position = a((ChannelList*)((byte*)entry + 84)); position != null; )
+			channels += " " + *a((ChannelList*)((byte*)entry + 84), &position);
 		Console.WriteLine("network " + Text((byte*)entry + 12) + ": channel " + (*(ushort*)((byte*)entry + 20) >> 8) + " band " + (*((byte*)entry + 20))
 			+ ", security " + *((byte*)entry + 72) + "/" + *((byte*)entry + 73) + ", bssid " + Text((byte*)entry + 76) + ", mode " + *(sbyte*)((byte*)entry + 40)
 			+ ", channels" + (channels == "" ? " none" : channels) + " (entry 0x" + ((int)entry).ToString("X") + ")");
@@ -399,7 +399,7 @@ internal unsafe partial class Module1
 		AddCommand("worker-start", "worker-start - makes the worker and starts its thread with a callback", 0, w =>
 		{
 			ManualResetEvent running = new ManualResetEvent(false);
-			worker = (d7w*)fc();
+			worker = (WorkerThread*)fc();
 			a(worker, (message, value) =>
 			{
 				Console.WriteLine("callback: " + (message == 0u ? "worker running" : "message " + message + " " + value));
@@ -452,15 +452,15 @@ internal unsafe partial class Module1
 		});
 		AddCommand("net-find", "net-find NAME - the network entry of that name", 1, w =>
 		{
-			fixed (char* name = w[1]) ShowNetwork(p(name));
+			fixed (char* name = w[1]) ShowNetwork(NetworkFindByName(name));
 		});
 		AddCommand("net-list", "net-list - the network entries' names, sorted", 0, w =>
 		{
 			d9* names = (d9*)OperatorNew(20u);
 			lock (networkEntries)
-				for (int i = 0; i < networkEntries.Count; i++) StringArraySetAtGrow((ah8*)names, i, (NativeString*)(networkEntries[i] + 12));
+				for (int i = 0; i < networkEntries.Count; i++) StringArraySetAtGrow((StringArray*)names, i, (NativeString*)(networkEntries[i] + 12));
 			a(names);
-			for (int i = 0; i < *(int*)((byte*)names + 8); i++) Console.WriteLine(Text(hpr((ah8*)names, i)));
+			for (int i = 0; i < *(int*)((byte*)names + 8); i++) Console.WriteLine(Text(hpr((StringArray*)names, i)));
 		});
 		AddCommand("rec-add", "rec-add SSID AUTH NOTE - a profile record joins the adapter's list", 3, w =>
 		{

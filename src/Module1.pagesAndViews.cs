@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 internal partial class Module1
 {
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool IteratorEquals(ez* left, ez* right)
+	internal static unsafe bool IteratorEquals(CheckedIterator* left, CheckedIterator* right)
 	{
 		uint container = (uint)(*(int*)left);
 		int flag;
@@ -23,12 +23,12 @@ internal partial class Module1
 		return (byte)((*(int*)((ulong)(nint)left + 4uL) == *(int*)((ulong)(nint)right + 4uL)) ? 1 : 0) != 0;
 	}
 
-	internal static unsafe uint GetMaxSize(eew* vector)
+	internal static unsafe uint GetMaxSize(SignalChartVector* vector)
 	{
 		return 1073741823u;
 	}
 
-	internal static unsafe ew4* ConstructContainerProxy(ew4* owner, fkt* allocator)
+	internal static unsafe ew4* ConstructContainerProxy(ew4* owner, SignalChartAllocator* allocator)
 	{
 		void* memory = OperatorNew(4u);
 		ckj* proxy;
@@ -54,12 +54,12 @@ internal partial class Module1
 		return owner;
 	}
 
-	internal static unsafe void DeallocatePointers(fkt* allocator, agy** items, uint count)
+	internal static unsafe void DeallocatePointers(SignalChartAllocator* allocator, SignalChart** items, uint count)
 	{
 		OperatorDelete((void*)((nint)items));
 	}
 
-	internal static unsafe ez* ConstructCheckedIterator(ez* iterator, agy** position, at7* container)
+	internal static unsafe CheckedIterator* ConstructCheckedIterator(CheckedIterator* iterator, SignalChart** position, ContainerBase* container)
 	{
 		*(int*)iterator = 0;
 		if (container == null || (uint)(*(int*)((ulong)(nint)container + 12uL)) > (nuint)position || !((nuint)position <= (uint)(*(int*)((ulong)(nint)container + 16uL))))
@@ -71,7 +71,7 @@ internal partial class Module1
 		return iterator;
 	}
 
-	internal static unsafe int IteratorDifference(ez* left, ez* right)
+	internal static unsafe int IteratorDifference(CheckedIterator* left, CheckedIterator* right)
 	{
 		uint container = (uint)(*(int*)left);
 		int flag;
@@ -102,18 +102,18 @@ internal partial class Module1
 		return target;
 	}
 
-	internal static unsafe uint GetMaxSize(fkt* allocator)
+	internal static unsafe uint GetMaxSize(SignalChartAllocator* allocator)
 	{
 		return 1073741823u;
 	}
 
 	internal static unsafe bap* AdvanceBy(bap* iterator, int offset)
 	{
-		IteratorAdvance((ez*)iterator, offset);
+		IteratorAdvance((CheckedIterator*)iterator, offset);
 		return iterator;
 	}
 
-	internal static unsafe agy** CopyPointers(agy** first, agy** last, agy** dest)
+	internal static unsafe SignalChart** CopyPointers(SignalChart** first, SignalChart** last, SignalChart** dest)
 	{
 		int count = (int)((nint)last - (nint)first >> 2);
 		int size = count * 4;
@@ -122,30 +122,30 @@ internal partial class Module1
 		{
 			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
-		return (agy**)result;
+		return (SignalChart**)result;
 	}
 
-	internal static unsafe void DestroyPointers(agy** first, agy** last, fkt* allocator)
+	internal static unsafe void DestroyPointers(SignalChart** first, SignalChart** last, SignalChartAllocator* allocator)
 	{
 	}
 
-	internal static unsafe void FillPointersUninitialized(agy** dest, uint count, agy** value, fkt* allocator)
+	internal static unsafe void FillPointersUninitialized(SignalChart** dest, uint count, SignalChart** value, SignalChartAllocator* allocator)
 	{
 		uint remaining = count;
-		agy** ptr = dest;
+		SignalChart** ptr = dest;
 		if (0u < count)
 		{
 			do
 			{
 				*(int*)ptr = *(int*)value;
 				remaining--;
-				ptr = (agy**)((ulong)(nint)ptr + 4uL);
+				ptr = (SignalChart**)((ulong)(nint)ptr + 4uL);
 			}
 			while (remaining > 0u);
 		}
 	}
 
-	internal static unsafe agy** CopyPointersUninitialized(eew* vector, agy** first, agy** last, agy** dest)
+	internal static unsafe SignalChart** CopyPointersUninitialized(SignalChartVector* vector, SignalChart** first, SignalChart** last, SignalChart** dest)
 	{
 		uint count = (uint)(int)((nint)last - (nint)first >> 2);
 		int size = (int)count * 4;
@@ -154,28 +154,28 @@ internal partial class Module1
 		{
 			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
-		return (agy**)result;
+		return (SignalChart**)result;
 	}
 
-	internal static unsafe void FillPointers(agy** first, agy** last, agy** value)
+	internal static unsafe void FillPointers(SignalChart** first, SignalChart** last, SignalChart** value)
 	{
-		agy** ptr = first;
+		SignalChart** ptr = first;
 		if ((nint)first != (nint)last)
 		{
 			do
 			{
 				*(int*)ptr = *(int*)value;
-				ptr = (agy**)((ulong)(nint)ptr + 4uL);
+				ptr = (SignalChart**)((ulong)(nint)ptr + 4uL);
 			}
 			while ((nint)ptr != (nint)last);
 		}
 	}
 
-	internal static unsafe agy** CopyPointersBackward(agy** first, agy** last, agy** destEnd)
+	internal static unsafe SignalChart** CopyPointersBackward(SignalChart** first, SignalChart** last, SignalChart** destEnd)
 	{
 		int count = (int)((nint)last - (nint)first >> 2);
 		int size = count * 4;
-		agy** ptr = (agy**)((nint)destEnd - size);
+		SignalChart** ptr = (SignalChart**)((nint)destEnd - size);
 		if (count > 0)
 		{
 			MoveMemoryChecked((void*)ptr, (uint)size, (void*)first, (uint)size);
@@ -183,28 +183,28 @@ internal partial class Module1
 		return ptr;
 	}
 
-	internal static unsafe d3p* ConstructAllocator(d3p* target, fkt* source)
+	internal static unsafe d3p* ConstructAllocator(d3p* target, SignalChartAllocator* source)
 	{
 		return target;
 	}
 
-	internal static unsafe agy** UnwrapPointer(agy*** wrapper)
+	internal static unsafe SignalChart** UnwrapPointer(SignalChart*** wrapper)
 	{
-		return (agy**)*(int*)wrapper;
+		return (SignalChart**)*(int*)wrapper;
 	}
 
-	internal static unsafe edj* ConstructTag(edj* tag, agy*** first, agy*** last)
+	internal static unsafe edj* ConstructTag(edj* tag, SignalChart*** first, SignalChart*** last)
 	{
 		return tag;
 	}
 
-	internal static unsafe abd GetPointerCategory(agy*** first, agy*** last)
+	internal static unsafe abd GetPointerCategory(SignalChart*** first, SignalChart*** last)
 	{
 		abd result = default(abd);
 		return result;
 	}
 
-	internal static unsafe agy** CopyPointers(agy** first, agy** last, agy** dest, edj tag, abd category, ev marker)
+	internal static unsafe SignalChart** CopyPointers(SignalChart** first, SignalChart** last, SignalChart** dest, edj tag, abd category, ev marker)
 	{
 		int count = (int)((nint)last - (nint)first >> 2);
 		int size = count * 4;
@@ -213,30 +213,30 @@ internal partial class Module1
 		{
 			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
-		return (agy**)result;
+		return (SignalChart**)result;
 	}
 
-	internal static unsafe void DestroyPointers(agy** first, agy** last, fkt* allocator, abd category)
+	internal static unsafe void DestroyPointers(SignalChart** first, SignalChart** last, SignalChartAllocator* allocator, abd category)
 	{
 	}
 
-	internal static unsafe void FillPointersUninitialized(agy** dest, uint count, agy** value, fkt* allocator, abd category, ev marker)
+	internal static unsafe void FillPointersUninitialized(SignalChart** dest, uint count, SignalChart** value, SignalChartAllocator* allocator, abd category, ev marker)
 	{
 		uint remaining = count;
-		agy** ptr = dest;
+		SignalChart** ptr = dest;
 		if (0u < count)
 		{
 			do
 			{
 				*(int*)ptr = *(int*)value;
 				remaining--;
-				ptr = (agy**)((ulong)(nint)ptr + 4uL);
+				ptr = (SignalChart**)((ulong)(nint)ptr + 4uL);
 			}
 			while (remaining > 0u);
 		}
 	}
 
-	internal static unsafe agy** CopyPointersUninitialized(agy** first, agy** last, agy** dest, fkt* allocator)
+	internal static unsafe SignalChart** CopyPointersUninitialized(SignalChart** first, SignalChart** last, SignalChart** dest, SignalChartAllocator* allocator)
 	{
 		uint count = (uint)(int)((nint)last - (nint)first >> 2);
 		int size = (int)count * 4;
@@ -245,33 +245,33 @@ internal partial class Module1
 		{
 			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
-		return (agy**)result;
+		return (SignalChart**)result;
 	}
 
-	internal static unsafe void FillPointersUnchecked(agy** first, agy** last, agy** value)
+	internal static unsafe void FillPointersUnchecked(SignalChart** first, SignalChart** last, SignalChart** value)
 	{
 		if ((nint)first != (nint)last)
 		{
 			do
 			{
 				*(int*)first = *(int*)value;
-				first = (agy**)((ulong)(nint)first + 4uL);
+				first = (SignalChart**)((ulong)(nint)first + 4uL);
 			}
 			while ((nint)first != (nint)last);
 		}
 	}
 
-	internal static unsafe cjl GetScalarCategory(agy*** wrapper)
+	internal static unsafe cjl GetScalarCategory(SignalChart*** wrapper)
 	{
 		cjl result = default(cjl);
 		return result;
 	}
 
-	internal static unsafe agy** CopyPointersBackward(agy** first, agy** last, agy** destEnd, edj tag, cjl category, ev marker)
+	internal static unsafe SignalChart** CopyPointersBackward(SignalChart** first, SignalChart** last, SignalChart** destEnd, edj tag, cjl category, ev marker)
 	{
 		int count = (int)((nint)last - (nint)first >> 2);
 		int size = count * 4;
-		agy** ptr = (agy**)((nint)destEnd - size);
+		SignalChart** ptr = (SignalChart**)((nint)destEnd - size);
 		if (count > 0)
 		{
 			MoveMemoryChecked((void*)ptr, (uint)size, (void*)first, (uint)size);
@@ -279,28 +279,28 @@ internal partial class Module1
 		return ptr;
 	}
 
-	internal static unsafe agy** UnwrapPointer(agy*** wrapper, ebd marker)
+	internal static unsafe SignalChart** UnwrapPointer(SignalChart*** wrapper, ebd marker)
 	{
-		return (agy**)*(int*)wrapper;
+		return (SignalChart**)*(int*)wrapper;
 	}
 
-	internal static unsafe void FillPointersCount(agy** dest, uint count, agy** value)
+	internal static unsafe void FillPointersCount(SignalChart** dest, uint count, SignalChart** value)
 	{
 		uint remaining = count;
-		agy** ptr = dest;
+		SignalChart** ptr = dest;
 		if (0u < count)
 		{
 			do
 			{
 				*(int*)ptr = *(int*)value;
 				remaining--;
-				ptr = (agy**)((ulong)(nint)ptr + 4uL);
+				ptr = (SignalChart**)((ulong)(nint)ptr + 4uL);
 			}
 			while (remaining > 0u);
 		}
 	}
 
-	internal static unsafe agy** CopyPointersUninitialized(agy** first, agy** last, agy** dest, fkt* allocator, cjl category, ev marker)
+	internal static unsafe SignalChart** CopyPointersUninitialized(SignalChart** first, SignalChart** last, SignalChart** dest, SignalChartAllocator* allocator, cjl category, ev marker)
 	{
 		uint count = (uint)(int)((nint)last - (nint)first >> 2);
 		int size = (int)count * 4;
@@ -309,14 +309,14 @@ internal partial class Module1
 		{
 			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
-		return (agy**)result;
+		return (SignalChart**)result;
 	}
 
-	internal static unsafe agy** CopyPointersBackward(agy** first, agy** last, agy** destEnd, edj tag, abd category, ev marker)
+	internal static unsafe SignalChart** CopyPointersBackward(SignalChart** first, SignalChart** last, SignalChart** destEnd, edj tag, abd category, ev marker)
 	{
 		int count = (int)((nint)last - (nint)first >> 2);
 		int size = count * 4;
-		agy** ptr = (agy**)((nint)destEnd - size);
+		SignalChart** ptr = (SignalChart**)((nint)destEnd - size);
 		if (count > 0)
 		{
 			MoveMemoryChecked((void*)ptr, (uint)size, (void*)first, (uint)size);
@@ -324,28 +324,28 @@ internal partial class Module1
 		return ptr;
 	}
 
-	internal static unsafe edj* ConstructTag(edj* tag, agy*** wrapper)
+	internal static unsafe edj* ConstructTag(edj* tag, SignalChart*** wrapper)
 	{
 		return tag;
 	}
 
-	internal static unsafe void FillPointersCount(agy** dest, uint count, agy** value, edj tag, ev marker)
+	internal static unsafe void FillPointersCount(SignalChart** dest, uint count, SignalChart** value, edj tag, ev marker)
 	{
 		uint remaining = count;
-		agy** ptr = dest;
+		SignalChart** ptr = dest;
 		if (0u < count)
 		{
 			do
 			{
 				*(int*)ptr = *(int*)value;
 				remaining--;
-				ptr = (agy**)((ulong)(nint)ptr + 4uL);
+				ptr = (SignalChart**)((ulong)(nint)ptr + 4uL);
 			}
 			while (remaining > 0u);
 		}
 	}
 
-	internal static unsafe agy** MovePointersUninitialized(agy** first, agy** last, agy** dest, fkt* allocator)
+	internal static unsafe SignalChart** MovePointersUninitialized(SignalChart** first, SignalChart** last, SignalChart** dest, SignalChartAllocator* allocator)
 	{
 		uint count = (uint)(int)((nint)last - (nint)first >> 2);
 		int size = (int)count * 4;
@@ -354,10 +354,10 @@ internal partial class Module1
 		{
 			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
-		return (agy**)result;
+		return (SignalChart**)result;
 	}
 
-	internal static unsafe void FillPointersCount(agy** dest, uint count, agy** value, ev marker)
+	internal static unsafe void FillPointersCount(SignalChart** dest, uint count, SignalChart** value, ev marker)
 	{
 		if (0u < count)
 		{
@@ -365,13 +365,13 @@ internal partial class Module1
 			{
 				*(int*)dest = *(int*)value;
 				count--;
-				dest = (agy**)((ulong)(nint)dest + 4uL);
+				dest = (SignalChart**)((ulong)(nint)dest + 4uL);
 			}
 			while (count > 0u);
 		}
 	}
 
-	internal static unsafe agy** CopyPointersUninitialized(agy** first, agy** last, agy** dest, fkt* allocator, abd category, ev marker)
+	internal static unsafe SignalChart** CopyPointersUninitialized(SignalChart** first, SignalChart** last, SignalChart** dest, SignalChartAllocator* allocator, abd category, ev marker)
 	{
 		uint count = (uint)(int)((nint)last - (nint)first >> 2);
 		int size = (int)count * 4;
@@ -380,7 +380,7 @@ internal partial class Module1
 		{
 			MoveMemoryChecked((void*)dest, (uint)size, (void*)first, (uint)size);
 		}
-		return (agy**)result;
+		return (SignalChart**)result;
 	}
 
 	internal static unsafe uint ForwardTextRequest(char* first, char* second, uint size, char* buffer)
@@ -393,17 +393,17 @@ internal partial class Module1
 		return 3u;
 	}
 
-	internal static unsafe void SetInterval(bwz* timer, uint interval)
+	internal static unsafe void SetInterval(IntervalTimer* timer, uint interval)
 	{
 		*(int*)((ulong)(nint)timer + 4uL) = (int)interval;
 	}
 
-	internal static unsafe uint GetInterval(bwz* timer)
+	internal static unsafe uint GetInterval(IntervalTimer* timer)
 	{
 		return (uint)(*(int*)((ulong)(nint)timer + 4uL));
 	}
 
-	internal static unsafe int StopTimer(bwz* timer)
+	internal static unsafe int StopTimer(IntervalTimer* timer)
 	{
 		uint timerId = (uint)(*(int*)((ulong)(nint)timer + 20uL));
 		if (timerId == 0u)
@@ -415,7 +415,7 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal static unsafe int IsTimerActive(bwz* timer)
+	internal static unsafe int IsTimerActive(IntervalTimer* timer)
 	{
 		int result;
 		if (*(int*)((ulong)(nint)timer + 20uL) != 0)
@@ -429,48 +429,48 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe byte* GetData(aft* buffer)
+	internal static unsafe byte* GetData(ByteArray* buffer)
 	{
 		return (byte*)*(int*)((ulong)(nint)buffer + 4uL);
 	}
 
-	internal static unsafe int GetState(a24* adapter)
+	internal static unsafe int GetState(SignalAdapter* adapter)
 	{
 		return *(int*)((ulong)(nint)adapter + 4uL);
 	}
 
-	internal static unsafe void SetState(a24* adapter, int state)
+	internal static unsafe void SetState(SignalAdapter* adapter, int state)
 	{
 		*(int*)((ulong)(nint)adapter + 4uL) = state;
 	}
 
-	internal static unsafe a24.a* GetDetails(a24* adapter)
+	internal static unsafe SignalAdapter.a* GetDetails(SignalAdapter* adapter)
 	{
-		return (a24.a*)((ulong)(nint)adapter + 8uL);
+		return (SignalAdapter.a*)((ulong)(nint)adapter + 8uL);
 	}
 
-	internal static unsafe cp4* RegisterClassInfo(cp4* target, dxa* classInfo)
+	internal static unsafe ClassInitializer* RegisterClassInfo(ClassInitializer* target, RuntimeClass* classInfo)
 	{
 		ClassInit(classInfo);
 		return target;
 	}
 
-	internal static unsafe int GetLength(aft* buffer)
+	internal static unsafe int GetLength(ByteArray* buffer)
 	{
 		return *(int*)((ulong)(nint)buffer + 8uL);
 	}
 
-	internal static unsafe void Clear(aft* buffer)
+	internal static unsafe void Clear(ByteArray* buffer)
 	{
 		ArraySetSize(buffer, 0, -1);
 	}
 
-	internal static unsafe int GetMode(e0a* view)
+	internal static unsafe int GetMode(FormView* view)
 	{
 		return *(int*)((ulong)(nint)view + 72uL);
 	}
 
-	internal static unsafe void SetMode(e0a* view, int mode)
+	internal static unsafe void SetMode(FormView* view, int mode)
 	{
 		*(int*)((ulong)(nint)view + 72uL) = mode;
 	}
@@ -480,78 +480,78 @@ internal partial class Module1
 		return SignalToColor(*(int*)((ulong)(nint)item + 44uL));
 	}
 
-	internal static unsafe beg* GetFrame(ciy* view)
+	internal static unsafe WindowHandle* GetFrame(ChildView* view)
 	{
-		return (beg*)*(int*)((ulong)(nint)view + 92uL);
+		return (WindowHandle*)*(int*)((ulong)(nint)view + 92uL);
 	}
 
-	internal static unsafe dwi* GetSecondaryData(ciy* view)
+	internal static unsafe RecordedSeries* GetSecondaryData(ChildView* view)
 	{
-		return (dwi*)*(int*)((ulong)(nint)view + 88uL);
+		return (RecordedSeries*)*(int*)((ulong)(nint)view + 88uL);
 	}
 
-	internal static unsafe int QueryStatus(a24* adapter)
-	{
-		return 0;
-	}
-
-	internal static unsafe int SendBuffer(a24* adapter, aft* buffer)
+	internal static unsafe int QueryStatus(SignalAdapter* adapter)
 	{
 		return 0;
 	}
 
-	internal static unsafe int SelectChannel(a24* adapter, uint channel)
+	internal static unsafe int SendBuffer(SignalAdapter* adapter, ByteArray* buffer)
 	{
 		return 0;
 	}
 
-	internal static unsafe int SetChannelSpec(a24* adapter, ushort channelSpec, int flags, uint* result)
+	internal static unsafe int SelectChannel(SignalAdapter* adapter, uint channel)
 	{
 		return 0;
 	}
 
-	internal static unsafe void Close(a24* adapter)
+	internal static unsafe int SetChannelSpec(SignalAdapter* adapter, ushort channelSpec, int flags, uint* result)
+	{
+		return 0;
+	}
+
+	internal static unsafe void Close(SignalAdapter* adapter)
 	{
 	}
 
-	internal static unsafe void Release(a24* adapter)
+	internal static unsafe void Release(SignalAdapter* adapter)
 	{
 	}
 
-	internal static unsafe a24* GetAdapter(daz* view)
+	internal static unsafe SignalAdapter* GetAdapter(SignalMonitorView* view)
 	{
-		return (a24*)*(int*)((ulong)(nint)view + 128uL);
+		return (SignalAdapter*)*(int*)((ulong)(nint)view + 128uL);
 	}
 
-	internal static unsafe e9* GetSettings(daz* view)
+	internal static unsafe e9* GetSettings(SignalMonitorView* view)
 	{
 		return (e9*)*(int*)((ulong)(nint)view + 136uL);
 	}
 
-	internal static unsafe int GetStatusValue(daz* view)
+	internal static unsafe int GetStatusValue(SignalMonitorView* view)
 	{
 		return *(int*)((ulong)(nint)view + 160uL);
 	}
 
-	internal static unsafe int Open(a24* adapter)
+	internal static unsafe int Open(SignalAdapter* adapter)
 	{
 		*(int*)((ulong)(nint)adapter + 4uL) = 1;
 		return 1;
 	}
 
-	internal static unsafe void Refresh(a24* adapter)
+	internal static unsafe void Refresh(SignalAdapter* adapter)
 	{
 	}
 
-	internal static unsafe int IsAvailable(a24* adapter)
+	internal static unsafe int IsAvailable(SignalAdapter* adapter)
 	{
 		return 1;
 	}
 
 	internal static unsafe e4q* CreateSignalView()
 	{
-		daz* memory = (daz*)OperatorNew(216u);
-		daz* view;
+		SignalMonitorView* memory = (SignalMonitorView*)OperatorNew(216u);
+		SignalMonitorView* view;
 		try
 		{
 			if (memory != null)
@@ -571,7 +571,7 @@ internal partial class Module1
 		return (e4q*)view;
 	}
 
-	internal static unsafe dxa* GetSignalViewBaseClass()
+	internal static unsafe RuntimeClass* GetSignalViewBaseClass()
 	{
 		return z2();
 	}
@@ -581,21 +581,21 @@ internal partial class Module1
 		ClassInit(ad9());
 	}
 
-	internal static unsafe Archive* ReadObject(Archive* archive, daz** target)
+	internal static unsafe Archive* ReadObject(Archive* archive, SignalMonitorView** target)
 	{
 		*(int*)target = (int)ArchiveReadObject(archive, ad9());
 		return archive;
 	}
 
-	internal static unsafe fd0* GetMessageMap(daz* view)
+	internal static unsafe fd0* GetMessageMap(SignalMonitorView* view)
 	{
 		return ad7();
 	}
 
-	internal static unsafe int InitializeView(daz* view)
+	internal static unsafe int InitializeView(SignalMonitorView* view)
 	{
 		int result;
-		if (InitializeView((ciy*)view) != 0)
+		if (InitializeView((ChildView*)view) != 0)
 		{
 			result = 1;
 		}
@@ -606,7 +606,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe ushort BuildChannelSpec(daz* view, int channel, int wideBand, int lowerSideband)
+	internal static unsafe ushort BuildChannelSpec(SignalMonitorView* view, int channel, int wideBand, int lowerSideband)
 	{
 		if (channel > 224)
 		{
@@ -652,10 +652,10 @@ internal partial class Module1
 		return (ushort)((int)(sideband | bandwidth) | bandBits | channel);
 	}
 
-	internal static int GetSidebandCode(dr9 sideband)
+	internal static int GetSidebandCode(SidebandKind sideband)
 	{
 		int result;
-		if ((sideband & (dr9)2) != 0)
+		if ((sideband & (SidebandKind)2) != 0)
 		{
 			result = ((int)sideband & 1) << 1 | 1;
 		}
@@ -666,21 +666,21 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static uint GetBandCode(qw band)
+	internal static uint GetBandCode(FrequencyBand band)
 	{
 		uint result = 0u;
-		if ((band & (qw)1) != 0)
+		if ((band & (FrequencyBand)1) != 0)
 		{
 			result = ((uint)(int)band & 2u | 4u) >> 1;
 		}
-		else if ((band & (qw)2) != 0)
+		else if ((band & (FrequencyBand)2) != 0)
 		{
 			result = 1u;
 		}
 		return result;
 	}
 
-	internal static int AverageSignal(uint samples, dr9 sideband)
+	internal static int AverageSignal(uint samples, SidebandKind sideband)
 	{
 		int first = (sbyte)samples;
 		int second = (sbyte)(samples >> 8);
@@ -735,7 +735,7 @@ internal partial class Module1
 		return color;
 	}
 
-	internal static unsafe int GetSignalInfo(daz* view, int* noise, int* quality, int* first, int* second)
+	internal static unsafe int GetSignalInfo(SignalMonitorView* view, int* noise, int* quality, int* first, int* second)
 	{
 		*noise = 0;
 		if (*(int*)((ulong)(nint)view + 128uL) != 0)
@@ -760,14 +760,14 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe void LoadSignalSettings(daz* view, cfj* settings)
+	internal static unsafe void LoadSignalSettings(SignalMonitorView* view, SignalSettings* settings)
 	{
 		*(int*)((ulong)(nint)view + 104uL) = 1;
 		*(int*)((ulong)(nint)view + 108uL) = -100;
 		*(int*)((ulong)(nint)view + 112uL) = -70;
-		daz* step = (daz*)((nint)view + 116);
+		SignalMonitorView* step = (SignalMonitorView*)((nint)view + 116);
 		*(int*)step = 20;
-		daz* option = (daz*)((nint)view + 120);
+		SignalMonitorView* option = (SignalMonitorView*)((nint)view + 120);
 		*(int*)option = 1;
 		if (settings != null)
 		{
@@ -778,7 +778,7 @@ internal partial class Module1
 		*(int*)((ulong)(nint)view + 124uL) = *(int*)((ulong)(nint)view + 112uL);
 	}
 
-	internal static unsafe int NextSignalLevel(daz* view)
+	internal static unsafe int NextSignalLevel(SignalMonitorView* view)
 	{
 		*(int*)((ulong)(nint)view + 124uL) = *(int*)((ulong)(nint)view + 124uL) + *(int*)((ulong)(nint)view + 116uL);
 		if (*(int*)((ulong)(nint)view + 124uL) > *(int*)((ulong)(nint)view + 112uL))
@@ -793,25 +793,25 @@ internal partial class Module1
 		return (ccy*)*(int*)((ulong)(nint)item + 16uL);
 	}
 
-	internal static unsafe qw GetBand(lq* page)
+	internal static unsafe FrequencyBand GetBand(BandSettingsPage* page)
 	{
-		return (qw)(*(int*)((ulong)(nint)page + 204uL));
+		return (FrequencyBand)(*(int*)((ulong)(nint)page + 204uL));
 	}
 
-	internal static unsafe dr9 GetSideband(lq* page)
+	internal static unsafe SidebandKind GetSideband(BandSettingsPage* page)
 	{
-		return (dr9)(*(int*)((ulong)(nint)page + 208uL));
+		return (SidebandKind)(*(int*)((ulong)(nint)page + 208uL));
 	}
 
-	internal static unsafe uint GetByteLimit(lq* page)
+	internal static unsafe uint GetByteLimit(BandSettingsPage* page)
 	{
 		return (uint)(*(int*)((ulong)(nint)page + 212uL));
 	}
 
 	internal static unsafe e4q* CreateOptionsPage()
 	{
-		bst* memory = (bst*)OperatorNew(240u);
-		bst* page;
+		OptionsFrame* memory = (OptionsFrame*)OperatorNew(240u);
+		OptionsFrame* page;
 		try
 		{
 			if (memory != null)
@@ -831,31 +831,31 @@ internal partial class Module1
 		return (e4q*)page;
 	}
 
-	internal static unsafe dxa* GetOptionsPageBaseClass()
+	internal static unsafe RuntimeClass* GetOptionsPageBaseClass()
 	{
 		return FrameWndClass();
 	}
 
-	internal static unsafe fd0* GetMessageMap(bst* page)
+	internal static unsafe fd0* GetMessageMap(OptionsFrame* page)
 	{
 		return ac5();
 	}
 
-	internal static unsafe void DestroyPage(aai* page)
+	internal static unsafe void DestroyPage(FrameWindow* page)
 	{
 		WindowDestroy((ccy*)page);
 	}
 
-	internal static unsafe int PreTranslateMessage(bst* page, s9* message)
+	internal static unsafe int PreTranslateMessage(OptionsFrame* page, s9* message)
 	{
 		if (hbr != null)
 		{
 			a(hbr, message);
 		}
-		return FramePreCreateWindow((aai*)page, message);
+		return FramePreCreateWindow((FrameWindow*)page, message);
 	}
 
-	internal static unsafe int TranslateAccelerators(bst* page, s9* message)
+	internal static unsafe int TranslateAccelerators(OptionsFrame* page, s9* message)
 	{
 		int result = -1;
 		if (FrameOnCreate((ccy*)page, message) != -1)
@@ -865,7 +865,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe void ClosePage(bst* page)
+	internal static unsafe void ClosePage(OptionsFrame* page)
 	{
 		int handle;
 		if (page == null)
@@ -877,10 +877,10 @@ internal partial class Module1
 			handle = *(int*)((ulong)(nint)page + 32uL);
 		}
 		DestroyWindowNative(handle);
-		FrameOnClose((aai*)page);
+		FrameOnClose((FrameWindow*)page);
 	}
 
-	internal static unsafe int HandleCommand(bst* page, s9* message, end* info)
+	internal static unsafe int HandleCommand(OptionsFrame* page, s9* message, CreateContext* info)
 	{
 		int result;
 		if ((nint)FrameCreateView((ccy*)page, info, 59648u) != 0)
@@ -894,106 +894,106 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe void SendCloseMessage(bst* page)
+	internal static unsafe void SendCloseMessage(OptionsFrame* page)
 	{
 		SendMessageNative(*(int*)((ulong)(nint)page + 32uL), 16u, 0u, (char*)null);
 	}
 
-	internal static unsafe int AcceptCommand(bst* page, uint command, int value)
+	internal static unsafe int AcceptCommand(OptionsFrame* page, uint command, int value)
 	{
 		return 1;
 	}
 
-	internal static unsafe int GetCount(e74* comboBox)
+	internal static unsafe int GetCount(ComboBoxControl* comboBox)
 	{
 		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 326u, 0u, (char*)null);
 	}
 
-	internal static unsafe int GetCurSel(e74* comboBox)
+	internal static unsafe int GetCurSel(ComboBoxControl* comboBox)
 	{
 		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 327u, 0u, (char*)null);
 	}
 
-	internal static unsafe int SetCurSel(e74* comboBox, int index)
+	internal static unsafe int SetCurSel(ComboBoxControl* comboBox, int index)
 	{
 		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 334u, (uint)index, (char*)null);
 	}
 
-	internal static unsafe int AddString(e74* comboBox, char* text)
+	internal static unsafe int AddString(ComboBoxControl* comboBox, char* text)
 	{
 		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 323u, 0u, text);
 	}
 
-	internal static unsafe void ResetContent(e74* comboBox)
+	internal static unsafe void ResetContent(ComboBoxControl* comboBox)
 	{
 		SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 331u, 0u, (char*)null);
 	}
 
-	internal static unsafe void SetBand(lq* page, qw band)
+	internal static unsafe void SetBand(BandSettingsPage* page, FrequencyBand band)
 	{
 		*(int*)((ulong)(nint)page + 204uL) = (int)band;
 	}
 
-	internal static unsafe void SetSideband(lq* page, dr9 sideband)
+	internal static unsafe void SetSideband(BandSettingsPage* page, SidebandKind sideband)
 	{
 		*(int*)((ulong)(nint)page + 208uL) = (int)sideband;
 	}
 
-	internal static unsafe void SetByteLimit(lq* page, uint limit)
+	internal static unsafe void SetByteLimit(BandSettingsPage* page, uint limit)
 	{
 		*(int*)((ulong)(nint)page + 212uL) = (int)limit;
 	}
 
-	internal static unsafe dxa* GetBandPageBaseClass()
+	internal static unsafe RuntimeClass* GetBandPageBaseClass()
 	{
 		return PropertyPageClass();
 	}
 
-	internal static unsafe void ExchangeData(lq* page, DataExchange* exchange)
+	internal static unsafe void ExchangeData(BandSettingsPage* page, DataExchange* exchange)
 	{
 		ExchangeControl(exchange, 4325, (Window*)((ulong)(nint)page + 116uL));
-		lq* limit = (lq*)((nint)page + 216);
+		BandSettingsPage* limit = (BandSettingsPage*)((nint)page + 216);
 		ExchangeText(exchange, 4326, (int*)limit);
 		ValidateMinMaxInt(exchange, *(int*)limit, 1, 65535);
 	}
 
-	internal static unsafe fd0* GetMessageMap(lq* page)
+	internal static unsafe fd0* GetMessageMap(BandSettingsPage* page)
 	{
 		return ab3();
 	}
 
-	internal static unsafe int SidebandToOffset(lq* page, dr9 sideband)
+	internal static unsafe int SidebandToOffset(BandSettingsPage* page, SidebandKind sideband)
 	{
-		if (sideband == (dr9)3)
+		if (sideband == (SidebandKind)3)
 		{
 			return 2;
 		}
-		if ((sideband & (dr9)1) != 0)
+		if ((sideband & (SidebandKind)1) != 0)
 		{
 			return 0;
 		}
 		int offset = 1;
-		if ((sideband & (dr9)2) == 0)
+		if ((sideband & (SidebandKind)2) == 0)
 		{
 			offset = -offset;
 		}
 		return offset;
 	}
 
-	internal static unsafe dr9 IndexToSideband(lq* page, int index)
+	internal static unsafe SidebandKind IndexToSideband(BandSettingsPage* page, int index)
 	{
 		int count = SendMessageNative(*(int*)((ulong)(nint)page + 148uL), 326u, 0u, (char*)null);
 		if (count <= 0)
 		{
-			return (dr9)0;
+			return (SidebandKind)0;
 		}
 		if (index >= count - 1)
 		{
-			return (dr9)3;
+			return (SidebandKind)3;
 		}
 		if (index == 0)
 		{
-			return (dr9)1;
+			return (SidebandKind)1;
 		}
 		int result;
 		if (index != 1)
@@ -1004,10 +1004,10 @@ internal partial class Module1
 		{
 			result = 2;
 		}
-		return (dr9)result;
+		return (SidebandKind)result;
 	}
 
-	internal static unsafe void ApplyBandSettings(lq* page)
+	internal static unsafe void ApplyBandSettings(BandSettingsPage* page)
 	{
 		if (UpdateData((Window*)page, 1) != 0)
 		{
@@ -1022,7 +1022,7 @@ internal partial class Module1
 				{
 					bandValue = 1;
 				}
-				qw band = (qw)bandValue;
+				FrequencyBand band = (FrequencyBand)bandValue;
 				*(int*)((ulong)(nint)page + 204uL) = (int)band;
 				int selection = SendMessageNative(*(int*)((ulong)(nint)page + 148uL), 327u, 0u, (char*)null);
 				*(int*)((ulong)(nint)page + 208uL) = (int)IndexToSideband(page, selection);
@@ -1032,12 +1032,12 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe e0a* GetView(ahh* frame)
+	internal static unsafe FormView* GetView(ahh* frame)
 	{
-		return (e0a*)*(int*)((ulong)(nint)frame + 84uL);
+		return (FormView*)*(int*)((ulong)(nint)frame + 84uL);
 	}
 
-	internal static unsafe int GetAccessibleChild(em8* control, aym child, azl** result)
+	internal static unsafe int GetAccessibleChild(em8* control, Variant child, AccessibleObject** result)
 	{
 		return AccessibleChild((Window*)control, child, result);
 	}
@@ -1048,25 +1048,25 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe int GetAccessibleName(em8* control, aym child, char** name)
+	internal static unsafe int GetAccessibleName(em8* control, Variant child, char** name)
 	{
 		return AccessibleName((Window*)control, child, name);
 	}
 
-	internal static unsafe int GetAccessibleLocation(em8* control, int* left, int* top, int* width, int* height, aym child)
+	internal static unsafe int GetAccessibleLocation(em8* control, int* left, int* top, int* width, int* height, Variant child)
 	{
 		return AccessibleLocation((Window*)control, child, left, top, width, height);
 	}
 
-	internal static unsafe int HitTestAccessible(em8* control, int x, int y, aym* child)
+	internal static unsafe int HitTestAccessible(em8* control, int x, int y, Variant* child)
 	{
 		return AccessibleHitTest((Window*)control, x, y, child);
 	}
 
 	internal static unsafe e4q* CreateDialogPage()
 	{
-		df4* memory = (df4*)OperatorNew(608u);
-		df4* page;
+		DialogPage* memory = (DialogPage*)OperatorNew(608u);
+		DialogPage* page;
 		try
 		{
 			if (memory != null)
@@ -1086,25 +1086,25 @@ internal partial class Module1
 		return (e4q*)page;
 	}
 
-	internal static unsafe dxa* GetDialogPageBaseClass()
+	internal static unsafe RuntimeClass* GetDialogPageBaseClass()
 	{
 		return DialogClass();
 	}
 
-	internal static unsafe fd0* GetMessageMap(df4* page)
+	internal static unsafe fd0* GetMessageMap(DialogPage* page)
 	{
 		return aa1();
 	}
 
-	internal static unsafe dwi* GetPrimaryData(ciy* view)
+	internal static unsafe RecordedSeries* GetPrimaryData(ChildView* view)
 	{
-		return (dwi*)*(int*)((ulong)(nint)view + 84uL);
+		return (RecordedSeries*)*(int*)((ulong)(nint)view + 84uL);
 	}
 
 	internal static unsafe e4q* CreateChildView()
 	{
-		ciy* memory = (ciy*)OperatorNew(104u);
-		ciy* view;
+		ChildView* memory = (ChildView*)OperatorNew(104u);
+		ChildView* view;
 		try
 		{
 			if (memory != null)
@@ -1124,7 +1124,7 @@ internal partial class Module1
 		return (e4q*)view;
 	}
 
-	internal static unsafe dxa* GetChildViewBaseClass()
+	internal static unsafe RuntimeClass* GetChildViewBaseClass()
 	{
 		return ViewClass();
 	}
@@ -1134,21 +1134,21 @@ internal partial class Module1
 		ClassInit(z2());
 	}
 
-	internal static unsafe Archive* ReadObject(Archive* archive, ciy** target)
+	internal static unsafe Archive* ReadObject(Archive* archive, ChildView** target)
 	{
 		*(int*)target = (int)ArchiveReadObject(archive, z2());
 		return archive;
 	}
 
-	internal static unsafe fd0* GetMessageMap(ciy* view)
+	internal static unsafe fd0* GetMessageMap(ChildView* view)
 	{
 		return z0();
 	}
 
-	internal static unsafe int InitializeView(ciy* view)
+	internal static unsafe int InitializeView(ChildView* view)
 	{
 		int result;
-		if (FormViewFillControls((e0a*)view) != 0)
+		if (FormViewFillControls((FormView*)view) != 0)
 		{
 			result = 1;
 		}
@@ -1159,16 +1159,16 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe void Serialize(ciy* view, Archive* archive)
+	internal static unsafe void Serialize(ChildView* view, Archive* archive)
 	{
 	}
 
-	internal static unsafe void CacheFrame(ciy* view)
+	internal static unsafe void CacheFrame(ChildView* view)
 	{
 		*(int*)((ulong)(nint)view + 92uL) = (int)huf(view);
 	}
 
-	internal static unsafe dxa* GetContainerViewBaseClass()
+	internal static unsafe RuntimeClass* GetContainerViewBaseClass()
 	{
 		return FormViewClass();
 	}
@@ -1195,39 +1195,39 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe dwi* GetContainerData(asa* view)
+	internal static unsafe RecordedSeries* GetContainerData(asa* view)
 	{
-		ciy* child = (ciy*)*(int*)((ulong)(nint)view + 84uL);
+		ChildView* child = (ChildView*)*(int*)((ulong)(nint)view + 84uL);
 		if (child != null)
 		{
-			return (dwi*)*(int*)((ulong)(nint)child + 84uL);
+			return (RecordedSeries*)*(int*)((ulong)(nint)child + 84uL);
 		}
 		return null;
 	}
 
 	internal static unsafe Window* SetParentWindow(Window* window, Window* parent)
 	{
-		beg* parentHandle;
+		WindowHandle* parentHandle;
 		if (parent == null)
 		{
 			parentHandle = null;
 		}
 		else
 		{
-			parentHandle = (beg*)*(int*)((ulong)(nint)parent + 32uL);
+			parentHandle = (WindowHandle*)*(int*)((ulong)(nint)parent + 32uL);
 		}
 		return WindowFromHandle(SetParentNative(*(int*)((ulong)(nint)window + 32uL), parentHandle));
 	}
 
-	internal static unsafe void RegisterTemplate(e2t* item, int resourceId, int menuId, int flags, dxa* documentClass, dxa* frameClass, dxa* viewClass)
+	internal static unsafe void RegisterTemplate(e2t* item, int resourceId, int menuId, int flags, RuntimeClass* documentClass, RuntimeClass* frameClass, RuntimeClass* viewClass)
 	{
 		if (hfj == 0)
 		{
 			*(int*)((ulong)(nint)item + 20uL) = resourceId;
 			*(int*)((ulong)(nint)item + 24uL) = flags;
-			aoe* manager = (aoe*)*(int*)((ulong)(nint)AfxGetModuleState() + 4uL);
-			e27* template;
-			e27* memory = (e27*)OperatorNew(144u);
+			WinApp* manager = (WinApp*)*(int*)((ulong)(nint)AfxGetModuleState() + 4uL);
+			SingleDocTemplate* template;
+			SingleDocTemplate* memory = (SingleDocTemplate*)OperatorNew(144u);
 			try
 			{
 				if (memory != null)
@@ -1245,7 +1245,7 @@ internal partial class Module1
 				throw;
 			}
 			hfq = template;
-			AddDocTemplate(manager, (am9*)template);
+			AddDocTemplate(manager, (DocTemplate*)template);
 			hfj = 1;
 		}
 	}
@@ -1259,7 +1259,7 @@ internal partial class Module1
 		handle.Target = tag;
 	}
 
-	internal static unsafe int GetItemData(beg* window, NativeString* first, NativeString* second, ref bar tag)
+	internal static unsafe int GetItemData(WindowHandle* window, NativeString* first, NativeString* second, ref bar tag)
 	{
 		e2t* item = GetWindowLongNative(window, -21);
 		if (item != null)
@@ -1279,7 +1279,7 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal static unsafe beg* GetRelatedWindow(beg* window, uint relation)
+	internal static unsafe WindowHandle* GetRelatedWindow(WindowHandle* window, uint relation)
 	{
 		return GetWindowNative(window, relation);
 	}
@@ -1304,22 +1304,22 @@ internal partial class Module1
 		return WindowFromHandle(GetDlgItemNative(*(int*)((ulong)(nint)window + 32uL), id));
 	}
 
-	internal static unsafe int DeleteString(e74* comboBox, uint index)
+	internal static unsafe int DeleteString(ComboBoxControl* comboBox, uint index)
 	{
 		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 324u, index, (char*)null);
 	}
 
-	internal static unsafe int InsertString(e74* comboBox, int index, char* text)
+	internal static unsafe int InsertString(ComboBoxControl* comboBox, int index, char* text)
 	{
 		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 330u, (uint)index, text);
 	}
 
-	internal static unsafe int GetTextMargin(dut* button, Rect* margin)
+	internal static unsafe int GetTextMargin(ButtonControl* button, Rect* margin)
 	{
 		return SendMessageNative(*(int*)((ulong)(nint)button + 32uL), 5637u, 0u, margin);
 	}
 
-	internal static unsafe void ApplyToWindow(beg* handle, int value)
+	internal static unsafe void ApplyToWindow(WindowHandle* handle, int value)
 	{
 		Window* window = WindowFromHandle(handle);
 		if (window != null && *(int*)((ulong)(nint)window + 32uL) != 0)
@@ -1348,7 +1348,7 @@ internal partial class Module1
 				if (buttonType == 5u || buttonType == 6u || buttonType == 3u || buttonType == 2u)
 				{
 					int controlId = WindowGetDlgCtrlId(window);
-					ButtonSetCheck((dut*)WindowGetDlgItem(parent, controlId), state);
+					ButtonSetCheck((ButtonControl*)WindowGetDlgItem(parent, controlId), state);
 				}
 				window = WindowFromHandle(GetWindowNative(*(int*)((ulong)(nint)window + 32uL), 2u));
 			}

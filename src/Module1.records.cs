@@ -11,14 +11,14 @@ internal partial class Module1 {
                 break;
             }
             do {
-                changed = changed | a(self, index);
+                changed = changed | NameArraySwapIfOutOfOrder(self, index);
                 index = index + 1;
                 last = *(int*)((nint)self + 8) - 1;
             } while (index < last);
         } while (changed != 0);
     }
 
-    internal static unsafe void b(ah8* self, int index, NativeString* value) {
+    internal static unsafe void b(StringArray* self, int index, NativeString* value) {
         if (index >= 0 && index < *(int*)((nint)self + 8)) {
             ConstructCopy((NativeString*)(index * 4 + *(int*)((nint)self + 4)), value);
             return;
@@ -26,7 +26,7 @@ internal partial class Module1 {
         ThrowInvalidArgument();
     }
 
-    internal static unsafe NativeString* hpr(ah8* self, int index) {
+    internal static unsafe NativeString* hpr(StringArray* self, int index) {
         if (index >= 0 && index < *(int*)((nint)self + 8)) {
             return (NativeString*)(index * 4 + *(int*)((nint)self + 4));
         }
@@ -34,7 +34,7 @@ internal partial class Module1 {
         return null;
     }
 
-    internal static unsafe int a(ah8* self) {
+    internal static unsafe int a(StringArray* self) {
         return *(int*)((nint)self + 8) - 1;
     }
 
@@ -97,7 +97,7 @@ internal partial class Module1 {
     internal static unsafe int a(bhk* self, any* item) {
         Position* node;
         int found = 0;
-        b(self);
+        ProfileListRebuild(self);
         node = (Position*)*(int*)((nint)self + 8);
         if (node != null) {
             do {
@@ -147,29 +147,29 @@ internal partial class Module1 {
     }
 
     internal static unsafe int c(al7* self) {
-        return !StringIsEmpty((bur*)self) ? 1 : 0;
+        return !StringIsEmpty((SimpleString*)self) ? 1 : 0;
     }
 
     internal static unsafe int a(al7* self, NativeString* text) {
-        if (!StringIsEmpty((bur*)self) && StringCompare((NativeString*)self, StringText((bur*)text)) == 0) {
+        if (!StringIsEmpty((SimpleString*)self) && StringCompare((NativeString*)self, StringText((SimpleString*)text)) == 0) {
             return 1;
         }
         return 0;
     }
 
     internal static unsafe void hxs(al7* self) {
-        StringEmpty((bur*)self);
+        StringEmpty((SimpleString*)self);
     }
 
-    internal static unsafe fbl* b(al7* self) {
-        return (fbl*)((nint)self + 4);
+    internal static unsafe Timestamp* b(al7* self) {
+        return (Timestamp*)((nint)self + 4);
     }
 
     internal static unsafe NativeString* a(al7* self) {
         return (NativeString*)self;
     }
 
-    internal static unsafe int a(rn* self, rn.a* flags, uint mask) {
+    internal static unsafe int a(ProfileFlags* self, ProfileFlags.a* flags, uint mask) {
         int result;
         if ((*(byte*)flags & mask) == 0u) {
             result = 0;
@@ -179,11 +179,11 @@ internal partial class Module1 {
         return result;
     }
 
-    internal static unsafe void b(rn* self, rn.a* flags, uint mask) {
+    internal static unsafe void b(ProfileFlags* self, ProfileFlags.a* flags, uint mask) {
         *(sbyte*)flags = (sbyte)(*(byte*)flags | (byte)mask);
     }
 
-    internal static unsafe void hxw(rn* self, rn.a* flags, uint mask) {
+    internal static unsafe void hxw(ProfileFlags* self, ProfileFlags.a* flags, uint mask) {
         *(sbyte*)flags = (sbyte)(*(byte*)flags & ~mask);
     }
 
@@ -195,20 +195,20 @@ internal partial class Module1 {
         DestroyString((NativeString*)self);
     }
 
-    internal static unsafe int g(rn* self) {
-        return a(self, 1);
+    internal static unsafe int g(ProfileFlags* self) {
+        return ProfileFlagsIsSet(self, 1);
     }
 
-    internal static unsafe int d(rn* self) {
-        return f(self);
+    internal static unsafe int d(ProfileFlags* self) {
+        return ProfileFlagsLoad(self);
     }
 
-    internal static unsafe int a(rn* self, rn.a* flags) {
-        return a(self, flags, (NativeString*)((nint)self + 8));
+    internal static unsafe int a(ProfileFlags* self, ProfileFlags.a* flags) {
+        return ProfileFlagsRead(self, flags, (NativeString*)((nint)self + 8));
     }
 
-    internal static unsafe int hxz(rn* self, rn.a* flags) {
-        return hya(self, flags, (NativeString*)((nint)self + 8));
+    internal static unsafe int hxz(ProfileFlags* self, ProfileFlags.a* flags) {
+        return ProfileFlagsWrite(self, flags, (NativeString*)((nint)self + 8));
     }
 
     internal static unsafe int a(h5* self, char* key, al7** value) {
@@ -250,7 +250,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int b(fqo* self, fqo* other) {
-        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((bur*)((nint)other + 4))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((bur*)((nint)other + 8))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 12), StringText((bur*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && *(int*)((nint)self + 20) == *(int*)((nint)other + 20)) {
+        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((SimpleString*)((nint)other + 4))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((SimpleString*)((nint)other + 8))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 12), StringText((SimpleString*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && *(int*)((nint)self + 20) == *(int*)((nint)other + 20)) {
             return 1;
         }
         return 0;
@@ -264,12 +264,12 @@ internal partial class Module1 {
         if ((nint)self == (nint)other) {
             return self;
         }
-        c(self, other);
+        ProfileSettingsCopy(self, other);
         return self;
     }
 
     internal static unsafe int a(ProfileSettings* self, ProfileSettings* other) {
-        return b(self, other) == 0 ? 1 : 0;
+        return ProfileSettingsEquals(self, other) == 0 ? 1 : 0;
     }
 
     internal static unsafe int hsf(ds6* self) {
@@ -304,7 +304,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int hye(cjp* self, cjp* other) {
-        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((bur*)((nint)other + 8))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && StringCompare((NativeString*)((nint)self + 20), StringText((bur*)((nint)other + 20))) == 0 && b((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24)) && b((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && b((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12)) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((SimpleString*)((nint)other + 8))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && StringCompare((NativeString*)((nint)self + 20), StringText((SimpleString*)((nint)other + 20))) == 0 && b((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24)) && b((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && b((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12)) {
             return 1;
         }
         return 0;
@@ -333,7 +333,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int hyg(dk3* self, dk3* other) {
-        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((bur*)((nint)other + 8))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 12), StringText((bur*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16)) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((SimpleString*)((nint)other + 8))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 12), StringText((SimpleString*)((nint)other + 12))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16)) {
             return 1;
         }
         return 0;
@@ -356,12 +356,12 @@ internal partial class Module1 {
     }
 
     internal static unsafe int b(ServiceSettings* self, ServiceSettings* other) {
-        return StringCompareNoCase((NativeString*)((nint)self + 4), StringText((bur*)((nint)other + 4))) == 0 ? 1 : 0;
+        return StringCompareNoCase((NativeString*)((nint)self + 4), StringText((SimpleString*)((nint)other + 4))) == 0 ? 1 : 0;
     }
 
     internal static unsafe int a(ServiceSettings* self, ServiceSettings* other) {
         int result;
-        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((bur*)((nint)other + 4))) == 0) {
+        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((SimpleString*)((nint)other + 4))) == 0) {
             result = 0;
         } else {
             result = 1;
@@ -384,7 +384,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int b(AdapterSettings* self, AdapterSettings* other) {
-        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((bur*)((nint)other + 4))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((bur*)((nint)other + 8))) == 0) {
+        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((SimpleString*)((nint)other + 4))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((SimpleString*)((nint)other + 8))) == 0) {
             return 1;
         }
         return 0;
@@ -392,7 +392,7 @@ internal partial class Module1 {
 
     internal static unsafe int a(AdapterSettings* self, AdapterSettings* other) {
         int result;
-        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((bur*)((nint)other + 4))) != 0 || StringCompareNoCase((NativeString*)((nint)self + 8), StringText((bur*)((nint)other + 8))) != 0) {
+        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((SimpleString*)((nint)other + 4))) != 0 || StringCompareNoCase((NativeString*)((nint)self + 8), StringText((SimpleString*)((nint)other + 8))) != 0) {
             result = 1;
         } else {
             result = 0;
@@ -419,7 +419,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int b(dv2* self, dv2* other) {
-        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((bur*)((nint)other + 4))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((bur*)((nint)other + 8))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 12), StringText((bur*)((nint)other + 12))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 16), StringText((bur*)((nint)other + 16))) == 0) {
+        if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((SimpleString*)((nint)other + 4))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((SimpleString*)((nint)other + 8))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 12), StringText((SimpleString*)((nint)other + 12))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 16), StringText((SimpleString*)((nint)other + 16))) == 0) {
             return 1;
         }
         return 0;
@@ -433,12 +433,12 @@ internal partial class Module1 {
         if ((nint)self == (nint)other) {
             return self;
         }
-        c(self, other);
+        ConnectionSettingsCopy(self, other);
         return self;
     }
 
     internal static unsafe int a(ConnectionSettings* self, ConnectionSettings* other) {
-        return b(self, other) == 0 ? 1 : 0;
+        return ConnectionSettingsEquals(self, other) == 0 ? 1 : 0;
     }
 
     internal static unsafe int hsc(s4* self) {
@@ -462,12 +462,12 @@ internal partial class Module1 {
     }
 
     internal static unsafe e4q* fk() {
-        b8k* memory = (b8k*)OperatorNew(112u);
+        NetworkEntry* memory = (NetworkEntry*)OperatorNew(112u);
         bool constructed = false;
-        b8k* result;
+        NetworkEntry* result;
         try {
             if ((nint)memory != 0) {
-                result = a(memory);
+                result = NetworkConstruct(memory);
                 constructed = true;
             } else {
                 result = null;
@@ -481,22 +481,22 @@ internal partial class Module1 {
         return (e4q*)result;
     }
 
-    internal static unsafe dxa* fj() {
-        return l();
+    internal static unsafe RuntimeClass* fj() {
+        return NetworkClass();
     }
 
-    internal static unsafe b8k* a(bf1* source, int createNew) {
-        b8k* result;
+    internal static unsafe NetworkEntry* a(bf1* source, int createNew) {
+        NetworkEntry* result;
         if ((nint)source == 0) {
             return null;
         }
         if (createNew != 0) {
-            b8k* memory = (b8k*)OperatorNew(112u);
+            NetworkEntry* memory = (NetworkEntry*)OperatorNew(112u);
             bool constructed = false;
-            b8k* created;
+            NetworkEntry* created;
             try {
                 if ((nint)memory != 0) {
-                    created = a(memory);
+                    created = NetworkConstruct(memory);
                     constructed = true;
                 } else {
                     created = null;
@@ -509,7 +509,7 @@ internal partial class Module1 {
             }
             result = created;
         } else {
-            result = p(StringText((bur*)((nint)source + 4)));
+            result = NetworkFindByName(StringText((SimpleString*)((nint)source + 4)));
         }
         if ((nint)result != 0) {
             ConstructCopy((NativeString*)((nint)result + 12), (NativeString*)((nint)source + 8));
@@ -521,18 +521,18 @@ internal partial class Module1 {
         return result;
     }
 
-    internal static unsafe b8k* a(fr3* source, int createNew) {
-        b8k* result;
+    internal static unsafe NetworkEntry* a(fr3* source, int createNew) {
+        NetworkEntry* result;
         if ((nint)source == 0) {
             return null;
         }
         if (createNew != 0) {
-            b8k* memory = (b8k*)OperatorNew(112u);
+            NetworkEntry* memory = (NetworkEntry*)OperatorNew(112u);
             bool constructed = false;
-            b8k* created;
+            NetworkEntry* created;
             try {
                 if ((nint)memory != 0) {
-                    created = a(memory);
+                    created = NetworkConstruct(memory);
                     constructed = true;
                 } else {
                     created = null;
@@ -545,7 +545,7 @@ internal partial class Module1 {
             }
             result = created;
         } else {
-            result = p(StringText((bur*)((nint)source + 4)));
+            result = NetworkFindByName(StringText((SimpleString*)((nint)source + 4)));
         }
         if ((nint)result != 0) {
             ConstructCopy((NativeString*)((nint)result + 12), (NativeString*)((nint)source + 8));
@@ -553,20 +553,20 @@ internal partial class Module1 {
             *(byte*)((nint)result + 72) = *(byte*)((nint)source + 12);
             *(byte*)((nint)result + 73) = *(byte*)((nint)source + 13);
             *(sbyte*)((nint)result + 40) = (sbyte)(*(int*)((nint)source + 72));
-            a((bey*)((nint)result + 84), (StringList*)((nint)source + 16));
+            ChannelListAddFromStrings((ChannelList*)((nint)result + 84), (StringList*)((nint)source + 16));
         }
         return result;
     }
 
-    internal static unsafe b8k* b(ushort* self) {
-        return c(self);
+    internal static unsafe NetworkEntry* b(ushort* self) {
+        return NetworkFindByWideName(self);
     }
 
-    internal static unsafe void hxj(bey* self) {
-        bey.a* node = (bey.a*)*(int*)((nint)self + 4);
+    internal static unsafe void hxj(ChannelList* self) {
+        ChannelList.a* node = (ChannelList.a*)*(int*)((nint)self + 4);
         if ((nint)node != 0) {
             do {
-                node = (bey.a*)*(int*)node;
+                node = (ChannelList.a*)*(int*)node;
             } while ((nint)node != 0);
         }
         *(int*)((nint)self + 12) = 0;
@@ -577,22 +577,22 @@ internal partial class Module1 {
         *(int*)((nint)self + 20) = 0;
     }
 
-    internal static unsafe Position* a(bey* self) {
+    internal static unsafe Position* a(ChannelList* self) {
         return (Position*)*(int*)((nint)self + 4);
     }
 
-    internal static unsafe ushort* a(bey* self, Position** position) {
-        bey.a* node = (bey.a*)*(int*)position;
+    internal static unsafe ushort* a(ChannelList* self, Position** position) {
+        ChannelList.a* node = (ChannelList.a*)*(int*)position;
         *(int*)position = *(int*)node;
         return (ushort*)((nint)node + 8);
     }
 
-    internal static unsafe Position* a(bey* self, ushort* value, Position* start) {
-        bey.a* node;
+    internal static unsafe Position* a(ChannelList* self, ushort* value, Position* start) {
+        ChannelList.a* node;
         if ((nint)start == 0) {
-            node = (bey.a*)*(int*)((nint)self + 4);
+            node = (ChannelList.a*)*(int*)((nint)self + 4);
         } else {
-            node = (bey.a*)*(int*)start;
+            node = (ChannelList.a*)*(int*)start;
         }
         while ((nint)node != 0) {
             ushort* key = (ushort*)((nint)node + 8);
@@ -603,14 +603,14 @@ internal partial class Module1 {
             if (*key == *value) {
                 return (Position*)node;
             }
-            node = (bey.a*)*(int*)node;
+            node = (ChannelList.a*)*(int*)node;
         }
         return null;
     }
 
     internal static unsafe Archive* a(Archive* archive, NativeString* text) {
-        ArchiveWriteStringLength(archive, (uint)StringLength((bur*)text), 1);
-        ArchiveWrite(archive, (void*)StringText((bur*)text), (uint)(StringLength((bur*)text) << 1));
+        ArchiveWriteStringLength(archive, (uint)StringLength((SimpleString*)text), 1);
+        ArchiveWrite(archive, (void*)StringText((SimpleString*)text), (uint)(StringLength((SimpleString*)text) << 1));
         return archive;
     }
 
@@ -628,9 +628,9 @@ internal partial class Module1 {
         *(int*)((nint)self + 8) = 0;
     }
 
-    internal static unsafe b8k.a* b(fnc* self, int index) {
+    internal static unsafe NetworkEntry.a* b(fnc* self, int index) {
         if (index >= 0 && index < *(int*)((nint)self + 8)) {
-            return (b8k.a*)(index * 8 + *(int*)((nint)self + 4));
+            return (NetworkEntry.a*)(index * 8 + *(int*)((nint)self + 4));
         }
         ThrowInvalidArgument();
         return null;
@@ -643,7 +643,7 @@ internal partial class Module1 {
             uint count = ArchiveReadCount(archive);
             ArraySetSize(self, (int)count, -1);
         }
-        a(archive, (b8k.a*)*(int*)((nint)self + 4), *(int*)((nint)self + 8));
+        a(archive, (NetworkEntry.a*)*(int*)((nint)self + 4), *(int*)((nint)self + 8));
     }
 
     internal static unsafe dlf* d(dlf* self, uint count) {
@@ -742,7 +742,7 @@ internal partial class Module1 {
         *(int*)self = (int)buffer;
     }
 
-    internal static unsafe void a(bey* self, bey.a* node) {
+    internal static unsafe void a(ChannelList* self, ChannelList.a* node) {
         *(int*)node = *(int*)((nint)self + 16);
         *(int*)((nint)self + 16) = (int)node;
         *(int*)((nint)self + 12) = *(int*)((nint)self + 12) - 1;
@@ -785,7 +785,7 @@ internal partial class Module1 {
         }
     }
 
-    internal static unsafe b8k.a* a(fnc* self, int index) {
+    internal static unsafe NetworkEntry.a* a(fnc* self, int index) {
         return b(self, index);
     }
 }

@@ -1,17 +1,17 @@
 internal partial class Module1 {
-internal static unsafe int a(d3u* self) { return SendMessageNative(*(int*)((nint)self + 32), 14u, 0u, 0); }
-internal static unsafe int r(bha* self) { return ((*(int*)((nint)self + 232 + 16) - *(int*)((nint)self + 232 + 12)) & -4) == 0 ? 1 : 0; }
-internal static unsafe @in* q(bha* self) { return (@in*)((nint)self + 232); }
-internal static unsafe void a(b27* self, DataExchange* exchange) { ExchangeControl(exchange, 1026, (Window*)((nint)self + 120)); ExchangeRadio(exchange, 1234, (int*)((nint)self + 204)); }
-internal static unsafe fd0* a(b27* self) { return a2b(); }
-internal static unsafe void a(b27* self, uint code) { if (code == 1u) { m(self); } else if (code == 2u) { KillTimerNative(*(int*)((nint)self + 32), 2u); n(self); } WindowDefault((Window*)self); }
-internal static unsafe void l(b27* self) { b27* control = (b27*)((nint)self + 120); EditSetSel((d3u*)control, -1, 0); int height = SendMessageNative(*(int*)((nint)self + 152), 14u, 0u, 0); EditSetSel((d3u*)control, height, height); }
-internal static unsafe int i(b27* self) { return DialogCreate((tn*)self, 148, 0); }
-internal static unsafe void h(b27* self) { }
-internal static unsafe void g(b27* self) { }
-internal static unsafe void e(b27* self) { f(self); }
-internal static unsafe void c(b27* self) { hnk(self); }
-internal static unsafe void b(b27* self) { hnk(self); }
+internal static unsafe int a(EditControl* self) { return SendMessageNative(*(int*)((nint)self + 32), 14u, 0u, 0); }
+internal static unsafe int r(FrameTimerWindow* self) { return ((*(int*)((nint)self + 232 + 16) - *(int*)((nint)self + 232 + 12)) & -4) == 0 ? 1 : 0; }
+internal static unsafe FrameVector* q(FrameTimerWindow* self) { return (FrameVector*)((nint)self + 232); }
+internal static unsafe void a(LogDialog* self, DataExchange* exchange) { ExchangeControl(exchange, 1026, (Window*)((nint)self + 120)); ExchangeRadio(exchange, 1234, (int*)((nint)self + 204)); }
+internal static unsafe fd0* a(LogDialog* self) { return a2b(); }
+internal static unsafe void a(LogDialog* self, uint code) { if (code == 1u) { m(self); } else if (code == 2u) { KillTimerNative(*(int*)((nint)self + 32), 2u); n(self); } WindowDefault((Window*)self); }
+internal static unsafe void l(LogDialog* self) { LogDialog* control = (LogDialog*)((nint)self + 120); EditSetSel((EditControl*)control, -1, 0); int height = SendMessageNative(*(int*)((nint)self + 152), 14u, 0u, 0); EditSetSel((EditControl*)control, height, height); }
+internal static unsafe int i(LogDialog* self) { return DialogCreate((tn*)self, 148, 0); }
+internal static unsafe void h(LogDialog* self) { }
+internal static unsafe void g(LogDialog* self) { }
+internal static unsafe void e(LogDialog* self) { f(self); }
+internal static unsafe void c(LogDialog* self) { hnk(self); }
+internal static unsafe void b(LogDialog* self) { hnk(self); }
 
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(NativeString* self, char* text) {
     return (byte)(StringCompare(self, text) == 0 ? 1 : 0) != 0;
@@ -25,29 +25,29 @@ internal static unsafe void b(b27* self) { hnk(self); }
     }
     return (byte)result != 0;
 }
-internal static unsafe uint c(@in* self) {
+internal static unsafe uint c(FrameVector* self) {
     return (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) >> 2);
 }
-internal static unsafe ckj* a(ckj* self, at7* value) {
+internal static unsafe ckj* a(ckj* self, ContainerBase* value) {
     *(int*)self = (int)value;
     return self;
 }
-internal static unsafe at7* b(at7* self) {
+internal static unsafe ContainerBase* b(ContainerBase* self) {
     return self;
 }
-internal static unsafe void a(at7* self) {
+internal static unsafe void a(ContainerBase* self) {
 }
-internal static unsafe cuy aj(feo* self) {
+internal static unsafe cuy aj(TrayFrameBase* self) {
     nint pointer = new System.IntPtr(*(int*)((nint)self + 96));
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (cuy)handle.Target;
 }
-internal static unsafe bar s(dnu* self) {
+internal static unsafe bar s(MainTrayFrame* self) {
     nint pointer = new System.IntPtr(*(int*)((nint)self + 2280));
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (bar)handle.Target;
 }
-internal static unsafe void d(fkx* self, @in* list) { b(self); a(self); f(self, list); e(self, list); }
+internal static unsafe void d(FrameRefresher* self, FrameVector* list) { b(self); a(self); f(self, list); e(self, list); }
 internal static unsafe cuy b(dmd* self) {
     nint pointer = new System.IntPtr(*(int*)self);
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
@@ -58,16 +58,16 @@ internal static unsafe bar b(c2h* self) {
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (bar)handle.Target;
 }
-internal static unsafe e0s* b(@in* self, e0s* iterator) {
-    feo** position = (feo**)*(int*)((nint)self + 12);
+internal static unsafe e0s* b(FrameVector* self, e0s* iterator) {
+    TrayFrameBase** position = (TrayFrameBase**)*(int*)((nint)self + 12);
     *(int*)iterator = 0;
     if ((nuint)(nint)position > (uint)(*(int*)((nint)self + 16))) { ThrowInvalidParameter(); }
     *(int*)iterator = *(int*)self;
     *(int*)((nint)iterator + 4) = (int)position;
     return iterator;
 }
-internal static unsafe e0s* a(@in* self, e0s* iterator) {
-    feo** position = (feo**)*(int*)((nint)self + 16);
+internal static unsafe e0s* a(FrameVector* self, e0s* iterator) {
+    TrayFrameBase** position = (TrayFrameBase**)*(int*)((nint)self + 16);
     *(int*)iterator = 0;
     if ((uint)(*(int*)((nint)self + 12)) > (nuint)(nint)position) { ThrowInvalidParameter(); }
     *(int*)iterator = *(int*)self;
@@ -92,7 +92,7 @@ internal static unsafe pn* b(e2x* self, uint index) {
     return (pn*)((int)(index * 16) + *(int*)((nint)self + 12));
 }
 internal static unsafe void a(bdy* self) { OperatorDelete(*(int*)self); }
-internal static unsafe e0s* a(e0s* self, feo** position, at7* container) {
+internal static unsafe e0s* a(e0s* self, TrayFrameBase** position, ContainerBase* container) {
     *(int*)self = 0;
     if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { ThrowInvalidParameter(); }
     *(int*)self = *(int*)container;
@@ -143,7 +143,7 @@ internal static unsafe void a(d08* self) { OperatorDelete(*(int*)self); }
 internal static unsafe a2u* hmo(a2u* self) { return self; }
 [System.Runtime.CompilerServices.SpecialName] internal static unsafe a2u* a(a2u* self, a2u* other) { return self; }
 internal static unsafe void a(d3p* self, ckj* node, uint count) { OperatorDelete((void*)node); }
-internal static unsafe eps* a(eps* self, feo** position, at7* container) {
+internal static unsafe eps* a(eps* self, TrayFrameBase** position, ContainerBase* container) {
     *(int*)self = 0;
     if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { ThrowInvalidParameter(); }
     *(int*)self = *(int*)container;
@@ -177,7 +177,7 @@ internal static unsafe NativeString* a(StringList* self, Position** cursor) {
     *(int*)cursor = *(int*)node;
     return (NativeString*)((nint)node + 8);
 }
-internal static unsafe cox* a0g() { return (cox*)*(int*)((nint)AfxGetModuleState() + 8); }
+internal static unsafe InstanceHandle* a0g() { return (InstanceHandle*)*(int*)((nint)AfxGetModuleState() + 8); }
 internal static unsafe Window* a0f() { return GetMainWnd(AfxGetApp()); }
 internal static unsafe void b(Window* module, int value) { hhr = module; hhz = value; }
 internal static unsafe int hmd(a8v* self) { return *(int*)((nint)self + 212); }
@@ -190,11 +190,11 @@ internal static unsafe en1 a(dvf* self) {
 }
 internal static unsafe void a(anq* self, eyz value) { *(int*)((nint)self + 128) = (int)value; }
 internal static unsafe int d(anq* self) { return *(int*)((nint)self + 124); }
-internal static unsafe NativeString* d(feo* self) { return (NativeString*)((nint)self + 84); }
+internal static unsafe NativeString* d(TrayFrameBase* self) { return (NativeString*)((nint)self + 84); }
 internal static void a0c() { fql = 0; }
 internal static unsafe e4q* az8() {
-    bha* memory = (bha*)OperatorNew(308u);
-    bha* instance = null;
+    FrameTimerWindow* memory = (FrameTimerWindow*)OperatorNew(308u);
+    FrameTimerWindow* instance = null;
     bool constructed = false;
     try {
         if (memory != null) {
@@ -206,10 +206,10 @@ internal static unsafe e4q* az8() {
     }
     return (e4q*)instance;
 }
-internal static unsafe dxa* az7() { return DialogClass(); }
-internal static unsafe fd0* a(bha* self) { return az5(); }
-internal static unsafe void g(bha* self) { }
-internal static unsafe void a(bha* self, uint code) {
+internal static unsafe RuntimeClass* az7() { return DialogClass(); }
+internal static unsafe fd0* a(FrameTimerWindow* self) { return az5(); }
+internal static unsafe void g(FrameTimerWindow* self) { }
+internal static unsafe void a(FrameTimerWindow* self, uint code) {
     switch (code) {
         case 1: if (IsWindowNative(*(int*)((nint)AfxGetModuleState() + 4)) != 0) { KillTimerNative(*(int*)((nint)self + 32), 1u); } break;
         case 2: hos(self); break;
@@ -218,29 +218,29 @@ internal static unsafe void a(bha* self, uint code) {
     }
 }
 internal static unsafe void* d(NativeString* self, uint flags) { DestroyString(self); if ((flags & 1u) != 0u) { OperatorDelete((void*)self); } return (void*)self; }
-internal static unsafe int p(bha* self, uint message, int value) { return 1; }
-internal static unsafe int o(bha* self, uint message, int value) { return 1; }
-internal static unsafe int n(bha* self, uint message, int value) { return 1; }
-internal static unsafe void e(bha* self) {
+internal static unsafe int p(FrameTimerWindow* self, uint message, int value) { return 1; }
+internal static unsafe int o(FrameTimerWindow* self, uint message, int value) { return 1; }
+internal static unsafe int n(FrameTimerWindow* self, uint message, int value) { return 1; }
+internal static unsafe void e(FrameTimerWindow* self) {
     if (*(int*)((nint)self + 292) != 0) {
-        bha* window = (bha*)((nint)self + 32);
-        bha* timer = (bha*)((nint)self + 284);
+        FrameTimerWindow* window = (FrameTimerWindow*)((nint)self + 32);
+        FrameTimerWindow* timer = (FrameTimerWindow*)((nint)self + 284);
         uint remaining = 2u;
         do {
             KillTimerNative(*(int*)window, *(int*)timer);
-            timer = (bha*)((nint)timer + 4);
+            timer = (FrameTimerWindow*)((nint)timer + 4);
             remaining = remaining - 1u;
         } while (remaining > 0u);
     }
 }
-internal static unsafe void hos(bha* self) {
+internal static unsafe void hos(FrameTimerWindow* self) {
     if (*(int*)((nint)self + 304) == 0) {
         KillTimerNative(*(int*)((nint)self + 32), 2u);
         *(int*)((nint)self + 304) = 1;
     }
 }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(NativeString* self, NativeString* other) {
-    return (byte)(StringCompare(self, StringText((bur*)other)) == 0 ? 1 : 0) != 0;
+    return (byte)(StringCompare(self, StringText((SimpleString*)other)) == 0 ? 1 : 0) != 0;
 }
 internal static unsafe en1 hna(c9o* self) {
     nint pointer = new System.IntPtr(*(int*)self);
@@ -260,7 +260,7 @@ internal static unsafe en1 hna(c9o* self) {
 }
 
 internal static unsafe void a(du5* self) { OperatorDelete(*(int*)self); }
-internal static unsafe uint hoa(@in* self) {
+internal static unsafe uint hoa(FrameVector* self) {
     uint first = (uint)(*(int*)((nint)self + 12));
     int capacity;
     if (first == 0u) {
@@ -270,41 +270,41 @@ internal static unsafe uint hoa(@in* self) {
     }
     return (uint)capacity;
 }
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool a(@in* self, uint count) {
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool a(FrameVector* self, uint count) {
     *(int*)((nint)self + 12) = 0;
     *(int*)((nint)self + 16) = 0;
     *(int*)((nint)self + 20) = 0;
     if (count == 0u) { return false; }
     if (1073741823u < count) { ThrowVectorTooLong(); }
-    feo** buffer = AllocatorAllocate((ce2*)((nint)self + 8), count);
+    TrayFrameBase** buffer = AllocatorAllocate((FramePointerAllocator*)((nint)self + 8), count);
     *(int*)((nint)self + 12) = (int)buffer;
     *(int*)((nint)self + 16) = (int)buffer;
     *(int*)((nint)self + 20) = (int)(count * 4 + (uint)buffer);
     return true;
 }
-internal static unsafe void a(@in* self, feo** first, feo** last) {
+internal static unsafe void a(FrameVector* self, TrayFrameBase** first, TrayFrameBase** last) {
 }
-internal static unsafe void hob(@in* self) {
+internal static unsafe void hob(FrameVector* self) {
     uint first = (uint)(*(int*)((nint)self + 12));
     if (first != 0u) { OperatorDelete(first); }
     *(int*)((nint)self + 12) = 0;
     *(int*)((nint)self + 16) = 0;
     *(int*)((nint)self + 20) = 0;
 }
-internal static unsafe feo** a(@in* self, feo** destination, uint count, feo** value) {
-    feo** cursor;
+internal static unsafe TrayFrameBase** a(FrameVector* self, TrayFrameBase** destination, uint count, TrayFrameBase** value) {
+    TrayFrameBase** cursor;
     uint remaining = count;
     cursor = destination;
     if (0u < count) {
         do {
             *(int*)cursor = *(int*)value;
             remaining = remaining - 1u;
-            cursor = (feo**)((nint)cursor + 4);
+            cursor = (TrayFrameBase**)((nint)cursor + 4);
         } while (remaining > 0u);
     }
-    return (feo**)(count * 4 + (uint)destination);
+    return (TrayFrameBase**)(count * 4 + (uint)destination);
 }
-internal static unsafe du5* a(du5* self, ce2* allocator) {
+internal static unsafe du5* a(du5* self, FramePointerAllocator* allocator) {
     void* memory = OperatorNew(4u);
     ckj* node = null;
     bool constructed = false;
@@ -321,8 +321,8 @@ internal static unsafe du5* a(du5* self, ce2* allocator) {
     return self;
 }
 internal static unsafe void a(ek7* self) { OperatorDelete(*(int*)self); }
-internal static unsafe ce2* a(ce2* self) { return self; }
-[System.Runtime.CompilerServices.SpecialName] internal static unsafe ce2* a(ce2* self, ce2* other) { return self; }
+internal static unsafe FramePointerAllocator* a(FramePointerAllocator* self) { return self; }
+[System.Runtime.CompilerServices.SpecialName] internal static unsafe FramePointerAllocator* a(FramePointerAllocator* self, FramePointerAllocator* other) { return self; }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(eps* self, eps* other) {
     uint owner = (uint)(*(int*)self);
     int hasOwner;
@@ -335,8 +335,8 @@ internal static unsafe ce2* a(ce2* self) { return self; }
     return (byte)(*(int*)((nint)self + 4) == *(int*)((nint)other + 4) ? 1 : 0) != 0;
 }
 
-internal static unsafe uint hoc(@in* self) { return 1073741823u; }
-internal static unsafe ek7* a(ek7* self, ce2* allocator) {
+internal static unsafe uint hoc(FrameVector* self) { return 1073741823u; }
+internal static unsafe ek7* a(ek7* self, FramePointerAllocator* allocator) {
     void* memory = OperatorNew(4u);
     ckj* node = null;
     bool constructed = false;
@@ -352,7 +352,7 @@ internal static unsafe ek7* a(ek7* self, ce2* allocator) {
     *(int*)self = (int)node;
     return self;
 }
-internal static unsafe void a(ce2* self, feo** buffer, uint count) { OperatorDelete(buffer); }
+internal static unsafe void a(FramePointerAllocator* self, TrayFrameBase** buffer, uint count) { OperatorDelete(buffer); }
 internal static unsafe int a(eps* self, eps* other) {
     uint owner = (uint)(*(int*)self);
     int hasOwner;
@@ -364,9 +364,9 @@ internal static unsafe int a(eps* self, eps* other) {
     if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { ThrowInvalidParameter(); }
     return (*(int*)((nint)self + 4) - *(int*)((nint)other + 4)) >> 2;
 }
-internal static unsafe uint hoy(ce2* self) { return 1073741823u; }
+internal static unsafe uint hoy(FramePointerAllocator* self) { return 1073741823u; }
 internal static unsafe e0s* a(e0s* self, int other) { IteratorAdvance((eps*)self, other); return self; }
-internal static unsafe feo** b(feo** first, feo** last, feo** destination) {
+internal static unsafe TrayFrameBase** b(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination) {
     int byteCount;
     int count = (int)((nint)last - (nint)first) >> 2;
     byteCount = count * 4;
@@ -374,21 +374,21 @@ internal static unsafe feo** b(feo** first, feo** last, feo** destination) {
     if (count > 0) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (feo**)end;
+    return (TrayFrameBase**)end;
 }
-internal static unsafe void a(feo** first, feo** last, ce2* allocator) { }
-internal static unsafe void a(feo** destination, uint count, feo** value, ce2* allocator) {
-    feo** cursor = destination;
+internal static unsafe void a(TrayFrameBase** first, TrayFrameBase** last, FramePointerAllocator* allocator) { }
+internal static unsafe void a(TrayFrameBase** destination, uint count, TrayFrameBase** value, FramePointerAllocator* allocator) {
+    TrayFrameBase** cursor = destination;
     uint remaining = count;
     if (0u < count) {
         do {
             *(int*)cursor = *(int*)value;
             remaining = remaining - 1u;
-            cursor = (feo**)((nint)cursor + 4);
+            cursor = (TrayFrameBase**)((nint)cursor + 4);
         } while (remaining > 0u);
     }
 }
-internal static unsafe feo** a(@in* self, feo** first, feo** last, feo** destination) {
+internal static unsafe TrayFrameBase** a(FrameVector* self, TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -396,33 +396,33 @@ internal static unsafe feo** a(@in* self, feo** first, feo** last, feo** destina
     if (count > 0u) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (feo**)end;
+    return (TrayFrameBase**)end;
 }
-internal static unsafe void hoz(feo** first, feo** last, feo** value) {
-    feo** cursor = first;
+internal static unsafe void hoz(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** value) {
+    TrayFrameBase** cursor = first;
     if ((nint)first != (nint)last) {
         do {
             *(int*)cursor = *(int*)value;
-            cursor = (feo**)((nint)cursor + 4);
+            cursor = (TrayFrameBase**)((nint)cursor + 4);
         } while ((nint)cursor != (nint)last);
     }
 }
-internal static unsafe feo** a(feo** first, feo** last, feo** destinationEnd) {
+internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destinationEnd) {
     int byteCount;
-    feo** destination;
+    TrayFrameBase** destination;
     int count = (int)((nint)last - (nint)first) >> 2;
     byteCount = count * 4;
-    destination = (feo**)((nint)destinationEnd - byteCount);
+    destination = (TrayFrameBase**)((nint)destinationEnd - byteCount);
     if (count > 0) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return destination;
 }
-internal static unsafe d3p* a(d3p* self, ce2* allocator) { return self; }
-internal static unsafe feo** a(feo*** self) { return (feo**)*(int*)self; }
-internal static unsafe edj* a(edj* self, feo*** first, feo*** second) { return self; }
-internal static unsafe abd a(feo*** first, feo*** second) { return default(abd); }
-internal static unsafe feo** b(feo** first, feo** last, feo** destination, edj category, abd tag, ev marker) {
+internal static unsafe d3p* a(d3p* self, FramePointerAllocator* allocator) { return self; }
+internal static unsafe TrayFrameBase** a(TrayFrameBase*** self) { return (TrayFrameBase**)*(int*)self; }
+internal static unsafe edj* a(edj* self, TrayFrameBase*** first, TrayFrameBase*** second) { return self; }
+internal static unsafe abd a(TrayFrameBase*** first, TrayFrameBase*** second) { return default(abd); }
+internal static unsafe TrayFrameBase** b(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination, edj category, abd tag, ev marker) {
     int byteCount;
     int count = (int)((nint)last - (nint)first) >> 2;
     byteCount = count * 4;
@@ -430,21 +430,21 @@ internal static unsafe feo** b(feo** first, feo** last, feo** destination, edj c
     if (count > 0) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (feo**)end;
+    return (TrayFrameBase**)end;
 }
-internal static unsafe void a(feo** first, feo** last, ce2* allocator, abd tag) { }
-internal static unsafe void a(feo** destination, uint count, feo** value, ce2* allocator, abd tag, ev marker) {
-    feo** cursor = destination;
+internal static unsafe void a(TrayFrameBase** first, TrayFrameBase** last, FramePointerAllocator* allocator, abd tag) { }
+internal static unsafe void a(TrayFrameBase** destination, uint count, TrayFrameBase** value, FramePointerAllocator* allocator, abd tag, ev marker) {
+    TrayFrameBase** cursor = destination;
     uint remaining = count;
     if (0u < count) {
         do {
             *(int*)cursor = *(int*)value;
             remaining = remaining - 1u;
-            cursor = (feo**)((nint)cursor + 4);
+            cursor = (TrayFrameBase**)((nint)cursor + 4);
         } while (remaining > 0u);
     }
 }
-internal static unsafe feo** b(feo** first, feo** last, feo** destination, ce2* allocator) {
+internal static unsafe TrayFrameBase** b(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination, FramePointerAllocator* allocator) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -452,43 +452,43 @@ internal static unsafe feo** b(feo** first, feo** last, feo** destination, ce2* 
     if (count > 0u) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (feo**)end;
+    return (TrayFrameBase**)end;
 }
-internal static unsafe void hpa(feo** first, feo** last, feo** value) {
+internal static unsafe void hpa(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** value) {
     if ((nint)first != (nint)last) {
-        feo** cursor = first;
+        TrayFrameBase** cursor = first;
         do {
             *(int*)cursor = *(int*)value;
-            cursor = (feo**)((nint)cursor + 4);
+            cursor = (TrayFrameBase**)((nint)cursor + 4);
         } while ((nint)cursor != (nint)last);
     }
 }
-internal static unsafe cjl hpb(feo*** self) { return default(cjl); }
-internal static unsafe feo** a(feo** first, feo** last, feo** destinationEnd, edj category, cjl tag, ev marker) {
+internal static unsafe cjl hpb(TrayFrameBase*** self) { return default(cjl); }
+internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destinationEnd, edj category, cjl tag, ev marker) {
     int byteCount;
-    feo** destination;
+    TrayFrameBase** destination;
     int count = (int)((nint)last - (nint)first) >> 2;
     byteCount = count * 4;
-    destination = (feo**)((nint)destinationEnd - byteCount);
+    destination = (TrayFrameBase**)((nint)destinationEnd - byteCount);
     if (count > 0) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return destination;
 }
-internal static unsafe feo** a(feo*** self, ebd tag) { return (feo**)*(int*)self; }
-internal static unsafe void a(feo** destination, uint count, feo** value) {
-    feo** cursor;
+internal static unsafe TrayFrameBase** a(TrayFrameBase*** self, ebd tag) { return (TrayFrameBase**)*(int*)self; }
+internal static unsafe void a(TrayFrameBase** destination, uint count, TrayFrameBase** value) {
+    TrayFrameBase** cursor;
     uint remaining = count;
     cursor = destination;
     if (0u < count) {
         do {
             *(int*)cursor = *(int*)value;
             remaining = remaining - 1u;
-            cursor = (feo**)((nint)cursor + 4);
+            cursor = (TrayFrameBase**)((nint)cursor + 4);
         } while (remaining > 0u);
     }
 }
-internal static unsafe feo** a(feo** first, feo** last, feo** destination, ce2* allocator, cjl tag, ev marker) {
+internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination, FramePointerAllocator* allocator, cjl tag, ev marker) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -496,33 +496,33 @@ internal static unsafe feo** a(feo** first, feo** last, feo** destination, ce2* 
     if (count > 0u) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (feo**)end;
+    return (TrayFrameBase**)end;
 }
-internal static unsafe feo** a(feo** first, feo** last, feo** destinationEnd, edj category, abd tag, ev marker) {
+internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destinationEnd, edj category, abd tag, ev marker) {
     int byteCount;
-    feo** destination;
+    TrayFrameBase** destination;
     int count = (int)((nint)last - (nint)first) >> 2;
     byteCount = count * 4;
-    destination = (feo**)((nint)destinationEnd - byteCount);
+    destination = (TrayFrameBase**)((nint)destinationEnd - byteCount);
     if (count > 0) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return destination;
 }
-internal static unsafe edj* a(edj* self, feo*** other) { return self; }
-internal static unsafe void a(feo** destination, uint count, feo** value, edj category, ev marker) {
-    feo** cursor;
+internal static unsafe edj* a(edj* self, TrayFrameBase*** other) { return self; }
+internal static unsafe void a(TrayFrameBase** destination, uint count, TrayFrameBase** value, edj category, ev marker) {
+    TrayFrameBase** cursor;
     uint remaining = count;
     cursor = destination;
     if (0u < count) {
         do {
             *(int*)cursor = *(int*)value;
             remaining = remaining - 1u;
-            cursor = (feo**)((nint)cursor + 4);
+            cursor = (TrayFrameBase**)((nint)cursor + 4);
         } while (remaining > 0u);
     }
 }
-internal static unsafe feo** a(feo** first, feo** last, feo** destination, ce2* allocator) {
+internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination, FramePointerAllocator* allocator) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -530,18 +530,18 @@ internal static unsafe feo** a(feo** first, feo** last, feo** destination, ce2* 
     if (count > 0u) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (feo**)end;
+    return (TrayFrameBase**)end;
 }
-internal static unsafe void a(feo** destination, uint count, feo** value, ev marker) {
+internal static unsafe void a(TrayFrameBase** destination, uint count, TrayFrameBase** value, ev marker) {
     if (0u < count) {
         do {
             *(int*)destination = *(int*)value;
             count = count - 1u;
-            destination = (feo**)((nint)destination + 4);
+            destination = (TrayFrameBase**)((nint)destination + 4);
         } while (count > 0u);
     }
 }
-internal static unsafe feo** a(feo** first, feo** last, feo** destination, ce2* allocator, abd tag, ev marker) {
+internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination, FramePointerAllocator* allocator, abd tag, ev marker) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -549,48 +549,48 @@ internal static unsafe feo** a(feo** first, feo** last, feo** destination, ce2* 
     if (count > 0u) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (feo**)end;
+    return (TrayFrameBase**)end;
 }
-internal static unsafe int b(fa9* self, uint size) {
+internal static unsafe int b(Menu* self, uint size) {
     ushort length = (ushort)size;
     return MenuAttach(self, LoadMenuNative(AfxFindResourceHandle(length, 4), length));
 }
-internal static unsafe dxa* ay4() { return atz(); }
+internal static unsafe RuntimeClass* ay4() { return atz(); }
 internal static unsafe fd0* a(euq* self) { return ay2(); }
-internal static unsafe void h(euq* self) { MenuAttach((fa9*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
-internal static unsafe int e(euq* self) { return x((feo*)self); }
+internal static unsafe void h(euq* self) { MenuAttach((Menu*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
+internal static unsafe int e(euq* self) { return x((TrayFrameBase*)self); }
 internal static unsafe void c(euq* self, int value) { }
 internal static unsafe void b(euq* self, int value) { }
-internal static unsafe e4g* hpe(euq* self) { return a(self, *(int*)((nint)self + 2168)); }
-internal static unsafe e4g* a(euq* self, int selected) {
-    e4g* entry = null;
+internal static unsafe IconHandle* hpe(euq* self) { return a(self, *(int*)((nint)self + 2168)); }
+internal static unsafe IconHandle* a(euq* self, int selected) {
+    IconHandle* entry = null;
     if (selected != 0) {
-        entry = (e4g*)*(int*)(hpx((feo*)self) * 4 + (nint)self + 1136);
+        entry = (IconHandle*)*(int*)(hpx((TrayFrameBase*)self) * 4 + (nint)self + 1136);
     } else if (*(int*)((nint)self + 2260) != 0) {
-        entry = (e4g*)*(int*)((nint)self + 1136);
+        entry = (IconHandle*)*(int*)((nint)self + 1136);
     }
     return entry;
 }
 internal static unsafe void a(euq* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
-internal static unsafe void hpf(euq* self) { e((feo*)self, 5); }
-internal static unsafe dxa* ay1() { return atz(); }
+internal static unsafe void hpf(euq* self) { e((TrayFrameBase*)self, 5); }
+internal static unsafe RuntimeClass* ay1() { return atz(); }
 internal static unsafe fd0* a(bbz* self) { return ayz(); }
-internal static unsafe void i(bbz* self) { MenuAttach((fa9*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
-internal static unsafe void d(bbz* self) { w((feo*)self); }
-internal static unsafe void c(bbz* self, int value) { a(self, value, ela.bgf); }
-internal static unsafe void b(bbz* self, int value) { a(self, value, ela.bgh); }
-internal static unsafe e4g* hpg(bbz* self) { return a(self, *(int*)((nint)self + 2168)); }
-internal static unsafe e4g* a(bbz* self, int selected) {
-    e4g* entry = null;
+internal static unsafe void i(bbz* self) { MenuAttach((Menu*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
+internal static unsafe void d(bbz* self) { w((TrayFrameBase*)self); }
+internal static unsafe void c(bbz* self, int value) { a(self, value, IconClickKind.bgf); }
+internal static unsafe void b(bbz* self, int value) { a(self, value, IconClickKind.bgh); }
+internal static unsafe IconHandle* hpg(bbz* self) { return a(self, *(int*)((nint)self + 2168)); }
+internal static unsafe IconHandle* a(bbz* self, int selected) {
+    IconHandle* entry = null;
     if (selected != 0) {
-        entry = (e4g*)*(int*)(hpx((feo*)self) * 4 + (nint)self + 1136);
+        entry = (IconHandle*)*(int*)(hpx((TrayFrameBase*)self) * 4 + (nint)self + 1136);
     } else if (*(int*)((nint)self + 2260) != 0) {
-        entry = (e4g*)*(int*)((nint)self + 1136);
+        entry = (IconHandle*)*(int*)((nint)self + 1136);
     }
     return entry;
 }
 internal static unsafe void a(bbz* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
-internal static unsafe void hph(bbz* self) { e((feo*)self, 5); }
+internal static unsafe void hph(bbz* self) { e((TrayFrameBase*)self, 5); }
 [System.Diagnostics.DebuggerStepThrough] internal static unsafe etj* b(etj* self) {
     System.IntPtr handle = (nint)System.Runtime.InteropServices.GCHandle.Alloc((object)null);
     *(int*)self = (int)handle.ToPointer();

@@ -41,24 +41,24 @@ internal partial class Module1
 		return GetObjectNative(*(int*)((byte*)self + 4), message, param);
 	}
 
-	internal unsafe static ezs* a(csb* self)
+	internal unsafe static FontHandle* a(FontObject* self)
 	{
-		return (ezs*)((self == null) ? 0 : (*(int*)((byte*)self + 4)));
+		return (FontHandle*)((self == null) ? 0 : (*(int*)((byte*)self + 4)));
 	}
 
-	internal unsafe static csb* a(ezs* self)
+	internal unsafe static FontObject* a(FontHandle* self)
 	{
-		return (csb*)GdiObjectFromHandle((void*)self);
+		return (FontObject*)GdiObjectFromHandle((void*)self);
 	}
 
-	internal unsafe static int a(csb* self, enp* other)
+	internal unsafe static int a(FontObject* self, LogFont* other)
 	{
 		return GdiObjectAttach((GdiObject*)self, (void*)CreateFontIndirectNative(other));
 	}
 
-	internal unsafe static csb* g(Window* self)
+	internal unsafe static FontObject* g(Window* self)
 	{
-		return (csb*)GdiObjectFromHandle(SendMessageNative(*(int*)((byte*)self + 32), 49u, 0u, 0));
+		return (FontObject*)GdiObjectFromHandle(SendMessageNative(*(int*)((byte*)self + 32), 49u, 0u, 0));
 	}
 
 	internal unsafe static void d(Window* self, int value)
@@ -66,7 +66,7 @@ internal partial class Module1
 		InvalidateRectNative(*(int*)((byte*)self + 32), 0, value);
 	}
 
-	internal unsafe static e4g* a(aoe* self, uint id)
+	internal unsafe static IconHandle* a(WinApp* self, uint id)
 	{
 		ushort resourceId = (ushort)id;
 		return LoadCursorNative(AfxFindResourceHandle(resourceId, 12), resourceId);
@@ -86,10 +86,10 @@ internal partial class Module1
 
 	internal unsafe static char* b(epk* self)
 	{
-		return StringText((bur*)self);
+		return StringText((SimpleString*)self);
 	}
 
-	internal unsafe static dxa* av3()
+	internal unsafe static RuntimeClass* av3()
 	{
 		return WndClass();
 	}
@@ -104,17 +104,17 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal unsafe static void a(dnd* self, void* key, void* value)
+	internal unsafe static void a(PtrMap* self, void* key, void* value)
 	{
 		*(int*)PtrMapGetSlot(self, key) = (int)value;
 	}
 
-	internal unsafe static dxa* au4()
+	internal unsafe static RuntimeClass* au4()
 	{
 		return FrameWndClass();
 	}
 
-	internal unsafe static int a(aow* self, beg* handle)
+	internal unsafe static int a(WindowHook* self, WindowHandle* handle)
 	{
 		if (handle != null)
 		{
@@ -129,39 +129,39 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal unsafe static int hpp(aow* self)
+	internal unsafe static int hpp(WindowHook* self)
 	{
-		an2* state = (an2*)((byte*)AfxGetThreadState() + 88);
+		WindowMessage* state = (WindowMessage*)((byte*)AfxGetThreadState() + 88);
 		return a(self, (uint)(*(int*)((byte*)state + 4)), (uint)(*(int*)((byte*)state + 8)), *(int*)((byte*)state + 12));
 	}
 
-	internal unsafe static void a(dcv* self, aow* entry)
+	internal unsafe static void a(WindowHookMap* self, WindowHook* entry)
 	{
-		beg* handle = (beg*)(*(int*)((byte*)entry + 4));
-		aow* current = a(self, handle);
+		WindowHandle* handle = (WindowHandle*)(*(int*)((byte*)entry + 4));
+		WindowHook* current = a(self, handle);
 		if (current == entry)
 		{
 			uint next = (uint)(*(int*)((byte*)current + 12));
 			if (next != 0)
 			{
 				void* nextEntry = (void*)next;
-				*(int*)PtrMapGetSlot((dnd*)self, (void*)handle) = (int)nextEntry;
+				*(int*)PtrMapGetSlot((PtrMap*)self, (void*)handle) = (int)nextEntry;
 			}
 			else
 			{
-				PtrMapRemoveKey((dnd*)self, (void*)handle);
+				PtrMapRemoveKey((PtrMap*)self, (void*)handle);
 				SetWindowLongNative(handle, -4, *(int*)((byte*)current + 8));
 			}
 		}
 		else
 		{
-			aow* link = (aow*)((byte*)current + 12);
+			WindowHook* link = (WindowHook*)((byte*)current + 12);
 			if (*(int*)link != (int)entry)
 			{
 				do
 				{
-					current = (aow*)(*(int*)link);
-					link = (aow*)((byte*)current + 12);
+					current = (WindowHook*)(*(int*)link);
+					link = (WindowHook*)((byte*)current + 12);
 				}
 				while (*(int*)link != (int)entry);
 			}
@@ -169,14 +169,14 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void b(dcv* self, beg* handle)
+	internal unsafe static void b(WindowHookMap* self, WindowHandle* handle)
 	{
-		aow* entry = a(self, handle);
+		WindowHook* entry = a(self, handle);
 		if (entry != null)
 		{
 			do
 			{
-				a(entry, (beg*)null);
+				a(entry, (WindowHandle*)null);
 				entry = a(self, handle);
 			}
 			while (entry != null);
@@ -188,17 +188,17 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static int b(ah8* self)
+	internal unsafe static int b(StringArray* self)
 	{
 		return *(int*)((byte*)self + 8);
 	}
 
-	internal unsafe static void c(ah8* self)
+	internal unsafe static void c(StringArray* self)
 	{
 		StringArraySetSize(self, 0, -1);
 	}
 
-	internal unsafe static NativeString* b(ah8* self, int index)
+	internal unsafe static NativeString* b(StringArray* self, int index)
 	{
 		int address;
 		if (index < 0 || index >= *(int*)((byte*)self + 8))
@@ -213,14 +213,14 @@ internal partial class Module1
 		return (NativeString*)address;
 	}
 
-	internal unsafe static int a(ah8* self, NativeString* item)
+	internal unsafe static int a(StringArray* self, NativeString* item)
 	{
 		int index = *(int*)((byte*)self + 8);
 		StringArraySetAtGrow(self, index, item);
 		return index;
 	}
 
-	internal unsafe static NativeString* a(ah8* self, int index)
+	internal unsafe static NativeString* a(StringArray* self, int index)
 	{
 		int address;
 		if (index < 0 || index >= *(int*)((byte*)self + 8))
@@ -251,32 +251,32 @@ internal partial class Module1
 		return (void**)((byte*)node + 8);
 	}
 
-	internal unsafe static int c(fa9* self, uint first, uint second)
+	internal unsafe static int c(Menu* self, uint first, uint second)
 	{
 		return RemoveMenuNative(*(int*)((byte*)self + 4), first, second);
 	}
 
-	internal unsafe static int a(fa9* self, uint first, uint second, char* text)
+	internal unsafe static int a(Menu* self, uint first, uint second, char* text)
 	{
 		return AppendMenuNative(*(int*)((byte*)self + 4), first, second, text);
 	}
 
-	internal unsafe static uint b(fa9* self, uint first, uint second)
+	internal unsafe static uint b(Menu* self, uint first, uint second)
 	{
 		return (uint)EnableMenuItemNative(*(int*)((byte*)self + 4), first, second);
 	}
 
-	internal unsafe static uint hpt(fa9* self)
+	internal unsafe static uint hpt(Menu* self)
 	{
 		return (uint)GetMenuItemCountNative(*(int*)((byte*)self + 4));
 	}
 
-	internal unsafe static fa9* a(fa9* self, int id)
+	internal unsafe static Menu* a(Menu* self, int id)
 	{
 		return MenuFromHandle(GetSubMenuNative(*(int*)((byte*)self + 4), id));
 	}
 
-	internal unsafe static int a(fa9* self, uint first, uint second, uint third, char* text)
+	internal unsafe static int a(Menu* self, uint first, uint second, uint third, char* text)
 	{
 		return InsertMenuNative(*(int*)((byte*)self + 4), first, second, third, text);
 	}
@@ -301,9 +301,9 @@ internal partial class Module1
 		return *(int*)((byte*)self + 208);
 	}
 
-	internal unsafe static xl* c(feo* self)
+	internal unsafe static StatusPopup* c(TrayFrameBase* self)
 	{
-		return (xl*)(*(int*)((byte*)self + 2228));
+		return (StatusPopup*)(*(int*)((byte*)self + 2228));
 	}
 
 	internal unsafe static int b(cz1* self)
@@ -320,7 +320,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static aih* a(xl* self)
+	internal unsafe static aih* a(StatusPopup* self)
 	{
 		return (aih*)(*(int*)((byte*)self + 16));
 	}
@@ -335,19 +335,19 @@ internal partial class Module1
 		return *(int*)((byte*)self + 124);
 	}
 
-	internal unsafe static dxa* at0()
+	internal unsafe static RuntimeClass* at0()
 	{
 		return FrameWndClass();
 	}
 
-	internal unsafe static fd0* a(feo* self)
+	internal unsafe static fd0* a(TrayFrameBase* self)
 	{
 		return aty();
 	}
 
 	internal unsafe static void b(d9* self)
 	{
-		StringArrayDestruct((ah8*)self);
+		StringArrayDestruct((StringArray*)self);
 	}
 
 	internal unsafe static void a(cz1* self)
@@ -355,12 +355,12 @@ internal partial class Module1
 		DestroyString((NativeString*)((byte*)self + 4));
 	}
 
-	internal unsafe static void ah(feo* self)
+	internal unsafe static void ah(TrayFrameBase* self)
 	{
 		*(int*)((byte*)self + 2184) = SetTimerNative(*(int*)((byte*)self + 32), 3u, 100u, 0);
 	}
 
-	internal unsafe static int a(feo* self, Window* window)
+	internal unsafe static int a(TrayFrameBase* self, Window* window)
 	{
 		int result = 0;
 		if (window != null && IsWindowNative(*(int*)((byte*)window + 32)) != 0)
@@ -372,7 +372,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static int af(feo* self)
+	internal unsafe static int af(TrayFrameBase* self)
 	{
 		int first = a(self, (Window*)(*(int*)((byte*)self + 2200)));
 		int second = a(self, (Window*)(*(int*)((byte*)self + 2208)));
@@ -392,18 +392,18 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void z(feo* self)
+	internal unsafe static void z(TrayFrameBase* self)
 	{
 		e(self, 0);
 	}
 
-	internal unsafe static int k(feo* self, uint message, int value)
+	internal unsafe static int k(TrayFrameBase* self, uint message, int value)
 	{
 		ac(self);
 		return 1;
 	}
 
-	internal unsafe static void p(feo* self)
+	internal unsafe static void p(TrayFrameBase* self)
 	{
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
 		if (handle != 0)
@@ -412,7 +412,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void o(feo* self)
+	internal unsafe static void o(TrayFrameBase* self)
 	{
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
 		if (handle != 0)
@@ -421,7 +421,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void n(feo* self)
+	internal unsafe static void n(TrayFrameBase* self)
 	{
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
 		if (handle != 0)
@@ -430,7 +430,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static int m(feo* self)
+	internal unsafe static int m(TrayFrameBase* self)
 	{
 		int result = 0;
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
@@ -441,12 +441,12 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void h(feo* self)
+	internal unsafe static void h(TrayFrameBase* self)
 	{
 		g(self);
 	}
 
-	internal unsafe static void g(feo* self)
+	internal unsafe static void g(TrayFrameBase* self)
 	{
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
 		if (handle != 0)
@@ -462,17 +462,17 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void f(feo* self)
+	internal unsafe static void f(TrayFrameBase* self)
 	{
 		e(self);
 	}
 
-	internal unsafe static void hoq(feo* self)
+	internal unsafe static void hoq(TrayFrameBase* self)
 	{
 		b(self, 1);
 	}
 
-	internal unsafe static void hpv(feo* self)
+	internal unsafe static void hpv(TrayFrameBase* self)
 	{
 		b(self, 2);
 	}
@@ -535,74 +535,74 @@ internal partial class Module1
 		return (fqo*)((byte*)node + 8);
 	}
 
-	internal unsafe static int a(aow* self, Window* window)
+	internal unsafe static int a(WindowHook* self, Window* window)
 	{
-		beg* handle;
+		WindowHandle* handle;
 		if (window == null)
 		{
 			handle = null;
 		}
 		else
 		{
-			handle = (beg*)(*(int*)((byte*)window + 32));
+			handle = (WindowHandle*)(*(int*)((byte*)window + 32));
 		}
 		return a(self, handle);
 	}
 
-	internal unsafe static dxa* asx()
+	internal unsafe static RuntimeClass* asx()
 	{
 		return ObjectClass();
 	}
 
-	internal unsafe static void a(dw6.a* self)
+	internal unsafe static void a(TrayIcon.a* self)
 	{
-		b((aow*)self);
+		b((WindowHook*)self);
 	}
 
-	internal unsafe static void a(dw6* self, Window* window, uint id)
+	internal unsafe static void a(TrayIcon* self, Window* window, uint id)
 	{
-		beg* windowHandle;
+		WindowHandle* windowHandle;
 		if (window == null)
 		{
 			windowHandle = null;
 		}
 		else
 		{
-			windowHandle = (beg*)(*(int*)((byte*)window + 32));
+			windowHandle = (WindowHandle*)(*(int*)((byte*)window + 32));
 		}
 		*(int*)((byte*)self + 36) = (int)windowHandle;
 		*(int*)((byte*)self + 48) = (int)id;
 		Window* parent;
-		beg* handle;
+		WindowHandle* handle;
 		if (window != null)
 		{
 			parent = WindowGetParent(window);
-			handle = (beg*)(*(int*)((byte*)window + 32));
+			handle = (WindowHandle*)(*(int*)((byte*)window + 32));
 		}
 		else
 		{
 			parent = null;
 			handle = null;
 		}
-		a((aow*)((byte*)self + 988), handle);
+		a((WindowHook*)((byte*)self + 988), handle);
 		if (parent != window)
 		{
-			beg* parentHandle;
+			WindowHandle* parentHandle;
 			if (parent == null)
 			{
 				parentHandle = null;
 			}
 			else
 			{
-				parentHandle = (beg*)(*(int*)((byte*)parent + 32));
+				parentHandle = (WindowHandle*)(*(int*)((byte*)parent + 32));
 			}
-			a((aow*)((byte*)self + 1008), parentHandle);
+			a((WindowHook*)((byte*)self + 1008), parentHandle);
 		}
 	}
 
-	internal unsafe static int a(dw6* self, uint id)
+	internal unsafe static int a(TrayIcon* self, uint id)
 	{
-		e4g* icon = null;
+		IconHandle* icon = null;
 		if (id != 0)
 		{
 			AfxLoadString(id, (char*)((byte*)self + 56), 256u);
@@ -613,14 +613,14 @@ internal partial class Module1
 		return a(self, icon, null);
 	}
 
-	internal unsafe static int a(dw6* self, e4g* icon, char* tip)
+	internal unsafe static int a(TrayIcon* self, IconHandle* icon, char* tip)
 	{
 		*(int*)((byte*)self + 44) = 0;
-		dw6* iconSlot;
+		TrayIcon* iconSlot;
 		uint message;
 		if (icon != null)
 		{
-			iconSlot = (dw6*)((byte*)self + 52);
+			iconSlot = (TrayIcon*)((byte*)self + 52);
 			int hadIcon = ((*(int*)iconSlot != 0) ? 1 : 0);
 			message = (uint)hadIcon;
 			*(int*)iconSlot = (int)icon;
@@ -628,7 +628,7 @@ internal partial class Module1
 		}
 		else
 		{
-			iconSlot = (dw6*)((byte*)self + 52);
+			iconSlot = (TrayIcon*)((byte*)self + 52);
 			if (*(int*)iconSlot == 0)
 			{
 				return 1;
@@ -648,7 +648,7 @@ internal partial class Module1
 		{
 			*(int*)((byte*)self + 44) = *(int*)((byte*)self + 44) | 1;
 		}
-		int result = ShellNotifyIconNative(message, (bsw*)((byte*)self + 32));
+		int result = ShellNotifyIconNative(message, (NotifyIconData*)((byte*)self + 32));
 		if (result != 0 && message == 2)
 		{
 			*(int*)iconSlot = 0;
@@ -656,7 +656,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static int a(dw6* self, char* tip)
+	internal unsafe static int a(TrayIcon* self, char* tip)
 	{
 		*(int*)((byte*)self + 44) = 0;
 		if (tip != null)
@@ -668,19 +668,19 @@ internal partial class Module1
 		{
 			*(int*)((byte*)self + 44) = *(int*)((byte*)self + 44) | 4;
 		}
-		return ShellNotifyIconNative(1u, (bsw*)((byte*)self + 32));
+		return ShellNotifyIconNative(1u, (NotifyIconData*)((byte*)self + 32));
 	}
 
-	internal unsafe static int a(dw6* self, char* text, uint timeout)
+	internal unsafe static int a(TrayIcon* self, char* text, uint timeout)
 	{
 		*(int*)((byte*)self + 44) = 16;
 		CopyWideString((char*)((byte*)self + 320), text, 256u);
 		*(short*)((byte*)self + 830) = 0;
 		*(int*)((byte*)self + 832) = (int)timeout;
-		return ShellNotifyIconNative(1u, (bsw*)((byte*)self + 32));
+		return ShellNotifyIconNative(1u, (NotifyIconData*)((byte*)self + 32));
 	}
 
-	internal unsafe static int a(dw6* self, char* title, char* text, uint timeout)
+	internal unsafe static int a(TrayIcon* self, char* title, char* text, uint timeout)
 	{
 		*(int*)((byte*)self + 44) = 16;
 		CopyWideString((char*)((byte*)self + 320), text, 256u);
@@ -689,12 +689,12 @@ internal partial class Module1
 		*(short*)((byte*)self + 962) = 0;
 		*(int*)((byte*)self + 832) = (int)timeout;
 		*(int*)((byte*)self + 964) = 4;
-		return ShellNotifyIconNative(1u, (bsw*)((byte*)self + 32));
+		return ShellNotifyIconNative(1u, (NotifyIconData*)((byte*)self + 32));
 	}
 
-	internal unsafe static int a(dw6* self, uint message, int value)
+	internal unsafe static int a(TrayIcon* self, uint message, int value)
 	{
-		e4g* icon = (e4g*)(*(int*)((byte*)self + 52));
+		IconHandle* icon = (IconHandle*)(*(int*)((byte*)self + 52));
 		*(int*)((byte*)self + 52) = 0;
 		if (icon != null)
 		{
@@ -703,9 +703,9 @@ internal partial class Module1
 		return 0;
 	}
 
-	internal unsafe static int a(dw6* self, e4g* icon)
+	internal unsafe static int a(TrayIcon* self, IconHandle* icon)
 	{
-		e4g* previous = (e4g*)(*(int*)((byte*)self + 52));
+		IconHandle* previous = (IconHandle*)(*(int*)((byte*)self + 52));
 		a(self, 0u);
 		*(int*)((byte*)self + 52) = 0;
 		int result;
@@ -720,7 +720,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint a(fa9* self, uint first, uint second)
+	internal unsafe static uint a(Menu* self, uint first, uint second)
 	{
 		return CheckMenuItemNative(*(int*)((byte*)self + 4), first, second);
 	}
@@ -730,25 +730,25 @@ internal partial class Module1
 		return IsWindowVisibleNative(*(int*)((byte*)self + 32));
 	}
 
-	internal unsafe static dxa* arv()
+	internal unsafe static RuntimeClass* arv()
 	{
 		return atz();
 	}
 
-	internal unsafe static fd0* a(dnu* self)
+	internal unsafe static fd0* a(MainTrayFrame* self)
 	{
 		return art();
 	}
 
-	internal unsafe static void p(dnu* self)
+	internal unsafe static void p(MainTrayFrame* self)
 	{
-		MenuAttach((fa9*)((byte*)self + 88), LoadMenuNative(AfxFindResourceHandle(3, 4), 3));
+		MenuAttach((Menu*)((byte*)self + 88), LoadMenuNative(AfxFindResourceHandle(3, 4), 3));
 	}
 
-	internal unsafe static int n(dnu* self)
+	internal unsafe static int n(MainTrayFrame* self)
 	{
-		int windowsActive = af((feo*)self);
-		int trayActive = a((feo*)self, (Window*)(*(int*)((byte*)self + 2340)));
+		int windowsActive = af((TrayFrameBase*)self);
+		int trayActive = a((TrayFrameBase*)self, (Window*)(*(int*)((byte*)self + 2340)));
 		int result;
 		if (windowsActive == 0 && trayActive == 0)
 		{
@@ -761,7 +761,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint j(dnu* self)
+	internal unsafe static uint j(MainTrayFrame* self)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)((byte*)self + 2280));
 		uint state = (uint)((bar)handle.Target).u();
@@ -772,29 +772,29 @@ internal partial class Module1
 			*(int*)((byte*)self + 2288) = (int)state;
 			if ((state & 3) != 0)
 			{
-				n((feo*)self);
+				n((TrayFrameBase*)self);
 			}
 			return result;
 		}
 		return previous;
 	}
 
-	internal unsafe static void c(dnu* self, int value)
+	internal unsafe static void c(MainTrayFrame* self, int value)
 	{
-		h((feo*)self);
+		h((TrayFrameBase*)self);
 	}
 
-	internal unsafe static void a(dnu* self, uint message, c8o value)
+	internal unsafe static void a(MainTrayFrame* self, uint message, c8o value)
 	{
 		PostMessageNative(*(int*)((byte*)self + 32), 33770u, 0u, 0);
 	}
 
-	internal unsafe static void e(dnu* self)
+	internal unsafe static void e(MainTrayFrame* self)
 	{
-		f((feo*)self);
+		f((TrayFrameBase*)self);
 	}
 
-	internal unsafe static void a(dnu* self, int value)
+	internal unsafe static void a(MainTrayFrame* self, int value)
 	{
 	}
 
@@ -828,7 +828,7 @@ internal partial class Module1
 		return (bar)handle.Target;
 	}
 
-	internal unsafe static a2s* b(dz3* self, a2s* result)
+	internal unsafe static a2s* b(StringVector* self, a2s* result)
 	{
 		NativeString* first = (NativeString*)(*(int*)((byte*)self + 12));
 		*(int*)result = 0;
@@ -841,7 +841,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static a2s* a(dz3* self, a2s* result)
+	internal unsafe static a2s* a(StringVector* self, a2s* result)
 	{
 		NativeString* last = (NativeString*)(*(int*)((byte*)self + 16));
 		*(int*)result = 0;
@@ -854,12 +854,12 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint hqm(dz3* self)
+	internal unsafe static uint hqm(StringVector* self)
 	{
 		return (uint)((*(int*)((byte*)self + 16) - *(int*)((byte*)self + 12)) >> 2);
 	}
 
-	internal unsafe static NativeString* b(dz3* self, uint index)
+	internal unsafe static NativeString* b(StringVector* self, uint index)
 	{
 		if (index >= (uint)((*(int*)((byte*)self + 16) - *(int*)((byte*)self + 12)) >> 2))
 		{
@@ -903,7 +903,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static uint hqn(dz3* self)
+	internal unsafe static uint hqn(StringVector* self)
 	{
 		uint first = (uint)(*(int*)((byte*)self + 12));
 		int capacity;
@@ -919,7 +919,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool a(dz3* self, uint count)
+	internal unsafe static bool a(StringVector* self, uint count)
 	{
 		*(int*)((byte*)self + 12) = 0;
 		*(int*)((byte*)self + 16) = 0;
@@ -939,7 +939,7 @@ internal partial class Module1
 		return true;
 	}
 
-	internal unsafe static void a(dz3* self)
+	internal unsafe static void a(StringVector* self)
 	{
 		uint first = (uint)(*(int*)((byte*)self + 12));
 		if (first != 0)
@@ -1018,7 +1018,7 @@ internal partial class Module1
 		return *(int*)((byte*)self + 4) == *(int*)((byte*)other + 4);
 	}
 
-	internal unsafe static a2s* a(a2s* self, NativeString* position, at7* container)
+	internal unsafe static a2s* a(a2s* self, NativeString* position, ContainerBase* container)
 	{
 		*(int*)self = 0;
 		if (container == null || (uint)(*(int*)((byte*)container + 12)) > (uint)position || (uint)position > (uint)(*(int*)((byte*)container + 16)))
@@ -1030,12 +1030,12 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static uint hqp(dz3* self)
+	internal unsafe static uint hqp(StringVector* self)
 	{
 		return 1073741823u;
 	}
 
-	internal unsafe static void a(dz3* self, NativeString* first, NativeString* last)
+	internal unsafe static void a(StringVector* self, NativeString* first, NativeString* last)
 	{
 		NativeString* current = first;
 		if (first != last)
@@ -1084,7 +1084,7 @@ internal partial class Module1
 		OperatorDelete((void*)storage);
 	}
 
-	internal unsafe static d0k* a(d0k* self, NativeString* position, at7* container)
+	internal unsafe static d0k* a(d0k* self, NativeString* position, ContainerBase* container)
 	{
 		*(int*)self = 0;
 		if (container == null || (uint)(*(int*)((byte*)container + 12)) > (uint)position || (uint)position > (uint)(*(int*)((byte*)container + 16)))

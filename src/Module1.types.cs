@@ -4,70 +4,70 @@ global using bcmwlrmt;
 
 internal struct a { }
 internal struct AdapterController { internal struct a { } }
-internal struct a24 { internal struct a { } }
+internal struct SignalAdapter { internal struct a { } }
 internal struct a2s { }
 internal struct a2u { }
 internal struct a87 { }
 internal struct a8v { }
 internal struct DataExchange { }
-internal struct aai { }
+internal struct FrameWindow { }
 internal struct abd { }
 internal struct GdiObject { }
-internal enum ad0 { }
-internal struct ada { }
+internal enum DeviceReadyState { }
+internal struct ProfileSettingsMap { }
 internal struct AdapterFeature { }
 internal struct AdapterFeatureBase { }
-internal struct aft { }
-internal struct agy { internal enum a { } }
-internal struct ah8 { }
+internal struct ByteArray { }
+internal struct SignalChart { internal enum a { } }
+internal struct StringArray { }
 internal struct ahh { }
 internal struct aih { }
 internal struct aka { }
 internal struct akb { }
 internal struct al7 { }
 internal struct AllocatorTag { }
-internal struct am9 { }
+internal struct DocTemplate { }
 internal struct amx { }
-internal struct an2 { }
+internal struct WindowMessage { }
 internal struct anq { }
 internal struct any { }
-internal struct aoe { }
-internal struct aow { }
+internal struct WinApp { }
+internal struct WindowHook { }
 internal struct apa { }
 internal struct asa { }
 internal struct asf { }
-internal struct at7 { }
-internal struct axq { }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 16)] internal struct aym { } // VARIANT
-internal struct azl { }
-internal struct azu { }
+internal struct ContainerBase { }
+internal struct ProfileHeader { }
+[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 16)] internal struct Variant { } // VARIANT
+internal struct AccessibleObject { }
+internal struct ConnectionSettingsMap { }
 internal struct b1b { }
-internal struct b27 { }
+internal struct LogDialog { }
 internal struct b2b { }
 internal struct ProfileController { internal struct a { } }
-internal struct b8k { internal struct a { } }
+internal struct NetworkEntry { internal struct a { } }
 internal struct bap { }
 internal struct BaseMessageMap { }
 internal struct bbz { }
 internal struct bdy { }
 internal struct beb { internal struct a { } }
-internal struct beg { }
-internal struct bey { internal struct a { } }
+internal struct WindowHandle { }
+internal struct ChannelList { internal struct a { } }
 internal struct bf1 { }
 internal struct Position { }
 internal struct bg0 { }
-internal struct bha { }
+internal struct FrameTimerWindow { }
 internal struct bhk { }
 internal struct Bitmap { }
 internal struct bn2 { }
 internal struct Brush { }
 internal struct BrushHandle { }
 internal struct bsa { }
-internal struct bst { }
-internal struct bsw { }
-internal struct bur { }
+internal struct OptionsFrame { }
+internal struct NotifyIconData { }
+internal struct SimpleString { }
 internal struct bvp { }
-internal struct bwz { }
+internal struct IntervalTimer { }
 internal struct c1r { }
 internal struct c2h { }
 internal struct c4d { }
@@ -79,12 +79,12 @@ internal struct c9o { }
 internal struct cas { }
 internal struct ccy { }
 internal struct cde { }
-internal struct ce2 { }
-internal struct cfj { }
+internal struct FramePointerAllocator { }
+internal struct SignalSettings { }
 internal struct ChannelRecord { }
 internal struct ChoicePage { }
 internal struct chu { }
-internal struct ciy { }
+internal struct ChildView { }
 internal struct cj { }
 internal struct cjl { }
 internal struct cjp { }
@@ -93,40 +93,40 @@ internal struct ckj { }
 internal struct ckv { }
 internal struct ClosingPage { }
 internal struct cms { }
-internal struct co8 { }
+internal struct CriticalSection { }
 internal struct ConnectionFeature { }
 internal struct ConnectionMap { }
 internal struct CopyTag { }
-internal struct coq { internal enum a { } }
-internal struct cox { }
-internal struct cp4 { }
+internal struct GradientChartPanel { internal enum a { } }
+internal struct InstanceHandle { }
+internal struct ClassInitializer { }
 internal struct cqq { }
 internal struct CredentialsPage { }
-internal struct csb { }
+internal struct FontObject { }
 internal struct ctu { }
 internal struct cuz { }
 internal struct cz1 { }
 internal struct cze { }
 internal struct d08 { }
 internal struct d0k { }
-internal struct d29 { internal struct a { } }
+internal struct ChartSeries { internal struct a { } }
 internal struct d3p { }
-internal struct d3u { }
+internal struct EditControl { }
 internal struct Archive { }
 internal struct PtrList { internal struct a { } internal struct Node { } }
 internal struct d7g { }
-internal struct d7w { }
+internal struct WorkerThread { }
 internal struct d9 { }
-internal struct daz { }
+internal struct SignalMonitorView { }
 internal struct ConnectionController { internal struct a { } }
-internal struct dcv { }
+internal struct WindowHookMap { }
 internal struct dd2 { }
 internal struct ddc { }
 internal struct StringMap { }
 internal struct ddo { }
 internal struct de6 { }
 internal struct DeviceContextHandle { }
-internal struct df4 { }
+internal struct DialogPage { }
 internal struct dg1 { }
 internal struct ProfileSettings { }
 internal struct dia { }
@@ -137,43 +137,43 @@ internal struct dlf { }
 internal struct dlp { }
 internal struct DeviceContext { }
 internal struct dmd { }
-internal struct dnd { }
-internal struct dnu { }
-internal enum dr9 { }
+internal struct PtrMap { }
+internal struct MainTrayFrame { }
+internal enum SidebandKind { }
 internal struct ds6 { internal struct a { } }
 internal struct dsm { }
 internal struct du5 { }
-internal struct dut { }
+internal struct ButtonControl { }
 internal struct dv2 { }
 internal struct dvf { }
-internal struct dw6 { internal struct a { } }
-internal struct dwi { }
-internal struct dxa { }
-internal struct dz3 { }
-internal struct e0a { }
+internal struct TrayIcon { internal struct a { } }
+internal struct RecordedSeries { }
+internal struct RuntimeClass { }
+internal struct StringVector { }
+internal struct FormView { }
 internal struct e0s { }
-internal struct e27 { }
+internal struct SingleDocTemplate { }
 internal struct e2t { }
 internal struct e2x { }
 internal struct e38 { }
 internal struct e43 { }
-internal struct e4g { }
+internal struct IconHandle { }
 internal struct e4q { }
 internal struct e56 { }
-internal struct e74 { }
+internal struct ComboBoxControl { }
 internal struct e9 { }
 internal struct ebd { }
-internal struct ebw { }
+internal struct SeriesSnapshot { }
 internal struct edj { }
 internal struct ee3 { }
-internal struct eew { }
+internal struct SignalChartVector { }
 internal struct efx { }
 internal struct ek7 { }
-internal enum ela { bgf, bgh }
-internal struct em5 { internal enum a { } }
+internal enum IconClickKind { bgf, bgh }
+internal struct AxisStyle { internal enum a { } }
 internal struct em8 { }
-internal struct end { }
-internal struct enp { }
+internal struct CreateContext { }
+internal struct LogFont { }
 internal struct eo6 { }
 internal struct epk { }
 internal struct eps { }
@@ -188,10 +188,10 @@ internal struct ev { }
 internal struct ew4 { }
 internal struct ServiceSettings { }
 internal enum eyz { }
-internal struct ez { }
-internal struct ezs { }
-internal struct fa9 { }
-internal struct fbl { }
+internal struct CheckedIterator { }
+internal struct FontHandle { }
+internal struct Menu { }
+internal struct Timestamp { }
 internal struct fc5 { }
 internal struct fd0 { }
 internal struct Feature { internal struct List { } internal enum Status { Off, On, Unavailable } internal enum Kind { Standard } }
@@ -199,10 +199,10 @@ internal struct FeatureCollection { }
 internal struct FeatureManager { }
 internal struct FeatureNode { }
 internal struct FeatureQueue { }
-internal struct feo { }
+internal struct TrayFrameBase { }
 internal struct fkk { }
-internal struct fkt { }
-internal struct fkx { }
+internal struct SignalChartAllocator { }
+internal struct FrameRefresher { }
 internal struct fnc { }
 internal struct NativeString { }
 internal struct fq5 { }
@@ -215,7 +215,7 @@ internal struct GroupNode { }
 internal struct GroupProvider { }
 internal struct h5 { }
 internal struct HandleOwner { }
-internal struct @in { }
+internal struct FrameVector { }
 internal struct IteratorCategoryTag { }
 internal struct k2 { }
 internal struct LayoutInfo { internal enum Alignment { } }
@@ -224,7 +224,7 @@ internal struct LeafProvider { }
 internal struct LimitedTextPage { }
 internal struct ListEntry { }
 internal struct LogPen { }
-internal struct lq { }
+internal struct BandSettingsPage { }
 internal struct MessageMap { }
 internal struct ModePage { }
 internal struct NamePage { }
@@ -244,14 +244,14 @@ internal struct ProfileFeature { }
 internal struct ProfileFeatureBase { }
 internal struct ProfileMap { }
 internal struct Provider { }
-internal enum qw { }
+internal enum FrequencyBand { }
 internal struct RadioController { }
 internal struct RadioFeature { }
 internal struct RadioFeatureBase { }
 internal struct RadioGroup { }
 internal struct RangeCheckedTag { }
 internal struct RectObject { }
-internal struct rn { internal struct a { } }
+internal struct ProfileFlags { internal struct a { } }
 internal struct s4 { internal struct a { } }
 internal struct s9 { }
 internal struct ServiceFeature { }
@@ -264,6 +264,6 @@ internal struct TrayWindow { }
 internal struct Window { }
 internal struct ug { }
 internal struct UnwrapTag { }
-internal struct xl { }
+internal struct StatusPopup { }
 internal struct y7 { }
 internal struct zw { }

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-// wltray's own members that Module1.pagesAndViews.cs calls: the signal view (daz)
-// and its stored settings (cfj), the band page (lq), the utility frame (bst), the views (ciy, asa), their runtime classes and
+// wltray's own members that Module1.pagesAndViews.cs calls: the signal view (SignalMonitorView)
+// and its stored settings (SignalSettings), the band page (BandSettingsPage), the utility frame (OptionsFrame), the views (ChildView, asa), their runtime classes and
 // message maps; then the start's commands for the signal view, the band page and the documents and views.
 internal partial class Module1
 {
@@ -10,28 +10,28 @@ internal partial class Module1
 
 	internal static int hfj;
 
-	internal unsafe static e27* hfq;
+	internal unsafe static SingleDocTemplate* hfq;
 
-	// cfj, the stored signal settings: +0 display mode, +4 lowest level, +8 highest level, +12 step, +16 option.
-	internal unsafe static int o(cfj* settings)
+	// SignalSettings, the stored signal settings: +0 display mode, +4 lowest level, +8 highest level, +12 step, +16 option.
+	internal unsafe static int o(SignalSettings* settings)
 	{
 		return *(int*)settings;
 	}
 
-	internal unsafe static void a(cfj* settings, int* low, int* high, int* step)
+	internal unsafe static void a(SignalSettings* settings, int* low, int* high, int* step)
 	{
 		*low = *(int*)((byte*)settings + 4);
 		*high = *(int*)((byte*)settings + 8);
 		*step = *(int*)((byte*)settings + 12);
 	}
 
-	internal unsafe static void a(cfj* settings, int* option)
+	internal unsafe static void a(SignalSettings* settings, int* option)
 	{
 		*option = *(int*)((byte*)settings + 16);
 	}
 
-	// The child view ciy (CView): window at 32, chart data at 84 and 88, its frame cached at 92.
-	internal unsafe static ciy* f(ciy* view)
+	// The child view ChildView (CView): window at 32, chart data at 84 and 88, its frame cached at 92.
+	internal unsafe static ChildView* f(ChildView* view)
 	{
 		*(int*)((byte*)view + 32) = 0;
 		*(int*)((byte*)view + 84) = 0;
@@ -40,10 +40,10 @@ internal partial class Module1
 		return view;
 	}
 
-	// The signal view daz, built on the child view: no adapter (128) nor settings (136) yet, no samples, default levels.
-	internal unsafe static daz* t(daz* view)
+	// The signal view SignalMonitorView, built on the child view: no adapter (128) nor settings (136) yet, no samples, default levels.
+	internal unsafe static SignalMonitorView* t(SignalMonitorView* view)
 	{
-		f((ciy*)view);
+		f((ChildView*)view);
 		*(int*)((byte*)view + 128) = 0;
 		*(int*)((byte*)view + 136) = 0;
 		*(int*)((byte*)view + 148) = 0;
@@ -54,20 +54,20 @@ internal partial class Module1
 		return view;
 	}
 
-	// The utility frame bst and the dialog page df4 start without a window.
-	internal unsafe static bst* i(bst* page)
+	// The utility frame OptionsFrame and the dialog page DialogPage start without a window.
+	internal unsafe static OptionsFrame* i(OptionsFrame* page)
 	{
 		*(int*)((byte*)page + 32) = 0;
 		return page;
 	}
 
-	internal unsafe static df4* c(df4* page)
+	internal unsafe static DialogPage* c(DialogPage* page)
 	{
 		*(int*)((byte*)page + 32) = 0;
 		return page;
 	}
 
-	// The utility frame bst's create steps (s9 is the CREATESTRUCT: +0 create params, +12 parent, +40 class, +44 ex style).
+	// The utility frame OptionsFrame's create steps (s9 is the CREATESTRUCT: +0 create params, +12 parent, +40 class, +44 ex style).
 	// hbr, when set, is the window that owns new utility frames.
 	internal unsafe static void a(ccy* owner, s9* create)
 	{
@@ -75,7 +75,7 @@ internal partial class Module1
 	}
 
 	// The window of the view's frame: its nearest top-level ancestor or frame window.
-	internal unsafe static beg* huf(ciy* view)
+	internal unsafe static WindowHandle* huf(ChildView* view)
 	{
 		HostWindow window = Win32Host.Window(*(int*)((byte*)view + 32));
 		while (window != null && window.Parent != 0)
@@ -83,7 +83,7 @@ internal partial class Module1
 			window = Win32Host.Window(window.Parent);
 			if (window != null && (window.Parent == 0 || window.ClassName == "AfxFrameOrView" && (window.Style & 0x40000000u) == 0))
 			{
-				return (beg*)window.Handle;
+				return (WindowHandle*)window.Handle;
 			}
 		}
 		return null;
@@ -100,20 +100,20 @@ internal partial class Module1
 	}
 
 	// The runtime classes of wltray's views and pages (CRuntimeClass objects in the arena, made once).
-	private unsafe static dxa* signalViewClass, childViewClass, optionsPageClass, dialogPageClass;
+	private unsafe static RuntimeClass* signalViewClass, childViewClass, optionsPageClass, dialogPageClass;
 
-	internal unsafe static dxa* ad9()
+	internal unsafe static RuntimeClass* ad9()
 	{
 		return signalViewClass != null ? signalViewClass : signalViewClass = RuntimeClassMake("daz", 216, 1u, &CreateSignalView, &GetSignalViewBaseClass);
 	}
 
-	internal unsafe static dxa* z2()
+	internal unsafe static RuntimeClass* z2()
 	{
 		return childViewClass != null ? childViewClass : childViewClass = RuntimeClassMake("ciy", 104, 1u, &CreateChildView, &GetChildViewBaseClass);
 	}
 
 	// The classes that CreateOptionsPage/CreateDialogPage belong to (their static class objects).
-	internal unsafe static dxa* ViewClass(string kind)
+	internal unsafe static RuntimeClass* ViewClass(string kind)
 	{
 		switch (kind)
 		{
@@ -126,9 +126,9 @@ internal partial class Module1
 			case "dialog":
 				return dialogPageClass != null ? dialogPageClass : dialogPageClass = RuntimeClassMake("df4", 608, 65535u, &CreateDialogPage, &GetDialogPageBaseClass);
 			case "worker":
-				return i();
+				return WorkerThreadClass();
 			case "network":
-				return l();
+				return NetworkClass();
 		}
 		throw new ArgumentException("kind must be signal, child, options, dialog, worker or network");
 	}
@@ -156,14 +156,14 @@ internal partial class Module1
 	internal unsafe static fd0* ac5()
 	{
 		return (fd0*)(optionsPageMap != null ? optionsPageMap : optionsPageMap = MessageMapBuild(WindowGetThisMessageMap(),
-			(1u, 0u, 0u, (Func<int, uint, int, int>)((page, unused, create) => TranslateAccelerators((bst*)page, (s9*)create))),
-			(16u, 0u, 0u, (Action<int, uint, int>)((page, unused, none) => ClosePage((bst*)page))),
-			(0x111u, 0u, 2u, (Action<int>)(page => SendCloseMessage((bst*)page)))));
+			(1u, 0u, 0u, (Func<int, uint, int, int>)((page, unused, create) => TranslateAccelerators((OptionsFrame*)page, (s9*)create))),
+			(16u, 0u, 0u, (Action<int, uint, int>)((page, unused, none) => ClosePage((OptionsFrame*)page))),
+			(0x111u, 0u, 2u, (Action<int>)(page => SendCloseMessage((OptionsFrame*)page)))));
 	}
 
 	internal unsafe static fd0* ab3()
 	{
-		return (fd0*)(bandPageMap != null ? bandPageMap : bandPageMap = MessageMapBuild(DialogGetThisMessageMap(), (0x111u, 0u, 1u, (Action<int>)(page => ApplyBandSettings((lq*)page)))));
+		return (fd0*)(bandPageMap != null ? bandPageMap : bandPageMap = MessageMapBuild(DialogGetThisMessageMap(), (0x111u, 0u, 1u, (Action<int>)(page => ApplyBandSettings((BandSettingsPage*)page)))));
 	}
 
 	internal unsafe static fd0* aa1()
@@ -172,15 +172,15 @@ internal partial class Module1
 	}
 
 	// The start's objects for these commands, made on first use.
-	private unsafe static daz* startSignalView;
-	private unsafe static lq* startBandPage;
+	private unsafe static SignalMonitorView* startSignalView;
+	private unsafe static BandSettingsPage* startBandPage;
 
-	internal unsafe static daz* SignalView()
+	internal unsafe static SignalMonitorView* SignalView()
 	{
-		return startSignalView != null ? startSignalView : startSignalView = (daz*)CreateSignalView();
+		return startSignalView != null ? startSignalView : startSignalView = (SignalMonitorView*)CreateSignalView();
 	}
 
-	private unsafe static void ShowSignalSettings(daz* view)
+	private unsafe static void ShowSignalSettings(SignalMonitorView* view)
 	{
 		int* field = (int*)((byte*)view + 104);
 		Console.WriteLine("signal settings: mode " + field[0] + ", levels " + field[1] + ".." + field[2] + " step " + field[3] + ", option " + field[4] + ", level " + field[5]);
@@ -197,15 +197,15 @@ internal partial class Module1
 		});
 		AddCommand("signal-colour", "signal-colour VALUE - the colour a signal value is drawn in", 1, w => Console.WriteLine("colour 0x" + SignalToColor(int.Parse(w[1])).ToString("X6")));
 		AddCommand("signal-average", "signal-average WORD - the average of the two antenna samples packed in WORD (hex, e.g. 0xC4D8; a 0 byte = none)", 1, w =>
-			Console.WriteLine("average " + AverageSignal(Convert.ToUInt32(w[1], 16), (dr9)0)));
+			Console.WriteLine("average " + AverageSignal(Convert.ToUInt32(w[1], 16), (SidebandKind)0)));
 		AddCommand("signal-codes", "signal-codes BAND SIDEBAND - the band and sideband codes the adapter is given", 2, w =>
-			Console.WriteLine("band code " + GetBandCode((qw)int.Parse(w[1])) + ", sideband code " + GetSidebandCode((dr9)int.Parse(w[2]))));
+			Console.WriteLine("band code " + GetBandCode((FrequencyBand)int.Parse(w[1])) + ", sideband code " + GetSidebandCode((SidebandKind)int.Parse(w[2]))));
 		AddCommand("signal-adapter", "signal-adapter on|off - attach or remove the signal view's adapter", 1, w =>
 		{
-			daz* view = SignalView();
+			SignalMonitorView* view = SignalView();
 			if (w[1] == "on")
 			{
-				a24* adapter = (a24*)OperatorNew(16u);
+				SignalAdapter* adapter = (SignalAdapter*)OperatorNew(16u);
 				Open(adapter);
 				*(int*)((byte*)view + 128) = (int)adapter;
 			}
@@ -217,7 +217,7 @@ internal partial class Module1
 		});
 		AddCommand("signal-sample", "signal-sample STATUS FIRST SECOND - the adapter delivers its status and two antenna samples", 3, w =>
 		{
-			daz* view = SignalView();
+			SignalMonitorView* view = SignalView();
 			*(int*)((byte*)view + 148) = int.Parse(w[1]);
 			*(int*)((byte*)view + 208) = int.Parse(w[2]);
 			*(int*)((byte*)view + 212) = int.Parse(w[3]);
@@ -230,10 +230,10 @@ internal partial class Module1
 		});
 		AddCommand("signal-settings", "signal-settings [MODE LOW HIGH STEP OPTION] - load the defaults, or these stored settings", 0, w =>
 		{
-			cfj* settings = null;
+			SignalSettings* settings = null;
 			if (w.Length > 5)
 			{
-				settings = (cfj*)OperatorNew(20u);
+				settings = (SignalSettings*)OperatorNew(20u);
 				for (int index = 0; index < 5; index++)
 				{
 					((int*)settings)[index] = int.Parse(w[index + 1]);
@@ -246,9 +246,9 @@ internal partial class Module1
 	}
 
 	// The band page: a dialog with radios 4323/4324, the sideband combo 4325 and the limit field 4326.
-	internal unsafe static lq* OpenBandPage(int items)
+	internal unsafe static BandSettingsPage* OpenBandPage(int items)
 	{
-		lq* page = (lq*)OperatorNew(220u);
+		BandSettingsPage* page = (BandSettingsPage*)OperatorNew(220u);
 		int dialog = Win32Host.CreateWindow("#32770", "Band", 0x10C80000u, 0, 0);
 		WindowAttach((Window*)page, dialog);
 		WindowSubclass(page, GetMessageMap(page));
@@ -257,23 +257,23 @@ internal partial class Module1
 		Win32Host.CreateWindow("ComboBox", "", 0x50010003u, dialog, 4325);
 		Win32Host.CreateWindow("Edit", "", 0x50010080u, dialog, 4326);
 		lock (WindowExchanges) WindowExchanges[(int)page] = exchange => ExchangeData(page, (DataExchange*)exchange);
-		SetBand(page, (qw)1);
-		SetSideband(page, (dr9)1);
+		SetBand(page, (FrequencyBand)1);
+		SetSideband(page, (SidebandKind)1);
 		SetByteLimit(page, 1048576u);
 		*(int*)((byte*)page + 216) = (int)(GetByteLimit(page) / 1048576u);
 		UpdateData((Window*)page, 0);
 		string[] names = { "Lower", "Upper", "Both", "Auto" };
 		for (int index = 0; index < items; index++)
 		{
-			AddString((e74*)((byte*)page + 116), NativeText(index < names.Length ? names[index] : "Sideband " + index));
+			AddString((ComboBoxControl*)((byte*)page + 116), NativeText(index < names.Length ? names[index] : "Sideband " + index));
 		}
-		SetCurSel((e74*)((byte*)page + 116), 0);
-		Win32Host.Child(dialog, GetBand(page) == (qw)1 ? 4323 : 4324).Checked = 1;
+		SetCurSel((ComboBoxControl*)((byte*)page + 116), 0);
+		Win32Host.Child(dialog, GetBand(page) == (FrequencyBand)1 ? 4323 : 4324).Checked = 1;
 		*(int*)((byte*)page + 200) = 1;
 		return page;
 	}
 
-	private unsafe static lq* BandPage()
+	private unsafe static BandSettingsPage* BandPage()
 	{
 		return startBandPage != null ? startBandPage : throw new InvalidOperationException("no band page open (band-open)");
 	}
@@ -290,7 +290,7 @@ internal partial class Module1
 		AddCommand("band-open", "band-open [ITEMS] - open the band page, its sideband combo filled (3 items)", 0, w =>
 		{
 			startBandPage = OpenBandPage(w.Length > 1 ? int.Parse(w[1]) : 3);
-			Console.WriteLine("band page open: " + GetCount((e74*)((byte*)startBandPage + 116)) + " sideband items, limit " + BandControl(4326).Text + " MiB");
+			Console.WriteLine("band page open: " + GetCount((ComboBoxControl*)((byte*)startBandPage + 116)) + " sideband items, limit " + BandControl(4326).Text + " MiB");
 		});
 		AddCommand("band-radio", "band-radio 4323|4324 - click a band radio button", 1, w =>
 		{
@@ -309,15 +309,15 @@ internal partial class Module1
 
 	private unsafe static void ShowBand()
 	{
-		lq* page = BandPage();
+		BandSettingsPage* page = BandPage();
 		Console.WriteLine("band " + (int)GetBand(page) + ", sideband " + (int)GetSideband(page) + ", byte limit " + GetByteLimit(page));
 	}
 
 	private unsafe static asa* startContainerView;
-	private unsafe static bst* startOptionsFrame;
+	private unsafe static OptionsFrame* startOptionsFrame;
 	private static readonly string storePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wltray-view-" + System.Diagnostics.Process.GetCurrentProcess().Id + ".bin");
 
-	internal unsafe static string ClassName(dxa* cls)
+	internal unsafe static string ClassName(RuntimeClass* cls)
 	{
 		return new string((sbyte*)*(int*)cls);
 	}
@@ -351,11 +351,11 @@ internal partial class Module1
 		{
 			if (kind == "signal")
 			{
-				ReadObject(archive, (daz**)&view);
+				ReadObject(archive, (SignalMonitorView**)&view);
 			}
 			else
 			{
-				ReadObject(archive, (ciy**)&view);
+				ReadObject(archive, (ChildView**)&view);
 			}
 		}
 		finally
@@ -381,13 +381,13 @@ internal partial class Module1
 		return startContainerView;
 	}
 
-	// The utility frame bst made as Windows creates a frame: PreCreateWindow (owned by the container view's window, hbr),
+	// The utility frame OptionsFrame made as Windows creates a frame: PreCreateWindow (owned by the container view's window, hbr),
 	// the window, then WM_CREATE with a create context naming the child view class, which OnCreate makes its client view.
-	internal unsafe static bst* OpenOptionsFrame()
+	internal unsafe static OptionsFrame* OpenOptionsFrame()
 	{
-		bst* frame = (bst*)CreateOptionsPage();
+		OptionsFrame* frame = (OptionsFrame*)CreateOptionsPage();
 		s9* create = (s9*)OperatorNew(48u);
-		end* context = (end*)OperatorNew(20u);
+		CreateContext* context = (CreateContext*)OperatorNew(20u);
 		*(int*)context = (int)z2();
 		*(int*)create = (int)context;
 		*(uint*)((byte*)create + 32) = 0x10CF0000u;
@@ -416,7 +416,7 @@ internal partial class Module1
 		});
 		AddCommand("doc-create", "doc-create signal|child|options|dialog|worker|network - create an object from its runtime class", 1, w =>
 		{
-			dxa* cls = ViewClass(w[1]);
+			RuntimeClass* cls = ViewClass(w[1]);
 			e4q* item = CreateObject(cls);
 			Console.WriteLine("created " + w[1] + ": class " + ClassName(cls) + ", " + *(int*)((byte*)cls + 4) + " bytes, at 0x" + ((int)item).ToString("X8"));
 		});
@@ -455,10 +455,10 @@ internal partial class Module1
 		});
 		AddCommand("options-open", "options-open - open the options frame with its child view", 0, w =>
 		{
-			bst* frame = startOptionsFrame = OpenOptionsFrame();
+			OptionsFrame* frame = startOptionsFrame = OpenOptionsFrame();
 			int handle = *(int*)((byte*)frame + 32);
 			HostWindow client = Win32Host.Child(handle, 59648);
-			ciy* view = client == null ? null : (ciy*)WindowMap[client.Handle];
+			ChildView* view = client == null ? null : (ChildView*)WindowMap[client.Handle];
 			if (view != null)
 			{
 				CacheFrame(view);

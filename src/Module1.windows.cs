@@ -18,7 +18,7 @@ internal unsafe partial class Module1
 		});
 		AddCommand("menu-change", "menu-change ID TEXT  - checks and renames an item of the tray menu (32771..32773), then lists its items", 2, words =>
 		{
-			fa9* menu = windowsTrayMenu != null ? windowsTrayMenu : windowsTrayMenu = WindowsTrayMenu();
+			Menu* menu = windowsTrayMenu != null ? windowsTrayMenu : windowsTrayMenu = WindowsTrayMenu();
 			if (WindowsMenuChange(menu, uint.Parse(words[1]), string.Join(" ", words.Skip(2))) == 0)
 			{
 				Console.WriteLine("the tray menu has no item " + words[1]);
@@ -41,7 +41,7 @@ internal unsafe partial class Module1
 
 	// The start's dialog and tray menu, made at their first command.
 	private static Window* windowsDialog;
-	private static fa9* windowsTrayMenu;
+	private static Menu* windowsTrayMenu;
 
 	// A dialog (a CWnd over a host window) with two check boxes, a radio button and a push button, ids 1001..1004.
 	internal static Window* WindowsDialog()
@@ -59,9 +59,9 @@ internal unsafe partial class Module1
 	}
 
 	// The tray menu: a CMenu over a new menu with wltray's three tray items.
-	internal static fa9* WindowsTrayMenu()
+	internal static Menu* WindowsTrayMenu()
 	{
-		fa9* menu = (fa9*)OperatorNew(8u);
+		Menu* menu = (Menu*)OperatorNew(8u);
 		MenuAttach(menu, (void*)Win32Host.CreateMenu());
 		string[] texts = { "Open Wireless Utility", "Turn Radio Off", "Exit" };
 		for (int i = 0; i < 3; i++)
@@ -72,7 +72,7 @@ internal unsafe partial class Module1
 	}
 
 	// Renames an item (DeleteMenu, InsertMenu at its place) and checks it; 0 when the menu has no such item.
-	internal static int WindowsMenuChange(fa9* menu, uint id, string text)
+	internal static int WindowsMenuChange(Menu* menu, uint id, string text)
 	{
 		int at = Win32Host.MenuIndex(Win32Host.Menu(*(int*)((byte*)menu + 4)), id);
 		if (at < 0) return 0;

@@ -4,9 +4,9 @@ using Xunit;
 [Collection("Console")]
 public unsafe class BandPageTests
 {
-	private static HostWindow Control(lq* page, int id) => Win32Host.Child(*(int*)((byte*)page + 32), id);
+	private static HostWindow Control(BandSettingsPage* page, int id) => Win32Host.Child(*(int*)((byte*)page + 32), id);
 
-	private static lq* Filled(lq* page, int radio, int item, string limit)
+	private static BandSettingsPage* Filled(BandSettingsPage* page, int radio, int item, string limit)
 	{
 		Control(page, 4323).Checked = radio == 4323 ? 1 : 0;
 		Control(page, 4324).Checked = radio == 4324 ? 1 : 0;
@@ -15,12 +15,12 @@ public unsafe class BandPageTests
 		return page;
 	}
 
-	private static void Ok(lq* page) => Win32Host.Send(*(int*)((byte*)page + 32), 0x111u, 1u, 0);
+	private static void Ok(BandSettingsPage* page) => Win32Host.Send(*(int*)((byte*)page + 32), 0x111u, 1u, 0);
 
 	[Fact]
 	public void OkOnAFilledPageAppliesTheBandSettingsAndEndsTheDialog()
 	{
-		lq* page = Filled(Module1.OpenBandPage(3), 4323, 1, "8");
+		BandSettingsPage* page = Filled(Module1.OpenBandPage(3), 4323, 1, "8");
 		Ok(page);
 		Assert.Equal(1, (int)Module1.GetBand(page));
 		Assert.Equal(2, (int)Module1.GetSideband(page));
@@ -31,12 +31,12 @@ public unsafe class BandPageTests
 	[Fact]
 	public void TheSecondRadioAndTheComboEndsMapToBandAndSideband()
 	{
-		lq* page = Filled(Module1.OpenBandPage(3), 4324, 2, "1");
+		BandSettingsPage* page = Filled(Module1.OpenBandPage(3), 4324, 2, "1");
 		Ok(page);
 		Assert.Equal(2, (int)Module1.GetBand(page));
 		Assert.Equal(3, (int)Module1.GetSideband(page));
-		Assert.Equal((dr9)1, Module1.IndexToSideband(page, 0));
-		Assert.Equal(new[] { -1, 0, 1, 2 }, new[] { 0, 1, 2, 3 }.Select(s => Module1.SidebandToOffset(page, (dr9)s)));
+		Assert.Equal((SidebandKind)1, Module1.IndexToSideband(page, 0));
+		Assert.Equal(new[] { -1, 0, 1, 2 }, new[] { 0, 1, 2, 3 }.Select(s => Module1.SidebandToOffset(page, (SidebandKind)s)));
 	}
 
 	[Theory]
@@ -44,7 +44,7 @@ public unsafe class BandPageTests
 	[InlineData("70000")]
 	public void ALimitOutOfRangeIsRefusedAndNothingApplied(string limit)
 	{
-		lq* page = Filled(Module1.OpenBandPage(3), 4324, 2, limit);
+		BandSettingsPage* page = Filled(Module1.OpenBandPage(3), 4324, 2, limit);
 		Ok(page);
 		Assert.Equal(1, (int)Module1.GetBand(page));
 		Assert.Equal(1048576u, Module1.GetByteLimit(page));

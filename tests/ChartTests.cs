@@ -2,35 +2,35 @@ using Xunit;
 
 public unsafe class ChartTests
 {
-	private static dwi* Series()
+	private static RecordedSeries* Series()
 	{
-		return Module1.SeriesConstruct((dwi*)Module1.OperatorNew(104u), 0);
+		return Module1.SeriesConstruct((RecordedSeries*)Module1.OperatorNew(104u), 0);
 	}
 
-	private static void Add(dwi* series, double value, int limit)
+	private static void Add(RecordedSeries* series, double value, int limit)
 	{
-		d29.a* point = Module1.b((d29.a*)Module1.OperatorNew(32u));
+		ChartSeries.a* point = Module1.b((ChartSeries.a*)Module1.OperatorNew(32u));
 		*(double*)((byte*)point + 8) = value;
 		Module1.a(series, point, 0, limit);
 		Module1.a(point, 1u);
 	}
 
-	private static double Value(dwi* series, int index)
+	private static double Value(RecordedSeries* series, int index)
 	{
-		return *(double*)((byte*)Module1.SeriesPoint((d29*)series, index) + 8);
+		return *(double*)((byte*)Module1.SeriesPoint((ChartSeries*)series, index) + 8);
 	}
 
 	[Fact]
 	public void PointsAddedSetTheRangesAndScales()
 	{
-		dwi* series = Series();
+		RecordedSeries* series = Series();
 		Add(series, 5, 2);
 		Add(series, 12, 2);
 		Add(series, 7, 2);
-		Assert.Equal(2, Module1.b((d29*)series));
+		Assert.Equal(2, Module1.b((ChartSeries*)series));
 		Assert.Equal(12.0, Value(series, 0));
 		Assert.Equal(7.0, Value(series, 1));
-		Assert.Equal(12.0, Module1.e((d29*)series));
+		Assert.Equal(12.0, Module1.e((ChartSeries*)series));
 		int* control = (int*)Module1.OperatorNew(396u);
 		control[21] = (int)series;
 		control[23] = 4; // pixels a column, a row
@@ -40,11 +40,11 @@ public unsafe class ChartTests
 		control[38] = 40;
 		control[95] = 1;
 		control[97] = 1;
-		Module1.b((agy*)control);
+		Module1.b((SignalChart*)control);
 		Assert.Equal(2, control[25]);
 		Assert.Equal(12, control[26]);
 		double scaleX, scaleY;
-		Module1.a((agy*)control, &scaleX, &scaleY);
+		Module1.a((SignalChart*)control, &scaleX, &scaleY);
 		Assert.Equal(0.02, scaleX, 9);
 		Assert.Equal(0.3, scaleY, 9);
 	}
@@ -52,16 +52,16 @@ public unsafe class ChartTests
 	[Fact]
 	public void TheLimitDropsTheOldestPointsAndTheMaximumFollowsTheKeptOnes()
 	{
-		dwi* series = Series();
+		RecordedSeries* series = Series();
 		for (int value = 4; value >= 1; value--)
 		{
 			Add(series, value, 0);
 		}
-		Assert.Equal(4, Module1.b((d29*)series));
+		Assert.Equal(4, Module1.b((ChartSeries*)series));
 		Add(series, 0, 2);
-		Assert.Equal(2, Module1.b((d29*)series));
+		Assert.Equal(2, Module1.b((ChartSeries*)series));
 		Assert.Equal(1.0, Value(series, 0));
-		Assert.Equal(1.0, Module1.e((d29*)series));
+		Assert.Equal(1.0, Module1.e((ChartSeries*)series));
 	}
 
 	[Fact]
@@ -71,7 +71,7 @@ public unsafe class ChartTests
 		int hdc = Win32Host.CreateDC(12, 10);
 		DeviceContext* graphics = (DeviceContext*)Module1.OperatorNew(8u);
 		*(int*)((byte*)graphics + 4) = hdc;
-		Module1.a((coq*)Module1.OperatorNew(436u), graphics, 0, 0, 12, 10, 0xC08040u, 1);
+		Module1.a((GradientChartPanel*)Module1.OperatorNew(436u), graphics, 0, 0, 12, 10, 0xC08040u, 1);
 		Assert.Equal(0xA56E37u, Win32Host.Pixel(hdc, 1, 0));
 		Assert.Equal(0xB2773Bu, Win32Host.Pixel(hdc, 1, 5));
 		Assert.Equal(0xCDA074u, Win32Host.Pixel(hdc, 10, 8));
@@ -82,7 +82,7 @@ public unsafe class ChartTests
 	[Fact]
 	public void ThePanelsGradientStripLiesUnderThePlotArea()
 	{
-		coq* panel = Module1.ChartPanel();
+		GradientChartPanel* panel = Module1.ChartPanel();
 		Module1.a(panel);
 		int* strip = stackalloc int[4];
 		Module1.a(panel, (aka*)strip);
@@ -100,7 +100,7 @@ public unsafe class ChartTests
 		control[25] = 10;
 		control[35] = control[37] = 20; // plot area 20-20
 		double scaleX, scaleY;
-		Module1.a((agy*)control, &scaleX, &scaleY);
+		Module1.a((SignalChart*)control, &scaleX, &scaleY);
 		Assert.Equal(0.25, scaleX);
 	}
 }

@@ -8,7 +8,7 @@ public unsafe class DocumentTests
 	public void TheTemplateRegistersOnceAndAStoredSignalViewReadsBackAsSignalAndChildView()
 	{
 		Module1.RegisterTemplate((e2t*)Module1.OperatorNew(28u), 128, 128, 0, null, Module1.ViewClass("options"), Module1.ad9());
-		e27* template = Module1.hfq;
+		SingleDocTemplate* template = Module1.hfq;
 		Module1.RegisterTemplate((e2t*)Module1.OperatorNew(28u), 129, 129, 0, null, null, Module1.z2());
 		Assert.Equal(1, Module1.hfj);
 		Assert.True(template == Module1.hfq && *(int*)((byte*)template + 16) == (int)Module1.ad9());

@@ -10,7 +10,7 @@ public unsafe class FrameTests
 	[Fact]
 	public void PollingRemembersTheNewStateAndRefreshesThePopupForRadioOrConnection()
 	{
-		dnu* frame = Module1.NewTrayFrame(81u);
+		MainTrayFrame* frame = Module1.NewTrayFrame(81u);
 		bcmwlrmt.bar adapter = (bcmwlrmt.bar)GCHandle.FromIntPtr(new System.IntPtr(*(int*)((byte*)frame + 2280))).Target;
 		int* popup = (int*)*(int*)((byte*)frame + 2228);
 		adapter.State = 4;
@@ -28,7 +28,7 @@ public unsafe class FrameTests
 	[Fact]
 	public void TwoClicksOnTheTrayIconReachTheFrameThroughItsMapAndShowThenHideThePopup()
 	{
-		feo* frame = (feo*)Module1.NewTrayFrame(82u);
+		TrayFrameBase* frame = (TrayFrameBase*)Module1.NewTrayFrame(82u);
 		Win32Host.Send(*(int*)((byte*)frame + 32), 33770u, 82u, 0x202);
 		Assert.Equal(1, Module1.m(frame));
 		Win32Host.Send(*(int*)((byte*)frame + 32), 33770u, 82u, 0x202);
@@ -38,9 +38,9 @@ public unsafe class FrameTests
 	[Fact]
 	public void ClosingWindowsClosesTheOpenOnesAndAnswersWhetherAnyWas()
 	{
-		dnu* frame = Module1.NewTrayFrame(83u);
-		Module1.hoq((feo*)frame);
-		Module1.hpv((feo*)frame);
+		MainTrayFrame* frame = Module1.NewTrayFrame(83u);
+		Module1.hoq((TrayFrameBase*)frame);
+		Module1.hpv((TrayFrameBase*)frame);
 		HostWindow first = Window(frame, 2200), second = Window(frame, 2204);
 		Assert.True(first.Visible && second.Visible);
 		Assert.Equal(1, Module1.n(frame));
@@ -51,10 +51,10 @@ public unsafe class FrameTests
 	[Fact]
 	public void EachFrameShowsTheIconOfItsStateAndForwardsTheTrayMessage()
 	{
-		dnu* frame = Module1.NewTrayFrame(85u);
+		MainTrayFrame* frame = Module1.NewTrayFrame(85u);
 		int* table = (int*)((byte*)frame + 1136);
-		Module1.e((feo*)frame, 2);
-		Assert.Equal(2, Module1.hpx((feo*)frame));
+		Module1.e((TrayFrameBase*)frame, 2);
+		Assert.Equal(2, Module1.hpx((TrayFrameBase*)frame));
 		Assert.Equal(table[2], (int)Module1.hpe((euq*)frame));
 		lock (Win32Host.NotifyCalls) Assert.Equal(table[2], Win32Host.NotifyCalls.Last(call => call.Id == 85u).Icon);
 		int before;
@@ -72,13 +72,13 @@ public unsafe class FrameTests
 		Win32Host.Send(window, 0x205u, 0u, 0);
 		Assert.Contains(Win32Host.Windows[window].Posted, message => message.Message == 33770u);
 		Assert.Equal(1, Win32Host.Pump(window));
-		Assert.Equal(1, Module1.m((feo*)frame));
+		Assert.Equal(1, Module1.m((TrayFrameBase*)frame));
 	}
 
 	[Fact]
 	public void TheFrameTimerIsSetAt100MsAndTheTimerWindowKillsItsTimers()
 	{
-		feo* frame = (feo*)Module1.NewTrayFrame(84u);
+		TrayFrameBase* frame = (TrayFrameBase*)Module1.NewTrayFrame(84u);
 		Module1.ah(frame);
 		Assert.Equal(100u, Win32Host.Window(*(int*)((byte*)frame + 32)).Timers[3u]);
 		string output = StartTests.RunScript("timer start", "timer tick 2", "timer end");

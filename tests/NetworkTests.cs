@@ -9,7 +9,7 @@ public unsafe class NetworkTests
 		fixed (char* chars = value) Module1.StringAssign((NativeString*)text, chars);
 	}
 
-	private static string Get(void* text) => new string(Module1.StringText((bur*)text));
+	private static string Get(void* text) => new string(Module1.StringText((SimpleString*)text));
 
 	private static any* Record(string ssid, int auth, string note)
 	{
@@ -30,7 +30,7 @@ public unsafe class NetworkTests
 		*(int*)((byte*)scan + 16) = 6;
 		*((byte*)scan + 12) = 2;
 		*((byte*)scan + 13) = 4;
-		b8k* entry = Module1.a(scan, 1);
+		NetworkEntry* entry = Module1.a(scan, 1);
 		Assert.Equal("TestNet1", Get((byte*)entry + 12));
 		Assert.Equal(6 << 8, *(short*)((byte*)entry + 20));
 		Assert.Equal("00:11:22:33:44:55", Get((byte*)entry + 76));
@@ -60,12 +60,12 @@ public unsafe class NetworkTests
 		for (int i = 0; i < 3; i++)
 		{
 			Set(text, given[i]);
-			Module1.StringArraySetAtGrow((ah8*)names, i, text);
+			Module1.StringArraySetAtGrow((StringArray*)names, i, text);
 		}
 		Module1.a(names);
-		Assert.Equal("Alpha", Get(Module1.hpr((ah8*)names, 0)));
-		Assert.Equal("Mid", Get(Module1.hpr((ah8*)names, 1)));
-		Assert.Equal("Zeta", Get(Module1.hpr((ah8*)names, 2)));
+		Assert.Equal("Alpha", Get(Module1.hpr((StringArray*)names, 0)));
+		Assert.Equal("Mid", Get(Module1.hpr((StringArray*)names, 1)));
+		Assert.Equal("Zeta", Get(Module1.hpr((StringArray*)names, 2)));
 	}
 
 	[Fact]

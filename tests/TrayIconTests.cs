@@ -5,12 +5,12 @@ using Xunit;
 public unsafe class TrayIconTests
 {
 	// a tray icon of its own id attached to a new window, as the start attaches the frame's
-	private static dw6* Attached(uint id, out int window)
+	private static TrayIcon* Attached(uint id, out int window)
 	{
 		window = Win32Host.CreateWindow("test", "", 0u, 0, 0);
 		Window* owner = (Window*)Module1.OperatorNew(36u);
 		Module1.WindowAttach(owner, window);
-		dw6* icon = Module1.NewTrayIcon((dw6*)Module1.OperatorNew(1028u), id);
+		TrayIcon* icon = Module1.NewTrayIcon((TrayIcon*)Module1.OperatorNew(1028u), id);
 		Module1.a(icon, owner, 33770u);
 		return icon;
 	}
@@ -23,7 +23,7 @@ public unsafe class TrayIconTests
 	[Fact]
 	public void AnIconWithItsTipThenABalloonWithATitleReachTheShell()
 	{
-		dw6* icon = Attached(71u, out int window);
+		TrayIcon* icon = Attached(71u, out int window);
 		Assert.Equal(1, Module1.a(icon, 201u));
 		Assert.Equal(1, Module1.a(icon, 203u));
 		fixed (char* title = "Wireless", text = "Connected to home")
@@ -46,7 +46,7 @@ public unsafe class TrayIconTests
 	[Fact]
 	public void AnIdWithoutIconSendsNothingOrRemovesTheShownIcon()
 	{
-		dw6* icon = Attached(72u, out _);
+		TrayIcon* icon = Attached(72u, out _);
 		Assert.Equal(1, Module1.a(icon, 207u));
 		Assert.Empty(Calls(72u));
 		Module1.a(icon, 201u);
@@ -57,7 +57,7 @@ public unsafe class TrayIconTests
 	[Fact]
 	public void ALongTipIsCutTo127AndAnEmptyTipSendsNoTipFlag()
 	{
-		dw6* icon = Attached(73u, out _);
+		TrayIcon* icon = Attached(73u, out _);
 		Module1.a(icon, 201u);
 		fixed (char* tip = new string('x', 200), empty = "")
 		{
@@ -71,7 +71,7 @@ public unsafe class TrayIconTests
 	[Fact]
 	public void TheTaskbarRestartAddsTheIconAgainThroughTheWindowHook()
 	{
-		dw6* icon = Attached(74u, out int window);
+		TrayIcon* icon = Attached(74u, out int window);
 		Module1.a(icon, 202u);
 		Win32Host.RestartTaskbar(Module1.TaskbarCreatedMessage);
 		NotifyCall last = Calls(74u).Last();

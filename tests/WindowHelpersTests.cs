@@ -15,7 +15,7 @@ public unsafe class WindowHelpersTests
 	[Fact]
 	public void TrayMenuItemCheckedAndRenamedReadsBack()
 	{
-		fa9* menu = Module1.WindowsTrayMenu();
+		Menu* menu = Module1.WindowsTrayMenu();
 		Assert.Equal(1, Module1.WindowsMenuChange(menu, 32772u, "Turn Radio On"));
 		HostMenuItem item = Win32Host.Menu(*(int*)((byte*)menu + 4)).Items[1];
 		Assert.Equal("Turn Radio On", item.Text);

@@ -12,8 +12,8 @@ public unsafe class WizardTests
 		Win32Host.Child(Window(page).Handle, 4208).Text = "user";
 		Win32Host.Child(Window(page).Handle, 4209).Text = "secret";
 		Win32Host.Send(Window(page).Handle, 0x111u, 1u, 0);
-		Assert.Equal("user", new string(Module1.StringText((bur*)(page + 124))));
-		Assert.Equal("secret", new string(Module1.StringText((bur*)(page + 128))));
+		Assert.Equal("user", new string(Module1.StringText((SimpleString*)(page + 124))));
+		Assert.Equal("secret", new string(Module1.StringText((SimpleString*)(page + 128))));
 		Assert.Equal(1, Window(page).Result);
 	}
 
@@ -27,7 +27,7 @@ public unsafe class WizardTests
 		lock (Win32Host.MessageBoxes) Assert.Contains(Win32Host.MessageBoxes, text => text.Contains("no more than 255 characters"));
 		Win32Host.Child(Window(page).Handle, 4200).Text = new string('x', 255);
 		Win32Host.Send(Window(page).Handle, 0x111u, 1u, 0);
-		Assert.Equal(255, Module1.StringLength((bur*)(page + 124)));
+		Assert.Equal(255, Module1.StringLength((SimpleString*)(page + 124)));
 		Assert.Equal(1, Window(page).Result);
 	}
 

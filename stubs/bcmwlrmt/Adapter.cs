@@ -2,7 +2,7 @@
 namespace bcmwlrmt
 {
 	// The adapter: State is its state word (bit 0 radio, bit 1 connection, ...), set by the start; u() reads it as the
-	// tray frame's poll j(dnu*) does.
+	// tray frame's poll j(MainTrayFrame*) does.
 	internal class bar
 	{
 		internal int State;
@@ -10,7 +10,7 @@ namespace bcmwlrmt
 		internal int Ready = 1;
 		internal int u() { return State; }
 	}
-	// b8i: an adapter object that wltray only holds (fq5's GCHandle); cuy: the worker's callback (d7w+104), called on the
+	// b8i: an adapter object that wltray only holds (fq5's GCHandle); cuy: the worker's callback (WorkerThread+104), called on the
 	// worker's thread with 0 when it starts and with each other message its thread gets.
 	internal class b8i { }
 	internal delegate void cuy(uint message, int value);

@@ -98,14 +98,14 @@ internal unsafe partial class Module1
 
 	internal static pn* AllocatorAllocate(a2u* self, uint count) => (pn*)Allocate(count, 16u);
 
-	internal static feo** AllocatorAllocate(ce2* self, uint count) => (feo**)Allocate(count, 4u);
+	internal static TrayFrameBase** AllocatorAllocate(FramePointerAllocator* self, uint count) => (TrayFrameBase**)Allocate(count, 4u);
 
 	internal static NativeString* AllocatorAllocate(efx* self, uint count) => (NativeString*)Allocate(count, 4u);
 
-	// allocator<agy*>::allocate
-	internal unsafe static agy** AllocatorAllocate(fkt* allocator, uint count)
+	// allocator<SignalChart*>::allocate
+	internal unsafe static SignalChart** AllocatorAllocate(SignalChartAllocator* allocator, uint count)
 	{
-		return (agy**)Allocate(count, 4u);
+		return (SignalChart**)Allocate(count, 4u);
 	}
 
 	// destroys the 16-byte elements first..last: they hold plain values, cleared
@@ -117,13 +117,13 @@ internal unsafe partial class Module1
 		}
 	}
 
-	// checked iterator += offset over a vector of 4-byte elements: the same checks as ez's
-	internal static void IteratorAdvance(eps* self, int offset) => IteratorAdvance((ez*)self, offset);
+	// checked iterator += offset over a vector of 4-byte elements: the same checks as CheckedIterator's
+	internal static void IteratorAdvance(eps* self, int offset) => IteratorAdvance((CheckedIterator*)self, offset);
 
-	internal static void IteratorAdvance(d0k* self, int offset) => IteratorAdvance((ez*)self, offset);
+	internal static void IteratorAdvance(d0k* self, int offset) => IteratorAdvance((CheckedIterator*)self, offset);
 
 	// The checked vector iterator's +=: it must stay within its vector (first at 12, last at 16).
-	internal unsafe static ez* IteratorAdvance(ez* iterator, int offset)
+	internal unsafe static CheckedIterator* IteratorAdvance(CheckedIterator* iterator, int offset)
 	{
 		int proxy = *(int*)iterator;
 		int vector = proxy == 0 ? 0 : *(int*)proxy;
@@ -149,6 +149,6 @@ internal unsafe partial class Module1
 	// std::_Xlength_error
 	internal static void ThrowLengthError(string what) => throw new LengthErrorException(what);
 
-	// vector<T>::_Xlen of the CString, pn and feo* vectors, and std::_Xlength_error of the vector
+	// vector<T>::_Xlen of the CString, pn and TrayFrameBase* vectors, and std::_Xlength_error of the vector
 	internal static void ThrowVectorTooLong() => ThrowLengthError("vector<T> too long");
 }

@@ -123,7 +123,7 @@ internal unsafe partial class Module1
 
 	// CArchive::WriteObject: null tag 0, else new-class tag 0xFFFF, schema, name length, name (the class's
 	// data follows from its own Serialize)
-	internal static void ArchiveWriteObject(Archive* self, e4q* item, dxa* itemClass)
+	internal static void ArchiveWriteObject(Archive* self, e4q* item, RuntimeClass* itemClass)
 	{
 		if (item == null)
 		{
@@ -141,7 +141,7 @@ internal unsafe partial class Module1
 
 	// CArchive::ReadObject(pClassRefRequested): a class not registered, of another schema or not built on the
 	// asked one gives the bad-class (6) / bad-schema (7) archive exception
-	internal static e4q* ArchiveReadObject(Archive* self, dxa* requested)
+	internal static e4q* ArchiveReadObject(Archive* self, RuntimeClass* requested)
 	{
 		if (ArchiveReadValue(self, 2) == 0) return null;
 		uint schema = ArchiveReadValue(self, 2);
@@ -149,7 +149,7 @@ internal unsafe partial class Module1
 		sbyte* name = stackalloc sbyte[(int)length + 1];
 		if (ArchiveRead(self, name, length) != length) ThrowArchiveException(3, *(int*)(*(int*)((byte*)self + 4) + 12));
 		name[length] = 0;
-		dxa* found = RuntimeClassFind(new string(name));
+		RuntimeClass* found = RuntimeClassFind(new string(name));
 		int fileName = *(int*)(*(int*)((byte*)self + 4) + 12);
 		if (found == null || (requested != null && RuntimeClassIsDerivedFrom(found, requested) == 0)) ThrowArchiveException(6, fileName);
 		if ((ushort)*(uint*)((byte*)found + 8) != schema) ThrowArchiveException(7, fileName);

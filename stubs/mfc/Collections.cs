@@ -1,11 +1,11 @@
 // Stand-in for MFC's collections, in MFC's layout (callers read these offsets):
 // CPtrList (PtrList): +4 head, +8 tail, +12 count, +16 free nodes, +20 plex blocks, +24 block size;
 //   node: +0 next, +4 prev, +8 data (12 bytes). CStringList (StringList): the same with a CString at +8.
-// CMapStringToPtr (StringMap) and CMapPtrToPtr (dnd): +4 hash table, +8 table size, +12 count, +16 free
+// CMapStringToPtr (StringMap) and CMapPtrToPtr (PtrMap): +4 hash table, +8 table size, +12 count, +16 free
 //   associations, +20 plex blocks, +24 block size; string assoc: +0 next, +4 hash, +8 key CString, +12 value;
 //   pointer assoc: +0 next, +4 key, +8 value. A position is a node/assoc address; a map's start is
 //   (Position*)0xFFFFFFFFu (MFC's BEFORE_START_POSITION; only the low 4 bytes are rewritten) when it holds something.
-// CPlex: +0 next block, data from +4. CObArray (a) / CStringArray (ah8) / CByteArray (aft) / CArray (fnc, bg0): +4 data,
+// CPlex: +0 next block, data from +4. CObArray (a) / CStringArray (StringArray) / CByteArray (ByteArray) / CArray (fnc, bg0): +4 data,
 //   +8 size, +12 max, +16 grow by.
 using System;
 
@@ -199,7 +199,7 @@ internal unsafe partial class Module1
 	}
 
 	// CMapPtrToPtr::operator[]
-	internal static void** PtrMapGetSlot(dnd* self, void* key)
+	internal static void** PtrMapGetSlot(PtrMap* self, void* key)
 	{
 		uint hash = (uint)key >> 4;
 		int* bucket = MapBucket(self, hash, true);
@@ -216,7 +216,7 @@ internal unsafe partial class Module1
 	}
 
 	// CMapPtrToPtr::RemoveKey
-	internal static int PtrMapRemoveKey(dnd* self, void* key)
+	internal static int PtrMapRemoveKey(PtrMap* self, void* key)
 	{
 		int* link = MapBucket(self, (uint)key >> 4, false);
 		for (; link != null && *link != 0; link = (int*)*link)
@@ -261,14 +261,14 @@ internal unsafe partial class Module1
 		array[2] = size;
 	}
 
-	// CByteArray::SetSize (aft: data at 4, size at 8, capacity at 12, growth at 16).
-	internal unsafe static void ArraySetSize(aft* array, int size, int growBy) => ArraySetSize(array, size, growBy, 1);
+	// CByteArray::SetSize (ByteArray: data at 4, size at 8, capacity at 12, growth at 16).
+	internal unsafe static void ArraySetSize(ByteArray* array, int size, int growBy) => ArraySetSize(array, size, growBy, 1);
 
 	// CObArray::SetSize
 	internal unsafe static void ArraySetSize(a* list, int size, int grow) => ArraySetSize(list, size, grow, 4);
 
 	// CStringArray::SetSize (+4 data, +8 size, +12 max, +16 grow by): the strings past the new size destroyed, the new ones constructed
-	internal static void StringArraySetSize(ah8* self, int size, int growBy)
+	internal static void StringArraySetSize(StringArray* self, int size, int growBy)
 	{
 		int* array = (int*)self;
 		int count = array[2];
@@ -288,7 +288,7 @@ internal unsafe partial class Module1
 	}
 
 	// ~CStringArray
-	internal static void StringArrayDestruct(ah8* self)
+	internal static void StringArrayDestruct(StringArray* self)
 	{
 		StringArraySetSize(self, 0, -1);
 	}
@@ -302,7 +302,7 @@ internal unsafe partial class Module1
 	}
 
 	// CStringArray::SetAtGrow
-	internal static void StringArraySetAtGrow(ah8* self, int index, NativeString* value)
+	internal static void StringArraySetAtGrow(StringArray* self, int index, NativeString* value)
 	{
 		if (index < 0) ThrowInvalidArgument();
 		if (index >= *(int*)((byte*)self + 8)) StringArraySetSize(self, index + 1, -1);

@@ -78,7 +78,7 @@ internal unsafe partial class Module1
 		}
 		else
 		{
-			control.Text = new string(StringText((bur*)value));
+			control.Text = new string(StringText((SimpleString*)value));
 		}
 	}
 
@@ -112,7 +112,7 @@ internal unsafe partial class Module1
 	// DDV_MaxChars: a longer text is refused; on load the edit box is limited (EM_LIMITTEXT).
 	internal static void ValidateMaxChars(DataExchange* exchange, NativeString* value, int count)
 	{
-		if (*(int*)exchange != 0 && StringLength((bur*)value) > count)
+		if (*(int*)exchange != 0 && StringLength((SimpleString*)value) > count)
 		{
 			DataExchangeFail(exchange, "Please enter no more than " + count + " characters.");
 		}
@@ -202,14 +202,14 @@ internal unsafe partial class Module1
 	}
 
 	// The runtime classes of CDialog and CPropertyPage.
-	private static dxa* mfcDialogClass, mfcPageClass;
+	private static RuntimeClass* mfcDialogClass, mfcPageClass;
 
-	internal static dxa* DialogClass()
+	internal static RuntimeClass* DialogClass()
 	{
 		lock (WindowMap) return mfcDialogClass != null ? mfcDialogClass : mfcDialogClass = RuntimeClassMake("CDialog", 116, 0xFFFFu, null, null);
 	}
 
-	internal static dxa* PropertyPageClass()
+	internal static RuntimeClass* PropertyPageClass()
 	{
 		lock (WindowMap) return mfcPageClass != null ? mfcPageClass : mfcPageClass = RuntimeClassMake("CPropertyPage", 116, 0xFFFFu, null, &DialogClass);
 	}

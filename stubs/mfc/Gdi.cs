@@ -1,5 +1,5 @@
 // Small working replacement of MFC's CGdiObject (GdiObject), CDC (DeviceContext: m_hDC +4, m_hAttribDC +8),
-// CMenu (`fa9`, m_hMenu +4) and their handle map, and the resource look-ups (AfxFindResourceHandle, AfxLoadString), over the
+// CMenu (`Menu`, m_hMenu +4) and their handle map, and the resource look-ups (AfxFindResourceHandle, AfxLoadString), over the
 // Windows stand-in (Win32Host).
 using System;
 using System.Collections.Generic;
@@ -36,14 +36,14 @@ internal unsafe partial class Module1
 
 	internal static int GdiObjectAttach(GdiObject* self, void* handle) => HandleAttach(self, handle);
 
-	internal static int MenuAttach(fa9* self, void* menu) => HandleAttach(self, menu);
+	internal static int MenuAttach(Menu* self, void* menu) => HandleAttach(self, menu);
 
 	// CGdiObject::FromHandle, CMenu::FromHandle
 	internal static GdiObject* GdiObjectFromHandle(void* handle) => (GdiObject*)HandleFind((int)handle);
 
 	internal static GdiObject* GdiObjectFromHandle(int handle) => GdiObjectFromHandle((void*)handle);
 
-	internal static fa9* MenuFromHandle(void* menu) => (fa9*)HandleFind((int)menu);
+	internal static Menu* MenuFromHandle(void* menu) => (Menu*)HandleFind((int)menu);
 
 	// GetWindowMenu: CMenu::FromHandle(GetMenu), typed there as DeviceContext (a handle at +4 like CDC)
 	internal static DeviceContext* GetWindowMenu(void* menu) => (DeviceContext*)MenuFromHandle(menu);

@@ -1,14 +1,14 @@
 // Stand-in for MFC's CRuntimeClass / CObject support (CObject's own class y()), the module state, the application's document
 // templates and main window, and the AfxThrow calls of CMemoryException and CInvalidArgException (real C# exceptions).
-// CRuntimeClass (dxa), 28 bytes in the arena, MFC's layout:
+// CRuntimeClass (RuntimeClass), 28 bytes in the arena, MFC's layout:
 //   +0  class name (ANSI, sbyte* in the arena)   +4 object size   +8 schema (0xFFFF: not serializable)
-//   +12 CreateObject function: e4q* ()           +16 base class getter: dxa* ()   (both as CodeIndex numbers, see
-//   below; 0 = none)                             +20 next class registered by AFX_CLASSINIT a(dxa*)   +24 unused
+//   +12 CreateObject function: e4q* ()           +16 base class getter: RuntimeClass* ()   (both as CodeIndex numbers, see
+//   below; 0 = none)                             +20 next class registered by AFX_CLASSINIT a(RuntimeClass*)   +24 unused
 // Function pointers do not fit an int on 64 bits, so +12 and +16 hold indexes into a table: CodeIndex(&CreateX) gives
 // the number to store; RuntimeClassMake("CName", size, schema, &CreateX, &GetBaseX) builds a whole class object.
-// AFX_MODULE_STATE (an()): +4 the application (CWinApp, aoe); made with a plain one unless the start stores its own.
-// CWinApp (aoe, 32 bytes): +4 its CDocManager, +28 main window (frames); CDocManager: +4 the template list (CPtrList).
-// CSingleDocTemplate (e27, 144 bytes): +4 resource id, +8 document class, +12 frame class, +16 view class.
+// AFX_MODULE_STATE (an()): +4 the application (CWinApp, WinApp); made with a plain one unless the start stores its own.
+// CWinApp (WinApp, 32 bytes): +4 its CDocManager, +28 main window (frames); CDocManager: +4 the template list (CPtrList).
+// CSingleDocTemplate (SingleDocTemplate, 144 bytes): +4 resource id, +8 document class, +12 frame class, +16 view class.
 using System;
 using System.Collections.Generic;
 
@@ -45,7 +45,7 @@ internal unsafe partial class Module1
 		lock (codeTable) return (void*)codeTable[index];
 	}
 
-	internal static dxa* RuntimeClassMake(string name, int size, uint schema, delegate*<e4q*> create, delegate*<dxa*> baseClass)
+	internal static RuntimeClass* RuntimeClassMake(string name, int size, uint schema, delegate*<e4q*> create, delegate*<RuntimeClass*> baseClass)
 	{
 		byte* self = (byte*)ArenaAllocate(28);
 		sbyte* text = (sbyte*)ArenaAllocate((uint)name.Length + 1);
@@ -55,30 +55,30 @@ internal unsafe partial class Module1
 		*(uint*)(self + 8) = schema;
 		*(int*)(self + 12) = CodeIndex(create);
 		*(int*)(self + 16) = CodeIndex(baseClass);
-		return (dxa*)self;
+		return (RuntimeClass*)self;
 	}
 
 	// CRuntimeClass::CreateObject
-	internal static e4q* CreateObject(dxa* self)
+	internal static e4q* CreateObject(RuntimeClass* self)
 	{
 		int create = *(int*)((byte*)self + 12);
 		return create == 0 ? null : ((delegate*<e4q*>)CodeAt(create))();
 	}
 
 	// CRuntimeClass::IsDerivedFrom
-	internal static int RuntimeClassIsDerivedFrom(dxa* self, dxa* baseClass)
+	internal static int RuntimeClassIsDerivedFrom(RuntimeClass* self, RuntimeClass* baseClass)
 	{
 		while (self != null)
 		{
 			if (self == baseClass) return 1;
 			int getter = *(int*)((byte*)self + 16);
-			self = getter == 0 ? null : ((delegate*<dxa*>)CodeAt(getter))();
+			self = getter == 0 ? null : ((delegate*<RuntimeClass*>)CodeAt(getter))();
 		}
 		return 0;
 	}
 
 	// AFX_CLASSINIT: adds the class to the module's class list (once: MFC runs it as a static initializer)
-	internal static void ClassInit(dxa* self)
+	internal static void ClassInit(RuntimeClass* self)
 	{
 		for (byte* cls = (byte*)runtimeClassList; cls != null; cls = (byte*)*(int*)(cls + 20)) if (cls == self) return;
 		*(int*)((byte*)self + 20) = runtimeClassList;
@@ -86,19 +86,19 @@ internal unsafe partial class Module1
 	}
 
 	// the registered class of that name (CRuntimeClass::Load's look-up)
-	internal static dxa* RuntimeClassFind(string name)
+	internal static RuntimeClass* RuntimeClassFind(string name)
 	{
 		for (byte* cls = (byte*)runtimeClassList; cls != null; cls = (byte*)*(int*)(cls + 20))
 		{
-			if (new string((sbyte*)*(int*)cls) == name) return (dxa*)cls;
+			if (new string((sbyte*)*(int*)cls) == name) return (RuntimeClass*)cls;
 		}
 		return null;
 	}
 
-	private static dxa* objectClass;
+	private static RuntimeClass* objectClass;
 
 	// the hooks' base, CObject
-	internal static dxa* ObjectClass() => objectClass != null ? objectClass : objectClass = RuntimeClassMake("CObject", 4, 0xFFFFu, null, null);
+	internal static RuntimeClass* ObjectClass() => objectClass != null ? objectClass : objectClass = RuntimeClassMake("CObject", 4, 0xFFFFu, null, null);
 
 	// AfxGetModuleState
 	internal static void* AfxGetModuleState()
@@ -113,7 +113,7 @@ internal unsafe partial class Module1
 	}
 
 	// CSingleDocTemplate(nIDResource, pDocClass, pFrameClass, pViewClass)
-	internal static e27* SingleDocTemplateConstruct(e27* self, uint resourceId, dxa* documentClass, dxa* frameClass, dxa* viewClass)
+	internal static SingleDocTemplate* SingleDocTemplateConstruct(SingleDocTemplate* self, uint resourceId, RuntimeClass* documentClass, RuntimeClass* frameClass, RuntimeClass* viewClass)
 	{
 		*(int*)((byte*)self + 4) = (int)resourceId;
 		*(int*)((byte*)self + 8) = (int)documentClass;
@@ -123,14 +123,14 @@ internal unsafe partial class Module1
 	}
 
 	// CWinApp::AddDocTemplate: the document manager is made on first use
-	internal static void AddDocTemplate(aoe* self, am9* template)
+	internal static void AddDocTemplate(WinApp* self, DocTemplate* template)
 	{
 		if (*(int*)((byte*)self + 4) == 0) *(int*)((byte*)self + 4) = (int)OperatorNew(32u);
 		PtrListAddTail((PtrList*)(*(int*)((byte*)self + 4) + 4), (void*)template);
 	}
 
 	// CWinThread::GetMainWnd: m_pMainWnd (+28)
-	internal static Window* GetMainWnd(aoe* self) => (Window*)*(int*)((byte*)self + 28);
+	internal static Window* GetMainWnd(WinApp* self) => (Window*)*(int*)((byte*)self + 28);
 
 	// AfxThrowMemoryException
 	internal static void ThrowMemoryException() => throw new MemoryException();

@@ -42,7 +42,7 @@ internal unsafe partial class Module1
 	internal static int AfxGetThread() => *(int*)((byte*)AfxGetModuleThreadState() + 4);
 
 	// AfxGetApp
-	internal static aoe* AfxGetApp() => (aoe*)*(int*)((byte*)AfxGetModuleState() + 4);
+	internal static WinApp* AfxGetApp() => (WinApp*)*(int*)((byte*)AfxGetModuleState() + 4);
 
 	// AfxGetAppModuleState: one module here
 	internal static void* AfxGetAppModuleState() => AfxGetModuleState();

@@ -1,4 +1,4 @@
-// Stand-in for MFC's CString (NativeString; `bur` is its CSimpleStringT view): 4 bytes, a pointer to
+// Stand-in for MFC's CString (NativeString; `SimpleString` is its CSimpleStringT view): 4 bytes, a pointer to
 // UTF-16 characters in the low arena, preceded as in MFC by a header: [-12] length, [-8] allocated length, [-4] refs
 // (-1 for the shared empty string). Every string owns its buffer here (no sharing), so refs is 1.
 
@@ -45,16 +45,16 @@ internal unsafe partial class Module1
 	}
 
 	// GetString / operator LPCWSTR
-	internal static char* StringText(bur* self) => *(int*)self == 0 ? StringNil() : (char*)*(int*)self;
+	internal static char* StringText(SimpleString* self) => *(int*)self == 0 ? StringNil() : (char*)*(int*)self;
 
 	// GetLength
-	internal static int StringLength(bur* self) => *(int*)self == 0 ? 0 : *(int*)(*(int*)self - 12);
+	internal static int StringLength(SimpleString* self) => *(int*)self == 0 ? 0 : *(int*)(*(int*)self - 12);
 
 	// IsEmpty
-	internal static bool StringIsEmpty(bur* self) => StringLength(self) == 0;
+	internal static bool StringIsEmpty(SimpleString* self) => StringLength(self) == 0;
 
 	// Empty
-	internal static void StringEmpty(bur* self) => StringBuild((NativeString*)self, null, 0, null, 0);
+	internal static void StringEmpty(SimpleString* self) => StringBuild((NativeString*)self, null, 0, null, 0);
 
 	// CString()
 	internal static void StringConstruct(NativeString* self) => *(int*)self = (int)StringNil();
@@ -70,7 +70,7 @@ internal unsafe partial class Module1
 	// operator=(const CString&); the target may also be zeroed raw memory (copy into new elements)
 	internal static void ConstructCopy(NativeString* self, NativeString* other)
 	{
-		if (*(int*)self != *(int*)other || *(int*)self == 0) StringBuild(self, StringText((bur*)other), StringLength((bur*)other), null, 0);
+		if (*(int*)self != *(int*)other || *(int*)self == 0) StringBuild(self, StringText((SimpleString*)other), StringLength((SimpleString*)other), null, 0);
 	}
 
 	// CString(const CString&)
@@ -86,12 +86,12 @@ internal unsafe partial class Module1
 	internal static void StringAssign(NativeString* self, int text) => StringAssign(self, (char*)text);
 
 	// operator+=(LPCWSTR)
-	internal static void StringAppend(NativeString* self, char* text) => StringBuild(self, StringText((bur*)self), StringLength((bur*)self), text, StringLength(text));
+	internal static void StringAppend(NativeString* self, char* text) => StringBuild(self, StringText((SimpleString*)self), StringLength((SimpleString*)self), text, StringLength(text));
 
 	// Compare (wcscmp) and CompareNoCase (wcsicmp)
-	internal static int StringCompare(NativeString* self, char* text) => StringCompare(StringText((bur*)self), text, false);
+	internal static int StringCompare(NativeString* self, char* text) => StringCompare(StringText((SimpleString*)self), text, false);
 
-	internal static int StringCompareNoCase(NativeString* self, char* text) => StringCompare(StringText((bur*)self), text, true);
+	internal static int StringCompareNoCase(NativeString* self, char* text) => StringCompare(StringText((SimpleString*)self), text, true);
 
 	private static int StringCompare(char* left, char* right, bool ignoreCase)
 	{

@@ -19,7 +19,7 @@ internal unsafe partial class Module1
 	}
 
 	// CWnd::FromHandle: the CWnd attached to a window, else a temporary one (36 bytes, window at 32).
-	internal unsafe static Window* WindowFromHandle(beg* handle)
+	internal unsafe static Window* WindowFromHandle(WindowHandle* handle)
 	{
 		if (handle == null)
 		{
@@ -40,12 +40,12 @@ internal unsafe partial class Module1
 	// FromHandle of the handle that GetWindow / GetDlgItemNative answer as an int
 	internal unsafe static Window* WindowFromHandle(int handle)
 	{
-		return WindowFromHandle((beg*)handle);
+		return WindowFromHandle((WindowHandle*)handle);
 	}
 
 	private static HostWindow WindowHost(Window* window) => Win32Host.Window(*(int*)((byte*)window + 32));
 
-	private static Window* WindowFrom(HostWindow window) => window == null ? null : WindowFromHandle((beg*)window.Handle);
+	private static Window* WindowFrom(HostWindow window) => window == null ? null : WindowFromHandle((WindowHandle*)window.Handle);
 
 	// CWnd::ShowWindow: answers whether the window was visible.
 	internal static int WindowShow(Window* self, int command)
@@ -108,13 +108,13 @@ internal unsafe partial class Module1
 	}
 
 	// CButton::SetCheck
-	internal unsafe static void ButtonSetCheck(dut* button, uint state)
+	internal unsafe static void ButtonSetCheck(ButtonControl* button, uint state)
 	{
 		SendMessageNative(*(int*)((byte*)button + 32), 241u, state, 0);
 	}
 
 	// CEdit::SetSel (EM_SETSEL)
-	internal static void EditSetSel(d3u* self, int start, int end)
+	internal static void EditSetSel(EditControl* self, int start, int end)
 	{
 		SendMessageNative(*(int*)((byte*)self + 32), 177u, (uint)start, end);
 	}
@@ -133,7 +133,7 @@ internal unsafe partial class Module1
 		return children;
 	}
 
-	private static HostWindow WindowAccessible(Window* self, aym* child)
+	private static HostWindow WindowAccessible(Window* self, Variant* child)
 	{
 		HostWindow window = WindowHost(self);
 		int id = *(ushort*)child == 3 ? *(int*)((byte*)child + 8) : -1;
@@ -145,15 +145,15 @@ internal unsafe partial class Module1
 	internal static int AccessibleChildCount(Window* self) => WindowChildren(WindowHost(self)).Count;
 
 	// get_accChild: the child window's CWnd stands as its accessible object.
-	internal static int AccessibleChild(Window* self, aym child, azl** result)
+	internal static int AccessibleChild(Window* self, Variant child, AccessibleObject** result)
 	{
 		HostWindow found = WindowAccessible(self, &child);
-		*result = found == null || found == WindowHost(self) ? null : (azl*)WindowFrom(found);
+		*result = found == null || found == WindowHost(self) ? null : (AccessibleObject*)WindowFrom(found);
 		return *result == null ? AccessInvalid : 0;
 	}
 
 	// get_accName: the window text as a BSTR (length in bytes before the characters).
-	internal static int AccessibleName(Window* self, aym child, char** name)
+	internal static int AccessibleName(Window* self, Variant child, char** name)
 	{
 		HostWindow found = WindowAccessible(self, &child);
 		if (found == null) return AccessInvalid;
@@ -166,7 +166,7 @@ internal unsafe partial class Module1
 	}
 
 	// accLocation: screen position and size.
-	internal static int AccessibleLocation(Window* self, aym child, int* left, int* top, int* width, int* height)
+	internal static int AccessibleLocation(Window* self, Variant child, int* left, int* top, int* width, int* height)
 	{
 		HostWindow found = WindowAccessible(self, &child);
 		if (found == null) return AccessInvalid;
@@ -184,7 +184,7 @@ internal unsafe partial class Module1
 	}
 
 	// accHitTest: the child (or the window) at a screen point; VT_EMPTY and S_FALSE outside it.
-	internal static int AccessibleHitTest(Window* self, int x, int y, aym* child)
+	internal static int AccessibleHitTest(Window* self, int x, int y, Variant* child)
 	{
 		int* variant = stackalloc int[4];
 		variant[0] = 3;
@@ -192,7 +192,7 @@ internal unsafe partial class Module1
 		{
 			variant[2] = id;
 			int left, top, width, height;
-			AccessibleLocation(self, *(aym*)variant, &left, &top, &width, &height);
+			AccessibleLocation(self, *(Variant*)variant, &left, &top, &width, &height);
 			if (x >= left && y >= top && x < left + width && y < top + height)
 			{
 				*(int*)child = 3;
@@ -205,7 +205,7 @@ internal unsafe partial class Module1
 	}
 
 	// CFrameWnd::PreCreateWindow
-	internal unsafe static int FramePreCreateWindow(aai* frame, s9* create)
+	internal unsafe static int FramePreCreateWindow(FrameWindow* frame, s9* create)
 	{
 		if (*(int*)((byte*)create + 40) == 0)
 		{
@@ -218,7 +218,7 @@ internal unsafe partial class Module1
 	// CFrameWnd::OnCreate: the client view made from the create context's view class.
 	internal unsafe static int FrameOnCreate(ccy* frame, s9* create)
 	{
-		end* context = (end*)*(int*)create;
+		CreateContext* context = (CreateContext*)*(int*)create;
 		if (context != null && *(int*)context != 0 && FrameCreateView(frame, context, 59648u) == null)
 		{
 			return -1;
@@ -227,9 +227,9 @@ internal unsafe partial class Module1
 	}
 
 	// CFrameWnd::CreateView: an object of the context's view class (+0) as a child window with the given id.
-	internal unsafe static Window* FrameCreateView(ccy* frame, end* context, uint id)
+	internal unsafe static Window* FrameCreateView(ccy* frame, CreateContext* context, uint id)
 	{
-		Window* view = (Window*)CreateObject((dxa*)*(int*)context);
+		Window* view = (Window*)CreateObject((RuntimeClass*)*(int*)context);
 		if (view != null)
 		{
 			int handle = Win32Host.CreateWindow("AfxFrameOrView", "", 0x50000000u, *(int*)((byte*)frame + 32), (int)id);
@@ -239,7 +239,7 @@ internal unsafe partial class Module1
 	}
 
 	// CFrameWnd::OnClose and the CWnd destructor: the window is destroyed and detached.
-	internal unsafe static void FrameOnClose(aai* frame)
+	internal unsafe static void FrameOnClose(FrameWindow* frame)
 	{
 		WindowDestroy((ccy*)frame);
 	}
@@ -256,7 +256,7 @@ internal unsafe partial class Module1
 	}
 
 	// The form view's start: its controls filled from its data.
-	internal unsafe static int FormViewFillControls(e0a* view)
+	internal unsafe static int FormViewFillControls(FormView* view)
 	{
 		return UpdateData((Window*)view, 0);
 	}
@@ -268,27 +268,27 @@ internal unsafe partial class Module1
 	}
 
 	// The runtime classes (CRuntimeClass) of the MFC bases: CView, CFormView, CFrameWnd; no caller asks for a base above CView.
-	private static dxa* mfcViewClass, mfcFormViewClass, mfcFrameClass;
+	private static RuntimeClass* mfcViewClass, mfcFormViewClass, mfcFrameClass;
 
-	internal static dxa* ViewClass()
+	internal static RuntimeClass* ViewClass()
 	{
 		lock (WindowMap) return mfcViewClass != null ? mfcViewClass : mfcViewClass = RuntimeClassMake("CView", 84, 0xFFFFu, null, null);
 	}
 
-	internal static dxa* FormViewClass()
+	internal static RuntimeClass* FormViewClass()
 	{
 		lock (WindowMap) return mfcFormViewClass != null ? mfcFormViewClass : mfcFormViewClass = RuntimeClassMake("CFormView", 84, 0xFFFFu, null, &ViewClass);
 	}
 
-	internal static dxa* FrameWndClass()
+	internal static RuntimeClass* FrameWndClass()
 	{
 		lock (WindowMap) return mfcFrameClass != null ? mfcFrameClass : mfcFrameClass = RuntimeClassMake("CFrameWnd", 84, 0xFFFFu, null, null);
 	}
 
-	private static dxa* windowClass;
+	private static RuntimeClass* windowClass;
 
 	// dd2's base, CWnd
-	internal static dxa* WndClass() => windowClass != null ? windowClass : windowClass = RuntimeClassMake("CWnd", 36, 0xFFFFu, null, null);
+	internal static RuntimeClass* WndClass() => windowClass != null ? windowClass : windowClass = RuntimeClassMake("CWnd", 36, 0xFFFFu, null, null);
 
 	// AFX_MSGMAP in the arena: +0 the base class's map, +4 the entries. An entry (AFX_MSGMAP_ENTRY, 24 bytes): message, notify code,
 	// first id, last id, signature (1), handler (a GCHandle of its delegate); an all-zero entry ends them.

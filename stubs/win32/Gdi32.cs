@@ -139,7 +139,7 @@ internal partial class Module1
 	}
 
 	// CreateFontIndirect: a font of the LOGFONT's height (+0) and width (+4)
-	internal unsafe static int CreateFontIndirectNative(enp* logFont)
+	internal unsafe static int CreateFontIndirectNative(LogFont* logFont)
 	{
 		return Win32Host.AddObject(new HostGdi { Kind = "font", Height = *(int*)logFont, Width = *(int*)((byte*)logFont + 4) });
 	}

@@ -1,4 +1,4 @@
-// Stand-in for kernel32's critical sections and profile sections. A co8 is a CRITICAL_SECTION (24 bytes) in the arena, +8 the
+// Stand-in for kernel32's critical sections and profile sections. A CriticalSection is a CRITICAL_SECTION (24 bytes) in the arena, +8 the
 // recursion count, +12 the owning thread (a managed thread id); zeroed memory is an initialised, free section.
 using System;
 using System.Collections.Generic;
@@ -7,7 +7,7 @@ using System.Threading;
 internal unsafe partial class Module1
 {
 	// EnterCriticalSection
-	internal static void EnterCriticalSectionNative(co8* section)
+	internal static void EnterCriticalSectionNative(CriticalSection* section)
 	{
 		int thread = Environment.CurrentManagedThreadId;
 		if (*(int*)((byte*)section + 12) != thread)
@@ -16,7 +16,7 @@ internal unsafe partial class Module1
 	}
 
 	// LeaveCriticalSection
-	internal static void LeaveCriticalSectionNative(co8* section)
+	internal static void LeaveCriticalSectionNative(CriticalSection* section)
 	{
 		if ((*(int*)((byte*)section + 8) -= 1) == 0) Volatile.Write(ref *(int*)((byte*)section + 12), 0);
 	}

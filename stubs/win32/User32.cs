@@ -110,12 +110,12 @@ internal partial class Module1
 	}
 
 	// GetWindow, SetParent and GetWindowLong as the file passes a window handle.
-	internal unsafe static beg* GetWindowNative(beg* handle, uint relation)
+	internal unsafe static WindowHandle* GetWindowNative(WindowHandle* handle, uint relation)
 	{
-		return (beg*)GetWindowNative((int)handle, relation);
+		return (WindowHandle*)GetWindowNative((int)handle, relation);
 	}
 
-	internal unsafe static beg* SetParentNative(int handle, beg* parent)
+	internal unsafe static WindowHandle* SetParentNative(int handle, WindowHandle* parent)
 	{
 		HostWindow window = Win32Host.Window(handle);
 		if (window == null)
@@ -126,16 +126,16 @@ internal partial class Module1
 		Win32Host.Window(previous)?.Children.Remove(handle);
 		window.Parent = (int)parent;
 		Win32Host.Window((int)parent)?.Children.Add(handle);
-		return (beg*)previous;
+		return (WindowHandle*)previous;
 	}
 
-	internal unsafe static e2t* GetWindowLongNative(beg* handle, int index)
+	internal unsafe static e2t* GetWindowLongNative(WindowHandle* handle, int index)
 	{
 		return (e2t*)GetWindowLongNative((int)handle, index);
 	}
 
 	// SetWindowLong(GWL_WNDPROC): the window procedure as a GCHandle of its delegate (0 = the host's default); answers the old one
-	internal unsafe static int SetWindowLongNative(beg* handle, int index, int value)
+	internal unsafe static int SetWindowLongNative(WindowHandle* handle, int index, int value)
 	{
 		HostWindow window = Win32Host.Window((int)handle);
 		int previous = window.Handler == null ? 0 : (int)GCHandle.ToIntPtr(GCHandle.Alloc(window.Handler));
@@ -269,14 +269,14 @@ internal partial class Module1
 	}
 
 	// Resources: LoadIcon, LoadCursor, LoadMenu (the module handle is the resource file's)
-	internal unsafe static e4g* LoadIconNative(void* module, ushort id)
+	internal unsafe static IconHandle* LoadIconNative(void* module, ushort id)
 	{
-		return (e4g*)Win32Host.LoadImage(id, "icon");
+		return (IconHandle*)Win32Host.LoadImage(id, "icon");
 	}
 
-	internal unsafe static e4g* LoadCursorNative(void* module, ushort id)
+	internal unsafe static IconHandle* LoadCursorNative(void* module, ushort id)
 	{
-		return (e4g*)Win32Host.LoadImage(id, "cursor");
+		return (IconHandle*)Win32Host.LoadImage(id, "cursor");
 	}
 
 	internal unsafe static void* LoadMenuNative(void* module, int id)
@@ -285,7 +285,7 @@ internal partial class Module1
 	}
 
 	// Shell_NotifyIcon(action, NOTIFYICONDATA*)
-	internal unsafe static int ShellNotifyIconNative(uint action, bsw* data)
+	internal unsafe static int ShellNotifyIconNative(uint action, NotifyIconData* data)
 	{
 		byte* d = (byte*)data;
 		NotifyCall call = new NotifyCall
