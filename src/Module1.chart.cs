@@ -1,6 +1,6 @@
 using System;
 
-// wltray's signal chart: the chart control SignalChart, its panel GradientChartPanel, its axis style AxisStyle, the series ChartSeries/RecordedSeries with their
+// wltray's signal chart: the chart control SignalChart, its panel ChartPanel, its axis style AxisStyle, the series ChartSeries/RecordedSeries with their
 // points ChartSeries.a and archive snapshots SeriesSnapshot. Offsets as Module1.chartDrawing.cs reads them:
 // SignalChart (396): +32 hwnd, +84 series RecordedSeries*, +88 its index, +92/+96 pixels a column/row, +100/+104 range x/y, +108/+112 columns/rows in view,
 //   +116/+120 origin x/y, +124 client rect, +140 plot area, +172 title height, +176 title (CString), +180 title at the top,
@@ -8,7 +8,7 @@ using System;
 //   +224 axis style AxisStyle, +372/+376 minimum x/y, +380/+388 maximum x/y follows the series, +384/+392 maximum x/y.
 // AxisStyle (84): +0/+4 grid step x/y, +16/+20 x axis on/flags, +24/+28 y axis on/flags (AxisStyle.a: 1 ticks, 2 labels), +32/+36 origin x/y,
 //   +56 colour, +64 label height, +68 pen (CPen), +76 gap, +80 colour.
-// GradientChartPanel (436, a SignalChart): +412..+424 margins, +428 gradient on, +432 gradient kind (GradientChartPanel.a: 1 rows, 0 columns).
+// ChartPanel (436, a SignalChart): +412..+424 margins, +428 gradient on, +432 gradient kind (ChartPanel.a: 1 rows, 0 columns).
 // ChartSeries (40): +8 CObArray of ChartSeries.a* (+12 data, +16 count), +32 maximum. RecordedSeries (104, a ChartSeries): +72 archiving, +76 snapshot pending,
 //   +84 CObArray of SeriesSnapshot*. ChartSeries.a (32): +0 CString, +8 value. SeriesSnapshot (80): +8 the ChartSeries copy, +48 its time (Timestamp).
 internal partial class Module1
@@ -380,8 +380,8 @@ internal partial class Module1
 		return control;
 	}
 
-	// GradientChartPanel's constructor: the chart with the x range following the series, its gradient in rows
-	internal unsafe static GradientChartPanel* PanelConstruct(GradientChartPanel* panel, int window)
+	// ChartPanel's constructor: the chart with the x range following the series, its gradient in rows
+	internal unsafe static ChartPanel* PanelConstruct(ChartPanel* panel, int window)
 	{
 		ChartConstruct((SignalChart*)panel, window);
 		a(panel, (SignalChart.a)2);
@@ -391,23 +391,23 @@ internal partial class Module1
 	private static int chartPanel;
 
 	// the start's chart: a 240 x 140 panel with its series (archiving, no limit)
-	internal unsafe static GradientChartPanel* ChartPanel()
+	internal unsafe static ChartPanel* StartChartPanel()
 	{
 		if (chartPanel == 0)
 		{
 			var window = Win32Host.CreateWindow("wltray chart", "", 0x50000000u, 0, 0);
 			Win32Host.Window(window).Right = 240;
 			Win32Host.Window(window).Bottom = 140;
-			var panel = PanelConstruct((GradientChartPanel*)OperatorNew(436u), window);
+			var panel = PanelConstruct((ChartPanel*)OperatorNew(436u), window);
 			WindowSubclass(panel, a((SignalChart*)panel));
 			*(int*)((nint)panel + 84L) = (int)SeriesConstruct((RecordedSeries*)OperatorNew(104u), 1);
 			chartPanel = (int)panel;
 		}
-		return (GradientChartPanel*)chartPanel;
+		return (ChartPanel*)chartPanel;
 	}
 
 	// what WM_PAINT of the panel does: the whole control, then the panel's gradient in the strip under the x axis
-	internal unsafe static void PanelPaint(GradientChartPanel* panel, DeviceContext* graphics, int* strip)
+	internal unsafe static void PanelPaint(ChartPanel* panel, DeviceContext* graphics, int* strip)
 	{
 		a(panel);
 		f((SignalChart*)panel, graphics);
@@ -429,7 +429,7 @@ internal partial class Module1
 
 	internal unsafe static void ChartAdd(double value, int limit, int archive)
 	{
-		var chart = d((SignalChart*)ChartPanel());
+		var chart = d((SignalChart*)StartChartPanel());
 		var point = b((ChartSeries.a*)OperatorNew(32u));
 		*(double*)((nint)point + 8L) = value;
 		a(chart, point, archive, limit);
@@ -444,16 +444,16 @@ internal partial class Module1
 
 	internal unsafe static void ChartClear()
 	{
-		b(ChartPanel());
+		b(StartChartPanel());
 		Console.WriteLine("chart cleared");
 	}
 
 	internal unsafe static void ChartRange()
 	{
-		var control = (SignalChart*)ChartPanel();
+		var control = (SignalChart*)StartChartPanel();
 		double scaleX, scaleY;
 		int width, height;
-		a((GradientChartPanel*)control);
+		a((ChartPanel*)control);
 		b(control);
 		a(control, &scaleX, &scaleY);
 		a(control, &width, &height);
@@ -463,7 +463,7 @@ internal partial class Module1
 
 	internal unsafe static void ChartPaint(string file)
 	{
-		var panel = ChartPanel();
+		var panel = StartChartPanel();
 		var client = (int*)((nint)panel + 124L);
 		var strip = stackalloc int[4];
 		var graphics = (DeviceContext*)OperatorNew(8u);

@@ -548,7 +548,7 @@ internal partial class Module1
 		return *(double*)((nint)series + 32L);
 	}
 
-	internal unsafe static void a(GradientChartPanel* panel, uint left, uint right, uint top, uint bottom)
+	internal unsafe static void a(ChartPanel* panel, uint left, uint right, uint top, uint bottom)
 	{
 		*(int*)((nint)panel + 412L) = (int)left;
 		*(int*)((nint)panel + 416L) = (int)right;
@@ -556,25 +556,25 @@ internal partial class Module1
 		*(int*)((nint)panel + 424L) = (int)bottom;
 	}
 
-	internal unsafe static void a(GradientChartPanel* panel, GradientChartPanel.a kind, int enabled)
+	internal unsafe static void a(ChartPanel* panel, ChartPanel.a kind, int enabled)
 	{
 		*(int*)((nint)panel + 432L) = (int)kind;
 		*(int*)((nint)panel + 428L) = enabled;
 	}
 
-	internal unsafe static void b(GradientChartPanel* panel)
+	internal unsafe static void b(ChartPanel* panel)
 	{
 		k((SignalChart*)panel);
 		*(int*)((nint)panel + 348L) = 1;
 	}
 
-	internal unsafe static void a(GradientChartPanel* panel, int* horizontal, int* vertical)
+	internal unsafe static void a(ChartPanel* panel, int* horizontal, int* vertical)
 	{
 		*horizontal = *(int*)((nint)panel + 416L) + *(int*)((nint)panel + 412L);
 		*vertical = *(int*)((nint)panel + 424L) + *(int*)((nint)panel + 420L);
 	}
 
-	internal unsafe static void a(GradientChartPanel* panel)
+	internal unsafe static void a(ChartPanel* panel)
 	{
 		i((SignalChart*)panel);
 		*(int*)((nint)panel + 152L) += -16;
@@ -583,14 +583,14 @@ internal partial class Module1
 		a((SignalChart*)panel, (aka*)((nint)panel + 140L));
 	}
 
-	internal unsafe static void a(GradientChartPanel* panel, aka* result)
+	internal unsafe static void a(ChartPanel* panel, aka* result)
 	{
 		c((SignalChart*)panel, result);
 		*(int*)((nint)result + 4L) += 14;
 		*(int*)((nint)result + 12L) += 14;
 	}
 
-	internal unsafe static void a(GradientChartPanel* panel, SignalChart.a mode)
+	internal unsafe static void a(ChartPanel* panel, SignalChart.a mode)
 	{
 		a((SignalChart*)panel, mode);
 		if ((int)mode == 6)
@@ -605,7 +605,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void a(GradientChartPanel* panel, DeviceContext* graphics, int x, int y, int width, int height, uint color, int vertical)
+	internal unsafe static void a(ChartPanel* panel, DeviceContext* graphics, int x, int y, int width, int height, uint color, int vertical)
 	{
 		SetBkMode(graphics, 1);
 		int row, column, endHigh, endMiddle, endLow, percent, half, last;

@@ -2,12 +2,12 @@ using System;
 using System.Runtime.InteropServices;
 using bcmwlrmt;
 
-// wltray's tray frames (TrayFrameBase, MainTrayFrame, euq, bbz), their status popup (StatusPopup), the window hook map (WindowHook, WindowHookMap), the timer windows
-// (FrameTimerWindow, LogDialog) and the members their code calls; the start's tray icon and frame commands.
-// TrayFrameBase: +32 HWND, +88 tray menu, +108 tray icon (TrayIcon, 1028 bytes: NOTIFYICONDATA at 32, hooks at 988/1008 with their TrayIcon
+// wltray's tray frames (TrayFrame, AdapterTrayFrame, StateTrayFrame, ClickTrayFrame), their status popup (StatusPopup), the window hook map (WindowHook, WindowHookMap), the timer windows
+// (TimerWindow, LogWindow) and the members their code calls; the start's tray icon and frame commands.
+// TrayFrame: +32 HWND, +88 tray menu, +108 tray icon (TrayIcon, 1028 bytes: NOTIFYICONDATA at 32, hooks at 988/1008 with their TrayIcon
 // at +16), +1136 icon table (IconHandle*), +2164 icon index, +2168 state icon shown, +2184 timer 3, +2200..2220 utility
-// windows, +2228 status popup, +2260 default icon shown; MainTrayFrame: +2280 bar GCHandle, +2288 adapter state, +2340 tray window.
-// StatusPopup: +0 HWND, +4 its frame (TrayFrameBase*), +8 shown, +12 refreshes, +16 data.
+// windows, +2228 status popup, +2260 default icon shown; AdapterTrayFrame: +2280 bar GCHandle, +2288 adapter state, +2340 tray window.
+// StatusPopup: +0 HWND, +4 its frame (TrayFrame*), +8 shown, +12 refreshes, +16 data.
 internal unsafe partial class Module1
 {
 	private static WindowHookMap* hookMap;
@@ -156,31 +156,31 @@ internal unsafe partial class Module1
 	}
 
 	// the frame's current tray icon index
-	internal unsafe static int hpx(TrayFrameBase* self)
+	internal unsafe static int hpx(TrayFrame* self)
 	{
 		return *(int*)((byte*)self + 2164);
 	}
 
 	// puts the icon of an index in the tray (the state icon when shown, else the default one, else none)
-	internal unsafe static void e(TrayFrameBase* self, int index)
+	internal unsafe static void e(TrayFrame* self, int index)
 	{
 		*(int*)((byte*)self + 2164) = index;
-		a((TrayIcon*)((byte*)self + 108), a((euq*)self, *(int*)((byte*)self + 2168)), null);
+		a((TrayIcon*)((byte*)self + 108), a((StateTrayFrame*)self, *(int*)((byte*)self + 2168)), null);
 	}
 
-	internal unsafe static void e(TrayFrameBase* self)
+	internal unsafe static void e(TrayFrame* self)
 	{
 		e(self, hpx(self));
 	}
 
 	// the taskbar restarted (the icon's hook has put its icon back): the frame shows the icon of its current state again
-	internal unsafe static void ac(TrayFrameBase* self)
+	internal unsafe static void ac(TrayFrame* self)
 	{
 		e(self);
 	}
 
 	// opens utility window 1..6: made when it is not a window (yet or any more), then shown
-	internal unsafe static void b(TrayFrameBase* self, int window)
+	internal unsafe static void b(TrayFrame* self, int window)
 	{
 		Window* found = (Window*)*(int*)((byte*)self + 2196 + window * 4);
 		if (IsWindowNative(*(int*)((byte*)found + 32)) == 0)
@@ -191,38 +191,38 @@ internal unsafe partial class Module1
 	}
 
 	// hides the status popup and closes the utility windows; answers whether any was open
-	internal unsafe static int x(TrayFrameBase* self)
+	internal unsafe static int x(TrayFrame* self)
 	{
 		o(self);
 		return af(self);
 	}
 
-	internal unsafe static void w(TrayFrameBase* self)
+	internal unsafe static void w(TrayFrame* self)
 	{
 		x(self);
 	}
 
-	// a click on bbz's icon: the first kind toggles the status popup, the second shows it
-	internal unsafe static void a(bbz* self, int value, IconClickKind kind)
+	// a click on ClickTrayFrame's icon: the first kind toggles the status popup, the second shows it
+	internal unsafe static void a(ClickTrayFrame* self, int value, IconClickKind kind)
 	{
 		if (kind == IconClickKind.bgf)
 		{
-			h((TrayFrameBase*)self);
+			h((TrayFrame*)self);
 		}
 		else
 		{
-			p((TrayFrameBase*)self);
+			p((TrayFrame*)self);
 		}
 	}
 }
 
 internal unsafe partial class Module1
 {
-	private static MainTrayFrame* trayFrame;
+	private static AdapterTrayFrame* trayFrame;
 
 	// the tray frame as the missing start-up makes it: its window, tray icon, icon table, windows, status popup and adapter
 	// (it is the application's main window, m_pMainWnd at +28)
-	internal unsafe static MainTrayFrame* TrayFrame()
+	internal unsafe static AdapterTrayFrame* StartTrayFrame()
 	{
 		if (trayFrame == null)
 		{
@@ -232,9 +232,9 @@ internal unsafe partial class Module1
 		return trayFrame;
 	}
 
-	internal unsafe static MainTrayFrame* NewTrayFrame(uint iconId)
+	internal unsafe static AdapterTrayFrame* NewTrayFrame(uint iconId)
 	{
-		MainTrayFrame* frame = (MainTrayFrame*)OperatorNew(2344u);
+		AdapterTrayFrame* frame = (AdapterTrayFrame*)OperatorNew(2344u);
 		WindowAttach((Window*)frame, Win32Host.CreateWindow("wltray", "Broadcom Wireless Tray", 0u, 0, 0));
 		WindowSubclass(frame, a(frame));
 		int window = *(int*)((byte*)frame + 32);
@@ -260,15 +260,15 @@ internal unsafe partial class Module1
 		return frame;
 	}
 
-	private static FrameTimerWindow* timerWindow;
-	private static LogDialog* logWindow;
+	private static TimerWindow* timerWindow;
+	private static LogWindow* logWindow;
 
 	// the timer window from its runtime class (az8), its window, timers 1 and 2 set as its start-up does
-	private static FrameTimerWindow* TimerWindow()
+	private static TimerWindow* StartTimerWindow()
 	{
 		if (timerWindow == null)
 		{
-			FrameTimerWindow* window = (FrameTimerWindow*)az8();
+			TimerWindow* window = (TimerWindow*)az8();
 			WindowAttach((Window*)window, Win32Host.CreateWindow("wltray timer", "", 0u, 0, 0));
 			WindowSubclass(window, a(window));
 			*(int*)((byte*)window + 284) = SetTimerNative(*(int*)((byte*)window + 32), 1u, 1000u, 0);
@@ -279,12 +279,12 @@ internal unsafe partial class Module1
 		return timerWindow;
 	}
 
-	// the log window (LogDialog): its dialog and its edit box 1026 (CEdit at +120)
-	private static LogDialog* LogWindow()
+	// the log window (LogWindow): its dialog and its edit box 1026 (CEdit at +120)
+	private static LogWindow* StartLogWindow()
 	{
 		if (logWindow == null)
 		{
-			LogDialog* log = (LogDialog*)OperatorNew(208u);
+			LogWindow* log = (LogWindow*)OperatorNew(208u);
 			WindowAttach((Window*)log, Win32Host.CreateWindow("#32770", "log", 0u, 0, 148));
 			WindowSubclass(log, a(log));
 			WindowAttach((Window*)((byte*)log + 120), Win32Host.CreateWindow("Edit", "", 0x10000000u, *(int*)((byte*)log + 32), 1026));
@@ -296,17 +296,17 @@ internal unsafe partial class Module1
 	// whether the log window is shown
 	private unsafe static string LogShown()
 	{
-		return "log window " + (Win32Host.Window(*(int*)((byte*)LogWindow() + 32)).Visible ? "shown" : "hidden");
+		return "log window " + (Win32Host.Window(*(int*)((byte*)StartLogWindow() + 32)).Visible ? "shown" : "hidden");
 	}
 
 	// where the caret stands in the log window's edit box
 	private unsafe static string LogCaret()
 	{
-		HostWindow edit = Win32Host.Window(*(int*)((byte*)LogWindow() + 152));
+		HostWindow edit = Win32Host.Window(*(int*)((byte*)StartLogWindow() + 152));
 		return "caret at " + edit.SelectionStart + ".." + edit.SelectionEnd + " of " + edit.Text.Length;
 	}
 
-	private unsafe static string Visible(TrayFrameBase* frame)
+	private unsafe static string Visible(TrayFrame* frame)
 	{
 		string open = "";
 		for (int offset = 2200; offset <= 2220; offset += 4)
@@ -336,26 +336,26 @@ internal unsafe partial class Module1
 
 	static partial void RegisterTrayCommands()
 	{
-		AddCommand("icon", "icon ID  - tray icon and tip of a resource id (0: none)", 1, words => a((TrayIcon*)((byte*)TrayFrame() + 108), uint.Parse(words[1])));
-		AddCommand("tip", "tip [TEXT]  - changes the tray tip (none: empty)", 0, words => Text(string.Join(" ", words, 1, words.Length - 1), text => a((TrayIcon*)((byte*)TrayFrame() + 108), (char*)text)));
-		AddCommand("balloon", "balloon TEXT  - balloon without a title", 1, words => Text(string.Join(" ", words, 1, words.Length - 1), text => a((TrayIcon*)((byte*)TrayFrame() + 108), (char*)text, 10000u)));
-		AddCommand("balloon-title", "balloon-title TITLE TEXT  - balloon with a title", 2, words => Text(words[1], title => Text(string.Join(" ", words, 2, words.Length - 2), text => a((TrayIcon*)((byte*)TrayFrame() + 108), (char*)title, (char*)text, 10000u))));
-		AddCommand("taskbar-restart", "taskbar-restart  - the taskbar restarts: its icons are gone, TaskbarCreated goes to the top-level windows", 0, words => { TrayFrame(); Win32Host.RestartTaskbar(TaskbarCreatedMessage); });
-		AddCommand("swap", "swap ID  - swaps the tray icon for the icon of an id", 1, words => { ushort id = ushort.Parse(words[1]); a((TrayIcon*)((byte*)TrayFrame() + 108), LoadIconNative(AfxFindResourceHandle(id, 14), id)); });
+		AddCommand("icon", "icon ID  - tray icon and tip of a resource id (0: none)", 1, words => a((TrayIcon*)((byte*)StartTrayFrame() + 108), uint.Parse(words[1])));
+		AddCommand("tip", "tip [TEXT]  - changes the tray tip (none: empty)", 0, words => Text(string.Join(" ", words, 1, words.Length - 1), text => a((TrayIcon*)((byte*)StartTrayFrame() + 108), (char*)text)));
+		AddCommand("balloon", "balloon TEXT  - balloon without a title", 1, words => Text(string.Join(" ", words, 1, words.Length - 1), text => a((TrayIcon*)((byte*)StartTrayFrame() + 108), (char*)text, 10000u)));
+		AddCommand("balloon-title", "balloon-title TITLE TEXT  - balloon with a title", 2, words => Text(words[1], title => Text(string.Join(" ", words, 2, words.Length - 2), text => a((TrayIcon*)((byte*)StartTrayFrame() + 108), (char*)title, (char*)text, 10000u))));
+		AddCommand("taskbar-restart", "taskbar-restart  - the taskbar restarts: its icons are gone, TaskbarCreated goes to the top-level windows", 0, words => { StartTrayFrame(); Win32Host.RestartTaskbar(TaskbarCreatedMessage); });
+		AddCommand("swap", "swap ID  - swaps the tray icon for the icon of an id", 1, words => { ushort id = ushort.Parse(words[1]); a((TrayIcon*)((byte*)StartTrayFrame() + 108), LoadIconNative(AfxFindResourceHandle(id, 14), id)); });
 	}
 
 	static partial void RegisterFrameCommands()
 	{
-		AddCommand("adapter", "adapter STATE  - the adapter's state word becomes STATE", 1, words => s(TrayFrame()).State = (int)uint.Parse(words[1]));
+		AddCommand("adapter", "adapter STATE  - the adapter's state word becomes STATE", 1, words => s(StartTrayFrame()).State = (int)uint.Parse(words[1]));
 		AddCommand("poll", "poll  - the frame polls the adapter", 0, words =>
 		{
-			MainTrayFrame* frame = TrayFrame();
+			AdapterTrayFrame* frame = StartTrayFrame();
 			uint previous = j(frame);
 			Console.WriteLine("adapter state: previous " + previous + ", now " + *(int*)((byte*)frame + 2288));
 		});
 		AddCommand("popup", "popup show|hide|toggle|refresh  - the status popup", 1, words =>
 		{
-			TrayFrameBase* frame = (TrayFrameBase*)TrayFrame();
+			TrayFrame* frame = (TrayFrame*)StartTrayFrame();
 			switch (words[1])
 			{
 				case "show": p(frame); break;
@@ -368,29 +368,29 @@ internal unsafe partial class Module1
 		});
 		AddCommand("tray-click", "tray-click  - a click on the tray icon: its callback message goes to the window the icon reports to", 0, words =>
 		{
-			byte* data = (byte*)TrayFrame() + 108 + 32;
+			byte* data = (byte*)StartTrayFrame() + 108 + 32;
 			Win32Host.Send(*(int*)(data + 4), *(uint*)(data + 16), *(uint*)(data + 8), 0x202);
 		});
 		AddCommand("right-click", "right-click  - a right click on the tray frame's window; its posted messages are then taken", 0, words =>
 		{
-			int window = *(int*)((byte*)TrayFrame() + 32);
+			int window = *(int*)((byte*)StartTrayFrame() + 32);
 			Win32Host.Send(window, 0x205u, 0u, 0);
 			Win32Host.Pump(window);
 		});
-		AddCommand("open", "open N  - opens utility window N (1..6)", 1, words => { b((TrayFrameBase*)TrayFrame(), int.Parse(words[1])); Console.WriteLine("open windows:" + Visible((TrayFrameBase*)TrayFrame())); });
+		AddCommand("open", "open N  - opens utility window N (1..6)", 1, words => { b((TrayFrame*)StartTrayFrame(), int.Parse(words[1])); Console.WriteLine("open windows:" + Visible((TrayFrame*)StartTrayFrame())); });
 		AddCommand("close-windows", "close-windows  - closes every open utility window", 0, words =>
 		{
-			string open = Visible((TrayFrameBase*)TrayFrame());
-			int some = n(TrayFrame());
-			Console.WriteLine("closed:" + open + "; open now:" + Visible((TrayFrameBase*)TrayFrame()) + "; some were open: " + (some != 0 ? "yes" : "no"));
+			string open = Visible((TrayFrame*)StartTrayFrame());
+			int some = n(StartTrayFrame());
+			Console.WriteLine("closed:" + open + "; open now:" + Visible((TrayFrame*)StartTrayFrame()) + "; some were open: " + (some != 0 ? "yes" : "no"));
 		});
-		AddCommand("state-icon", "state-icon N  - the frame shows tray icon N of its table", 1, words => e((TrayFrameBase*)TrayFrame(), int.Parse(words[1])));
+		AddCommand("state-icon", "state-icon N  - the frame shows tray icon N of its table", 1, words => e((TrayFrame*)StartTrayFrame(), int.Parse(words[1])));
 		AddCommand("timer", "timer frame|fs9|start|tick N [log]|end  - frame timer 3; fs9 timers 1, 2 set and killed; the timer window's timers 1, 2: set, a tick (to the log window: log), its end", 1, words =>
 		{
 			if (words[1] == "frame")
 			{
-				ah((TrayFrameBase*)TrayFrame());
-				Timers(*(int*)((byte*)TrayFrame() + 32));
+				ah((TrayFrame*)StartTrayFrame());
+				Timers(*(int*)((byte*)StartTrayFrame() + 32));
 				return;
 			}
 			if (words[1] == "fs9")
@@ -408,7 +408,7 @@ internal unsafe partial class Module1
 				return;
 			}
 			bool log = words.Length > 3 && words[3] == "log";
-			int window = log ? *(int*)((byte*)LogWindow() + 32) : *(int*)((byte*)TimerWindow() + 32);
+			int window = log ? *(int*)((byte*)StartLogWindow() + 32) : *(int*)((byte*)StartTimerWindow() + 32);
 			if (words[1] == "tick" && words.Length > 2)
 			{
 				Win32Host.Send(window, 0x113u, uint.Parse(words[2]), 0);
@@ -425,14 +425,14 @@ internal unsafe partial class Module1
 		});
 		AddCommand("log-close", "log-close [cancel]  - close the log window (IDOK, or IDCANCEL)", 0, words =>
 		{
-			int window = *(int*)((byte*)LogWindow() + 32);
+			int window = *(int*)((byte*)StartLogWindow() + 32);
 			Win32Host.Send(window, 0x111u, words.Length > 1 && words[1] == "cancel" ? 2u : 1u, 0);
 			Console.WriteLine(LogShown());
 			Timers(window);
 		});
 		AddCommand("caret", "caret TEXT  - the log window's edit box holds TEXT; the caret goes to its end", 1, words =>
 		{
-			LogDialog* log = LogWindow();
+			LogWindow* log = StartLogWindow();
 			Win32Host.Window(*(int*)((byte*)log + 152)).Text = string.Join(" ", words, 1, words.Length - 1);
 			l(log);
 			Console.WriteLine(LogCaret());
@@ -443,8 +443,8 @@ internal unsafe partial class Module1
 // the frames' timer windows
 internal unsafe partial class Module1
 {
-	// FrameTimerWindow's constructor: a window object with its list of frames (+232), timers 1 and 2 (+284, +288, set: +292), timer 2 done (+304)
-	internal static FrameTimerWindow* p(FrameTimerWindow* self)
+	// TimerWindow's constructor: a window object with its list of frames (+232), timers 1 and 2 (+284, +288, set: +292), timer 2 done (+304)
+	internal static TimerWindow* p(TimerWindow* self)
 	{
 		int* fields = (int*)self;
 		for (int index = 8; index < 77; index++)
@@ -454,9 +454,9 @@ internal unsafe partial class Module1
 		return self;
 	}
 
-	// LogDialog's timers: 1 keeps the caret at the end of its edit box while the first of its radio group 1234 (+204) is chosen,
+	// LogWindow's timers: 1 keeps the caret at the end of its edit box while the first of its radio group 1234 (+204) is chosen,
 	// 2 shows it once
-	internal static void m(LogDialog* self)
+	internal static void m(LogWindow* self)
 	{
 		if (*(int*)((byte*)self + 204) == 0)
 		{
@@ -464,20 +464,20 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static void n(LogDialog* self)
+	internal static void n(LogWindow* self)
 	{
 		WindowShow((Window*)self, 5);
 	}
 
-	// LogDialog's end: its timers killed
-	internal static void f(LogDialog* self)
+	// LogWindow's end: its timers killed
+	internal static void f(LogWindow* self)
 	{
 		KillTimerNative(*(int*)((byte*)self + 32), 1u);
 		KillTimerNative(*(int*)((byte*)self + 32), 2u);
 	}
 
-	// LogDialog closed: timers killed, hidden
-	internal static void hnk(LogDialog* self)
+	// LogWindow closed: timers killed, hidden
+	internal static void hnk(LogWindow* self)
 	{
 		f(self);
 		WindowShow((Window*)self, 0);
@@ -490,45 +490,45 @@ internal unsafe partial class Module1
 	private static RuntimeClass* frameClass;
 	private static void* frameMap, trayFrameMap, stateFrameMap, clickFrameMap, timerWindowMap, logWindowMap, windowMapOfDd2;
 
-	// TrayFrameBase, the tray frame (base: at0)
+	// TrayFrame, the tray frame (base: at0)
 	internal static RuntimeClass* atz() => frameClass != null ? frameClass : frameClass = RuntimeClassMake("feo", 2264, 0xFFFFu, null, &at0);
 
 	// dd2's map: CWnd's
 	internal static fd0* av1() => (fd0*)(windowMapOfDd2 != null ? windowMapOfDd2 : windowMapOfDd2 = MessageMapBuild(WindowGetThisMessageMap()));
 
-	// TrayFrameBase: the taskbar's restart puts the icon back
+	// TrayFrame: the taskbar's restart puts the icon back
 	internal static fd0* aty() => (fd0*)(frameMap != null ? frameMap : frameMap = MessageMapBuild(WindowGetThisMessageMap(),
-		(TaskbarCreatedMessage, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => k((TrayFrameBase*)frame, wParam, lParam)))));
+		(TaskbarCreatedMessage, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => k((TrayFrame*)frame, wParam, lParam)))));
 
-	// MainTrayFrame: the tray message (33770) toggles the status popup; a right click is forwarded as the tray message
+	// AdapterTrayFrame: the tray message (33770) toggles the status popup; a right click is forwarded as the tray message
 	internal static fd0* art() => (fd0*)(trayFrameMap != null ? trayFrameMap : trayFrameMap = MessageMapBuild(aty(),
-		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => c((MainTrayFrame*)frame, lParam))),
-		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((MainTrayFrame*)frame, wParam, default(c8o))))));
+		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => c((AdapterTrayFrame*)frame, lParam))),
+		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((AdapterTrayFrame*)frame, wParam, default(c8o))))));
 
-	// euq: a right click is forwarded as the tray message
+	// StateTrayFrame: a right click is forwarded as the tray message
 	internal static fd0* ay2() => (fd0*)(stateFrameMap != null ? stateFrameMap : stateFrameMap = MessageMapBuild(aty(),
-		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((euq*)frame, wParam, default(c8o))))));
+		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((StateTrayFrame*)frame, wParam, default(c8o))))));
 
-	// bbz: the tray message goes to its click handler; a right click is forwarded as the tray message
+	// ClickTrayFrame: the tray message goes to its click handler; a right click is forwarded as the tray message
 	internal static fd0* ayz() => (fd0*)(clickFrameMap != null ? clickFrameMap : clickFrameMap = MessageMapBuild(aty(),
-		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => c((bbz*)frame, lParam))),
-		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((bbz*)frame, wParam, default(c8o))))));
+		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => c((ClickTrayFrame*)frame, lParam))),
+		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((ClickTrayFrame*)frame, wParam, default(c8o))))));
 
-	// FrameTimerWindow: its timers and its end
+	// TimerWindow: its timers and its end
 	internal static fd0* az5() => (fd0*)(timerWindowMap != null ? timerWindowMap : timerWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
-		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => a((FrameTimerWindow*)window, wParam))),
-		(2u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => e((FrameTimerWindow*)window)))));
+		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => a((TimerWindow*)window, wParam))),
+		(2u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => e((TimerWindow*)window)))));
 
-	// LogDialog: its timers, OK and Cancel
+	// LogWindow: its timers, OK and Cancel
 	internal static fd0* a2b() => (fd0*)(logWindowMap != null ? logWindowMap : logWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
-		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => a((LogDialog*)window, wParam))),
-		(0x111u, 0u, 1u, (Action<int>)(window => c((LogDialog*)window))),
-		(0x111u, 0u, 2u, (Action<int>)(window => b((LogDialog*)window)))));
+		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => a((LogWindow*)window, wParam))),
+		(0x111u, 0u, 1u, (Action<int>)(window => c((LogWindow*)window))),
+		(0x111u, 0u, 2u, (Action<int>)(window => b((LogWindow*)window)))));
 }
 
 internal unsafe partial class Module1
 {
-	// FrameRefresher refreshes a list of frames (vector of TrayFrameBase*: +12 first, +16 last): +0 icons refreshed, +4 popups refreshed
+	// FrameRefresher refreshes a list of frames (vector of TrayFrame*: +12 first, +16 last): +0 icons refreshed, +4 popups refreshed
 	internal static void b(FrameRefresher* self)
 	{
 		*(int*)self = 0;
@@ -540,23 +540,23 @@ internal unsafe partial class Module1
 	}
 
 	// each frame's tray icon
-	internal static void f(FrameRefresher* self, FrameVector* list)
+	internal static void f(FrameRefresher* self, TrayFrameVector* list)
 	{
 		for (int* frame = (int*)*(int*)((byte*)list + 12); frame != (int*)*(int*)((byte*)list + 16); frame++)
 		{
-			e((TrayFrameBase*)*frame);
+			e((TrayFrame*)*frame);
 			*(int*)self = *(int*)self + 1;
 		}
 	}
 
 	// each frame's status popup that is shown
-	internal static void e(FrameRefresher* self, FrameVector* list)
+	internal static void e(FrameRefresher* self, TrayFrameVector* list)
 	{
 		for (int* frame = (int*)*(int*)((byte*)list + 12); frame != (int*)*(int*)((byte*)list + 16); frame++)
 		{
-			if (m((TrayFrameBase*)*frame) != 0)
+			if (m((TrayFrame*)*frame) != 0)
 			{
-				n((TrayFrameBase*)*frame);
+				n((TrayFrame*)*frame);
 				*(int*)((byte*)self + 4) = *(int*)((byte*)self + 4) + 1;
 			}
 		}

@@ -518,17 +518,17 @@ internal partial class Module1
 	{
 	}
 
-	internal static unsafe SignalAdapter* GetAdapter(SignalMonitorView* view)
+	internal static unsafe SignalAdapter* GetAdapter(SignalView* view)
 	{
 		return (SignalAdapter*)*(int*)((ulong)(nint)view + 128uL);
 	}
 
-	internal static unsafe e9* GetSettings(SignalMonitorView* view)
+	internal static unsafe e9* GetSettings(SignalView* view)
 	{
 		return (e9*)*(int*)((ulong)(nint)view + 136uL);
 	}
 
-	internal static unsafe int GetStatusValue(SignalMonitorView* view)
+	internal static unsafe int GetStatusValue(SignalView* view)
 	{
 		return *(int*)((ulong)(nint)view + 160uL);
 	}
@@ -550,8 +550,8 @@ internal partial class Module1
 
 	internal static unsafe e4q* CreateSignalView()
 	{
-		SignalMonitorView* memory = (SignalMonitorView*)OperatorNew(216u);
-		SignalMonitorView* view;
+		SignalView* memory = (SignalView*)OperatorNew(216u);
+		SignalView* view;
 		try
 		{
 			if (memory != null)
@@ -581,18 +581,18 @@ internal partial class Module1
 		ClassInit(ad9());
 	}
 
-	internal static unsafe Archive* ReadObject(Archive* archive, SignalMonitorView** target)
+	internal static unsafe Archive* ReadObject(Archive* archive, SignalView** target)
 	{
 		*(int*)target = (int)ArchiveReadObject(archive, ad9());
 		return archive;
 	}
 
-	internal static unsafe fd0* GetMessageMap(SignalMonitorView* view)
+	internal static unsafe fd0* GetMessageMap(SignalView* view)
 	{
 		return ad7();
 	}
 
-	internal static unsafe int InitializeView(SignalMonitorView* view)
+	internal static unsafe int InitializeView(SignalView* view)
 	{
 		int result;
 		if (InitializeView((ChildView*)view) != 0)
@@ -606,7 +606,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe ushort BuildChannelSpec(SignalMonitorView* view, int channel, int wideBand, int lowerSideband)
+	internal static unsafe ushort BuildChannelSpec(SignalView* view, int channel, int wideBand, int lowerSideband)
 	{
 		if (channel > 224)
 		{
@@ -735,7 +735,7 @@ internal partial class Module1
 		return color;
 	}
 
-	internal static unsafe int GetSignalInfo(SignalMonitorView* view, int* noise, int* quality, int* first, int* second)
+	internal static unsafe int GetSignalInfo(SignalView* view, int* noise, int* quality, int* first, int* second)
 	{
 		*noise = 0;
 		if (*(int*)((ulong)(nint)view + 128uL) != 0)
@@ -760,14 +760,14 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe void LoadSignalSettings(SignalMonitorView* view, SignalSettings* settings)
+	internal static unsafe void LoadSignalSettings(SignalView* view, SignalSettings* settings)
 	{
 		*(int*)((ulong)(nint)view + 104uL) = 1;
 		*(int*)((ulong)(nint)view + 108uL) = -100;
 		*(int*)((ulong)(nint)view + 112uL) = -70;
-		SignalMonitorView* step = (SignalMonitorView*)((nint)view + 116);
+		SignalView* step = (SignalView*)((nint)view + 116);
 		*(int*)step = 20;
-		SignalMonitorView* option = (SignalMonitorView*)((nint)view + 120);
+		SignalView* option = (SignalView*)((nint)view + 120);
 		*(int*)option = 1;
 		if (settings != null)
 		{
@@ -778,7 +778,7 @@ internal partial class Module1
 		*(int*)((ulong)(nint)view + 124uL) = *(int*)((ulong)(nint)view + 112uL);
 	}
 
-	internal static unsafe int NextSignalLevel(SignalMonitorView* view)
+	internal static unsafe int NextSignalLevel(SignalView* view)
 	{
 		*(int*)((ulong)(nint)view + 124uL) = *(int*)((ulong)(nint)view + 124uL) + *(int*)((ulong)(nint)view + 116uL);
 		if (*(int*)((ulong)(nint)view + 124uL) > *(int*)((ulong)(nint)view + 112uL))
@@ -793,17 +793,17 @@ internal partial class Module1
 		return (ccy*)*(int*)((ulong)(nint)item + 16uL);
 	}
 
-	internal static unsafe FrequencyBand GetBand(BandSettingsPage* page)
+	internal static unsafe FrequencyBand GetBand(BandPage* page)
 	{
 		return (FrequencyBand)(*(int*)((ulong)(nint)page + 204uL));
 	}
 
-	internal static unsafe SidebandKind GetSideband(BandSettingsPage* page)
+	internal static unsafe SidebandKind GetSideband(BandPage* page)
 	{
 		return (SidebandKind)(*(int*)((ulong)(nint)page + 208uL));
 	}
 
-	internal static unsafe uint GetByteLimit(BandSettingsPage* page)
+	internal static unsafe uint GetByteLimit(BandPage* page)
 	{
 		return (uint)(*(int*)((ulong)(nint)page + 212uL));
 	}
@@ -929,17 +929,17 @@ internal partial class Module1
 		SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 331u, 0u, (char*)null);
 	}
 
-	internal static unsafe void SetBand(BandSettingsPage* page, FrequencyBand band)
+	internal static unsafe void SetBand(BandPage* page, FrequencyBand band)
 	{
 		*(int*)((ulong)(nint)page + 204uL) = (int)band;
 	}
 
-	internal static unsafe void SetSideband(BandSettingsPage* page, SidebandKind sideband)
+	internal static unsafe void SetSideband(BandPage* page, SidebandKind sideband)
 	{
 		*(int*)((ulong)(nint)page + 208uL) = (int)sideband;
 	}
 
-	internal static unsafe void SetByteLimit(BandSettingsPage* page, uint limit)
+	internal static unsafe void SetByteLimit(BandPage* page, uint limit)
 	{
 		*(int*)((ulong)(nint)page + 212uL) = (int)limit;
 	}
@@ -949,20 +949,20 @@ internal partial class Module1
 		return PropertyPageClass();
 	}
 
-	internal static unsafe void ExchangeData(BandSettingsPage* page, DataExchange* exchange)
+	internal static unsafe void ExchangeData(BandPage* page, DataExchange* exchange)
 	{
 		ExchangeControl(exchange, 4325, (Window*)((ulong)(nint)page + 116uL));
-		BandSettingsPage* limit = (BandSettingsPage*)((nint)page + 216);
+		BandPage* limit = (BandPage*)((nint)page + 216);
 		ExchangeText(exchange, 4326, (int*)limit);
 		ValidateMinMaxInt(exchange, *(int*)limit, 1, 65535);
 	}
 
-	internal static unsafe fd0* GetMessageMap(BandSettingsPage* page)
+	internal static unsafe fd0* GetMessageMap(BandPage* page)
 	{
 		return ab3();
 	}
 
-	internal static unsafe int SidebandToOffset(BandSettingsPage* page, SidebandKind sideband)
+	internal static unsafe int SidebandToOffset(BandPage* page, SidebandKind sideband)
 	{
 		if (sideband == (SidebandKind)3)
 		{
@@ -980,7 +980,7 @@ internal partial class Module1
 		return offset;
 	}
 
-	internal static unsafe SidebandKind IndexToSideband(BandSettingsPage* page, int index)
+	internal static unsafe SidebandKind IndexToSideband(BandPage* page, int index)
 	{
 		int count = SendMessageNative(*(int*)((ulong)(nint)page + 148uL), 326u, 0u, (char*)null);
 		if (count <= 0)
@@ -1007,7 +1007,7 @@ internal partial class Module1
 		return (SidebandKind)result;
 	}
 
-	internal static unsafe void ApplyBandSettings(BandSettingsPage* page)
+	internal static unsafe void ApplyBandSettings(BandPage* page)
 	{
 		if (UpdateData((Window*)page, 1) != 0)
 		{
@@ -1173,21 +1173,21 @@ internal partial class Module1
 		return FormViewClass();
 	}
 
-	internal static unsafe fd0* GetMessageMap(asa* view)
+	internal static unsafe fd0* GetMessageMap(ContainerView* view)
 	{
 		return zx();
 	}
 
-	internal static unsafe void OnActivateView(asa* view, ahh* frame, int active, e4q* other)
+	internal static unsafe void OnActivateView(ContainerView* view, ahh* frame, int active, e4q* other)
 	{
 		InvalidateRectNative(*(int*)((ulong)(nint)view + 32uL), 0, 1);
 	}
 
-	internal static unsafe void OnResize(asa* view, uint type, int width, int height)
+	internal static unsafe void OnResize(ContainerView* view, uint type, int width, int height)
 	{
 		WindowOnSize((b2b*)view, type, width, height);
 		Window* child;
-		asa* childAddress = (asa*)((nint)view + 156);
+		ContainerView* childAddress = (ContainerView*)((nint)view + 156);
 		child = (Window*)childAddress;
 		if (child != null && *(int*)((ulong)(nint)child + 32uL) != 0)
 		{
@@ -1195,7 +1195,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe RecordedSeries* GetContainerData(asa* view)
+	internal static unsafe RecordedSeries* GetContainerData(ContainerView* view)
 	{
 		ChildView* child = (ChildView*)*(int*)((ulong)(nint)view + 84uL);
 		if (child != null)

@@ -57,9 +57,9 @@ internal partial class Module1
 		RegisterWindowCommands();
 		RegisterDocumentCommands();
 		// wltray's objects, in the arena and joined to the stand-ins, as the start-up would make them
-		TrayFrame();
-		SignalView();
-		ChartPanel();
+		StartTrayFrame();
+		StartSignalView();
+		StartChartPanel();
 		FeatureStart();
 		ProfileStart();
 		if (args.Length > 0 && !File.Exists(args[0]))

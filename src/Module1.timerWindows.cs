@@ -1,17 +1,17 @@
 internal partial class Module1 {
 internal static unsafe int a(EditControl* self) { return SendMessageNative(*(int*)((nint)self + 32), 14u, 0u, 0); }
-internal static unsafe int r(FrameTimerWindow* self) { return ((*(int*)((nint)self + 232 + 16) - *(int*)((nint)self + 232 + 12)) & -4) == 0 ? 1 : 0; }
-internal static unsafe FrameVector* q(FrameTimerWindow* self) { return (FrameVector*)((nint)self + 232); }
-internal static unsafe void a(LogDialog* self, DataExchange* exchange) { ExchangeControl(exchange, 1026, (Window*)((nint)self + 120)); ExchangeRadio(exchange, 1234, (int*)((nint)self + 204)); }
-internal static unsafe fd0* a(LogDialog* self) { return a2b(); }
-internal static unsafe void a(LogDialog* self, uint code) { if (code == 1u) { m(self); } else if (code == 2u) { KillTimerNative(*(int*)((nint)self + 32), 2u); n(self); } WindowDefault((Window*)self); }
-internal static unsafe void l(LogDialog* self) { LogDialog* control = (LogDialog*)((nint)self + 120); EditSetSel((EditControl*)control, -1, 0); int height = SendMessageNative(*(int*)((nint)self + 152), 14u, 0u, 0); EditSetSel((EditControl*)control, height, height); }
-internal static unsafe int i(LogDialog* self) { return DialogCreate((tn*)self, 148, 0); }
-internal static unsafe void h(LogDialog* self) { }
-internal static unsafe void g(LogDialog* self) { }
-internal static unsafe void e(LogDialog* self) { f(self); }
-internal static unsafe void c(LogDialog* self) { hnk(self); }
-internal static unsafe void b(LogDialog* self) { hnk(self); }
+internal static unsafe int r(TimerWindow* self) { return ((*(int*)((nint)self + 232 + 16) - *(int*)((nint)self + 232 + 12)) & -4) == 0 ? 1 : 0; }
+internal static unsafe TrayFrameVector* q(TimerWindow* self) { return (TrayFrameVector*)((nint)self + 232); }
+internal static unsafe void a(LogWindow* self, DataExchange* exchange) { ExchangeControl(exchange, 1026, (Window*)((nint)self + 120)); ExchangeRadio(exchange, 1234, (int*)((nint)self + 204)); }
+internal static unsafe fd0* a(LogWindow* self) { return a2b(); }
+internal static unsafe void a(LogWindow* self, uint code) { if (code == 1u) { m(self); } else if (code == 2u) { KillTimerNative(*(int*)((nint)self + 32), 2u); n(self); } WindowDefault((Window*)self); }
+internal static unsafe void l(LogWindow* self) { LogWindow* control = (LogWindow*)((nint)self + 120); EditSetSel((EditControl*)control, -1, 0); int height = SendMessageNative(*(int*)((nint)self + 152), 14u, 0u, 0); EditSetSel((EditControl*)control, height, height); }
+internal static unsafe int i(LogWindow* self) { return DialogCreate((tn*)self, 148, 0); }
+internal static unsafe void h(LogWindow* self) { }
+internal static unsafe void g(LogWindow* self) { }
+internal static unsafe void e(LogWindow* self) { f(self); }
+internal static unsafe void c(LogWindow* self) { hnk(self); }
+internal static unsafe void b(LogWindow* self) { hnk(self); }
 
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(NativeString* self, char* text) {
     return (byte)(StringCompare(self, text) == 0 ? 1 : 0) != 0;
@@ -25,7 +25,7 @@ internal static unsafe void b(LogDialog* self) { hnk(self); }
     }
     return (byte)result != 0;
 }
-internal static unsafe uint c(FrameVector* self) {
+internal static unsafe uint c(TrayFrameVector* self) {
     return (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) >> 2);
 }
 internal static unsafe ckj* a(ckj* self, ContainerBase* value) {
@@ -37,17 +37,17 @@ internal static unsafe ContainerBase* b(ContainerBase* self) {
 }
 internal static unsafe void a(ContainerBase* self) {
 }
-internal static unsafe cuy aj(TrayFrameBase* self) {
+internal static unsafe cuy aj(TrayFrame* self) {
     nint pointer = new System.IntPtr(*(int*)((nint)self + 96));
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (cuy)handle.Target;
 }
-internal static unsafe bar s(MainTrayFrame* self) {
+internal static unsafe bar s(AdapterTrayFrame* self) {
     nint pointer = new System.IntPtr(*(int*)((nint)self + 2280));
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (bar)handle.Target;
 }
-internal static unsafe void d(FrameRefresher* self, FrameVector* list) { b(self); a(self); f(self, list); e(self, list); }
+internal static unsafe void d(FrameRefresher* self, TrayFrameVector* list) { b(self); a(self); f(self, list); e(self, list); }
 internal static unsafe cuy b(dmd* self) {
     nint pointer = new System.IntPtr(*(int*)self);
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
@@ -58,16 +58,16 @@ internal static unsafe bar b(c2h* self) {
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (bar)handle.Target;
 }
-internal static unsafe e0s* b(FrameVector* self, e0s* iterator) {
-    TrayFrameBase** position = (TrayFrameBase**)*(int*)((nint)self + 12);
+internal static unsafe e0s* b(TrayFrameVector* self, e0s* iterator) {
+    TrayFrame** position = (TrayFrame**)*(int*)((nint)self + 12);
     *(int*)iterator = 0;
     if ((nuint)(nint)position > (uint)(*(int*)((nint)self + 16))) { ThrowInvalidParameter(); }
     *(int*)iterator = *(int*)self;
     *(int*)((nint)iterator + 4) = (int)position;
     return iterator;
 }
-internal static unsafe e0s* a(FrameVector* self, e0s* iterator) {
-    TrayFrameBase** position = (TrayFrameBase**)*(int*)((nint)self + 16);
+internal static unsafe e0s* a(TrayFrameVector* self, e0s* iterator) {
+    TrayFrame** position = (TrayFrame**)*(int*)((nint)self + 16);
     *(int*)iterator = 0;
     if ((uint)(*(int*)((nint)self + 12)) > (nuint)(nint)position) { ThrowInvalidParameter(); }
     *(int*)iterator = *(int*)self;
@@ -92,7 +92,7 @@ internal static unsafe pn* b(e2x* self, uint index) {
     return (pn*)((int)(index * 16) + *(int*)((nint)self + 12));
 }
 internal static unsafe void a(bdy* self) { OperatorDelete(*(int*)self); }
-internal static unsafe e0s* a(e0s* self, TrayFrameBase** position, ContainerBase* container) {
+internal static unsafe e0s* a(e0s* self, TrayFrame** position, ContainerBase* container) {
     *(int*)self = 0;
     if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { ThrowInvalidParameter(); }
     *(int*)self = *(int*)container;
@@ -143,7 +143,7 @@ internal static unsafe void a(d08* self) { OperatorDelete(*(int*)self); }
 internal static unsafe a2u* hmo(a2u* self) { return self; }
 [System.Runtime.CompilerServices.SpecialName] internal static unsafe a2u* a(a2u* self, a2u* other) { return self; }
 internal static unsafe void a(d3p* self, ckj* node, uint count) { OperatorDelete((void*)node); }
-internal static unsafe eps* a(eps* self, TrayFrameBase** position, ContainerBase* container) {
+internal static unsafe eps* a(eps* self, TrayFrame** position, ContainerBase* container) {
     *(int*)self = 0;
     if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { ThrowInvalidParameter(); }
     *(int*)self = *(int*)container;
@@ -190,11 +190,11 @@ internal static unsafe en1 a(dvf* self) {
 }
 internal static unsafe void a(anq* self, eyz value) { *(int*)((nint)self + 128) = (int)value; }
 internal static unsafe int d(anq* self) { return *(int*)((nint)self + 124); }
-internal static unsafe NativeString* d(TrayFrameBase* self) { return (NativeString*)((nint)self + 84); }
+internal static unsafe NativeString* d(TrayFrame* self) { return (NativeString*)((nint)self + 84); }
 internal static void a0c() { fql = 0; }
 internal static unsafe e4q* az8() {
-    FrameTimerWindow* memory = (FrameTimerWindow*)OperatorNew(308u);
-    FrameTimerWindow* instance = null;
+    TimerWindow* memory = (TimerWindow*)OperatorNew(308u);
+    TimerWindow* instance = null;
     bool constructed = false;
     try {
         if (memory != null) {
@@ -207,9 +207,9 @@ internal static unsafe e4q* az8() {
     return (e4q*)instance;
 }
 internal static unsafe RuntimeClass* az7() { return DialogClass(); }
-internal static unsafe fd0* a(FrameTimerWindow* self) { return az5(); }
-internal static unsafe void g(FrameTimerWindow* self) { }
-internal static unsafe void a(FrameTimerWindow* self, uint code) {
+internal static unsafe fd0* a(TimerWindow* self) { return az5(); }
+internal static unsafe void g(TimerWindow* self) { }
+internal static unsafe void a(TimerWindow* self, uint code) {
     switch (code) {
         case 1: if (IsWindowNative(*(int*)((nint)AfxGetModuleState() + 4)) != 0) { KillTimerNative(*(int*)((nint)self + 32), 1u); } break;
         case 2: hos(self); break;
@@ -218,22 +218,22 @@ internal static unsafe void a(FrameTimerWindow* self, uint code) {
     }
 }
 internal static unsafe void* d(NativeString* self, uint flags) { DestroyString(self); if ((flags & 1u) != 0u) { OperatorDelete((void*)self); } return (void*)self; }
-internal static unsafe int p(FrameTimerWindow* self, uint message, int value) { return 1; }
-internal static unsafe int o(FrameTimerWindow* self, uint message, int value) { return 1; }
-internal static unsafe int n(FrameTimerWindow* self, uint message, int value) { return 1; }
-internal static unsafe void e(FrameTimerWindow* self) {
+internal static unsafe int p(TimerWindow* self, uint message, int value) { return 1; }
+internal static unsafe int o(TimerWindow* self, uint message, int value) { return 1; }
+internal static unsafe int n(TimerWindow* self, uint message, int value) { return 1; }
+internal static unsafe void e(TimerWindow* self) {
     if (*(int*)((nint)self + 292) != 0) {
-        FrameTimerWindow* window = (FrameTimerWindow*)((nint)self + 32);
-        FrameTimerWindow* timer = (FrameTimerWindow*)((nint)self + 284);
+        TimerWindow* window = (TimerWindow*)((nint)self + 32);
+        TimerWindow* timer = (TimerWindow*)((nint)self + 284);
         uint remaining = 2u;
         do {
             KillTimerNative(*(int*)window, *(int*)timer);
-            timer = (FrameTimerWindow*)((nint)timer + 4);
+            timer = (TimerWindow*)((nint)timer + 4);
             remaining = remaining - 1u;
         } while (remaining > 0u);
     }
 }
-internal static unsafe void hos(FrameTimerWindow* self) {
+internal static unsafe void hos(TimerWindow* self) {
     if (*(int*)((nint)self + 304) == 0) {
         KillTimerNative(*(int*)((nint)self + 32), 2u);
         *(int*)((nint)self + 304) = 1;
@@ -260,7 +260,7 @@ internal static unsafe en1 hna(c9o* self) {
 }
 
 internal static unsafe void a(du5* self) { OperatorDelete(*(int*)self); }
-internal static unsafe uint hoa(FrameVector* self) {
+internal static unsafe uint hoa(TrayFrameVector* self) {
     uint first = (uint)(*(int*)((nint)self + 12));
     int capacity;
     if (first == 0u) {
@@ -270,39 +270,39 @@ internal static unsafe uint hoa(FrameVector* self) {
     }
     return (uint)capacity;
 }
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool a(FrameVector* self, uint count) {
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool a(TrayFrameVector* self, uint count) {
     *(int*)((nint)self + 12) = 0;
     *(int*)((nint)self + 16) = 0;
     *(int*)((nint)self + 20) = 0;
     if (count == 0u) { return false; }
     if (1073741823u < count) { ThrowVectorTooLong(); }
-    TrayFrameBase** buffer = AllocatorAllocate((FramePointerAllocator*)((nint)self + 8), count);
+    TrayFrame** buffer = AllocatorAllocate((FramePointerAllocator*)((nint)self + 8), count);
     *(int*)((nint)self + 12) = (int)buffer;
     *(int*)((nint)self + 16) = (int)buffer;
     *(int*)((nint)self + 20) = (int)(count * 4 + (uint)buffer);
     return true;
 }
-internal static unsafe void a(FrameVector* self, TrayFrameBase** first, TrayFrameBase** last) {
+internal static unsafe void a(TrayFrameVector* self, TrayFrame** first, TrayFrame** last) {
 }
-internal static unsafe void hob(FrameVector* self) {
+internal static unsafe void hob(TrayFrameVector* self) {
     uint first = (uint)(*(int*)((nint)self + 12));
     if (first != 0u) { OperatorDelete(first); }
     *(int*)((nint)self + 12) = 0;
     *(int*)((nint)self + 16) = 0;
     *(int*)((nint)self + 20) = 0;
 }
-internal static unsafe TrayFrameBase** a(FrameVector* self, TrayFrameBase** destination, uint count, TrayFrameBase** value) {
-    TrayFrameBase** cursor;
+internal static unsafe TrayFrame** a(TrayFrameVector* self, TrayFrame** destination, uint count, TrayFrame** value) {
+    TrayFrame** cursor;
     uint remaining = count;
     cursor = destination;
     if (0u < count) {
         do {
             *(int*)cursor = *(int*)value;
             remaining = remaining - 1u;
-            cursor = (TrayFrameBase**)((nint)cursor + 4);
+            cursor = (TrayFrame**)((nint)cursor + 4);
         } while (remaining > 0u);
     }
-    return (TrayFrameBase**)(count * 4 + (uint)destination);
+    return (TrayFrame**)(count * 4 + (uint)destination);
 }
 internal static unsafe du5* a(du5* self, FramePointerAllocator* allocator) {
     void* memory = OperatorNew(4u);
@@ -335,7 +335,7 @@ internal static unsafe FramePointerAllocator* a(FramePointerAllocator* self) { r
     return (byte)(*(int*)((nint)self + 4) == *(int*)((nint)other + 4) ? 1 : 0) != 0;
 }
 
-internal static unsafe uint hoc(FrameVector* self) { return 1073741823u; }
+internal static unsafe uint hoc(TrayFrameVector* self) { return 1073741823u; }
 internal static unsafe ek7* a(ek7* self, FramePointerAllocator* allocator) {
     void* memory = OperatorNew(4u);
     ckj* node = null;
@@ -352,7 +352,7 @@ internal static unsafe ek7* a(ek7* self, FramePointerAllocator* allocator) {
     *(int*)self = (int)node;
     return self;
 }
-internal static unsafe void a(FramePointerAllocator* self, TrayFrameBase** buffer, uint count) { OperatorDelete(buffer); }
+internal static unsafe void a(FramePointerAllocator* self, TrayFrame** buffer, uint count) { OperatorDelete(buffer); }
 internal static unsafe int a(eps* self, eps* other) {
     uint owner = (uint)(*(int*)self);
     int hasOwner;
@@ -366,7 +366,7 @@ internal static unsafe int a(eps* self, eps* other) {
 }
 internal static unsafe uint hoy(FramePointerAllocator* self) { return 1073741823u; }
 internal static unsafe e0s* a(e0s* self, int other) { IteratorAdvance((eps*)self, other); return self; }
-internal static unsafe TrayFrameBase** b(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination) {
+internal static unsafe TrayFrame** b(TrayFrame** first, TrayFrame** last, TrayFrame** destination) {
     int byteCount;
     int count = (int)((nint)last - (nint)first) >> 2;
     byteCount = count * 4;
@@ -374,21 +374,21 @@ internal static unsafe TrayFrameBase** b(TrayFrameBase** first, TrayFrameBase** 
     if (count > 0) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (TrayFrameBase**)end;
+    return (TrayFrame**)end;
 }
-internal static unsafe void a(TrayFrameBase** first, TrayFrameBase** last, FramePointerAllocator* allocator) { }
-internal static unsafe void a(TrayFrameBase** destination, uint count, TrayFrameBase** value, FramePointerAllocator* allocator) {
-    TrayFrameBase** cursor = destination;
+internal static unsafe void a(TrayFrame** first, TrayFrame** last, FramePointerAllocator* allocator) { }
+internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** value, FramePointerAllocator* allocator) {
+    TrayFrame** cursor = destination;
     uint remaining = count;
     if (0u < count) {
         do {
             *(int*)cursor = *(int*)value;
             remaining = remaining - 1u;
-            cursor = (TrayFrameBase**)((nint)cursor + 4);
+            cursor = (TrayFrame**)((nint)cursor + 4);
         } while (remaining > 0u);
     }
 }
-internal static unsafe TrayFrameBase** a(FrameVector* self, TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination) {
+internal static unsafe TrayFrame** a(TrayFrameVector* self, TrayFrame** first, TrayFrame** last, TrayFrame** destination) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -396,33 +396,33 @@ internal static unsafe TrayFrameBase** a(FrameVector* self, TrayFrameBase** firs
     if (count > 0u) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (TrayFrameBase**)end;
+    return (TrayFrame**)end;
 }
-internal static unsafe void hoz(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** value) {
-    TrayFrameBase** cursor = first;
+internal static unsafe void hoz(TrayFrame** first, TrayFrame** last, TrayFrame** value) {
+    TrayFrame** cursor = first;
     if ((nint)first != (nint)last) {
         do {
             *(int*)cursor = *(int*)value;
-            cursor = (TrayFrameBase**)((nint)cursor + 4);
+            cursor = (TrayFrame**)((nint)cursor + 4);
         } while ((nint)cursor != (nint)last);
     }
 }
-internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destinationEnd) {
+internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFrame** destinationEnd) {
     int byteCount;
-    TrayFrameBase** destination;
+    TrayFrame** destination;
     int count = (int)((nint)last - (nint)first) >> 2;
     byteCount = count * 4;
-    destination = (TrayFrameBase**)((nint)destinationEnd - byteCount);
+    destination = (TrayFrame**)((nint)destinationEnd - byteCount);
     if (count > 0) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return destination;
 }
 internal static unsafe d3p* a(d3p* self, FramePointerAllocator* allocator) { return self; }
-internal static unsafe TrayFrameBase** a(TrayFrameBase*** self) { return (TrayFrameBase**)*(int*)self; }
-internal static unsafe edj* a(edj* self, TrayFrameBase*** first, TrayFrameBase*** second) { return self; }
-internal static unsafe abd a(TrayFrameBase*** first, TrayFrameBase*** second) { return default(abd); }
-internal static unsafe TrayFrameBase** b(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination, edj category, abd tag, ev marker) {
+internal static unsafe TrayFrame** a(TrayFrame*** self) { return (TrayFrame**)*(int*)self; }
+internal static unsafe edj* a(edj* self, TrayFrame*** first, TrayFrame*** second) { return self; }
+internal static unsafe abd a(TrayFrame*** first, TrayFrame*** second) { return default(abd); }
+internal static unsafe TrayFrame** b(TrayFrame** first, TrayFrame** last, TrayFrame** destination, edj category, abd tag, ev marker) {
     int byteCount;
     int count = (int)((nint)last - (nint)first) >> 2;
     byteCount = count * 4;
@@ -430,21 +430,21 @@ internal static unsafe TrayFrameBase** b(TrayFrameBase** first, TrayFrameBase** 
     if (count > 0) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (TrayFrameBase**)end;
+    return (TrayFrame**)end;
 }
-internal static unsafe void a(TrayFrameBase** first, TrayFrameBase** last, FramePointerAllocator* allocator, abd tag) { }
-internal static unsafe void a(TrayFrameBase** destination, uint count, TrayFrameBase** value, FramePointerAllocator* allocator, abd tag, ev marker) {
-    TrayFrameBase** cursor = destination;
+internal static unsafe void a(TrayFrame** first, TrayFrame** last, FramePointerAllocator* allocator, abd tag) { }
+internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** value, FramePointerAllocator* allocator, abd tag, ev marker) {
+    TrayFrame** cursor = destination;
     uint remaining = count;
     if (0u < count) {
         do {
             *(int*)cursor = *(int*)value;
             remaining = remaining - 1u;
-            cursor = (TrayFrameBase**)((nint)cursor + 4);
+            cursor = (TrayFrame**)((nint)cursor + 4);
         } while (remaining > 0u);
     }
 }
-internal static unsafe TrayFrameBase** b(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination, FramePointerAllocator* allocator) {
+internal static unsafe TrayFrame** b(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -452,43 +452,43 @@ internal static unsafe TrayFrameBase** b(TrayFrameBase** first, TrayFrameBase** 
     if (count > 0u) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (TrayFrameBase**)end;
+    return (TrayFrame**)end;
 }
-internal static unsafe void hpa(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** value) {
+internal static unsafe void hpa(TrayFrame** first, TrayFrame** last, TrayFrame** value) {
     if ((nint)first != (nint)last) {
-        TrayFrameBase** cursor = first;
+        TrayFrame** cursor = first;
         do {
             *(int*)cursor = *(int*)value;
-            cursor = (TrayFrameBase**)((nint)cursor + 4);
+            cursor = (TrayFrame**)((nint)cursor + 4);
         } while ((nint)cursor != (nint)last);
     }
 }
-internal static unsafe cjl hpb(TrayFrameBase*** self) { return default(cjl); }
-internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destinationEnd, edj category, cjl tag, ev marker) {
+internal static unsafe cjl hpb(TrayFrame*** self) { return default(cjl); }
+internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFrame** destinationEnd, edj category, cjl tag, ev marker) {
     int byteCount;
-    TrayFrameBase** destination;
+    TrayFrame** destination;
     int count = (int)((nint)last - (nint)first) >> 2;
     byteCount = count * 4;
-    destination = (TrayFrameBase**)((nint)destinationEnd - byteCount);
+    destination = (TrayFrame**)((nint)destinationEnd - byteCount);
     if (count > 0) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return destination;
 }
-internal static unsafe TrayFrameBase** a(TrayFrameBase*** self, ebd tag) { return (TrayFrameBase**)*(int*)self; }
-internal static unsafe void a(TrayFrameBase** destination, uint count, TrayFrameBase** value) {
-    TrayFrameBase** cursor;
+internal static unsafe TrayFrame** a(TrayFrame*** self, ebd tag) { return (TrayFrame**)*(int*)self; }
+internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** value) {
+    TrayFrame** cursor;
     uint remaining = count;
     cursor = destination;
     if (0u < count) {
         do {
             *(int*)cursor = *(int*)value;
             remaining = remaining - 1u;
-            cursor = (TrayFrameBase**)((nint)cursor + 4);
+            cursor = (TrayFrame**)((nint)cursor + 4);
         } while (remaining > 0u);
     }
 }
-internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination, FramePointerAllocator* allocator, cjl tag, ev marker) {
+internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator, cjl tag, ev marker) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -496,33 +496,33 @@ internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** 
     if (count > 0u) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (TrayFrameBase**)end;
+    return (TrayFrame**)end;
 }
-internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destinationEnd, edj category, abd tag, ev marker) {
+internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFrame** destinationEnd, edj category, abd tag, ev marker) {
     int byteCount;
-    TrayFrameBase** destination;
+    TrayFrame** destination;
     int count = (int)((nint)last - (nint)first) >> 2;
     byteCount = count * 4;
-    destination = (TrayFrameBase**)((nint)destinationEnd - byteCount);
+    destination = (TrayFrame**)((nint)destinationEnd - byteCount);
     if (count > 0) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
     return destination;
 }
-internal static unsafe edj* a(edj* self, TrayFrameBase*** other) { return self; }
-internal static unsafe void a(TrayFrameBase** destination, uint count, TrayFrameBase** value, edj category, ev marker) {
-    TrayFrameBase** cursor;
+internal static unsafe edj* a(edj* self, TrayFrame*** other) { return self; }
+internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** value, edj category, ev marker) {
+    TrayFrame** cursor;
     uint remaining = count;
     cursor = destination;
     if (0u < count) {
         do {
             *(int*)cursor = *(int*)value;
             remaining = remaining - 1u;
-            cursor = (TrayFrameBase**)((nint)cursor + 4);
+            cursor = (TrayFrame**)((nint)cursor + 4);
         } while (remaining > 0u);
     }
 }
-internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination, FramePointerAllocator* allocator) {
+internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -530,18 +530,18 @@ internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** 
     if (count > 0u) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (TrayFrameBase**)end;
+    return (TrayFrame**)end;
 }
-internal static unsafe void a(TrayFrameBase** destination, uint count, TrayFrameBase** value, ev marker) {
+internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** value, ev marker) {
     if (0u < count) {
         do {
             *(int*)destination = *(int*)value;
             count = count - 1u;
-            destination = (TrayFrameBase**)((nint)destination + 4);
+            destination = (TrayFrame**)((nint)destination + 4);
         } while (count > 0u);
     }
 }
-internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** last, TrayFrameBase** destination, FramePointerAllocator* allocator, abd tag, ev marker) {
+internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator, abd tag, ev marker) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -549,48 +549,48 @@ internal static unsafe TrayFrameBase** a(TrayFrameBase** first, TrayFrameBase** 
     if (count > 0u) {
         MoveMemoryChecked((void*)destination, (uint)byteCount, (void*)first, (uint)byteCount);
     }
-    return (TrayFrameBase**)end;
+    return (TrayFrame**)end;
 }
 internal static unsafe int b(Menu* self, uint size) {
     ushort length = (ushort)size;
     return MenuAttach(self, LoadMenuNative(AfxFindResourceHandle(length, 4), length));
 }
 internal static unsafe RuntimeClass* ay4() { return atz(); }
-internal static unsafe fd0* a(euq* self) { return ay2(); }
-internal static unsafe void h(euq* self) { MenuAttach((Menu*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
-internal static unsafe int e(euq* self) { return x((TrayFrameBase*)self); }
-internal static unsafe void c(euq* self, int value) { }
-internal static unsafe void b(euq* self, int value) { }
-internal static unsafe IconHandle* hpe(euq* self) { return a(self, *(int*)((nint)self + 2168)); }
-internal static unsafe IconHandle* a(euq* self, int selected) {
+internal static unsafe fd0* a(StateTrayFrame* self) { return ay2(); }
+internal static unsafe void h(StateTrayFrame* self) { MenuAttach((Menu*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
+internal static unsafe int e(StateTrayFrame* self) { return x((TrayFrame*)self); }
+internal static unsafe void c(StateTrayFrame* self, int value) { }
+internal static unsafe void b(StateTrayFrame* self, int value) { }
+internal static unsafe IconHandle* hpe(StateTrayFrame* self) { return a(self, *(int*)((nint)self + 2168)); }
+internal static unsafe IconHandle* a(StateTrayFrame* self, int selected) {
     IconHandle* entry = null;
     if (selected != 0) {
-        entry = (IconHandle*)*(int*)(hpx((TrayFrameBase*)self) * 4 + (nint)self + 1136);
+        entry = (IconHandle*)*(int*)(hpx((TrayFrame*)self) * 4 + (nint)self + 1136);
     } else if (*(int*)((nint)self + 2260) != 0) {
         entry = (IconHandle*)*(int*)((nint)self + 1136);
     }
     return entry;
 }
-internal static unsafe void a(euq* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
-internal static unsafe void hpf(euq* self) { e((TrayFrameBase*)self, 5); }
+internal static unsafe void a(StateTrayFrame* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
+internal static unsafe void hpf(StateTrayFrame* self) { e((TrayFrame*)self, 5); }
 internal static unsafe RuntimeClass* ay1() { return atz(); }
-internal static unsafe fd0* a(bbz* self) { return ayz(); }
-internal static unsafe void i(bbz* self) { MenuAttach((Menu*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
-internal static unsafe void d(bbz* self) { w((TrayFrameBase*)self); }
-internal static unsafe void c(bbz* self, int value) { a(self, value, IconClickKind.bgf); }
-internal static unsafe void b(bbz* self, int value) { a(self, value, IconClickKind.bgh); }
-internal static unsafe IconHandle* hpg(bbz* self) { return a(self, *(int*)((nint)self + 2168)); }
-internal static unsafe IconHandle* a(bbz* self, int selected) {
+internal static unsafe fd0* a(ClickTrayFrame* self) { return ayz(); }
+internal static unsafe void i(ClickTrayFrame* self) { MenuAttach((Menu*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
+internal static unsafe void d(ClickTrayFrame* self) { w((TrayFrame*)self); }
+internal static unsafe void c(ClickTrayFrame* self, int value) { a(self, value, IconClickKind.bgf); }
+internal static unsafe void b(ClickTrayFrame* self, int value) { a(self, value, IconClickKind.bgh); }
+internal static unsafe IconHandle* hpg(ClickTrayFrame* self) { return a(self, *(int*)((nint)self + 2168)); }
+internal static unsafe IconHandle* a(ClickTrayFrame* self, int selected) {
     IconHandle* entry = null;
     if (selected != 0) {
-        entry = (IconHandle*)*(int*)(hpx((TrayFrameBase*)self) * 4 + (nint)self + 1136);
+        entry = (IconHandle*)*(int*)(hpx((TrayFrame*)self) * 4 + (nint)self + 1136);
     } else if (*(int*)((nint)self + 2260) != 0) {
         entry = (IconHandle*)*(int*)((nint)self + 1136);
     }
     return entry;
 }
-internal static unsafe void a(bbz* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
-internal static unsafe void hph(bbz* self) { e((TrayFrameBase*)self, 5); }
+internal static unsafe void a(ClickTrayFrame* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
+internal static unsafe void hph(ClickTrayFrame* self) { e((TrayFrame*)self, 5); }
 [System.Diagnostics.DebuggerStepThrough] internal static unsafe etj* b(etj* self) {
     System.IntPtr handle = (nint)System.Runtime.InteropServices.GCHandle.Alloc((object)null);
     *(int*)self = (int)handle.ToPointer();

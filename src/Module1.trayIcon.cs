@@ -301,7 +301,7 @@ internal partial class Module1
 		return *(int*)((byte*)self + 208);
 	}
 
-	internal unsafe static StatusPopup* c(TrayFrameBase* self)
+	internal unsafe static StatusPopup* c(TrayFrame* self)
 	{
 		return (StatusPopup*)(*(int*)((byte*)self + 2228));
 	}
@@ -340,7 +340,7 @@ internal partial class Module1
 		return FrameWndClass();
 	}
 
-	internal unsafe static fd0* a(TrayFrameBase* self)
+	internal unsafe static fd0* a(TrayFrame* self)
 	{
 		return aty();
 	}
@@ -355,12 +355,12 @@ internal partial class Module1
 		DestroyString((NativeString*)((byte*)self + 4));
 	}
 
-	internal unsafe static void ah(TrayFrameBase* self)
+	internal unsafe static void ah(TrayFrame* self)
 	{
 		*(int*)((byte*)self + 2184) = SetTimerNative(*(int*)((byte*)self + 32), 3u, 100u, 0);
 	}
 
-	internal unsafe static int a(TrayFrameBase* self, Window* window)
+	internal unsafe static int a(TrayFrame* self, Window* window)
 	{
 		int result = 0;
 		if (window != null && IsWindowNative(*(int*)((byte*)window + 32)) != 0)
@@ -372,7 +372,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static int af(TrayFrameBase* self)
+	internal unsafe static int af(TrayFrame* self)
 	{
 		int first = a(self, (Window*)(*(int*)((byte*)self + 2200)));
 		int second = a(self, (Window*)(*(int*)((byte*)self + 2208)));
@@ -392,18 +392,18 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void z(TrayFrameBase* self)
+	internal unsafe static void z(TrayFrame* self)
 	{
 		e(self, 0);
 	}
 
-	internal unsafe static int k(TrayFrameBase* self, uint message, int value)
+	internal unsafe static int k(TrayFrame* self, uint message, int value)
 	{
 		ac(self);
 		return 1;
 	}
 
-	internal unsafe static void p(TrayFrameBase* self)
+	internal unsafe static void p(TrayFrame* self)
 	{
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
 		if (handle != 0)
@@ -412,7 +412,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void o(TrayFrameBase* self)
+	internal unsafe static void o(TrayFrame* self)
 	{
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
 		if (handle != 0)
@@ -421,7 +421,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void n(TrayFrameBase* self)
+	internal unsafe static void n(TrayFrame* self)
 	{
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
 		if (handle != 0)
@@ -430,7 +430,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static int m(TrayFrameBase* self)
+	internal unsafe static int m(TrayFrame* self)
 	{
 		int result = 0;
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
@@ -441,12 +441,12 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void h(TrayFrameBase* self)
+	internal unsafe static void h(TrayFrame* self)
 	{
 		g(self);
 	}
 
-	internal unsafe static void g(TrayFrameBase* self)
+	internal unsafe static void g(TrayFrame* self)
 	{
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
 		if (handle != 0)
@@ -462,17 +462,17 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void f(TrayFrameBase* self)
+	internal unsafe static void f(TrayFrame* self)
 	{
 		e(self);
 	}
 
-	internal unsafe static void hoq(TrayFrameBase* self)
+	internal unsafe static void hoq(TrayFrame* self)
 	{
 		b(self, 1);
 	}
 
-	internal unsafe static void hpv(TrayFrameBase* self)
+	internal unsafe static void hpv(TrayFrame* self)
 	{
 		b(self, 2);
 	}
@@ -735,20 +735,20 @@ internal partial class Module1
 		return atz();
 	}
 
-	internal unsafe static fd0* a(MainTrayFrame* self)
+	internal unsafe static fd0* a(AdapterTrayFrame* self)
 	{
 		return art();
 	}
 
-	internal unsafe static void p(MainTrayFrame* self)
+	internal unsafe static void p(AdapterTrayFrame* self)
 	{
 		MenuAttach((Menu*)((byte*)self + 88), LoadMenuNative(AfxFindResourceHandle(3, 4), 3));
 	}
 
-	internal unsafe static int n(MainTrayFrame* self)
+	internal unsafe static int n(AdapterTrayFrame* self)
 	{
-		int windowsActive = af((TrayFrameBase*)self);
-		int trayActive = a((TrayFrameBase*)self, (Window*)(*(int*)((byte*)self + 2340)));
+		int windowsActive = af((TrayFrame*)self);
+		int trayActive = a((TrayFrame*)self, (Window*)(*(int*)((byte*)self + 2340)));
 		int result;
 		if (windowsActive == 0 && trayActive == 0)
 		{
@@ -761,7 +761,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint j(MainTrayFrame* self)
+	internal unsafe static uint j(AdapterTrayFrame* self)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)((byte*)self + 2280));
 		uint state = (uint)((bar)handle.Target).u();
@@ -772,29 +772,29 @@ internal partial class Module1
 			*(int*)((byte*)self + 2288) = (int)state;
 			if ((state & 3) != 0)
 			{
-				n((TrayFrameBase*)self);
+				n((TrayFrame*)self);
 			}
 			return result;
 		}
 		return previous;
 	}
 
-	internal unsafe static void c(MainTrayFrame* self, int value)
+	internal unsafe static void c(AdapterTrayFrame* self, int value)
 	{
-		h((TrayFrameBase*)self);
+		h((TrayFrame*)self);
 	}
 
-	internal unsafe static void a(MainTrayFrame* self, uint message, c8o value)
+	internal unsafe static void a(AdapterTrayFrame* self, uint message, c8o value)
 	{
 		PostMessageNative(*(int*)((byte*)self + 32), 33770u, 0u, 0);
 	}
 
-	internal unsafe static void e(MainTrayFrame* self)
+	internal unsafe static void e(AdapterTrayFrame* self)
 	{
-		f((TrayFrameBase*)self);
+		f((TrayFrame*)self);
 	}
 
-	internal unsafe static void a(MainTrayFrame* self, int value)
+	internal unsafe static void a(AdapterTrayFrame* self, int value)
 	{
 	}
 

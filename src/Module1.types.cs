@@ -34,7 +34,7 @@ internal struct any { }
 internal struct WinApp { }
 internal struct WindowHook { }
 internal struct apa { }
-internal struct asa { }
+internal struct ContainerView { }
 internal struct asf { }
 internal struct ContainerBase { }
 internal struct ProfileHeader { }
@@ -42,13 +42,13 @@ internal struct ProfileHeader { }
 internal struct AccessibleObject { }
 internal struct ConnectionSettingsMap { }
 internal struct b1b { }
-internal struct LogDialog { }
+internal struct LogWindow { }
 internal struct b2b { }
 internal struct ProfileController { internal struct a { } }
 internal struct NetworkEntry { internal struct a { } }
 internal struct bap { }
 internal struct BaseMessageMap { }
-internal struct bbz { }
+internal struct ClickTrayFrame { }
 internal struct bdy { }
 internal struct beb { internal struct a { } }
 internal struct WindowHandle { }
@@ -56,7 +56,7 @@ internal struct ChannelList { internal struct a { } }
 internal struct bf1 { }
 internal struct Position { }
 internal struct bg0 { }
-internal struct FrameTimerWindow { }
+internal struct TimerWindow { }
 internal struct bhk { }
 internal struct Bitmap { }
 internal struct bn2 { }
@@ -97,7 +97,7 @@ internal struct CriticalSection { }
 internal struct ConnectionFeature { }
 internal struct ConnectionMap { }
 internal struct CopyTag { }
-internal struct GradientChartPanel { internal enum a { } }
+internal struct ChartPanel { internal enum a { } }
 internal struct InstanceHandle { }
 internal struct ClassInitializer { }
 internal struct cqq { }
@@ -117,7 +117,7 @@ internal struct PtrList { internal struct a { } internal struct Node { } }
 internal struct d7g { }
 internal struct WorkerThread { }
 internal struct d9 { }
-internal struct SignalMonitorView { }
+internal struct SignalView { }
 internal struct ConnectionController { internal struct a { } }
 internal struct WindowHookMap { }
 internal struct dd2 { }
@@ -138,7 +138,7 @@ internal struct dlp { }
 internal struct DeviceContext { }
 internal struct dmd { }
 internal struct PtrMap { }
-internal struct MainTrayFrame { }
+internal struct AdapterTrayFrame { }
 internal enum SidebandKind { }
 internal struct ds6 { internal struct a { } }
 internal struct dsm { }
@@ -183,7 +183,7 @@ internal struct eso { }
 internal struct AdapterSettings { }
 internal struct etj { }
 internal enum euh { }
-internal struct euq { }
+internal struct StateTrayFrame { }
 internal struct ev { }
 internal struct ew4 { }
 internal struct ServiceSettings { }
@@ -199,7 +199,7 @@ internal struct FeatureCollection { }
 internal struct FeatureManager { }
 internal struct FeatureNode { }
 internal struct FeatureQueue { }
-internal struct TrayFrameBase { }
+internal struct TrayFrame { }
 internal struct fkk { }
 internal struct SignalChartAllocator { }
 internal struct FrameRefresher { }
@@ -215,7 +215,7 @@ internal struct GroupNode { }
 internal struct GroupProvider { }
 internal struct h5 { }
 internal struct HandleOwner { }
-internal struct FrameVector { }
+internal struct TrayFrameVector { }
 internal struct IteratorCategoryTag { }
 internal struct k2 { }
 internal struct LayoutInfo { internal enum Alignment { } }
@@ -224,7 +224,7 @@ internal struct LeafProvider { }
 internal struct LimitedTextPage { }
 internal struct ListEntry { }
 internal struct LogPen { }
-internal struct BandSettingsPage { }
+internal struct BandPage { }
 internal struct MessageMap { }
 internal struct ModePage { }
 internal struct NamePage { }

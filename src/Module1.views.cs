@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-// wltray's own members that Module1.pagesAndViews.cs calls: the signal view (SignalMonitorView)
-// and its stored settings (SignalSettings), the band page (BandSettingsPage), the utility frame (OptionsFrame), the views (ChildView, asa), their runtime classes and
+// wltray's own members that Module1.pagesAndViews.cs calls: the signal view (SignalView)
+// and its stored settings (SignalSettings), the band page (BandPage), the utility frame (OptionsFrame), the views (ChildView, ContainerView), their runtime classes and
 // message maps; then the start's commands for the signal view, the band page and the documents and views.
 internal partial class Module1
 {
@@ -40,8 +40,8 @@ internal partial class Module1
 		return view;
 	}
 
-	// The signal view SignalMonitorView, built on the child view: no adapter (128) nor settings (136) yet, no samples, default levels.
-	internal unsafe static SignalMonitorView* t(SignalMonitorView* view)
+	// The signal view SignalView, built on the child view: no adapter (128) nor settings (136) yet, no samples, default levels.
+	internal unsafe static SignalView* t(SignalView* view)
 	{
 		f((ChildView*)view);
 		*(int*)((byte*)view + 128) = 0;
@@ -150,7 +150,7 @@ internal partial class Module1
 	internal unsafe static fd0* zx()
 	{
 		return (fd0*)(containerViewMap != null ? containerViewMap : containerViewMap = MessageMapBuild(WindowGetThisMessageMap(),
-			(5u, 0u, 0u, (Action<int, uint, int>)((view, type, size) => OnResize((asa*)view, type, size & 0xFFFF, size >> 16 & 0xFFFF)))));
+			(5u, 0u, 0u, (Action<int, uint, int>)((view, type, size) => OnResize((ContainerView*)view, type, size & 0xFFFF, size >> 16 & 0xFFFF)))));
 	}
 
 	internal unsafe static fd0* ac5()
@@ -163,7 +163,7 @@ internal partial class Module1
 
 	internal unsafe static fd0* ab3()
 	{
-		return (fd0*)(bandPageMap != null ? bandPageMap : bandPageMap = MessageMapBuild(DialogGetThisMessageMap(), (0x111u, 0u, 1u, (Action<int>)(page => ApplyBandSettings((BandSettingsPage*)page)))));
+		return (fd0*)(bandPageMap != null ? bandPageMap : bandPageMap = MessageMapBuild(DialogGetThisMessageMap(), (0x111u, 0u, 1u, (Action<int>)(page => ApplyBandSettings((BandPage*)page)))));
 	}
 
 	internal unsafe static fd0* aa1()
@@ -172,15 +172,15 @@ internal partial class Module1
 	}
 
 	// The start's objects for these commands, made on first use.
-	private unsafe static SignalMonitorView* startSignalView;
-	private unsafe static BandSettingsPage* startBandPage;
+	private unsafe static SignalView* startSignalView;
+	private unsafe static BandPage* startBandPage;
 
-	internal unsafe static SignalMonitorView* SignalView()
+	internal unsafe static SignalView* StartSignalView()
 	{
-		return startSignalView != null ? startSignalView : startSignalView = (SignalMonitorView*)CreateSignalView();
+		return startSignalView != null ? startSignalView : startSignalView = (SignalView*)CreateSignalView();
 	}
 
-	private unsafe static void ShowSignalSettings(SignalMonitorView* view)
+	private unsafe static void ShowSignalSettings(SignalView* view)
 	{
 		int* field = (int*)((byte*)view + 104);
 		Console.WriteLine("signal settings: mode " + field[0] + ", levels " + field[1] + ".." + field[2] + " step " + field[3] + ", option " + field[4] + ", level " + field[5]);
@@ -192,7 +192,7 @@ internal partial class Module1
 	{
 		AddCommand("signal-chanspec", "signal-chanspec CH [20|40] [upper|lower] - the channel spec the adapter is given", 1, w =>
 		{
-			ushort spec = BuildChannelSpec(SignalView(), int.Parse(w[1]), w.Length > 2 && w[2] == "40" ? 1 : 0, w.Length > 3 && w[3] == "lower" ? 1 : 0);
+			ushort spec = BuildChannelSpec(StartSignalView(), int.Parse(w[1]), w.Length > 2 && w[2] == "40" ? 1 : 0, w.Length > 3 && w[3] == "lower" ? 1 : 0);
 			Console.WriteLine(spec == 0 ? "chanspec refused (0)" : "chanspec 0x" + spec.ToString("X4"));
 		});
 		AddCommand("signal-colour", "signal-colour VALUE - the colour a signal value is drawn in", 1, w => Console.WriteLine("colour 0x" + SignalToColor(int.Parse(w[1])).ToString("X6")));
@@ -202,7 +202,7 @@ internal partial class Module1
 			Console.WriteLine("band code " + GetBandCode((FrequencyBand)int.Parse(w[1])) + ", sideband code " + GetSidebandCode((SidebandKind)int.Parse(w[2]))));
 		AddCommand("signal-adapter", "signal-adapter on|off - attach or remove the signal view's adapter", 1, w =>
 		{
-			SignalMonitorView* view = SignalView();
+			SignalView* view = StartSignalView();
 			if (w[1] == "on")
 			{
 				SignalAdapter* adapter = (SignalAdapter*)OperatorNew(16u);
@@ -217,7 +217,7 @@ internal partial class Module1
 		});
 		AddCommand("signal-sample", "signal-sample STATUS FIRST SECOND - the adapter delivers its status and two antenna samples", 3, w =>
 		{
-			SignalMonitorView* view = SignalView();
+			SignalView* view = StartSignalView();
 			*(int*)((byte*)view + 148) = int.Parse(w[1]);
 			*(int*)((byte*)view + 208) = int.Parse(w[2]);
 			*(int*)((byte*)view + 212) = int.Parse(w[3]);
@@ -225,7 +225,7 @@ internal partial class Module1
 		AddCommand("signal-info", "signal-info - noise, quality and samples of the signal view", 0, w =>
 		{
 			int noise, quality, first, second;
-			int adapter = GetSignalInfo(SignalView(), &noise, &quality, &first, &second);
+			int adapter = GetSignalInfo(StartSignalView(), &noise, &quality, &first, &second);
 			Console.WriteLine("signal info " + (adapter != 0 ? "(adapter)" : "(no adapter)") + ": noise " + noise + ", quality " + quality + ", samples " + first + " " + second);
 		});
 		AddCommand("signal-settings", "signal-settings [MODE LOW HIGH STEP OPTION] - load the defaults, or these stored settings", 0, w =>
@@ -239,16 +239,16 @@ internal partial class Module1
 					((int*)settings)[index] = int.Parse(w[index + 1]);
 				}
 			}
-			LoadSignalSettings(SignalView(), settings);
-			ShowSignalSettings(SignalView());
+			LoadSignalSettings(StartSignalView(), settings);
+			ShowSignalSettings(StartSignalView());
 		});
-		AddCommand("signal-next", "signal-next - the next signal level (wraps to the lowest past the highest)", 0, w => Console.WriteLine("signal level " + NextSignalLevel(SignalView())));
+		AddCommand("signal-next", "signal-next - the next signal level (wraps to the lowest past the highest)", 0, w => Console.WriteLine("signal level " + NextSignalLevel(StartSignalView())));
 	}
 
 	// The band page: a dialog with radios 4323/4324, the sideband combo 4325 and the limit field 4326.
-	internal unsafe static BandSettingsPage* OpenBandPage(int items)
+	internal unsafe static BandPage* OpenBandPage(int items)
 	{
-		BandSettingsPage* page = (BandSettingsPage*)OperatorNew(220u);
+		BandPage* page = (BandPage*)OperatorNew(220u);
 		int dialog = Win32Host.CreateWindow("#32770", "Band", 0x10C80000u, 0, 0);
 		WindowAttach((Window*)page, dialog);
 		WindowSubclass(page, GetMessageMap(page));
@@ -273,14 +273,14 @@ internal partial class Module1
 		return page;
 	}
 
-	private unsafe static BandSettingsPage* BandPage()
+	private unsafe static BandPage* StartBandPage()
 	{
 		return startBandPage != null ? startBandPage : throw new InvalidOperationException("no band page open (band-open)");
 	}
 
 	private unsafe static HostWindow BandControl(int id)
 	{
-		return Win32Host.Child(*(int*)((byte*)BandPage() + 32), id);
+		return Win32Host.Child(*(int*)((byte*)StartBandPage() + 32), id);
 	}
 
 	static partial void RegisterBandCommands() => AddBandCommands();
@@ -301,7 +301,7 @@ internal partial class Module1
 		AddCommand("band-limit", "band-limit TEXT - type the limit (MiB)", 1, w => BandControl(4326).Text = w[1]);
 		AddCommand("band-ok", "band-ok - press OK on the band page", 0, w =>
 		{
-			Win32Host.Send(*(int*)((byte*)BandPage() + 32), 0x111u, 1u, 0);
+			Win32Host.Send(*(int*)((byte*)StartBandPage() + 32), 0x111u, 1u, 0);
 			ShowBand();
 		});
 		AddCommand("band-show", "band-show - the band page's band, sideband and byte limit", 0, w => ShowBand());
@@ -309,11 +309,11 @@ internal partial class Module1
 
 	private unsafe static void ShowBand()
 	{
-		BandSettingsPage* page = BandPage();
+		BandPage* page = StartBandPage();
 		Console.WriteLine("band " + (int)GetBand(page) + ", sideband " + (int)GetSideband(page) + ", byte limit " + GetByteLimit(page));
 	}
 
-	private unsafe static asa* startContainerView;
+	private unsafe static ContainerView* startContainerView;
 	private unsafe static OptionsFrame* startOptionsFrame;
 	private static readonly string storePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wltray-view-" + System.Diagnostics.Process.GetCurrentProcess().Id + ".bin");
 
@@ -351,7 +351,7 @@ internal partial class Module1
 		{
 			if (kind == "signal")
 			{
-				ReadObject(archive, (SignalMonitorView**)&view);
+				ReadObject(archive, (SignalView**)&view);
 			}
 			else
 			{
@@ -367,11 +367,11 @@ internal partial class Module1
 	}
 
 	// The container view: its window, and its child window (CWnd at 156) filling it.
-	internal unsafe static asa* ContainerView()
+	internal unsafe static ContainerView* StartContainerView()
 	{
 		if (startContainerView == null)
 		{
-			asa* view = (asa*)OperatorNew(192u);
+			ContainerView* view = (ContainerView*)OperatorNew(192u);
 			int handle = Win32Host.CreateWindow("AfxFrameOrView", "", 0x10CF0000u, 0, 0);
 			WindowAttach((Window*)view, handle);
 			WindowSubclass(view, GetMessageMap(view));
@@ -391,7 +391,7 @@ internal partial class Module1
 		*(int*)context = (int)z2();
 		*(int*)create = (int)context;
 		*(uint*)((byte*)create + 32) = 0x10CF0000u;
-		hbr = (ccy*)ContainerView();
+		hbr = (ccy*)StartContainerView();
 		PreTranslateMessage(frame, create);
 		int handle = Win32Host.CreateWindow(new string((char*)*(int*)((byte*)create + 40)), "Options", *(uint*)((byte*)create + 32), *(int*)((byte*)create + 12), 0);
 		WindowAttach((Window*)frame, handle);
@@ -439,7 +439,7 @@ internal partial class Module1
 		});
 		AddCommand("doc-resize", "doc-resize W H - resize the container view", 2, w =>
 		{
-			asa* view = ContainerView();
+			ContainerView* view = StartContainerView();
 			HostWindow window = Win32Host.Window(*(int*)((byte*)view + 32));
 			window.Right = window.Left + int.Parse(w[1]);
 			window.Bottom = window.Top + int.Parse(w[2]);
@@ -449,7 +449,7 @@ internal partial class Module1
 		});
 		AddCommand("doc-activate", "doc-activate - activate the container view", 0, w =>
 		{
-			asa* view = ContainerView();
+			ContainerView* view = StartContainerView();
 			OnActivateView(view, null, 1, null);
 			Console.WriteLine("container view " + (Win32Host.Window(*(int*)((byte*)view + 32)).Invalidated ? "invalidated" : "not invalidated"));
 		});

@@ -4,9 +4,9 @@ using Xunit;
 [Collection("Console")]
 public unsafe class BandPageTests
 {
-	private static HostWindow Control(BandSettingsPage* page, int id) => Win32Host.Child(*(int*)((byte*)page + 32), id);
+	private static HostWindow Control(BandPage* page, int id) => Win32Host.Child(*(int*)((byte*)page + 32), id);
 
-	private static BandSettingsPage* Filled(BandSettingsPage* page, int radio, int item, string limit)
+	private static BandPage* Filled(BandPage* page, int radio, int item, string limit)
 	{
 		Control(page, 4323).Checked = radio == 4323 ? 1 : 0;
 		Control(page, 4324).Checked = radio == 4324 ? 1 : 0;
@@ -15,12 +15,12 @@ public unsafe class BandPageTests
 		return page;
 	}
 
-	private static void Ok(BandSettingsPage* page) => Win32Host.Send(*(int*)((byte*)page + 32), 0x111u, 1u, 0);
+	private static void Ok(BandPage* page) => Win32Host.Send(*(int*)((byte*)page + 32), 0x111u, 1u, 0);
 
 	[Fact]
 	public void OkOnAFilledPageAppliesTheBandSettingsAndEndsTheDialog()
 	{
-		BandSettingsPage* page = Filled(Module1.OpenBandPage(3), 4323, 1, "8");
+		BandPage* page = Filled(Module1.OpenBandPage(3), 4323, 1, "8");
 		Ok(page);
 		Assert.Equal(1, (int)Module1.GetBand(page));
 		Assert.Equal(2, (int)Module1.GetSideband(page));
@@ -31,7 +31,7 @@ public unsafe class BandPageTests
 	[Fact]
 	public void TheSecondRadioAndTheComboEndsMapToBandAndSideband()
 	{
-		BandSettingsPage* page = Filled(Module1.OpenBandPage(3), 4324, 2, "1");
+		BandPage* page = Filled(Module1.OpenBandPage(3), 4324, 2, "1");
 		Ok(page);
 		Assert.Equal(2, (int)Module1.GetBand(page));
 		Assert.Equal(3, (int)Module1.GetSideband(page));
@@ -44,7 +44,7 @@ public unsafe class BandPageTests
 	[InlineData("70000")]
 	public void ALimitOutOfRangeIsRefusedAndNothingApplied(string limit)
 	{
-		BandSettingsPage* page = Filled(Module1.OpenBandPage(3), 4324, 2, limit);
+		BandPage* page = Filled(Module1.OpenBandPage(3), 4324, 2, limit);
 		Ok(page);
 		Assert.Equal(1, (int)Module1.GetBand(page));
 		Assert.Equal(1048576u, Module1.GetByteLimit(page));

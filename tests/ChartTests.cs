@@ -71,7 +71,7 @@ public unsafe class ChartTests
 		int hdc = Win32Host.CreateDC(12, 10);
 		DeviceContext* graphics = (DeviceContext*)Module1.OperatorNew(8u);
 		*(int*)((byte*)graphics + 4) = hdc;
-		Module1.a((GradientChartPanel*)Module1.OperatorNew(436u), graphics, 0, 0, 12, 10, 0xC08040u, 1);
+		Module1.a((ChartPanel*)Module1.OperatorNew(436u), graphics, 0, 0, 12, 10, 0xC08040u, 1);
 		Assert.Equal(0xA56E37u, Win32Host.Pixel(hdc, 1, 0));
 		Assert.Equal(0xB2773Bu, Win32Host.Pixel(hdc, 1, 5));
 		Assert.Equal(0xCDA074u, Win32Host.Pixel(hdc, 10, 8));
@@ -82,7 +82,7 @@ public unsafe class ChartTests
 	[Fact]
 	public void ThePanelsGradientStripLiesUnderThePlotArea()
 	{
-		GradientChartPanel* panel = Module1.ChartPanel();
+		ChartPanel* panel = Module1.StartChartPanel();
 		Module1.a(panel);
 		int* strip = stackalloc int[4];
 		Module1.a(panel, (aka*)strip);

@@ -69,7 +69,7 @@ public unsafe class CoreRulesTests
 	[Fact]
 	public void CheckedIteratorsStepWithinTheirVectorAndRefuseAnotherContainer()
 	{
-		// vector<TrayFrameBase*>: its proxy at +0 points back at it, elements between +12 and +16
+		// vector<TrayFrame*>: its proxy at +0 points back at it, elements between +12 and +16
 		int* vector = (int*)Module1.OperatorNew(24u);
 		int* elements = (int*)Module1.OperatorNew(16u);
 		vector[0] = (int)Module1.OperatorNew(4u);
@@ -77,8 +77,8 @@ public unsafe class CoreRulesTests
 		vector[3] = (int)elements;
 		vector[4] = (int)(elements + 4);
 		int* first = (int*)Module1.OperatorNew(8u), second = (int*)Module1.OperatorNew(8u);
-		Module1.a((e0s*)first, (TrayFrameBase**)elements, (ContainerBase*)vector);
-		Module1.a((e0s*)second, (TrayFrameBase**)elements, (ContainerBase*)vector);
+		Module1.a((e0s*)first, (TrayFrame**)elements, (ContainerBase*)vector);
+		Module1.a((e0s*)second, (TrayFrame**)elements, (ContainerBase*)vector);
 		Module1.a((e0s*)first, 4);
 		Assert.Equal((int)(elements + 4), first[1]);
 		Assert.True(Module1.d((eps*)second, (eps*)first));

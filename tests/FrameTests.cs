@@ -10,7 +10,7 @@ public unsafe class FrameTests
 	[Fact]
 	public void PollingRemembersTheNewStateAndRefreshesThePopupForRadioOrConnection()
 	{
-		MainTrayFrame* frame = Module1.NewTrayFrame(81u);
+		AdapterTrayFrame* frame = Module1.NewTrayFrame(81u);
 		bcmwlrmt.bar adapter = (bcmwlrmt.bar)GCHandle.FromIntPtr(new System.IntPtr(*(int*)((byte*)frame + 2280))).Target;
 		int* popup = (int*)*(int*)((byte*)frame + 2228);
 		adapter.State = 4;
@@ -28,7 +28,7 @@ public unsafe class FrameTests
 	[Fact]
 	public void TwoClicksOnTheTrayIconReachTheFrameThroughItsMapAndShowThenHideThePopup()
 	{
-		TrayFrameBase* frame = (TrayFrameBase*)Module1.NewTrayFrame(82u);
+		TrayFrame* frame = (TrayFrame*)Module1.NewTrayFrame(82u);
 		Win32Host.Send(*(int*)((byte*)frame + 32), 33770u, 82u, 0x202);
 		Assert.Equal(1, Module1.m(frame));
 		Win32Host.Send(*(int*)((byte*)frame + 32), 33770u, 82u, 0x202);
@@ -38,9 +38,9 @@ public unsafe class FrameTests
 	[Fact]
 	public void ClosingWindowsClosesTheOpenOnesAndAnswersWhetherAnyWas()
 	{
-		MainTrayFrame* frame = Module1.NewTrayFrame(83u);
-		Module1.hoq((TrayFrameBase*)frame);
-		Module1.hpv((TrayFrameBase*)frame);
+		AdapterTrayFrame* frame = Module1.NewTrayFrame(83u);
+		Module1.hoq((TrayFrame*)frame);
+		Module1.hpv((TrayFrame*)frame);
 		HostWindow first = Window(frame, 2200), second = Window(frame, 2204);
 		Assert.True(first.Visible && second.Visible);
 		Assert.Equal(1, Module1.n(frame));
@@ -51,11 +51,11 @@ public unsafe class FrameTests
 	[Fact]
 	public void EachFrameShowsTheIconOfItsStateAndForwardsTheTrayMessage()
 	{
-		MainTrayFrame* frame = Module1.NewTrayFrame(85u);
+		AdapterTrayFrame* frame = Module1.NewTrayFrame(85u);
 		int* table = (int*)((byte*)frame + 1136);
-		Module1.e((TrayFrameBase*)frame, 2);
-		Assert.Equal(2, Module1.hpx((TrayFrameBase*)frame));
-		Assert.Equal(table[2], (int)Module1.hpe((euq*)frame));
+		Module1.e((TrayFrame*)frame, 2);
+		Assert.Equal(2, Module1.hpx((TrayFrame*)frame));
+		Assert.Equal(table[2], (int)Module1.hpe((StateTrayFrame*)frame));
 		lock (Win32Host.NotifyCalls) Assert.Equal(table[2], Win32Host.NotifyCalls.Last(call => call.Id == 85u).Icon);
 		int before;
 		lock (Win32Host.NotifyCalls) before = Win32Host.NotifyCalls.Count;
@@ -65,20 +65,20 @@ public unsafe class FrameTests
 		Assert.DoesNotContain(restart, call => call.Result == 0);
 		Assert.Equal(new uint[] { 0u, 1u }, restart.Select(call => call.Action).ToArray());
 		*(int*)((byte*)frame + 2168) = 0;
-		Assert.Equal(table[0], (int)Module1.hpg((bbz*)frame));
+		Assert.Equal(table[0], (int)Module1.hpg((ClickTrayFrame*)frame));
 		*(int*)((byte*)frame + 2260) = 0;
-		Assert.True(Module1.hpe((euq*)frame) == null);
+		Assert.True(Module1.hpe((StateTrayFrame*)frame) == null);
 		int window = *(int*)((byte*)frame + 32);
 		Win32Host.Send(window, 0x205u, 0u, 0);
 		Assert.Contains(Win32Host.Windows[window].Posted, message => message.Message == 33770u);
 		Assert.Equal(1, Win32Host.Pump(window));
-		Assert.Equal(1, Module1.m((TrayFrameBase*)frame));
+		Assert.Equal(1, Module1.m((TrayFrame*)frame));
 	}
 
 	[Fact]
 	public void TheFrameTimerIsSetAt100MsAndTheTimerWindowKillsItsTimers()
 	{
-		TrayFrameBase* frame = (TrayFrameBase*)Module1.NewTrayFrame(84u);
+		TrayFrame* frame = (TrayFrame*)Module1.NewTrayFrame(84u);
 		Module1.ah(frame);
 		Assert.Equal(100u, Win32Host.Window(*(int*)((byte*)frame + 32)).Timers[3u]);
 		string output = StartTests.RunScript("timer start", "timer tick 2", "timer end");

@@ -5,7 +5,7 @@ public unsafe class SignalTests
 	[Fact]
 	public void ChannelSpecsOfA20And40MHzChannelAndTheRefusals()
 	{
-		SignalMonitorView* view = (SignalMonitorView*)Module1.CreateSignalView();
+		SignalView* view = (SignalView*)Module1.CreateSignalView();
 		Assert.Equal(0x1B24, Module1.BuildChannelSpec(view, 36, 0, 0));
 		Assert.Equal(0x2E04, Module1.BuildChannelSpec(view, 6, 1, 0));
 		Assert.Equal(0, Module1.BuildChannelSpec(view, 300, 0, 0));
@@ -23,7 +23,7 @@ public unsafe class SignalTests
 	[Fact]
 	public void WithStoredSettingsTheLevelCyclesBackToTheLowEnd()
 	{
-		SignalMonitorView* view = (SignalMonitorView*)Module1.CreateSignalView();
+		SignalView* view = (SignalView*)Module1.CreateSignalView();
 		SignalSettings* settings = (SignalSettings*)Module1.OperatorNew(20u);
 		int[] stored = { 1, -90, -60, 10, 0 };
 		for (int i = 0; i < 5; i++) ((int*)settings)[i] = stored[i];

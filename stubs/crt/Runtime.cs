@@ -98,7 +98,7 @@ internal unsafe partial class Module1
 
 	internal static pn* AllocatorAllocate(a2u* self, uint count) => (pn*)Allocate(count, 16u);
 
-	internal static TrayFrameBase** AllocatorAllocate(FramePointerAllocator* self, uint count) => (TrayFrameBase**)Allocate(count, 4u);
+	internal static TrayFrame** AllocatorAllocate(FramePointerAllocator* self, uint count) => (TrayFrame**)Allocate(count, 4u);
 
 	internal static NativeString* AllocatorAllocate(efx* self, uint count) => (NativeString*)Allocate(count, 4u);
 
@@ -149,6 +149,6 @@ internal unsafe partial class Module1
 	// std::_Xlength_error
 	internal static void ThrowLengthError(string what) => throw new LengthErrorException(what);
 
-	// vector<T>::_Xlen of the CString, pn and TrayFrameBase* vectors, and std::_Xlength_error of the vector
+	// vector<T>::_Xlen of the CString, pn and TrayFrame* vectors, and std::_Xlength_error of the vector
 	internal static void ThrowVectorTooLong() => ThrowLengthError("vector<T> too long");
 }
