@@ -242,7 +242,7 @@ internal partial class Module1
 	private unsafe static void FeatureDeviceAnswer(byte* feature)
 	{
 		byte* controller = (byte*)(*(int*)(feature + 20));
-		DeviceReadyState answer = (DeviceReadyState)s(StartTrayFrame()).Ready;
+		DeviceReadyState answer = (DeviceReadyState)AdapterTrayFrameGetAdapter(StartTrayFrame()).Ready;
 		switch (*(int*)feature)
 		{
 			case 5: a((AdapterController*)controller, answer); break;
@@ -324,7 +324,7 @@ internal partial class Module1
 			unsafe
 			{
 				byte* feature = FeatureOfKind(w[1]);
-				s(StartTrayFrame()).Ready = int.Parse(w[2]);
+				AdapterTrayFrameGetAdapter(StartTrayFrame()).Ready = int.Parse(w[2]);
 				FeatureDeviceAnswer(feature);
 				Console.WriteLine(w[1] + ": " + FeatureStatus(feature));
 			}

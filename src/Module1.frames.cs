@@ -13,7 +13,7 @@ internal unsafe partial class Module1
 	private static WindowHookMap* hookMap;
 
 	// the map HWND -> first hook (WindowHook: +0 window procedure override (GCHandle), +4 HWND, +8 old procedure, +12 next hook)
-	internal unsafe static WindowHookMap* au2()
+	internal unsafe static WindowHookMap* WindowHookMapGetInstance()
 	{
 		if (hookMap == null)
 		{
@@ -23,7 +23,7 @@ internal unsafe partial class Module1
 	}
 
 	// the hook of a window, or null
-	internal unsafe static WindowHook* a(WindowHookMap* self, WindowHandle* handle)
+	internal unsafe static WindowHook* WindowHookMapLookup(WindowHookMap* self, WindowHandle* handle)
 	{
 		void** slot = PtrMapGetSlot((PtrMap*)self, (void*)handle);
 		WindowHook* found = (WindowHook*)*(int*)slot;
@@ -35,10 +35,10 @@ internal unsafe partial class Module1
 	}
 
 	// adds a hook: chained before the window's hook, or the first one, which subclasses the window
-	internal unsafe static void a(WindowHookMap* self, WindowHandle* handle, WindowHook* hook)
+	internal unsafe static void WindowHookMapAdd(WindowHookMap* self, WindowHandle* handle, WindowHook* hook)
 	{
 		*(int*)((byte*)hook + 4) = (int)handle;
-		WindowHook* previous = a(self, handle);
+		WindowHook* previous = WindowHookMapLookup(self, handle);
 		if (previous != null)
 		{
 			*(int*)((byte*)hook + 12) = (int)previous;
@@ -47,7 +47,7 @@ internal unsafe partial class Module1
 		else
 		{
 			int window = (int)handle;
-			Func<uint, uint, int, int> procedure = (message, wParam, lParam) => HookWindowProcedure(a(au2(), (WindowHandle*)window), message, wParam, lParam);
+			Func<uint, uint, int, int> procedure = (message, wParam, lParam) => HookWindowProcedure(WindowHookMapLookup(WindowHookMapGetInstance(), (WindowHandle*)window), message, wParam, lParam);
 			*(int*)((byte*)hook + 8) = SetWindowLongNative(handle, -4, (int)GCHandle.ToIntPtr(GCHandle.Alloc(procedure)));
 		}
 		*(int*)PtrMapGetSlot((PtrMap*)self, (void*)handle) = (int)hook;
@@ -61,11 +61,11 @@ internal unsafe partial class Module1
 		{
 			return ((Func<int, uint, uint, int, int>)GCHandle.FromIntPtr(new IntPtr(procedure)).Target)((int)hook, message, wParam, lParam);
 		}
-		return a(hook, message, wParam, lParam);
+		return WindowHookWindowProc(hook, message, wParam, lParam);
 	}
 
 	// the base window procedure of a hook: the next hook, or the window's own procedure
-	internal unsafe static int a(WindowHook* self, uint message, uint wParam, int lParam)
+	internal unsafe static int WindowHookWindowProc(WindowHook* self, uint message, uint wParam, int lParam)
 	{
 		int next = *(int*)((byte*)self + 12);
 		if (next != 0)
@@ -81,11 +81,11 @@ internal unsafe partial class Module1
 	}
 
 	// the hook's end: unhooks its window
-	internal unsafe static void b(WindowHook* self)
+	internal unsafe static void WindowHookDestruct(WindowHook* self)
 	{
 		if (*(int*)((byte*)self + 4) != 0)
 		{
-			a(self, (WindowHandle*)null);
+			WindowHookAttach(self, (WindowHandle*)null);
 		}
 	}
 
@@ -99,9 +99,9 @@ internal unsafe partial class Module1
 		{
 			if (message == TaskbarCreatedMessage)
 			{
-				a((TrayIcon*)*(int*)((byte*)hook + 16), message, lParam);
+				TrayIconOnTaskbarCreated((TrayIcon*)*(int*)((byte*)hook + 16), message, lParam);
 			}
-			return a((WindowHook*)hook, message, wParam, lParam);
+			return WindowHookWindowProc((WindowHook*)hook, message, wParam, lParam);
 		}
 	};
 
@@ -119,7 +119,7 @@ internal unsafe partial class Module1
 	}
 
 	// status popup: show
-	internal unsafe static void d(uint popup)
+	internal unsafe static void StatusPopupShow(uint popup)
 	{
 		Win32Host.Window(*(int*)popup).Visible = true;
 		*(int*)((byte*)popup + 8) = 1;
@@ -127,7 +127,7 @@ internal unsafe partial class Module1
 	}
 
 	// status popup: hide (the int says it was asked by the frame)
-	internal unsafe static void a(uint popup, int value)
+	internal unsafe static void StatusPopupHide(uint popup, int value)
 	{
 		Win32Host.Window(*(int*)popup).Visible = false;
 		*(int*)((byte*)popup + 8) = 0;
@@ -135,7 +135,7 @@ internal unsafe partial class Module1
 	}
 
 	// status popup: refresh from its frame's adapter state
-	internal unsafe static void b(uint popup)
+	internal unsafe static void StatusPopupRefresh(uint popup)
 	{
 		*(int*)((byte*)popup + 12) = *(int*)((byte*)popup + 12) + 1;
 		string text = "adapter state 0x" + (*(int*)(*(int*)((byte*)popup + 4) + 2288)).ToString("X");
@@ -144,43 +144,43 @@ internal unsafe partial class Module1
 	}
 
 	// status popup: shown?
-	internal unsafe static int c(uint popup)
+	internal unsafe static int StatusPopupIsShown(uint popup)
 	{
 		return c((StatusPopup*)popup);
 	}
 
 	// status popup: its window visible?
-	internal unsafe static int hpw(uint popup)
+	internal unsafe static int StatusPopupIsWindowVisible(uint popup)
 	{
 		return Win32Host.Window(*(int*)popup).Visible ? 1 : 0;
 	}
 
 	// the frame's current tray icon index
-	internal unsafe static int hpx(TrayFrame* self)
+	internal unsafe static int TrayFrameGetIconIndex(TrayFrame* self)
 	{
 		return *(int*)((byte*)self + 2164);
 	}
 
 	// puts the icon of an index in the tray (the state icon when shown, else the default one, else none)
-	internal unsafe static void e(TrayFrame* self, int index)
+	internal unsafe static void TrayFrameShowIcon(TrayFrame* self, int index)
 	{
 		*(int*)((byte*)self + 2164) = index;
-		a((TrayIcon*)((byte*)self + 108), a((StateTrayFrame*)self, *(int*)((byte*)self + 2168)), null);
+		TrayIconSetIcon((TrayIcon*)((byte*)self + 108), StateTrayFrameGetIcon((StateTrayFrame*)self, *(int*)((byte*)self + 2168)), null);
 	}
 
-	internal unsafe static void e(TrayFrame* self)
+	internal unsafe static void TrayFrameRefreshIcon(TrayFrame* self)
 	{
-		e(self, hpx(self));
+		TrayFrameShowIcon(self, TrayFrameGetIconIndex(self));
 	}
 
 	// the taskbar restarted (the icon's hook has put its icon back): the frame shows the icon of its current state again
-	internal unsafe static void ac(TrayFrame* self)
+	internal unsafe static void TrayFrameRestoreIcon(TrayFrame* self)
 	{
-		e(self);
+		TrayFrameRefreshIcon(self);
 	}
 
 	// opens utility window 1..6: made when it is not a window (yet or any more), then shown
-	internal unsafe static void b(TrayFrame* self, int window)
+	internal unsafe static void TrayFrameOpenWindow(TrayFrame* self, int window)
 	{
 		Window* found = (Window*)*(int*)((byte*)self + 2196 + window * 4);
 		if (IsWindowNative(*(int*)((byte*)found + 32)) == 0)
@@ -191,27 +191,27 @@ internal unsafe partial class Module1
 	}
 
 	// hides the status popup and closes the utility windows; answers whether any was open
-	internal unsafe static int x(TrayFrame* self)
+	internal unsafe static int TrayFrameCloseAll(TrayFrame* self)
 	{
-		o(self);
-		return af(self);
+		TrayFrameHidePopup(self);
+		return TrayFrameCloseUtilityWindows(self);
 	}
 
 	internal unsafe static void w(TrayFrame* self)
 	{
-		x(self);
+		TrayFrameCloseAll(self);
 	}
 
 	// a click on ClickTrayFrame's icon: the first kind toggles the status popup, the second shows it
-	internal unsafe static void a(ClickTrayFrame* self, int value, IconClickKind kind)
+	internal unsafe static void ClickTrayFrameHandleClick(ClickTrayFrame* self, int value, IconClickKind kind)
 	{
 		if (kind == IconClickKind.bgf)
 		{
-			h((TrayFrame*)self);
+			TrayFrameTogglePopup((TrayFrame*)self);
 		}
 		else
 		{
-			p((TrayFrame*)self);
+			TrayFrameShowPopup((TrayFrame*)self);
 		}
 	}
 }
@@ -236,7 +236,7 @@ internal unsafe partial class Module1
 	{
 		AdapterTrayFrame* frame = (AdapterTrayFrame*)OperatorNew(2344u);
 		WindowAttach((Window*)frame, Win32Host.CreateWindow("wltray", "Broadcom Wireless Tray", 0u, 0, 0));
-		WindowSubclass(frame, a(frame));
+		WindowSubclass(frame, AdapterTrayFrameGetMessageMap(frame));
 		int window = *(int*)((byte*)frame + 32);
 		for (int slot = 0; slot < 6; slot++)
 		{
@@ -254,9 +254,9 @@ internal unsafe partial class Module1
 		popup[0] = Win32Host.CreateWindow("wltray status", "", 0u, window, 0);
 		popup[1] = (int)frame;
 		*(int*)((byte*)frame + 2228) = (int)popup;
-		a(hoh((c2h*)((byte*)frame + 2280)), new bar());
+		AdapterHandleAssign(AdapterHandleConstruct((c2h*)((byte*)frame + 2280)), new bar());
 		TrayIcon* icon = NewTrayIcon((TrayIcon*)((byte*)frame + 108), iconId);
-		a(icon, (Window*)frame, 33770u);
+		TrayIconSetNotificationWindow(icon, (Window*)frame, 33770u);
 		return frame;
 	}
 
@@ -268,9 +268,9 @@ internal unsafe partial class Module1
 	{
 		if (timerWindow == null)
 		{
-			TimerWindow* window = (TimerWindow*)az8();
+			TimerWindow* window = (TimerWindow*)CreateTimerWindow();
 			WindowAttach((Window*)window, Win32Host.CreateWindow("wltray timer", "", 0u, 0, 0));
-			WindowSubclass(window, a(window));
+			WindowSubclass(window, TimerWindowGetMessageMap(window));
 			*(int*)((byte*)window + 284) = SetTimerNative(*(int*)((byte*)window + 32), 1u, 1000u, 0);
 			*(int*)((byte*)window + 288) = SetTimerNative(*(int*)((byte*)window + 32), 2u, 500u, 0);
 			*(int*)((byte*)window + 292) = 1;
@@ -286,7 +286,7 @@ internal unsafe partial class Module1
 		{
 			LogWindow* log = (LogWindow*)OperatorNew(208u);
 			WindowAttach((Window*)log, Win32Host.CreateWindow("#32770", "log", 0u, 0, 148));
-			WindowSubclass(log, a(log));
+			WindowSubclass(log, LogWindowGetMessageMap(log));
 			WindowAttach((Window*)((byte*)log + 120), Win32Host.CreateWindow("Edit", "", 0x10000000u, *(int*)((byte*)log + 32), 1026));
 			logWindow = log;
 		}
@@ -336,21 +336,21 @@ internal unsafe partial class Module1
 
 	static partial void RegisterTrayCommands()
 	{
-		AddCommand("icon", "icon ID  - tray icon and tip of a resource id (0: none)", 1, words => a((TrayIcon*)((byte*)StartTrayFrame() + 108), uint.Parse(words[1])));
-		AddCommand("tip", "tip [TEXT]  - changes the tray tip (none: empty)", 0, words => Text(string.Join(" ", words, 1, words.Length - 1), text => a((TrayIcon*)((byte*)StartTrayFrame() + 108), (char*)text)));
-		AddCommand("balloon", "balloon TEXT  - balloon without a title", 1, words => Text(string.Join(" ", words, 1, words.Length - 1), text => a((TrayIcon*)((byte*)StartTrayFrame() + 108), (char*)text, 10000u)));
-		AddCommand("balloon-title", "balloon-title TITLE TEXT  - balloon with a title", 2, words => Text(words[1], title => Text(string.Join(" ", words, 2, words.Length - 2), text => a((TrayIcon*)((byte*)StartTrayFrame() + 108), (char*)title, (char*)text, 10000u))));
+		AddCommand("icon", "icon ID  - tray icon and tip of a resource id (0: none)", 1, words => TrayIconSetIconFromResource((TrayIcon*)((byte*)StartTrayFrame() + 108), uint.Parse(words[1])));
+		AddCommand("tip", "tip [TEXT]  - changes the tray tip (none: empty)", 0, words => Text(string.Join(" ", words, 1, words.Length - 1), text => TrayIconSetTip((TrayIcon*)((byte*)StartTrayFrame() + 108), (char*)text)));
+		AddCommand("balloon", "balloon TEXT  - balloon without a title", 1, words => Text(string.Join(" ", words, 1, words.Length - 1), text => TrayIconShowBalloon((TrayIcon*)((byte*)StartTrayFrame() + 108), (char*)text, 10000u)));
+		AddCommand("balloon-title", "balloon-title TITLE TEXT  - balloon with a title", 2, words => Text(words[1], title => Text(string.Join(" ", words, 2, words.Length - 2), text => TrayIconShowBalloonWithTitle((TrayIcon*)((byte*)StartTrayFrame() + 108), (char*)title, (char*)text, 10000u))));
 		AddCommand("taskbar-restart", "taskbar-restart  - the taskbar restarts: its icons are gone, TaskbarCreated goes to the top-level windows", 0, words => { StartTrayFrame(); Win32Host.RestartTaskbar(TaskbarCreatedMessage); });
-		AddCommand("swap", "swap ID  - swaps the tray icon for the icon of an id", 1, words => { ushort id = ushort.Parse(words[1]); a((TrayIcon*)((byte*)StartTrayFrame() + 108), LoadIconNative(AfxFindResourceHandle(id, 14), id)); });
+		AddCommand("swap", "swap ID  - swaps the tray icon for the icon of an id", 1, words => { ushort id = ushort.Parse(words[1]); TrayIconSwapIcon((TrayIcon*)((byte*)StartTrayFrame() + 108), LoadIconNative(AfxFindResourceHandle(id, 14), id)); });
 	}
 
 	static partial void RegisterFrameCommands()
 	{
-		AddCommand("adapter", "adapter STATE  - the adapter's state word becomes STATE", 1, words => s(StartTrayFrame()).State = (int)uint.Parse(words[1]));
+		AddCommand("adapter", "adapter STATE  - the adapter's state word becomes STATE", 1, words => AdapterTrayFrameGetAdapter(StartTrayFrame()).State = (int)uint.Parse(words[1]));
 		AddCommand("poll", "poll  - the frame polls the adapter", 0, words =>
 		{
 			AdapterTrayFrame* frame = StartTrayFrame();
-			uint previous = j(frame);
+			uint previous = AdapterTrayFramePoll(frame);
 			Console.WriteLine("adapter state: previous " + previous + ", now " + *(int*)((byte*)frame + 2288));
 		});
 		AddCommand("popup", "popup show|hide|toggle|refresh  - the status popup", 1, words =>
@@ -358,13 +358,13 @@ internal unsafe partial class Module1
 			TrayFrame* frame = (TrayFrame*)StartTrayFrame();
 			switch (words[1])
 			{
-				case "show": p(frame); break;
-				case "hide": o(frame); break;
-				case "toggle": h(frame); break;
-				case "refresh": n(frame); break;
+				case "show": TrayFrameShowPopup(frame); break;
+				case "hide": TrayFrameHidePopup(frame); break;
+				case "toggle": TrayFrameTogglePopup(frame); break;
+				case "refresh": TrayFrameRefreshPopup(frame); break;
 				default: Console.WriteLine("popup: show, hide, toggle or refresh"); return;
 			}
-			Console.WriteLine("status popup visible: " + (m(frame) != 0 ? "yes" : "no"));
+			Console.WriteLine("status popup visible: " + (TrayFrameIsPopupVisible(frame) != 0 ? "yes" : "no"));
 		});
 		AddCommand("tray-click", "tray-click  - a click on the tray icon: its callback message goes to the window the icon reports to", 0, words =>
 		{
@@ -377,19 +377,19 @@ internal unsafe partial class Module1
 			Win32Host.Send(window, 0x205u, 0u, 0);
 			Win32Host.Pump(window);
 		});
-		AddCommand("open", "open N  - opens utility window N (1..6)", 1, words => { b((TrayFrame*)StartTrayFrame(), int.Parse(words[1])); Console.WriteLine("open windows:" + Visible((TrayFrame*)StartTrayFrame())); });
+		AddCommand("open", "open N  - opens utility window N (1..6)", 1, words => { TrayFrameOpenWindow((TrayFrame*)StartTrayFrame(), int.Parse(words[1])); Console.WriteLine("open windows:" + Visible((TrayFrame*)StartTrayFrame())); });
 		AddCommand("close-windows", "close-windows  - closes every open utility window", 0, words =>
 		{
 			string open = Visible((TrayFrame*)StartTrayFrame());
-			int some = n(StartTrayFrame());
+			int some = AdapterTrayFrameCloseWindows(StartTrayFrame());
 			Console.WriteLine("closed:" + open + "; open now:" + Visible((TrayFrame*)StartTrayFrame()) + "; some were open: " + (some != 0 ? "yes" : "no"));
 		});
-		AddCommand("state-icon", "state-icon N  - the frame shows tray icon N of its table", 1, words => e((TrayFrame*)StartTrayFrame(), int.Parse(words[1])));
+		AddCommand("state-icon", "state-icon N  - the frame shows tray icon N of its table", 1, words => TrayFrameShowIcon((TrayFrame*)StartTrayFrame(), int.Parse(words[1])));
 		AddCommand("timer", "timer frame|fs9|start|tick N [log]|end  - frame timer 3; fs9 timers 1, 2 set and killed; the timer window's timers 1, 2: set, a tick (to the log window: log), its end", 1, words =>
 		{
 			if (words[1] == "frame")
 			{
-				ah((TrayFrame*)StartTrayFrame());
+				TrayFrameStartTimer((TrayFrame*)StartTrayFrame());
 				Timers(*(int*)((byte*)StartTrayFrame() + 32));
 				return;
 			}
@@ -434,7 +434,7 @@ internal unsafe partial class Module1
 		{
 			LogWindow* log = StartLogWindow();
 			Win32Host.Window(*(int*)((byte*)log + 152)).Text = string.Join(" ", words, 1, words.Length - 1);
-			l(log);
+			LogWindowMoveCaretToEnd(log);
 			Console.WriteLine(LogCaret());
 		});
 	}
@@ -444,7 +444,7 @@ internal unsafe partial class Module1
 internal unsafe partial class Module1
 {
 	// TimerWindow's constructor: a window object with its list of frames (+232), timers 1 and 2 (+284, +288, set: +292), timer 2 done (+304)
-	internal static TimerWindow* p(TimerWindow* self)
+	internal static TimerWindow* TimerWindowConstruct(TimerWindow* self)
 	{
 		int* fields = (int*)self;
 		for (int index = 8; index < 77; index++)
@@ -456,30 +456,30 @@ internal unsafe partial class Module1
 
 	// LogWindow's timers: 1 keeps the caret at the end of its edit box while the first of its radio group 1234 (+204) is chosen,
 	// 2 shows it once
-	internal static void m(LogWindow* self)
+	internal static void LogWindowKeepCaretAtEnd(LogWindow* self)
 	{
 		if (*(int*)((byte*)self + 204) == 0)
 		{
-			l(self);
+			LogWindowMoveCaretToEnd(self);
 		}
 	}
 
-	internal static void n(LogWindow* self)
+	internal static void LogWindowShow(LogWindow* self)
 	{
 		WindowShow((Window*)self, 5);
 	}
 
 	// LogWindow's end: its timers killed
-	internal static void f(LogWindow* self)
+	internal static void LogWindowKillTimers(LogWindow* self)
 	{
 		KillTimerNative(*(int*)((byte*)self + 32), 1u);
 		KillTimerNative(*(int*)((byte*)self + 32), 2u);
 	}
 
 	// LogWindow closed: timers killed, hidden
-	internal static void hnk(LogWindow* self)
+	internal static void LogWindowClose(LogWindow* self)
 	{
-		f(self);
+		LogWindowKillTimers(self);
 		WindowShow((Window*)self, 0);
 	}
 }
@@ -491,72 +491,72 @@ internal unsafe partial class Module1
 	private static void* frameMap, trayFrameMap, stateFrameMap, clickFrameMap, timerWindowMap, logWindowMap, windowMapOfDd2;
 
 	// TrayFrame, the tray frame (base: at0)
-	internal static RuntimeClass* atz() => frameClass != null ? frameClass : frameClass = RuntimeClassMake("feo", 2264, 0xFFFFu, null, &at0);
+	internal static RuntimeClass* TrayFrameClass() => frameClass != null ? frameClass : frameClass = RuntimeClassMake("feo", 2264, 0xFFFFu, null, &GetTrayFrameBaseClass);
 
 	// dd2's map: CWnd's
 	internal static fd0* av1() => (fd0*)(windowMapOfDd2 != null ? windowMapOfDd2 : windowMapOfDd2 = MessageMapBuild(WindowGetThisMessageMap()));
 
 	// TrayFrame: the taskbar's restart puts the icon back
-	internal static fd0* aty() => (fd0*)(frameMap != null ? frameMap : frameMap = MessageMapBuild(WindowGetThisMessageMap(),
-		(TaskbarCreatedMessage, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => k((TrayFrame*)frame, wParam, lParam)))));
+	internal static fd0* TrayFrameGetThisMessageMap() => (fd0*)(frameMap != null ? frameMap : frameMap = MessageMapBuild(WindowGetThisMessageMap(),
+		(TaskbarCreatedMessage, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => TrayFrameOnTaskbarCreated((TrayFrame*)frame, wParam, lParam)))));
 
 	// AdapterTrayFrame: the tray message (33770) toggles the status popup; a right click is forwarded as the tray message
-	internal static fd0* art() => (fd0*)(trayFrameMap != null ? trayFrameMap : trayFrameMap = MessageMapBuild(aty(),
-		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => c((AdapterTrayFrame*)frame, lParam))),
-		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((AdapterTrayFrame*)frame, wParam, default(c8o))))));
+	internal static fd0* AdapterTrayFrameGetThisMessageMap() => (fd0*)(trayFrameMap != null ? trayFrameMap : trayFrameMap = MessageMapBuild(TrayFrameGetThisMessageMap(),
+		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => AdapterTrayFrameOnTrayNotify((AdapterTrayFrame*)frame, lParam))),
+		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => AdapterTrayFrameOnRightButtonUp((AdapterTrayFrame*)frame, wParam, default(c8o))))));
 
 	// StateTrayFrame: a right click is forwarded as the tray message
-	internal static fd0* ay2() => (fd0*)(stateFrameMap != null ? stateFrameMap : stateFrameMap = MessageMapBuild(aty(),
-		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((StateTrayFrame*)frame, wParam, default(c8o))))));
+	internal static fd0* StateTrayFrameGetThisMessageMap() => (fd0*)(stateFrameMap != null ? stateFrameMap : stateFrameMap = MessageMapBuild(TrayFrameGetThisMessageMap(),
+		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => StateTrayFrameOnRightButtonUp((StateTrayFrame*)frame, wParam, default(c8o))))));
 
 	// ClickTrayFrame: the tray message goes to its click handler; a right click is forwarded as the tray message
-	internal static fd0* ayz() => (fd0*)(clickFrameMap != null ? clickFrameMap : clickFrameMap = MessageMapBuild(aty(),
-		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => c((ClickTrayFrame*)frame, lParam))),
-		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => a((ClickTrayFrame*)frame, wParam, default(c8o))))));
+	internal static fd0* ClickTrayFrameGetThisMessageMap() => (fd0*)(clickFrameMap != null ? clickFrameMap : clickFrameMap = MessageMapBuild(TrayFrameGetThisMessageMap(),
+		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => ClickTrayFrameOnTrayNotify((ClickTrayFrame*)frame, lParam))),
+		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => ClickTrayFrameOnRightButtonUp((ClickTrayFrame*)frame, wParam, default(c8o))))));
 
 	// TimerWindow: its timers and its end
-	internal static fd0* az5() => (fd0*)(timerWindowMap != null ? timerWindowMap : timerWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
-		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => a((TimerWindow*)window, wParam))),
-		(2u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => e((TimerWindow*)window)))));
+	internal static fd0* TimerWindowGetThisMessageMap() => (fd0*)(timerWindowMap != null ? timerWindowMap : timerWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
+		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => TimerWindowOnTimer((TimerWindow*)window, wParam))),
+		(2u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => TimerWindowOnDestroy((TimerWindow*)window)))));
 
 	// LogWindow: its timers, OK and Cancel
-	internal static fd0* a2b() => (fd0*)(logWindowMap != null ? logWindowMap : logWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
-		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => a((LogWindow*)window, wParam))),
-		(0x111u, 0u, 1u, (Action<int>)(window => c((LogWindow*)window))),
-		(0x111u, 0u, 2u, (Action<int>)(window => b((LogWindow*)window)))));
+	internal static fd0* LogWindowGetThisMessageMap() => (fd0*)(logWindowMap != null ? logWindowMap : logWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
+		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => LogWindowOnTimer((LogWindow*)window, wParam))),
+		(0x111u, 0u, 1u, (Action<int>)(window => LogWindowOnOK((LogWindow*)window))),
+		(0x111u, 0u, 2u, (Action<int>)(window => LogWindowOnCancel((LogWindow*)window)))));
 }
 
 internal unsafe partial class Module1
 {
 	// FrameRefresher refreshes a list of frames (vector of TrayFrame*: +12 first, +16 last): +0 icons refreshed, +4 popups refreshed
-	internal static void b(FrameRefresher* self)
+	internal static void FrameRefresherResetIconCount(FrameRefresher* self)
 	{
 		*(int*)self = 0;
 	}
 
-	internal static void a(FrameRefresher* self)
+	internal static void FrameRefresherResetPopupCount(FrameRefresher* self)
 	{
 		*(int*)((byte*)self + 4) = 0;
 	}
 
 	// each frame's tray icon
-	internal static void f(FrameRefresher* self, TrayFrameVector* list)
+	internal static void FrameRefresherRefreshIcons(FrameRefresher* self, TrayFrameVector* list)
 	{
 		for (int* frame = (int*)*(int*)((byte*)list + 12); frame != (int*)*(int*)((byte*)list + 16); frame++)
 		{
-			e((TrayFrame*)*frame);
+			TrayFrameRefreshIcon((TrayFrame*)*frame);
 			*(int*)self = *(int*)self + 1;
 		}
 	}
 
 	// each frame's status popup that is shown
-	internal static void e(FrameRefresher* self, TrayFrameVector* list)
+	internal static void FrameRefresherRefreshPopups(FrameRefresher* self, TrayFrameVector* list)
 	{
 		for (int* frame = (int*)*(int*)((byte*)list + 12); frame != (int*)*(int*)((byte*)list + 16); frame++)
 		{
-			if (m((TrayFrame*)*frame) != 0)
+			if (TrayFrameIsPopupVisible((TrayFrame*)*frame) != 0)
 			{
-				n((TrayFrame*)*frame);
+				TrayFrameRefreshPopup((TrayFrame*)*frame);
 				*(int*)((byte*)self + 4) = *(int*)((byte*)self + 4) + 1;
 			}
 		}

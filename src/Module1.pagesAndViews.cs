@@ -556,7 +556,7 @@ internal partial class Module1
 		{
 			if (memory != null)
 			{
-				view = t(memory);
+				view = SignalViewConstruct(memory);
 			}
 			else
 			{
@@ -573,23 +573,23 @@ internal partial class Module1
 
 	internal static unsafe RuntimeClass* GetSignalViewBaseClass()
 	{
-		return z2();
+		return ChildViewClass();
 	}
 
 	internal static unsafe void InitializeSignalViewClass()
 	{
-		ClassInit(ad9());
+		ClassInit(SignalViewClass());
 	}
 
 	internal static unsafe Archive* ReadObject(Archive* archive, SignalView** target)
 	{
-		*(int*)target = (int)ArchiveReadObject(archive, ad9());
+		*(int*)target = (int)ArchiveReadObject(archive, SignalViewClass());
 		return archive;
 	}
 
 	internal static unsafe fd0* GetMessageMap(SignalView* view)
 	{
-		return ad7();
+		return SignalViewGetThisMessageMap();
 	}
 
 	internal static unsafe int InitializeView(SignalView* view)
@@ -771,9 +771,9 @@ internal partial class Module1
 		*(int*)option = 1;
 		if (settings != null)
 		{
-			*(int*)((ulong)(nint)view + 104uL) = o(settings);
-			a(settings, (int*)((ulong)(nint)view + 108uL), (int*)((ulong)(nint)view + 112uL), (int*)step);
-			a(settings, (int*)option);
+			*(int*)((ulong)(nint)view + 104uL) = SignalSettingsGetDisplayMode(settings);
+			SignalSettingsGetLevelRange(settings, (int*)((ulong)(nint)view + 108uL), (int*)((ulong)(nint)view + 112uL), (int*)step);
+			SignalSettingsGetOption(settings, (int*)option);
 		}
 		*(int*)((ulong)(nint)view + 124uL) = *(int*)((ulong)(nint)view + 112uL);
 	}
@@ -816,7 +816,7 @@ internal partial class Module1
 		{
 			if (memory != null)
 			{
-				page = i(memory);
+				page = OptionsFrameConstruct(memory);
 			}
 			else
 			{
@@ -838,7 +838,7 @@ internal partial class Module1
 
 	internal static unsafe fd0* GetMessageMap(OptionsFrame* page)
 	{
-		return ac5();
+		return OptionsFrameGetThisMessageMap();
 	}
 
 	internal static unsafe void DestroyPage(FrameWindow* page)
@@ -959,7 +959,7 @@ internal partial class Module1
 
 	internal static unsafe fd0* GetMessageMap(BandPage* page)
 	{
-		return ab3();
+		return BandPageGetThisMessageMap();
 	}
 
 	internal static unsafe int SidebandToOffset(BandPage* page, SidebandKind sideband)
@@ -1071,7 +1071,7 @@ internal partial class Module1
 		{
 			if (memory != null)
 			{
-				page = c(memory);
+				page = DialogPageConstruct(memory);
 			}
 			else
 			{
@@ -1093,7 +1093,7 @@ internal partial class Module1
 
 	internal static unsafe fd0* GetMessageMap(DialogPage* page)
 	{
-		return aa1();
+		return DialogPageGetThisMessageMap();
 	}
 
 	internal static unsafe RecordedSeries* GetPrimaryData(ChildView* view)
@@ -1109,7 +1109,7 @@ internal partial class Module1
 		{
 			if (memory != null)
 			{
-				view = f(memory);
+				view = ChildViewConstruct(memory);
 			}
 			else
 			{
@@ -1131,18 +1131,18 @@ internal partial class Module1
 
 	internal static unsafe void InitializeChildViewClass()
 	{
-		ClassInit(z2());
+		ClassInit(ChildViewClass());
 	}
 
 	internal static unsafe Archive* ReadObject(Archive* archive, ChildView** target)
 	{
-		*(int*)target = (int)ArchiveReadObject(archive, z2());
+		*(int*)target = (int)ArchiveReadObject(archive, ChildViewClass());
 		return archive;
 	}
 
 	internal static unsafe fd0* GetMessageMap(ChildView* view)
 	{
-		return z0();
+		return ChildViewGetThisMessageMap();
 	}
 
 	internal static unsafe int InitializeView(ChildView* view)
@@ -1165,7 +1165,7 @@ internal partial class Module1
 
 	internal static unsafe void CacheFrame(ChildView* view)
 	{
-		*(int*)((ulong)(nint)view + 92uL) = (int)huf(view);
+		*(int*)((ulong)(nint)view + 92uL) = (int)ChildViewFindParentFrame(view);
 	}
 
 	internal static unsafe RuntimeClass* GetContainerViewBaseClass()
@@ -1175,7 +1175,7 @@ internal partial class Module1
 
 	internal static unsafe fd0* GetMessageMap(ContainerView* view)
 	{
-		return zx();
+		return ContainerViewGetThisMessageMap();
 	}
 
 	internal static unsafe void OnActivateView(ContainerView* view, ahh* frame, int active, e4q* other)

@@ -73,7 +73,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int hxn(any* self, any* other) {
-        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && *(int*)((nint)self + 8) == *(int*)((nint)other + 8) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12) && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && b((NativeString*)((nint)self + 20), (NativeString*)((nint)other + 20)) && b((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24)) && b((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && b((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && b((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36)) && b((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40)) && *(int*)((nint)self + 44) == *(int*)((nint)other + 44) && b((NativeString*)((nint)self + 48), (NativeString*)((nint)other + 48)) && *(int*)((nint)self + 60) == *(int*)((nint)other + 60) && b((NativeString*)((nint)self + 52), (NativeString*)((nint)other + 52)) && *(int*)((nint)self + 56) == *(int*)((nint)other + 56)) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && *(int*)((nint)self + 8) == *(int*)((nint)other + 8) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12) && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && StringEqualsString((NativeString*)((nint)self + 20), (NativeString*)((nint)other + 20)) && StringEqualsString((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24)) && StringEqualsString((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && StringEqualsString((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && StringEqualsString((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36)) && StringEqualsString((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40)) && *(int*)((nint)self + 44) == *(int*)((nint)other + 44) && StringEqualsString((NativeString*)((nint)self + 48), (NativeString*)((nint)other + 48)) && *(int*)((nint)self + 60) == *(int*)((nint)other + 60) && StringEqualsString((NativeString*)((nint)self + 52), (NativeString*)((nint)other + 52)) && *(int*)((nint)self + 56) == *(int*)((nint)other + 56)) {
             return 1;
         }
         return 0;
@@ -84,7 +84,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int hxp(any* self, any* other) {
-        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && *(int*)((nint)self + 8) == *(int*)((nint)other + 8) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12) && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && b((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && b((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && b((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36)) && b((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40)) && *(int*)((nint)self + 44) == *(int*)((nint)other + 44) && b((NativeString*)((nint)self + 48), (NativeString*)((nint)other + 48))) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && *(int*)((nint)self + 8) == *(int*)((nint)other + 8) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12) && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && StringEqualsString((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && StringEqualsString((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && StringEqualsString((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36)) && StringEqualsString((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40)) && *(int*)((nint)self + 44) == *(int*)((nint)other + 44) && StringEqualsString((NativeString*)((nint)self + 48), (NativeString*)((nint)other + 48))) {
             return 1;
         }
         return 0;
@@ -304,7 +304,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe int hye(cjp* self, cjp* other) {
-        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((SimpleString*)((nint)other + 8))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && StringCompare((NativeString*)((nint)self + 20), StringText((SimpleString*)((nint)other + 20))) == 0 && b((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24)) && b((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && b((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12)) {
+        if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((SimpleString*)((nint)other + 8))) == 0 && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && StringCompare((NativeString*)((nint)self + 20), StringText((SimpleString*)((nint)other + 20))) == 0 && StringEqualsString((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24)) && StringEqualsString((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && StringEqualsString((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12)) {
             return 1;
         }
         return 0;

@@ -1,22 +1,22 @@
 internal partial class Module1 {
-internal static unsafe int a(EditControl* self) { return SendMessageNative(*(int*)((nint)self + 32), 14u, 0u, 0); }
-internal static unsafe int r(TimerWindow* self) { return ((*(int*)((nint)self + 232 + 16) - *(int*)((nint)self + 232 + 12)) & -4) == 0 ? 1 : 0; }
-internal static unsafe TrayFrameVector* q(TimerWindow* self) { return (TrayFrameVector*)((nint)self + 232); }
-internal static unsafe void a(LogWindow* self, DataExchange* exchange) { ExchangeControl(exchange, 1026, (Window*)((nint)self + 120)); ExchangeRadio(exchange, 1234, (int*)((nint)self + 204)); }
-internal static unsafe fd0* a(LogWindow* self) { return a2b(); }
-internal static unsafe void a(LogWindow* self, uint code) { if (code == 1u) { m(self); } else if (code == 2u) { KillTimerNative(*(int*)((nint)self + 32), 2u); n(self); } WindowDefault((Window*)self); }
-internal static unsafe void l(LogWindow* self) { LogWindow* control = (LogWindow*)((nint)self + 120); EditSetSel((EditControl*)control, -1, 0); int height = SendMessageNative(*(int*)((nint)self + 152), 14u, 0u, 0); EditSetSel((EditControl*)control, height, height); }
-internal static unsafe int i(LogWindow* self) { return DialogCreate((tn*)self, 148, 0); }
+internal static unsafe int EditGetTextLength(EditControl* self) { return SendMessageNative(*(int*)((nint)self + 32), 14u, 0u, 0); }
+internal static unsafe int TimerWindowHasNoFrames(TimerWindow* self) { return ((*(int*)((nint)self + 232 + 16) - *(int*)((nint)self + 232 + 12)) & -4) == 0 ? 1 : 0; }
+internal static unsafe TrayFrameVector* TimerWindowGetFrames(TimerWindow* self) { return (TrayFrameVector*)((nint)self + 232); }
+internal static unsafe void LogWindowDoDataExchange(LogWindow* self, DataExchange* exchange) { ExchangeControl(exchange, 1026, (Window*)((nint)self + 120)); ExchangeRadio(exchange, 1234, (int*)((nint)self + 204)); }
+internal static unsafe fd0* LogWindowGetMessageMap(LogWindow* self) { return LogWindowGetThisMessageMap(); }
+internal static unsafe void LogWindowOnTimer(LogWindow* self, uint code) { if (code == 1u) { LogWindowKeepCaretAtEnd(self); } else if (code == 2u) { KillTimerNative(*(int*)((nint)self + 32), 2u); LogWindowShow(self); } WindowDefault((Window*)self); }
+internal static unsafe void LogWindowMoveCaretToEnd(LogWindow* self) { LogWindow* control = (LogWindow*)((nint)self + 120); EditSetSel((EditControl*)control, -1, 0); int height = SendMessageNative(*(int*)((nint)self + 152), 14u, 0u, 0); EditSetSel((EditControl*)control, height, height); }
+internal static unsafe int LogWindowCreate(LogWindow* self) { return DialogCreate((tn*)self, 148, 0); }
 internal static unsafe void h(LogWindow* self) { }
 internal static unsafe void g(LogWindow* self) { }
-internal static unsafe void e(LogWindow* self) { f(self); }
-internal static unsafe void c(LogWindow* self) { hnk(self); }
-internal static unsafe void b(LogWindow* self) { hnk(self); }
+internal static unsafe void e(LogWindow* self) { LogWindowKillTimers(self); }
+internal static unsafe void LogWindowOnOK(LogWindow* self) { LogWindowClose(self); }
+internal static unsafe void LogWindowOnCancel(LogWindow* self) { LogWindowClose(self); }
 
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(NativeString* self, char* text) {
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool StringEquals(NativeString* self, char* text) {
     return (byte)(StringCompare(self, text) == 0 ? 1 : 0) != 0;
 }
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool a(NativeString* self, char* text) {
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool StringDiffers(NativeString* self, char* text) {
     int result;
     if (StringCompare(self, text) == 0) {
         result = 0;
@@ -25,40 +25,40 @@ internal static unsafe void b(LogWindow* self) { hnk(self); }
     }
     return (byte)result != 0;
 }
-internal static unsafe uint c(TrayFrameVector* self) {
+internal static unsafe uint TrayFrameVectorSize(TrayFrameVector* self) {
     return (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) >> 2);
 }
-internal static unsafe ckj* a(ckj* self, ContainerBase* value) {
+internal static unsafe ckj* ContainerProxyConstruct(ckj* self, ContainerBase* value) {
     *(int*)self = (int)value;
     return self;
 }
-internal static unsafe ContainerBase* b(ContainerBase* self) {
+internal static unsafe ContainerBase* ContainerBaseConstruct(ContainerBase* self) {
     return self;
 }
-internal static unsafe void a(ContainerBase* self) {
+internal static unsafe void ContainerBaseDestruct(ContainerBase* self) {
 }
-internal static unsafe cuy aj(TrayFrame* self) {
+internal static unsafe cuy TrayFrameGetCallback(TrayFrame* self) {
     nint pointer = new System.IntPtr(*(int*)((nint)self + 96));
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (cuy)handle.Target;
 }
-internal static unsafe bar s(AdapterTrayFrame* self) {
+internal static unsafe bar AdapterTrayFrameGetAdapter(AdapterTrayFrame* self) {
     nint pointer = new System.IntPtr(*(int*)((nint)self + 2280));
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (bar)handle.Target;
 }
-internal static unsafe void d(FrameRefresher* self, TrayFrameVector* list) { b(self); a(self); f(self, list); e(self, list); }
-internal static unsafe cuy b(dmd* self) {
+internal static unsafe void FrameRefresherRefresh(FrameRefresher* self, TrayFrameVector* list) { FrameRefresherResetIconCount(self); FrameRefresherResetPopupCount(self); FrameRefresherRefreshIcons(self, list); FrameRefresherRefreshPopups(self, list); }
+internal static unsafe cuy CallbackHandleGetTarget(dmd* self) {
     nint pointer = new System.IntPtr(*(int*)self);
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (cuy)handle.Target;
 }
-internal static unsafe bar b(c2h* self) {
+internal static unsafe bar AdapterHandleGetTarget(c2h* self) {
     nint pointer = new System.IntPtr(*(int*)self);
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (bar)handle.Target;
 }
-internal static unsafe e0s* b(TrayFrameVector* self, e0s* iterator) {
+internal static unsafe e0s* TrayFrameVectorBegin(TrayFrameVector* self, e0s* iterator) {
     TrayFrame** position = (TrayFrame**)*(int*)((nint)self + 12);
     *(int*)iterator = 0;
     if ((nuint)(nint)position > (uint)(*(int*)((nint)self + 16))) { ThrowInvalidParameter(); }
@@ -66,7 +66,7 @@ internal static unsafe e0s* b(TrayFrameVector* self, e0s* iterator) {
     *(int*)((nint)iterator + 4) = (int)position;
     return iterator;
 }
-internal static unsafe e0s* a(TrayFrameVector* self, e0s* iterator) {
+internal static unsafe e0s* TrayFrameVectorEnd(TrayFrameVector* self, e0s* iterator) {
     TrayFrame** position = (TrayFrame**)*(int*)((nint)self + 16);
     *(int*)iterator = 0;
     if ((uint)(*(int*)((nint)self + 12)) > (nuint)(nint)position) { ThrowInvalidParameter(); }
@@ -75,7 +75,7 @@ internal static unsafe e0s* a(TrayFrameVector* self, e0s* iterator) {
     return iterator;
 }
 
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool d(eps* self, eps* other) {
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameConstIteratorLess(eps* self, eps* other) {
     uint owner = (uint)(*(int*)self);
     int hasOwner;
     if (owner == 0u) {
@@ -92,7 +92,7 @@ internal static unsafe pn* b(e2x* self, uint index) {
     return (pn*)((int)(index * 16) + *(int*)((nint)self + 12));
 }
 internal static unsafe void a(bdy* self) { OperatorDelete(*(int*)self); }
-internal static unsafe e0s* a(e0s* self, TrayFrame** position, ContainerBase* container) {
+internal static unsafe e0s* TrayFrameIteratorConstruct(e0s* self, TrayFrame** position, ContainerBase* container) {
     *(int*)self = 0;
     if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { ThrowInvalidParameter(); }
     *(int*)self = *(int*)container;
@@ -143,7 +143,7 @@ internal static unsafe void a(d08* self) { OperatorDelete(*(int*)self); }
 internal static unsafe a2u* hmo(a2u* self) { return self; }
 [System.Runtime.CompilerServices.SpecialName] internal static unsafe a2u* a(a2u* self, a2u* other) { return self; }
 internal static unsafe void a(d3p* self, ckj* node, uint count) { OperatorDelete((void*)node); }
-internal static unsafe eps* a(eps* self, TrayFrame** position, ContainerBase* container) {
+internal static unsafe eps* TrayFrameConstIteratorConstruct(eps* self, TrayFrame** position, ContainerBase* container) {
     *(int*)self = 0;
     if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { ThrowInvalidParameter(); }
     *(int*)self = *(int*)container;
@@ -170,7 +170,7 @@ internal static unsafe d08* a(d08* self, a2u* allocator) {
 internal static unsafe eqv* a(eqv* self) { *(int*)self = 0; return self; }
 internal static unsafe dl2* a(dl2* self) { *(int*)self = 0; return self; }
 internal static unsafe d3p* a(d3p* self, a2u* allocator) { return self; }
-internal static unsafe Position* b(StringList* self) { return (Position*)*(int*)((nint)self + 4); }
+internal static unsafe Position* StringListGetHeadPosition(StringList* self) { return (Position*)*(int*)((nint)self + 4); }
 internal static unsafe NativeString* a(StringList* self, Position** cursor) {
     StringList.a* node = (StringList.a*)*(int*)cursor;
     if (node == null) { ThrowInvalidArgument(); }
@@ -178,7 +178,7 @@ internal static unsafe NativeString* a(StringList* self, Position** cursor) {
     return (NativeString*)((nint)node + 8);
 }
 internal static unsafe InstanceHandle* a0g() { return (InstanceHandle*)*(int*)((nint)AfxGetModuleState() + 8); }
-internal static unsafe Window* a0f() { return GetMainWnd(AfxGetApp()); }
+internal static unsafe Window* AfxGetMainWnd() { return GetMainWnd(AfxGetApp()); }
 internal static unsafe void b(Window* module, int value) { hhr = module; hhz = value; }
 internal static unsafe int hmd(a8v* self) { return *(int*)((nint)self + 212); }
 internal static unsafe void b(a8v* self, int value) { *(int*)((nint)self + 200) = value; }
@@ -192,13 +192,13 @@ internal static unsafe void a(anq* self, eyz value) { *(int*)((nint)self + 128) 
 internal static unsafe int d(anq* self) { return *(int*)((nint)self + 124); }
 internal static unsafe NativeString* d(TrayFrame* self) { return (NativeString*)((nint)self + 84); }
 internal static void a0c() { fql = 0; }
-internal static unsafe e4q* az8() {
+internal static unsafe e4q* CreateTimerWindow() {
     TimerWindow* memory = (TimerWindow*)OperatorNew(308u);
     TimerWindow* instance = null;
     bool constructed = false;
     try {
         if (memory != null) {
-            instance = p(memory);
+            instance = TimerWindowConstruct(memory);
         }
         constructed = true;
     } finally {
@@ -206,22 +206,22 @@ internal static unsafe e4q* az8() {
     }
     return (e4q*)instance;
 }
-internal static unsafe RuntimeClass* az7() { return DialogClass(); }
-internal static unsafe fd0* a(TimerWindow* self) { return az5(); }
+internal static unsafe RuntimeClass* GetTimerWindowBaseClass() { return DialogClass(); }
+internal static unsafe fd0* TimerWindowGetMessageMap(TimerWindow* self) { return TimerWindowGetThisMessageMap(); }
 internal static unsafe void g(TimerWindow* self) { }
-internal static unsafe void a(TimerWindow* self, uint code) {
+internal static unsafe void TimerWindowOnTimer(TimerWindow* self, uint code) {
     switch (code) {
         case 1: if (IsWindowNative(*(int*)((nint)AfxGetModuleState() + 4)) != 0) { KillTimerNative(*(int*)((nint)self + 32), 1u); } break;
-        case 2: hos(self); break;
+        case 2: TimerWindowStopSecondTimer(self); break;
         case 3: if (GetSystemMetricsNative(0) != 0) { KillTimerNative(*(int*)((nint)self + 32), 3u); } break;
         default: break;
     }
 }
-internal static unsafe void* d(NativeString* self, uint flags) { DestroyString(self); if ((flags & 1u) != 0u) { OperatorDelete((void*)self); } return (void*)self; }
+internal static unsafe void* StringDeletingDestruct(NativeString* self, uint flags) { DestroyString(self); if ((flags & 1u) != 0u) { OperatorDelete((void*)self); } return (void*)self; }
 internal static unsafe int p(TimerWindow* self, uint message, int value) { return 1; }
 internal static unsafe int o(TimerWindow* self, uint message, int value) { return 1; }
 internal static unsafe int n(TimerWindow* self, uint message, int value) { return 1; }
-internal static unsafe void e(TimerWindow* self) {
+internal static unsafe void TimerWindowOnDestroy(TimerWindow* self) {
     if (*(int*)((nint)self + 292) != 0) {
         TimerWindow* window = (TimerWindow*)((nint)self + 32);
         TimerWindow* timer = (TimerWindow*)((nint)self + 284);
@@ -233,13 +233,13 @@ internal static unsafe void e(TimerWindow* self) {
         } while (remaining > 0u);
     }
 }
-internal static unsafe void hos(TimerWindow* self) {
+internal static unsafe void TimerWindowStopSecondTimer(TimerWindow* self) {
     if (*(int*)((nint)self + 304) == 0) {
         KillTimerNative(*(int*)((nint)self + 32), 2u);
         *(int*)((nint)self + 304) = 1;
     }
 }
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(NativeString* self, NativeString* other) {
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool StringEqualsString(NativeString* self, NativeString* other) {
     return (byte)(StringCompare(self, StringText((SimpleString*)other)) == 0 ? 1 : 0) != 0;
 }
 internal static unsafe en1 hna(c9o* self) {
@@ -247,7 +247,7 @@ internal static unsafe en1 hna(c9o* self) {
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (en1)handle.Target;
 }
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool c(eps* self, eps* other) {
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameConstIteratorNotEqual(eps* self, eps* other) {
     uint owner = (uint)(*(int*)self);
     int hasOwner;
     if (owner == 0u) {
@@ -260,7 +260,7 @@ internal static unsafe en1 hna(c9o* self) {
 }
 
 internal static unsafe void a(du5* self) { OperatorDelete(*(int*)self); }
-internal static unsafe uint hoa(TrayFrameVector* self) {
+internal static unsafe uint TrayFrameVectorCapacity(TrayFrameVector* self) {
     uint first = (uint)(*(int*)((nint)self + 12));
     int capacity;
     if (first == 0u) {
@@ -270,7 +270,7 @@ internal static unsafe uint hoa(TrayFrameVector* self) {
     }
     return (uint)capacity;
 }
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool a(TrayFrameVector* self, uint count) {
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameVectorAllocate(TrayFrameVector* self, uint count) {
     *(int*)((nint)self + 12) = 0;
     *(int*)((nint)self + 16) = 0;
     *(int*)((nint)self + 20) = 0;
@@ -282,16 +282,16 @@ internal static unsafe uint hoa(TrayFrameVector* self) {
     *(int*)((nint)self + 20) = (int)(count * 4 + (uint)buffer);
     return true;
 }
-internal static unsafe void a(TrayFrameVector* self, TrayFrame** first, TrayFrame** last) {
+internal static unsafe void TrayFrameVectorDestroyRange(TrayFrameVector* self, TrayFrame** first, TrayFrame** last) {
 }
-internal static unsafe void hob(TrayFrameVector* self) {
+internal static unsafe void TrayFrameVectorFree(TrayFrameVector* self) {
     uint first = (uint)(*(int*)((nint)self + 12));
     if (first != 0u) { OperatorDelete(first); }
     *(int*)((nint)self + 12) = 0;
     *(int*)((nint)self + 16) = 0;
     *(int*)((nint)self + 20) = 0;
 }
-internal static unsafe TrayFrame** a(TrayFrameVector* self, TrayFrame** destination, uint count, TrayFrame** value) {
+internal static unsafe TrayFrame** TrayFrameVectorFill(TrayFrameVector* self, TrayFrame** destination, uint count, TrayFrame** value) {
     TrayFrame** cursor;
     uint remaining = count;
     cursor = destination;
@@ -321,9 +321,9 @@ internal static unsafe du5* a(du5* self, FramePointerAllocator* allocator) {
     return self;
 }
 internal static unsafe void a(ek7* self) { OperatorDelete(*(int*)self); }
-internal static unsafe FramePointerAllocator* a(FramePointerAllocator* self) { return self; }
-[System.Runtime.CompilerServices.SpecialName] internal static unsafe FramePointerAllocator* a(FramePointerAllocator* self, FramePointerAllocator* other) { return self; }
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool b(eps* self, eps* other) {
+internal static unsafe FramePointerAllocator* TrayFrameAllocatorConstruct(FramePointerAllocator* self) { return self; }
+[System.Runtime.CompilerServices.SpecialName] internal static unsafe FramePointerAllocator* TrayFrameAllocatorCopy(FramePointerAllocator* self, FramePointerAllocator* other) { return self; }
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameConstIteratorEquals(eps* self, eps* other) {
     uint owner = (uint)(*(int*)self);
     int hasOwner;
     if (owner == 0u) {
@@ -335,7 +335,7 @@ internal static unsafe FramePointerAllocator* a(FramePointerAllocator* self) { r
     return (byte)(*(int*)((nint)self + 4) == *(int*)((nint)other + 4) ? 1 : 0) != 0;
 }
 
-internal static unsafe uint hoc(TrayFrameVector* self) { return 1073741823u; }
+internal static unsafe uint TrayFrameVectorMaxSize(TrayFrameVector* self) { return 1073741823u; }
 internal static unsafe ek7* a(ek7* self, FramePointerAllocator* allocator) {
     void* memory = OperatorNew(4u);
     ckj* node = null;
@@ -352,8 +352,8 @@ internal static unsafe ek7* a(ek7* self, FramePointerAllocator* allocator) {
     *(int*)self = (int)node;
     return self;
 }
-internal static unsafe void a(FramePointerAllocator* self, TrayFrame** buffer, uint count) { OperatorDelete(buffer); }
-internal static unsafe int a(eps* self, eps* other) {
+internal static unsafe void TrayFrameAllocatorDeallocate(FramePointerAllocator* self, TrayFrame** buffer, uint count) { OperatorDelete(buffer); }
+internal static unsafe int TrayFrameConstIteratorDifference(eps* self, eps* other) {
     uint owner = (uint)(*(int*)self);
     int hasOwner;
     if (owner == 0u) {
@@ -364,9 +364,9 @@ internal static unsafe int a(eps* self, eps* other) {
     if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { ThrowInvalidParameter(); }
     return (*(int*)((nint)self + 4) - *(int*)((nint)other + 4)) >> 2;
 }
-internal static unsafe uint hoy(FramePointerAllocator* self) { return 1073741823u; }
-internal static unsafe e0s* a(e0s* self, int other) { IteratorAdvance((eps*)self, other); return self; }
-internal static unsafe TrayFrame** b(TrayFrame** first, TrayFrame** last, TrayFrame** destination) {
+internal static unsafe uint TrayFrameAllocatorMaxSize(FramePointerAllocator* self) { return 1073741823u; }
+internal static unsafe e0s* TrayFrameIteratorAdvance(e0s* self, int other) { IteratorAdvance((eps*)self, other); return self; }
+internal static unsafe TrayFrame** CopyFramePointers(TrayFrame** first, TrayFrame** last, TrayFrame** destination) {
     int byteCount;
     int count = (int)((nint)last - (nint)first) >> 2;
     byteCount = count * 4;
@@ -376,8 +376,8 @@ internal static unsafe TrayFrame** b(TrayFrame** first, TrayFrame** last, TrayFr
     }
     return (TrayFrame**)end;
 }
-internal static unsafe void a(TrayFrame** first, TrayFrame** last, FramePointerAllocator* allocator) { }
-internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** value, FramePointerAllocator* allocator) {
+internal static unsafe void DestroyFramePointers(TrayFrame** first, TrayFrame** last, FramePointerAllocator* allocator) { }
+internal static unsafe void FillFramePointersUninitialized(TrayFrame** destination, uint count, TrayFrame** value, FramePointerAllocator* allocator) {
     TrayFrame** cursor = destination;
     uint remaining = count;
     if (0u < count) {
@@ -388,7 +388,7 @@ internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** v
         } while (remaining > 0u);
     }
 }
-internal static unsafe TrayFrame** a(TrayFrameVector* self, TrayFrame** first, TrayFrame** last, TrayFrame** destination) {
+internal static unsafe TrayFrame** TrayFrameVectorCopyUninitialized(TrayFrameVector* self, TrayFrame** first, TrayFrame** last, TrayFrame** destination) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -398,7 +398,7 @@ internal static unsafe TrayFrame** a(TrayFrameVector* self, TrayFrame** first, T
     }
     return (TrayFrame**)end;
 }
-internal static unsafe void hoz(TrayFrame** first, TrayFrame** last, TrayFrame** value) {
+internal static unsafe void FillFramePointers(TrayFrame** first, TrayFrame** last, TrayFrame** value) {
     TrayFrame** cursor = first;
     if ((nint)first != (nint)last) {
         do {
@@ -407,7 +407,7 @@ internal static unsafe void hoz(TrayFrame** first, TrayFrame** last, TrayFrame**
         } while ((nint)cursor != (nint)last);
     }
 }
-internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFrame** destinationEnd) {
+internal static unsafe TrayFrame** CopyFramePointersBackward(TrayFrame** first, TrayFrame** last, TrayFrame** destinationEnd) {
     int byteCount;
     TrayFrame** destination;
     int count = (int)((nint)last - (nint)first) >> 2;
@@ -418,11 +418,11 @@ internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFr
     }
     return destination;
 }
-internal static unsafe d3p* a(d3p* self, FramePointerAllocator* allocator) { return self; }
-internal static unsafe TrayFrame** a(TrayFrame*** self) { return (TrayFrame**)*(int*)self; }
-internal static unsafe edj* a(edj* self, TrayFrame*** first, TrayFrame*** second) { return self; }
-internal static unsafe abd a(TrayFrame*** first, TrayFrame*** second) { return default(abd); }
-internal static unsafe TrayFrame** b(TrayFrame** first, TrayFrame** last, TrayFrame** destination, edj category, abd tag, ev marker) {
+internal static unsafe d3p* ConstructFrameAllocator(d3p* self, FramePointerAllocator* allocator) { return self; }
+internal static unsafe TrayFrame** UnwrapFramePointer(TrayFrame*** self) { return (TrayFrame**)*(int*)self; }
+internal static unsafe edj* ConstructFrameTag(edj* self, TrayFrame*** first, TrayFrame*** second) { return self; }
+internal static unsafe abd GetFramePointerCategory(TrayFrame*** first, TrayFrame*** second) { return default(abd); }
+internal static unsafe TrayFrame** CopyFramePointers(TrayFrame** first, TrayFrame** last, TrayFrame** destination, edj category, abd tag, ev marker) {
     int byteCount;
     int count = (int)((nint)last - (nint)first) >> 2;
     byteCount = count * 4;
@@ -432,8 +432,8 @@ internal static unsafe TrayFrame** b(TrayFrame** first, TrayFrame** last, TrayFr
     }
     return (TrayFrame**)end;
 }
-internal static unsafe void a(TrayFrame** first, TrayFrame** last, FramePointerAllocator* allocator, abd tag) { }
-internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** value, FramePointerAllocator* allocator, abd tag, ev marker) {
+internal static unsafe void DestroyFramePointers(TrayFrame** first, TrayFrame** last, FramePointerAllocator* allocator, abd tag) { }
+internal static unsafe void FillFramePointersUninitialized(TrayFrame** destination, uint count, TrayFrame** value, FramePointerAllocator* allocator, abd tag, ev marker) {
     TrayFrame** cursor = destination;
     uint remaining = count;
     if (0u < count) {
@@ -444,7 +444,7 @@ internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** v
         } while (remaining > 0u);
     }
 }
-internal static unsafe TrayFrame** b(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator) {
+internal static unsafe TrayFrame** UncheckedCopyFramePointers(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -454,7 +454,7 @@ internal static unsafe TrayFrame** b(TrayFrame** first, TrayFrame** last, TrayFr
     }
     return (TrayFrame**)end;
 }
-internal static unsafe void hpa(TrayFrame** first, TrayFrame** last, TrayFrame** value) {
+internal static unsafe void FillFramePointersUnchecked(TrayFrame** first, TrayFrame** last, TrayFrame** value) {
     if ((nint)first != (nint)last) {
         TrayFrame** cursor = first;
         do {
@@ -463,8 +463,8 @@ internal static unsafe void hpa(TrayFrame** first, TrayFrame** last, TrayFrame**
         } while ((nint)cursor != (nint)last);
     }
 }
-internal static unsafe cjl hpb(TrayFrame*** self) { return default(cjl); }
-internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFrame** destinationEnd, edj category, cjl tag, ev marker) {
+internal static unsafe cjl GetFrameScalarCategory(TrayFrame*** self) { return default(cjl); }
+internal static unsafe TrayFrame** CopyFramePointersBackward(TrayFrame** first, TrayFrame** last, TrayFrame** destinationEnd, edj category, cjl tag, ev marker) {
     int byteCount;
     TrayFrame** destination;
     int count = (int)((nint)last - (nint)first) >> 2;
@@ -475,8 +475,8 @@ internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFr
     }
     return destination;
 }
-internal static unsafe TrayFrame** a(TrayFrame*** self, ebd tag) { return (TrayFrame**)*(int*)self; }
-internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** value) {
+internal static unsafe TrayFrame** UnwrapFramePointer(TrayFrame*** self, ebd tag) { return (TrayFrame**)*(int*)self; }
+internal static unsafe void FillFramePointersCount(TrayFrame** destination, uint count, TrayFrame** value) {
     TrayFrame** cursor;
     uint remaining = count;
     cursor = destination;
@@ -488,7 +488,7 @@ internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** v
         } while (remaining > 0u);
     }
 }
-internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator, cjl tag, ev marker) {
+internal static unsafe TrayFrame** CopyFramePointersUninitialized(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator, cjl tag, ev marker) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -498,7 +498,7 @@ internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFr
     }
     return (TrayFrame**)end;
 }
-internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFrame** destinationEnd, edj category, abd tag, ev marker) {
+internal static unsafe TrayFrame** CopyFramePointersBackward(TrayFrame** first, TrayFrame** last, TrayFrame** destinationEnd, edj category, abd tag, ev marker) {
     int byteCount;
     TrayFrame** destination;
     int count = (int)((nint)last - (nint)first) >> 2;
@@ -509,8 +509,8 @@ internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFr
     }
     return destination;
 }
-internal static unsafe edj* a(edj* self, TrayFrame*** other) { return self; }
-internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** value, edj category, ev marker) {
+internal static unsafe edj* ConstructFrameTag(edj* self, TrayFrame*** other) { return self; }
+internal static unsafe void FillFramePointersCount(TrayFrame** destination, uint count, TrayFrame** value, edj category, ev marker) {
     TrayFrame** cursor;
     uint remaining = count;
     cursor = destination;
@@ -522,7 +522,7 @@ internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** v
         } while (remaining > 0u);
     }
 }
-internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator) {
+internal static unsafe TrayFrame** CopyFramePointersUninitialized(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -532,7 +532,7 @@ internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFr
     }
     return (TrayFrame**)end;
 }
-internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** value, ev marker) {
+internal static unsafe void FillFramePointersCount(TrayFrame** destination, uint count, TrayFrame** value, ev marker) {
     if (0u < count) {
         do {
             *(int*)destination = *(int*)value;
@@ -541,7 +541,7 @@ internal static unsafe void a(TrayFrame** destination, uint count, TrayFrame** v
         } while (count > 0u);
     }
 }
-internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator, abd tag, ev marker) {
+internal static unsafe TrayFrame** CopyFramePointersUninitialized(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator, abd tag, ev marker) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -551,46 +551,46 @@ internal static unsafe TrayFrame** a(TrayFrame** first, TrayFrame** last, TrayFr
     }
     return (TrayFrame**)end;
 }
-internal static unsafe int b(Menu* self, uint size) {
+internal static unsafe int MenuLoad(Menu* self, uint size) {
     ushort length = (ushort)size;
     return MenuAttach(self, LoadMenuNative(AfxFindResourceHandle(length, 4), length));
 }
-internal static unsafe RuntimeClass* ay4() { return atz(); }
-internal static unsafe fd0* a(StateTrayFrame* self) { return ay2(); }
-internal static unsafe void h(StateTrayFrame* self) { MenuAttach((Menu*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
-internal static unsafe int e(StateTrayFrame* self) { return x((TrayFrame*)self); }
+internal static unsafe RuntimeClass* GetStateTrayFrameBaseClass() { return TrayFrameClass(); }
+internal static unsafe fd0* StateTrayFrameGetMessageMap(StateTrayFrame* self) { return StateTrayFrameGetThisMessageMap(); }
+internal static unsafe void StateTrayFrameLoadMenu(StateTrayFrame* self) { MenuAttach((Menu*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
+internal static unsafe int StateTrayFrameCloseAll(StateTrayFrame* self) { return TrayFrameCloseAll((TrayFrame*)self); }
 internal static unsafe void c(StateTrayFrame* self, int value) { }
 internal static unsafe void b(StateTrayFrame* self, int value) { }
-internal static unsafe IconHandle* hpe(StateTrayFrame* self) { return a(self, *(int*)((nint)self + 2168)); }
-internal static unsafe IconHandle* a(StateTrayFrame* self, int selected) {
+internal static unsafe IconHandle* StateTrayFrameGetCurrentIcon(StateTrayFrame* self) { return StateTrayFrameGetIcon(self, *(int*)((nint)self + 2168)); }
+internal static unsafe IconHandle* StateTrayFrameGetIcon(StateTrayFrame* self, int selected) {
     IconHandle* entry = null;
     if (selected != 0) {
-        entry = (IconHandle*)*(int*)(hpx((TrayFrame*)self) * 4 + (nint)self + 1136);
+        entry = (IconHandle*)*(int*)(TrayFrameGetIconIndex((TrayFrame*)self) * 4 + (nint)self + 1136);
     } else if (*(int*)((nint)self + 2260) != 0) {
         entry = (IconHandle*)*(int*)((nint)self + 1136);
     }
     return entry;
 }
-internal static unsafe void a(StateTrayFrame* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
-internal static unsafe void hpf(StateTrayFrame* self) { e((TrayFrame*)self, 5); }
-internal static unsafe RuntimeClass* ay1() { return atz(); }
-internal static unsafe fd0* a(ClickTrayFrame* self) { return ayz(); }
-internal static unsafe void i(ClickTrayFrame* self) { MenuAttach((Menu*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
-internal static unsafe void d(ClickTrayFrame* self) { w((TrayFrame*)self); }
-internal static unsafe void c(ClickTrayFrame* self, int value) { a(self, value, IconClickKind.bgf); }
-internal static unsafe void b(ClickTrayFrame* self, int value) { a(self, value, IconClickKind.bgh); }
-internal static unsafe IconHandle* hpg(ClickTrayFrame* self) { return a(self, *(int*)((nint)self + 2168)); }
-internal static unsafe IconHandle* a(ClickTrayFrame* self, int selected) {
+internal static unsafe void StateTrayFrameOnRightButtonUp(StateTrayFrame* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
+internal static unsafe void hpf(StateTrayFrame* self) { TrayFrameShowIcon((TrayFrame*)self, 5); }
+internal static unsafe RuntimeClass* GetClickTrayFrameBaseClass() { return TrayFrameClass(); }
+internal static unsafe fd0* ClickTrayFrameGetMessageMap(ClickTrayFrame* self) { return ClickTrayFrameGetThisMessageMap(); }
+internal static unsafe void ClickTrayFrameLoadMenu(ClickTrayFrame* self) { MenuAttach((Menu*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
+internal static unsafe void ClickTrayFrameCloseAll(ClickTrayFrame* self) { w((TrayFrame*)self); }
+internal static unsafe void ClickTrayFrameOnTrayNotify(ClickTrayFrame* self, int value) { ClickTrayFrameHandleClick(self, value, IconClickKind.bgf); }
+internal static unsafe void b(ClickTrayFrame* self, int value) { ClickTrayFrameHandleClick(self, value, IconClickKind.bgh); }
+internal static unsafe IconHandle* ClickTrayFrameGetCurrentIcon(ClickTrayFrame* self) { return ClickTrayFrameGetIcon(self, *(int*)((nint)self + 2168)); }
+internal static unsafe IconHandle* ClickTrayFrameGetIcon(ClickTrayFrame* self, int selected) {
     IconHandle* entry = null;
     if (selected != 0) {
-        entry = (IconHandle*)*(int*)(hpx((TrayFrame*)self) * 4 + (nint)self + 1136);
+        entry = (IconHandle*)*(int*)(TrayFrameGetIconIndex((TrayFrame*)self) * 4 + (nint)self + 1136);
     } else if (*(int*)((nint)self + 2260) != 0) {
         entry = (IconHandle*)*(int*)((nint)self + 1136);
     }
     return entry;
 }
-internal static unsafe void a(ClickTrayFrame* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
-internal static unsafe void hph(ClickTrayFrame* self) { e((TrayFrame*)self, 5); }
+internal static unsafe void ClickTrayFrameOnRightButtonUp(ClickTrayFrame* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
+internal static unsafe void hph(ClickTrayFrame* self) { TrayFrameShowIcon((TrayFrame*)self, 5); }
 [System.Diagnostics.DebuggerStepThrough] internal static unsafe etj* b(etj* self) {
     System.IntPtr handle = (nint)System.Runtime.InteropServices.GCHandle.Alloc((object)null);
     *(int*)self = (int)handle.ToPointer();

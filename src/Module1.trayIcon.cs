@@ -41,32 +41,32 @@ internal partial class Module1
 		return GetObjectNative(*(int*)((byte*)self + 4), message, param);
 	}
 
-	internal unsafe static FontHandle* a(FontObject* self)
+	internal unsafe static FontHandle* FontGetHandle(FontObject* self)
 	{
 		return (FontHandle*)((self == null) ? 0 : (*(int*)((byte*)self + 4)));
 	}
 
-	internal unsafe static FontObject* a(FontHandle* self)
+	internal unsafe static FontObject* FontFromHandle(FontHandle* self)
 	{
 		return (FontObject*)GdiObjectFromHandle((void*)self);
 	}
 
-	internal unsafe static int a(FontObject* self, LogFont* other)
+	internal unsafe static int FontCreateIndirect(FontObject* self, LogFont* other)
 	{
 		return GdiObjectAttach((GdiObject*)self, (void*)CreateFontIndirectNative(other));
 	}
 
-	internal unsafe static FontObject* g(Window* self)
+	internal unsafe static FontObject* WindowGetFont(Window* self)
 	{
 		return (FontObject*)GdiObjectFromHandle(SendMessageNative(*(int*)((byte*)self + 32), 49u, 0u, 0));
 	}
 
-	internal unsafe static void d(Window* self, int value)
+	internal unsafe static void WindowInvalidate(Window* self, int value)
 	{
 		InvalidateRectNative(*(int*)((byte*)self + 32), 0, value);
 	}
 
-	internal unsafe static IconHandle* a(WinApp* self, uint id)
+	internal unsafe static IconHandle* AppLoadCursor(WinApp* self, uint id)
 	{
 		ushort resourceId = (ushort)id;
 		return LoadCursorNative(AfxFindResourceHandle(resourceId, 12), resourceId);
@@ -104,7 +104,7 @@ internal partial class Module1
 		return 1;
 	}
 
-	internal unsafe static void a(PtrMap* self, void* key, void* value)
+	internal unsafe static void PtrMapSetAt(PtrMap* self, void* key, void* value)
 	{
 		*(int*)PtrMapGetSlot(self, key) = (int)value;
 	}
@@ -114,31 +114,31 @@ internal partial class Module1
 		return FrameWndClass();
 	}
 
-	internal unsafe static int a(WindowHook* self, WindowHandle* handle)
+	internal unsafe static int WindowHookAttach(WindowHook* self, WindowHandle* handle)
 	{
 		if (handle != null)
 		{
-			a(au2(), handle, self);
+			WindowHookMapAdd(WindowHookMapGetInstance(), handle, self);
 		}
 		else if (*(int*)((byte*)self + 4) != 0)
 		{
-			a(au2(), self);
+			WindowHookMapRemove(WindowHookMapGetInstance(), self);
 			*(int*)((byte*)self + 8) = 0;
 		}
 		*(int*)((byte*)self + 4) = (int)handle;
 		return 1;
 	}
 
-	internal unsafe static int hpp(WindowHook* self)
+	internal unsafe static int WindowHookDefault(WindowHook* self)
 	{
 		WindowMessage* state = (WindowMessage*)((byte*)AfxGetThreadState() + 88);
-		return a(self, (uint)(*(int*)((byte*)state + 4)), (uint)(*(int*)((byte*)state + 8)), *(int*)((byte*)state + 12));
+		return WindowHookWindowProc(self, (uint)(*(int*)((byte*)state + 4)), (uint)(*(int*)((byte*)state + 8)), *(int*)((byte*)state + 12));
 	}
 
-	internal unsafe static void a(WindowHookMap* self, WindowHook* entry)
+	internal unsafe static void WindowHookMapRemove(WindowHookMap* self, WindowHook* entry)
 	{
 		WindowHandle* handle = (WindowHandle*)(*(int*)((byte*)entry + 4));
-		WindowHook* current = a(self, handle);
+		WindowHook* current = WindowHookMapLookup(self, handle);
 		if (current == entry)
 		{
 			uint next = (uint)(*(int*)((byte*)current + 12));
@@ -169,15 +169,15 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void b(WindowHookMap* self, WindowHandle* handle)
+	internal unsafe static void WindowHookMapRemoveAll(WindowHookMap* self, WindowHandle* handle)
 	{
-		WindowHook* entry = a(self, handle);
+		WindowHook* entry = WindowHookMapLookup(self, handle);
 		if (entry != null)
 		{
 			do
 			{
-				a(entry, (WindowHandle*)null);
-				entry = a(self, handle);
+				WindowHookAttach(entry, (WindowHandle*)null);
+				entry = WindowHookMapLookup(self, handle);
 			}
 			while (entry != null);
 		}
@@ -188,17 +188,17 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static int b(StringArray* self)
+	internal unsafe static int StringArrayGetSize(StringArray* self)
 	{
 		return *(int*)((byte*)self + 8);
 	}
 
-	internal unsafe static void c(StringArray* self)
+	internal unsafe static void StringArrayRemoveAll(StringArray* self)
 	{
 		StringArraySetSize(self, 0, -1);
 	}
 
-	internal unsafe static NativeString* b(StringArray* self, int index)
+	internal unsafe static NativeString* StringArrayGetAt(StringArray* self, int index)
 	{
 		int address;
 		if (index < 0 || index >= *(int*)((byte*)self + 8))
@@ -213,14 +213,14 @@ internal partial class Module1
 		return (NativeString*)address;
 	}
 
-	internal unsafe static int a(StringArray* self, NativeString* item)
+	internal unsafe static int StringArrayAdd(StringArray* self, NativeString* item)
 	{
 		int index = *(int*)((byte*)self + 8);
 		StringArraySetAtGrow(self, index, item);
 		return index;
 	}
 
-	internal unsafe static NativeString* a(StringArray* self, int index)
+	internal unsafe static NativeString* StringArrayElementAt(StringArray* self, int index)
 	{
 		int address;
 		if (index < 0 || index >= *(int*)((byte*)self + 8))
@@ -235,12 +235,12 @@ internal partial class Module1
 		return (NativeString*)address;
 	}
 
-	internal unsafe static Position* d(PtrList* self)
+	internal unsafe static Position* PtrListGetHeadPosition(PtrList* self)
 	{
 		return (Position*)(*(int*)((byte*)self + 4));
 	}
 
-	internal unsafe static void** b(PtrList* self, Position** position)
+	internal unsafe static void** PtrListGetNextRef(PtrList* self, Position** position)
 	{
 		PtrList.a* node = (PtrList.a*)(*(int*)position);
 		if (node == null)
@@ -251,32 +251,32 @@ internal partial class Module1
 		return (void**)((byte*)node + 8);
 	}
 
-	internal unsafe static int c(Menu* self, uint first, uint second)
+	internal unsafe static int MenuRemoveItem(Menu* self, uint first, uint second)
 	{
 		return RemoveMenuNative(*(int*)((byte*)self + 4), first, second);
 	}
 
-	internal unsafe static int a(Menu* self, uint first, uint second, char* text)
+	internal unsafe static int MenuAppendItem(Menu* self, uint first, uint second, char* text)
 	{
 		return AppendMenuNative(*(int*)((byte*)self + 4), first, second, text);
 	}
 
-	internal unsafe static uint b(Menu* self, uint first, uint second)
+	internal unsafe static uint MenuEnableItem(Menu* self, uint first, uint second)
 	{
 		return (uint)EnableMenuItemNative(*(int*)((byte*)self + 4), first, second);
 	}
 
-	internal unsafe static uint hpt(Menu* self)
+	internal unsafe static uint MenuGetItemCount(Menu* self)
 	{
 		return (uint)GetMenuItemCountNative(*(int*)((byte*)self + 4));
 	}
 
-	internal unsafe static Menu* a(Menu* self, int id)
+	internal unsafe static Menu* MenuGetSubMenu(Menu* self, int id)
 	{
 		return MenuFromHandle(GetSubMenuNative(*(int*)((byte*)self + 4), id));
 	}
 
-	internal unsafe static int a(Menu* self, uint first, uint second, uint third, char* text)
+	internal unsafe static int MenuInsertItem(Menu* self, uint first, uint second, uint third, char* text)
 	{
 		return InsertMenuNative(*(int*)((byte*)self + 4), first, second, third, text);
 	}
@@ -301,7 +301,7 @@ internal partial class Module1
 		return *(int*)((byte*)self + 208);
 	}
 
-	internal unsafe static StatusPopup* c(TrayFrame* self)
+	internal unsafe static StatusPopup* TrayFrameGetStatusPopup(TrayFrame* self)
 	{
 		return (StatusPopup*)(*(int*)((byte*)self + 2228));
 	}
@@ -320,7 +320,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static aih* a(StatusPopup* self)
+	internal unsafe static aih* StatusPopupGetData(StatusPopup* self)
 	{
 		return (aih*)(*(int*)((byte*)self + 16));
 	}
@@ -335,14 +335,14 @@ internal partial class Module1
 		return *(int*)((byte*)self + 124);
 	}
 
-	internal unsafe static RuntimeClass* at0()
+	internal unsafe static RuntimeClass* GetTrayFrameBaseClass()
 	{
 		return FrameWndClass();
 	}
 
-	internal unsafe static fd0* a(TrayFrame* self)
+	internal unsafe static fd0* TrayFrameGetMessageMap(TrayFrame* self)
 	{
-		return aty();
+		return TrayFrameGetThisMessageMap();
 	}
 
 	internal unsafe static void b(d9* self)
@@ -355,12 +355,12 @@ internal partial class Module1
 		DestroyString((NativeString*)((byte*)self + 4));
 	}
 
-	internal unsafe static void ah(TrayFrame* self)
+	internal unsafe static void TrayFrameStartTimer(TrayFrame* self)
 	{
 		*(int*)((byte*)self + 2184) = SetTimerNative(*(int*)((byte*)self + 32), 3u, 100u, 0);
 	}
 
-	internal unsafe static int a(TrayFrame* self, Window* window)
+	internal unsafe static int TrayFrameCloseWindow(TrayFrame* self, Window* window)
 	{
 		int result = 0;
 		if (window != null && IsWindowNative(*(int*)((byte*)window + 32)) != 0)
@@ -372,14 +372,14 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static int af(TrayFrame* self)
+	internal unsafe static int TrayFrameCloseUtilityWindows(TrayFrame* self)
 	{
-		int first = a(self, (Window*)(*(int*)((byte*)self + 2200)));
-		int second = a(self, (Window*)(*(int*)((byte*)self + 2208)));
-		int third = a(self, (Window*)(*(int*)((byte*)self + 2204)));
-		int fourth = a(self, (Window*)(*(int*)((byte*)self + 2212)));
-		int fifth = a(self, (Window*)(*(int*)((byte*)self + 2216)));
-		int sixth = a(self, (Window*)(*(int*)((byte*)self + 2220)));
+		int first = TrayFrameCloseWindow(self, (Window*)(*(int*)((byte*)self + 2200)));
+		int second = TrayFrameCloseWindow(self, (Window*)(*(int*)((byte*)self + 2208)));
+		int third = TrayFrameCloseWindow(self, (Window*)(*(int*)((byte*)self + 2204)));
+		int fourth = TrayFrameCloseWindow(self, (Window*)(*(int*)((byte*)self + 2212)));
+		int fifth = TrayFrameCloseWindow(self, (Window*)(*(int*)((byte*)self + 2216)));
+		int sixth = TrayFrameCloseWindow(self, (Window*)(*(int*)((byte*)self + 2220)));
 		int result;
 		if (first == 0 && second == 0 && third == 0 && fourth == 0 && fifth == 0 && sixth == 0)
 		{
@@ -392,89 +392,89 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void z(TrayFrame* self)
+	internal unsafe static void TrayFrameShowFirstIcon(TrayFrame* self)
 	{
-		e(self, 0);
+		TrayFrameShowIcon(self, 0);
 	}
 
-	internal unsafe static int k(TrayFrame* self, uint message, int value)
+	internal unsafe static int TrayFrameOnTaskbarCreated(TrayFrame* self, uint message, int value)
 	{
-		ac(self);
+		TrayFrameRestoreIcon(self);
 		return 1;
 	}
 
-	internal unsafe static void p(TrayFrame* self)
+	internal unsafe static void TrayFrameShowPopup(TrayFrame* self)
 	{
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
 		if (handle != 0)
 		{
-			d(handle);
+			StatusPopupShow(handle);
 		}
 	}
 
-	internal unsafe static void o(TrayFrame* self)
+	internal unsafe static void TrayFrameHidePopup(TrayFrame* self)
 	{
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
 		if (handle != 0)
 		{
-			a(handle, 1);
+			StatusPopupHide(handle, 1);
 		}
 	}
 
-	internal unsafe static void n(TrayFrame* self)
+	internal unsafe static void TrayFrameRefreshPopup(TrayFrame* self)
 	{
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
 		if (handle != 0)
 		{
-			b(handle);
+			StatusPopupRefresh(handle);
 		}
 	}
 
-	internal unsafe static int m(TrayFrame* self)
+	internal unsafe static int TrayFrameIsPopupVisible(TrayFrame* self)
 	{
 		int result = 0;
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
-		if (handle != 0 && hpw(handle) != 0)
+		if (handle != 0 && StatusPopupIsWindowVisible(handle) != 0)
 		{
 			result = 1;
 		}
 		return result;
 	}
 
-	internal unsafe static void h(TrayFrame* self)
+	internal unsafe static void TrayFrameTogglePopup(TrayFrame* self)
 	{
-		g(self);
+		TrayFrameToggleStatusPopup(self);
 	}
 
-	internal unsafe static void g(TrayFrame* self)
+	internal unsafe static void TrayFrameToggleStatusPopup(TrayFrame* self)
 	{
 		uint handle = (uint)(*(int*)((byte*)self + 2228));
 		if (handle != 0)
 		{
-			if (c(handle) == 0)
+			if (StatusPopupIsShown(handle) == 0)
 			{
-				d((uint)*(int*)((byte*)self + 2228));
+				StatusPopupShow((uint)*(int*)((byte*)self + 2228));
 			}
 			else
 			{
-				a((uint)*(int*)((byte*)self + 2228), 1);
+				StatusPopupHide((uint)*(int*)((byte*)self + 2228), 1);
 			}
 		}
 	}
 
-	internal unsafe static void f(TrayFrame* self)
+	internal unsafe static void TrayFrameUpdateIcon(TrayFrame* self)
 	{
-		e(self);
+		TrayFrameRefreshIcon(self);
 	}
 
-	internal unsafe static void hoq(TrayFrame* self)
+	internal unsafe static void TrayFrameOpenWindow1(TrayFrame* self)
 	{
-		b(self, 1);
+		TrayFrameOpenWindow(self, 1);
 	}
 
-	internal unsafe static void hpv(TrayFrame* self)
+	internal unsafe static void TrayFrameOpenWindow2(TrayFrame* self)
 	{
-		b(self, 2);
+		TrayFrameOpenWindow(self, 2);
 	}
 
 	internal static int atx()
@@ -483,7 +483,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static dmd* hog(dmd* self)
+	internal unsafe static dmd* CallbackHandleConstruct(dmd* self)
 	{
 		IntPtr value = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)value.ToPointer();
@@ -491,7 +491,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static void a(dmd* self)
+	internal unsafe static void CallbackHandleDestruct(dmd* self)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		handle.Free();
@@ -499,14 +499,14 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static dmd* a(dmd* self, cuy value)
+	internal unsafe static dmd* CallbackHandleAssign(dmd* self, cuy value)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		handle.Target = value;
 		return self;
 	}
 
-	internal unsafe static cuy hqa(dmd* self)
+	internal unsafe static cuy CallbackHandleGet(dmd* self)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		return (cuy)handle.Target;
@@ -535,7 +535,7 @@ internal partial class Module1
 		return (fqo*)((byte*)node + 8);
 	}
 
-	internal unsafe static int a(WindowHook* self, Window* window)
+	internal unsafe static int WindowHookAttachWindow(WindowHook* self, Window* window)
 	{
 		WindowHandle* handle;
 		if (window == null)
@@ -546,7 +546,7 @@ internal partial class Module1
 		{
 			handle = (WindowHandle*)(*(int*)((byte*)window + 32));
 		}
-		return a(self, handle);
+		return WindowHookAttach(self, handle);
 	}
 
 	internal unsafe static RuntimeClass* asx()
@@ -554,12 +554,12 @@ internal partial class Module1
 		return ObjectClass();
 	}
 
-	internal unsafe static void a(TrayIcon.a* self)
+	internal unsafe static void TrayIconHookDestruct(TrayIcon.a* self)
 	{
-		b((WindowHook*)self);
+		WindowHookDestruct((WindowHook*)self);
 	}
 
-	internal unsafe static void a(TrayIcon* self, Window* window, uint id)
+	internal unsafe static void TrayIconSetNotificationWindow(TrayIcon* self, Window* window, uint id)
 	{
 		WindowHandle* windowHandle;
 		if (window == null)
@@ -584,7 +584,7 @@ internal partial class Module1
 			parent = null;
 			handle = null;
 		}
-		a((WindowHook*)((byte*)self + 988), handle);
+		WindowHookAttach((WindowHook*)((byte*)self + 988), handle);
 		if (parent != window)
 		{
 			WindowHandle* parentHandle;
@@ -596,11 +596,11 @@ internal partial class Module1
 			{
 				parentHandle = (WindowHandle*)(*(int*)((byte*)parent + 32));
 			}
-			a((WindowHook*)((byte*)self + 1008), parentHandle);
+			WindowHookAttach((WindowHook*)((byte*)self + 1008), parentHandle);
 		}
 	}
 
-	internal unsafe static int a(TrayIcon* self, uint id)
+	internal unsafe static int TrayIconSetIconFromResource(TrayIcon* self, uint id)
 	{
 		IconHandle* icon = null;
 		if (id != 0)
@@ -610,10 +610,10 @@ internal partial class Module1
 			ushort resourceId = (ushort)id;
 			icon = LoadIconNative(AfxFindResourceHandle(resourceId, 14), resourceId);
 		}
-		return a(self, icon, null);
+		return TrayIconSetIcon(self, icon, null);
 	}
 
-	internal unsafe static int a(TrayIcon* self, IconHandle* icon, char* tip)
+	internal unsafe static int TrayIconSetIcon(TrayIcon* self, IconHandle* icon, char* tip)
 	{
 		*(int*)((byte*)self + 44) = 0;
 		TrayIcon* iconSlot;
@@ -656,7 +656,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static int a(TrayIcon* self, char* tip)
+	internal unsafe static int TrayIconSetTip(TrayIcon* self, char* tip)
 	{
 		*(int*)((byte*)self + 44) = 0;
 		if (tip != null)
@@ -671,7 +671,7 @@ internal partial class Module1
 		return ShellNotifyIconNative(1u, (NotifyIconData*)((byte*)self + 32));
 	}
 
-	internal unsafe static int a(TrayIcon* self, char* text, uint timeout)
+	internal unsafe static int TrayIconShowBalloon(TrayIcon* self, char* text, uint timeout)
 	{
 		*(int*)((byte*)self + 44) = 16;
 		CopyWideString((char*)((byte*)self + 320), text, 256u);
@@ -680,7 +680,7 @@ internal partial class Module1
 		return ShellNotifyIconNative(1u, (NotifyIconData*)((byte*)self + 32));
 	}
 
-	internal unsafe static int a(TrayIcon* self, char* title, char* text, uint timeout)
+	internal unsafe static int TrayIconShowBalloonWithTitle(TrayIcon* self, char* title, char* text, uint timeout)
 	{
 		*(int*)((byte*)self + 44) = 16;
 		CopyWideString((char*)((byte*)self + 320), text, 256u);
@@ -692,63 +692,63 @@ internal partial class Module1
 		return ShellNotifyIconNative(1u, (NotifyIconData*)((byte*)self + 32));
 	}
 
-	internal unsafe static int a(TrayIcon* self, uint message, int value)
+	internal unsafe static int TrayIconOnTaskbarCreated(TrayIcon* self, uint message, int value)
 	{
 		IconHandle* icon = (IconHandle*)(*(int*)((byte*)self + 52));
 		*(int*)((byte*)self + 52) = 0;
 		if (icon != null)
 		{
-			a(self, icon, null);
+			TrayIconSetIcon(self, icon, null);
 		}
 		return 0;
 	}
 
-	internal unsafe static int a(TrayIcon* self, IconHandle* icon)
+	internal unsafe static int TrayIconSwapIcon(TrayIcon* self, IconHandle* icon)
 	{
 		IconHandle* previous = (IconHandle*)(*(int*)((byte*)self + 52));
-		a(self, 0u);
+		TrayIconSetIconFromResource(self, 0u);
 		*(int*)((byte*)self + 52) = 0;
 		int result;
 		if (previous != null)
 		{
-			result = a(self, previous, null);
+			result = TrayIconSetIcon(self, previous, null);
 		}
 		else
 		{
-			result = a(self, icon, null);
+			result = TrayIconSetIcon(self, icon, null);
 		}
 		return result;
 	}
 
-	internal unsafe static uint a(Menu* self, uint first, uint second)
+	internal unsafe static uint MenuCheckItem(Menu* self, uint first, uint second)
 	{
 		return CheckMenuItemNative(*(int*)((byte*)self + 4), first, second);
 	}
 
-	internal unsafe static int f(Window* self)
+	internal unsafe static int WindowIsVisible(Window* self)
 	{
 		return IsWindowVisibleNative(*(int*)((byte*)self + 32));
 	}
 
-	internal unsafe static RuntimeClass* arv()
+	internal unsafe static RuntimeClass* GetAdapterTrayFrameBaseClass()
 	{
-		return atz();
+		return TrayFrameClass();
 	}
 
-	internal unsafe static fd0* a(AdapterTrayFrame* self)
+	internal unsafe static fd0* AdapterTrayFrameGetMessageMap(AdapterTrayFrame* self)
 	{
-		return art();
+		return AdapterTrayFrameGetThisMessageMap();
 	}
 
-	internal unsafe static void p(AdapterTrayFrame* self)
+	internal unsafe static void AdapterTrayFrameLoadMenu(AdapterTrayFrame* self)
 	{
 		MenuAttach((Menu*)((byte*)self + 88), LoadMenuNative(AfxFindResourceHandle(3, 4), 3));
 	}
 
-	internal unsafe static int n(AdapterTrayFrame* self)
+	internal unsafe static int AdapterTrayFrameCloseWindows(AdapterTrayFrame* self)
 	{
-		int windowsActive = af((TrayFrame*)self);
-		int trayActive = a((TrayFrame*)self, (Window*)(*(int*)((byte*)self + 2340)));
+		int windowsActive = TrayFrameCloseUtilityWindows((TrayFrame*)self);
+		int trayActive = TrayFrameCloseWindow((TrayFrame*)self, (Window*)(*(int*)((byte*)self + 2340)));
 		int result;
 		if (windowsActive == 0 && trayActive == 0)
 		{
@@ -761,7 +761,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint j(AdapterTrayFrame* self)
+	internal unsafe static uint AdapterTrayFramePoll(AdapterTrayFrame* self)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)((byte*)self + 2280));
 		uint state = (uint)((bar)handle.Target).u();
@@ -772,26 +772,26 @@ internal partial class Module1
 			*(int*)((byte*)self + 2288) = (int)state;
 			if ((state & 3) != 0)
 			{
-				n((TrayFrame*)self);
+				TrayFrameRefreshPopup((TrayFrame*)self);
 			}
 			return result;
 		}
 		return previous;
 	}
 
-	internal unsafe static void c(AdapterTrayFrame* self, int value)
+	internal unsafe static void AdapterTrayFrameOnTrayNotify(AdapterTrayFrame* self, int value)
 	{
-		h((TrayFrame*)self);
+		TrayFrameTogglePopup((TrayFrame*)self);
 	}
 
-	internal unsafe static void a(AdapterTrayFrame* self, uint message, c8o value)
+	internal unsafe static void AdapterTrayFrameOnRightButtonUp(AdapterTrayFrame* self, uint message, c8o value)
 	{
 		PostMessageNative(*(int*)((byte*)self + 32), 33770u, 0u, 0);
 	}
 
-	internal unsafe static void e(AdapterTrayFrame* self)
+	internal unsafe static void AdapterTrayFrameUpdateIcon(AdapterTrayFrame* self)
 	{
-		f((TrayFrame*)self);
+		TrayFrameUpdateIcon((TrayFrame*)self);
 	}
 
 	internal unsafe static void a(AdapterTrayFrame* self, int value)
@@ -799,7 +799,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static c2h* hoh(c2h* self)
+	internal unsafe static c2h* AdapterHandleConstruct(c2h* self)
 	{
 		IntPtr value = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)value.ToPointer();
@@ -807,7 +807,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static void a(c2h* self)
+	internal unsafe static void AdapterHandleDestruct(c2h* self)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		handle.Free();
@@ -815,14 +815,14 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static c2h* a(c2h* self, bar value)
+	internal unsafe static c2h* AdapterHandleAssign(c2h* self, bar value)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		handle.Target = value;
 		return self;
 	}
 
-	internal unsafe static bar hql(c2h* self)
+	internal unsafe static bar AdapterHandleGet(c2h* self)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		return (bar)handle.Target;

@@ -13,25 +13,25 @@ internal partial class Module1
 	internal unsafe static SingleDocTemplate* hfq;
 
 	// SignalSettings, the stored signal settings: +0 display mode, +4 lowest level, +8 highest level, +12 step, +16 option.
-	internal unsafe static int o(SignalSettings* settings)
+	internal unsafe static int SignalSettingsGetDisplayMode(SignalSettings* settings)
 	{
 		return *(int*)settings;
 	}
 
-	internal unsafe static void a(SignalSettings* settings, int* low, int* high, int* step)
+	internal unsafe static void SignalSettingsGetLevelRange(SignalSettings* settings, int* low, int* high, int* step)
 	{
 		*low = *(int*)((byte*)settings + 4);
 		*high = *(int*)((byte*)settings + 8);
 		*step = *(int*)((byte*)settings + 12);
 	}
 
-	internal unsafe static void a(SignalSettings* settings, int* option)
+	internal unsafe static void SignalSettingsGetOption(SignalSettings* settings, int* option)
 	{
 		*option = *(int*)((byte*)settings + 16);
 	}
 
 	// The child view ChildView (CView): window at 32, chart data at 84 and 88, its frame cached at 92.
-	internal unsafe static ChildView* f(ChildView* view)
+	internal unsafe static ChildView* ChildViewConstruct(ChildView* view)
 	{
 		*(int*)((byte*)view + 32) = 0;
 		*(int*)((byte*)view + 84) = 0;
@@ -41,9 +41,9 @@ internal partial class Module1
 	}
 
 	// The signal view SignalView, built on the child view: no adapter (128) nor settings (136) yet, no samples, default levels.
-	internal unsafe static SignalView* t(SignalView* view)
+	internal unsafe static SignalView* SignalViewConstruct(SignalView* view)
 	{
-		f((ChildView*)view);
+		ChildViewConstruct((ChildView*)view);
 		*(int*)((byte*)view + 128) = 0;
 		*(int*)((byte*)view + 136) = 0;
 		*(int*)((byte*)view + 148) = 0;
@@ -55,13 +55,13 @@ internal partial class Module1
 	}
 
 	// The utility frame OptionsFrame and the dialog page DialogPage start without a window.
-	internal unsafe static OptionsFrame* i(OptionsFrame* page)
+	internal unsafe static OptionsFrame* OptionsFrameConstruct(OptionsFrame* page)
 	{
 		*(int*)((byte*)page + 32) = 0;
 		return page;
 	}
 
-	internal unsafe static DialogPage* c(DialogPage* page)
+	internal unsafe static DialogPage* DialogPageConstruct(DialogPage* page)
 	{
 		*(int*)((byte*)page + 32) = 0;
 		return page;
@@ -75,7 +75,7 @@ internal partial class Module1
 	}
 
 	// The window of the view's frame: its nearest top-level ancestor or frame window.
-	internal unsafe static WindowHandle* huf(ChildView* view)
+	internal unsafe static WindowHandle* ChildViewFindParentFrame(ChildView* view)
 	{
 		HostWindow window = Win32Host.Window(*(int*)((byte*)view + 32));
 		while (window != null && window.Parent != 0)
@@ -102,12 +102,12 @@ internal partial class Module1
 	// The runtime classes of wltray's views and pages (CRuntimeClass objects in the arena, made once).
 	private unsafe static RuntimeClass* signalViewClass, childViewClass, optionsPageClass, dialogPageClass;
 
-	internal unsafe static RuntimeClass* ad9()
+	internal unsafe static RuntimeClass* SignalViewClass()
 	{
 		return signalViewClass != null ? signalViewClass : signalViewClass = RuntimeClassMake("daz", 216, 1u, &CreateSignalView, &GetSignalViewBaseClass);
 	}
 
-	internal unsafe static RuntimeClass* z2()
+	internal unsafe static RuntimeClass* ChildViewClass()
 	{
 		return childViewClass != null ? childViewClass : childViewClass = RuntimeClassMake("ciy", 104, 1u, &CreateChildView, &GetChildViewBaseClass);
 	}
@@ -118,9 +118,9 @@ internal partial class Module1
 		switch (kind)
 		{
 			case "signal":
-				return ad9();
+				return SignalViewClass();
 			case "child":
-				return z2();
+				return ChildViewClass();
 			case "options":
 				return optionsPageClass != null ? optionsPageClass : optionsPageClass = RuntimeClassMake("bst", 240, 65535u, &CreateOptionsPage, &GetOptionsPageBaseClass);
 			case "dialog":
@@ -137,23 +137,23 @@ internal partial class Module1
 	// IDCANCEL, the band page IDOK.
 	private unsafe static void* childViewMap, signalViewMap, containerViewMap, optionsPageMap, bandPageMap, dialogPageMap;
 
-	internal unsafe static fd0* z0()
+	internal unsafe static fd0* ChildViewGetThisMessageMap()
 	{
 		return (fd0*)(childViewMap != null ? childViewMap : childViewMap = MessageMapBuild(WindowGetThisMessageMap()));
 	}
 
-	internal unsafe static fd0* ad7()
+	internal unsafe static fd0* SignalViewGetThisMessageMap()
 	{
-		return (fd0*)(signalViewMap != null ? signalViewMap : signalViewMap = MessageMapBuild(z0()));
+		return (fd0*)(signalViewMap != null ? signalViewMap : signalViewMap = MessageMapBuild(ChildViewGetThisMessageMap()));
 	}
 
-	internal unsafe static fd0* zx()
+	internal unsafe static fd0* ContainerViewGetThisMessageMap()
 	{
 		return (fd0*)(containerViewMap != null ? containerViewMap : containerViewMap = MessageMapBuild(WindowGetThisMessageMap(),
 			(5u, 0u, 0u, (Action<int, uint, int>)((view, type, size) => OnResize((ContainerView*)view, type, size & 0xFFFF, size >> 16 & 0xFFFF)))));
 	}
 
-	internal unsafe static fd0* ac5()
+	internal unsafe static fd0* OptionsFrameGetThisMessageMap()
 	{
 		return (fd0*)(optionsPageMap != null ? optionsPageMap : optionsPageMap = MessageMapBuild(WindowGetThisMessageMap(),
 			(1u, 0u, 0u, (Func<int, uint, int, int>)((page, unused, create) => TranslateAccelerators((OptionsFrame*)page, (s9*)create))),
@@ -161,12 +161,12 @@ internal partial class Module1
 			(0x111u, 0u, 2u, (Action<int>)(page => SendCloseMessage((OptionsFrame*)page)))));
 	}
 
-	internal unsafe static fd0* ab3()
+	internal unsafe static fd0* BandPageGetThisMessageMap()
 	{
 		return (fd0*)(bandPageMap != null ? bandPageMap : bandPageMap = MessageMapBuild(DialogGetThisMessageMap(), (0x111u, 0u, 1u, (Action<int>)(page => ApplyBandSettings((BandPage*)page)))));
 	}
 
-	internal unsafe static fd0* aa1()
+	internal unsafe static fd0* DialogPageGetThisMessageMap()
 	{
 		return (fd0*)(dialogPageMap != null ? dialogPageMap : dialogPageMap = MessageMapBuild(DialogGetThisMessageMap()));
 	}
@@ -388,7 +388,7 @@ internal partial class Module1
 		OptionsFrame* frame = (OptionsFrame*)CreateOptionsPage();
 		s9* create = (s9*)OperatorNew(48u);
 		CreateContext* context = (CreateContext*)OperatorNew(20u);
-		*(int*)context = (int)z2();
+		*(int*)context = (int)ChildViewClass();
 		*(int*)create = (int)context;
 		*(uint*)((byte*)create + 32) = 0x10CF0000u;
 		hbr = (ccy*)StartContainerView();
@@ -410,7 +410,7 @@ internal partial class Module1
 		AddCommand("doc-register", "doc-register - register the document template (frame bst, view daz) once", 0, w =>
 		{
 			int before = hfj;
-			RegisterTemplate((e2t*)OperatorNew(28u), 128, 128, 0, null, ViewClass("options"), ad9());
+			RegisterTemplate((e2t*)OperatorNew(28u), 128, 128, 0, null, ViewClass("options"), SignalViewClass());
 			int manager = *(int*)((byte*)*(int*)((byte*)AfxGetModuleState() + 4) + 4);
 			Console.WriteLine((before != 0 ? "template already registered" : "template registered") + ", templates: " + (manager == 0 ? 0 : *(int*)(manager + 4 + 12)));
 		});

@@ -23,7 +23,7 @@ internal unsafe partial class Module1
 			{
 				Console.WriteLine("the tray menu has no item " + words[1]);
 			}
-			Console.WriteLine("tray menu, " + hpt(menu) + " items:");
+			Console.WriteLine("tray menu, " + MenuGetItemCount(menu) + " items:");
 			foreach (HostMenuItem item in Win32Host.Menu(*(int*)((byte*)menu + 4)).Items)
 			{
 				Console.WriteLine("  " + item.Id + " " + item.Text + ((item.State & 8u) != 0u ? " (checked)" : ""));
@@ -66,7 +66,7 @@ internal unsafe partial class Module1
 		string[] texts = { "Open Wireless Utility", "Turn Radio Off", "Exit" };
 		for (int i = 0; i < 3; i++)
 		{
-			fixed (char* text = texts[i]) a(menu, 0u, (uint)(32771 + i), text);
+			fixed (char* text = texts[i]) MenuAppendItem(menu, 0u, (uint)(32771 + i), text);
 		}
 		return menu;
 	}
@@ -76,9 +76,9 @@ internal unsafe partial class Module1
 	{
 		int at = Win32Host.MenuIndex(Win32Host.Menu(*(int*)((byte*)menu + 4)), id);
 		if (at < 0) return 0;
-		c(menu, id, 0u);
-		fixed (char* chars = text) a(menu, (uint)at, 0x400u, id, chars);
-		a(menu, id, 8u);
+		MenuRemoveItem(menu, id, 0u);
+		fixed (char* chars = text) MenuInsertItem(menu, (uint)at, 0x400u, id, chars);
+		MenuCheckItem(menu, id, 8u);
 		return 1;
 	}
 

@@ -11,7 +11,7 @@ public unsafe class TrayIconTests
 		Window* owner = (Window*)Module1.OperatorNew(36u);
 		Module1.WindowAttach(owner, window);
 		TrayIcon* icon = Module1.NewTrayIcon((TrayIcon*)Module1.OperatorNew(1028u), id);
-		Module1.a(icon, owner, 33770u);
+		Module1.TrayIconSetNotificationWindow(icon, owner, 33770u);
 		return icon;
 	}
 
@@ -24,11 +24,11 @@ public unsafe class TrayIconTests
 	public void AnIconWithItsTipThenABalloonWithATitleReachTheShell()
 	{
 		TrayIcon* icon = Attached(71u, out int window);
-		Assert.Equal(1, Module1.a(icon, 201u));
-		Assert.Equal(1, Module1.a(icon, 203u));
+		Assert.Equal(1, Module1.TrayIconSetIconFromResource(icon, 201u));
+		Assert.Equal(1, Module1.TrayIconSetIconFromResource(icon, 203u));
 		fixed (char* title = "Wireless", text = "Connected to home")
 		{
-			Assert.Equal(1, Module1.a(icon, title, text, 5000u));
+			Assert.Equal(1, Module1.TrayIconShowBalloonWithTitle(icon, title, text, 5000u));
 		}
 		NotifyCall[] calls = Calls(71u);
 		Assert.Equal(new uint[] { 0, 1, 1 }, calls.Select(call => call.Action));
@@ -47,10 +47,10 @@ public unsafe class TrayIconTests
 	public void AnIdWithoutIconSendsNothingOrRemovesTheShownIcon()
 	{
 		TrayIcon* icon = Attached(72u, out _);
-		Assert.Equal(1, Module1.a(icon, 207u));
+		Assert.Equal(1, Module1.TrayIconSetIconFromResource(icon, 207u));
 		Assert.Empty(Calls(72u));
-		Module1.a(icon, 201u);
-		Module1.a(icon, 207u);
+		Module1.TrayIconSetIconFromResource(icon, 201u);
+		Module1.TrayIconSetIconFromResource(icon, 207u);
 		Assert.Equal(2u, Calls(72u).Last().Action);
 	}
 
@@ -58,12 +58,12 @@ public unsafe class TrayIconTests
 	public void ALongTipIsCutTo127AndAnEmptyTipSendsNoTipFlag()
 	{
 		TrayIcon* icon = Attached(73u, out _);
-		Module1.a(icon, 201u);
+		Module1.TrayIconSetIconFromResource(icon, 201u);
 		fixed (char* tip = new string('x', 200), empty = "")
 		{
-			Module1.a(icon, tip);
+			Module1.TrayIconSetTip(icon, tip);
 			Assert.Equal(127, Calls(73u).Last().Tip.Length);
-			Module1.a(icon, empty);
+			Module1.TrayIconSetTip(icon, empty);
 		}
 		Assert.Equal(0u, Calls(73u).Last().Flags & 4u);
 	}
@@ -72,7 +72,7 @@ public unsafe class TrayIconTests
 	public void TheTaskbarRestartAddsTheIconAgainThroughTheWindowHook()
 	{
 		TrayIcon* icon = Attached(74u, out int window);
-		Module1.a(icon, 202u);
+		Module1.TrayIconSetIconFromResource(icon, 202u);
 		Win32Host.RestartTaskbar(Module1.TaskbarCreatedMessage);
 		NotifyCall last = Calls(74u).Last();
 		Assert.Equal(0u, last.Action);

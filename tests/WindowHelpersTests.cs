@@ -19,8 +19,8 @@ public unsafe class WindowHelpersTests
 		Assert.Equal(1, Module1.WindowsMenuChange(menu, 32772u, "Turn Radio On"));
 		HostMenuItem item = Win32Host.Menu(*(int*)((byte*)menu + 4)).Items[1];
 		Assert.Equal("Turn Radio On", item.Text);
-		Assert.Equal(8u, Module1.a(menu, 32772u, 8u));
-		Assert.Equal(3u, Module1.hpt(menu));
+		Assert.Equal(8u, Module1.MenuCheckItem(menu, 32772u, 8u));
+		Assert.Equal(3u, Module1.MenuGetItemCount(menu));
 	}
 
 	[Fact]
