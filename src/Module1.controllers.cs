@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 internal unsafe partial class Module1
 {
-  internal static void a(Archive* archive, NetworkEntry.a* elements, int count)
+  internal static void SerializeNetworkElements(Archive* archive, NetworkEntry.a* elements, int count)
   {
     if (count != 0 && elements == null)
       Module1.ThrowInvalidArgument();
@@ -36,7 +36,7 @@ internal unsafe partial class Module1
     }
   }
 
-  internal static uint hsw(uint left, uint right)
+  internal static uint AtlMultiplyThrow(uint left, uint right)
   {
     ulong product = (ulong) left * (ulong) right;
     uint result = 0;
@@ -47,7 +47,7 @@ internal unsafe partial class Module1
     return result;
   }
 
-  internal static int a(uint* result, uint left, uint right)
+  internal static int AtlMultiply(uint* result, uint left, uint right)
   {
     ulong num = (ulong) left * (ulong) right;
     if (num > (ulong) uint.MaxValue)
@@ -56,7 +56,7 @@ internal unsafe partial class Module1
     return 0;
   }
 
-  internal static void c(void* destination, uint destinationSize, void* source, uint count)
+  internal static void CopyMemoryOrThrow(void* destination, uint destinationSize, void* source, uint count)
   {
     switch (Module1.CopyMemoryChecked(destination, destinationSize, source, count))
     {
@@ -75,21 +75,21 @@ internal unsafe partial class Module1
     Module1.ThrowInvalidArgument();
   }
 
-  internal static void* g(uint size) => Module1.Malloc(size);
+  internal static void* CrtAllocatorAllocate(uint size) => Module1.Malloc(size);
 
-  internal static void aj(void* memory) => Module1.Free(memory);
+  internal static void CrtAllocatorFree(void* memory) => Module1.Free(memory);
 
-  internal static long htc(Timestamp* value) => *(long*) value;
+  internal static long TimestampGetTime(Timestamp* value) => *(long*) value;
 
-  internal static Archive* a(Archive* archive, e4q* file)
+  internal static Archive* ArchiveInit(Archive* archive, e4q* file)
   {
     Module1.ArchiveConstruct(archive, file);
     return archive;
   }
 
-  internal static int a(Archive* archive) => *(int*) ((byte*) archive + 24) & 1;
+  internal static int ArchiveIsLoading(Archive* archive) => *(int*) ((byte*) archive + 24) & 1;
 
-  internal static int j(int errorCode)
+  internal static int CrtErrorCheck(int errorCode)
   {
     switch (errorCode)
     {
@@ -140,25 +140,25 @@ internal unsafe partial class Module1
 
   internal static void a(k2* instance, uint message, int value) => Module1.PostQuitMessageNative(0);
 
-  internal static int a(cas* window, uint message, uint wParam, int lParam)
+  internal static int WinThreadPostThreadMessage(cas* window, uint message, uint wParam, int lParam)
   {
     return Module1.PostThreadMessageNative((uint) *(int*) ((byte*) window + 48), message, wParam, lParam);
   }
 
-  internal static int b(e9* instance) => Module1.SetEventNative(*(int*) ((byte*) instance + 4));
+  internal static int EventSet(e9* instance) => Module1.SetEventNative(*(int*) ((byte*) instance + 4));
 
-  internal static dia* b(dia* target, dia* source)
+  internal static dia* ProfileAssign(dia* target, dia* source)
   {
     Module1.ProfileHeaderAssign((ProfileHeader*) target, (ProfileHeader*) source);
-    Module1.b((any*) ((byte*) target + 36), (any*) ((byte*) source + 36));
+    Module1.ProfileRecordAssign((any*) ((byte*) target + 36), (any*) ((byte*) source + 36));
     *(int*) ((byte*) target + 100) = *(int*) ((byte*) source + 100);
     *(int*) ((byte*) target + 104) = *(int*) ((byte*) source + 104);
     return target;
   }
 
-  internal static fs9* g(WorkerThread* worker) => (fs9*) *(int*) ((byte*) worker + 72);
+  internal static fs9* WorkerThreadGetFrame(WorkerThread* worker) => (fs9*) *(int*) ((byte*) worker + 72);
 
-  internal static e4q* fc()
+  internal static e4q* WorkerThreadCreateObject()
   {
     WorkerThread* memory = (WorkerThread*) Module1.OperatorNew(120U);
     bool constructed = false;
@@ -184,9 +184,9 @@ internal unsafe partial class Module1
     return (e4q*) result;
   }
 
-  internal static RuntimeClass* fb() => Module1.WorkerThreadClass();
+  internal static RuntimeClass* WorkerThreadGetRuntimeClass() => Module1.WorkerThreadClass();
 
-  internal static void a(WorkerThread* worker, cuy callback, aih* first, WindowHandle* second, b1b* third)
+  internal static void WorkerThreadSetCallback(WorkerThread* worker, cuy callback, aih* first, WindowHandle* second, b1b* third)
   {
     GCHandle handle = (GCHandle) new IntPtr(*(int*) ((byte*) worker + 104));
     handle.Target = (object) callback;
@@ -195,7 +195,7 @@ internal unsafe partial class Module1
     *(int*) ((byte*) worker + 116) = (int) third;
   }
 
-  internal static void a(WorkerThread* worker)
+  internal static void WorkerThreadStop(WorkerThread* worker)
   {
     WorkerThread* lockObject = (WorkerThread*) ((byte*) worker + 80);
     Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
@@ -208,7 +208,7 @@ internal unsafe partial class Module1
     Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static void a(WorkerThread* worker, uint message, int value)
+  internal static void WorkerThreadOnStopMessage(WorkerThread* worker, uint message, int value)
   {
     Module1.PostQuitMessageNative(0);
   }
@@ -287,7 +287,7 @@ internal unsafe partial class Module1
 
   internal static cjp* e(asf* instance) => (cjp*) (*(int*) ((byte*) instance + 4) + 4);
 
-  internal static NativeString* a(StringList* list, Position* position)
+  internal static NativeString* StringListGetAt(StringList* list, Position* position)
   {
     if (position == null)
       Module1.ThrowInvalidArgument();
@@ -315,13 +315,13 @@ internal unsafe partial class Module1
     return found;
   }
 
-  internal static void a(ProfileSettingsMap* map) => Module1.StringMapRemoveAll((StringMap*) map);
+  internal static void ProfileSettingsMapRemoveAll(ProfileSettingsMap* map) => Module1.StringMapRemoveAll((StringMap*) map);
 
   internal static int g(ProfileController* instance) => 1;
 
-  internal static int b(ProfileController* instance, ProfileSettings* value)
+  internal static int ProfileControllerUpdateSettings(ProfileController* instance, ProfileSettings* value)
   {
-    Module1.e((ProfileSettings*) ((byte*) instance + 104), value);
+    Module1.ProfileSettingsAssign((ProfileSettings*) ((byte*) instance + 104), value);
     ProfileController* lockObject = (ProfileController*) ((byte*) instance + 80);
     Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 156) = 0;
@@ -329,16 +329,16 @@ internal unsafe partial class Module1
     return 1;
   }
 
-  internal static void a(ProfileController* instance, ProfileSettings* value)
+  internal static void ProfileControllerSetSettings(ProfileController* instance, ProfileSettings* value)
   {
-    Module1.e((ProfileSettings*) ((byte*) instance + 104), value);
+    Module1.ProfileSettingsAssign((ProfileSettings*) ((byte*) instance + 104), value);
     ProfileController* lockObject = (ProfileController*) ((byte*) instance + 80);
     Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 156) = 0;
     Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static void a(ProfileController* instance, DeviceReadyState state)
+  internal static void ProfileControllerSetReadyState(ProfileController* instance, DeviceReadyState state)
   {
     ProfileController* lockObject = (ProfileController*) ((byte*) instance + 56);
     Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
@@ -346,7 +346,7 @@ internal unsafe partial class Module1
     Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static void a(ProfileController* instance, int value)
+  internal static void ProfileControllerSetRunning(ProfileController* instance, int value)
   {
     ProfileController* lockObject = (ProfileController*) ((byte*) instance + 80);
     Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
@@ -354,13 +354,13 @@ internal unsafe partial class Module1
     Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static ProfileController.a* b(ProfileController.a* entry)
+  internal static ProfileController.a* ProfileControllerEntryConstruct(ProfileController.a* entry)
   {
     Module1.ProfileSettingsConstruct((ProfileSettings*) entry);
     return entry;
   }
 
-  internal static void* a(ProfileController.a* entry, uint flags)
+  internal static void* ProfileControllerEntryDeletingDestruct(ProfileController.a* entry, uint flags)
   {
     Module1.ProfileControllerEntryDestruct(entry);
     if ((flags & 1U) != 0U)
@@ -368,7 +368,7 @@ internal unsafe partial class Module1
     return (void*) entry;
   }
 
-  internal static void a(ProfileSettingsMap* map, Position** position, NativeString* key, ProfileSettings** value)
+  internal static void ProfileSettingsMapGetNextAssoc(ProfileSettingsMap* map, Position** position, NativeString* key, ProfileSettings** value)
   {
     Module1.StringMapGetNextAssoc((StringMap*) map, position, key, (void**) value);
   }
@@ -377,24 +377,24 @@ internal unsafe partial class Module1
 
   internal static int c(ServiceController* instance) => 1;
 
-  internal static int b(ServiceController* instance, ServiceSettings* value)
+  internal static int ServiceControllerUpdateSettings(ServiceController* instance, ServiceSettings* value)
   {
-    Module1.e((ServiceSettings*) ((byte*) instance + 8), value);
+    Module1.ServiceSettingsAssign((ServiceSettings*) ((byte*) instance + 8), value);
     *(int*) ((byte*) instance + 16) = 0;
     return 1;
   }
 
-  internal static void a(ServiceController* instance, ServiceSettings* value)
+  internal static void ServiceControllerSetSettings(ServiceController* instance, ServiceSettings* value)
   {
-    Module1.e((ServiceSettings*) ((byte*) instance + 8), value);
+    Module1.ServiceSettingsAssign((ServiceSettings*) ((byte*) instance + 8), value);
     *(int*) ((byte*) instance + 16) = 0;
   }
 
   internal static int hrr(AdapterController* instance) => 1;
 
-  internal static int b(AdapterController* instance, AdapterSettings* value)
+  internal static int AdapterControllerUpdateSettings(AdapterController* instance, AdapterSettings* value)
   {
-    Module1.e((AdapterSettings*) ((byte*) instance + 56), value);
+    Module1.AdapterSettingsAssign((AdapterSettings*) ((byte*) instance + 56), value);
     AdapterController* lockObject = (AdapterController*) ((byte*) instance + 32);
     Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 76) = 0;
@@ -402,16 +402,16 @@ internal unsafe partial class Module1
     return 1;
   }
 
-  internal static void a(AdapterController* instance, AdapterSettings* value)
+  internal static void AdapterControllerSetSettings(AdapterController* instance, AdapterSettings* value)
   {
-    Module1.e((AdapterSettings*) ((byte*) instance + 56), value);
+    Module1.AdapterSettingsAssign((AdapterSettings*) ((byte*) instance + 56), value);
     AdapterController* lockObject = (AdapterController*) ((byte*) instance + 32);
     Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 76) = 0;
     Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static void a(AdapterController* instance, DeviceReadyState state)
+  internal static void AdapterControllerSetReadyState(AdapterController* instance, DeviceReadyState state)
   {
     AdapterController* lockObject = (AdapterController*) ((byte*) instance + 8);
     Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
@@ -419,7 +419,7 @@ internal unsafe partial class Module1
     Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static void c(AdapterController* instance, int value)
+  internal static void AdapterControllerSetRunning(AdapterController* instance, int value)
   {
     AdapterController* lockObject = (AdapterController*) ((byte*) instance + 32);
     Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
@@ -427,13 +427,13 @@ internal unsafe partial class Module1
     Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static AdapterController.a* b(AdapterController.a* entry)
+  internal static AdapterController.a* AdapterControllerEntryConstruct(AdapterController.a* entry)
   {
     Module1.StringConstruct((NativeString*) entry);
     return entry;
   }
 
-  internal static void* a(AdapterController.a* entry, uint flags)
+  internal static void* AdapterControllerEntryDeletingDestruct(AdapterController.a* entry, uint flags)
   {
     Module1.DestroyString((NativeString*) entry);
     if ((flags & 1U) != 0U)
@@ -441,15 +441,15 @@ internal unsafe partial class Module1
     return (void*) entry;
   }
 
-  internal static void a(AdapterController.a* entry) => Module1.DestroyString((NativeString*) entry);
+  internal static void AdapterControllerEntryDestruct(AdapterController.a* entry) => Module1.DestroyString((NativeString*) entry);
 
-  internal static void a(ConnectionSettingsMap* map) => Module1.StringMapRemoveAll((StringMap*) map);
+  internal static void ConnectionSettingsMapRemoveAll(ConnectionSettingsMap* map) => Module1.StringMapRemoveAll((StringMap*) map);
 
   internal static int g(ConnectionController* instance) => 1;
 
-  internal static int b(ConnectionController* instance, ConnectionSettings* value)
+  internal static int ConnectionControllerUpdateSettings(ConnectionController* instance, ConnectionSettings* value)
   {
-    Module1.e((ConnectionSettings*) ((byte*) instance + 56), value);
+    Module1.ConnectionSettingsAssign((ConnectionSettings*) ((byte*) instance + 56), value);
     ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 32);
     Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 100) = 0;
@@ -457,16 +457,16 @@ internal unsafe partial class Module1
     return 1;
   }
 
-  internal static void a(ConnectionController* instance, ConnectionSettings* value)
+  internal static void ConnectionControllerSetSettings(ConnectionController* instance, ConnectionSettings* value)
   {
-    Module1.e((ConnectionSettings*) ((byte*) instance + 56), value);
+    Module1.ConnectionSettingsAssign((ConnectionSettings*) ((byte*) instance + 56), value);
     ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 32);
     Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
     *(int*) ((byte*) instance + 100) = 0;
     Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static void a(ConnectionController* instance, DeviceReadyState state)
+  internal static void ConnectionControllerSetReadyState(ConnectionController* instance, DeviceReadyState state)
   {
     ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 8);
     Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
@@ -474,7 +474,7 @@ internal unsafe partial class Module1
     Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static void a(ConnectionController* instance, int value)
+  internal static void ConnectionControllerSetRunning(ConnectionController* instance, int value)
   {
     ConnectionController* lockObject = (ConnectionController*) ((byte*) instance + 32);
     Module1.EnterCriticalSectionNative((CriticalSection*) lockObject);
@@ -482,19 +482,19 @@ internal unsafe partial class Module1
     Module1.LeaveCriticalSectionNative((CriticalSection*) lockObject);
   }
 
-  internal static ConnectionController.a* b(ConnectionController.a* entry)
+  internal static ConnectionController.a* ConnectionControllerEntryConstruct(ConnectionController.a* entry)
   {
     Module1.ConnectionSettingsConstruct((ConnectionSettings*) entry);
     return entry;
   }
 
-  internal static void hzr(ConnectionController* instance, ConnectionSettings* value, int argument)
+  internal static void ConnectionControllerSetSettingsAndRunning(ConnectionController* instance, ConnectionSettings* value, int argument)
   {
     Module1.ConnectionControllerUpdate(instance, value, argument, 1U);
     Module1.ConnectionControllerUpdate(instance, value, argument, 3U);
   }
 
-  internal static void a(ConnectionSettingsMap* map, Position** position, NativeString* key, ConnectionSettings** value)
+  internal static void ConnectionSettingsMapGetNextAssoc(ConnectionSettingsMap* map, Position** position, NativeString* key, ConnectionSettings** value)
   {
     Module1.StringMapGetNextAssoc((StringMap*) map, position, key, (void**) value);
   }
@@ -504,7 +504,7 @@ internal unsafe partial class Module1
     *(int*) ((byte*) instance + 56) = (int) window;
   }
 
-  internal static c4d* a(c4d* target, c4d* source)
+  internal static c4d* ProfileSnapshotAssign(c4d* target, c4d* source)
   {
     *(int*) target = *(int*) source;
     *(int*) ((byte*) target + 4) = *(int*) ((byte*) source + 4);
@@ -513,7 +513,7 @@ internal unsafe partial class Module1
     return target;
   }
 
-  internal static dia* a(dia* target, c4d* source)
+  internal static dia* ProfileRestoreSnapshot(dia* target, c4d* source)
   {
     uint first = (uint) *(int*) source;
     if (first != 0U)
@@ -526,7 +526,7 @@ internal unsafe partial class Module1
     return target;
   }
 
-  internal static c4d* b(dia* source)
+  internal static c4d* ProfileGetSnapshot(dia* source)
   {
     c4d* snapshot = (c4d*) ((byte*) source + 108);
     *(int*) snapshot = (int) source;
@@ -536,15 +536,15 @@ internal unsafe partial class Module1
     return snapshot;
   }
 
-  internal static int a(dia* instance) => *(int*) ((byte*) instance + 100) != -1 ? 1 : 0;
+  internal static int ProfileIsValid(dia* instance) => *(int*) ((byte*) instance + 100) != -1 ? 1 : 0;
 
-  internal static void hzs(dia* instance) => *(int*) ((byte*) instance + 100) = -1;
+  internal static void ProfileResetIndex(dia* instance) => *(int*) ((byte*) instance + 100) = -1;
 
   internal static int b(fs9* window) => *(int*) ((byte*) window + 1580);
 
   internal static int n(fs9* window) => *(int*) ((byte*) window + 1668);
 
-  internal static fd0* a(fs9* window) => Module1.NetworkFrameGetThisMessageMap();
+  internal static fd0* NetworkFrameGetMessageMap(fs9* window) => Module1.NetworkFrameGetThisMessageMap();
 
   internal static void a(a87* list) => Module1.PtrListRemoveAll((PtrList*) list);
 
@@ -552,21 +552,21 @@ internal unsafe partial class Module1
 
   internal static void a(e56* list) => Module1.PtrListRemoveAll((PtrList*) list);
 
-  internal static void d(fs9* window, uint command)
+  internal static void NetworkFramePostCommand(fs9* window, uint command)
   {
     if (Module1.IsWindowNative(*(int*) ((byte*) window + 1616)) == 0)
       return;
     Module1.PostMessageNative(*(int*) ((byte*) window + 1616), 273U, (uint) (ushort) command, 0);
   }
 
-  internal static void c(fs9* window, uint message)
+  internal static void NetworkFramePostMessage(fs9* window, uint message)
   {
     if (Module1.IsWindowNative(*(int*) ((byte*) window + 1616)) == 0)
       return;
     Module1.PostMessageNative(*(int*) ((byte*) window + 1616), message, 0U, 0);
   }
 
-  internal static euh a(fs9* window, fc5* list, NativeString* text)
+  internal static euh NetworkFrameListHasName(fs9* window, fc5* list, NativeString* text)
   {
     for (Position* position = (Position*) *(int*) ((byte*) list + 4); position != null; )
     {
@@ -593,12 +593,12 @@ internal unsafe partial class Module1
 
   internal static int c(fs9* window, ProfileHeader* value) => Module1.NetworkFrameProfileHasName(window, value);
 
-  internal static int a(fs9* window, ProfileHeader* value)
+  internal static int NetworkFrameIsProfileValid(fs9* window, ProfileHeader* value)
   {
     return Module1.NetworkFrameProfileHasName(window, value) != 0 && Module1.NetworkFrameProfileHasName(window, value) != 0 && Module1.NetworkFrameIsSsidValid(window, value) != 0 ? 1 : 0;
   }
 
-  internal static void d(fs9* window)
+  internal static void NetworkFrameStartRefreshTimer(fs9* window)
   {
     if (*(int*) ((byte*) window + 1664) != 0)
       return;
@@ -606,7 +606,7 @@ internal unsafe partial class Module1
     *(int*) ((byte*) window + 1664) = Module1.SetTimerNative(*(int*) ((byte*) window + 32), 1U, interval, 0);
   }
 
-  internal static void c(fs9* window)
+  internal static void NetworkFrameStopRefreshTimer(fs9* window)
   {
     uint timer = (uint) *(int*) ((byte*) window + 1664);
     if (timer == 0U)
@@ -615,14 +615,14 @@ internal unsafe partial class Module1
     *(int*) ((byte*) window + 1664) = 0;
   }
 
-  internal static void b(fs9* window, uint interval)
+  internal static void NetworkFrameStartScanTimer(fs9* window, uint interval)
   {
     if (*(int*) ((byte*) window + 1660) != 0)
       return;
     *(int*) ((byte*) window + 1660) = Module1.SetTimerNative(*(int*) ((byte*) window + 32), 2U, interval, 0);
   }
 
-  internal static void hzt(fs9* window)
+  internal static void NetworkFrameStopScanTimer(fs9* window)
   {
     uint timer = (uint) *(int*) ((byte*) window + 1660);
     if (timer == 0U)
@@ -631,22 +631,22 @@ internal unsafe partial class Module1
     *(int*) ((byte*) window + 1660) = 0;
   }
 
-  internal static int d(fs9* window, uint message, int value)
+  internal static int NetworkFrameOnScanUpdate(fs9* window, uint message, int value)
   {
     if (*(int*) ((byte*) window + 1580) != 0)
       Module1.NetworkFrameSwitchToRefreshTimer(window);
     return 1;
   }
 
-  internal static int b(fs9* window, uint message, int value)
+  internal static int NetworkFrameOnRefreshRequest(fs9* window, uint message, int value)
   {
     Module1.NetworkFrameRestartRefreshTimer(window);
     return 1;
   }
 
-  internal static void dn() => Module1.AtExit((delegate*<void>) &Module1.ModuleStateDestruct);
+  internal static void ModuleStateRegisterDestruct() => Module1.AtExit((delegate*<void>) &Module1.ModuleStateDestruct);
 
-  internal static void dl() => Module1.AtExit((delegate*<void>) &Module1.ModuleThreadStateDestruct);
+  internal static void ModuleThreadStateRegisterDestruct() => Module1.AtExit((delegate*<void>) &Module1.ModuleThreadStateDestruct);
 
   internal static void a(ck* map)
   {
@@ -688,7 +688,7 @@ internal unsafe partial class Module1
     Module1.StringMapGetNextAssoc((StringMap*) map, position, key, (void**) value);
   }
 
-  internal static ck.a* b(bg0* array, int index)
+  internal static ck.a* KeyArrayElementAt(bg0* array, int index)
   {
     if (index >= 0 && index < *(int*) ((byte*) array + 8))
       return (ck.a*) (index * 12 + *(int*) ((byte*) array + 4));
@@ -696,7 +696,7 @@ internal unsafe partial class Module1
     return null;
   }
 
-  internal static void a(bg0* array, Archive* archive)
+  internal static void KeyArraySerialize(bg0* array, Archive* archive)
   {
     if ((*(int*) ((byte*) archive + 24) & 1) == 0)
     {
@@ -707,21 +707,21 @@ internal unsafe partial class Module1
       uint count = Module1.ArchiveReadCount(archive);
       Module1.ArraySetSize(array, (int) count, -1);
     }
-    Module1.a(archive, (ck.a*) *(int*) ((byte*) array + 4), *(int*) ((byte*) array + 8));
+    Module1.SerializeKeyElements(archive, (ck.a*) *(int*) ((byte*) array + 4), *(int*) ((byte*) array + 8));
   }
 
-  internal static int b(beb* map) => *(int*) ((byte*) map + 12) == 0 ? 1 : 0;
+  internal static int KeyListIsEmpty(beb* map) => *(int*) ((byte*) map + 12) == 0 ? 1 : 0;
 
-  internal static Position* a(beb* map) => (Position*) *(int*) ((byte*) map + 4);
+  internal static Position* KeyListGetHeadPosition(beb* map) => (Position*) *(int*) ((byte*) map + 4);
 
-  internal static uint* a(beb* map, Position** position)
+  internal static uint* KeyListGetNext(beb* map, Position** position)
   {
     beb.a* node = (beb.a*) *(int*) position;
     *(int*) position = *(int*) node;
     return (uint*) ((byte*) node + 8);
   }
 
-  internal static Position* a(beb* map, uint* key, Position* start)
+  internal static Position* KeyListFind(beb* map, uint* key, Position* start)
   {
     beb.a* node;
     if (start == null)
@@ -743,7 +743,7 @@ internal unsafe partial class Module1
     return null;
   }
 
-  internal static ck.a* a(bg0* array, int index)
+  internal static ck.a* KeyArrayGetAt(bg0* array, int index)
   {
     if (index >= 0 && index < *(int*) ((byte*) array + 8))
       return (ck.a*) (index * 12 + *(int*) ((byte*) array + 4));
@@ -751,7 +751,7 @@ internal unsafe partial class Module1
     return null;
   }
 
-  internal static void a(Archive* archive, ck.a* elements, int count)
+  internal static void SerializeKeyElements(Archive* archive, ck.a* elements, int count)
   {
     if (count != 0 && elements == null)
       Module1.ThrowInvalidArgument();
@@ -785,7 +785,7 @@ internal unsafe partial class Module1
     }
   }
 
-  internal static void hzw(beb* map)
+  internal static void KeyListRemoveAll(beb* map)
   {
     beb.a* node = (beb.a*) *(int*) ((byte*) map + 4);
     if (node != null)

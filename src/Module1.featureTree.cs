@@ -232,7 +232,7 @@ internal partial class Module1
 	}
 	internal unsafe static int HandleOwnerQuery(HandleOwner* owner)
 	{
-		return QueryHandleNative(*(int*)((byte*)owner + 4));
+		return GetDlgCtrlIdNative(*(int*)((byte*)owner + 4));
 	}
 	internal unsafe static int PowerControllerHasDevice(PowerController* controller)
 	{

@@ -36,11 +36,11 @@ internal partial class Module1
 	// Start sets the running flag (under the controller's lock where it has one) when the device is ready; Stop clears it.
 	internal unsafe static int ServiceSettingsDiffer(ServiceSettings* current, ServiceSettings* wanted)
 	{
-		return a(current, wanted);
+		return ServiceSettingsNotEquals(current, wanted);
 	}
 	internal unsafe static void ServiceControllerApplySettings(ServiceController* controller, ServiceSettings* settings)
 	{
-		a(controller, settings);
+		ServiceControllerSetSettings(controller, settings);
 	}
 	internal unsafe static void ServiceControllerStart(ServiceController* controller)
 	{
@@ -56,62 +56,62 @@ internal partial class Module1
 	// Adapter controller: settings +56, running +76. The second argument is 0 at every call.
 	internal unsafe static int AdapterSettingsDiffer(AdapterSettings* current, AdapterSettings* wanted)
 	{
-		return a(current, wanted);
+		return AdapterSettingsNotEquals(current, wanted);
 	}
 	internal unsafe static void AdapterControllerApplySettings(AdapterController* controller, AdapterSettings* settings)
 	{
-		a(controller, settings);
+		AdapterControllerSetSettings(controller, settings);
 	}
 	internal unsafe static void AdapterControllerStart(AdapterController* controller, int flags)
 	{
 		if (AdapterControllerIsReady(controller) != 0)
 		{
-			c(controller, 1);
+			AdapterControllerSetRunning(controller, 1);
 		}
 	}
 	internal unsafe static void AdapterControllerStop(AdapterController* controller, int flags)
 	{
-		c(controller, 0);
+		AdapterControllerSetRunning(controller, 0);
 	}
 	// Connection controller: settings +56, running +100.
 	internal unsafe static int ConnectionSettingsDiffer(ConnectionSettings* current, ConnectionSettings* wanted)
 	{
-		return a(current, wanted);
+		return ConnectionSettingsNotEquals(current, wanted);
 	}
 	internal unsafe static void ConnectionControllerApplySettings(ConnectionController* controller, ConnectionSettings* settings)
 	{
-		a(controller, settings);
+		ConnectionControllerSetSettings(controller, settings);
 	}
 	internal unsafe static void ConnectionControllerStart(ConnectionController* controller)
 	{
 		if (ConnectionControllerIsReady(controller) != 0)
 		{
-			a(controller, 1);
+			ConnectionControllerSetRunning(controller, 1);
 		}
 	}
 	internal unsafe static void ConnectionControllerStop(ConnectionController* controller)
 	{
-		a(controller, 0);
+		ConnectionControllerSetRunning(controller, 0);
 	}
 	// Profile controller: ready +52, settings +104, running +156.
 	internal unsafe static int ProfileSettingsDiffer(ProfileSettings* current, ProfileSettings* wanted)
 	{
-		return a(current, wanted);
+		return ProfileSettingsNotEquals(current, wanted);
 	}
 	internal unsafe static void ProfileControllerApplySettings(ProfileController* controller, ProfileSettings* settings)
 	{
-		a(controller, settings);
+		ProfileControllerSetSettings(controller, settings);
 	}
 	internal unsafe static void ProfileControllerStart(ProfileController* controller)
 	{
 		if (ProfileControllerIsReady(controller) != 0)
 		{
-			a(controller, 1);
+			ProfileControllerSetRunning(controller, 1);
 		}
 	}
 	internal unsafe static void ProfileControllerStop(ProfileController* controller)
 	{
-		a(controller, 0);
+		ProfileControllerSetRunning(controller, 0);
 	}
 
 	// The class word at +0 of a feature node (its vtable in the original): groups are 1, leaves 2..7.
@@ -245,9 +245,9 @@ internal partial class Module1
 		DeviceReadyState answer = (DeviceReadyState)AdapterTrayFrameGetAdapter(StartTrayFrame()).Ready;
 		switch (*(int*)feature)
 		{
-			case 5: a((AdapterController*)controller, answer); break;
-			case 6: a((ConnectionController*)controller, answer); break;
-			case 7: a((ProfileController*)controller, answer); break;
+			case 5: AdapterControllerSetReadyState((AdapterController*)controller, answer); break;
+			case 6: ConnectionControllerSetReadyState((ConnectionController*)controller, answer); break;
+			case 7: ProfileControllerSetReadyState((ProfileController*)controller, answer); break;
 			default: *(int*)(controller + 4) = (int)answer; break;
 		}
 	}

@@ -397,13 +397,13 @@ internal unsafe partial class Module1
 			{
 				fs9* page = (fs9*)OperatorNew(1672u);
 				WindowAttach((Window*)page, Win32Host.CreateWindow("wltray page", "", 0u, 0, 0));
-				WindowSubclass(page, a(page));
+				WindowSubclass(page, NetworkFrameGetMessageMap(page));
 				*(int*)((byte*)page + 1668) = 2000;
-				d(page);
-				b(page, 300u);
+				NetworkFrameStartRefreshTimer(page);
+				NetworkFrameStartScanTimer(page, 300u);
 				Timers(*(int*)((byte*)page + 32));
-				c(page);
-				hzt(page);
+				NetworkFrameStopRefreshTimer(page);
+				NetworkFrameStopScanTimer(page);
 				Timers(*(int*)((byte*)page + 32));
 				return;
 			}

@@ -36,7 +36,7 @@ internal unsafe partial class Module1
 	{
 		for (Position* position = (Position*)*(int*)((byte*)list + 4); position != null; position = (Position*)*(int*)position)
 		{
-			char* text = StringText((SimpleString*)a(list, position));
+			char* text = StringText((SimpleString*)StringListGetAt(list, position));
 			uint value = 0;
 			while (*text >= '0' && *text <= '9') value = value * 10 + (uint)(*text++ - '0');
 			PtrListAddTail((PtrList*)self, (void*)(ushort)value);
@@ -76,7 +76,7 @@ internal unsafe partial class Module1
 	// the same copies from a record whose address the snapshot keeps
 	internal static ProfileHeader* ProfileHeaderAssign(ProfileHeader* self, uint other) => ProfileHeaderAssign(self, (ProfileHeader*)other);
 
-	internal static any* ProfileRecordAssign(any* self, uint other) => b(self, (any*)other);
+	internal static any* ProfileRecordAssign(any* self, uint other) => ProfileRecordAssign(self, (any*)other);
 
 	// the settings records: `strings` CStrings from +4, then six ints. ProfileSettings (52 bytes): name 4, SSID 8,
 	// key 12, user 16, password 20, domain 24; mode, authentication, encryption, key index, channel, options.
@@ -137,9 +137,9 @@ internal unsafe partial class Module1
 	// the profile list follows its source list (+32, the records the adapter reports): the list at +4 is made anew from it
 	internal static void ProfileListRebuild(bhk* self)
 	{
-		PtrListRemoveAll((PtrList*)a(self));
+		PtrListRemoveAll((PtrList*)ProfileListGetRecords(self));
 		for (Position* position = (Position*)*(int*)(*(int*)((byte*)self + 32) + 4); position != null; position = (Position*)*(int*)position)
-			a(a(self), (any*)*(int*)((byte*)position + 8));
+			ProfileRecordListAddTail(ProfileListGetRecords(self), (any*)*(int*)((byte*)position + 8));
 	}
 
 	// ProfileFlags, a profile flags record: +4 its flag byte (ProfileFlags.a), +8 its profile entry name (CString); the flags are kept per entry
@@ -147,10 +147,10 @@ internal unsafe partial class Module1
 	private static readonly Dictionary<string, byte> profileFlags = new Dictionary<string, byte>();
 
 	// tests the record's own flags
-	internal static int ProfileFlagsIsSet(ProfileFlags* self, int mask) => a(self, (ProfileFlags.a*)((byte*)self + 4), (uint)mask);
+	internal static int ProfileFlagsIsSet(ProfileFlags* self, int mask) => ProfileFlagsTestMask(self, (ProfileFlags.a*)((byte*)self + 4), (uint)mask);
 
 	// loads the record's own flags from its entry
-	internal static int ProfileFlagsLoad(ProfileFlags* self) => a(self, (ProfileFlags.a*)((byte*)self + 4));
+	internal static int ProfileFlagsLoad(ProfileFlags* self) => ProfileFlagsLoadInto(self, (ProfileFlags.a*)((byte*)self + 4));
 
 	// reads the flags stored under the entry name: 1 when there are some
 	internal static int ProfileFlagsRead(ProfileFlags* self, ProfileFlags.a* flags, NativeString* name)
@@ -189,14 +189,14 @@ internal unsafe partial class Module1
 	// restarts the refresh timer (1) with the current interval
 	internal static void NetworkFrameRestartRefreshTimer(fs9* window)
 	{
-		c(window);
-		d(window);
+		NetworkFrameStopRefreshTimer(window);
+		NetworkFrameStartRefreshTimer(window);
 	}
 
 	// the scan timer (2) gives way to the refresh timer
 	internal static void NetworkFrameSwitchToRefreshTimer(fs9* window)
 	{
-		hzt(window);
+		NetworkFrameStopScanTimer(window);
 		NetworkFrameRestartRefreshTimer(window);
 	}
 
@@ -212,7 +212,7 @@ internal unsafe partial class Module1
 	internal static RuntimeClass* NetworkClass()
 	{
 		lock (networkEntries)
-			if (networkClass == null) ClassInit(networkClass = RuntimeClassMake("CNetwork", 112, 1u, &fk, null));
+			if (networkClass == null) ClassInit(networkClass = RuntimeClassMake("CNetwork", 112, 1u, &NetworkCreateObject, null));
 		return networkClass;
 	}
 
@@ -220,7 +220,7 @@ internal unsafe partial class Module1
 	internal static RuntimeClass* WorkerThreadClass()
 	{
 		lock (networkEntries)
-			if (workerClass == null) ClassInit(workerClass = RuntimeClassMake("CWorkerThread", 120, 0xFFFFu, &fc, null));
+			if (workerClass == null) ClassInit(workerClass = RuntimeClassMake("CWorkerThread", 120, 0xFFFFu, &WorkerThreadCreateObject, null));
 		return workerClass;
 	}
 
@@ -229,8 +229,8 @@ internal unsafe partial class Module1
 	{
 		lock (networkEntries)
 			if (fs9Map == null)
-				fs9Map = MessageMapBuild(WindowGetThisMessageMap(), (37769u, 0u, 0u, (Action<int, uint, int>)((window, w, l) => d((fs9*)window, w, l))),
-					(37770u, 0u, 0u, (Action<int, uint, int>)((window, w, l) => b((fs9*)window, w, l))));
+				fs9Map = MessageMapBuild(WindowGetThisMessageMap(), (37769u, 0u, 0u, (Action<int, uint, int>)((window, w, l) => NetworkFrameOnScanUpdate((fs9*)window, w, l))),
+					(37770u, 0u, 0u, (Action<int, uint, int>)((window, w, l) => NetworkFrameOnRefreshRequest((fs9*)window, w, l))));
 		return (fd0*)fs9Map;
 	}
 
@@ -243,7 +243,7 @@ internal unsafe partial class Module1
 		while (Win32Host.GetMessage(out HostMessage message))
 		{
 			Console.WriteLine("worker: message " + message.Message);
-			if (message.Message == 37768u) a((WorkerThread*)self, message.Message, message.LParam);
+			if (message.Message == 37768u) WorkerThreadOnStopMessage((WorkerThread*)self, message.Message, message.LParam);
 			else callback(message.Message, message.LParam);
 		}
 	}
@@ -293,8 +293,8 @@ internal unsafe partial class Module1
 			return;
 		}
 		string channels = "";
-		for (Position* position = a((ChannelList*)((byte*)entry + 84)); position != null; )
-			channels += " " + *a((ChannelList*)((byte*)entry + 84), &position);
+		for (Position* position = ChannelListGetHeadPosition((ChannelList*)((byte*)entry + 84)); position != null; )
+			channels += " " + *ChannelListGetNext((ChannelList*)((byte*)entry + 84), &position);
 		Console.WriteLine("network " + Text((byte*)entry + 12) + ": channel " + (*(ushort*)((byte*)entry + 20) >> 8) + " band " + (*((byte*)entry + 20))
 			+ ", security " + *((byte*)entry + 72) + "/" + *((byte*)entry + 73) + ", bssid " + Text((byte*)entry + 76) + ", mode " + *(sbyte*)((byte*)entry + 40)
 			+ ", channels" + (channels == "" ? " none" : channels) + " (entry 0x" + ((int)entry).ToString("X") + ")");
@@ -313,15 +313,15 @@ internal unsafe partial class Module1
 	internal static void ProfileStart()
 	{
 		if (profile != null) return;
-		hzs(profile = (dia*)OperatorNew(124u));
-		hzs(savedProfile = (dia*)OperatorNew(124u));
+		ProfileResetIndex(profile = (dia*)OperatorNew(124u));
+		ProfileResetIndex(savedProfile = (dia*)OperatorNew(124u));
 		profileSnapshot = a((c4d*)OperatorNew(16u));
 	}
 
 	private static void ShowProfile()
 	{
 		Console.WriteLine("profile " + Text((byte*)profile + 4) + ": index " + *(int*)((byte*)profile + 100) + ", option " + *(int*)((byte*)profile + 104)
-			+ (a(profile) != 0 ? ", valid" : ", not valid"));
+			+ (ProfileIsValid(profile) != 0 ? ", valid" : ", not valid"));
 	}
 
 	private static string Ints(void* data, int count)
@@ -343,19 +343,19 @@ internal unsafe partial class Module1
 			ArraySetSize(keys, count, -1);
 			e4q* file = ArchiveFileOpen(w[1], 0);
 			Archive* archive = (Archive*)OperatorNew(28u);
-			a(archive, file);
+			ArchiveInit(archive, file);
 			ArchiveWriteCount(archive, (uint)count);
 			for (int i = 0; i < count * 6; i++) data[i] = 100 + i;
 			SerializeRecords(archive, (ChannelRecord*)data, count);
 			SerializeRecords(archive, (NetworkRecord*)data, count);
-			a(archive, (ushort*)data, count);
+			SerializeWordElements(archive, (ushort*)data, count);
 			for (int i = 0; i < count * 2; i++) ((int*)*(int*)((byte*)networks + 4))[i] = 200 + i;
 			for (int i = 0; i < count * 3; i++) ((int*)*(int*)((byte*)keys + 4))[i] = 300 + i;
-			a(networks, archive);
-			a(keys, archive);
+			NetworkArraySerialize(networks, archive);
+			KeyArraySerialize(keys, archive);
 			NativeString* text = (NativeString*)OperatorNew(4u);
 			SetText(text, "wltray records");
-			a(archive, text);
+			ArchiveWriteString(archive, text);
 			ArchiveFileClose(file);
 			Console.WriteLine("stored " + count + " records of each kind in " + w[1]);
 		});
@@ -367,7 +367,7 @@ internal unsafe partial class Module1
 		{
 			e4q* file = ArchiveFileOpen(w[1], 1);
 			Archive* archive = (Archive*)OperatorNew(28u);
-			a(archive, file);
+			ArchiveInit(archive, file);
 			try
 			{
 				int count = (int)ArchiveReadCount(archive);
@@ -376,15 +376,15 @@ internal unsafe partial class Module1
 				Console.WriteLine("channel records: " + Ints(data, count * 5));
 				SerializeRecords(archive, (NetworkRecord*)data, count);
 				Console.WriteLine("network records: " + Ints(data, count * 6));
-				a(archive, (ushort*)data, count);
+				SerializeWordElements(archive, (ushort*)data, count);
 				string shorts = "";
 				for (int i = 0; i < count; i++) shorts += " " + ((ushort*)data)[i];
 				Console.WriteLine("ushorts:" + shorts);
 				fnc* networks = (fnc*)OperatorNew(20u);
 				bg0* keys = (bg0*)OperatorNew(20u);
-				a(networks, archive);
-				Console.WriteLine("b8k.a: " + Ints((void*)*(int*)((byte*)networks + 4), a(networks) * 2));
-				a(keys, archive);
+				NetworkArraySerialize(networks, archive);
+				Console.WriteLine("b8k.a: " + Ints((void*)*(int*)((byte*)networks + 4), NetworkArrayGetSize(networks) * 2));
+				KeyArraySerialize(keys, archive);
 				Console.WriteLine("ck.a: " + Ints((void*)*(int*)((byte*)keys + 4), *(int*)((byte*)keys + 8) * 3));
 			}
 			finally
@@ -399,8 +399,8 @@ internal unsafe partial class Module1
 		AddCommand("worker-start", "worker-start - makes the worker and starts its thread with a callback", 0, w =>
 		{
 			ManualResetEvent running = new ManualResetEvent(false);
-			worker = (WorkerThread*)fc();
-			a(worker, (message, value) =>
+			worker = (WorkerThread*)WorkerThreadCreateObject();
+			WorkerThreadSetCallback(worker, (message, value) =>
 			{
 				Console.WriteLine("callback: " + (message == 0u ? "worker running" : "message " + message + " " + value));
 				running.Set();
@@ -413,11 +413,11 @@ internal unsafe partial class Module1
 		{
 			if (worker == null || *(int*)((byte*)worker + 68) == 0)
 			{
-				if (worker != null) a(worker);
+				if (worker != null) WorkerThreadStop(worker);
 				Console.WriteLine("worker not running");
 				return;
 			}
-			a(worker);
+			WorkerThreadStop(worker);
 			Thread thread;
 			lock (Win32Host.Threads) thread = Win32Host.Threads[*(int*)((byte*)worker + 44)];
 			Console.WriteLine("worker stopped: running " + *(int*)((byte*)worker + 68) + ", thread " + (thread.IsAlive ? "alive" : "ended"));
@@ -435,7 +435,7 @@ internal unsafe partial class Module1
 			*(int*)((byte*)scan + 16) = int.Parse(w[3]);
 			*((byte*)scan + 12) = byte.Parse(w[4]);
 			*((byte*)scan + 13) = byte.Parse(w[5]);
-			ShowNetwork(a(scan, int.Parse(w[6])));
+			ShowNetwork(ScanResultToNetwork(scan, int.Parse(w[6])));
 		});
 		AddCommand("net-scan-a", "net-scan-a NAME CHANNEL AUTH CIPHER MODE NEW CHANNELS - an 802.11a scan result (channels: 36,40,...) becomes a network entry", 7, w =>
 		{
@@ -448,7 +448,7 @@ internal unsafe partial class Module1
 			*(int*)((byte*)scan + 72) = int.Parse(w[5]);
 			foreach (string channel in w[7].Split(','))
 				SetText((byte*)PtrListAddTail((PtrList*)((byte*)scan + 16), null) + 8, channel);
-			ShowNetwork(a(scan, int.Parse(w[6])));
+			ShowNetwork(ScanResult11aToNetwork(scan, int.Parse(w[6])));
 		});
 		AddCommand("net-find", "net-find NAME - the network entry of that name", 1, w =>
 		{
@@ -459,7 +459,7 @@ internal unsafe partial class Module1
 			d9* names = (d9*)OperatorNew(20u);
 			lock (networkEntries)
 				for (int i = 0; i < networkEntries.Count; i++) StringArraySetAtGrow((StringArray*)names, i, (NativeString*)(networkEntries[i] + 12));
-			a(names);
+			NameArraySort(names);
 			for (int i = 0; i < *(int*)((byte*)names + 8); i++) Console.WriteLine(Text(hpr((StringArray*)names, i)));
 		});
 		AddCommand("rec-add", "rec-add SSID AUTH NOTE - a profile record joins the adapter's list", 3, w =>
@@ -474,7 +474,7 @@ internal unsafe partial class Module1
 		});
 		AddCommand("rec-match", "rec-match SSID AUTH NOTE - does the profile list hold this record (the note is not compared)", 3, w =>
 		{
-			Console.WriteLine(profileList != null && a(profileList, ProfileRecord(w)) != 0 ? "match" : "no match");
+			Console.WriteLine(profileList != null && ProfileListContains(profileList, ProfileRecord(w)) != 0 ? "match" : "no match");
 		});
 		AddCommand("profile-set", "profile-set NAME INDEX OPTION - changes the profile", 3, w =>
 		{
@@ -485,12 +485,12 @@ internal unsafe partial class Module1
 		});
 		AddCommand("profile-snapshot", "profile-snapshot - keeps the profile's values", 0, w =>
 		{
-			a(profileSnapshot, b(b(savedProfile, profile)));
+			ProfileSnapshotAssign(profileSnapshot, ProfileGetSnapshot(ProfileAssign(savedProfile, profile)));
 			Console.WriteLine("snapshot taken");
 		});
 		AddCommand("profile-restore", "profile-restore - the profile takes the snapshot's values back", 0, w =>
 		{
-			a(profile, profileSnapshot);
+			ProfileRestoreSnapshot(profile, profileSnapshot);
 			ShowProfile();
 		});
 	}

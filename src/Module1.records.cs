@@ -1,7 +1,7 @@
 using System;
 
 internal partial class Module1 {
-    internal static unsafe void a(d9* self) {
+    internal static unsafe void NameArraySort(d9* self) {
         int index, changed;
         int last = *(int*)((nint)self + 8) - 1;
         do {
@@ -18,7 +18,7 @@ internal partial class Module1 {
         } while (changed != 0);
     }
 
-    internal static unsafe void b(StringArray* self, int index, NativeString* value) {
+    internal static unsafe void StringArraySetAt(StringArray* self, int index, NativeString* value) {
         if (index >= 0 && index < *(int*)((nint)self + 8)) {
             ConstructCopy((NativeString*)(index * 4 + *(int*)((nint)self + 4)), value);
             return;
@@ -34,27 +34,27 @@ internal partial class Module1 {
         return null;
     }
 
-    internal static unsafe int a(StringArray* self) {
+    internal static unsafe int StringArrayGetUpperBound(StringArray* self) {
         return *(int*)((nint)self + 8) - 1;
     }
 
-    internal static unsafe void a(eso* self) {
+    internal static unsafe void ProfileRecordListRemoveAll(eso* self) {
         PtrListRemoveAll((PtrList*)self);
     }
 
-    internal static unsafe void a(fsl* self) {
+    internal static unsafe void RecordListRemoveAll(fsl* self) {
         PtrListRemoveAll((PtrList*)self);
     }
 
-    internal static unsafe any* b(any* self, any* other) {
+    internal static unsafe any* ProfileRecordAssign(any* self, any* other) {
         if ((nint)self == (nint)other) {
             return self;
         }
-        a(self, other);
+        ProfileRecordCopy(self, other);
         return self;
     }
 
-    internal static unsafe void a(any* self, any* other) {
+    internal static unsafe void ProfileRecordCopy(any* self, any* other) {
         *(int*)((nint)self + 4) = *(int*)((nint)other + 4);
         *(int*)((nint)self + 8) = *(int*)((nint)other + 8);
         *(int*)((nint)self + 12) = *(int*)((nint)other + 12);
@@ -72,29 +72,29 @@ internal partial class Module1 {
         *(int*)((nint)self + 60) = *(int*)((nint)other + 60);
     }
 
-    internal static unsafe int hxn(any* self, any* other) {
+    internal static unsafe int ProfileRecordEquals(any* self, any* other) {
         if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && *(int*)((nint)self + 8) == *(int*)((nint)other + 8) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12) && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && StringEqualsString((NativeString*)((nint)self + 20), (NativeString*)((nint)other + 20)) && StringEqualsString((NativeString*)((nint)self + 24), (NativeString*)((nint)other + 24)) && StringEqualsString((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && StringEqualsString((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && StringEqualsString((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36)) && StringEqualsString((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40)) && *(int*)((nint)self + 44) == *(int*)((nint)other + 44) && StringEqualsString((NativeString*)((nint)self + 48), (NativeString*)((nint)other + 48)) && *(int*)((nint)self + 60) == *(int*)((nint)other + 60) && StringEqualsString((NativeString*)((nint)self + 52), (NativeString*)((nint)other + 52)) && *(int*)((nint)self + 56) == *(int*)((nint)other + 56)) {
             return 1;
         }
         return 0;
     }
 
-    internal static unsafe int hxo(any* self, any* other) {
-        return hxn(self, other) == 0 ? 1 : 0;
+    internal static unsafe int ProfileRecordNotEquals(any* self, any* other) {
+        return ProfileRecordEquals(self, other) == 0 ? 1 : 0;
     }
 
-    internal static unsafe int hxp(any* self, any* other) {
+    internal static unsafe int ProfileRecordMatches(any* self, any* other) {
         if (*(int*)((nint)self + 4) == *(int*)((nint)other + 4) && *(int*)((nint)self + 8) == *(int*)((nint)other + 8) && *(int*)((nint)self + 12) == *(int*)((nint)other + 12) && *(int*)((nint)self + 16) == *(int*)((nint)other + 16) && StringEqualsString((NativeString*)((nint)self + 28), (NativeString*)((nint)other + 28)) && StringEqualsString((NativeString*)((nint)self + 32), (NativeString*)((nint)other + 32)) && StringEqualsString((NativeString*)((nint)self + 36), (NativeString*)((nint)other + 36)) && StringEqualsString((NativeString*)((nint)self + 40), (NativeString*)((nint)other + 40)) && *(int*)((nint)self + 44) == *(int*)((nint)other + 44) && StringEqualsString((NativeString*)((nint)self + 48), (NativeString*)((nint)other + 48))) {
             return 1;
         }
         return 0;
     }
 
-    internal static unsafe eso* a(bhk* self) {
+    internal static unsafe eso* ProfileListGetRecords(bhk* self) {
         return (eso*)((nint)self + 4);
     }
 
-    internal static unsafe int a(bhk* self, any* item) {
+    internal static unsafe int ProfileListContains(bhk* self, any* item) {
         Position* node;
         int found = 0;
         ProfileListRebuild(self);
@@ -106,7 +106,7 @@ internal partial class Module1 {
                     ThrowInvalidArgument();
                 }
                 node = (Position*)*(int*)node;
-                if (hxp((any*)*(int*)((nint)entry + 8), item) != 0) {
+                if (ProfileRecordMatches((any*)*(int*)((nint)entry + 8), item) != 0) {
                     found = 1;
                     break;
                 }
@@ -115,11 +115,11 @@ internal partial class Module1 {
         return found;
     }
 
-    internal static unsafe Position* a(eso* self, any* item) {
+    internal static unsafe Position* ProfileRecordListAddTail(eso* self, any* item) {
         return PtrListAddTail((PtrList*)self, (void*)item);
     }
 
-    internal static unsafe any* hqb(fsl* self, Position** position) {
+    internal static unsafe any* RecordListGetNext(fsl* self, Position** position) {
         PtrList.a* node = (PtrList.a*)*(int*)position;
         if ((nint)node == 0) {
             ThrowInvalidArgument();
@@ -128,18 +128,18 @@ internal partial class Module1 {
         return (any*)*(int*)((nint)node + 8);
     }
 
-    internal static unsafe any** a(fsl* self, Position* position) {
+    internal static unsafe any** RecordListGetAt(fsl* self, Position* position) {
         if ((nint)position == 0) {
             ThrowInvalidArgument();
         }
         return (any**)((nint)position + 8);
     }
 
-    internal static unsafe Position* a(fsl* self, Position* position, any* item) {
+    internal static unsafe Position* RecordListInsertAfter(fsl* self, Position* position, any* item) {
         return PtrListInsertAfter((PtrList*)self, position, (void*)item);
     }
 
-    internal static unsafe void** b(PtrList* self, Position* position) {
+    internal static unsafe void** PtrListGetAt(PtrList* self, Position* position) {
         if ((nint)position == 0) {
             ThrowInvalidArgument();
         }
@@ -169,7 +169,7 @@ internal partial class Module1 {
         return (NativeString*)self;
     }
 
-    internal static unsafe int a(ProfileFlags* self, ProfileFlags.a* flags, uint mask) {
+    internal static unsafe int ProfileFlagsTestMask(ProfileFlags* self, ProfileFlags.a* flags, uint mask) {
         int result;
         if ((*(byte*)flags & mask) == 0u) {
             result = 0;
@@ -179,11 +179,11 @@ internal partial class Module1 {
         return result;
     }
 
-    internal static unsafe void b(ProfileFlags* self, ProfileFlags.a* flags, uint mask) {
+    internal static unsafe void ProfileFlagsSetMask(ProfileFlags* self, ProfileFlags.a* flags, uint mask) {
         *(sbyte*)flags = (sbyte)(*(byte*)flags | (byte)mask);
     }
 
-    internal static unsafe void hxw(ProfileFlags* self, ProfileFlags.a* flags, uint mask) {
+    internal static unsafe void ProfileFlagsClearMask(ProfileFlags* self, ProfileFlags.a* flags, uint mask) {
         *(sbyte*)flags = (sbyte)(*(byte*)flags & ~mask);
     }
 
@@ -203,11 +203,11 @@ internal partial class Module1 {
         return ProfileFlagsLoad(self);
     }
 
-    internal static unsafe int a(ProfileFlags* self, ProfileFlags.a* flags) {
+    internal static unsafe int ProfileFlagsLoadInto(ProfileFlags* self, ProfileFlags.a* flags) {
         return ProfileFlagsRead(self, flags, (NativeString*)((nint)self + 8));
     }
 
-    internal static unsafe int hxz(ProfileFlags* self, ProfileFlags.a* flags) {
+    internal static unsafe int ProfileFlagsStore(ProfileFlags* self, ProfileFlags.a* flags) {
         return ProfileFlagsWrite(self, flags, (NativeString*)((nint)self + 8));
     }
 
@@ -260,7 +260,7 @@ internal partial class Module1 {
         return b(self, other) == 0 ? 1 : 0;
     }
 
-    internal static unsafe ProfileSettings* e(ProfileSettings* self, ProfileSettings* other) {
+    internal static unsafe ProfileSettings* ProfileSettingsAssign(ProfileSettings* self, ProfileSettings* other) {
         if ((nint)self == (nint)other) {
             return self;
         }
@@ -268,7 +268,7 @@ internal partial class Module1 {
         return self;
     }
 
-    internal static unsafe int a(ProfileSettings* self, ProfileSettings* other) {
+    internal static unsafe int ProfileSettingsNotEquals(ProfileSettings* self, ProfileSettings* other) {
         return ProfileSettingsEquals(self, other) == 0 ? 1 : 0;
     }
 
@@ -343,7 +343,7 @@ internal partial class Module1 {
         return hyg(self, other) == 0 ? 1 : 0;
     }
 
-    internal static unsafe ServiceSettings* e(ServiceSettings* self, ServiceSettings* other) {
+    internal static unsafe ServiceSettings* ServiceSettingsAssign(ServiceSettings* self, ServiceSettings* other) {
         if ((nint)self == (nint)other) {
             return self;
         }
@@ -351,15 +351,15 @@ internal partial class Module1 {
         return self;
     }
 
-    internal static unsafe void c(ServiceSettings* self, ServiceSettings* other) {
+    internal static unsafe void ServiceSettingsCopy(ServiceSettings* self, ServiceSettings* other) {
         ConstructCopy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
     }
 
-    internal static unsafe int b(ServiceSettings* self, ServiceSettings* other) {
+    internal static unsafe int ServiceSettingsEquals(ServiceSettings* self, ServiceSettings* other) {
         return StringCompareNoCase((NativeString*)((nint)self + 4), StringText((SimpleString*)((nint)other + 4))) == 0 ? 1 : 0;
     }
 
-    internal static unsafe int a(ServiceSettings* self, ServiceSettings* other) {
+    internal static unsafe int ServiceSettingsNotEquals(ServiceSettings* self, ServiceSettings* other) {
         int result;
         if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((SimpleString*)((nint)other + 4))) == 0) {
             result = 0;
@@ -369,7 +369,7 @@ internal partial class Module1 {
         return result;
     }
 
-    internal static unsafe AdapterSettings* e(AdapterSettings* self, AdapterSettings* other) {
+    internal static unsafe AdapterSettings* AdapterSettingsAssign(AdapterSettings* self, AdapterSettings* other) {
         if ((nint)self == (nint)other) {
             return self;
         }
@@ -378,19 +378,19 @@ internal partial class Module1 {
         return self;
     }
 
-    internal static unsafe void c(AdapterSettings* self, AdapterSettings* other) {
+    internal static unsafe void AdapterSettingsCopy(AdapterSettings* self, AdapterSettings* other) {
         ConstructCopy((NativeString*)((nint)self + 4), (NativeString*)((nint)other + 4));
         ConstructCopy((NativeString*)((nint)self + 8), (NativeString*)((nint)other + 8));
     }
 
-    internal static unsafe int b(AdapterSettings* self, AdapterSettings* other) {
+    internal static unsafe int AdapterSettingsEquals(AdapterSettings* self, AdapterSettings* other) {
         if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((SimpleString*)((nint)other + 4))) == 0 && StringCompareNoCase((NativeString*)((nint)self + 8), StringText((SimpleString*)((nint)other + 8))) == 0) {
             return 1;
         }
         return 0;
     }
 
-    internal static unsafe int a(AdapterSettings* self, AdapterSettings* other) {
+    internal static unsafe int AdapterSettingsNotEquals(AdapterSettings* self, AdapterSettings* other) {
         int result;
         if (StringCompareNoCase((NativeString*)((nint)self + 4), StringText((SimpleString*)((nint)other + 4))) != 0 || StringCompareNoCase((NativeString*)((nint)self + 8), StringText((SimpleString*)((nint)other + 8))) != 0) {
             result = 1;
@@ -429,7 +429,7 @@ internal partial class Module1 {
         return b(self, other) == 0 ? 1 : 0;
     }
 
-    internal static unsafe ConnectionSettings* e(ConnectionSettings* self, ConnectionSettings* other) {
+    internal static unsafe ConnectionSettings* ConnectionSettingsAssign(ConnectionSettings* self, ConnectionSettings* other) {
         if ((nint)self == (nint)other) {
             return self;
         }
@@ -437,7 +437,7 @@ internal partial class Module1 {
         return self;
     }
 
-    internal static unsafe int a(ConnectionSettings* self, ConnectionSettings* other) {
+    internal static unsafe int ConnectionSettingsNotEquals(ConnectionSettings* self, ConnectionSettings* other) {
         return ConnectionSettingsEquals(self, other) == 0 ? 1 : 0;
     }
 
@@ -461,7 +461,7 @@ internal partial class Module1 {
         return (dv2*)((nint)node + 8);
     }
 
-    internal static unsafe e4q* fk() {
+    internal static unsafe e4q* NetworkCreateObject() {
         NetworkEntry* memory = (NetworkEntry*)OperatorNew(112u);
         bool constructed = false;
         NetworkEntry* result;
@@ -481,11 +481,11 @@ internal partial class Module1 {
         return (e4q*)result;
     }
 
-    internal static unsafe RuntimeClass* fj() {
+    internal static unsafe RuntimeClass* NetworkGetRuntimeClass() {
         return NetworkClass();
     }
 
-    internal static unsafe NetworkEntry* a(bf1* source, int createNew) {
+    internal static unsafe NetworkEntry* ScanResultToNetwork(bf1* source, int createNew) {
         NetworkEntry* result;
         if ((nint)source == 0) {
             return null;
@@ -521,7 +521,7 @@ internal partial class Module1 {
         return result;
     }
 
-    internal static unsafe NetworkEntry* a(fr3* source, int createNew) {
+    internal static unsafe NetworkEntry* ScanResult11aToNetwork(fr3* source, int createNew) {
         NetworkEntry* result;
         if ((nint)source == 0) {
             return null;
@@ -562,7 +562,7 @@ internal partial class Module1 {
         return NetworkFindByWideName(self);
     }
 
-    internal static unsafe void hxj(ChannelList* self) {
+    internal static unsafe void ChannelListRemoveAll(ChannelList* self) {
         ChannelList.a* node = (ChannelList.a*)*(int*)((nint)self + 4);
         if ((nint)node != 0) {
             do {
@@ -577,17 +577,17 @@ internal partial class Module1 {
         *(int*)((nint)self + 20) = 0;
     }
 
-    internal static unsafe Position* a(ChannelList* self) {
+    internal static unsafe Position* ChannelListGetHeadPosition(ChannelList* self) {
         return (Position*)*(int*)((nint)self + 4);
     }
 
-    internal static unsafe ushort* a(ChannelList* self, Position** position) {
+    internal static unsafe ushort* ChannelListGetNext(ChannelList* self, Position** position) {
         ChannelList.a* node = (ChannelList.a*)*(int*)position;
         *(int*)position = *(int*)node;
         return (ushort*)((nint)node + 8);
     }
 
-    internal static unsafe Position* a(ChannelList* self, ushort* value, Position* start) {
+    internal static unsafe Position* ChannelListFind(ChannelList* self, ushort* value, Position* start) {
         ChannelList.a* node;
         if ((nint)start == 0) {
             node = (ChannelList.a*)*(int*)((nint)self + 4);
@@ -608,17 +608,17 @@ internal partial class Module1 {
         return null;
     }
 
-    internal static unsafe Archive* a(Archive* archive, NativeString* text) {
+    internal static unsafe Archive* ArchiveWriteString(Archive* archive, NativeString* text) {
         ArchiveWriteStringLength(archive, (uint)StringLength((SimpleString*)text), 1);
         ArchiveWrite(archive, (void*)StringText((SimpleString*)text), (uint)(StringLength((SimpleString*)text) << 1));
         return archive;
     }
 
-    internal static unsafe int a(fnc* self) {
+    internal static unsafe int NetworkArrayGetSize(fnc* self) {
         return *(int*)((nint)self + 8);
     }
 
-    internal static unsafe void b(fnc* self) {
+    internal static unsafe void NetworkArrayRemoveAll(fnc* self) {
         uint data = (uint)(*(int*)((nint)self + 4));
         if (data != 0u) {
             OperatorDeleteArray(data);
@@ -628,7 +628,7 @@ internal partial class Module1 {
         *(int*)((nint)self + 8) = 0;
     }
 
-    internal static unsafe NetworkEntry.a* b(fnc* self, int index) {
+    internal static unsafe NetworkEntry.a* NetworkArrayElementAt(fnc* self, int index) {
         if (index >= 0 && index < *(int*)((nint)self + 8)) {
             return (NetworkEntry.a*)(index * 8 + *(int*)((nint)self + 4));
         }
@@ -636,49 +636,49 @@ internal partial class Module1 {
         return null;
     }
 
-    internal static unsafe void a(fnc* self, Archive* archive) {
+    internal static unsafe void NetworkArraySerialize(fnc* self, Archive* archive) {
         if ((*(int*)((nint)archive + 24) & 1) == 0) {
             ArchiveWriteCount(archive, (uint)(*(int*)((nint)self + 8)));
         } else {
             uint count = ArchiveReadCount(archive);
             ArraySetSize(self, (int)count, -1);
         }
-        a(archive, (NetworkEntry.a*)*(int*)((nint)self + 4), *(int*)((nint)self + 8));
+        SerializeNetworkElements(archive, (NetworkEntry.a*)*(int*)((nint)self + 4), *(int*)((nint)self + 8));
     }
 
-    internal static unsafe dlf* d(dlf* self, uint count) {
+    internal static unsafe dlf* CharTempBufferConstruct(dlf* self, uint count) {
         *(int*)self = 0;
-        c(self, count);
+        CharTempBufferAllocate(self, count);
         return self;
     }
 
-    internal static unsafe void b(dlf* self) {
+    internal static unsafe void CharTempBufferDestruct(dlf* self) {
         if (*(int*)self != (nint)self + 4) {
-            hyq(self);
+            CharTempBufferFreeHeap(self);
         }
     }
 
-    internal static unsafe sbyte* a(dlf* self) {
+    internal static unsafe sbyte* CharTempBufferGetData(dlf* self) {
         return (sbyte*)*(int*)self;
     }
 
-    internal static unsafe bn2* d(bn2* self, uint count) {
+    internal static unsafe bn2* WideTempBufferConstruct(bn2* self, uint count) {
         *(int*)self = 0;
-        c(self, count);
+        WideTempBufferAllocate(self, count);
         return self;
     }
 
-    internal static unsafe void b(bn2* self) {
+    internal static unsafe void WideTempBufferDestruct(bn2* self) {
         if (*(int*)self != (nint)self + 4) {
-            hyr(self);
+            WideTempBufferFreeHeap(self);
         }
     }
 
-    internal static unsafe char* a(bn2* self) {
+    internal static unsafe char* WideTempBufferGetData(bn2* self) {
         return (char*)*(int*)self;
     }
 
-    internal static unsafe sbyte* c(dlf* self, uint count) {
+    internal static unsafe sbyte* CharTempBufferAllocate(dlf* self, uint count) {
         uint size = default;
         ulong requested = count;
         if (requested <= 4294967295ul) {
@@ -686,14 +686,14 @@ internal partial class Module1 {
         } else {
             AtlThrow(-2147024809);
         }
-        return b(self, size);
+        return CharTempBufferAllocateBytes(self, size);
     }
 
-    internal static unsafe void hyq(dlf* self) {
+    internal static unsafe void CharTempBufferFreeHeap(dlf* self) {
         Free(*(int*)self);
     }
 
-    internal static unsafe char* c(bn2* self, uint count) {
+    internal static unsafe char* WideTempBufferAllocate(bn2* self, uint count) {
         uint size = default;
         ulong requested = count * 2ul;
         if (requested <= 4294967295ul) {
@@ -701,32 +701,32 @@ internal partial class Module1 {
         } else {
             AtlThrow(-2147024809);
         }
-        return b(self, size);
+        return WideTempBufferAllocateBytes(self, size);
     }
 
-    internal static unsafe void hyr(bn2* self) {
+    internal static unsafe void WideTempBufferFreeHeap(bn2* self) {
         Free(*(int*)self);
     }
 
-    internal static unsafe sbyte* b(dlf* self, uint size) {
+    internal static unsafe sbyte* CharTempBufferAllocateBytes(dlf* self, uint size) {
         if (size > 128u) {
-            a(self, size);
+            CharTempBufferAllocateHeap(self, size);
         } else {
             *(int*)self = (int)((nint)self + 4);
         }
         return (sbyte*)*(int*)self;
     }
 
-    internal static unsafe char* b(bn2* self, uint size) {
+    internal static unsafe char* WideTempBufferAllocateBytes(bn2* self, uint size) {
         if (size > 128u) {
-            a(self, size);
+            WideTempBufferAllocateHeap(self, size);
         } else {
             *(int*)self = (int)((nint)self + 4);
         }
         return (char*)*(int*)self;
     }
 
-    internal static unsafe void a(dlf* self, uint size) {
+    internal static unsafe void CharTempBufferAllocateHeap(dlf* self, uint size) {
         sbyte* buffer = (sbyte*)Malloc(size);
         if (buffer == null) {
             AtlThrow(-2147024882);
@@ -734,7 +734,7 @@ internal partial class Module1 {
         *(int*)self = (int)buffer;
     }
 
-    internal static unsafe void a(bn2* self, uint size) {
+    internal static unsafe void WideTempBufferAllocateHeap(bn2* self, uint size) {
         char* buffer = (char*)Malloc(size);
         if (buffer == null) {
             AtlThrow(-2147024882);
@@ -742,23 +742,23 @@ internal partial class Module1 {
         *(int*)self = (int)buffer;
     }
 
-    internal static unsafe void a(ChannelList* self, ChannelList.a* node) {
+    internal static unsafe void ChannelListFreeNode(ChannelList* self, ChannelList.a* node) {
         *(int*)node = *(int*)((nint)self + 16);
         *(int*)((nint)self + 16) = (int)node;
         *(int*)((nint)self + 12) = *(int*)((nint)self + 12) - 1;
         if (*(int*)((nint)self + 12) == 0) {
-            hxj(self);
+            ChannelListRemoveAll(self);
         }
     }
 
-    internal static unsafe int a(ushort* left, ushort* right) {
+    internal static unsafe int CompareWordElements(ushort* left, ushort* right) {
         if ((nint)left == 0 || (nint)right == 0) {
             ThrowInvalidArgument();
         }
         return *left == *right ? 1 : 0;
     }
 
-    internal static unsafe void a(Archive* archive, ushort* data, int count) {
+    internal static unsafe void SerializeWordElements(Archive* archive, ushort* data, int count) {
         if (count != 0 && (nint)data == 0) {
             ThrowInvalidArgument();
         }
@@ -785,7 +785,7 @@ internal partial class Module1 {
         }
     }
 
-    internal static unsafe NetworkEntry.a* a(fnc* self, int index) {
-        return b(self, index);
+    internal static unsafe NetworkEntry.a* NetworkArrayGetAt(fnc* self, int index) {
+        return NetworkArrayElementAt(self, index);
     }
 }

@@ -171,12 +171,6 @@ internal static unsafe eqv* a(eqv* self) { *(int*)self = 0; return self; }
 internal static unsafe dl2* a(dl2* self) { *(int*)self = 0; return self; }
 internal static unsafe d3p* a(d3p* self, a2u* allocator) { return self; }
 internal static unsafe Position* StringListGetHeadPosition(StringList* self) { return (Position*)*(int*)((nint)self + 4); }
-internal static unsafe NativeString* a(StringList* self, Position** cursor) {
-    StringList.a* node = (StringList.a*)*(int*)cursor;
-    if (node == null) { ThrowInvalidArgument(); }
-    *(int*)cursor = *(int*)node;
-    return (NativeString*)((nint)node + 8);
-}
 internal static unsafe InstanceHandle* a0g() { return (InstanceHandle*)*(int*)((nint)AfxGetModuleState() + 8); }
 internal static unsafe Window* AfxGetMainWnd() { return GetMainWnd(AfxGetApp()); }
 internal static unsafe void b(Window* module, int value) { hhr = module; hhz = value; }

@@ -281,9 +281,9 @@ internal partial class Module1
 		return InsertMenuNative(*(int*)((byte*)self + 4), first, second, third, text);
 	}
 
-	internal unsafe static int hpn(Window* self)
+	internal unsafe static int WindowGetDlgCtrlId(Window* self)
 	{
-		return QueryHandleNative(*(int*)((byte*)self + 32));
+		return GetDlgCtrlIdNative(*(int*)((byte*)self + 32));
 	}
 
 	internal unsafe static int a(Window* self, s9* other)

@@ -9,49 +9,49 @@ public unsafe class CoreRulesTests
 		int* target = (int*)Module1.OperatorNew(8u);
 		source[0] = 7;
 		source[1] = 9;
-		Module1.c(target, 8u, source, 8u);
+		Module1.CopyMemoryOrThrow(target, 8u, source, 8u);
 		Assert.Equal(9, target[1]);
 		// too small a destination (ERANGE): invalid argument
-		Assert.Throws<InvalidArgException>(() => Module1.c(target, 4u, source, 8u));
-		Assert.Equal(80, Module1.j(80));
-		Assert.Throws<MemoryException>(() => Module1.j(12));
-		Assert.Throws<InvalidArgException>(() => Module1.j(5));
+		Assert.Throws<InvalidArgException>(() => Module1.CopyMemoryOrThrow(target, 4u, source, 8u));
+		Assert.Equal(80, Module1.CrtErrorCheck(80));
+		Assert.Throws<MemoryException>(() => Module1.CrtErrorCheck(12));
+		Assert.Throws<InvalidArgException>(() => Module1.CrtErrorCheck(5));
 	}
 
 	[Fact]
 	public void CheckedMultiplicationRefusesOverflow()
 	{
-		Assert.Equal(12u, Module1.hsw(3u, 4u));
-		AtlException thrown = Assert.Throws<AtlException>(() => Module1.hsw(65536u, 65536u));
+		Assert.Equal(12u, Module1.AtlMultiplyThrow(3u, 4u));
+		AtlException thrown = Assert.Throws<AtlException>(() => Module1.AtlMultiplyThrow(65536u, 65536u));
 		Assert.Equal(-2147024809, thrown.Result);
 		uint product = 5;
-		Assert.Equal(-2147024809, Module1.a(&product, 65536u, 65536u));
+		Assert.Equal(-2147024809, Module1.AtlMultiply(&product, 65536u, 65536u));
 		Assert.Equal(5u, product);
-		Assert.Equal(0, Module1.a(&product, 6u, 7u));
+		Assert.Equal(0, Module1.AtlMultiply(&product, 6u, 7u));
 		Assert.Equal(42u, product);
 		// the wide buffer's byte size overflows past 2^31 characters
 		bn2* buffer = (bn2*)Module1.OperatorNew(136u);
-		Assert.Equal(-2147024809, Assert.Throws<AtlException>(() => Module1.c(buffer, 0x80000000u)).Result);
+		Assert.Equal(-2147024809, Assert.Throws<AtlException>(() => Module1.WideTempBufferAllocate(buffer, 0x80000000u)).Result);
 	}
 
 	[Fact]
 	public void TemporaryBuffersUseTheInlineSpaceUpTo128Bytes()
 	{
 		dlf* small = (dlf*)Module1.OperatorNew(136u);
-		Module1.d(small, 128u);
-		Assert.Equal((nint)small + 4, (nint)Module1.a(small));
-		Module1.b(small);
+		Module1.CharTempBufferConstruct(small, 128u);
+		Assert.Equal((nint)small + 4, (nint)Module1.CharTempBufferGetData(small));
+		Module1.CharTempBufferDestruct(small);
 		dlf* large = (dlf*)Module1.OperatorNew(136u);
-		Module1.d(large, 129u);
-		sbyte* memory = Module1.a(large);
+		Module1.CharTempBufferConstruct(large, 129u);
+		sbyte* memory = Module1.CharTempBufferGetData(large);
 		Assert.True(memory != null && memory != (sbyte*)large + 4);
-		Module1.b(large);
+		Module1.CharTempBufferDestruct(large);
 		// 65 characters are 130 bytes: no longer inline
 		bn2* wide = (bn2*)Module1.OperatorNew(136u);
-		Module1.d(wide, 65u);
-		char* buffer = Module1.a(wide);
+		Module1.WideTempBufferConstruct(wide, 65u);
+		char* buffer = Module1.WideTempBufferGetData(wide);
 		Assert.True(buffer != null && buffer != (char*)((byte*)wide + 4));
-		Module1.b(wide);
+		Module1.WideTempBufferDestruct(wide);
 	}
 
 	[Fact]

@@ -13,7 +13,7 @@ public unsafe class FeatureTests
 	public void TurningAnAdapterFeatureOnStartsItsReadyController()
 	{
 		AdapterController* controller = (AdapterController*)Module1.OperatorNew(80u);
-		Module1.a(controller, (DeviceReadyState)1);
+		Module1.AdapterControllerSetReadyState(controller, (DeviceReadyState)1);
 		AdapterFeature* feature = (AdapterFeature*)Feature(44, controller);
 		Assert.Equal(global::Feature.Status.Off, Module1.AdapterFeatureGetStatus(feature));
 		Module1.AdapterFeatureTurnOn(feature);
@@ -35,7 +35,7 @@ public unsafe class FeatureTests
 	public void DifferingSettingsAreAppliedBeforeTheStart()
 	{
 		ConnectionController* controller = (ConnectionController*)Module1.OperatorNew(104u);
-		Module1.a(controller, (DeviceReadyState)1);
+		Module1.ConnectionControllerSetReadyState(controller, (DeviceReadyState)1);
 		byte* feature = Feature(68, controller);
 		fixed (char* ssid = "home") Module1.StringAssign((NativeString*)(feature + 28), ssid);
 		Module1.ConnectionFeatureTurnOn((ConnectionFeature*)feature);

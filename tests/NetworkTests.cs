@@ -30,13 +30,13 @@ public unsafe class NetworkTests
 		*(int*)((byte*)scan + 16) = 6;
 		*((byte*)scan + 12) = 2;
 		*((byte*)scan + 13) = 4;
-		NetworkEntry* entry = Module1.a(scan, 1);
+		NetworkEntry* entry = Module1.ScanResultToNetwork(scan, 1);
 		Assert.Equal("TestNet1", Get((byte*)entry + 12));
 		Assert.Equal(6 << 8, *(short*)((byte*)entry + 20));
 		Assert.Equal("00:11:22:33:44:55", Get((byte*)entry + 76));
 		Assert.Equal(2, *((byte*)entry + 72));
 		Assert.Equal(4, *((byte*)entry + 73));
-		Assert.True(entry == Module1.a(scan, 0));
+		Assert.True(entry == Module1.ScanResultToNetwork(scan, 0));
 	}
 
 	[Fact]
@@ -46,9 +46,9 @@ public unsafe class NetworkTests
 		PtrList* source = (PtrList*)Module1.OperatorNew(28u);
 		*(int*)((byte*)list + 32) = (int)source;
 		Module1.PtrListAddTail(source, Record("Home", 2, "first"));
-		Assert.Equal(1, Module1.a(list, Record("Home", 2, "other note")));
-		Assert.Equal(0, Module1.a(list, Record("Home", 3, "first")));
-		Assert.Equal(0, Module1.a(list, Record("Work", 2, "first")));
+		Assert.Equal(1, Module1.ProfileListContains(list, Record("Home", 2, "other note")));
+		Assert.Equal(0, Module1.ProfileListContains(list, Record("Home", 3, "first")));
+		Assert.Equal(0, Module1.ProfileListContains(list, Record("Work", 2, "first")));
 	}
 
 	[Fact]
@@ -62,7 +62,7 @@ public unsafe class NetworkTests
 			Set(text, given[i]);
 			Module1.StringArraySetAtGrow((StringArray*)names, i, text);
 		}
-		Module1.a(names);
+		Module1.NameArraySort(names);
 		Assert.Equal("Alpha", Get(Module1.hpr((StringArray*)names, 0)));
 		Assert.Equal("Mid", Get(Module1.hpr((StringArray*)names, 1)));
 		Assert.Equal("Zeta", Get(Module1.hpr((StringArray*)names, 2)));

@@ -45,7 +45,7 @@ internal unsafe partial class Module1
 			else if (destinationSize < count) error = 34;
 			else Buffer.MemoryCopy(source, destination, destinationSize, count);
 		}
-		j(error);
+		CrtErrorCheck(error);
 	}
 
 	// wcsncpy: copies at most count characters, pads the rest with zeros (the callers terminate)

@@ -80,9 +80,6 @@ internal unsafe partial class Module1
 		return window == null ? null : WindowFrom(Win32Host.Window(window.Parent));
 	}
 
-	// CWnd::GetDlgCtrlID
-	internal static int WindowGetDlgCtrlId(Window* self) => WindowHost(self).Id;
-
 	// CWnd::GetDlgItem
 	internal static Window* WindowGetDlgItem(Window* self, int id) => WindowFrom(Win32Host.Child(*(int*)((byte*)self + 32), id));
 

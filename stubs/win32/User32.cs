@@ -75,7 +75,7 @@ internal partial class Module1
 	}
 
 	// GetDlgCtrlID
-	internal static int QueryHandleNative(int window)
+	internal static int GetDlgCtrlIdNative(int window)
 	{
 		HostWindow target = Win32Host.Window(window);
 		return target == null ? 0 : target.Id;
