@@ -32,7 +32,7 @@ internal partial class Module1
 	}
 	// The other four controllers are ServiceController, AdapterController, ConnectionController and ProfileController:
 	// their settings compare (true when they differ) and their update (settings taken, running flag cleared) are
-	// a(ServiceSettings*, ServiceSettings*), a(ServiceController*, ServiceSettings*) and the like.
+	// ServiceSettingsNotEquals, ServiceControllerSetSettings and the like.
 	// Start sets the running flag (under the controller's lock where it has one) when the device is ready; Stop clears it.
 	internal unsafe static int ServiceSettingsDiffer(ServiceSettings* current, ServiceSettings* wanted)
 	{

@@ -2,7 +2,7 @@
 namespace bcmwlrmt
 {
 	// The adapter: State is its state word (bit 0 radio, bit 1 connection, ...), set by the start; u() reads it as the
-	// tray frame's poll j(AdapterTrayFrame*) does.
+	// tray frame's poll AdapterTrayFramePoll does.
 	internal class bar
 	{
 		internal int State;

@@ -1,12 +1,12 @@
-// Stand-in for MFC's CRuntimeClass / CObject support (CObject's own class y()), the module state, the application's document
+// Stand-in for MFC's CRuntimeClass / CObject support (CObject's own class ObjectClass()), the module state, the application's document
 // templates and main window, and the AfxThrow calls of CMemoryException and CInvalidArgException (real C# exceptions).
 // CRuntimeClass (RuntimeClass), 28 bytes in the arena, MFC's layout:
 //   +0  class name (ANSI, sbyte* in the arena)   +4 object size   +8 schema (0xFFFF: not serializable)
 //   +12 CreateObject function: e4q* ()           +16 base class getter: RuntimeClass* ()   (both as CodeIndex numbers, see
-//   below; 0 = none)                             +20 next class registered by AFX_CLASSINIT a(RuntimeClass*)   +24 unused
+//   below; 0 = none)                             +20 next class registered by AFX_CLASSINIT ClassInit +24 unused
 // Function pointers do not fit an int on 64 bits, so +12 and +16 hold indexes into a table: CodeIndex(&CreateX) gives
 // the number to store; RuntimeClassMake("CName", size, schema, &CreateX, &GetBaseX) builds a whole class object.
-// AFX_MODULE_STATE (an()): +4 the application (CWinApp, WinApp); made with a plain one unless the start stores its own.
+// AFX_MODULE_STATE (AfxGetModuleState()): +4 the application (CWinApp, WinApp); made with a plain one unless the start stores its own.
 // CWinApp (WinApp, 32 bytes): +4 its CDocManager, +28 main window (frames); CDocManager: +4 the template list (CPtrList).
 // CSingleDocTemplate (SingleDocTemplate, 144 bytes): +4 resource id, +8 document class, +12 frame class, +16 view class.
 using System;

@@ -1,8 +1,10 @@
 // Stand-in for MFC's per-module and per-thread state: AfxGetModuleThreadState, AfxGetThreadState, AfxGetThread, AfxGetApp.
-// AFX_MODULE_STATE: an() (Object.cs) = e4(): +4 app, +8 instance handle, +12 user-control flag, +16 live OLE object count.
-// AFX_MODULE_THREAD_STATE: ai(), 68 bytes: +4 current CWinThread (the app, as CWinApp's constructor sets it), +64 the
-//   thread's eo6 state object (none until set). dm()/dk() are their static destructors that dn()/dl() give to atexit.
-// AFX_THREAD_STATE: ab(), 104 bytes per thread: +88 m_lastSentMsg, the message being delivered.
+// AFX_MODULE_STATE: AfxGetModuleState() (Object.cs) = AfxGetAppModuleState(): +4 app, +8 instance handle,
+//   +12 user-control flag, +16 live OLE object count.
+// AFX_MODULE_THREAD_STATE: AfxGetModuleThreadState(), 68 bytes: +4 current CWinThread (the app, as CWinApp's constructor
+//   sets it), +64 the thread's eo6 state object (none until set). ModuleStateDestruct/ModuleThreadStateDestruct are their
+//   static destructors that ModuleStateRegisterDestruct/ModuleThreadStateRegisterDestruct give to atexit.
+// AFX_THREAD_STATE: AfxGetThreadState(), 104 bytes per thread: +88 m_lastSentMsg, the message being delivered.
 using System;
 
 internal unsafe partial class Module1
