@@ -1009,15 +1009,15 @@ internal partial class Module1
 	internal unsafe static amx* a(amx* holder, SignalChartAllocator* allocator)
 	{
 		var memory = OperatorNew(4u);
-		ckj* node;
-		var pending = (ckj*)memory;
+		ContainerProxy* node;
+		var pending = (ContainerProxy*)memory;
 		var constructed = false;
 		try
 		{
 			if (memory != null)
 			{
 				*(int*)memory = (int)holder;
-				node = (ckj*)memory;
+				node = (ContainerProxy*)memory;
 			}
 			else
 			{

@@ -254,7 +254,7 @@ internal unsafe partial class Module1
 		popup[0] = Win32Host.CreateWindow("wltray status", "", 0u, window, 0);
 		popup[1] = (int)frame;
 		*(int*)((byte*)frame + 2228) = (int)popup;
-		AdapterHandleAssign(AdapterHandleConstruct((c2h*)((byte*)frame + 2280)), new bar());
+		AdapterHandleAssign(AdapterHandleConstruct((AdapterHandle*)((byte*)frame + 2280)), new bar());
 		TrayIcon* icon = NewTrayIcon((TrayIcon*)((byte*)frame + 108), iconId);
 		TrayIconSetNotificationWindow(icon, (Window*)frame, 33770u);
 		return frame;

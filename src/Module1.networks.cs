@@ -238,7 +238,7 @@ internal unsafe partial class Module1
 	// handler, the others to the callback
 	private static void WorkerRun(int self)
 	{
-		cuy callback = CallbackHandleGet((dmd*)(self + 104));
+		cuy callback = CallbackHandleGet((CallbackHandle*)(self + 104));
 		callback(0u, 0);
 		while (Win32Host.GetMessage(out HostMessage message))
 		{
@@ -263,7 +263,7 @@ internal unsafe partial class Module1
 		*(int*)((byte*)worker + 44) = 0;
 		*(int*)((byte*)worker + 68) = 0;
 		*(int*)((byte*)worker + 72) = 0;
-		CallbackHandleConstruct((dmd*)((byte*)worker + 104));
+		CallbackHandleConstruct((CallbackHandle*)((byte*)worker + 104));
 		return worker;
 	}
 }

@@ -31,14 +31,14 @@ internal partial class Module1
 	internal static unsafe ew4* ConstructContainerProxy(ew4* owner, SignalChartAllocator* allocator)
 	{
 		void* memory = OperatorNew(4u);
-		ckj* proxy;
-		ckj* block = (ckj*)((nint)memory);
+		ContainerProxy* proxy;
+		ContainerProxy* block = (ContainerProxy*)((nint)memory);
 		try
 		{
 			if (memory != null)
 			{
 				*(int*)memory = (int)owner;
-				proxy = (ckj*)((nint)memory);
+				proxy = (ContainerProxy*)((nint)memory);
 			}
 			else
 			{

@@ -28,7 +28,7 @@ internal static unsafe void LogWindowOnCancel(LogWindow* self) { LogWindowClose(
 internal static unsafe uint TrayFrameVectorSize(TrayFrameVector* self) {
     return (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) >> 2);
 }
-internal static unsafe ckj* ContainerProxyConstruct(ckj* self, ContainerBase* value) {
+internal static unsafe ContainerProxy* ContainerProxyConstruct(ContainerProxy* self, ContainerBase* value) {
     *(int*)self = (int)value;
     return self;
 }
@@ -48,17 +48,17 @@ internal static unsafe bar AdapterTrayFrameGetAdapter(AdapterTrayFrame* self) {
     return (bar)handle.Target;
 }
 internal static unsafe void FrameRefresherRefresh(FrameRefresher* self, TrayFrameVector* list) { FrameRefresherResetIconCount(self); FrameRefresherResetPopupCount(self); FrameRefresherRefreshIcons(self, list); FrameRefresherRefreshPopups(self, list); }
-internal static unsafe cuy CallbackHandleGetTarget(dmd* self) {
+internal static unsafe cuy CallbackHandleGetTarget(CallbackHandle* self) {
     nint pointer = new System.IntPtr(*(int*)self);
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (cuy)handle.Target;
 }
-internal static unsafe bar AdapterHandleGetTarget(c2h* self) {
+internal static unsafe bar AdapterHandleGetTarget(AdapterHandle* self) {
     nint pointer = new System.IntPtr(*(int*)self);
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (bar)handle.Target;
 }
-internal static unsafe e0s* TrayFrameVectorBegin(TrayFrameVector* self, e0s* iterator) {
+internal static unsafe TrayFrameIterator* TrayFrameVectorBegin(TrayFrameVector* self, TrayFrameIterator* iterator) {
     TrayFrame** position = (TrayFrame**)*(int*)((nint)self + 12);
     *(int*)iterator = 0;
     if ((nuint)(nint)position > (uint)(*(int*)((nint)self + 16))) { ThrowInvalidParameter(); }
@@ -66,7 +66,7 @@ internal static unsafe e0s* TrayFrameVectorBegin(TrayFrameVector* self, e0s* ite
     *(int*)((nint)iterator + 4) = (int)position;
     return iterator;
 }
-internal static unsafe e0s* TrayFrameVectorEnd(TrayFrameVector* self, e0s* iterator) {
+internal static unsafe TrayFrameIterator* TrayFrameVectorEnd(TrayFrameVector* self, TrayFrameIterator* iterator) {
     TrayFrame** position = (TrayFrame**)*(int*)((nint)self + 16);
     *(int*)iterator = 0;
     if ((uint)(*(int*)((nint)self + 12)) > (nuint)(nint)position) { ThrowInvalidParameter(); }
@@ -75,7 +75,7 @@ internal static unsafe e0s* TrayFrameVectorEnd(TrayFrameVector* self, e0s* itera
     return iterator;
 }
 
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameConstIteratorLess(eps* self, eps* other) {
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameConstIteratorLess(TrayFrameConstIterator* self, TrayFrameConstIterator* other) {
     uint owner = (uint)(*(int*)self);
     int hasOwner;
     if (owner == 0u) {
@@ -92,7 +92,7 @@ internal static unsafe pn* b(e2x* self, uint index) {
     return (pn*)((int)(index * 16) + *(int*)((nint)self + 12));
 }
 internal static unsafe void a(bdy* self) { OperatorDelete(*(int*)self); }
-internal static unsafe e0s* TrayFrameIteratorConstruct(e0s* self, TrayFrame** position, ContainerBase* container) {
+internal static unsafe TrayFrameIterator* TrayFrameIteratorConstruct(TrayFrameIterator* self, TrayFrame** position, ContainerBase* container) {
     *(int*)self = 0;
     if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { ThrowInvalidParameter(); }
     *(int*)self = *(int*)container;
@@ -125,12 +125,12 @@ internal static unsafe void hmn(e2x* self) {
 }
 internal static unsafe bdy* a(bdy* self, a2u* allocator) {
     void* memory = OperatorNew(4u);
-    ckj* node = null;
+    ContainerProxy* node = null;
     bool constructed = false;
     try {
         if (memory != null) {
             *(int*)memory = (int)self;
-            node = (ckj*)memory;
+            node = (ContainerProxy*)memory;
         }
         constructed = true;
     } finally {
@@ -142,8 +142,8 @@ internal static unsafe bdy* a(bdy* self, a2u* allocator) {
 internal static unsafe void a(d08* self) { OperatorDelete(*(int*)self); }
 internal static unsafe a2u* hmo(a2u* self) { return self; }
 [System.Runtime.CompilerServices.SpecialName] internal static unsafe a2u* a(a2u* self, a2u* other) { return self; }
-internal static unsafe void a(d3p* self, ckj* node, uint count) { OperatorDelete((void*)node); }
-internal static unsafe eps* TrayFrameConstIteratorConstruct(eps* self, TrayFrame** position, ContainerBase* container) {
+internal static unsafe void a(d3p* self, ContainerProxy* node, uint count) { OperatorDelete((void*)node); }
+internal static unsafe TrayFrameConstIterator* TrayFrameConstIteratorConstruct(TrayFrameConstIterator* self, TrayFrame** position, ContainerBase* container) {
     *(int*)self = 0;
     if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { ThrowInvalidParameter(); }
     *(int*)self = *(int*)container;
@@ -153,12 +153,12 @@ internal static unsafe eps* TrayFrameConstIteratorConstruct(eps* self, TrayFrame
 
 internal static unsafe d08* a(d08* self, a2u* allocator) {
     void* memory = OperatorNew(4u);
-    ckj* node = null;
+    ContainerProxy* node = null;
     bool constructed = false;
     try {
         if (memory != null) {
             *(int*)memory = (int)self;
-            node = (ckj*)memory;
+            node = (ContainerProxy*)memory;
         }
         constructed = true;
     } finally {
@@ -241,7 +241,7 @@ internal static unsafe en1 hna(c9o* self) {
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (en1)handle.Target;
 }
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameConstIteratorNotEqual(eps* self, eps* other) {
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameConstIteratorNotEqual(TrayFrameConstIterator* self, TrayFrameConstIterator* other) {
     uint owner = (uint)(*(int*)self);
     int hasOwner;
     if (owner == 0u) {
@@ -270,7 +270,7 @@ internal static unsafe uint TrayFrameVectorCapacity(TrayFrameVector* self) {
     *(int*)((nint)self + 20) = 0;
     if (count == 0u) { return false; }
     if (1073741823u < count) { ThrowVectorTooLong(); }
-    TrayFrame** buffer = AllocatorAllocate((FramePointerAllocator*)((nint)self + 8), count);
+    TrayFrame** buffer = AllocatorAllocate((TrayFrameAllocator*)((nint)self + 8), count);
     *(int*)((nint)self + 12) = (int)buffer;
     *(int*)((nint)self + 16) = (int)buffer;
     *(int*)((nint)self + 20) = (int)(count * 4 + (uint)buffer);
@@ -298,14 +298,14 @@ internal static unsafe TrayFrame** TrayFrameVectorFill(TrayFrameVector* self, Tr
     }
     return (TrayFrame**)(count * 4 + (uint)destination);
 }
-internal static unsafe du5* a(du5* self, FramePointerAllocator* allocator) {
+internal static unsafe du5* a(du5* self, TrayFrameAllocator* allocator) {
     void* memory = OperatorNew(4u);
-    ckj* node = null;
+    ContainerProxy* node = null;
     bool constructed = false;
     try {
         if (memory != null) {
             *(int*)memory = (int)self;
-            node = (ckj*)memory;
+            node = (ContainerProxy*)memory;
         }
         constructed = true;
     } finally {
@@ -315,9 +315,9 @@ internal static unsafe du5* a(du5* self, FramePointerAllocator* allocator) {
     return self;
 }
 internal static unsafe void a(ek7* self) { OperatorDelete(*(int*)self); }
-internal static unsafe FramePointerAllocator* TrayFrameAllocatorConstruct(FramePointerAllocator* self) { return self; }
-[System.Runtime.CompilerServices.SpecialName] internal static unsafe FramePointerAllocator* TrayFrameAllocatorCopy(FramePointerAllocator* self, FramePointerAllocator* other) { return self; }
-[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameConstIteratorEquals(eps* self, eps* other) {
+internal static unsafe TrayFrameAllocator* TrayFrameAllocatorConstruct(TrayFrameAllocator* self) { return self; }
+[System.Runtime.CompilerServices.SpecialName] internal static unsafe TrayFrameAllocator* TrayFrameAllocatorCopy(TrayFrameAllocator* self, TrayFrameAllocator* other) { return self; }
+[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameConstIteratorEquals(TrayFrameConstIterator* self, TrayFrameConstIterator* other) {
     uint owner = (uint)(*(int*)self);
     int hasOwner;
     if (owner == 0u) {
@@ -330,14 +330,14 @@ internal static unsafe FramePointerAllocator* TrayFrameAllocatorConstruct(FrameP
 }
 
 internal static unsafe uint TrayFrameVectorMaxSize(TrayFrameVector* self) { return 1073741823u; }
-internal static unsafe ek7* a(ek7* self, FramePointerAllocator* allocator) {
+internal static unsafe ek7* a(ek7* self, TrayFrameAllocator* allocator) {
     void* memory = OperatorNew(4u);
-    ckj* node = null;
+    ContainerProxy* node = null;
     bool constructed = false;
     try {
         if (memory != null) {
             *(int*)memory = (int)self;
-            node = (ckj*)memory;
+            node = (ContainerProxy*)memory;
         }
         constructed = true;
     } finally {
@@ -346,8 +346,8 @@ internal static unsafe ek7* a(ek7* self, FramePointerAllocator* allocator) {
     *(int*)self = (int)node;
     return self;
 }
-internal static unsafe void TrayFrameAllocatorDeallocate(FramePointerAllocator* self, TrayFrame** buffer, uint count) { OperatorDelete(buffer); }
-internal static unsafe int TrayFrameConstIteratorDifference(eps* self, eps* other) {
+internal static unsafe void TrayFrameAllocatorDeallocate(TrayFrameAllocator* self, TrayFrame** buffer, uint count) { OperatorDelete(buffer); }
+internal static unsafe int TrayFrameConstIteratorDifference(TrayFrameConstIterator* self, TrayFrameConstIterator* other) {
     uint owner = (uint)(*(int*)self);
     int hasOwner;
     if (owner == 0u) {
@@ -358,8 +358,8 @@ internal static unsafe int TrayFrameConstIteratorDifference(eps* self, eps* othe
     if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { ThrowInvalidParameter(); }
     return (*(int*)((nint)self + 4) - *(int*)((nint)other + 4)) >> 2;
 }
-internal static unsafe uint TrayFrameAllocatorMaxSize(FramePointerAllocator* self) { return 1073741823u; }
-internal static unsafe e0s* TrayFrameIteratorAdvance(e0s* self, int other) { IteratorAdvance((eps*)self, other); return self; }
+internal static unsafe uint TrayFrameAllocatorMaxSize(TrayFrameAllocator* self) { return 1073741823u; }
+internal static unsafe TrayFrameIterator* TrayFrameIteratorAdvance(TrayFrameIterator* self, int other) { IteratorAdvance((TrayFrameConstIterator*)self, other); return self; }
 internal static unsafe TrayFrame** CopyFramePointers(TrayFrame** first, TrayFrame** last, TrayFrame** destination) {
     int byteCount;
     int count = (int)((nint)last - (nint)first) >> 2;
@@ -370,8 +370,8 @@ internal static unsafe TrayFrame** CopyFramePointers(TrayFrame** first, TrayFram
     }
     return (TrayFrame**)end;
 }
-internal static unsafe void DestroyFramePointers(TrayFrame** first, TrayFrame** last, FramePointerAllocator* allocator) { }
-internal static unsafe void FillFramePointersUninitialized(TrayFrame** destination, uint count, TrayFrame** value, FramePointerAllocator* allocator) {
+internal static unsafe void DestroyFramePointers(TrayFrame** first, TrayFrame** last, TrayFrameAllocator* allocator) { }
+internal static unsafe void FillFramePointersUninitialized(TrayFrame** destination, uint count, TrayFrame** value, TrayFrameAllocator* allocator) {
     TrayFrame** cursor = destination;
     uint remaining = count;
     if (0u < count) {
@@ -412,7 +412,7 @@ internal static unsafe TrayFrame** CopyFramePointersBackward(TrayFrame** first, 
     }
     return destination;
 }
-internal static unsafe d3p* ConstructFrameAllocator(d3p* self, FramePointerAllocator* allocator) { return self; }
+internal static unsafe d3p* ConstructFrameAllocator(d3p* self, TrayFrameAllocator* allocator) { return self; }
 internal static unsafe TrayFrame** UnwrapFramePointer(TrayFrame*** self) { return (TrayFrame**)*(int*)self; }
 internal static unsafe edj* ConstructFrameTag(edj* self, TrayFrame*** first, TrayFrame*** second) { return self; }
 internal static unsafe abd GetFramePointerCategory(TrayFrame*** first, TrayFrame*** second) { return default(abd); }
@@ -426,8 +426,8 @@ internal static unsafe TrayFrame** CopyFramePointers(TrayFrame** first, TrayFram
     }
     return (TrayFrame**)end;
 }
-internal static unsafe void DestroyFramePointers(TrayFrame** first, TrayFrame** last, FramePointerAllocator* allocator, abd tag) { }
-internal static unsafe void FillFramePointersUninitialized(TrayFrame** destination, uint count, TrayFrame** value, FramePointerAllocator* allocator, abd tag, ev marker) {
+internal static unsafe void DestroyFramePointers(TrayFrame** first, TrayFrame** last, TrayFrameAllocator* allocator, abd tag) { }
+internal static unsafe void FillFramePointersUninitialized(TrayFrame** destination, uint count, TrayFrame** value, TrayFrameAllocator* allocator, abd tag, ev marker) {
     TrayFrame** cursor = destination;
     uint remaining = count;
     if (0u < count) {
@@ -438,7 +438,7 @@ internal static unsafe void FillFramePointersUninitialized(TrayFrame** destinati
         } while (remaining > 0u);
     }
 }
-internal static unsafe TrayFrame** UncheckedCopyFramePointers(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator) {
+internal static unsafe TrayFrame** UncheckedCopyFramePointers(TrayFrame** first, TrayFrame** last, TrayFrame** destination, TrayFrameAllocator* allocator) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -482,7 +482,7 @@ internal static unsafe void FillFramePointersCount(TrayFrame** destination, uint
         } while (remaining > 0u);
     }
 }
-internal static unsafe TrayFrame** CopyFramePointersUninitialized(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator, cjl tag, ev marker) {
+internal static unsafe TrayFrame** CopyFramePointersUninitialized(TrayFrame** first, TrayFrame** last, TrayFrame** destination, TrayFrameAllocator* allocator, cjl tag, ev marker) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -516,7 +516,7 @@ internal static unsafe void FillFramePointersCount(TrayFrame** destination, uint
         } while (remaining > 0u);
     }
 }
-internal static unsafe TrayFrame** CopyFramePointersUninitialized(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator) {
+internal static unsafe TrayFrame** CopyFramePointersUninitialized(TrayFrame** first, TrayFrame** last, TrayFrame** destination, TrayFrameAllocator* allocator) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;
@@ -535,7 +535,7 @@ internal static unsafe void FillFramePointersCount(TrayFrame** destination, uint
         } while (count > 0u);
     }
 }
-internal static unsafe TrayFrame** CopyFramePointersUninitialized(TrayFrame** first, TrayFrame** last, TrayFrame** destination, FramePointerAllocator* allocator, abd tag, ev marker) {
+internal static unsafe TrayFrame** CopyFramePointersUninitialized(TrayFrame** first, TrayFrame** last, TrayFrame** destination, TrayFrameAllocator* allocator, abd tag, ev marker) {
     int byteCount;
     uint count = (uint)((nint)last - (nint)first) >> 2;
     byteCount = (int)count * 4;

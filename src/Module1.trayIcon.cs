@@ -483,7 +483,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static dmd* CallbackHandleConstruct(dmd* self)
+	internal unsafe static CallbackHandle* CallbackHandleConstruct(CallbackHandle* self)
 	{
 		IntPtr value = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)value.ToPointer();
@@ -491,7 +491,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static void CallbackHandleDestruct(dmd* self)
+	internal unsafe static void CallbackHandleDestruct(CallbackHandle* self)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		handle.Free();
@@ -499,14 +499,14 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static dmd* CallbackHandleAssign(dmd* self, cuy value)
+	internal unsafe static CallbackHandle* CallbackHandleAssign(CallbackHandle* self, cuy value)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		handle.Target = value;
 		return self;
 	}
 
-	internal unsafe static cuy CallbackHandleGet(dmd* self)
+	internal unsafe static cuy CallbackHandleGet(CallbackHandle* self)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		return (cuy)handle.Target;
@@ -799,7 +799,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static c2h* AdapterHandleConstruct(c2h* self)
+	internal unsafe static AdapterHandle* AdapterHandleConstruct(AdapterHandle* self)
 	{
 		IntPtr value = (IntPtr)GCHandle.Alloc(null);
 		*(int*)self = (int)value.ToPointer();
@@ -807,7 +807,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static void AdapterHandleDestruct(c2h* self)
+	internal unsafe static void AdapterHandleDestruct(AdapterHandle* self)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		handle.Free();
@@ -815,14 +815,14 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static c2h* AdapterHandleAssign(c2h* self, bar value)
+	internal unsafe static AdapterHandle* AdapterHandleAssign(AdapterHandle* self, bar value)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		handle.Target = value;
 		return self;
 	}
 
-	internal unsafe static bar AdapterHandleGet(c2h* self)
+	internal unsafe static bar AdapterHandleGet(AdapterHandle* self)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		return (bar)handle.Target;
@@ -965,15 +965,15 @@ internal partial class Module1
 	internal unsafe static e43* a(e43* self, efx* allocator)
 	{
 		void* memory = OperatorNew(4u);
-		ckj* proxy;
-		ckj* allocated = (ckj*)memory;
+		ContainerProxy* proxy;
+		ContainerProxy* allocated = (ContainerProxy*)memory;
 		bool constructed = false;
 		try
 		{
 			if (memory != null)
 			{
 				*(int*)memory = (int)self;
-				proxy = (ckj*)memory;
+				proxy = (ContainerProxy*)memory;
 			}
 			else
 			{
@@ -1052,15 +1052,15 @@ internal partial class Module1
 	internal unsafe static c1r* a(c1r* self, efx* allocator)
 	{
 		void* memory = OperatorNew(4u);
-		ckj* proxy;
-		ckj* allocated = (ckj*)memory;
+		ContainerProxy* proxy;
+		ContainerProxy* allocated = (ContainerProxy*)memory;
 		bool constructed = false;
 		try
 		{
 			if (memory != null)
 			{
 				*(int*)memory = (int)self;
-				proxy = (ckj*)memory;
+				proxy = (ContainerProxy*)memory;
 			}
 			else
 			{

@@ -69,7 +69,7 @@ internal struct SimpleString { }
 internal struct bvp { }
 internal struct IntervalTimer { }
 internal struct c1r { }
-internal struct c2h { }
+internal struct AdapterHandle { }
 internal struct c4d { }
 internal struct c4q { }
 internal struct StringList { internal struct a { } internal struct Node { } }
@@ -79,7 +79,7 @@ internal struct c9o { }
 internal struct cas { }
 internal struct ccy { }
 internal struct cde { }
-internal struct FramePointerAllocator { }
+internal struct TrayFrameAllocator { }
 internal struct SignalSettings { }
 internal struct ChannelRecord { }
 internal struct ChoicePage { }
@@ -89,7 +89,7 @@ internal struct cj { }
 internal struct cjl { }
 internal struct cjp { }
 internal struct ck { internal struct a { } }
-internal struct ckj { }
+internal struct ContainerProxy { }
 internal struct ckv { }
 internal struct ClosingPage { }
 internal struct cms { }
@@ -136,7 +136,7 @@ internal struct dl2 { }
 internal struct dlf { }
 internal struct dlp { }
 internal struct DeviceContext { }
-internal struct dmd { }
+internal struct CallbackHandle { }
 internal struct PtrMap { }
 internal struct AdapterTrayFrame { }
 internal enum SidebandKind { }
@@ -151,7 +151,7 @@ internal struct RecordedSeries { }
 internal struct RuntimeClass { }
 internal struct StringVector { }
 internal struct FormView { }
-internal struct e0s { }
+internal struct TrayFrameIterator { }
 internal struct SingleDocTemplate { }
 internal struct e2t { }
 internal struct e2x { }
@@ -176,7 +176,7 @@ internal struct CreateContext { }
 internal struct LogFont { }
 internal struct eo6 { }
 internal struct epk { }
-internal struct eps { }
+internal struct TrayFrameConstIterator { }
 internal struct eqv { }
 internal struct ConnectionSettings { }
 internal struct eso { }

@@ -77,13 +77,13 @@ public unsafe class CoreRulesTests
 		vector[3] = (int)elements;
 		vector[4] = (int)(elements + 4);
 		int* first = (int*)Module1.OperatorNew(8u), second = (int*)Module1.OperatorNew(8u);
-		Module1.TrayFrameIteratorConstruct((e0s*)first, (TrayFrame**)elements, (ContainerBase*)vector);
-		Module1.TrayFrameIteratorConstruct((e0s*)second, (TrayFrame**)elements, (ContainerBase*)vector);
-		Module1.TrayFrameIteratorAdvance((e0s*)first, 4);
+		Module1.TrayFrameIteratorConstruct((TrayFrameIterator*)first, (TrayFrame**)elements, (ContainerBase*)vector);
+		Module1.TrayFrameIteratorConstruct((TrayFrameIterator*)second, (TrayFrame**)elements, (ContainerBase*)vector);
+		Module1.TrayFrameIteratorAdvance((TrayFrameIterator*)first, 4);
 		Assert.Equal((int)(elements + 4), first[1]);
-		Assert.True(Module1.TrayFrameConstIteratorLess((eps*)second, (eps*)first));
-		Assert.Throws<InvalidParameterException>(() => Module1.TrayFrameIteratorAdvance((e0s*)first, 1));
+		Assert.True(Module1.TrayFrameConstIteratorLess((TrayFrameConstIterator*)second, (TrayFrameConstIterator*)first));
+		Assert.Throws<InvalidParameterException>(() => Module1.TrayFrameIteratorAdvance((TrayFrameIterator*)first, 1));
 		second[0] = (int)Module1.OperatorNew(4u);
-		Assert.Throws<InvalidParameterException>(() => Module1.TrayFrameConstIteratorLess((eps*)first, (eps*)second));
+		Assert.Throws<InvalidParameterException>(() => Module1.TrayFrameConstIteratorLess((TrayFrameConstIterator*)first, (TrayFrameConstIterator*)second));
 	}
 }

@@ -98,7 +98,7 @@ internal unsafe partial class Module1
 
 	internal static pn* AllocatorAllocate(a2u* self, uint count) => (pn*)Allocate(count, 16u);
 
-	internal static TrayFrame** AllocatorAllocate(FramePointerAllocator* self, uint count) => (TrayFrame**)Allocate(count, 4u);
+	internal static TrayFrame** AllocatorAllocate(TrayFrameAllocator* self, uint count) => (TrayFrame**)Allocate(count, 4u);
 
 	internal static NativeString* AllocatorAllocate(efx* self, uint count) => (NativeString*)Allocate(count, 4u);
 
@@ -118,7 +118,7 @@ internal unsafe partial class Module1
 	}
 
 	// checked iterator += offset over a vector of 4-byte elements: the same checks as CheckedIterator's
-	internal static void IteratorAdvance(eps* self, int offset) => IteratorAdvance((CheckedIterator*)self, offset);
+	internal static void IteratorAdvance(TrayFrameConstIterator* self, int offset) => IteratorAdvance((CheckedIterator*)self, offset);
 
 	internal static void IteratorAdvance(d0k* self, int offset) => IteratorAdvance((CheckedIterator*)self, offset);
 
