@@ -193,13 +193,13 @@ internal partial class Module1
 	private static int chartMessageMap;
 
 	// SignalChart's message map: WM_ERASEBKGND answered by g(SignalChart*, DeviceContext*), the rest as CWnd
-	internal unsafe static fd0* aiy()
+	internal unsafe static MessageMap* aiy()
 	{
 		if (chartMessageMap == 0)
 		{
 			chartMessageMap = (int)MessageMapBuild(WindowGetThisMessageMap(), (20u, 0u, 0u, (Func<int, int, int>)((control, graphics) => g((SignalChart*)control, (DeviceContext*)graphics))));
 		}
-		return (fd0*)chartMessageMap;
+		return (MessageMap*)chartMessageMap;
 	}
 
 	// the colour of the axis pen

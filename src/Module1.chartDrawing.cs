@@ -129,7 +129,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static fd0* a(SignalChart* control)
+	internal unsafe static MessageMap* a(SignalChart* control)
 	{
 		return aiy();
 	}

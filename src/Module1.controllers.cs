@@ -544,7 +544,7 @@ internal unsafe partial class Module1
 
   internal static int n(fs9* window) => *(int*) ((byte*) window + 1668);
 
-  internal static fd0* NetworkFrameGetMessageMap(fs9* window) => Module1.NetworkFrameGetThisMessageMap();
+  internal static MessageMap* NetworkFrameGetMessageMap(fs9* window) => Module1.NetworkFrameGetThisMessageMap();
 
   internal static void a(a87* list) => Module1.PtrListRemoveAll((PtrList*) list);
 

@@ -849,7 +849,7 @@ internal partial class Module1
 			}
 		}
 	}
-	internal unsafe static BaseMessageMap* SettingsPageGetBaseMessageMap()
+	internal unsafe static MessageMap* SettingsPageGetBaseMessageMap()
 	{
 		return DialogGetThisMessageMap();
 	}
@@ -884,7 +884,7 @@ internal partial class Module1
 		}
 		return 1;
 	}
-	internal unsafe static BaseMessageMap* CredentialsPageGetBaseMessageMap()
+	internal unsafe static MessageMap* CredentialsPageGetBaseMessageMap()
 	{
 		return DialogGetThisMessageMap();
 	}
@@ -902,7 +902,7 @@ internal partial class Module1
 		SettingsPageOnInitDialog((SettingsPage*)page);
 		return 1;
 	}
-	internal unsafe static BaseMessageMap* ChoicePageGetBaseMessageMap()
+	internal unsafe static MessageMap* ChoicePageGetBaseMessageMap()
 	{
 		return DialogGetThisMessageMap();
 	}
@@ -914,7 +914,7 @@ internal partial class Module1
 	{
 		return ChoicePageGetThisMessageMap();
 	}
-	internal unsafe static BaseMessageMap* LimitedTextPageGetBaseMessageMap()
+	internal unsafe static MessageMap* LimitedTextPageGetBaseMessageMap()
 	{
 		return DialogGetThisMessageMap();
 	}
@@ -932,7 +932,7 @@ internal partial class Module1
 	{
 		return LimitedTextPageGetThisMessageMap();
 	}
-	internal unsafe static BaseMessageMap* ModePageGetBaseMessageMap()
+	internal unsafe static MessageMap* ModePageGetBaseMessageMap()
 	{
 		return DialogGetThisMessageMap();
 	}
@@ -969,7 +969,7 @@ internal partial class Module1
 		ModePageRefresh(page);
 		WindowDefault((Window*)page);
 	}
-	internal unsafe static BaseMessageMap* ClosingPageGetBaseMessageMap()
+	internal unsafe static MessageMap* ClosingPageGetBaseMessageMap()
 	{
 		return DialogGetThisMessageMap();
 	}

@@ -447,7 +447,7 @@ internal partial class Module1
 		{
 			lock (WindowExchanges) WindowExchanges[(int)page] = exchanges[index];
 		}
-		DialogCreate((tn*)page, template, 0);
+		DialogCreate((DialogBase*)page, template, 0);
 		MessageMap* map = index switch
 		{
 			0 => SettingsPageGetMessageMap((SettingsPage*)page),

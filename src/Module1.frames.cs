@@ -494,33 +494,33 @@ internal unsafe partial class Module1
 	internal static RuntimeClass* TrayFrameClass() => frameClass != null ? frameClass : frameClass = RuntimeClassMake("feo", 2264, 0xFFFFu, null, &GetTrayFrameBaseClass);
 
 	// dd2's map: CWnd's
-	internal static fd0* av1() => (fd0*)(windowMapOfDd2 != null ? windowMapOfDd2 : windowMapOfDd2 = MessageMapBuild(WindowGetThisMessageMap()));
+	internal static MessageMap* av1() => (MessageMap*)(windowMapOfDd2 != null ? windowMapOfDd2 : windowMapOfDd2 = MessageMapBuild(WindowGetThisMessageMap()));
 
 	// TrayFrame: the taskbar's restart puts the icon back
-	internal static fd0* TrayFrameGetThisMessageMap() => (fd0*)(frameMap != null ? frameMap : frameMap = MessageMapBuild(WindowGetThisMessageMap(),
+	internal static MessageMap* TrayFrameGetThisMessageMap() => (MessageMap*)(frameMap != null ? frameMap : frameMap = MessageMapBuild(WindowGetThisMessageMap(),
 		(TaskbarCreatedMessage, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => TrayFrameOnTaskbarCreated((TrayFrame*)frame, wParam, lParam)))));
 
 	// AdapterTrayFrame: the tray message (33770) toggles the status popup; a right click is forwarded as the tray message
-	internal static fd0* AdapterTrayFrameGetThisMessageMap() => (fd0*)(trayFrameMap != null ? trayFrameMap : trayFrameMap = MessageMapBuild(TrayFrameGetThisMessageMap(),
+	internal static MessageMap* AdapterTrayFrameGetThisMessageMap() => (MessageMap*)(trayFrameMap != null ? trayFrameMap : trayFrameMap = MessageMapBuild(TrayFrameGetThisMessageMap(),
 		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => AdapterTrayFrameOnTrayNotify((AdapterTrayFrame*)frame, lParam))),
 		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => AdapterTrayFrameOnRightButtonUp((AdapterTrayFrame*)frame, wParam, default(c8o))))));
 
 	// StateTrayFrame: a right click is forwarded as the tray message
-	internal static fd0* StateTrayFrameGetThisMessageMap() => (fd0*)(stateFrameMap != null ? stateFrameMap : stateFrameMap = MessageMapBuild(TrayFrameGetThisMessageMap(),
+	internal static MessageMap* StateTrayFrameGetThisMessageMap() => (MessageMap*)(stateFrameMap != null ? stateFrameMap : stateFrameMap = MessageMapBuild(TrayFrameGetThisMessageMap(),
 		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => StateTrayFrameOnRightButtonUp((StateTrayFrame*)frame, wParam, default(c8o))))));
 
 	// ClickTrayFrame: the tray message goes to its click handler; a right click is forwarded as the tray message
-	internal static fd0* ClickTrayFrameGetThisMessageMap() => (fd0*)(clickFrameMap != null ? clickFrameMap : clickFrameMap = MessageMapBuild(TrayFrameGetThisMessageMap(),
+	internal static MessageMap* ClickTrayFrameGetThisMessageMap() => (MessageMap*)(clickFrameMap != null ? clickFrameMap : clickFrameMap = MessageMapBuild(TrayFrameGetThisMessageMap(),
 		(33770u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => ClickTrayFrameOnTrayNotify((ClickTrayFrame*)frame, lParam))),
 		(0x205u, 0u, 0u, (Action<int, uint, int>)((frame, wParam, lParam) => ClickTrayFrameOnRightButtonUp((ClickTrayFrame*)frame, wParam, default(c8o))))));
 
 	// TimerWindow: its timers and its end
-	internal static fd0* TimerWindowGetThisMessageMap() => (fd0*)(timerWindowMap != null ? timerWindowMap : timerWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
+	internal static MessageMap* TimerWindowGetThisMessageMap() => (MessageMap*)(timerWindowMap != null ? timerWindowMap : timerWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
 		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => TimerWindowOnTimer((TimerWindow*)window, wParam))),
 		(2u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => TimerWindowOnDestroy((TimerWindow*)window)))));
 
 	// LogWindow: its timers, OK and Cancel
-	internal static fd0* LogWindowGetThisMessageMap() => (fd0*)(logWindowMap != null ? logWindowMap : logWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
+	internal static MessageMap* LogWindowGetThisMessageMap() => (MessageMap*)(logWindowMap != null ? logWindowMap : logWindowMap = MessageMapBuild(DialogGetThisMessageMap(),
 		(0x113u, 0u, 0u, (Action<int, uint, int>)((window, wParam, lParam) => LogWindowOnTimer((LogWindow*)window, wParam))),
 		(0x111u, 0u, 1u, (Action<int>)(window => LogWindowOnOK((LogWindow*)window))),
 		(0x111u, 0u, 2u, (Action<int>)(window => LogWindowOnCancel((LogWindow*)window)))));

@@ -225,13 +225,13 @@ internal unsafe partial class Module1
 	}
 
 	// fs9's message map: the scan update (37769) and the refresh request (37770)
-	internal static fd0* NetworkFrameGetThisMessageMap()
+	internal static MessageMap* NetworkFrameGetThisMessageMap()
 	{
 		lock (networkEntries)
 			if (fs9Map == null)
 				fs9Map = MessageMapBuild(WindowGetThisMessageMap(), (37769u, 0u, 0u, (Action<int, uint, int>)((window, w, l) => NetworkFrameOnScanUpdate((fs9*)window, w, l))),
 					(37770u, 0u, 0u, (Action<int, uint, int>)((window, w, l) => NetworkFrameOnRefreshRequest((fs9*)window, w, l))));
-		return (fd0*)fs9Map;
+		return (MessageMap*)fs9Map;
 	}
 
 	// the worker's thread: tells its callback (104) it runs, then takes its thread's messages until WM_QUIT: 37768 to its

@@ -587,7 +587,7 @@ internal partial class Module1
 		return archive;
 	}
 
-	internal static unsafe fd0* GetMessageMap(SignalView* view)
+	internal static unsafe MessageMap* GetMessageMap(SignalView* view)
 	{
 		return SignalViewGetThisMessageMap();
 	}
@@ -836,7 +836,7 @@ internal partial class Module1
 		return FrameWndClass();
 	}
 
-	internal static unsafe fd0* GetMessageMap(OptionsFrame* page)
+	internal static unsafe MessageMap* GetMessageMap(OptionsFrame* page)
 	{
 		return OptionsFrameGetThisMessageMap();
 	}
@@ -957,7 +957,7 @@ internal partial class Module1
 		ValidateMinMaxInt(exchange, *(int*)limit, 1, 65535);
 	}
 
-	internal static unsafe fd0* GetMessageMap(BandPage* page)
+	internal static unsafe MessageMap* GetMessageMap(BandPage* page)
 	{
 		return BandPageGetThisMessageMap();
 	}
@@ -1028,7 +1028,7 @@ internal partial class Module1
 				*(int*)((ulong)(nint)page + 208uL) = (int)IndexToSideband(page, selection);
 				*(int*)((ulong)(nint)page + 212uL) = *(int*)((ulong)(nint)page + 216uL) * 1048576;
 			}
-			DialogOnOK((tn*)page);
+			DialogOnOK((DialogBase*)page);
 		}
 	}
 
@@ -1091,7 +1091,7 @@ internal partial class Module1
 		return DialogClass();
 	}
 
-	internal static unsafe fd0* GetMessageMap(DialogPage* page)
+	internal static unsafe MessageMap* GetMessageMap(DialogPage* page)
 	{
 		return DialogPageGetThisMessageMap();
 	}
@@ -1140,7 +1140,7 @@ internal partial class Module1
 		return archive;
 	}
 
-	internal static unsafe fd0* GetMessageMap(ChildView* view)
+	internal static unsafe MessageMap* GetMessageMap(ChildView* view)
 	{
 		return ChildViewGetThisMessageMap();
 	}
@@ -1173,7 +1173,7 @@ internal partial class Module1
 		return FormViewClass();
 	}
 
-	internal static unsafe fd0* GetMessageMap(ContainerView* view)
+	internal static unsafe MessageMap* GetMessageMap(ContainerView* view)
 	{
 		return ContainerViewGetThisMessageMap();
 	}

@@ -3,10 +3,10 @@ internal static unsafe int EditGetTextLength(EditControl* self) { return SendMes
 internal static unsafe int TimerWindowHasNoFrames(TimerWindow* self) { return ((*(int*)((nint)self + 232 + 16) - *(int*)((nint)self + 232 + 12)) & -4) == 0 ? 1 : 0; }
 internal static unsafe TrayFrameVector* TimerWindowGetFrames(TimerWindow* self) { return (TrayFrameVector*)((nint)self + 232); }
 internal static unsafe void LogWindowDoDataExchange(LogWindow* self, DataExchange* exchange) { ExchangeControl(exchange, 1026, (Window*)((nint)self + 120)); ExchangeRadio(exchange, 1234, (int*)((nint)self + 204)); }
-internal static unsafe fd0* LogWindowGetMessageMap(LogWindow* self) { return LogWindowGetThisMessageMap(); }
+internal static unsafe MessageMap* LogWindowGetMessageMap(LogWindow* self) { return LogWindowGetThisMessageMap(); }
 internal static unsafe void LogWindowOnTimer(LogWindow* self, uint code) { if (code == 1u) { LogWindowKeepCaretAtEnd(self); } else if (code == 2u) { KillTimerNative(*(int*)((nint)self + 32), 2u); LogWindowShow(self); } WindowDefault((Window*)self); }
 internal static unsafe void LogWindowMoveCaretToEnd(LogWindow* self) { LogWindow* control = (LogWindow*)((nint)self + 120); EditSetSel((EditControl*)control, -1, 0); int height = SendMessageNative(*(int*)((nint)self + 152), 14u, 0u, 0); EditSetSel((EditControl*)control, height, height); }
-internal static unsafe int LogWindowCreate(LogWindow* self) { return DialogCreate((tn*)self, 148, 0); }
+internal static unsafe int LogWindowCreate(LogWindow* self) { return DialogCreate((DialogBase*)self, 148, 0); }
 internal static unsafe void h(LogWindow* self) { }
 internal static unsafe void g(LogWindow* self) { }
 internal static unsafe void e(LogWindow* self) { LogWindowKillTimers(self); }
@@ -201,7 +201,7 @@ internal static unsafe e4q* CreateTimerWindow() {
     return (e4q*)instance;
 }
 internal static unsafe RuntimeClass* GetTimerWindowBaseClass() { return DialogClass(); }
-internal static unsafe fd0* TimerWindowGetMessageMap(TimerWindow* self) { return TimerWindowGetThisMessageMap(); }
+internal static unsafe MessageMap* TimerWindowGetMessageMap(TimerWindow* self) { return TimerWindowGetThisMessageMap(); }
 internal static unsafe void g(TimerWindow* self) { }
 internal static unsafe void TimerWindowOnTimer(TimerWindow* self, uint code) {
     switch (code) {
@@ -550,7 +550,7 @@ internal static unsafe int MenuLoad(Menu* self, uint size) {
     return MenuAttach(self, LoadMenuNative(AfxFindResourceHandle(length, 4), length));
 }
 internal static unsafe RuntimeClass* GetStateTrayFrameBaseClass() { return TrayFrameClass(); }
-internal static unsafe fd0* StateTrayFrameGetMessageMap(StateTrayFrame* self) { return StateTrayFrameGetThisMessageMap(); }
+internal static unsafe MessageMap* StateTrayFrameGetMessageMap(StateTrayFrame* self) { return StateTrayFrameGetThisMessageMap(); }
 internal static unsafe void StateTrayFrameLoadMenu(StateTrayFrame* self) { MenuAttach((Menu*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
 internal static unsafe int StateTrayFrameCloseAll(StateTrayFrame* self) { return TrayFrameCloseAll((TrayFrame*)self); }
 internal static unsafe void c(StateTrayFrame* self, int value) { }
@@ -568,7 +568,7 @@ internal static unsafe IconHandle* StateTrayFrameGetIcon(StateTrayFrame* self, i
 internal static unsafe void StateTrayFrameOnRightButtonUp(StateTrayFrame* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
 internal static unsafe void hpf(StateTrayFrame* self) { TrayFrameShowIcon((TrayFrame*)self, 5); }
 internal static unsafe RuntimeClass* GetClickTrayFrameBaseClass() { return TrayFrameClass(); }
-internal static unsafe fd0* ClickTrayFrameGetMessageMap(ClickTrayFrame* self) { return ClickTrayFrameGetThisMessageMap(); }
+internal static unsafe MessageMap* ClickTrayFrameGetMessageMap(ClickTrayFrame* self) { return ClickTrayFrameGetThisMessageMap(); }
 internal static unsafe void ClickTrayFrameLoadMenu(ClickTrayFrame* self) { MenuAttach((Menu*)((nint)self + 88), LoadMenuNative(AfxFindResourceHandle(129, 4), 129)); }
 internal static unsafe void ClickTrayFrameCloseAll(ClickTrayFrame* self) { w((TrayFrame*)self); }
 internal static unsafe void ClickTrayFrameOnTrayNotify(ClickTrayFrame* self, int value) { ClickTrayFrameHandleClick(self, value, IconClickKind.bgf); }

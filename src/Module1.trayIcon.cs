@@ -94,7 +94,7 @@ internal partial class Module1
 		return WndClass();
 	}
 
-	internal unsafe static fd0* a(dd2* self)
+	internal unsafe static MessageMap* a(dd2* self)
 	{
 		return av1();
 	}
@@ -340,7 +340,7 @@ internal partial class Module1
 		return FrameWndClass();
 	}
 
-	internal unsafe static fd0* TrayFrameGetMessageMap(TrayFrame* self)
+	internal unsafe static MessageMap* TrayFrameGetMessageMap(TrayFrame* self)
 	{
 		return TrayFrameGetThisMessageMap();
 	}
@@ -735,7 +735,7 @@ internal partial class Module1
 		return TrayFrameClass();
 	}
 
-	internal unsafe static fd0* AdapterTrayFrameGetMessageMap(AdapterTrayFrame* self)
+	internal unsafe static MessageMap* AdapterTrayFrameGetMessageMap(AdapterTrayFrame* self)
 	{
 		return AdapterTrayFrameGetThisMessageMap();
 	}
@@ -932,7 +932,7 @@ internal partial class Module1
 		{
 			ThrowVectorTooLong();
 		}
-		NativeString* storage = AllocatorAllocate((efx*)((byte*)self + 8), count);
+		NativeString* storage = AllocatorAllocate((StringAllocator*)((byte*)self + 8), count);
 		*(int*)((byte*)self + 12) = (int)storage;
 		*(int*)((byte*)self + 16) = (int)storage;
 		*(int*)((byte*)self + 20) = (int)count * 4 + (int)storage;
@@ -962,7 +962,7 @@ internal partial class Module1
 		*(int*)((byte*)self + 20) = 0;
 	}
 
-	internal unsafe static e43* a(e43* self, efx* allocator)
+	internal unsafe static e43* a(e43* self, StringAllocator* allocator)
 	{
 		void* memory = OperatorNew(4u);
 		ContainerProxy* proxy;
@@ -997,12 +997,12 @@ internal partial class Module1
 		OperatorDelete((void*)(*(int*)self));
 	}
 
-	internal unsafe static efx* a(efx* self)
+	internal unsafe static StringAllocator* a(StringAllocator* self)
 	{
 		return self;
 	}
 
-	internal unsafe static efx* a(efx* self, efx* other)
+	internal unsafe static StringAllocator* a(StringAllocator* self, StringAllocator* other)
 	{
 		return self;
 	}
@@ -1049,7 +1049,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static c1r* a(c1r* self, efx* allocator)
+	internal unsafe static c1r* a(c1r* self, StringAllocator* allocator)
 	{
 		void* memory = OperatorNew(4u);
 		ContainerProxy* proxy;
@@ -1079,7 +1079,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static void a(efx* self, NativeString* storage, uint count)
+	internal unsafe static void a(StringAllocator* self, NativeString* storage, uint count)
 	{
 		OperatorDelete((void*)storage);
 	}
@@ -1106,7 +1106,7 @@ internal partial class Module1
 		return *(int*)((byte*)self + 4) - *(int*)((byte*)other + 4) >> 2;
 	}
 
-	internal unsafe static uint hqq(efx* self)
+	internal unsafe static uint hqq(StringAllocator* self)
 	{
 		return 1073741823u;
 	}
@@ -1134,7 +1134,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void a(NativeString* first, NativeString* last, efx* allocator)
+	internal unsafe static void a(NativeString* first, NativeString* last, StringAllocator* allocator)
 	{
 		NativeString* current = first;
 		if (first != last)
@@ -1179,7 +1179,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static d3p* a(d3p* self, efx* allocator)
+	internal unsafe static d3p* a(d3p* self, StringAllocator* allocator)
 	{
 		return self;
 	}

@@ -47,7 +47,7 @@ internal struct b2b { }
 internal struct ProfileController { internal struct a { } }
 internal struct NetworkEntry { internal struct a { } }
 internal struct bap { }
-internal struct BaseMessageMap { }
+internal struct MessageMap { }
 internal struct ClickTrayFrame { }
 internal struct bdy { }
 internal struct beb { internal struct a { } }
@@ -167,7 +167,7 @@ internal struct SeriesSnapshot { }
 internal struct edj { }
 internal struct ee3 { }
 internal struct SignalChartVector { }
-internal struct efx { }
+internal struct StringAllocator { }
 internal struct ek7 { }
 internal enum IconClickKind { bgf, bgh }
 internal struct AxisStyle { internal enum a { } }
@@ -193,7 +193,6 @@ internal struct FontHandle { }
 internal struct Menu { }
 internal struct Timestamp { }
 internal struct fc5 { }
-internal struct fd0 { }
 internal struct Feature { internal struct List { } internal enum Status { Off, On, Unavailable } internal enum Kind { Standard } }
 internal struct FeatureCollection { }
 internal struct FeatureManager { }
@@ -225,7 +224,6 @@ internal struct LimitedTextPage { }
 internal struct ListEntry { }
 internal struct LogPen { }
 internal struct BandPage { }
-internal struct MessageMap { }
 internal struct ModePage { }
 internal struct NamePage { }
 internal struct NetworkGroup { }
@@ -256,9 +254,7 @@ internal struct s4 { internal struct a { } }
 internal struct s9 { }
 internal struct ServiceFeature { }
 internal struct SettingsPage { }
-internal struct StringAllocator { }
 internal struct Rect { }
-internal struct tn { }
 internal struct TrayMenu { }
 internal struct TrayWindow { }
 internal struct Window { }

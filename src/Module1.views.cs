@@ -137,38 +137,38 @@ internal partial class Module1
 	// IDCANCEL, the band page IDOK.
 	private unsafe static void* childViewMap, signalViewMap, containerViewMap, optionsPageMap, bandPageMap, dialogPageMap;
 
-	internal unsafe static fd0* ChildViewGetThisMessageMap()
+	internal unsafe static MessageMap* ChildViewGetThisMessageMap()
 	{
-		return (fd0*)(childViewMap != null ? childViewMap : childViewMap = MessageMapBuild(WindowGetThisMessageMap()));
+		return (MessageMap*)(childViewMap != null ? childViewMap : childViewMap = MessageMapBuild(WindowGetThisMessageMap()));
 	}
 
-	internal unsafe static fd0* SignalViewGetThisMessageMap()
+	internal unsafe static MessageMap* SignalViewGetThisMessageMap()
 	{
-		return (fd0*)(signalViewMap != null ? signalViewMap : signalViewMap = MessageMapBuild(ChildViewGetThisMessageMap()));
+		return (MessageMap*)(signalViewMap != null ? signalViewMap : signalViewMap = MessageMapBuild(ChildViewGetThisMessageMap()));
 	}
 
-	internal unsafe static fd0* ContainerViewGetThisMessageMap()
+	internal unsafe static MessageMap* ContainerViewGetThisMessageMap()
 	{
-		return (fd0*)(containerViewMap != null ? containerViewMap : containerViewMap = MessageMapBuild(WindowGetThisMessageMap(),
+		return (MessageMap*)(containerViewMap != null ? containerViewMap : containerViewMap = MessageMapBuild(WindowGetThisMessageMap(),
 			(5u, 0u, 0u, (Action<int, uint, int>)((view, type, size) => OnResize((ContainerView*)view, type, size & 0xFFFF, size >> 16 & 0xFFFF)))));
 	}
 
-	internal unsafe static fd0* OptionsFrameGetThisMessageMap()
+	internal unsafe static MessageMap* OptionsFrameGetThisMessageMap()
 	{
-		return (fd0*)(optionsPageMap != null ? optionsPageMap : optionsPageMap = MessageMapBuild(WindowGetThisMessageMap(),
+		return (MessageMap*)(optionsPageMap != null ? optionsPageMap : optionsPageMap = MessageMapBuild(WindowGetThisMessageMap(),
 			(1u, 0u, 0u, (Func<int, uint, int, int>)((page, unused, create) => TranslateAccelerators((OptionsFrame*)page, (s9*)create))),
 			(16u, 0u, 0u, (Action<int, uint, int>)((page, unused, none) => ClosePage((OptionsFrame*)page))),
 			(0x111u, 0u, 2u, (Action<int>)(page => SendCloseMessage((OptionsFrame*)page)))));
 	}
 
-	internal unsafe static fd0* BandPageGetThisMessageMap()
+	internal unsafe static MessageMap* BandPageGetThisMessageMap()
 	{
-		return (fd0*)(bandPageMap != null ? bandPageMap : bandPageMap = MessageMapBuild(DialogGetThisMessageMap(), (0x111u, 0u, 1u, (Action<int>)(page => ApplyBandSettings((BandPage*)page)))));
+		return (MessageMap*)(bandPageMap != null ? bandPageMap : bandPageMap = MessageMapBuild(DialogGetThisMessageMap(), (0x111u, 0u, 1u, (Action<int>)(page => ApplyBandSettings((BandPage*)page)))));
 	}
 
-	internal unsafe static fd0* DialogPageGetThisMessageMap()
+	internal unsafe static MessageMap* DialogPageGetThisMessageMap()
 	{
-		return (fd0*)(dialogPageMap != null ? dialogPageMap : dialogPageMap = MessageMapBuild(DialogGetThisMessageMap()));
+		return (MessageMap*)(dialogPageMap != null ? dialogPageMap : dialogPageMap = MessageMapBuild(DialogGetThisMessageMap()));
 	}
 
 	// The start's objects for these commands, made on first use.

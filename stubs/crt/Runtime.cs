@@ -100,7 +100,7 @@ internal unsafe partial class Module1
 
 	internal static TrayFrame** AllocatorAllocate(TrayFrameAllocator* self, uint count) => (TrayFrame**)Allocate(count, 4u);
 
-	internal static NativeString* AllocatorAllocate(efx* self, uint count) => (NativeString*)Allocate(count, 4u);
+	internal static NativeString* AllocatorAllocate(StringAllocator* self, uint count) => (NativeString*)Allocate(count, 4u);
 
 	// allocator<SignalChart*>::allocate
 	internal unsafe static SignalChart** AllocatorAllocate(SignalChartAllocator* allocator, uint count)

@@ -168,7 +168,7 @@ internal unsafe partial class Module1
 	internal static readonly Dictionary<int, (string ClassName, int Id, uint Style, string Text)[]> DialogTemplates = new Dictionary<int, (string, int, uint, string)[]>();
 
 	// CDialog::Create(template, parent): the dialog (WS_POPUP) with its template's controls (WS_CHILD), then CDialog::OnInitDialog.
-	internal static int DialogCreate(tn* self, int templateId, int parent)
+	internal static int DialogCreate(DialogBase* self, int templateId, int parent)
 	{
 		int handle = Win32Host.CreateWindow("#32770", "", 0x80000000u, parent == 0 ? 0 : *(int*)(parent + 32), 0);
 		(string ClassName, int Id, uint Style, string Text)[] controls;
@@ -183,11 +183,11 @@ internal unsafe partial class Module1
 	}
 
 	// CDialog::OnOK: the data saved, then the dialog ends with IDOK.
-	internal unsafe static void DialogOnOK(tn* dialog)
+	internal unsafe static void DialogOnOK(DialogBase* dialog)
 	{
 		if (UpdateData((Window*)dialog, 1) != 0)
 		{
-			DialogEnd((DialogBase*)dialog, 1);
+			DialogEnd(dialog, 1);
 		}
 	}
 

@@ -310,16 +310,16 @@ internal unsafe partial class Module1
 	private static void* windowMap, dialogMap;
 
 	// CWnd::GetThisMessageMap (CCmdTarget's, the root, has nothing to add here)
-	internal static fd0* WindowGetThisMessageMap()
+	internal static MessageMap* WindowGetThisMessageMap()
 	{
-		lock (WindowMap) return (fd0*)(windowMap != null ? windowMap : windowMap = MessageMapBuild(null));
+		lock (WindowMap) return (MessageMap*)(windowMap != null ? windowMap : windowMap = MessageMapBuild(null));
 	}
 
 	// CDialog::GetThisMessageMap: IDOK runs CDialog::OnOK.
-	internal static BaseMessageMap* DialogGetThisMessageMap()
+	internal static MessageMap* DialogGetThisMessageMap()
 	{
 		void* baseMap = WindowGetThisMessageMap();
-		lock (WindowMap) return (BaseMessageMap*)(dialogMap != null ? dialogMap : dialogMap = MessageMapBuild(baseMap, (0x111u, 0u, 1u, (Action<int>)(page => DialogOnOK((tn*)page)))));
+		lock (WindowMap) return (MessageMap*)(dialogMap != null ? dialogMap : dialogMap = MessageMapBuild(baseMap, (0x111u, 0u, 1u, (Action<int>)(page => DialogOnOK((DialogBase*)page)))));
 	}
 
 	// CWnd::WindowProc: the message goes to the first entry for it in the object's map chain (its class's map, then its bases'),
