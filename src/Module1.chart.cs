@@ -14,15 +14,15 @@ using System;
 internal partial class Module1
 {
 	// the colour at percent of its strength (towards black)
-	internal static uint a(uint color, uint percent)
+	internal static uint ColorDarken(uint color, uint percent)
 	{
-		return a(color, 0u, percent);
+		return ColorBlend(color, 0u, percent);
 	}
 
 	// the axis pen: solid, one pixel
-	internal unsafe static void a(AxisStyle* style, uint color)
+	internal unsafe static void AxisStyleSetPenColor(AxisStyle* style, uint color)
 	{
-		a(style, 0, 1, color);
+		AxisStyleSetPen(style, 0, 1, color);
 	}
 
 	internal unsafe static ChartSeries.a* SeriesPoint(ChartSeries* series, int index)
@@ -55,27 +55,27 @@ internal partial class Module1
 	}
 
 	// deletes every point
-	internal unsafe static void c(ChartSeries* series)
+	internal unsafe static void ChartSeriesClear(ChartSeries* series)
 	{
-		for (var index = b(series) - 1; index >= 0; index--)
+		for (var index = ChartSeriesGetCount(series) - 1; index >= 0; index--)
 		{
-			a(SeriesPoint(series, index), 1u);
+			ChartPointDeletingDestruct(SeriesPoint(series, index), 1u);
 		}
-		c((a*)((nint)series + 8L));
+		ObArrayRemoveAll((a*)((nint)series + 8L));
 		*(double*)((nint)series + 32L) = 0.0;
 	}
 
 	// keeps the newest points, deleting the older ones; the maximum is that of the points kept
-	internal unsafe static void a(ChartSeries* series, int keep)
+	internal unsafe static void ChartSeriesKeepNewest(ChartSeries* series, int keep)
 	{
-		var drop = b(series) - keep;
+		var drop = ChartSeriesGetCount(series) - keep;
 		if (drop <= 0)
 		{
 			return;
 		}
 		for (var index = 0; index < drop; index++)
 		{
-			a(SeriesPoint(series, index), 1u);
+			ChartPointDeletingDestruct(SeriesPoint(series, index), 1u);
 		}
 		var data = *(int*)((nint)series + 12L);
 		for (var index = 0; index < keep; index++)
@@ -94,43 +94,43 @@ internal partial class Module1
 	}
 
 	// drops the oldest points past the limit (0: no limit)
-	internal unsafe static void b(ChartSeries* series, int limit)
+	internal unsafe static void ChartSeriesApplyLimit(ChartSeries* series, int limit)
 	{
 		if (limit > 0)
 		{
-			a(series, limit);
+			ChartSeriesKeepNewest(series, limit);
 		}
 	}
 
 	// SeriesSnapshot's constructor: an empty series stamped with the time
-	internal unsafe static SeriesSnapshot* b(SeriesSnapshot* entry)
+	internal unsafe static SeriesSnapshot* SeriesSnapshotConstruct(SeriesSnapshot* entry)
 	{
 		SeriesConstruct((ChartSeries*)((nint)entry + 8L));
-		a((Timestamp*)((nint)entry + 48L));
+		TimestampConstructNow((Timestamp*)((nint)entry + 48L));
 		return entry;
 	}
 
 	// the snapshot takes a copy of every point of the series
-	internal unsafe static void a(SeriesSnapshot* entry, ChartSeries* series)
+	internal unsafe static void SeriesSnapshotCopyPoints(SeriesSnapshot* entry, ChartSeries* series)
 	{
-		for (var index = 0; index < b(series); index++)
+		for (var index = 0; index < ChartSeriesGetCount(series); index++)
 		{
-			a((ChartSeries*)((nint)entry + 8L), SeriesPoint(series, index), 0, 0);
+			ChartSeriesAddPoint((ChartSeries*)((nint)entry + 8L), SeriesPoint(series, index), 0, 0);
 		}
 	}
 
 	// columns and rows of the area
-	internal unsafe static void a(SignalChart* control, aka* area)
+	internal unsafe static void SignalChartCountColumnsAndRows(SignalChart* control, aka* area)
 	{
 		*(int*)((nint)control + 108L) = (*(int*)((nint)area + 8L) - *(int*)area) / *(int*)((nint)control + 92L);
 		*(int*)((nint)control + 112L) = (*(int*)((nint)area + 12L) - *(int*)((nint)area + 4L)) / *(int*)((nint)control + 96L);
 	}
 
 	// the scroll bar (0 horizontal, 1 vertical): enabled when the extent passes the plot area
-	internal unsafe static void a(SignalChart* control, int bar, int redraw)
+	internal unsafe static void SignalChartUpdateScrollBar(SignalChart* control, int bar, int redraw)
 	{
 		int width, height;
-		a(control, &width, &height);
+		SignalChartGetExtent(control, &width, &height);
 		var area = (aka*)((nint)control + 140L);
 		var extent = bar == 0 ? width - (*(int*)((nint)area + 8L) - *(int*)area) : height - (*(int*)((nint)area + 12L) - *(int*)((nint)area + 4L));
 		var window = *(int*)((nint)control + 32L);
@@ -142,7 +142,7 @@ internal partial class Module1
 	}
 
 	// layout: the plot area inside the client rect, less the title, the caption, the axes and the gap
-	internal unsafe static void i(SignalChart* control)
+	internal unsafe static void SignalChartRecalcLayout(SignalChart* control)
 	{
 		var client = (int*)((nint)control + 124L);
 		var area = (int*)((nint)control + 140L);
@@ -154,7 +154,7 @@ internal partial class Module1
 		if (!StringIsEmpty((SimpleString*)((nint)control + 176L)))
 		{
 			var title = stackalloc int[4];
-			d(control, (aka*)title);
+			SignalChartGetTitleRect(control, (aka*)title);
 			if (*(int*)((nint)control + 180L) != 0)
 			{
 				top = title[3];
@@ -164,40 +164,40 @@ internal partial class Module1
 				bottom = title[1];
 			}
 		}
-		area[0] = client[0] + b(style) + gap;
+		area[0] = client[0] + AxisStyleGetYAxisWidth(style) + gap;
 		area[1] = top + (gap >> 1) + 1 + (StringIsEmpty((SimpleString*)((nint)control + 188L)) ? 0 : *(int*)((nint)control + 208L) + 4);
 		area[2] = client[2] - gap;
-		area[3] = bottom - a(style);
+		area[3] = bottom - AxisStyleGetXAxisHeight(style);
 	}
 
 	// the x axis strip under the plot area
-	internal unsafe static void c(SignalChart* control, aka* result)
+	internal unsafe static void SignalChartGetXAxisRect(SignalChart* control, aka* result)
 	{
-		a((AxisStyle*)((nint)control + 224L), (aka*)((nint)control + 140L), result);
+		AxisStyleGetXAxisRect((AxisStyle*)((nint)control + 224L), (aka*)((nint)control + 140L), result);
 	}
 
 	// reset: no points, ranges and origins from the minimums, the scroll bars again
-	internal unsafe static void k(SignalChart* control)
+	internal unsafe static void SignalChartReset(SignalChart* control)
 	{
-		var chart = d(control);
+		var chart = SignalChartGetSeries(control);
 		if (chart != null)
 		{
-			c((ChartSeries*)chart);
+			ChartSeriesClear((ChartSeries*)chart);
 		}
-		b(control);
-		b(control, *(int*)((nint)control + 372L));
-		a(control, *(int*)((nint)control + 376L));
-		hta(control);
+		SignalChartUpdateRanges(control);
+		SignalChartSetOriginX(control, *(int*)((nint)control + 372L));
+		SignalChartSetOriginY(control, *(int*)((nint)control + 376L));
+		SignalChartUpdateScrollBars(control);
 	}
 
 	private static int chartMessageMap;
 
-	// SignalChart's message map: WM_ERASEBKGND answered by g(SignalChart*, DeviceContext*), the rest as CWnd
-	internal unsafe static MessageMap* aiy()
+	// SignalChart's message map: WM_ERASEBKGND answered by SignalChartOnEraseBkgnd, the rest as CWnd
+	internal unsafe static MessageMap* SignalChartGetThisMessageMap()
 	{
 		if (chartMessageMap == 0)
 		{
-			chartMessageMap = (int)MessageMapBuild(WindowGetThisMessageMap(), (20u, 0u, 0u, (Func<int, int, int>)((control, graphics) => g((SignalChart*)control, (DeviceContext*)graphics))));
+			chartMessageMap = (int)MessageMapBuild(WindowGetThisMessageMap(), (20u, 0u, 0u, (Func<int, int, int>)((control, graphics) => SignalChartOnEraseBkgnd((SignalChart*)control, (DeviceContext*)graphics))));
 		}
 		return (MessageMap*)chartMessageMap;
 	}
@@ -213,7 +213,7 @@ internal partial class Module1
 	// the point's place in the plot area
 	internal unsafe static void ChartPlace(SignalChart* control, int index, double scaleX, double scaleY, int* x, int* y)
 	{
-		var value = *(double*)((nint)SeriesPoint((ChartSeries*)d(control), index) + 8L);
+		var value = *(double*)((nint)SeriesPoint((ChartSeries*)SignalChartGetSeries(control), index) + 8L);
 		*x = *(int*)((nint)control + 140L) + (int)((index - *(int*)((nint)control + 116L)) / scaleX);
 		*y = *(int*)((nint)control + 152L) - (int)((value - *(int*)((nint)control + 120L)) / scaleY);
 	}
@@ -224,25 +224,25 @@ internal partial class Module1
 	}
 
 	// the plot area's background and grid
-	internal unsafe static void a(SignalChart* control, DeviceContext* graphics)
+	internal unsafe static void SignalChartPaintBackground(SignalChart* control, DeviceContext* graphics)
 	{
-		a(control, graphics, (aka*)((nint)control + 140L), 0);
+		SignalChartPaintBackgroundRect(control, graphics, (aka*)((nint)control + 140L), 0);
 	}
 
 	// the series: a line from point to point, inside the plot area
-	internal unsafe static void b(SignalChart* control, DeviceContext* graphics)
+	internal unsafe static void SignalChartPaintSeriesLine(SignalChart* control, DeviceContext* graphics)
 	{
-		var chart = d(control);
+		var chart = SignalChartGetSeries(control);
 		if (chart == null)
 		{
 			return;
 		}
 		double scaleX, scaleY;
 		int x, y, lastX = 0, lastY = 0;
-		a(control, &scaleX, &scaleY);
+		SignalChartGetScale(control, &scaleX, &scaleY);
 		var area = (aka*)((nint)control + 140L);
 		var color = ChartPenColor((AxisStyle*)((nint)control + 224L));
-		for (var index = 0; index < b((ChartSeries*)chart); index++)
+		for (var index = 0; index < ChartSeriesGetCount((ChartSeries*)chart); index++)
 		{
 			ChartPlace(control, index, scaleX, scaleY, &x, &y);
 			if (index == 0)
@@ -255,7 +255,7 @@ internal partial class Module1
 			{
 				if (ChartInside(area, lastX, lastY))
 				{
-					a(graphics, lastX, lastY, color);
+					DeviceContextSetPixel(graphics, lastX, lastY, color);
 				}
 				if (lastX == x && lastY == y)
 				{
@@ -276,18 +276,18 @@ internal partial class Module1
 	}
 
 	// the points: a 3 x 3 mark on each one inside the plot area
-	internal unsafe static void c(SignalChart* control, DeviceContext* graphics)
+	internal unsafe static void SignalChartPaintPoints(SignalChart* control, DeviceContext* graphics)
 	{
-		var chart = d(control);
+		var chart = SignalChartGetSeries(control);
 		if (chart == null)
 		{
 			return;
 		}
 		double scaleX, scaleY;
 		int x, y;
-		a(control, &scaleX, &scaleY);
+		SignalChartGetScale(control, &scaleX, &scaleY);
 		var color = ChartPenColor((AxisStyle*)((nint)control + 224L));
-		for (var index = 0; index < b((ChartSeries*)chart); index++)
+		for (var index = 0; index < ChartSeriesGetCount((ChartSeries*)chart); index++)
 		{
 			ChartPlace(control, index, scaleX, scaleY, &x, &y);
 			if (ChartInside((aka*)((nint)control + 140L), x, y))
@@ -298,7 +298,7 @@ internal partial class Module1
 	}
 
 	// the x axis: its line under the area and, when it has a scale, a tick at every grid step
-	internal unsafe static void b(AxisStyle* style, DeviceContext* graphics, aka* area, float scale)
+	internal unsafe static void AxisStylePaintXAxis(AxisStyle* style, DeviceContext* graphics, aka* area, float scale)
 	{
 		if (*(int*)((nint)style + 16L) == 0)
 		{
@@ -317,7 +317,7 @@ internal partial class Module1
 	}
 
 	// the y axis: its line left of the area and, when it has a scale, a tick at every grid step
-	internal unsafe static void a(AxisStyle* style, DeviceContext* graphics, aka* area, float scale)
+	internal unsafe static void AxisStylePaintYAxis(AxisStyle* style, DeviceContext* graphics, aka* area, float scale)
 	{
 		if (*(int*)((nint)style + 24L) == 0)
 		{
@@ -336,7 +336,7 @@ internal partial class Module1
 	}
 
 	// the grid: dotted lines at every grid step from the left and from the bottom
-	internal unsafe static void a(AxisStyle* style, DeviceContext* graphics, aka* bounds)
+	internal unsafe static void AxisStylePaintGrid(AxisStyle* style, DeviceContext* graphics, aka* bounds)
 	{
 		var color = ChartPenColor(style);
 		int left = *(int*)bounds, top = *(int*)((nint)bounds + 4L), right = *(int*)((nint)bounds + 8L), bottom = *(int*)((nint)bounds + 12L);
@@ -344,14 +344,14 @@ internal partial class Module1
 		{
 			for (var y = top; y < bottom; y += 2)
 			{
-				a(graphics, x, y, color);
+				DeviceContextSetPixel(graphics, x, y, color);
 			}
 		}
 		for (var y = bottom - *(int*)((nint)style + 4L); y > top; y -= *(int*)((nint)style + 4L))
 		{
 			for (var x = left; x < right; x += 2)
 			{
-				a(graphics, x, y, color);
+				DeviceContextSetPixel(graphics, x, y, color);
 			}
 		}
 	}
@@ -368,15 +368,15 @@ internal partial class Module1
 		*(int*)((nint)control + 92L) = 8;
 		*(int*)((nint)control + 96L) = 4;
 		var style = (AxisStyle*)((nint)control + 224L);
-		b(style, 10u, 10u);
-		a(style, 1u, (AxisStyle.a)3, 1u, (AxisStyle.a)1);
+		AxisStyleSetGridStep(style, 10u, 10u);
+		AxisStyleSetAxes(style, 1u, (AxisStyle.a)3, 1u, (AxisStyle.a)1);
 		*(int*)((nint)style + 64L) = 12;
 		*(int*)((nint)style + 76L) = 4;
-		hsz(control, 0xE0A060u);
-		d(control, 1, 0);
+		SignalChartSetColor(control, 0xE0A060u);
+		SignalChartSetGrid(control, 1, 0);
 		*(int*)((nint)control + 380L) = 1;
 		*(int*)((nint)control + 392L) = 16;
-		i(control);
+		SignalChartRecalcLayout(control);
 		return control;
 	}
 
@@ -384,7 +384,7 @@ internal partial class Module1
 	internal unsafe static ChartPanel* PanelConstruct(ChartPanel* panel, int window)
 	{
 		ChartConstruct((SignalChart*)panel, window);
-		a(panel, (SignalChart.a)2);
+		ChartPanelSetMode(panel, (SignalChart.a)2);
 		return panel;
 	}
 
@@ -399,7 +399,7 @@ internal partial class Module1
 			Win32Host.Window(window).Right = 240;
 			Win32Host.Window(window).Bottom = 140;
 			var panel = PanelConstruct((ChartPanel*)OperatorNew(436u), window);
-			WindowSubclass(panel, a((SignalChart*)panel));
+			WindowSubclass(panel, SignalChartGetMessageMap((SignalChart*)panel));
 			*(int*)((nint)panel + 84L) = (int)SeriesConstruct((RecordedSeries*)OperatorNew(104u), 1);
 			chartPanel = (int)panel;
 		}
@@ -409,12 +409,12 @@ internal partial class Module1
 	// what WM_PAINT of the panel does: the whole control, then the panel's gradient in the strip under the x axis
 	internal unsafe static void PanelPaint(ChartPanel* panel, DeviceContext* graphics, int* strip)
 	{
-		a(panel);
-		f((SignalChart*)panel, graphics);
-		a(panel, (aka*)strip);
+		ChartPanelRecalcLayout(panel);
+		SignalChartPaint((SignalChart*)panel, graphics);
+		ChartPanelGetGradientStrip(panel, (aka*)strip);
 		if (*(int*)((nint)panel + 428L) != 0)
 		{
-			a(panel, graphics, strip[0], strip[1], strip[2] - strip[0], strip[3] - strip[1], (uint)*(int*)((nint)panel + 212L), *(int*)((nint)panel + 432L));
+			ChartPanelPaintGradient(panel, graphics, strip[0], strip[1], strip[2] - strip[0], strip[3] - strip[1], (uint)*(int*)((nint)panel + 212L), *(int*)((nint)panel + 432L));
 		}
 	}
 
@@ -423,28 +423,28 @@ internal partial class Module1
 		AddCommand("chart-add", "chart-add VALUE [LIMIT] [ARCHIVE] - adds a point to the chart's series (LIMIT 0: none; ARCHIVE 1: snapshot first)", 1, words => ChartAdd(double.Parse(words[1]), words.Length > 2 ? int.Parse(words[2]) : 0, words.Length > 3 ? int.Parse(words[3]) : 0));
 		AddCommand("chart-range", "chart-range - the chart's ranges, scales, extents and plot area", 0, words => ChartRange());
 		AddCommand("chart-paint", "chart-paint FILE - paints the chart panel and writes its image (PPM)", 1, words => ChartPaint(words[1]));
-		AddCommand("chart-blend", "chart-blend COLOR BACKGROUND PERCENT - blends two COLORREFs (hex)", 3, words => Console.WriteLine("blend: 0x" + a(Convert.ToUInt32(words[1], 16), Convert.ToUInt32(words[2], 16), uint.Parse(words[3])).ToString("X6")));
+		AddCommand("chart-blend", "chart-blend COLOR BACKGROUND PERCENT - blends two COLORREFs (hex)", 3, words => Console.WriteLine("blend: 0x" + ColorBlend(Convert.ToUInt32(words[1], 16), Convert.ToUInt32(words[2], 16), uint.Parse(words[3])).ToString("X6")));
 		AddCommand("chart-clear", "chart-clear - clears the chart", 0, words => ChartClear());
 	}
 
 	internal unsafe static void ChartAdd(double value, int limit, int archive)
 	{
-		var chart = d((SignalChart*)StartChartPanel());
-		var point = b((ChartSeries.a*)OperatorNew(32u));
+		var chart = SignalChartGetSeries((SignalChart*)StartChartPanel());
+		var point = ChartPointConstruct((ChartSeries.a*)OperatorNew(32u));
 		*(double*)((nint)point + 8L) = value;
-		a(chart, point, archive, limit);
-		a(point, 1u);
+		RecordedSeriesAddPoint(chart, point, archive, limit);
+		ChartPointDeletingDestruct(point, 1u);
 		var text = "";
-		for (var index = 0; index < b((ChartSeries*)chart); index++)
+		for (var index = 0; index < ChartSeriesGetCount((ChartSeries*)chart); index++)
 		{
 			text += " " + *(double*)((nint)SeriesPoint((ChartSeries*)chart, index) + 8L);
 		}
-		Console.WriteLine("series:" + text + " (" + b((ChartSeries*)chart) + " points, maximum " + e((ChartSeries*)chart) + ", snapshots " + a((a*)((nint)chart + 84L)) + ")");
+		Console.WriteLine("series:" + text + " (" + ChartSeriesGetCount((ChartSeries*)chart) + " points, maximum " + ChartSeriesGetMaximum((ChartSeries*)chart) + ", snapshots " + ObArrayGetSize((a*)((nint)chart + 84L)) + ")");
 	}
 
 	internal unsafe static void ChartClear()
 	{
-		b(StartChartPanel());
+		ChartPanelReset(StartChartPanel());
 		Console.WriteLine("chart cleared");
 	}
 
@@ -453,10 +453,10 @@ internal partial class Module1
 		var control = (SignalChart*)StartChartPanel();
 		double scaleX, scaleY;
 		int width, height;
-		a((ChartPanel*)control);
-		b(control);
-		a(control, &scaleX, &scaleY);
-		a(control, &width, &height);
+		ChartPanelRecalcLayout((ChartPanel*)control);
+		SignalChartUpdateRanges(control);
+		SignalChartGetScale(control, &scaleX, &scaleY);
+		SignalChartGetExtent(control, &width, &height);
 		var area = (int*)((nint)control + 140L);
 		Console.WriteLine("range x " + *(int*)((nint)control + 100L) + " y " + *(int*)((nint)control + 104L) + ", scale x " + scaleX.ToString("0.####") + " y " + scaleY.ToString("0.####") + ", extent " + width + " x " + height + ", plot area " + area[0] + "," + area[1] + "-" + area[2] + "," + area[3]);
 	}

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-	internal static uint a(uint foreground, uint background, uint percent)
+	internal static uint ColorBlend(uint foreground, uint background, uint percent)
 	{
 		byte backLow;
 		byte backHigh;
@@ -14,7 +14,7 @@ internal partial class Module1
 		return ((uint)(byte)((uint)(((byte)(foreground >> 16) - backHigh) * (int)percent + backHigh * 100) / 100u) << 8 | (byte)((uint)(((byte)((ushort)foreground >> 8) - backMiddle) * (int)percent + backMiddle * 100) / 100u)) << 8 | (byte)((uint)(((byte)foreground - backLow) * (int)percent + backLow * 100) / 100u);
 	}
 
-	internal unsafe static void a(AxisStyle* style, int penStyle, int penWidth, uint color)
+	internal unsafe static void AxisStyleSetPen(AxisStyle* style, int penStyle, int penWidth, uint color)
 	{
 		AxisStyle* pen = (AxisStyle*)((nint)style + 68L);
 		var handle = (GdiObject*)pen;
@@ -25,13 +25,13 @@ internal partial class Module1
 		GdiObjectAttach((GdiObject*)pen, (void*)CreatePenNative(penStyle, penWidth, color));
 	}
 
-	internal unsafe static void b(AxisStyle* style, uint color)
+	internal unsafe static void AxisStyleSetColor(AxisStyle* style, uint color)
 	{
-		a(style, a(color, 50u));
-		*(int*)((nint)style + 80L) = (int)a(color, 100u);
+		AxisStyleSetPenColor(style, ColorDarken(color, 50u));
+		*(int*)((nint)style + 80L) = (int)ColorDarken(color, 100u);
 	}
 
-	internal unsafe static void b(AxisStyle* style, uint first, uint second)
+	internal unsafe static void AxisStyleSetGridStep(AxisStyle* style, uint first, uint second)
 	{
 		*(int*)style = (int)first;
 		*(int*)((nint)style + 4L) = (int)second;
@@ -43,7 +43,7 @@ internal partial class Module1
 		*(int*)((nint)style + 12L) = (int)second;
 	}
 
-	internal unsafe static void a(AxisStyle* style, uint leadingEnabled, AxisStyle.a leadingFlags, uint trailingEnabled, AxisStyle.a trailingFlags)
+	internal unsafe static void AxisStyleSetAxes(AxisStyle* style, uint leadingEnabled, AxisStyle.a leadingFlags, uint trailingEnabled, AxisStyle.a trailingFlags)
 	{
 		*(int*)((nint)style + 16L) = (int)leadingEnabled;
 		*(int*)((nint)style + 20L) = (int)leadingFlags;
@@ -51,7 +51,7 @@ internal partial class Module1
 		*(int*)((nint)style + 28L) = (int)trailingFlags;
 	}
 
-	internal unsafe static int b(AxisStyle* style)
+	internal unsafe static int AxisStyleGetYAxisWidth(AxisStyle* style)
 	{
 		if (*(int*)((nint)style + 24L) == 0)
 		{
@@ -70,10 +70,10 @@ internal partial class Module1
 		return margin;
 	}
 
-	internal unsafe static void b(AxisStyle* style, aka* bounds, aka* result)
+	internal unsafe static void AxisStyleGetYAxisRect(AxisStyle* style, aka* bounds, aka* result)
 	{
 		int right;
-		var margin = b(style);
+		var margin = AxisStyleGetYAxisWidth(style);
 		right = *(int*)bounds - *(int*)((nint)style + 76L);
 		*(int*)((nint)result + 8L) = right;
 		*(int*)result = right - margin;
@@ -81,7 +81,7 @@ internal partial class Module1
 		*(int*)((nint)result + 12L) = *(int*)((nint)bounds + 12L);
 	}
 
-	internal unsafe static int a(AxisStyle* style)
+	internal unsafe static int AxisStyleGetXAxisHeight(AxisStyle* style)
 	{
 		var margin = 0;
 		if (*(int*)((nint)style + 16L) == 0)
@@ -100,7 +100,7 @@ internal partial class Module1
 		return margin;
 	}
 
-	internal unsafe static void a(AxisStyle* style, aka* bounds, aka* result)
+	internal unsafe static void AxisStyleGetXAxisRect(AxisStyle* style, aka* bounds, aka* result)
 	{
 		*(int*)result = *(int*)bounds;
 		*(int*)((nint)result + 8L) = *(int*)((nint)bounds + 8L);
@@ -129,12 +129,12 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static MessageMap* a(SignalChart* control)
+	internal unsafe static MessageMap* SignalChartGetMessageMap(SignalChart* control)
 	{
-		return aiy();
+		return SignalChartGetThisMessageMap();
 	}
 
-	internal unsafe static void h(SignalChart* control)
+	internal unsafe static void SignalChartSnapAreaToGrid(SignalChart* control)
 	{
 		if (*(int*)((nint)control + 220L) != 0)
 		{
@@ -175,7 +175,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void g(SignalChart* control)
+	internal unsafe static void SignalChartSnapAreaToCells(SignalChart* control)
 	{
 		aka* area;
 		int usedWidth;
@@ -211,12 +211,12 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static int g(SignalChart* control, DeviceContext* graphics)
+	internal unsafe static int SignalChartOnEraseBkgnd(SignalChart* control, DeviceContext* graphics)
 	{
 		return 1;
 	}
 
-	internal unsafe static void f(SignalChart* control, DeviceContext* graphics)
+	internal unsafe static void SignalChartPaint(SignalChart* control, DeviceContext* graphics)
 	{
 		if ((control != null) && (*(int*)((nint)control + 32L) != 0))
 		{
@@ -228,7 +228,7 @@ internal partial class Module1
 			var previousMode = SetBkMode(graphics, 2);
 			FillSolidRect(graphics, (Rect*)((nint)control + 124L), (uint)(*(int*)((nint)control + 212L)));
 			SetBkMode(graphics, previousMode);
-			a(control, graphics);
+			SignalChartPaintBackground(control, graphics);
 			flags = *(int*)((nint)control + 216L);
 			scale = 1f;
 			if ((flags & 2) != 0)
@@ -244,7 +244,7 @@ internal partial class Module1
 				}
 			}
 			style = (AxisStyle*)((nint)control + 224L);
-			b(style, graphics, (aka*)((nint)control + 140L), scale);
+			AxisStylePaintXAxis(style, graphics, (aka*)((nint)control + 140L), scale);
 			scale = 1f;
 			if ((flags & 4) != 0)
 			{
@@ -258,16 +258,16 @@ internal partial class Module1
 					scale = 0f;
 				}
 			}
-			a(style, graphics, (aka*)((nint)control + 140L), scale);
-			b(control, graphics);
-			c(control, graphics);
+			AxisStylePaintYAxis(style, graphics, (aka*)((nint)control + 140L), scale);
+			SignalChartPaintSeriesLine(control, graphics);
+			SignalChartPaintPoints(control, graphics);
 		}
 	}
 
-	internal unsafe static void hsz(SignalChart* control, uint color)
+	internal unsafe static void SignalChartSetColor(SignalChart* control, uint color)
 	{
 		*(int*)((nint)control + 212L) = (int)color;
-		b((AxisStyle*)((nint)control + 224L), color);
+		AxisStyleSetColor((AxisStyle*)((nint)control + 224L), color);
 		*(int*)((nint)control + 280L) = *(int*)((nint)control + 212L);
 		var window = *(int*)((nint)control + 32L);
 		if (window != 0)
@@ -276,7 +276,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void d(SignalChart* control, int enabled, int redraw)
+	internal unsafe static void SignalChartSetGrid(SignalChart* control, int enabled, int redraw)
 	{
 		*(int*)((nint)control + 220L) = enabled;
 		if (redraw != 0)
@@ -289,7 +289,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void d(SignalChart* control, aka* result)
+	internal unsafe static void SignalChartGetTitleRect(SignalChart* control, aka* result)
 	{
 		*(int*)result = *(int*)((nint)control + 124L);
 		*(int*)((nint)result + 8L) = *(int*)((nint)control + 132L);
@@ -317,7 +317,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void b(SignalChart* control, aka* result)
+	internal unsafe static void SignalChartGetCaptionRect(SignalChart* control, aka* result)
 	{
 		*(int*)result = *(int*)((nint)control + 124L) + 12;
 		*(int*)((nint)result + 8L) = *(int*)((nint)control + 132L);
@@ -334,25 +334,25 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void a(SignalChart* control, SignalChart.a mode)
+	internal unsafe static void SignalChartSetMode(SignalChart* control, SignalChart.a mode)
 	{
 		bool changed;
 		int oldHeight;
 		var oldWidth = *(int*)((nint)control + 108L);
 		oldHeight = *(int*)((nint)control + 112L);
 		*(int*)((nint)control + 216L) = (int)mode;
-		a(control, (aka*)((nint)control + 140L));
+		SignalChartCountColumnsAndRows(control, (aka*)((nint)control + 140L));
 		changed = false;
 		if (*(int*)((nint)control + 108L) != oldWidth)
 		{
-			a(control, 0, 1);
-			b(control, *(int*)((nint)control + 372L));
+			SignalChartUpdateScrollBar(control, 0, 1);
+			SignalChartSetOriginX(control, *(int*)((nint)control + 372L));
 			changed = true;
 		}
 		if (*(int*)((nint)control + 112L) != oldHeight)
 		{
-			a(control, 1, 1);
-			a(control, *(int*)((nint)control + 376L));
+			SignalChartUpdateScrollBar(control, 1, 1);
+			SignalChartSetOriginY(control, *(int*)((nint)control + 376L));
 			changed = true;
 		}
 		if (changed)
@@ -362,7 +362,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void a(SignalChart* control, double* scaleX, double* scaleY)
+	internal unsafe static void SignalChartGetScale(SignalChart* control, double* scaleX, double* scaleY)
 	{
 		int stepY;
 		var stepX = *(int*)((nint)control + 92L);
@@ -405,7 +405,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void a(SignalChart* control, DeviceContext* graphics, aka* bounds, int unused)
+	internal unsafe static void SignalChartPaintBackgroundRect(SignalChart* control, DeviceContext* graphics, aka* bounds, int unused)
 	{
 		if ((control != null) && (*(int*)((nint)control + 32L) != 0))
 		{
@@ -414,17 +414,17 @@ internal partial class Module1
 			SetBkMode(graphics, previousMode);
 			if (*(int*)((nint)control + 220L) != 0)
 			{
-				a((AxisStyle*)((nint)control + 224L), graphics, bounds);
+				AxisStylePaintGrid((AxisStyle*)((nint)control + 224L), graphics, bounds);
 			}
 		}
 	}
 
-	internal unsafe static RecordedSeries* d(SignalChart* control)
+	internal unsafe static RecordedSeries* SignalChartGetSeries(SignalChart* control)
 	{
 		return (RecordedSeries*)*(int*)((nint)control + 84L);
 	}
 
-	internal unsafe static RecordedSeries* a(SignalChart* control, int* index)
+	internal unsafe static RecordedSeries* SignalChartGetSeriesWithIndex(SignalChart* control, int* index)
 	{
 		*index = *(int*)((nint)control + 88L);
 		return (RecordedSeries*)*(int*)((nint)control + 84L);
@@ -436,7 +436,7 @@ internal partial class Module1
 		*stepY = 1;
 	}
 
-	internal unsafe static void b(SignalChart* control, int stepX, int stepY)
+	internal unsafe static void SignalChartSetCellSize(SignalChart* control, int stepX, int stepY)
 	{
 		if (stepX == 0)
 		{
@@ -448,27 +448,27 @@ internal partial class Module1
 		}
 		*(int*)((nint)control + 92L) = stepX;
 		*(int*)((nint)control + 96L) = stepY;
-		a(control, (aka*)((nint)control + 140L));
+		SignalChartCountColumnsAndRows(control, (aka*)((nint)control + 140L));
 	}
 
-	internal unsafe static void b(SignalChart* control, int value)
+	internal unsafe static void SignalChartSetOriginX(SignalChart* control, int value)
 	{
 		*(int*)((nint)control + 116L) = value;
 		*(int*)((nint)control + 256L) = value;
 	}
 
-	internal unsafe static void a(SignalChart* control, int value)
+	internal unsafe static void SignalChartSetOriginY(SignalChart* control, int value)
 	{
 		*(int*)((nint)control + 120L) = value;
 		*(int*)((nint)control + 260L) = value;
 	}
 
-	internal unsafe static void b(SignalChart* control)
+	internal unsafe static void SignalChartUpdateRanges(SignalChart* control)
 	{
-		var chart = d(control);
+		var chart = SignalChartGetSeries(control);
 		if ((*(int*)((nint)control + 380L) != 0) && (chart != null))
 		{
-			*(int*)((nint)control + 384L) = b((ChartSeries*)chart);
+			*(int*)((nint)control + 384L) = ChartSeriesGetCount((ChartSeries*)chart);
 		}
 		int rangeY;
 		int rangeX;
@@ -480,7 +480,7 @@ internal partial class Module1
 		}
 		if ((*(int*)((nint)control + 388L) != 0) && (chart != null))
 		{
-			*(int*)((nint)control + 392L) = (int)e((ChartSeries*)chart);
+			*(int*)((nint)control + 392L) = (int)ChartSeriesGetMaximum((ChartSeries*)chart);
 		}
 		rangeY = *(int*)((nint)control + 392L) - *(int*)((nint)control + 376L);
 		*(int*)((nint)control + 104L) = rangeY;
@@ -490,7 +490,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void a(SignalChart* control, int* width, int* height)
+	internal unsafe static void SignalChartGetExtent(SignalChart* control, int* width, int* height)
 	{
 		int extentY, extentX;
 		aka* area;
@@ -523,32 +523,32 @@ internal partial class Module1
 		*height = extentY;
 	}
 
-	internal unsafe static void hta(SignalChart* control)
+	internal unsafe static void SignalChartUpdateScrollBars(SignalChart* control)
 	{
-		a(control, 0, 1);
-		a(control, 1, 1);
+		SignalChartUpdateScrollBar(control, 0, 1);
+		SignalChartUpdateScrollBar(control, 1, 1);
 	}
 
 	internal unsafe static void a(SignalChart* control, c8o* first, c8o* second, ChartSeries.a* point)
 	{
 	}
 
-	internal unsafe static int a(cqq* region, int left, int top, int right, int bottom)
+	internal unsafe static int RegionCreateRect(cqq* region, int left, int top, int right, int bottom)
 	{
 		return GdiObjectAttach((GdiObject*)region, (void*)CreateRectRgnNative(left, top, right, bottom));
 	}
 
-	internal unsafe static uint a(DeviceContext* graphics, int x, int y, uint color)
+	internal unsafe static uint DeviceContextSetPixel(DeviceContext* graphics, int x, int y, uint color)
 	{
 		return SetPixelNative(*(int*)((nint)graphics + 4L), x, y, color);
 	}
 
-	internal unsafe static double e(ChartSeries* series)
+	internal unsafe static double ChartSeriesGetMaximum(ChartSeries* series)
 	{
 		return *(double*)((nint)series + 32L);
 	}
 
-	internal unsafe static void a(ChartPanel* panel, uint left, uint right, uint top, uint bottom)
+	internal unsafe static void ChartPanelSetMargins(ChartPanel* panel, uint left, uint right, uint top, uint bottom)
 	{
 		*(int*)((nint)panel + 412L) = (int)left;
 		*(int*)((nint)panel + 416L) = (int)right;
@@ -556,43 +556,43 @@ internal partial class Module1
 		*(int*)((nint)panel + 424L) = (int)bottom;
 	}
 
-	internal unsafe static void a(ChartPanel* panel, ChartPanel.a kind, int enabled)
+	internal unsafe static void ChartPanelSetGradient(ChartPanel* panel, ChartPanel.a kind, int enabled)
 	{
 		*(int*)((nint)panel + 432L) = (int)kind;
 		*(int*)((nint)panel + 428L) = enabled;
 	}
 
-	internal unsafe static void b(ChartPanel* panel)
+	internal unsafe static void ChartPanelReset(ChartPanel* panel)
 	{
-		k((SignalChart*)panel);
+		SignalChartReset((SignalChart*)panel);
 		*(int*)((nint)panel + 348L) = 1;
 	}
 
-	internal unsafe static void a(ChartPanel* panel, int* horizontal, int* vertical)
+	internal unsafe static void ChartPanelGetMarginTotals(ChartPanel* panel, int* horizontal, int* vertical)
 	{
 		*horizontal = *(int*)((nint)panel + 416L) + *(int*)((nint)panel + 412L);
 		*vertical = *(int*)((nint)panel + 424L) + *(int*)((nint)panel + 420L);
 	}
 
-	internal unsafe static void a(ChartPanel* panel)
+	internal unsafe static void ChartPanelRecalcLayout(ChartPanel* panel)
 	{
-		i((SignalChart*)panel);
+		SignalChartRecalcLayout((SignalChart*)panel);
 		*(int*)((nint)panel + 152L) += -16;
-		h((SignalChart*)panel);
-		g((SignalChart*)panel);
-		a((SignalChart*)panel, (aka*)((nint)panel + 140L));
+		SignalChartSnapAreaToGrid((SignalChart*)panel);
+		SignalChartSnapAreaToCells((SignalChart*)panel);
+		SignalChartCountColumnsAndRows((SignalChart*)panel, (aka*)((nint)panel + 140L));
 	}
 
-	internal unsafe static void a(ChartPanel* panel, aka* result)
+	internal unsafe static void ChartPanelGetGradientStrip(ChartPanel* panel, aka* result)
 	{
-		c((SignalChart*)panel, result);
+		SignalChartGetXAxisRect((SignalChart*)panel, result);
 		*(int*)((nint)result + 4L) += 14;
 		*(int*)((nint)result + 12L) += 14;
 	}
 
-	internal unsafe static void a(ChartPanel* panel, SignalChart.a mode)
+	internal unsafe static void ChartPanelSetMode(ChartPanel* panel, SignalChart.a mode)
 	{
-		a((SignalChart*)panel, mode);
+		SignalChartSetMode((SignalChart*)panel, mode);
 		if ((int)mode == 6)
 		{
 			*(int*)((nint)panel + 432L) = 0;
@@ -605,7 +605,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void a(ChartPanel* panel, DeviceContext* graphics, int x, int y, int width, int height, uint color, int vertical)
+	internal unsafe static void ChartPanelPaintGradient(ChartPanel* panel, DeviceContext* graphics, int x, int y, int width, int height, uint color, int vertical)
 	{
 		SetBkMode(graphics, 1);
 		int row, column, endHigh, endMiddle, endLow, percent, half, last;
@@ -614,9 +614,9 @@ internal partial class Module1
 		int low, middle, high, limited;
 		uint endColor;
 		uint lineColor;
-		uint fillColor = a(color, 100u);
+		uint fillColor = ColorDarken(color, 100u);
 		FillSolidRect(graphics, x, y, width, height, fillColor);
-		endColor = a(color, 86u);
+		endColor = ColorDarken(color, 86u);
 		endLow = (byte)endColor;
 		endMiddle = (byte)((ushort)endColor >> 8);
 		endHigh = (byte)(endColor >> 16);
@@ -653,7 +653,7 @@ internal partial class Module1
 						{
 							limited = percent;
 						}
-						lineColor = a(((uint)(byte)high << 8 | (byte)middle) << 8 | (byte)low, 16777215u, (uint)limited);
+						lineColor = ColorBlend(((uint)(byte)high << 8 | (byte)middle) << 8 | (byte)low, 16777215u, (uint)limited);
 					}
 					else
 					{
@@ -699,7 +699,7 @@ internal partial class Module1
 						{
 							limited = percent;
 						}
-						lineColor = a(((uint)(byte)high << 8 | (byte)middle) << 8 | (byte)low, 16777215u, (uint)limited);
+						lineColor = ColorBlend(((uint)(byte)high << 8 | (byte)middle) << 8 | (byte)low, 16777215u, (uint)limited);
 					}
 					else
 					{
@@ -716,58 +716,58 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static Timestamp* a(Timestamp* time)
+	internal unsafe static Timestamp* TimestampConstructNow(Timestamp* time)
 	{
 		*(long*)time = Time64(0);
 		return time;
 	}
 
-	internal unsafe static Timestamp* htb(Timestamp* time)
+	internal unsafe static Timestamp* TimestampConstruct(Timestamp* time)
 	{
 		*(long*)time = 0L;
 		return time;
 	}
 
-	internal unsafe static Timestamp* a(Timestamp* time, long value)
+	internal unsafe static Timestamp* TimestampConstructFromValue(Timestamp* time, long value)
 	{
 		*(long*)time = value;
 		return time;
 	}
 
-	internal unsafe static int a(a* list)
+	internal unsafe static int ObArrayGetSize(a* list)
 	{
 		return *(int*)((nint)list + 8L);
 	}
 
-	internal unsafe static void c(a* list)
+	internal unsafe static void ObArrayRemoveAll(a* list)
 	{
 		ArraySetSize(list, 0, -1);
 	}
 
-	internal unsafe static int a(a* list, e4q* item)
+	internal unsafe static int ObArrayAdd(a* list, e4q* item)
 	{
 		var index = *(int*)((nint)list + 8L);
 		ObArraySetAtGrow(list, index, item);
 		return index;
 	}
 
-	internal unsafe static int e(RecordedSeries* chart)
+	internal unsafe static int RecordedSeriesGetArchiving(RecordedSeries* chart)
 	{
 		return *(int*)((nint)chart + 72L);
 	}
 
-	internal unsafe static ChartSeries.a* b(ChartSeries.a* point)
+	internal unsafe static ChartSeries.a* ChartPointConstruct(ChartSeries.a* point)
 	{
 		StringConstruct((NativeString*)point);
 		return point;
 	}
 
-	internal unsafe static void a(ChartSeries.a* point)
+	internal unsafe static void ChartPointDestruct(ChartSeries.a* point)
 	{
 		DestroyString((NativeString*)point);
 	}
 
-	internal unsafe static void a(ChartSeries* series, ChartSeries.a* point, int archive, int limit)
+	internal unsafe static void ChartSeriesAddPoint(ChartSeries* series, ChartSeries.a* point, int archive, int limit)
 	{
 		int wasEmpty;
 		ChartSeries.a* copy, memory;
@@ -799,10 +799,10 @@ internal partial class Module1
 				*(double*)((nint)series + 32L) = *(double*)((nint)point + 8L);
 			}
 		}
-		b(series, limit);
+		ChartSeriesApplyLimit(series, limit);
 	}
 
-	internal unsafe static void* a(ChartSeries.a* point, uint flags)
+	internal unsafe static void* ChartPointDeletingDestruct(ChartSeries.a* point, uint flags)
 	{
 		DestroyString((NativeString*)point);
 		if ((flags & 1u) != 0u)
@@ -812,21 +812,21 @@ internal partial class Module1
 		return (void*)point;
 	}
 
-	internal unsafe static int b(ChartSeries* series)
+	internal unsafe static int ChartSeriesGetCount(ChartSeries* series)
 	{
 		return *(int*)((nint)series + 16L);
 	}
 
-	internal unsafe static void a(SeriesSnapshot* entry)
+	internal unsafe static void SeriesSnapshotDestruct(SeriesSnapshot* entry)
 	{
-		c((ChartSeries*)((nint)entry + 8L));
+		ChartSeriesClear((ChartSeries*)((nint)entry + 8L));
 	}
 
-	internal unsafe static void a(RecordedSeries* chart, ChartSeries.a* point, int archive, int limit)
+	internal unsafe static void RecordedSeriesAddPoint(RecordedSeries* chart, ChartSeries.a* point, int archive, int limit)
 	{
 		if (*(int*)((nint)chart + 76L) != 0)
 		{
-			a((ChartSeries*)chart, 1);
+			ChartSeriesKeepNewest((ChartSeries*)chart, 1);
 			*(int*)((nint)chart + 76L) = 0;
 		}
 		if (archive != 0)
@@ -834,15 +834,15 @@ internal partial class Module1
 			*(int*)((nint)chart + 76L) = 1;
 			if (*(int*)((nint)chart + 72L) != 0)
 			{
-				b(chart);
+				RecordedSeriesAddSnapshot(chart);
 			}
 		}
-		a((ChartSeries*)chart, point, archive, limit);
+		ChartSeriesAddPoint((ChartSeries*)chart, point, archive, limit);
 	}
 
-	internal unsafe static void b(RecordedSeries* chart)
+	internal unsafe static void RecordedSeriesAddSnapshot(RecordedSeries* chart)
 	{
-		if (b((ChartSeries*)chart) > 0)
+		if (ChartSeriesGetCount((ChartSeries*)chart) > 0)
 		{
 			SeriesSnapshot* entry;
 			var memory = (SeriesSnapshot*)OperatorNew(80u);
@@ -851,7 +851,7 @@ internal partial class Module1
 			{
 				if (memory != null)
 				{
-					entry = b(memory);
+					entry = SeriesSnapshotConstruct(memory);
 				}
 				else
 				{
@@ -866,14 +866,14 @@ internal partial class Module1
 					OperatorDelete((void*)memory);
 				}
 			}
-			a(entry, (ChartSeries*)chart);
+			SeriesSnapshotCopyPoints(entry, (ChartSeries*)chart);
 			ObArraySetAtGrow((a*)((nint)chart + 84L), *(int*)((nint)chart + 84L + 8L), (e4q*)entry);
 		}
 	}
 
-	internal unsafe static void* a(SeriesSnapshot* entry, uint flags)
+	internal unsafe static void* SeriesSnapshotDeletingDestruct(SeriesSnapshot* entry, uint flags)
 	{
-		a(entry);
+		SeriesSnapshotDestruct(entry);
 		if ((flags & 1u) != 0u)
 		{
 			OperatorDelete((void*)entry);
@@ -881,7 +881,7 @@ internal partial class Module1
 		return (void*)entry;
 	}
 
-	internal unsafe static bap* b(SignalChartVector* vector, bap* result)
+	internal unsafe static bap* SignalChartVectorBegin(SignalChartVector* vector, bap* result)
 	{
 		var position = (SignalChart**)*(int*)((nint)vector + 12L);
 		*(int*)result = 0;
@@ -894,7 +894,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static bap* a(SignalChartVector* vector, bap* result)
+	internal unsafe static bap* SignalChartVectorEnd(SignalChartVector* vector, bap* result)
 	{
 		var position = (SignalChart**)*(int*)((nint)vector + 16L);
 		*(int*)result = 0;
@@ -908,7 +908,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool c(CheckedIterator* left, CheckedIterator* right)
+	internal unsafe static bool IteratorNotEquals(CheckedIterator* left, CheckedIterator* right)
 	{
 		var container = (uint)(*(int*)left);
 		int valid;
@@ -927,12 +927,12 @@ internal partial class Module1
 		return ((byte)(*(int*)((nint)left + 4L) == *(int*)((nint)right + 4L) ? 1 : 0) == 0 ? 1 : 0) != 0;
 	}
 
-	internal unsafe static void a(amx* holder)
+	internal unsafe static void ContainerFreeProxy(amx* holder)
 	{
 		OperatorDelete(*(int*)holder);
 	}
 
-	internal unsafe static uint hte(SignalChartVector* vector)
+	internal unsafe static uint SignalChartVectorGetCapacity(SignalChartVector* vector)
 	{
 		var first = (uint)(*(int*)((nint)vector + 12L));
 		int capacity;
@@ -947,13 +947,13 @@ internal partial class Module1
 		return (uint)capacity;
 	}
 
-	internal unsafe static uint htg(SignalChartVector* vector)
+	internal unsafe static uint SignalChartVectorGetSize(SignalChartVector* vector)
 	{
 		return (uint)(*(int*)((nint)vector + 16L) - *(int*)((nint)vector + 12L) >> 2);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool a(SignalChartVector* vector, uint count)
+	internal unsafe static bool SignalChartVectorAllocate(SignalChartVector* vector, uint count)
 	{
 		*(int*)((nint)vector + 12L) = 0;
 		*(int*)((nint)vector + 16L) = 0;
@@ -973,11 +973,11 @@ internal partial class Module1
 		return true;
 	}
 
-	internal unsafe static void a(SignalChartVector* vector, SignalChart** first, SignalChart** last)
+	internal unsafe static void SignalChartVectorDestroyRange(SignalChartVector* vector, SignalChart** first, SignalChart** last)
 	{
 	}
 
-	internal unsafe static void a(SignalChartVector* vector)
+	internal unsafe static void SignalChartVectorFreeStorage(SignalChartVector* vector)
 	{
 		var storage = (uint)(*(int*)((nint)vector + 12L));
 		if (storage != 0)
@@ -989,7 +989,7 @@ internal partial class Module1
 		*(int*)((nint)vector + 20L) = 0;
 	}
 
-	internal unsafe static SignalChart** a(SignalChartVector* vector, SignalChart** destination, uint count, SignalChart** value)
+	internal unsafe static SignalChart** SignalChartVectorFillUninitialized(SignalChartVector* vector, SignalChart** destination, uint count, SignalChart** value)
 	{
 		SignalChart** current;
 		var remaining = count;
@@ -1006,7 +1006,7 @@ internal partial class Module1
 		return (SignalChart**)((int)(count * 4u) + (nint)destination);
 	}
 
-	internal unsafe static amx* a(amx* holder, SignalChartAllocator* allocator)
+	internal unsafe static amx* ContainerAllocateProxy(amx* holder, SignalChartAllocator* allocator)
 	{
 		var memory = OperatorNew(4u);
 		ContainerProxy* node;
@@ -1036,22 +1036,22 @@ internal partial class Module1
 		return holder;
 	}
 
-	internal unsafe static void a(ew4* holder)
+	internal unsafe static void ContainerFreeProxy(ew4* holder)
 	{
 		OperatorDelete(*(int*)holder);
 	}
 
-	internal unsafe static SignalChartAllocator* a(SignalChartAllocator* allocator)
+	internal unsafe static SignalChartAllocator* SignalChartAllocatorConstruct(SignalChartAllocator* allocator)
 	{
 		return allocator;
 	}
 
-	internal unsafe static SignalChartAllocator* a(SignalChartAllocator* allocator, SignalChartAllocator* other)
+	internal unsafe static SignalChartAllocator* SignalChartAllocatorConstructCopy(SignalChartAllocator* allocator, SignalChartAllocator* other)
 	{
 		return allocator;
 	}
 
-	internal unsafe static bap* a(bap* result, SignalChart** position, ContainerBase* vector)
+	internal unsafe static bap* IteratorConstruct(bap* result, SignalChart** position, ContainerBase* vector)
 	{
 		*(int*)result = 0;
 		if ((vector == null) || ((uint)(*(int*)((nint)vector + 12L)) > (nuint)(nint)position || !((nuint)(nint)position <= (uint)(*(int*)((nint)vector + 16L)))))

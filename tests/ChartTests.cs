@@ -9,10 +9,10 @@ public unsafe class ChartTests
 
 	private static void Add(RecordedSeries* series, double value, int limit)
 	{
-		ChartSeries.a* point = Module1.b((ChartSeries.a*)Module1.OperatorNew(32u));
+		ChartSeries.a* point = Module1.ChartPointConstruct((ChartSeries.a*)Module1.OperatorNew(32u));
 		*(double*)((byte*)point + 8) = value;
-		Module1.a(series, point, 0, limit);
-		Module1.a(point, 1u);
+		Module1.RecordedSeriesAddPoint(series, point, 0, limit);
+		Module1.ChartPointDeletingDestruct(point, 1u);
 	}
 
 	private static double Value(RecordedSeries* series, int index)
@@ -27,10 +27,10 @@ public unsafe class ChartTests
 		Add(series, 5, 2);
 		Add(series, 12, 2);
 		Add(series, 7, 2);
-		Assert.Equal(2, Module1.b((ChartSeries*)series));
+		Assert.Equal(2, Module1.ChartSeriesGetCount((ChartSeries*)series));
 		Assert.Equal(12.0, Value(series, 0));
 		Assert.Equal(7.0, Value(series, 1));
-		Assert.Equal(12.0, Module1.e((ChartSeries*)series));
+		Assert.Equal(12.0, Module1.ChartSeriesGetMaximum((ChartSeries*)series));
 		int* control = (int*)Module1.OperatorNew(396u);
 		control[21] = (int)series;
 		control[23] = 4; // pixels a column, a row
@@ -40,11 +40,11 @@ public unsafe class ChartTests
 		control[38] = 40;
 		control[95] = 1;
 		control[97] = 1;
-		Module1.b((SignalChart*)control);
+		Module1.SignalChartUpdateRanges((SignalChart*)control);
 		Assert.Equal(2, control[25]);
 		Assert.Equal(12, control[26]);
 		double scaleX, scaleY;
-		Module1.a((SignalChart*)control, &scaleX, &scaleY);
+		Module1.SignalChartGetScale((SignalChart*)control, &scaleX, &scaleY);
 		Assert.Equal(0.02, scaleX, 9);
 		Assert.Equal(0.3, scaleY, 9);
 	}
@@ -57,21 +57,21 @@ public unsafe class ChartTests
 		{
 			Add(series, value, 0);
 		}
-		Assert.Equal(4, Module1.b((ChartSeries*)series));
+		Assert.Equal(4, Module1.ChartSeriesGetCount((ChartSeries*)series));
 		Add(series, 0, 2);
-		Assert.Equal(2, Module1.b((ChartSeries*)series));
+		Assert.Equal(2, Module1.ChartSeriesGetCount((ChartSeries*)series));
 		Assert.Equal(1.0, Value(series, 0));
-		Assert.Equal(1.0, Module1.e((ChartSeries*)series));
+		Assert.Equal(1.0, Module1.ChartSeriesGetMaximum((ChartSeries*)series));
 	}
 
 	[Fact]
 	public void TheGradientRowsRunFromTheColourTowards86PercentWithTheLighterHalf()
 	{
-		Assert.Equal(0x7F7FFFu, Module1.a(0x0000FFu, 0xFFFFFFu, 50u));
+		Assert.Equal(0x7F7FFFu, Module1.ColorBlend(0x0000FFu, 0xFFFFFFu, 50u));
 		int hdc = Win32Host.CreateDC(12, 10);
 		DeviceContext* graphics = (DeviceContext*)Module1.OperatorNew(8u);
 		*(int*)((byte*)graphics + 4) = hdc;
-		Module1.a((ChartPanel*)Module1.OperatorNew(436u), graphics, 0, 0, 12, 10, 0xC08040u, 1);
+		Module1.ChartPanelPaintGradient((ChartPanel*)Module1.OperatorNew(436u), graphics, 0, 0, 12, 10, 0xC08040u, 1);
 		Assert.Equal(0xA56E37u, Win32Host.Pixel(hdc, 1, 0));
 		Assert.Equal(0xB2773Bu, Win32Host.Pixel(hdc, 1, 5));
 		Assert.Equal(0xCDA074u, Win32Host.Pixel(hdc, 10, 8));
@@ -83,9 +83,9 @@ public unsafe class ChartTests
 	public void ThePanelsGradientStripLiesUnderThePlotArea()
 	{
 		ChartPanel* panel = Module1.StartChartPanel();
-		Module1.a(panel);
+		Module1.ChartPanelRecalcLayout(panel);
 		int* strip = stackalloc int[4];
-		Module1.a(panel, (aka*)strip);
+		Module1.ChartPanelGetGradientStrip(panel, (aka*)strip);
 		int plotBottom = ((int*)panel)[38];
 		Assert.Equal(plotBottom + 14, strip[1]);
 		Assert.Equal(plotBottom + 34, strip[3]); // x axis ticks and labels: 6 + 12 + 2
@@ -100,7 +100,7 @@ public unsafe class ChartTests
 		control[25] = 10;
 		control[35] = control[37] = 20; // plot area 20-20
 		double scaleX, scaleY;
-		Module1.a((SignalChart*)control, &scaleX, &scaleY);
+		Module1.SignalChartGetScale((SignalChart*)control, &scaleX, &scaleY);
 		Assert.Equal(0.25, scaleX);
 	}
 }
