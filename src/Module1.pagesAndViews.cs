@@ -848,9 +848,9 @@ internal partial class Module1
 
 	internal static unsafe int PreTranslateMessage(OptionsFrame* page, s9* message)
 	{
-		if (hbr != null)
+		if (utilityFrameOwner != null)
 		{
-			a(hbr, message);
+			a(utilityFrameOwner, message);
 		}
 		return FramePreCreateWindow((FrameWindow*)page, message);
 	}
@@ -1221,7 +1221,7 @@ internal partial class Module1
 
 	internal static unsafe void RegisterTemplate(e2t* item, int resourceId, int menuId, int flags, RuntimeClass* documentClass, RuntimeClass* frameClass, RuntimeClass* viewClass)
 	{
-		if (hfj == 0)
+		if (templateRegistered == 0)
 		{
 			*(int*)((ulong)(nint)item + 20uL) = resourceId;
 			*(int*)((ulong)(nint)item + 24uL) = flags;
@@ -1244,9 +1244,9 @@ internal partial class Module1
 				CleanupFailedConstruction((delegate*<void*, void>)(&OperatorDelete), (void*)memory);
 				throw;
 			}
-			hfq = template;
+			documentTemplate = template;
 			AddDocTemplate(manager, (DocTemplate*)template);
-			hfj = 1;
+			templateRegistered = 1;
 		}
 	}
 

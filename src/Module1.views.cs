@@ -6,11 +6,11 @@ using System.Collections.Generic;
 // message maps; then the start's commands for the signal view, the band page and the documents and views.
 internal partial class Module1
 {
-	internal unsafe static ccy* hbr;
+	internal unsafe static ccy* utilityFrameOwner;
 
-	internal static int hfj;
+	internal static int templateRegistered;
 
-	internal unsafe static SingleDocTemplate* hfq;
+	internal unsafe static SingleDocTemplate* documentTemplate;
 
 	// SignalSettings, the stored signal settings: +0 display mode, +4 lowest level, +8 highest level, +12 step, +16 option.
 	internal unsafe static int SignalSettingsGetDisplayMode(SignalSettings* settings)
@@ -68,7 +68,7 @@ internal partial class Module1
 	}
 
 	// The utility frame OptionsFrame's create steps (s9 is the CREATESTRUCT: +0 create params, +12 parent, +40 class, +44 ex style).
-	// hbr, when set, is the window that owns new utility frames.
+	// utilityFrameOwner, when set, is the window that owns new utility frames.
 	internal unsafe static void a(ccy* owner, s9* create)
 	{
 		*(int*)((byte*)create + 12) = *(int*)((byte*)owner + 32);
@@ -381,7 +381,7 @@ internal partial class Module1
 		return startContainerView;
 	}
 
-	// The utility frame OptionsFrame made as Windows creates a frame: PreCreateWindow (owned by the container view's window, hbr),
+	// The utility frame OptionsFrame made as Windows creates a frame: PreCreateWindow (owned by the container view's window, utilityFrameOwner),
 	// the window, then WM_CREATE with a create context naming the child view class, which OnCreate makes its client view.
 	internal unsafe static OptionsFrame* OpenOptionsFrame()
 	{
@@ -391,7 +391,7 @@ internal partial class Module1
 		*(int*)context = (int)ChildViewClass();
 		*(int*)create = (int)context;
 		*(uint*)((byte*)create + 32) = 0x10CF0000u;
-		hbr = (ccy*)StartContainerView();
+		utilityFrameOwner = (ccy*)StartContainerView();
 		PreTranslateMessage(frame, create);
 		int handle = Win32Host.CreateWindow(new string((char*)*(int*)((byte*)create + 40)), "Options", *(uint*)((byte*)create + 32), *(int*)((byte*)create + 12), 0);
 		WindowAttach((Window*)frame, handle);
@@ -409,7 +409,7 @@ internal partial class Module1
 	{
 		AddCommand("doc-register", "doc-register - register the document template (frame bst, view daz) once", 0, w =>
 		{
-			int before = hfj;
+			int before = templateRegistered;
 			RegisterTemplate((e2t*)OperatorNew(28u), 128, 128, 0, null, ViewClass("options"), SignalViewClass());
 			int manager = *(int*)((byte*)*(int*)((byte*)AfxGetModuleState() + 4) + 4);
 			Console.WriteLine((before != 0 ? "template already registered" : "template registered") + ", templates: " + (manager == 0 ? 0 : *(int*)(manager + 4 + 12)));

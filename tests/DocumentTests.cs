@@ -8,10 +8,10 @@ public unsafe class DocumentTests
 	public void TheTemplateRegistersOnceAndAStoredSignalViewReadsBackAsSignalAndChildView()
 	{
 		Module1.RegisterTemplate((e2t*)Module1.OperatorNew(28u), 128, 128, 0, null, Module1.ViewClass("options"), Module1.SignalViewClass());
-		SingleDocTemplate* template = Module1.hfq;
+		SingleDocTemplate* template = Module1.documentTemplate;
 		Module1.RegisterTemplate((e2t*)Module1.OperatorNew(28u), 129, 129, 0, null, null, Module1.ChildViewClass());
-		Assert.Equal(1, Module1.hfj);
-		Assert.True(template == Module1.hfq && *(int*)((byte*)template + 16) == (int)Module1.SignalViewClass());
+		Assert.Equal(1, Module1.templateRegistered);
+		Assert.True(template == Module1.documentTemplate && *(int*)((byte*)template + 16) == (int)Module1.SignalViewClass());
 		string path = Path.GetTempFileName();
 		Module1.StoreView("signal", path);
 		Assert.NotEqual(0, Module1.ReadView("signal", path));
