@@ -20,7 +20,7 @@ internal partial class Module1
 		{
 			ThrowInvalidParameter();
 		}
-		return (byte)((*(int*)((ulong)(nint)left + 4uL) == *(int*)((ulong)(nint)right + 4uL)) ? 1 : 0) != 0;
+		return (byte)((*(int*)((nint)left + 4) == *(int*)((nint)right + 4)) ? 1 : 0) != 0;
 	}
 
 	internal static unsafe uint GetMaxSize(SignalChartVector* vector)
@@ -62,12 +62,12 @@ internal partial class Module1
 	internal static unsafe CheckedIterator* ConstructCheckedIterator(CheckedIterator* iterator, SignalChart** position, ContainerBase* container)
 	{
 		*(int*)iterator = 0;
-		if (container == null || (uint)(*(int*)((ulong)(nint)container + 12uL)) > (nuint)position || !((nuint)position <= (uint)(*(int*)((ulong)(nint)container + 16uL))))
+		if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)position || !((nuint)position <= (uint)(*(int*)((nint)container + 16))))
 		{
 			ThrowInvalidParameter();
 		}
 		*(int*)iterator = *(int*)container;
-		*(int*)((ulong)(nint)iterator + 4uL) = (int)position;
+		*(int*)((nint)iterator + 4) = (int)position;
 		return iterator;
 	}
 
@@ -87,7 +87,7 @@ internal partial class Module1
 		{
 			ThrowInvalidParameter();
 		}
-		return *(int*)((ulong)(nint)left + 4uL) - *(int*)((ulong)(nint)right + 4uL) >> 2;
+		return *(int*)((nint)left + 4) - *(int*)((nint)right + 4) >> 2;
 	}
 
 	internal static unsafe ddo* ClearHead(ddo* target)
@@ -139,7 +139,7 @@ internal partial class Module1
 			{
 				*(int*)ptr = *(int*)value;
 				remaining--;
-				ptr = (SignalChart**)((ulong)(nint)ptr + 4uL);
+				ptr = (SignalChart**)((nint)ptr + 4);
 			}
 			while (remaining > 0u);
 		}
@@ -165,7 +165,7 @@ internal partial class Module1
 			do
 			{
 				*(int*)ptr = *(int*)value;
-				ptr = (SignalChart**)((ulong)(nint)ptr + 4uL);
+				ptr = (SignalChart**)((nint)ptr + 4);
 			}
 			while ((nint)ptr != (nint)last);
 		}
@@ -230,7 +230,7 @@ internal partial class Module1
 			{
 				*(int*)ptr = *(int*)value;
 				remaining--;
-				ptr = (SignalChart**)((ulong)(nint)ptr + 4uL);
+				ptr = (SignalChart**)((nint)ptr + 4);
 			}
 			while (remaining > 0u);
 		}
@@ -255,7 +255,7 @@ internal partial class Module1
 			do
 			{
 				*(int*)first = *(int*)value;
-				first = (SignalChart**)((ulong)(nint)first + 4uL);
+				first = (SignalChart**)((nint)first + 4);
 			}
 			while ((nint)first != (nint)last);
 		}
@@ -294,7 +294,7 @@ internal partial class Module1
 			{
 				*(int*)ptr = *(int*)value;
 				remaining--;
-				ptr = (SignalChart**)((ulong)(nint)ptr + 4uL);
+				ptr = (SignalChart**)((nint)ptr + 4);
 			}
 			while (remaining > 0u);
 		}
@@ -339,7 +339,7 @@ internal partial class Module1
 			{
 				*(int*)ptr = *(int*)value;
 				remaining--;
-				ptr = (SignalChart**)((ulong)(nint)ptr + 4uL);
+				ptr = (SignalChart**)((nint)ptr + 4);
 			}
 			while (remaining > 0u);
 		}
@@ -365,7 +365,7 @@ internal partial class Module1
 			{
 				*(int*)dest = *(int*)value;
 				count--;
-				dest = (SignalChart**)((ulong)(nint)dest + 4uL);
+				dest = (SignalChart**)((nint)dest + 4);
 			}
 			while (count > 0u);
 		}
@@ -395,30 +395,30 @@ internal partial class Module1
 
 	internal static unsafe void SetInterval(IntervalTimer* timer, uint interval)
 	{
-		*(int*)((ulong)(nint)timer + 4uL) = (int)interval;
+		*(int*)((nint)timer + 4) = (int)interval;
 	}
 
 	internal static unsafe uint GetInterval(IntervalTimer* timer)
 	{
-		return (uint)(*(int*)((ulong)(nint)timer + 4uL));
+		return (uint)(*(int*)((nint)timer + 4));
 	}
 
 	internal static unsafe int StopTimer(IntervalTimer* timer)
 	{
-		uint timerId = (uint)(*(int*)((ulong)(nint)timer + 20uL));
+		uint timerId = (uint)(*(int*)((nint)timer + 20));
 		if (timerId == 0u)
 		{
 			return 0;
 		}
 		KillTimerNative(0, timerId);
-		*(int*)((ulong)(nint)timer + 20uL) = 0;
+		*(int*)((nint)timer + 20) = 0;
 		return 1;
 	}
 
 	internal static unsafe int IsTimerActive(IntervalTimer* timer)
 	{
 		int result;
-		if (*(int*)((ulong)(nint)timer + 20uL) != 0)
+		if (*(int*)((nint)timer + 20) != 0)
 		{
 			result = 1;
 		}
@@ -431,22 +431,22 @@ internal partial class Module1
 
 	internal static unsafe byte* GetData(ByteArray* buffer)
 	{
-		return (byte*)*(int*)((ulong)(nint)buffer + 4uL);
+		return (byte*)*(int*)((nint)buffer + 4);
 	}
 
 	internal static unsafe int GetState(SignalAdapter* adapter)
 	{
-		return *(int*)((ulong)(nint)adapter + 4uL);
+		return *(int*)((nint)adapter + 4);
 	}
 
 	internal static unsafe void SetState(SignalAdapter* adapter, int state)
 	{
-		*(int*)((ulong)(nint)adapter + 4uL) = state;
+		*(int*)((nint)adapter + 4) = state;
 	}
 
 	internal static unsafe SignalAdapter.a* GetDetails(SignalAdapter* adapter)
 	{
-		return (SignalAdapter.a*)((ulong)(nint)adapter + 8uL);
+		return (SignalAdapter.a*)((nint)adapter + 8);
 	}
 
 	internal static unsafe ClassInitializer* RegisterClassInfo(ClassInitializer* target, RuntimeClass* classInfo)
@@ -457,7 +457,7 @@ internal partial class Module1
 
 	internal static unsafe int GetLength(ByteArray* buffer)
 	{
-		return *(int*)((ulong)(nint)buffer + 8uL);
+		return *(int*)((nint)buffer + 8);
 	}
 
 	internal static unsafe void Clear(ByteArray* buffer)
@@ -467,27 +467,27 @@ internal partial class Module1
 
 	internal static unsafe int GetMode(FormView* view)
 	{
-		return *(int*)((ulong)(nint)view + 72uL);
+		return *(int*)((nint)view + 72);
 	}
 
 	internal static unsafe void SetMode(FormView* view, int mode)
 	{
-		*(int*)((ulong)(nint)view + 72uL) = mode;
+		*(int*)((nint)view + 72) = mode;
 	}
 
 	internal static unsafe uint GetSignalColor(cas* item)
 	{
-		return SignalToColor(*(int*)((ulong)(nint)item + 44uL));
+		return SignalToColor(*(int*)((nint)item + 44));
 	}
 
 	internal static unsafe WindowHandle* GetFrame(ChildView* view)
 	{
-		return (WindowHandle*)*(int*)((ulong)(nint)view + 92uL);
+		return (WindowHandle*)*(int*)((nint)view + 92);
 	}
 
 	internal static unsafe RecordedSeries* GetSecondaryData(ChildView* view)
 	{
-		return (RecordedSeries*)*(int*)((ulong)(nint)view + 88uL);
+		return (RecordedSeries*)*(int*)((nint)view + 88);
 	}
 
 	internal static unsafe int QueryStatus(SignalAdapter* adapter)
@@ -520,22 +520,22 @@ internal partial class Module1
 
 	internal static unsafe SignalAdapter* GetAdapter(SignalView* view)
 	{
-		return (SignalAdapter*)*(int*)((ulong)(nint)view + 128uL);
+		return (SignalAdapter*)*(int*)((nint)view + 128);
 	}
 
 	internal static unsafe e9* GetSettings(SignalView* view)
 	{
-		return (e9*)*(int*)((ulong)(nint)view + 136uL);
+		return (e9*)*(int*)((nint)view + 136);
 	}
 
 	internal static unsafe int GetStatusValue(SignalView* view)
 	{
-		return *(int*)((ulong)(nint)view + 160uL);
+		return *(int*)((nint)view + 160);
 	}
 
 	internal static unsafe int Open(SignalAdapter* adapter)
 	{
-		*(int*)((ulong)(nint)adapter + 4uL) = 1;
+		*(int*)((nint)adapter + 4) = 1;
 		return 1;
 	}
 
@@ -738,18 +738,18 @@ internal partial class Module1
 	internal static unsafe int GetSignalInfo(SignalView* view, int* noise, int* quality, int* first, int* second)
 	{
 		*noise = 0;
-		if (*(int*)((ulong)(nint)view + 128uL) != 0)
+		if (*(int*)((nint)view + 128) != 0)
 		{
-			*quality = (int)((uint)(*(int*)((ulong)(nint)view + 148uL)) >> 2);
+			*quality = (int)((uint)(*(int*)((nint)view + 148)) >> 2);
 		}
 		else
 		{
 			*quality = 15;
 		}
-		*first = *(int*)((ulong)(nint)view + 208uL);
-		*second = *(int*)((ulong)(nint)view + 212uL);
+		*first = *(int*)((nint)view + 208);
+		*second = *(int*)((nint)view + 212);
 		int result;
-		if (*(int*)((ulong)(nint)view + 128uL) == 0)
+		if (*(int*)((nint)view + 128) == 0)
 		{
 			result = 0;
 		}
@@ -762,50 +762,50 @@ internal partial class Module1
 
 	internal static unsafe void LoadSignalSettings(SignalView* view, SignalSettings* settings)
 	{
-		*(int*)((ulong)(nint)view + 104uL) = 1;
-		*(int*)((ulong)(nint)view + 108uL) = -100;
-		*(int*)((ulong)(nint)view + 112uL) = -70;
+		*(int*)((nint)view + 104) = 1;
+		*(int*)((nint)view + 108) = -100;
+		*(int*)((nint)view + 112) = -70;
 		SignalView* step = (SignalView*)((nint)view + 116);
 		*(int*)step = 20;
 		SignalView* option = (SignalView*)((nint)view + 120);
 		*(int*)option = 1;
 		if (settings != null)
 		{
-			*(int*)((ulong)(nint)view + 104uL) = SignalSettingsGetDisplayMode(settings);
-			SignalSettingsGetLevelRange(settings, (int*)((ulong)(nint)view + 108uL), (int*)((ulong)(nint)view + 112uL), (int*)step);
+			*(int*)((nint)view + 104) = SignalSettingsGetDisplayMode(settings);
+			SignalSettingsGetLevelRange(settings, (int*)((nint)view + 108), (int*)((nint)view + 112), (int*)step);
 			SignalSettingsGetOption(settings, (int*)option);
 		}
-		*(int*)((ulong)(nint)view + 124uL) = *(int*)((ulong)(nint)view + 112uL);
+		*(int*)((nint)view + 124) = *(int*)((nint)view + 112);
 	}
 
 	internal static unsafe int NextSignalLevel(SignalView* view)
 	{
-		*(int*)((ulong)(nint)view + 124uL) = *(int*)((ulong)(nint)view + 124uL) + *(int*)((ulong)(nint)view + 116uL);
-		if (*(int*)((ulong)(nint)view + 124uL) > *(int*)((ulong)(nint)view + 112uL))
+		*(int*)((nint)view + 124) = *(int*)((nint)view + 124) + *(int*)((nint)view + 116);
+		if (*(int*)((nint)view + 124) > *(int*)((nint)view + 112))
 		{
-			*(int*)((ulong)(nint)view + 124uL) = *(int*)((ulong)(nint)view + 108uL);
+			*(int*)((nint)view + 124) = *(int*)((nint)view + 108);
 		}
-		return *(int*)((ulong)(nint)view + 124uL);
+		return *(int*)((nint)view + 124);
 	}
 
 	internal static unsafe ccy* GetOwner(e2t* item)
 	{
-		return (ccy*)*(int*)((ulong)(nint)item + 16uL);
+		return (ccy*)*(int*)((nint)item + 16);
 	}
 
 	internal static unsafe FrequencyBand GetBand(BandPage* page)
 	{
-		return (FrequencyBand)(*(int*)((ulong)(nint)page + 204uL));
+		return (FrequencyBand)(*(int*)((nint)page + 204));
 	}
 
 	internal static unsafe SidebandKind GetSideband(BandPage* page)
 	{
-		return (SidebandKind)(*(int*)((ulong)(nint)page + 208uL));
+		return (SidebandKind)(*(int*)((nint)page + 208));
 	}
 
 	internal static unsafe uint GetByteLimit(BandPage* page)
 	{
-		return (uint)(*(int*)((ulong)(nint)page + 212uL));
+		return (uint)(*(int*)((nint)page + 212));
 	}
 
 	internal static unsafe e4q* CreateOptionsPage()
@@ -874,7 +874,7 @@ internal partial class Module1
 		}
 		else
 		{
-			handle = *(int*)((ulong)(nint)page + 32uL);
+			handle = *(int*)((nint)page + 32);
 		}
 		DestroyWindowNative(handle);
 		FrameOnClose((FrameWindow*)page);
@@ -896,7 +896,7 @@ internal partial class Module1
 
 	internal static unsafe void SendCloseMessage(OptionsFrame* page)
 	{
-		SendMessageNative(*(int*)((ulong)(nint)page + 32uL), 16u, 0u, (char*)null);
+		SendMessageNative(*(int*)((nint)page + 32), 16u, 0u, (char*)null);
 	}
 
 	internal static unsafe int AcceptCommand(OptionsFrame* page, uint command, int value)
@@ -906,42 +906,42 @@ internal partial class Module1
 
 	internal static unsafe int GetCount(ComboBoxControl* comboBox)
 	{
-		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 326u, 0u, (char*)null);
+		return SendMessageNative(*(int*)((nint)comboBox + 32), 326u, 0u, (char*)null);
 	}
 
 	internal static unsafe int GetCurSel(ComboBoxControl* comboBox)
 	{
-		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 327u, 0u, (char*)null);
+		return SendMessageNative(*(int*)((nint)comboBox + 32), 327u, 0u, (char*)null);
 	}
 
 	internal static unsafe int SetCurSel(ComboBoxControl* comboBox, int index)
 	{
-		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 334u, (uint)index, (char*)null);
+		return SendMessageNative(*(int*)((nint)comboBox + 32), 334u, (uint)index, (char*)null);
 	}
 
 	internal static unsafe int AddString(ComboBoxControl* comboBox, char* text)
 	{
-		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 323u, 0u, text);
+		return SendMessageNative(*(int*)((nint)comboBox + 32), 323u, 0u, text);
 	}
 
 	internal static unsafe void ResetContent(ComboBoxControl* comboBox)
 	{
-		SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 331u, 0u, (char*)null);
+		SendMessageNative(*(int*)((nint)comboBox + 32), 331u, 0u, (char*)null);
 	}
 
 	internal static unsafe void SetBand(BandPage* page, FrequencyBand band)
 	{
-		*(int*)((ulong)(nint)page + 204uL) = (int)band;
+		*(int*)((nint)page + 204) = (int)band;
 	}
 
 	internal static unsafe void SetSideband(BandPage* page, SidebandKind sideband)
 	{
-		*(int*)((ulong)(nint)page + 208uL) = (int)sideband;
+		*(int*)((nint)page + 208) = (int)sideband;
 	}
 
 	internal static unsafe void SetByteLimit(BandPage* page, uint limit)
 	{
-		*(int*)((ulong)(nint)page + 212uL) = (int)limit;
+		*(int*)((nint)page + 212) = (int)limit;
 	}
 
 	internal static unsafe RuntimeClass* GetBandPageBaseClass()
@@ -951,7 +951,7 @@ internal partial class Module1
 
 	internal static unsafe void ExchangeData(BandPage* page, DataExchange* exchange)
 	{
-		ExchangeControl(exchange, 4325, (Window*)((ulong)(nint)page + 116uL));
+		ExchangeControl(exchange, 4325, (Window*)((nint)page + 116));
 		BandPage* limit = (BandPage*)((nint)page + 216);
 		ExchangeText(exchange, 4326, (int*)limit);
 		ValidateMinMaxInt(exchange, *(int*)limit, 1, 65535);
@@ -982,7 +982,7 @@ internal partial class Module1
 
 	internal static unsafe SidebandKind IndexToSideband(BandPage* page, int index)
 	{
-		int count = SendMessageNative(*(int*)((ulong)(nint)page + 148uL), 326u, 0u, (char*)null);
+		int count = SendMessageNative(*(int*)((nint)page + 148), 326u, 0u, (char*)null);
 		if (count <= 0)
 		{
 			return (SidebandKind)0;
@@ -1011,7 +1011,7 @@ internal partial class Module1
 	{
 		if (UpdateData((Window*)page, 1) != 0)
 		{
-			if (*(int*)((ulong)(nint)page + 200uL) != 0)
+			if (*(int*)((nint)page + 200) != 0)
 			{
 				int bandValue;
 				if (GetCheckedRadioButton((Window*)page, 4323, 4324) != 4323)
@@ -1023,10 +1023,10 @@ internal partial class Module1
 					bandValue = 1;
 				}
 				FrequencyBand band = (FrequencyBand)bandValue;
-				*(int*)((ulong)(nint)page + 204uL) = (int)band;
-				int selection = SendMessageNative(*(int*)((ulong)(nint)page + 148uL), 327u, 0u, (char*)null);
-				*(int*)((ulong)(nint)page + 208uL) = (int)IndexToSideband(page, selection);
-				*(int*)((ulong)(nint)page + 212uL) = *(int*)((ulong)(nint)page + 216uL) * 1048576;
+				*(int*)((nint)page + 204) = (int)band;
+				int selection = SendMessageNative(*(int*)((nint)page + 148), 327u, 0u, (char*)null);
+				*(int*)((nint)page + 208) = (int)IndexToSideband(page, selection);
+				*(int*)((nint)page + 212) = *(int*)((nint)page + 216) * 1048576;
 			}
 			DialogOnOK((DialogBase*)page);
 		}
@@ -1034,7 +1034,7 @@ internal partial class Module1
 
 	internal static unsafe FormView* GetView(ahh* frame)
 	{
-		return (FormView*)*(int*)((ulong)(nint)frame + 84uL);
+		return (FormView*)*(int*)((nint)frame + 84);
 	}
 
 	internal static unsafe int GetAccessibleChild(em8* control, Variant child, AccessibleObject** result)
@@ -1098,7 +1098,7 @@ internal partial class Module1
 
 	internal static unsafe RecordedSeries* GetPrimaryData(ChildView* view)
 	{
-		return (RecordedSeries*)*(int*)((ulong)(nint)view + 84uL);
+		return (RecordedSeries*)*(int*)((nint)view + 84);
 	}
 
 	internal static unsafe e4q* CreateChildView()
@@ -1165,7 +1165,7 @@ internal partial class Module1
 
 	internal static unsafe void CacheFrame(ChildView* view)
 	{
-		*(int*)((ulong)(nint)view + 92uL) = (int)ChildViewFindParentFrame(view);
+		*(int*)((nint)view + 92) = (int)ChildViewFindParentFrame(view);
 	}
 
 	internal static unsafe RuntimeClass* GetContainerViewBaseClass()
@@ -1180,7 +1180,7 @@ internal partial class Module1
 
 	internal static unsafe void OnActivateView(ContainerView* view, ahh* frame, int active, e4q* other)
 	{
-		InvalidateRectNative(*(int*)((ulong)(nint)view + 32uL), 0, 1);
+		InvalidateRectNative(*(int*)((nint)view + 32), 0, 1);
 	}
 
 	internal static unsafe void OnResize(ContainerView* view, uint type, int width, int height)
@@ -1189,7 +1189,7 @@ internal partial class Module1
 		Window* child;
 		ContainerView* childAddress = (ContainerView*)((nint)view + 156);
 		child = (Window*)childAddress;
-		if (child != null && *(int*)((ulong)(nint)child + 32uL) != 0)
+		if (child != null && *(int*)((nint)child + 32) != 0)
 		{
 			WindowSetPos((Window*)childAddress, 0, 0, 0, width, height, 534u);
 		}
@@ -1197,10 +1197,10 @@ internal partial class Module1
 
 	internal static unsafe RecordedSeries* GetContainerData(ContainerView* view)
 	{
-		ChildView* child = (ChildView*)*(int*)((ulong)(nint)view + 84uL);
+		ChildView* child = (ChildView*)*(int*)((nint)view + 84);
 		if (child != null)
 		{
-			return (RecordedSeries*)*(int*)((ulong)(nint)child + 84uL);
+			return (RecordedSeries*)*(int*)((nint)child + 84);
 		}
 		return null;
 	}
@@ -1214,18 +1214,18 @@ internal partial class Module1
 		}
 		else
 		{
-			parentHandle = (WindowHandle*)*(int*)((ulong)(nint)parent + 32uL);
+			parentHandle = (WindowHandle*)*(int*)((nint)parent + 32);
 		}
-		return WindowFromHandle(SetParentNative(*(int*)((ulong)(nint)window + 32uL), parentHandle));
+		return WindowFromHandle(SetParentNative(*(int*)((nint)window + 32), parentHandle));
 	}
 
 	internal static unsafe void RegisterTemplate(e2t* item, int resourceId, int menuId, int flags, RuntimeClass* documentClass, RuntimeClass* frameClass, RuntimeClass* viewClass)
 	{
 		if (templateRegistered == 0)
 		{
-			*(int*)((ulong)(nint)item + 20uL) = resourceId;
-			*(int*)((ulong)(nint)item + 24uL) = flags;
-			WinApp* manager = (WinApp*)*(int*)((ulong)(nint)AfxGetModuleState() + 4uL);
+			*(int*)((nint)item + 20) = resourceId;
+			*(int*)((nint)item + 24) = flags;
+			WinApp* manager = (WinApp*)*(int*)((nint)AfxGetModuleState() + 4);
 			SingleDocTemplate* template;
 			SingleDocTemplate* memory = (SingleDocTemplate*)OperatorNew(144u);
 			try
@@ -1286,43 +1286,43 @@ internal partial class Module1
 
 	internal static unsafe DeviceContext* GetWindowMenu(Window* window)
 	{
-		return GetWindowMenu(GetMenuNative(*(int*)((ulong)(nint)window + 32uL)));
+		return GetWindowMenu(GetMenuNative(*(int*)((nint)window + 32)));
 	}
 
 	internal static unsafe int SetWindowMenu(Window* window, DeviceContext* menu)
 	{
-		return SetMenuNative(*(int*)((ulong)(nint)window + 32uL), *(int*)((ulong)(nint)menu + 4uL));
+		return SetMenuNative(*(int*)((nint)window + 32), *(int*)((nint)menu + 4));
 	}
 
 	internal static unsafe Window* GetWindowByCommand(Window* window, uint command)
 	{
-		return WindowFromHandle(GetWindowNative(*(int*)((ulong)(nint)window + 32uL), command));
+		return WindowFromHandle(GetWindowNative(*(int*)((nint)window + 32), command));
 	}
 
 	internal static unsafe Window* GetDialogItem(Window* window, uint id)
 	{
-		return WindowFromHandle(GetDlgItemNative(*(int*)((ulong)(nint)window + 32uL), id));
+		return WindowFromHandle(GetDlgItemNative(*(int*)((nint)window + 32), id));
 	}
 
 	internal static unsafe int DeleteString(ComboBoxControl* comboBox, uint index)
 	{
-		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 324u, index, (char*)null);
+		return SendMessageNative(*(int*)((nint)comboBox + 32), 324u, index, (char*)null);
 	}
 
 	internal static unsafe int InsertString(ComboBoxControl* comboBox, int index, char* text)
 	{
-		return SendMessageNative(*(int*)((ulong)(nint)comboBox + 32uL), 330u, (uint)index, text);
+		return SendMessageNative(*(int*)((nint)comboBox + 32), 330u, (uint)index, text);
 	}
 
 	internal static unsafe int GetTextMargin(ButtonControl* button, Rect* margin)
 	{
-		return SendMessageNative(*(int*)((ulong)(nint)button + 32uL), 5637u, 0u, margin);
+		return SendMessageNative(*(int*)((nint)button + 32), 5637u, 0u, margin);
 	}
 
 	internal static unsafe void ApplyToWindow(WindowHandle* handle, int value)
 	{
 		Window* window = WindowFromHandle(handle);
-		if (window != null && *(int*)((ulong)(nint)window + 32uL) != 0)
+		if (window != null && *(int*)((nint)window + 32) != 0)
 		{
 			WindowEnable(window, value);
 		}
@@ -1330,7 +1330,7 @@ internal partial class Module1
 
 	internal static unsafe void SetCheckOnAllBoxes(Window* parent, uint state)
 	{
-		Window* window = WindowFromHandle(GetWindowNative(*(int*)((ulong)(nint)parent + 32uL), 5u));
+		Window* window = WindowFromHandle(GetWindowNative(*(int*)((nint)parent + 32), 5u));
 		if (window != null)
 		{
 			do
@@ -1342,7 +1342,7 @@ internal partial class Module1
 				}
 				else
 				{
-					handle = *(int*)((ulong)(nint)window + 32uL);
+					handle = *(int*)((nint)window + 32);
 				}
 				uint buttonType = (uint)(GetWindowLongNative(handle, -16) & 15);
 				if (buttonType == 5u || buttonType == 6u || buttonType == 3u || buttonType == 2u)
@@ -1350,7 +1350,7 @@ internal partial class Module1
 					int controlId = WindowGetDlgCtrlId(window);
 					ButtonSetCheck((ButtonControl*)WindowGetDlgItem(parent, controlId), state);
 				}
-				window = WindowFromHandle(GetWindowNative(*(int*)((ulong)(nint)window + 32uL), 2u));
+				window = WindowFromHandle(GetWindowNative(*(int*)((nint)window + 32), 2u));
 			}
 			while (window != null);
 		}
