@@ -911,20 +911,11 @@ internal partial class Module1
 	internal unsafe static bool IteratorNotEquals(CheckedIterator* left, CheckedIterator* right)
 	{
 		var container = (uint)(*(int*)left);
-		int valid;
-		if (container == 0)
-		{
-			valid = 0;
-		}
-		else
-		{
-			valid = 1;
-		}
-		if ((byte)valid == 0 || ((byte)((int)container == *(int*)right ? 1 : 0) == 0))
+		if (container == 0 || (int)container != *(int*)right)
 		{
 			ThrowInvalidParameter();
 		}
-		return ((byte)(*(int*)((nint)left + 4L) == *(int*)((nint)right + 4L) ? 1 : 0) == 0 ? 1 : 0) != 0;
+		return *(int*)((nint)left + 4L) != *(int*)((nint)right + 4L);
 	}
 
 	internal unsafe static void ContainerFreeProxy(amx* holder)

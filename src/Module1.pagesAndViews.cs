@@ -7,20 +7,11 @@ internal partial class Module1
 	internal static unsafe bool IteratorEquals(CheckedIterator* left, CheckedIterator* right)
 	{
 		uint container = (uint)(*(int*)left);
-		int flag;
-		if (container == 0u)
-		{
-			flag = 0;
-		}
-		else
-		{
-			flag = 1;
-		}
-		if ((byte)flag == 0 || (byte)((int)container == *(int*)right ? 1 : 0) == 0)
+		if (container == 0 || (int)container != *(int*)right)
 		{
 			ThrowInvalidParameter();
 		}
-		return (byte)((*(int*)((nint)left + 4) == *(int*)((nint)right + 4)) ? 1 : 0) != 0;
+		return *(int*)((nint)left + 4) == *(int*)((nint)right + 4);
 	}
 
 	internal static unsafe uint GetMaxSize(SignalChartVector* vector)
@@ -74,16 +65,7 @@ internal partial class Module1
 	internal static unsafe int IteratorDifference(CheckedIterator* left, CheckedIterator* right)
 	{
 		uint container = (uint)(*(int*)left);
-		int flag;
-		if (container == 0u)
-		{
-			flag = 0;
-		}
-		else
-		{
-			flag = 1;
-		}
-		if ((byte)flag == 0 || (byte)((int)container == *(int*)right ? 1 : 0) == 0)
+		if (container == 0 || (int)container != *(int*)right)
 		{
 			ThrowInvalidParameter();
 		}

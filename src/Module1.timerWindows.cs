@@ -14,16 +14,10 @@ internal static unsafe void LogWindowOnOK(LogWindow* self) { LogWindowClose(self
 internal static unsafe void LogWindowOnCancel(LogWindow* self) { LogWindowClose(self); }
 
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool StringEquals(NativeString* self, char* text) {
-    return (byte)(StringCompare(self, text) == 0 ? 1 : 0) != 0;
+    return StringCompare(self, text) == 0;
 }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool StringDiffers(NativeString* self, char* text) {
-    int result;
-    if (StringCompare(self, text) == 0) {
-        result = 0;
-    } else {
-        result = 1;
-    }
-    return (byte)result != 0;
+    return StringCompare(self, text) != 0;
 }
 internal static unsafe uint TrayFrameVectorSize(TrayFrameVector* self) {
     return (uint)((*(int*)((nint)self + 16) - *(int*)((nint)self + 12)) >> 2);
@@ -77,14 +71,8 @@ internal static unsafe TrayFrameIterator* TrayFrameVectorEnd(TrayFrameVector* se
 
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameConstIteratorLess(TrayFrameConstIterator* self, TrayFrameConstIterator* other) {
     uint owner = (uint)(*(int*)self);
-    int hasOwner;
-    if (owner == 0u) {
-        hasOwner = 0;
-    } else {
-        hasOwner = 1;
-    }
-    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { ThrowInvalidParameter(); }
-    return (byte)((uint)(*(int*)((nint)self + 4)) < (uint)(*(int*)((nint)other + 4)) ? 1 : 0) != 0;
+    if (owner == 0 || (int)owner != *(int*)other) { ThrowInvalidParameter(); }
+    return (uint)(*(int*)((nint)self + 4)) < (uint)(*(int*)((nint)other + 4));
 }
 
 internal static unsafe pn* b(e2x* self, uint index) {
@@ -234,7 +222,7 @@ internal static unsafe void TimerWindowStopSecondTimer(TimerWindow* self) {
     }
 }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool StringEqualsString(NativeString* self, NativeString* other) {
-    return (byte)(StringCompare(self, StringText((SimpleString*)other)) == 0 ? 1 : 0) != 0;
+    return StringCompare(self, StringText((SimpleString*)other)) == 0;
 }
 internal static unsafe en1 hna(c9o* self) {
     nint pointer = new System.IntPtr(*(int*)self);
@@ -243,14 +231,8 @@ internal static unsafe en1 hna(c9o* self) {
 }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameConstIteratorNotEqual(TrayFrameConstIterator* self, TrayFrameConstIterator* other) {
     uint owner = (uint)(*(int*)self);
-    int hasOwner;
-    if (owner == 0u) {
-        hasOwner = 0;
-    } else {
-        hasOwner = 1;
-    }
-    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { ThrowInvalidParameter(); }
-    return (byte)((byte)(*(int*)((nint)self + 4) == *(int*)((nint)other + 4) ? 1 : 0) == 0 ? 1 : 0) != 0;
+    if (owner == 0 || (int)owner != *(int*)other) { ThrowInvalidParameter(); }
+    return *(int*)((nint)self + 4) != *(int*)((nint)other + 4);
 }
 
 internal static unsafe void a(du5* self) { OperatorDelete(*(int*)self); }
@@ -319,14 +301,8 @@ internal static unsafe TrayFrameAllocator* TrayFrameAllocatorConstruct(TrayFrame
 [System.Runtime.CompilerServices.SpecialName] internal static unsafe TrayFrameAllocator* TrayFrameAllocatorCopy(TrayFrameAllocator* self, TrayFrameAllocator* other) { return self; }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameConstIteratorEquals(TrayFrameConstIterator* self, TrayFrameConstIterator* other) {
     uint owner = (uint)(*(int*)self);
-    int hasOwner;
-    if (owner == 0u) {
-        hasOwner = 0;
-    } else {
-        hasOwner = 1;
-    }
-    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { ThrowInvalidParameter(); }
-    return (byte)(*(int*)((nint)self + 4) == *(int*)((nint)other + 4) ? 1 : 0) != 0;
+    if (owner == 0 || (int)owner != *(int*)other) { ThrowInvalidParameter(); }
+    return *(int*)((nint)self + 4) == *(int*)((nint)other + 4);
 }
 
 internal static unsafe uint TrayFrameVectorMaxSize(TrayFrameVector* self) { return 1073741823u; }
@@ -349,13 +325,7 @@ internal static unsafe ek7* a(ek7* self, TrayFrameAllocator* allocator) {
 internal static unsafe void TrayFrameAllocatorDeallocate(TrayFrameAllocator* self, TrayFrame** buffer, uint count) { OperatorDelete(buffer); }
 internal static unsafe int TrayFrameConstIteratorDifference(TrayFrameConstIterator* self, TrayFrameConstIterator* other) {
     uint owner = (uint)(*(int*)self);
-    int hasOwner;
-    if (owner == 0u) {
-        hasOwner = 0;
-    } else {
-        hasOwner = 1;
-    }
-    if ((byte)hasOwner == 0 || (byte)((int)owner == *(int*)other ? 1 : 0) == 0) { ThrowInvalidParameter(); }
+    if (owner == 0 || (int)owner != *(int*)other) { ThrowInvalidParameter(); }
     return (*(int*)((nint)self + 4) - *(int*)((nint)other + 4)) >> 2;
 }
 internal static unsafe uint TrayFrameAllocatorMaxSize(TrayFrameAllocator* self) { return 1073741823u; }
