@@ -315,7 +315,7 @@ internal unsafe partial class Module1
 		if (profile != null) return;
 		ProfileResetIndex(profile = (dia*)OperatorNew(124u));
 		ProfileResetIndex(savedProfile = (dia*)OperatorNew(124u));
-		profileSnapshot = a((c4d*)OperatorNew(16u));
+		profileSnapshot = ProfileSnapshotConstruct((c4d*)OperatorNew(16u));
 	}
 
 	private static void ShowProfile()

@@ -165,7 +165,7 @@ internal partial class Module1
 		return ptr;
 	}
 
-	internal static unsafe d3p* ConstructAllocator(d3p* target, SignalChartAllocator* source)
+	internal static unsafe ContainerProxyAllocator* ConstructAllocator(ContainerProxyAllocator* target, SignalChartAllocator* source)
 	{
 		return target;
 	}

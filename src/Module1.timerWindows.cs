@@ -130,7 +130,7 @@ internal static unsafe bdy* a(bdy* self, a2u* allocator) {
 internal static unsafe void a(d08* self) { OperatorDelete(*(int*)self); }
 internal static unsafe a2u* hmo(a2u* self) { return self; }
 [System.Runtime.CompilerServices.SpecialName] internal static unsafe a2u* a(a2u* self, a2u* other) { return self; }
-internal static unsafe void a(d3p* self, ContainerProxy* node, uint count) { OperatorDelete((void*)node); }
+internal static unsafe void ContainerProxyAllocatorDeallocate(ContainerProxyAllocator* self, ContainerProxy* node, uint count) { OperatorDelete((void*)node); }
 internal static unsafe TrayFrameConstIterator* TrayFrameConstIteratorConstruct(TrayFrameConstIterator* self, TrayFrame** position, ContainerBase* container) {
     *(int*)self = 0;
     if (container == null || (uint)(*(int*)((nint)container + 12)) > (nuint)(nint)position || (nuint)(nint)position > (uint)(*(int*)((nint)container + 16))) { ThrowInvalidParameter(); }
@@ -157,9 +157,9 @@ internal static unsafe d08* a(d08* self, a2u* allocator) {
 }
 internal static unsafe eqv* a(eqv* self) { *(int*)self = 0; return self; }
 internal static unsafe dl2* a(dl2* self) { *(int*)self = 0; return self; }
-internal static unsafe d3p* a(d3p* self, a2u* allocator) { return self; }
+internal static unsafe ContainerProxyAllocator* ContainerProxyAllocatorConstruct(ContainerProxyAllocator* self, a2u* allocator) { return self; }
 internal static unsafe Position* StringListGetHeadPosition(StringList* self) { return (Position*)*(int*)((nint)self + 4); }
-internal static unsafe InstanceHandle* a0g() { return (InstanceHandle*)*(int*)((nint)AfxGetModuleState() + 8); }
+internal static unsafe InstanceHandle* AfxGetInstanceHandle() { return (InstanceHandle*)*(int*)((nint)AfxGetModuleState() + 8); }
 internal static unsafe Window* AfxGetMainWnd() { return GetMainWnd(AfxGetApp()); }
 internal static unsafe void b(Window* module, int value) { hhr = module; hhz = value; }
 internal static unsafe int hmd(a8v* self) { return *(int*)((nint)self + 212); }
@@ -235,7 +235,7 @@ internal static unsafe en1 hna(c9o* self) {
     return *(int*)((nint)self + 4) != *(int*)((nint)other + 4);
 }
 
-internal static unsafe void a(du5* self) { OperatorDelete(*(int*)self); }
+internal static unsafe void TrayFrameContainerFreeProxy(du5* self) { OperatorDelete(*(int*)self); }
 internal static unsafe uint TrayFrameVectorCapacity(TrayFrameVector* self) {
     uint first = (uint)(*(int*)((nint)self + 12));
     int capacity;
@@ -280,7 +280,7 @@ internal static unsafe TrayFrame** TrayFrameVectorFill(TrayFrameVector* self, Tr
     }
     return (TrayFrame**)(count * 4 + (uint)destination);
 }
-internal static unsafe du5* a(du5* self, TrayFrameAllocator* allocator) {
+internal static unsafe du5* TrayFrameContainerAllocateProxy(du5* self, TrayFrameAllocator* allocator) {
     void* memory = OperatorNew(4u);
     ContainerProxy* node = null;
     bool constructed = false;
@@ -296,7 +296,7 @@ internal static unsafe du5* a(du5* self, TrayFrameAllocator* allocator) {
     *(int*)self = (int)node;
     return self;
 }
-internal static unsafe void a(ek7* self) { OperatorDelete(*(int*)self); }
+internal static unsafe void TrayFrameContainerFreeProxy(ek7* self) { OperatorDelete(*(int*)self); }
 internal static unsafe TrayFrameAllocator* TrayFrameAllocatorConstruct(TrayFrameAllocator* self) { return self; }
 [System.Runtime.CompilerServices.SpecialName] internal static unsafe TrayFrameAllocator* TrayFrameAllocatorCopy(TrayFrameAllocator* self, TrayFrameAllocator* other) { return self; }
 [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] internal static unsafe bool TrayFrameConstIteratorEquals(TrayFrameConstIterator* self, TrayFrameConstIterator* other) {
@@ -306,7 +306,7 @@ internal static unsafe TrayFrameAllocator* TrayFrameAllocatorConstruct(TrayFrame
 }
 
 internal static unsafe uint TrayFrameVectorMaxSize(TrayFrameVector* self) { return 1073741823u; }
-internal static unsafe ek7* a(ek7* self, TrayFrameAllocator* allocator) {
+internal static unsafe ek7* TrayFrameContainerAllocateProxy(ek7* self, TrayFrameAllocator* allocator) {
     void* memory = OperatorNew(4u);
     ContainerProxy* node = null;
     bool constructed = false;
@@ -382,7 +382,7 @@ internal static unsafe TrayFrame** CopyFramePointersBackward(TrayFrame** first, 
     }
     return destination;
 }
-internal static unsafe d3p* ConstructFrameAllocator(d3p* self, TrayFrameAllocator* allocator) { return self; }
+internal static unsafe ContainerProxyAllocator* ConstructFrameAllocator(ContainerProxyAllocator* self, TrayFrameAllocator* allocator) { return self; }
 internal static unsafe TrayFrame** UnwrapFramePointer(TrayFrame*** self) { return (TrayFrame**)*(int*)self; }
 internal static unsafe edj* ConstructFrameTag(edj* self, TrayFrame*** first, TrayFrame*** second) { return self; }
 internal static unsafe abd GetFramePointerCategory(TrayFrame*** first, TrayFrame*** second) { return default(abd); }
@@ -555,18 +555,18 @@ internal static unsafe IconHandle* ClickTrayFrameGetIcon(ClickTrayFrame* self, i
 }
 internal static unsafe void ClickTrayFrameOnRightButtonUp(ClickTrayFrame* self, uint message, c8o value) { PostMessageNative(*(int*)((nint)self + 32), 33770u, 0u, 0); }
 internal static unsafe void hph(ClickTrayFrame* self) { TrayFrameShowIcon((TrayFrame*)self, 5); }
-[System.Diagnostics.DebuggerStepThrough] internal static unsafe etj* b(etj* self) {
+[System.Diagnostics.DebuggerStepThrough] internal static unsafe etj* GcRootConstruct(etj* self) {
     System.IntPtr handle = (nint)System.Runtime.InteropServices.GCHandle.Alloc((object)null);
     *(int*)self = (int)handle.ToPointer();
     return self;
 }
-[System.Diagnostics.DebuggerStepThrough] internal static unsafe void a(etj* self) {
+[System.Diagnostics.DebuggerStepThrough] internal static unsafe void GcRootDestruct(etj* self) {
     nint pointer = new System.IntPtr(*(int*)self);
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     handle.Free();
     *(int*)self = 0;
 }
-[System.Diagnostics.DebuggerStepThrough] internal static unsafe etj* a(etj* self, ef3 value) {
+[System.Diagnostics.DebuggerStepThrough] internal static unsafe etj* GcRootAssign(etj* self, ef3 value) {
     nint pointer = new System.IntPtr(*(int*)self);
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     handle.Target = (object)value;
@@ -577,7 +577,7 @@ internal static unsafe ef3 hpi(etj* self) {
     System.Runtime.InteropServices.GCHandle handle = (System.Runtime.InteropServices.GCHandle)pointer;
     return (ef3)handle.Target;
 }
-[System.Diagnostics.DebuggerStepThrough] internal static unsafe fq5* b(fq5* self) {
+[System.Diagnostics.DebuggerStepThrough] internal static unsafe fq5* GcRootConstruct(fq5* self) {
     System.IntPtr handle = (nint)System.Runtime.InteropServices.GCHandle.Alloc((object)null);
     *(int*)self = (int)handle.ToPointer();
     return self;

@@ -6,7 +6,7 @@ using bcmwlrmt;
 internal partial class Module1
 {
 	[DebuggerStepThrough]
-	internal unsafe static void a(fq5* self)
+	internal unsafe static void GcRootDestruct(fq5* self)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		handle.Free();
@@ -14,7 +14,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static fq5* a(fq5* self, b8i value)
+	internal unsafe static fq5* GcRootAssign(fq5* self, b8i value)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)self);
 		handle.Target = value;
@@ -36,7 +36,7 @@ internal partial class Module1
 		return GetObjectNative(*(int*)((byte*)self + 4), message, param);
 	}
 
-	internal unsafe static int a(GdiObject* self, int message, void* param)
+	internal unsafe static int GdiObjectGetObject(GdiObject* self, int message, void* param)
 	{
 		return GetObjectNative(*(int*)((byte*)self + 4), message, param);
 	}
@@ -291,7 +291,7 @@ internal partial class Module1
 		return WindowDefault(self);
 	}
 
-	internal unsafe static void b(ctu* self)
+	internal unsafe static void AutoPtrDestruct(ctu* self)
 	{
 		AutoPtrFree(self);
 	}
@@ -311,7 +311,7 @@ internal partial class Module1
 		return *(int*)self;
 	}
 
-	internal unsafe static c4d* a(c4d* self)
+	internal unsafe static c4d* ProfileSnapshotConstruct(c4d* self)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
@@ -345,7 +345,7 @@ internal partial class Module1
 		return TrayFrameGetThisMessageMap();
 	}
 
-	internal unsafe static void b(d9* self)
+	internal unsafe static void NameArrayDestruct(d9* self)
 	{
 		StringArrayDestruct((StringArray*)self);
 	}
@@ -512,7 +512,7 @@ internal partial class Module1
 		return (cuy)handle.Target;
 	}
 
-	internal unsafe static any** a(fsl* self, Position** position)
+	internal unsafe static any** RecordListGetNextRef(fsl* self, Position** position)
 	{
 		PtrList.a* node = (PtrList.a*)(*(int*)position);
 		if (node == null)
@@ -828,7 +828,7 @@ internal partial class Module1
 		return (bar)handle.Target;
 	}
 
-	internal unsafe static a2s* b(StringVector* self, a2s* result)
+	internal unsafe static StringVectorIterator* StringVectorBegin(StringVector* self, StringVectorIterator* result)
 	{
 		NativeString* first = (NativeString*)(*(int*)((byte*)self + 12));
 		*(int*)result = 0;
@@ -841,7 +841,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static a2s* a(StringVector* self, a2s* result)
+	internal unsafe static StringVectorIterator* StringVectorEnd(StringVector* self, StringVectorIterator* result)
 	{
 		NativeString* last = (NativeString*)(*(int*)((byte*)self + 16));
 		*(int*)result = 0;
@@ -854,12 +854,12 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static uint hqm(StringVector* self)
+	internal unsafe static uint StringVectorSize(StringVector* self)
 	{
 		return (uint)((*(int*)((byte*)self + 16) - *(int*)((byte*)self + 12)) >> 2);
 	}
 
-	internal unsafe static NativeString* b(StringVector* self, uint index)
+	internal unsafe static NativeString* StringVectorGetAt(StringVector* self, uint index)
 	{
 		if (index >= (uint)((*(int*)((byte*)self + 16) - *(int*)((byte*)self + 12)) >> 2))
 		{
@@ -868,7 +868,7 @@ internal partial class Module1
 		return (NativeString*)((int)(index * 4) + *(int*)((byte*)self + 12));
 	}
 
-	internal unsafe static d0k* b(d0k* self)
+	internal unsafe static StringVectorConstIterator* StringVectorConstIteratorConstructEmpty(StringVectorConstIterator* self)
 	{
 		*(int*)self = 0;
 		*(int*)((byte*)self + 4) = 0;
@@ -876,7 +876,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool c(d0k* self, d0k* other)
+	internal unsafe static bool StringVectorConstIteratorNotEqual(StringVectorConstIterator* self, StringVectorConstIterator* other)
 	{
 		uint container = (uint)(*(int*)self);
 		if (container == 0 || (int)container != *(int*)other)
@@ -886,7 +886,7 @@ internal partial class Module1
 		return *(int*)((byte*)self + 4) != *(int*)((byte*)other + 4);
 	}
 
-	internal unsafe static void a(e43* self)
+	internal unsafe static void StringContainerFreeProxy(e43* self)
 	{
 		OperatorDelete((void*)(*(int*)self));
 	}
@@ -903,7 +903,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static uint hqn(StringVector* self)
+	internal unsafe static uint StringVectorCapacity(StringVector* self)
 	{
 		uint first = (uint)(*(int*)((byte*)self + 12));
 		int capacity;
@@ -919,7 +919,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool a(StringVector* self, uint count)
+	internal unsafe static bool StringVectorAllocate(StringVector* self, uint count)
 	{
 		*(int*)((byte*)self + 12) = 0;
 		*(int*)((byte*)self + 16) = 0;
@@ -939,7 +939,7 @@ internal partial class Module1
 		return true;
 	}
 
-	internal unsafe static void a(StringVector* self)
+	internal unsafe static void StringVectorFree(StringVector* self)
 	{
 		uint first = (uint)(*(int*)((byte*)self + 12));
 		if (first != 0)
@@ -962,7 +962,7 @@ internal partial class Module1
 		*(int*)((byte*)self + 20) = 0;
 	}
 
-	internal unsafe static e43* a(e43* self, StringAllocator* allocator)
+	internal unsafe static e43* StringContainerAllocateProxy(e43* self, StringAllocator* allocator)
 	{
 		void* memory = OperatorNew(4u);
 		ContainerProxy* proxy;
@@ -992,23 +992,23 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static void a(c1r* self)
+	internal unsafe static void StringContainerFreeProxy(c1r* self)
 	{
 		OperatorDelete((void*)(*(int*)self));
 	}
 
-	internal unsafe static StringAllocator* a(StringAllocator* self)
+	internal unsafe static StringAllocator* StringAllocatorConstruct(StringAllocator* self)
 	{
 		return self;
 	}
 
-	internal unsafe static StringAllocator* a(StringAllocator* self, StringAllocator* other)
+	internal unsafe static StringAllocator* StringAllocatorCopy(StringAllocator* self, StringAllocator* other)
 	{
 		return self;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool b(d0k* self, d0k* other)
+	internal unsafe static bool StringVectorConstIteratorEquals(StringVectorConstIterator* self, StringVectorConstIterator* other)
 	{
 		uint container = (uint)(*(int*)self);
 		if (container == 0 || (int)container != *(int*)other)
@@ -1018,7 +1018,7 @@ internal partial class Module1
 		return *(int*)((byte*)self + 4) == *(int*)((byte*)other + 4);
 	}
 
-	internal unsafe static a2s* a(a2s* self, NativeString* position, ContainerBase* container)
+	internal unsafe static StringVectorIterator* StringVectorIteratorConstruct(StringVectorIterator* self, NativeString* position, ContainerBase* container)
 	{
 		*(int*)self = 0;
 		if (container == null || (uint)(*(int*)((byte*)container + 12)) > (uint)position || (uint)position > (uint)(*(int*)((byte*)container + 16)))
@@ -1030,12 +1030,12 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static uint hqp(StringVector* self)
+	internal unsafe static uint StringVectorMaxSize(StringVector* self)
 	{
 		return 1073741823u;
 	}
 
-	internal unsafe static void a(StringVector* self, NativeString* first, NativeString* last)
+	internal unsafe static void StringVectorDestroyRange(StringVector* self, NativeString* first, NativeString* last)
 	{
 		NativeString* current = first;
 		if (first != last)
@@ -1049,7 +1049,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static c1r* a(c1r* self, StringAllocator* allocator)
+	internal unsafe static c1r* StringContainerAllocateProxy(c1r* self, StringAllocator* allocator)
 	{
 		void* memory = OperatorNew(4u);
 		ContainerProxy* proxy;
@@ -1079,12 +1079,12 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static void a(StringAllocator* self, NativeString* storage, uint count)
+	internal unsafe static void StringAllocatorDeallocate(StringAllocator* self, NativeString* storage, uint count)
 	{
 		OperatorDelete((void*)storage);
 	}
 
-	internal unsafe static d0k* a(d0k* self, NativeString* position, ContainerBase* container)
+	internal unsafe static StringVectorConstIterator* StringVectorConstIteratorConstruct(StringVectorConstIterator* self, NativeString* position, ContainerBase* container)
 	{
 		*(int*)self = 0;
 		if (container == null || (uint)(*(int*)((byte*)container + 12)) > (uint)position || (uint)position > (uint)(*(int*)((byte*)container + 16)))
@@ -1096,7 +1096,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static int a(d0k* self, d0k* other)
+	internal unsafe static int StringVectorConstIteratorDifference(StringVectorConstIterator* self, StringVectorConstIterator* other)
 	{
 		uint container = (uint)(*(int*)self);
 		if (container == 0 || (int)container != *(int*)other)
@@ -1106,18 +1106,18 @@ internal partial class Module1
 		return *(int*)((byte*)self + 4) - *(int*)((byte*)other + 4) >> 2;
 	}
 
-	internal unsafe static uint hqq(StringAllocator* self)
+	internal unsafe static uint StringAllocatorMaxSize(StringAllocator* self)
 	{
 		return 1073741823u;
 	}
 
-	internal unsafe static a2s* a(a2s* self, int offset)
+	internal unsafe static StringVectorIterator* StringVectorIteratorAdvance(StringVectorIterator* self, int offset)
 	{
-		IteratorAdvance((d0k*)self, offset);
+		IteratorAdvance((StringVectorConstIterator*)self, offset);
 		return self;
 	}
 
-	internal unsafe static NativeString* b(NativeString* first, NativeString* last, NativeString* destination)
+	internal unsafe static NativeString* UninitializedCopyStrings(NativeString* first, NativeString* last, NativeString* destination)
 	{
 		NativeString* result = (NativeString*)((((int)last - (int)first) >> 2) * 4 + (int)destination);
 		NativeString* current = first;
@@ -1134,7 +1134,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static void a(NativeString* first, NativeString* last, StringAllocator* allocator)
+	internal unsafe static void DestroyStrings(NativeString* first, NativeString* last, StringAllocator* allocator)
 	{
 		NativeString* current = first;
 		if (first != last)
@@ -1148,7 +1148,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void hqr(NativeString* first, NativeString* last, NativeString* value)
+	internal unsafe static void UninitializedFillStrings(NativeString* first, NativeString* last, NativeString* value)
 	{
 		NativeString* current = first;
 		if (first != last)
@@ -1162,7 +1162,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static NativeString* hme(NativeString* first, NativeString* last, NativeString* destinationEnd)
+	internal unsafe static NativeString* UninitializedCopyStringsBackward(NativeString* first, NativeString* last, NativeString* destinationEnd)
 	{
 		NativeString* result = (NativeString*)((int)destinationEnd - ((((int)last - (int)first) >> 2) << 2));
 		NativeString* current = last;
@@ -1179,22 +1179,22 @@ internal partial class Module1
 		return result;
 	}
 
-	internal unsafe static d3p* a(d3p* self, StringAllocator* allocator)
+	internal unsafe static ContainerProxyAllocator* ContainerProxyAllocatorConstruct(ContainerProxyAllocator* self, StringAllocator* allocator)
 	{
 		return self;
 	}
 
-	internal unsafe static NativeString* a(NativeString** self)
+	internal unsafe static NativeString* UnwrapStringPointer(NativeString** self)
 	{
 		return (NativeString*)(*(int*)self);
 	}
 
-	internal unsafe static edj* a(edj* self, NativeString** first, NativeString** second)
+	internal unsafe static edj* ConstructStringTag(edj* self, NativeString** first, NativeString** second)
 	{
 		return self;
 	}
 
-	internal unsafe static c4q a(NativeString** first, NativeString** second)
+	internal unsafe static c4q GetStringPointerCategory(NativeString** first, NativeString** second)
 	{
 		return default(c4q);
 	}

@@ -5,7 +5,7 @@ global using bcmwlrmt;
 internal struct a { }
 internal struct AdapterController { internal struct a { } }
 internal struct SignalAdapter { internal struct a { } }
-internal struct a2s { }
+internal struct StringVectorIterator { }
 internal struct a2u { }
 internal struct a87 { }
 internal struct a8v { }
@@ -108,9 +108,9 @@ internal struct cuz { }
 internal struct cz1 { }
 internal struct cze { }
 internal struct d08 { }
-internal struct d0k { }
+internal struct StringVectorConstIterator { }
 internal struct ChartSeries { internal struct a { } }
-internal struct d3p { }
+internal struct ContainerProxyAllocator { }
 internal struct EditControl { }
 internal struct Archive { }
 internal struct PtrList { internal struct a { } internal struct Node { } }

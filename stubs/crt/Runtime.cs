@@ -120,7 +120,7 @@ internal unsafe partial class Module1
 	// checked iterator += offset over a vector of 4-byte elements: the same checks as CheckedIterator's
 	internal static void IteratorAdvance(TrayFrameConstIterator* self, int offset) => IteratorAdvance((CheckedIterator*)self, offset);
 
-	internal static void IteratorAdvance(d0k* self, int offset) => IteratorAdvance((CheckedIterator*)self, offset);
+	internal static void IteratorAdvance(StringVectorConstIterator* self, int offset) => IteratorAdvance((CheckedIterator*)self, offset);
 
 	// The checked vector iterator's +=: it must stay within its vector (first at 12, last at 16).
 	internal unsafe static CheckedIterator* IteratorAdvance(CheckedIterator* iterator, int offset)
