@@ -213,7 +213,7 @@ internal unsafe partial class Module1
     Module1.PostQuitMessageNative(0);
   }
 
-  internal static int c(StatusPopup* instance) => *(int*) ((byte*) instance + 8);
+  internal static int StatusPopupGetShown(StatusPopup* instance) => *(int*) ((byte*) instance + 8);
 
   internal static void a(e38* instance, dk3* value)
   {
@@ -281,7 +281,7 @@ internal unsafe partial class Module1
 
   internal static int a(ckv* instance) => 1;
 
-  internal static int e3() => *(int*) ((byte*) Module1.AfxGetAppModuleState() + 12) == 0 ? 0 : 1;
+  internal static int AfxOleGetUserCtrl() => *(int*) ((byte*) Module1.AfxGetAppModuleState() + 12) == 0 ? 0 : 1;
 
   internal static int c(cms* instance) => Module1.AfxOleCanExitApp();
 
@@ -542,7 +542,7 @@ internal unsafe partial class Module1
 
   internal static int b(fs9* window) => *(int*) ((byte*) window + 1580);
 
-  internal static int n(fs9* window) => *(int*) ((byte*) window + 1668);
+  internal static int NetworkFrameGetStoredRefreshInterval(fs9* window) => *(int*) ((byte*) window + 1668);
 
   internal static MessageMap* NetworkFrameGetMessageMap(fs9* window) => Module1.NetworkFrameGetThisMessageMap();
 

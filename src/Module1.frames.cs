@@ -146,7 +146,7 @@ internal unsafe partial class Module1
 	// status popup: shown?
 	internal unsafe static int StatusPopupIsShown(uint popup)
 	{
-		return c((StatusPopup*)popup);
+		return StatusPopupGetShown((StatusPopup*)popup);
 	}
 
 	// status popup: its window visible?

@@ -184,7 +184,7 @@ internal unsafe partial class Module1
 	internal static euh NetworkFrameNameMatches(fs9* window, NativeString* entry, NativeString* text) => (euh)(StringCompareNoCase(entry, StringText((SimpleString*)text)) == 0 ? 1 : 0);
 
 	// the refresh timer's interval (1668)
-	internal static uint NetworkFrameGetRefreshInterval(fs9* window) => (uint)n(window);
+	internal static uint NetworkFrameGetRefreshInterval(fs9* window) => (uint)NetworkFrameGetStoredRefreshInterval(window);
 
 	// restarts the refresh timer (1) with the current interval
 	internal static void NetworkFrameRestartRefreshTimer(fs9* window)
