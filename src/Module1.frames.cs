@@ -263,7 +263,7 @@ internal unsafe partial class Module1
 	private static TimerWindow* timerWindow;
 	private static LogWindow* logWindow;
 
-	// the timer window from its runtime class (az8), its window, timers 1 and 2 set as its start-up does
+	// the timer window from its runtime class (CreateTimerWindow), its window, timers 1 and 2 set as its start-up does
 	private static TimerWindow* StartTimerWindow()
 	{
 		if (timerWindow == null)
@@ -490,7 +490,7 @@ internal unsafe partial class Module1
 	private static RuntimeClass* frameClass;
 	private static void* frameMap, trayFrameMap, stateFrameMap, clickFrameMap, timerWindowMap, logWindowMap, windowMapOfDd2;
 
-	// TrayFrame, the tray frame (base: at0)
+	// TrayFrame, the tray frame (base: GetTrayFrameBaseClass)
 	internal static RuntimeClass* TrayFrameClass() => frameClass != null ? frameClass : frameClass = RuntimeClassMake("feo", 2264, 0xFFFFu, null, &GetTrayFrameBaseClass);
 
 	// dd2's map: CWnd's

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 
-// wltray's network entries, profile and settings records, their containers and the worker thread (m1, m12).
+// wltray's network entries, profile and settings records, their containers and the worker thread.
 internal unsafe partial class Module1
 {
 	// the network entries made so far (CNetwork registers itself), searched by NetworkFindByName

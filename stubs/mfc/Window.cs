@@ -1,6 +1,6 @@
 // Small working replacement of MFC's CWnd (Window) with its handle map and FromHandle, the CButton and CEdit
 // wrappers, CFrameWnd's and CView's members, the runtime classes of the MFC bases, CCmdTarget's message maps (AFX_MSGMAP:
-// `fd0`, BaseMessageMap, MessageMap) with CWnd::WindowProc's walk of them, and CWnd's accessibility members, over the
+// MessageMap) with CWnd::WindowProc's walk of them, and CWnd's accessibility members, over the
 // Windows stand-in (Win32Host).
 using System;
 using System.Collections.Generic;
