@@ -570,7 +570,7 @@ internal unsafe partial class Module1
   {
     for (Position* position = (Position*) *(int*) ((byte*) list + 4); position != null; )
     {
-      StringList.a* node = (StringList.a*) position;
+      StringList.Node* node = (StringList.Node*) position;
       position = (Position*) *(int*) position;
       if (Module1.NetworkFrameNameMatches(window, (NativeString*) ((byte*) node + 8), text) == (euh) 1)
         return (euh) 1;

@@ -72,7 +72,7 @@ internal struct c1r { }
 internal struct AdapterHandle { }
 internal struct c4d { }
 internal struct c4q { }
-internal struct StringList { internal struct a { } internal struct Node { } }
+internal struct StringList { internal struct Node { } }
 internal struct c8o { }
 internal struct ServiceController { }
 internal struct c9o { }
