@@ -666,7 +666,7 @@ internal unsafe partial class Module1
 
   internal static ee3** a(e56* list, Position** position)
   {
-    PtrList.a* node = (PtrList.a*) *(int*) position;
+    PtrList.Node* node = (PtrList.Node*) *(int*) position;
     if (node == null)
       Module1.ThrowInvalidArgument();
     *(int*) position = *(int*) node;

@@ -101,7 +101,7 @@ internal partial class Module1 {
         node = (Position*)*(int*)((nint)self + 8);
         if (node != null) {
             do {
-                PtrList.a* entry = (PtrList.a*)node;
+                PtrList.Node* entry = (PtrList.Node*)node;
                 if ((nint)node == 0) {
                     ThrowInvalidArgument();
                 }
@@ -120,7 +120,7 @@ internal partial class Module1 {
     }
 
     internal static unsafe any* RecordListGetNext(fsl* self, Position** position) {
-        PtrList.a* node = (PtrList.a*)*(int*)position;
+        PtrList.Node* node = (PtrList.Node*)*(int*)position;
         if ((nint)node == 0) {
             ThrowInvalidArgument();
         }

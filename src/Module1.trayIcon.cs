@@ -242,7 +242,7 @@ internal partial class Module1
 
 	internal unsafe static void** PtrListGetNextRef(PtrList* self, Position** position)
 	{
-		PtrList.a* node = (PtrList.a*)(*(int*)position);
+		PtrList.Node* node = (PtrList.Node*)(*(int*)position);
 		if (node == null)
 		{
 			ThrowInvalidArgument();
@@ -514,7 +514,7 @@ internal partial class Module1
 
 	internal unsafe static any** RecordListGetNextRef(fsl* self, Position** position)
 	{
-		PtrList.a* node = (PtrList.a*)(*(int*)position);
+		PtrList.Node* node = (PtrList.Node*)(*(int*)position);
 		if (node == null)
 		{
 			ThrowInvalidArgument();

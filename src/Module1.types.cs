@@ -113,7 +113,7 @@ internal struct ChartSeries { internal struct a { } }
 internal struct ContainerProxyAllocator { }
 internal struct EditControl { }
 internal struct Archive { }
-internal struct PtrList { internal struct a { } internal struct Node { } }
+internal struct PtrList { internal struct Node { } }
 internal struct d7g { }
 internal struct WorkerThread { }
 internal struct d9 { }
